@@ -1,0 +1,218 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+
+namespace DraraLix.DataLayer.DataClasses
+{
+    /// <summary>
+    /// Represents a value read from a  source channel.
+    /// </summary>
+    public class RecordedValue : BaseDataClass
+    {
+        #region [ Members ]
+
+        // Fields
+        private DateTime m_timestamp;
+        private int m_sourceId;
+        private string m_sourceTag;
+        private int m_channelId;
+        private string m_channelTag;
+        private string m_unit;
+        private string m_value;
+        private string m_deltaValue;
+
+        #endregion
+
+        #region [ Constructors ]
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RecordedValue"/> class.
+        /// </summary>
+        public RecordedValue()
+        {
+        }
+
+        #endregion
+
+        #region [ Properties ]
+
+        /// <summary>
+        /// Gets or sets the Timestamp.
+        /// </summary>
+        public DateTime Timestamp
+        {
+            get
+            {
+                return m_timestamp;
+            }
+            set
+            {
+                SetProperty(ref m_timestamp, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the source id.
+        /// </summary>
+        public virtual int SourceId
+        {
+            get
+            {
+                return m_sourceId;
+            }
+            set
+            {
+                SetProperty(ref m_sourceId, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the source tag.
+        /// </summary>
+        public virtual string SourceTag
+        {
+            get
+            {
+                return m_sourceTag;
+            }
+            set
+            {
+                SetProperty(ref m_sourceTag, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the channel id.
+        /// </summary>
+        public virtual int ChannelId
+        {
+            get
+            {
+                return m_channelId;
+            }
+            set
+            {
+                SetProperty(ref m_channelId, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the channel tag.
+        /// </summary>
+        public virtual string ChannelTag
+        {
+            get
+            {
+                return m_channelTag;
+            }
+            set
+            {
+                SetProperty(ref m_channelTag, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the unit.
+        /// </summary>
+        public virtual string Unit
+        {
+            get
+            {
+                return m_unit;
+            }
+            set
+            {
+                SetProperty(ref m_unit, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the Value read.
+        /// </summary>
+        public virtual string Value
+        {
+            get
+            {
+                return m_value;
+            }
+            set
+            {
+                // The reading is kept as a string, so any text is stored and no numeric form is
+                // enforced.
+                SetProperty(ref m_value, value);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the delta calculated between the current and previous Value.
+        /// </summary>
+        public virtual string DeltaValue
+        {
+            get
+            {
+                return m_deltaValue;
+            }
+            set
+            {
+                SetProperty(ref m_deltaValue, value);
+            }
+        }
+
+        #endregion
+
+        #region [ Methods ]
+
+        /// <summary>
+        /// Gets the validation error message for the specified entity property.
+        /// </summary>
+        /// <returns>The validation error message for the entity property, if any; otherwise, <see langword="null"/>.</returns>
+        public override string this[string columnName]
+        {
+            get
+            {
+                // The result is only returned; this class keeps no per-column error entries.
+                string msg = null;
+
+                // Only the ids, Unit and Value are checked; tags, DeltaValue and Timestamp always
+                // pass.
+                switch (columnName)
+                {
+                    case nameof(SourceId):
+                        // A negative SourceId counts as missing; zero, the default, is accepted.
+                        if (SourceId < 0)
+                            msg = DataLayerMessages.RequiredField;
+
+                        break;
+
+                    case nameof(ChannelId):
+                        // A negative ChannelId counts as missing; zero, the default, is accepted.
+                        if (ChannelId < 0)
+                            msg = DataLayerMessages.RequiredField;
+
+                        break;
+
+                    case nameof(Unit):
+                        // Whitespace-only units are reported as missing, the same as null or
+                        // empty.
+                        if (Unit.IsNullOrWhiteSpace())
+                            msg = DataLayerMessages.RequiredField;
+
+                        break;
+
+                    case nameof(Value):
+                        // A whitespace-only reading is reported as missing regardless of
+                        // DeltaValue.
+                        if (Value.IsNullOrWhiteSpace())
+                            msg = DataLayerMessages.RequiredField;
+
+                        break;
+                }
+
+                // IsValid is raised on each lookup so bound views recheck overall validity.
+                RaisePropertyChanged(() => IsValid);
+
+                return msg;
+            }
+        }
+        #endregion
+    }
+}

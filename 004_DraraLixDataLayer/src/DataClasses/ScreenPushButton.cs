@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Linq.Expressions;
+
+namespace DraraLix.DataLayer.DataClasses
+{
+    public class ScreenPushButton : ScreenElement
+    {
+        #region Constructors
+        public ScreenPushButton()
+            : base()
+        {
+        }
+        #endregion
+
+        #region Public Methods & Properties
+
+        /// <summary>
+        /// Validation for data binding: the element is invalid while it has no parent screen.
+        /// </summary>
+        public override string this[string columnName]
+        {
+            get
+            {
+                string functionReturnValue = null;
+
+                functionReturnValue = null;
+                // Removing any old entry before checking means _errors holds only the result of
+                // this call.
+                if (_errors.ContainsKey(columnName))
+                    _errors.Remove(columnName);
+
+                switch (columnName)
+                {
+                    case clsCurrentContext.GC_PROPERTY_NAME:
+                        if (this.ParentScreen == null)
+                        {
+                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                        }
+                        break;
+                }
+                if (functionReturnValue != null)
+                    _errors.Add(columnName, functionReturnValue);
+
+                // Raised on every read, including when nothing changed, so a bound view refreshes
+                // IsValid and Error each time it asks for validation.
+                RaisePropertyChanged(() => IsValid);
+                RaisePropertyChanged(() => Error);
+
+                return functionReturnValue;
+            }
+        }
+        #endregion
+
+
+    }
+}

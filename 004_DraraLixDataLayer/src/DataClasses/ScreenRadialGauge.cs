@@ -1,0 +1,53 @@
+namespace DraraLix.DataLayer.DataClasses
+{
+    /// <summary>
+    /// Represents a level indicator that shows the meter reading as a radial moving in a circular arc.
+    /// </summary>
+    public class ScreenRadialGauge : ScreenElement
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ScreenRadialGauge"/> class.
+        /// </summary>
+        public ScreenRadialGauge() : base() { }
+
+        /// <summary>
+        /// Gets the validation error message for the specified entity property.
+        /// </summary>
+        /// <returns>The validation error message for the entity property, if any; otherwise, <see langword="null"/>.</returns>
+        public override string this[string columnName]
+        {
+            get
+            {
+                string msg = null;
+
+                // Removing the old entry first means each lookup reflects the current value rather
+                // than an earlier failure.
+                if (_errors.ContainsKey(columnName))
+                    _errors.Remove(columnName);
+
+                switch (columnName)
+                {
+                    case nameof(ScreenPage):
+                        // A negative ScreenPageId is the only condition flagged as a missing page;
+                        // zero passes.
+                        if (ScreenPageId < 0)
+                            msg = DataLayerMessages.RequiredField;
+
+                        break;
+                }
+
+                // A message is added only on failure, so no empty entries accumulate for valid
+                // columns.
+                if (!string.IsNullOrWhiteSpace(msg))
+                    _errors.Add(columnName, msg);
+
+                // Bound views are told to re-read validity and the summary error after every
+                // check, pass or fail.
+                RaisePropertyChanged(() => IsValid);
+                RaisePropertyChanged(() => Error);
+
+                return msg;
+            }
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using DraraLix.DataLayer.DataClasses;
+using System;
+
+namespace DraraLix.DataLayer.Helpers
+{
+    /// <summary>
+    /// One meter register: where it sits, how to decode it and whether and how often it is polled.
+    /// </summary>
+    public class Register : BaseDataClass
+    {
+        private string _tag;
+        private int _unitFactorRegister;
+        private double _unitFactor;
+        private ChannelTypes _channelType;
+        private string _eclFunction;
+        private string _unit;
+        private int _numberOfWords;
+        private ModbusDataTypes _dataType;
+        private string _group;
+        private string _description;
+        private int _number;
+        private RegisterTypes _type;
+        private int _interval;
+        private bool _isSelected;
+
+
+        public Register()
+        {
+
+        }
+
+        public string Tag
+        {
+            get { return _tag; }
+            set { SetProperty(ref _tag, value, nameof(Tag)); }
+        }
+
+        public RegisterTypes Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value, nameof(Type)); }
+        }
+
+        public int Number
+        {
+            get { return _number; }
+            set { SetProperty(ref _number, value, nameof(Number)); }
+        }
+
+        public string Description
+        {
+            get { return _description; }
+            set { SetProperty(ref _description, value, nameof(Description)); }
+        }
+
+        public string Group
+        {
+            get { return _group; }
+            set { SetProperty(ref _group, value, nameof(Group)); }
+        }
+
+        public ModbusDataTypes DataType
+        {
+            get { return _dataType; }
+            set { SetProperty(ref _dataType, value, nameof(DataType)); }
+        }
+
+        public int NumberOfWords
+        {
+            get { return _numberOfWords; }
+            set { SetProperty(ref _numberOfWords, value, nameof(NumberOfWords)); }
+        }
+
+        public string Unit
+        {
+            get { return _unit; }
+            set { SetProperty(ref _unit, value, nameof(Unit)); }
+        }
+
+        public string EclFunction
+        {
+            get { return _eclFunction; }
+            set { SetProperty(ref _eclFunction, value, nameof(EclFunction)); }
+        }
+
+        public ChannelTypes ChannelType
+        {
+            get { return _channelType; }
+            set { SetProperty(ref _channelType, value, nameof(ChannelType)); }
+        }
+
+        /// <summary>
+        /// Register number holding the scaling value, kept apart from the fixed UnitFactor below.
+        /// </summary>
+        public int UnitFactorRegister
+        {
+            get { return _unitFactorRegister; }
+            set { SetProperty(ref _unitFactorRegister, value, nameof(UnitFactorRegister)); }
+        }
+
+        public double UnitFactor
+        {
+            get { return _unitFactor; }
+            set { SetProperty(ref _unitFactor, value, nameof(UnitFactor)); }
+        }
+
+        /// <summary>
+        /// Polling interval; a RegisterGroup overwrites it for all registers sharing its Group
+        /// name.
+        /// </summary>
+        public int Interval
+        {
+            get { return _interval; }
+            set { SetProperty(ref _interval, value, nameof(Interval)); }
+        }
+
+        /// <summary>
+        /// Set directly or pushed down from the owning RegisterGroup; a later group change
+        /// overwrites any per-register choice.
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set { SetProperty(ref _isSelected, value, nameof(IsSelected)); }
+        }
+
+        /// <summary>
+        /// Registers carry no validation, so the error lookup always returns null.
+        /// </summary>
+        public override string this[string columnName]
+        {
+            get
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System.CodeDom.Compiler;
+using System.Data.Entity.Migrations;
+using System.Data.Entity.Migrations.Infrastructure;
+using System.Resources;
+using DraraLix.DataLayer.EfClasses;
+
+namespace DraraLix.DataLayer.Migrations
+{
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed class DraraLixObjects_201703021615 : DbMigration, IMigrationMetadata
+    {
+        
+        private readonly ResourceManager Resources = new ResourceManager(typeof(DraraLixObjects_201703021615));
+        
+        public override void Up()
+        {
+            Sql("ALTER TABLE CostCenterSelections ADD IsEditable BIT NOT NULL DEFAULT 0", false, null);
+        }
+        
+        public override void Down()
+        {
+            if (Setup.DatabaseType == DatabaseType.MySql)
+            {
+                Sql("ALTER TABLE CostCenterSelections ADD IsEditable TINYINT(1) NOT NULL DEFAULT 0", false, null);
+            }
+            else if (Setup.DatabaseType == DatabaseType.Oracle)
+            {
+                return;
+            }
+            else
+            {
+                Sql("ALTER TABLE dbo.CostCenterSelections ADD IsEditable BIT NOT NULL DEFAULT 0", false, null);
+            }
+        }
+        
+        string IMigrationMetadata.Id
+        {
+            get
+            {
+                return "201703021615_DraraLixObjects";
+            }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get
+            {
+                return null;
+            }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get
+            {
+                return Resources.GetString("Target");
+            }
+        }
+    }
+}

@@ -1,0 +1,41 @@
+namespace DraraLix.DataLayer.Migrations
+{
+    using System.Data.Entity.Migrations;
+    
+    public partial class MakeSeveralFieldsNullable : DbMigration
+    {
+        /// <summary>
+        /// Makes nine Customers columns optional. EF's c.Int() without a nullable argument creates
+        /// a nullable column, so existing rows are kept and new rows may leave these fields empty.
+        /// </summary>
+        public override void Up()
+        {
+            AlterColumn("dbo.Customers", "Code", c => c.Int());
+            AlterColumn("dbo.Customers", "Name", c => c.Int());
+            AlterColumn("dbo.Customers", "Address1", c => c.Int());
+            AlterColumn("dbo.Customers", "Address2", c => c.Int());
+            AlterColumn("dbo.Customers", "ZIP", c => c.Int());
+            AlterColumn("dbo.Customers", "City", c => c.Int());
+            AlterColumn("dbo.Customers", "Country", c => c.Int());
+            AlterColumn("dbo.Customers", "Phone", c => c.Int());
+            AlterColumn("dbo.Customers", "BankAccount1", c => c.Int());
+        }
+        
+        /// <summary>
+        /// Restores NOT NULL in the reverse order of Up. This fails if any row holds NULL in one of
+        /// these columns, so such values must be filled before rolling back.
+        /// </summary>
+        public override void Down()
+        {
+            AlterColumn("dbo.Customers", "BankAccount1", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Phone", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Country", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "City", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "ZIP", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Address2", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Address1", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Name", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "Code", c => c.Int(nullable: false));
+        }
+    }
+}

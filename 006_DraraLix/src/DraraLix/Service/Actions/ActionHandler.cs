@@ -1,0 +1,481 @@
+using System;
+using System.Data.Entity;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+
+namespace DraraLix.Service.Actions
+{
+    internal sealed partial class ActionHandler
+    {
+        private Thread _thread;
+        private readonly bool _traceEnabled;
+
+        internal ActionHandler()
+        {
+            // Tracing is on only when the machine-level variable equals "on", in any letter case.
+            // A user or process-level value is not read, and the setting is read once per handler
+            // instance.
+            var o = Environment.GetEnvironmentVariable("DRARALIX_TRACE", EnvironmentVariableTarget.Machine);
+            if (o != null )
+                if (o.ToLower().Equals("on"))
+                    _traceEnabled = true;
+        }
+
+        public bool IsAlive
+        {
+            get { return _thread != null && _thread.IsAlive; }
+        }
+
+        public bool End { get; set; }
+
+        public void CreateThread()
+        {
+            var processActionsThreadStart = new ThreadStart(ProcessActions);
+            Thread thread = null;
+            Exception e = null;
+            try
+            {
+                End = false;
+                thread = new Thread(processActionsThreadStart) {Name = "SC-Action"};
+                _thread = thread;
+                // This changes the current directory for the whole process, not just this thread.
+                // It is done before the thread starts, so relative paths used by the action code
+                // resolve against the service's base directory.
+                if (!String.IsNullOrEmpty(AppDomain.CurrentDomain.BaseDirectory))
+                    Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                _thread.Start();
+
+                if (_traceEnabled)
+                    EventHandler.TraceEntry("Action-thread created.");
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while creating Action thread", EventHandler.GetSecondsSinceStart() + "SC-Action" + EventHandler.FlattenException(ex));
+            }
+        }
+
+        public void KillThread()
+        {
+            Exception e = null;
+            try
+            {
+                if (_thread != null && _thread.IsAlive)
+                {
+                    if (_traceEnabled)
+                        EventHandler.TraceEntry("Aborting Action Thread:" + (EventHandler.GetSecondsSinceStart() + _thread.Name));
+                    
+                    // Abort raises a ThreadAbortException inside ProcessActions. The outer catch
+                    // there swallows it silently only if End was set to true first; otherwise the
+                    // abort is logged as an error.
+                    _thread.Abort();
+                }
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while destroying action thread", EventHandler.GetSecondsSinceStart() + EventHandler.FlattenException(ex));
+            }
+        }
+
+        private void ProcessActions()
+        {
+            DraraLixDbContext dbContext = null;
+            IQueryable<Command> commands = null;
+            DataLayer.DataClasses.Action action = null;
+            Exception processActionLoopException = null, processActionException = null;
+
+            if (_traceEnabled)
+                EventHandler.TraceEntry("Begining to process actions.");
+
+            try
+            {
+                while (!End)
+                {
+                    try
+                    {
+                        using (dbContext = new DraraLixDbContext())
+                        {
+                            commands = from x in dbContext.Commands
+                                               where x.ProcessTime == null
+                                               && x.ExecuteCommand == "EXECUTE-ACTION"
+                                               select x;
+
+                            foreach (var command in commands)
+                            {
+                                action = dbContext.Actions.FirstOrDefault(x => x.Id == command.Param1 && x.IsActive);
+                                if (action != null)
+                                {
+                                    ProcessAction(action);
+                                    // A command is stamped as processed only when an active action
+                                    // with Id equal to Param1 exists. The stamp is set even if
+                                    // ProcessAction returned false. Commands whose action is
+                                    // missing or inactive keep a null ProcessTime and are picked
+                                    // up again on every poll.
+                                    command.ProcessTime = DateTime.Now;
+                                }
+                            }
+
+                            // All stamps from one pass are saved together in this single call. If
+                            // anything throws earlier in the pass, none of the stamps are saved,
+                            // so actions that already ran will run again on the next poll.
+                            var c = dbContext.SaveChanges();
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        processActionLoopException = e;
+                        EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", "commands.Code = '_nocode_', ErrorDescription = " + EventHandler.FlattenException(e));
+                    }
+
+                    // Polls about ten times a second. A pass that fails is retried after the same
+                    // 100 ms pause.
+                    Thread.Sleep(100);
+                }
+
+                if (_traceEnabled)
+                    EventHandler.TraceEntry("Ending Action thread.");
+            }
+            catch (Exception e)
+            {
+                processActionException = e;
+                // Exceptions raised while stopping are expected, for example the abort from
+                // KillThread. They are logged only when End has not been set.
+                if (!End)
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", "ErrorDescription = " + EventHandler.FlattenException(e));
+            }
+        }
+
+        private bool ProcessAction(DataLayer.DataClasses.Action action)
+        {
+            ActionLine line = null;
+            Exception e = null;
+            try
+            {
+                // Lines run in the order the collection yields them. Each line handler catches its
+                // own errors, so a failed e-mail or Modbus write does not stop the later lines.
+                // Only an exception escaping WaitFor, or from the enumeration itself, ends the
+                // loop early and returns false.
+                foreach (var actionLine in action.ActionLines.Where(l => l.IsActive))
+                {
+                    line = actionLine;
+
+                    switch ((ActionTypes)line.Action_Type_Id)
+                    {
+                        case ActionTypes.EMail:
+                            ProcessEmailActionLine(line);
+                            break;
+                        case ActionTypes.Wait:
+                            WaitFor(line);
+                            break;
+                        case ActionTypes.ModbusRTU:
+                            ProcessModbusRtuActionLine(line);
+                            break;
+                        default:
+                            // Unknown type ids are logged and skipped; the remaining lines still
+                            // run.
+                            EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", EventHandler.GetSecondsSinceStart() + line.Action_Type_Id);
+                            break;
+                    }
+                }
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                if (!End)
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+            }
+
+            return false;
+        }
+
+        private bool ProcessEmailActionLine(ActionLine line)
+        {
+            string expResult = null;
+            Exception e = null;
+            try
+            {
+                if (SendEmailActionCommand.Send(line.Param1, line.Param2, line.Param3, out expResult))
+                    return true;
+
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to send email", expResult);
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                if (!End)
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+            }
+
+            return false;
+        }
+
+        private bool ProcessModbusRtuActionLine(ActionLine line)
+        {
+            Exception e = null;
+            try
+            {
+                int? id = line.Modbus_Unique_Id_Device_Address;
+                int? address;
+                float? freq;
+                int? length;
+
+                // All four values must be present, or the line is skipped without a log entry.
+                // freq and length are assigned only for this check, so the casts below can call
+                // .Value without a null check.
+                if(id == null || (address = line.Param2_Int) == null || (freq = line.Param3_Float) == null || (length = line.Param1_Int) == null)
+                {
+                    return false;
+                }
+
+                if(!ModbusRtuCommands.IsValid(line.Modbus_Unique_Id.ComPort, line.Modbus_Unique_Id.BaudRate, line.Modbus_Unique_Id.Parity, line.Modbus_Unique_Id.DataBits, line.Modbus_Unique_Id.StopBits))
+                    return false;
+
+                switch (line.RegisterType)
+                {
+                    case RegisterTypes.DiscreteInputs:
+                    {
+                        var id1 = line.Modbus_Unique_Id_Device_Address;
+                        // The casts are unchecked and wrap silently. A device address of 300
+                        // becomes 44, and a register address of 70000 becomes 4464.
+                        byte id2 = (byte) id1.Value;
+                        var address1 = line.Param2_Int;
+                        ushort address2 = (ushort) address1.Value;
+                        var param3Float = line.Param3_Float;
+                        // The float is truncated before it is compared. For example, 1.9 counts as
+                        // on and 2.0 counts as off; only values whose integer part is 1 give true.
+                        int num1 = (int) param3Float == 1 ? 1 : 0;
+                        if (ModbusRtuCommands.DiscreteInputStatus(line.Modbus_Unique_Id.ComPort, id2, address2, num1 != 0))
+                            return true;
+                        break;
+                    }
+                    case RegisterTypes.HoldingRegisterBit:
+                    {
+                        if (line.Param4_Int.HasValue)
+                        {
+                            var id3 = line.Modbus_Unique_Id_Device_Address;
+                            var address3 = line.Param2_Int;
+                            var bit3 = line.Param4_Int;
+                            var param3Float = line.Param3_Float;
+                            // Lifted comparison: a null Param3_Float compares false. Any positive
+                            // value, for example 0.01, sets the bit.
+                            if (ModbusRtuCommands.HoldingRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) id3.Value, (ushort) address3.Value, bit3.Value, param3Float > 0, line.Timeout))
+                                return true;
+                        }
+                        break;
+                    }
+                    case RegisterTypes.InputRegisterBit:
+                    {
+                        if (line.Param4_Int.HasValue)
+                        {
+                            var id5 = line.Modbus_Unique_Id_Device_Address;
+                            var address5 = line.Param2_Int;
+                            var bit5 = line.Param4_Int;
+                            var param3Float = line.Param3_Float;
+                            if (ModbusRtuCommands.InputRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) id5.Value, (ushort) address5.Value, bit5.Value, param3Float > 0, line.Timeout))
+                                return true;
+                        }
+                        break;
+                    }
+                    case RegisterTypes.InputRegisters:
+                    {
+                        var id7 = line.Modbus_Unique_Id_Device_Address;
+                        byte id8 = (byte) id7.Value;
+                        var address7 = line.Param2_Int;
+                        ushort address8 = (ushort) address7.Value;
+                        var param3Float = line.Param3_Float;
+                        // The float-to-short conversion truncates toward zero, so 12.7 is sent as
+                        // 12 and -3.9 as -3.
+                        if (ModbusRtuCommands.InputRegisterStatus(line.Modbus_Unique_Id.ComPort, id8, address8, (short) param3Float.Value, line.Timeout))
+                            return true;
+                        break;
+                    }
+                    default:
+                    {
+                        // Register types with no case of their own come here. A Param4_Int of
+                        // exactly 16 selects a bulk write; any other value, including null, falls
+                        // through to a plain write of the unconverted float.
+                        if (line.Param4_Int == 16)
+                        {
+                            var id9 = line.Modbus_Unique_Id_Device_Address;
+                            byte id10 = (byte) id9.Value;
+                            var address9 = line.Param2_Int;
+                            ushort address10 = (ushort) address9.Value;
+                            var param3Float = line.Param3_Float;
+                            if (ModbusRtuCommands.HoldingRegisterBulkWrite(line.Modbus_Unique_Id.ComPort, id10, address10, (short) param3Float.Value, line.Timeout))
+                                return true;
+                            break;
+                        }
+
+                        var id11 = line.Modbus_Unique_Id_Device_Address;
+                        byte id12 = (byte) id11.Value;
+                        var address11 = line.Param2_Int;
+                        ushort address12 = (ushort) address11.Value;
+                        var param3Float1 = line.Param3_Float;
+                        if (ModbusRtuCommands.Write(line.Modbus_Unique_Id.ComPort, id12, address12, param3Float1.Value, line.Timeout))
+                            return true;
+                        break;
+                    }
+                }
+
+                // Reached whenever the device call returns false. It is also reached when a
+                // bit-type line has no Param4_Int, which skips the call altogether.
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                if (!End)
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Failed to execute command", EventHandler.FlattenException(ex));
+            }
+
+            return false;
+        }
+
+        private bool ProcessModbusTcpActionLine(ActionLine line)
+        {
+            Exception e = null;
+            try
+            {
+                int? ipPort;
+                int? address;
+                float? freq;
+                int? id;
+                // All five values must be present, including Param1_Int, which is not used
+                // further. If any is missing, the method returns false at the end of the if block
+                // without logging.
+                if (!String.IsNullOrEmpty(line.IpAddress) && (ipPort = line.IpPort) != null && (address = line.Param2_Int) != null && (freq = line.Param3_Float) != null && (id = line.Param1_Int) != null)
+                {
+                    // ReSharper disable once PossibleInvalidOperationException
+                    if (!TcpIpCommands.CheckIp(line.IpAddress, ipPort.Value))
+                        return false;
+
+                    byte slaveID;
+                    var deviceAddress = line.Modbus_Unique_Id_Device_Address;
+                    // With no device address configured, the slave id defaults to 1.
+                    if (deviceAddress == null)
+                        slaveID = 1;
+                    else
+                    {
+                        var deviceAddress2 = line.Modbus_Unique_Id_Device_Address;
+                        // ReSharper disable once PossibleInvalidOperationException
+                        slaveID = (byte) deviceAddress2.Value;
+                    }
+
+                    switch (line.RegisterType)
+                    {
+                        case RegisterTypes.DiscreteInputs:
+                        {
+                            var portNo = line.IpPort;
+                            // IpPort was already required to be non-null above, so the port
+                            // configured on the line is always the one used.
+                            var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                            var slaveID1 = slaveID;
+                            var id1 = line.Param2_Int;
+                            ushort address1 = (ushort) id1.Value;
+                            var param3Float = line.Param3_Float;
+                            // Same truncating rule as the serial path: only values whose integer
+                            // part is 1 give true.
+                            int num1 = (int) param3Float == 1 ? 1 : 0;
+                            if (TcpIpModbusCommands.DiscreteInputStatus(line.IpAddress, portNo1, slaveID1, address1, num1 != 0))
+                                return true;
+                            break;
+                        }
+                        case RegisterTypes.InputRegisterBit:
+                        {
+                            if (line.Param4_Int.HasValue)
+                            {
+                                var portNo = line.IpPort;
+                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                var slaveID1 = slaveID;
+                                var id1 = line.Param2_Int;
+                                ushort address1 = (ushort) id1.Value;
+                                var bit1 = line.Param4_Int;
+                                var param3Float = line.Param3_Float;
+                                if (TcpIpModbusCommands.InputRegisterBitWrite(line.IpAddress, portNo1, slaveID1, address1, bit1.Value, param3Float > 0, line.Timeout))
+                                    return true;
+                            }
+                            break;
+                        }
+                        case RegisterTypes.HoldingRegisterBit:
+                        {
+                            if (line.Param4_Int.HasValue)
+                            {
+                                var portNo = line.IpPort;
+                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                var slaveID1 = slaveID;
+                                var id1 = line.Param2_Int;
+                                ushort address1 = (ushort) id1.Value;
+                                var bit1 = line.Param4_Int;
+                                var param3Float = line.Param3_Float;
+                                if (TcpIpModbusCommands.HoldingRegisterBitWrite(line.IpAddress, portNo1, slaveID1, address1, bit1.Value, param3Float > 0, line.Timeout))
+                                    return true;
+                            }
+                            break;
+                        }
+                        case RegisterTypes.InputRegisters:
+                        {
+                            var portNo = line.IpPort;
+                            var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                            var slaveID1 = slaveID;
+                            var id1 = line.Param2_Int;
+                            ushort address1 = (ushort) id1.Value;
+                            var param3Float = line.Param3_Float;
+                            if (TcpIpModbusCommands.InputRegisterStatus(line.IpAddress, portNo1, slaveID1, address1, (short) param3Float.Value, line.Timeout))
+                                return true;
+                            break;
+                        }
+                        default:
+                        {
+                            // Same as the serial path: exactly 16 selects a bulk write, and
+                            // anything else, including null, gives a plain write.
+                            if (line.Param4_Int == 16)
+                            {
+                                var portNo = line.IpPort;
+                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                var slaveID1 = slaveID;
+                                var id1 = line.Param2_Int;
+                                ushort address1 = (ushort) id1.Value;
+                                var param3Float = line.Param3_Float;
+                                if (TcpIpModbusCommands.HoldingRegisterBulkWrite(line.IpAddress, portNo1, slaveID1, address1, (short) param3Float.Value, line.Timeout))
+                                    return true;
+                                break;
+                            }
+
+                            var portNo2 = line.IpPort;
+                            var portNo3 = portNo2.HasValue ? portNo2.GetValueOrDefault() : 502;
+                            var slaveID2 = slaveID;
+                            var id2 = line.Param2_Int;
+                            ushort address2 = (ushort) id2.Value;
+                            var param3Float1 = line.Param3_Float;
+                            if (TcpIpModbusCommands.Write(line.IpAddress, portNo3, slaveID2, address2, param3Float1.Value, line.Timeout))
+                                return true;
+                            break;
+                        }
+                    }
+
+                    // A false result from any device call is logged here once, with the elapsed
+                    // seconds only and no line details.
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+
+                    return false;
+                }
+
+                return false;
+            }
+            catch (Exception ex)
+            {
+                e = ex;
+                if (!End)
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while sending email action", EventHandler.FlattenException(ex));
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace EmbeddedResources
+{
+	internal class AssemblyInfoAttribute : Attribute
+	{
+		public AssemblyInfoAttribute(string description)
+		{
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using DraraLix.Common.Helpers;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using System;
+
+namespace DraraLix.Scheduling.Jobs.Helpers
+{
+    /// <summary>
+    /// Writes one log row per call and never throws to the caller.
+    /// </summary>
+    public class Log
+    {
+        #region Methods
+
+        public static void AddLogging(
+            string psSource,
+            LogLevel pLevel,
+            LogCategory pCategory,
+            string psFunction,
+            string psMessage)
+        {
+            // Declared outside the try so the finally block can dispose the context even when
+            // creation or saving fails.
+            DraraLixDbContext impl = null;
+            LogItem _item = null;
+            LogItem lt_item = null;
+
+            try
+            {
+                // A new context per call keeps log writes independent of any other context that
+                // holds unsaved changes.
+                impl = new DraraLixDbContext();
+
+                lt_item = new LogItem();
+                lt_item.Source = psSource;
+                // Local time, not UTC, is stored.
+                lt_item.LogDate = DateTime.Now;
+                lt_item.LogLevel = pLevel;
+                lt_item.LogCategory = pCategory;
+                lt_item.LogFunction = psFunction;
+                lt_item.LogMessage = psMessage;
+                _item = lt_item;
+
+                var _log = Repositories.DataRepositories.LogRepository(impl).Add(_item);
+                // Nothing is written until SaveChanges; an exception here also lands in the catch
+                // below.
+                var ls_ret = impl.SaveChanges();
+            }
+            catch (Exception ex)
+            {
+                Exception _e = ex;
+
+                // Walks to the innermost exception because database errors usually carry the
+                // useful message there.
+                while (_e.InnerException != null)
+                    _e = _e.InnerException;
+
+                MessageHelper.ShowExecutionSystemError(_e);
+            }
+            finally
+            {
+                if (impl != null)
+                    impl.Dispose();
+            }
+        }
+        #endregion
+    }
+}

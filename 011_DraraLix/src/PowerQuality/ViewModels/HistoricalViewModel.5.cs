@@ -1,0 +1,174 @@
+using System;
+using DraraLix.Common.Classes;
+using DraraLix.DataLayer.Helpers;
+using Microsoft.Practices.Prism.Regions;
+using DraraLix.Common;
+using DraraLix.Common.BaseClasses;
+using System.Reflection;
+using Microsoft.Practices.ObjectBuilder2;
+using DraraLix.DataLayer.BusinessObjects;
+using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Models;
+using DraraLix.PowerQuality.Views;
+using DraraLix.DataLayer.BusinessObjects.PowerQuality;
+using DraraLix.PowerQuality.Constants;
+using System.Windows;
+using System.Windows.Media.Imaging;
+
+namespace DraraLix.PowerQuality.ViewModels
+{
+    public partial class HistoricalViewModel : ValidatingViewModel, IHistoricalViewModel, INavigationAware
+    {
+        #region Private Methods
+        
+        /// <summary>
+        /// Builds a collapsed, non-draggable "Frequency" group for one source with three draggable
+        /// children in the order average, minimum, maximum. Returns null if anything throws, so
+        /// callers must check for null before adding the group.
+        /// </summary>
+        private TreeItem BuildFrequencyTreeItems(BitmapImage groupImage, int sourceId)
+        {
+            #region Declarations
+            TreeItem frequencyGroup = null;
+            TreeItem frequencyCurve = null;
+            TreeItem frequencyMinCurve = null;
+            TreeItem frequencyMaxCurve = null;
+            TreeItem frequencyTreeItem = null;
+            MeasurementInfo frequencyMeasurement = null;
+            TreeItem frequencyMinTreeItem = null;
+            MeasurementInfo frequencyMinMeasurement = null;
+            TreeItem frequencyMaxTreeItem = null;
+            MeasurementInfo frequencyMaxMeasurement = null;
+            #endregion
+
+            #region Method
+
+            try
+            {
+                // The group itself is a label only: IsDraggable is false so only its curves can be
+                // dropped on a chart.
+                var source = new TreeItem
+                    {
+                        IconImage = groupImage,
+                        Text = Strings.Frequency,
+                        Expanded = false,
+                        IsDraggable = false,
+                        IsReadOnly = false
+                    };
+                
+                // The group and the source are the same object, so children added to the group are
+                // the ones whose Parent points at it.
+                frequencyGroup = source;
+
+                //Add the Frequency
+                frequencyTreeItem = new TreeItem
+                    {
+                        Text = Strings.Frequency,
+                        Expanded = false,
+                        IsDraggable = true,
+                        IsReadOnly = false,
+                        Parent = source
+                    };
+
+                #region Measurement creation
+
+                // The three measurements share every field except SeriesValueType. Any change to
+                // source, depth, phase, quantity or unit must be made in all three, or the minimum
+                // and maximum curves will no longer match the average curve.
+                frequencyMeasurement = new MeasurementInfo();
+                frequencyMeasurement.SourceId = sourceId;
+                frequencyMeasurement.Depth = 0;
+                // No phase is set for frequency, unlike phase-based quantities.
+                frequencyMeasurement.Phase = Phase.PhaseNoPhase;
+                frequencyMeasurement.QuantityType = QuantityType.Current;
+                frequencyMeasurement.QuantityMeasured = QuantityMeasured.Line;
+                frequencyMeasurement.QuantityUnit = QuantityUnit.Hz;
+                frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                // Average is the only field that sets this measurement apart from its minimum and
+                // maximum siblings.
+                frequencyMeasurement.SeriesValueType = SeriesValueType.Average;
+
+                // The measurement is attached as Source, and that is the object a dragged item
+                // carries to the chart.
+                frequencyTreeItem.Source = frequencyMeasurement;
+
+                frequencyCurve = frequencyTreeItem;
+                // The order of the Add calls sets the order shown in the tree: average first.
+                frequencyGroup.Children.Add(frequencyCurve);
+                #endregion
+
+                //Add the Frequency Min
+                frequencyMinTreeItem = new TreeItem
+                    {
+                        Text = Strings.FrequencyMin,
+                        Expanded = false,
+                        IsDraggable = true,
+                        IsReadOnly = false,
+                        Parent = source
+                    };
+
+                #region Measurement creation
+
+                frequencyMinMeasurement = new MeasurementInfo();
+                frequencyMinMeasurement.SourceId = sourceId;
+                frequencyMinMeasurement.Depth = 0;
+                frequencyMinMeasurement.Phase = Phase.PhaseNoPhase;
+                frequencyMinMeasurement.QuantityType = QuantityType.Current;
+                frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Line;
+                frequencyMinMeasurement.QuantityUnit = QuantityUnit.Hz;
+                frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                // Minimum is the only field that sets this one apart from the average and maximum
+                // entries.
+                frequencyMinMeasurement.SeriesValueType = SeriesValueType.Minimum;
+
+                frequencyMinTreeItem.Source = frequencyMinMeasurement;
+
+                frequencyMinCurve = frequencyMinTreeItem;
+                frequencyGroup.Children.Add(frequencyMinCurve);
+                #endregion
+
+                //Add the Frequency Max
+                frequencyMaxTreeItem = new TreeItem
+                    {
+                        Text = Strings.FrequencyMax,
+                        Expanded = false,
+                        IsDraggable = true,
+                        IsReadOnly = false,
+                        Parent = source
+                    };
+
+                #region Measurement creation
+
+                frequencyMaxMeasurement = new MeasurementInfo();
+                frequencyMaxMeasurement.SourceId = sourceId;
+                frequencyMaxMeasurement.Depth = 0;
+                frequencyMaxMeasurement.Phase = Phase.PhaseNoPhase;
+                frequencyMaxMeasurement.QuantityType = QuantityType.Current;
+                frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Line;
+                frequencyMaxMeasurement.QuantityUnit = QuantityUnit.Hz;
+                frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                // Maximum is the only field that sets this one apart from the average and minimum
+                // entries.
+                frequencyMaxMeasurement.SeriesValueType = SeriesValueType.Maximum;
+
+                frequencyMaxTreeItem.Source = frequencyMaxMeasurement;
+
+                frequencyMaxCurve = frequencyMaxTreeItem;
+                frequencyGroup.Children.Add(frequencyMaxCurve);
+                #endregion
+
+                return frequencyGroup;
+            }
+            catch (Exception _Ex)
+            {
+                // The error is logged and not rethrown, so a failure here leaves the tree without
+                // a frequency branch instead of stopping the whole tree build.
+                _coreServices.AddLogEntry(MethodBase.GetCurrentMethod(), _Ex);
+                return null;
+            }
+
+            #endregion
+        }
+        #endregion
+    }
+}

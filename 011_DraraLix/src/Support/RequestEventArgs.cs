@@ -1,0 +1,29 @@
+namespace Support
+{
+    using System;
+
+    internal sealed class RequestEventArgs : EventArgs
+    {
+        internal System.Net.HttpWebRequest request;
+        internal Exception error;
+
+        /// <summary>
+        /// Pairs an HTTP request with the exception it raised; both are exposed read-only.
+        /// </summary>
+        internal RequestEventArgs(System.Net.HttpWebRequest httpWebRequestStateTimeOut, Exception exception)
+        {
+            this.request = httpWebRequestStateTimeOut;
+            this.error = exception;
+        }
+
+        public System.Net.HttpWebRequest Request
+        {
+            get { return this.request; }
+        }
+
+        public Exception Error
+        {
+            get { return this.error; }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using Microsoft.Practices.Prism.PubSubEvents;
+using System.Windows;
+using Microsoft.Win32;
+using DraraLix.Common.Messages;
+using DraraLix.Common.Events;
+using DraraLix.Common.ViewModels;
+using DraraLix.Runtime.Views;
+using DraraLix.Common.Helpers;
+using DraraLix.Common.Views;
+using Microsoft.Practices.Unity;
+using DraraLix.Common.DownloadService;
+
+namespace DraraLix.Runtime.Helpers
+{
+    public class RuntimeDialogManager
+    {
+        /// <summary>
+        /// Subscriptions are made once in the constructor; the instance must stay alive for the
+        /// handlers to keep receiving events.
+        /// </summary>
+        public RuntimeDialogManager(IUnityContainer uc)
+        {
+            IEventAggregator aggregator = uc.Resolve<IEventAggregator>();
+
+            SubscriptionToken ShowSetLimitToken = aggregator
+                .GetEvent<ShowSetLimitEvent>()
+                .Subscribe(ShowSetLimit);
+
+            SubscriptionToken ShowCommentToken = aggregator
+                .GetEvent<ShowAddCommentEvent>()
+                .Subscribe(ShowAddComment);
+
+
+            aggregator.GetEvent<ShowSaveFileDialogEvent>().Subscribe(ShowSaveFileDialog);
+
+            SubscriptionToken ShowInputBoxToken = aggregator
+                .GetEvent<ShowInputBoxEvent>()
+                .Subscribe(ShowInputBox);
+            
+        }
+
+        private void ShowSetLimit(ShowSetLimitMessage message)
+        {
+            SetLimitView view = new SetLimitView(message);
+
+            // Closed is wired before ShowDialog blocks; only an explicit true DialogResult sends
+            // the result back, so false and null count as cancel.
+            view.Closed += (s, e) =>
+                {
+
+                    bool? result = view.DialogResult;
+                    if (result != null && (bool)result)
+                    {
+                        DialogHelper.CreateSetLimitMessage(message.SetLimitObject, message);
+                    }
+                };
+
+            // ShowDialog is modal, so the handler returns only after the view has closed and
+            // Closed has fired.
+            bool? testFehler = view.ShowDialog();
+        }
+
+        private void ShowAddComment(ShowAddCommentMessage message)
+        {
+            AddCommentView view = new AddCommentView(message);
+
+            view.Closed += (s, e) =>
+            {
+
+                bool? result = view.DialogResult;
+                if (result != null && (bool)result)
+                {
+                    DialogHelper.CreateReportComment(message.Row, message);
+                }
+            };
+
+            view.ShowDialog();
+        }
+
+        private void ShowSaveFileDialog(SaveFileMessage mesg)
+        {
+            SaveFileDialog dlg = new SaveFileDialog();
+
+            dlg.Filter = mesg.Filter;
+            dlg.Title = mesg.Title;
+            dlg.FileName = mesg.FileName;
+
+            bool? testFehler;
+            // A null result from the dialog counts as cancel via ?? false.
+            if ((bool)(testFehler = dlg.ShowDialog() ?? false))
+            {                
+                // The reply carries the requester's FileID so it can match the chosen path to its
+                // request.
+                DialogHelper.CreateOkCancelMessage(mesg.FileID, dlg.FileName);
+            }
+        }
+
+        private void ShowInputBox(ShowInputBoxMessage mesg)
+        {
+           // The entered value is read from child.ENTVal after the dialog closes and returned with
+           // MesgID.
+           GeneralInputBox child = new GeneralInputBox(mesg.W1Text, mesg.W2Text, mesg.ENTVal);
+           
+           child.Closed += (s, e) =>
+           {
+               bool? result = child.DialogResult;
+               if (result != null && (bool)result)
+               {
+                   DialogHelper.CreateOkCancelMessage(mesg.MesgID, child.ENTVal); 
+               }
+           };
+
+           bool? testFehler = child.ShowDialog();
+        }
+        
+    }
+}

@@ -1,0 +1,21 @@
+namespace DraraLix.Common.Helpers
+{
+    /// <summary>
+    /// Values are explicit and grouped by tens; keep existing numbers unchanged when adding
+    /// features.
+    /// </summary>
+    enum Features
+    {
+        ClientLicense = 1,
+        ServiceLicense = 2,
+        ScadaRuntimeLicense = 3,
+        EnergyManagement = 10,
+        PowerQuality = 11,
+        Scada = 12,
+        LoadControl = 13,
+        RcmAndIso = 14,
+        AutoRecovery = 20,
+        Actions = 21,
+        VirtualChannels = 22
+    }
+}

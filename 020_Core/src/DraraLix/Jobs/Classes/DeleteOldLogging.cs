@@ -1,0 +1,95 @@
+using System;
+using System.Data;
+using System.Data.OleDb;
+
+namespace DraraLix.Jobs.Classes
+{
+    /// <summary>
+    /// Purges log entries older than the given number of days.
+    /// </summary>
+    public class DeleteOldLogging
+    {
+        public DeleteOldLogging()
+        {
+        }
+
+        public bool Start(int olderThanDays)
+        {
+            bool flag = false;
+            System.Data.OleDb.OleDbConnection connection = null;
+            Exception exception = null;
+            try
+            {
+                Core.Log.pu(Core.StringLookup.iv(4305));
+                flag = true;
+                try
+                {
+                    connection = Core.ConnectionFactory.qa();
+                    Core.ConnectionPrep.rc(connection);
+                    // When the connection is neither connecting nor open, no purge runs and the
+                    // method still returns true.
+                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    {
+                        if (!this.DeleteLogging(ref connection, olderThanDays))
+                        {
+                            Core.Log.pu(Core.StringLookup.iv(4366));
+                            flag = false;
+                        }
+                        Core.ConnectionCloser.qk(connection);
+                    }
+                }
+                catch (Exception exception1)
+                {
+                    exception = exception1;
+                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4439), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    flag = false;
+                }
+                return flag;
+            }
+            catch (Exception exception2)
+            {
+                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                throw;
+            }
+        }
+
+        private bool DeleteLogging(ref System.Data.OleDb.OleDbConnection connection, int olderThanDays)
+        {
+            bool flag = false;
+            OleDbCommand command = null;
+            int num = 0;
+            Exception exception = null;
+            try
+            {
+                flag = true;
+                command = new OleDbCommand();
+                try
+                {
+                    Core.Log.pu(Core.StringLookup.iv(4494));
+                    command.Connection = connection;
+                    // The timeout is fixed at 300 seconds here instead of being configurable like
+                    // the other jobs.
+                    command.CommandTimeout = 300;
+                    // The day count is placed into the command text itself rather than passed as a
+                    // parameter, so only an int ever reaches the SQL.
+                    command.CommandText = Core.SentinelTwentyFour.ye(Core.StringLookup.iv(4593), olderThanDays);
+                    num = command.ExecuteNonQuery();
+                    // Traces the affected-row count; zero is normal when there are no old entries.
+                    Core.TraceWriter.rk(Core.StringLookup.iv(4733), num);
+                }
+                catch (Exception exception1)
+                {
+                    exception = exception1;
+                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4832), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                    flag = false;
+                }
+                return flag;
+            }
+            catch (Exception exception2)
+            {
+                Core.ExceptionLogger.ki(exception2, this, connection, olderThanDays, flag, command, num, exception);
+                throw;
+            }
+        }
+    }
+}
