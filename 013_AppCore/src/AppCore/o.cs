@@ -1,0 +1,9 @@
+namespace AppCore
+{
+    /// <summary>
+    /// The licence state that MainForm holds twice (status and activation). Nothing reads it.
+    /// </summary>
+    internal sealed class o
+    {
+    }
+}

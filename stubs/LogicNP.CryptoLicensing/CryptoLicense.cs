@@ -1,0 +1,161 @@
+// Stand-in for LogicNP.CryptoLicensing, the commercial licensing library and its licence service,
+// which are not served. It stands for the licence server and therefore always refuses: no licence
+// code verifies, no serial is accepted, no feature is present and no status counts as valid.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace LogicNP.CryptoLicensing
+{
+    public enum LicenseStorageMode
+    {
+        None,
+        ToFile,
+        ToRegistry
+    }
+
+    public enum SerialValidationResult
+    {
+        Success,
+        NotASerial,
+        Failed
+    }
+
+    public enum LicenseStatus
+    {
+        Valid,
+        OK,
+        FullVersionOK,
+        NotValidated,
+        SignatureInvalid,
+        Expired,
+        TrialLicense,
+        UsageDaysExceeded,
+        UniqueUsageDaysExceeded,
+        ExecutionsExceeded,
+        RunTimeExceeded,
+        CumulativeRunTimeExceeded,
+        InstancesExceeded,
+        LicenseStoragePermissionDenied,
+        HostAssemblyDifferent,
+        CryptoLicensingModuleTampered,
+        DomainInvalid,
+        LicenseServerMachineCodeInvalid,
+        RemoteSessionDetected,
+        FormatInvalid,
+        DateRollbackDetected,
+        Deactivated,
+        LicenseAlreadyActivated,
+        LicenseLimitationExpired,
+        LocalTimeInvalid,
+        ServiceNotificationFailed,
+        StrongNameVerificationFailed,
+        MachineCodeInvalid,
+        DebuggerDetected,
+        GenericFailure,
+        EvaluationlTampered
+    }
+
+    public class CryptoLicense
+    {
+        private readonly Dictionary<LicenseStatus, Exception> statusExceptions = new Dictionary<LicenseStatus, Exception>();
+
+        public string ValidationKey { get; set; }
+
+        public string LicenseCode { get; set; }
+
+        public LicenseStorageMode StorageMode { get; set; }
+
+        public string FileStoragePath { get; set; }
+
+        /// <summary>Address of the licence service; the stand-in contacts nothing.</summary>
+        public string LicenseServiceURL { get; set; } = "http://localhost/LicenseService";
+
+        /// <summary>No code verifies here: without one the licence is not validated, with one its signature fails.</summary>
+        public LicenseStatus Status
+        {
+            get
+            {
+                LicenseStatus status = string.IsNullOrEmpty(this.LicenseCode) ? LicenseStatus.NotValidated : LicenseStatus.SignatureInvalid;
+                if (!this.statusExceptions.ContainsKey(status))
+                {
+                    this.statusExceptions[status] = new InvalidOperationException(status == LicenseStatus.NotValidated
+                        ? "No licence has been validated by the licence service."
+                        : "The licence code could not be verified.");
+                }
+                return status;
+            }
+        }
+
+        public bool HasUserData
+        {
+            get { return false; }
+        }
+
+        public Hashtable ParseUserData(string separator)
+        {
+            return new Hashtable();
+        }
+
+        public string QueryWebService(string methodName, string[] paramNames, string[] paramValues)
+        {
+            throw new InvalidOperationException("The licence service refused the request '" + methodName + "'.");
+        }
+
+        public SerialValidationResult GetLicenseFromSerial(string serial)
+        {
+            return this.GetLicenseFromSerial(serial, null);
+        }
+
+        public SerialValidationResult GetLicenseFromSerial(string serial, string userData)
+        {
+            if (string.IsNullOrWhiteSpace(serial))
+            {
+                return SerialValidationResult.NotASerial;
+            }
+            this.statusExceptions[LicenseStatus.NotValidated] = new InvalidOperationException("The licence service refused the serial number.");
+            return SerialValidationResult.Failed;
+        }
+
+        public Exception GetStatusException(LicenseStatus status)
+        {
+            Exception exception;
+            return this.statusExceptions.TryGetValue(status, out exception) ? exception : null;
+        }
+
+        /// <summary>Removes the stored licence: the code, and its file when the licence is stored in one.</summary>
+        public bool Remove()
+        {
+            this.LicenseCode = null;
+            if (this.StorageMode == LicenseStorageMode.ToFile && !string.IsNullOrEmpty(this.FileStoragePath) && File.Exists(this.FileStoragePath))
+            {
+                File.Delete(this.FileStoragePath);
+            }
+            return true;
+        }
+
+        /// <summary>The service refuses deactivation: there is no code to hand back.</summary>
+        public string Deactivate()
+        {
+            return "";
+        }
+
+        /// <summary>A licence that was never valid has nothing to deactivate.</summary>
+        public string DeactivateLocally()
+        {
+            return "";
+        }
+
+        public string GetLocalMachineCodeAsString()
+        {
+            using (SHA1 sha = SHA1.Create())
+            {
+                byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName + "|" + Environment.ProcessorCount));
+                return Convert.ToBase64String(hash, 0, 12);
+            }
+        }
+    }
+}
