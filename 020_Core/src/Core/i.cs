@@ -1,0 +1,9 @@
+namespace Core
+{
+    /// <summary>
+    /// The state that MainForm holds twice (first and second item). Nothing reads it.
+    /// </summary>
+    internal sealed class i
+    {
+    }
+}
