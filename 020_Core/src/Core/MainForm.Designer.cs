@@ -91,9 +91,12 @@ namespace Core
                     this.Status.Failure = e;
                     result = e.Message;
                 }
-                this.Status.IsRunning = false;
-                this.Status.Finished = true;
-                this.BeginInvoke((MethodInvoker)(() => this.label6.Text = result));
+                this.BeginInvoke((MethodInvoker)(() =>
+                {
+                    this.label6.Text = result;
+                    this.Status.IsRunning = false;
+                    this.Status.Finished = true;
+                }));
             });
             this.workerThread.IsBackground = true;
             this.workerThread.Start();
