@@ -44,7 +44,7 @@ namespace DraraLix.Resources.Classes
         /// Maps DialogType to a dynamic style resource; any other value leaves the current style in
         /// place.
         /// </summary>
-        private void SetStyle()
+        private void ApplyDialogStyle()
         {
             try
             { 
@@ -217,6 +217,8 @@ namespace DraraLix.Resources.Classes
             // Forces the design-mode flag to true on every instance, including at runtime, for
             // anything that reads IsInDesignMode.
             this.SetValue(System.ComponentModel.DesignerProperties.IsInDesignModeProperty, true);
+            // The styles ApplyDialogStyle looks up by key.
+            this.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/DraraLix.Resources;component/src/Styles/DraraLixMessageWindow.xaml", UriKind.Relative) });
         }
 
         /// <summary>
@@ -240,7 +242,7 @@ namespace DraraLix.Resources.Classes
     }
 
     /// <summary>
-    /// Each value selects one style key in SetStyle.
+    /// Each value selects one style key in ApplyDialogStyle.
     /// </summary>
     public enum DialogType
     {

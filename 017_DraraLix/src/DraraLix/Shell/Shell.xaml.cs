@@ -257,7 +257,7 @@ namespace DraraLix.Shell
 
         private void ShowConfirmationDialog(ConfirmationMessage message)
         {
-            dialogWindow.SetDialogType(DialogType.Confirm);
+            dialogWindow.SetDialogType(DialogType.Question);
             dialogWindow.SetTitle(TextHandler.GetMessageTitle(message));
             dialogWindow.SetPlainText(TextHandler.GetMessage(message));
             dialogWindow.SetDetailsText(TextHandler.GetDetailedInformation(message));
@@ -306,7 +306,7 @@ namespace DraraLix.Shell
 
         private void CreateNotifyMessage(NotifyMessage message)
         {
-            dialogWindow.SetDialogType(DialogType.Notify);
+            dialogWindow.SetDialogType(DialogType.Warning);
             dialogWindow.SetTitle(message.Title);
             dialogWindow.SetPlainText(message.TextResults);
             dialogWindow.SetMaximumHeigt(700d);
