@@ -318,7 +318,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // A negative result from Bit.BitwiseDecoding is reported as a negative
                         // threshold and skips the Modbus branch.
                         if (Bit.BitwiseDecoding(this) < 0)
-                            error = Resources.ThresholdCannotBeNegative;
+                            error = Resources.ModuleStrings.alarmValidateValueIsNegative;
                         else
                         {
                             // Source is checked for null first, so an alarm whose navigation

@@ -1224,31 +1224,31 @@ namespace DraraLix.DataLayer.DataClasses
                         case "Id":
                             // A negative Id fails for every source type. The Modbus checks below
                             // run only when Id is zero or more and a Source is attached.
-                            if (Id < 0) validationResult = ValidationText.ChannelIdValidationError;
+                            if (Id < 0) validationResult = Resources.ModuleStrings.channelValidateId4;
                             else if (Source != null && (Source.SourceType == SourceType.ModbusTcp || Source.SourceType == SourceType.ModbusRtu))
                             {
                                 // For Modbus sources the Id must lie between 1 and
                                 // Source.NumberOfUnits. With NumberOfUnits = 4, an Id of 0 or 5
                                 // fails and an Id of 1 to 4 passes.
-                                if (Id <= 0) validationResult = ValidationText.ChannelIdZeroValidationError;
+                                if (Id <= 0) validationResult = Resources.ModuleStrings.channelValidateId2;
                                 // This check runs after the zero check, so when both apply its
                                 // message replaces the earlier one. If NumberOfUnits is null the
                                 // lifted comparison is false and this check does not fire.
-                                if (Id > Source?.NumberOfUnits) validationResult = ValidationText.ChannelIdValidationErrorNumberOfUnits;
+                                if (Id > Source?.NumberOfUnits) validationResult = Resources.ModuleStrings.channelValidateId3;
                             }
                             break;
                         case "Source":
-                            if (Source == null) validationResult = ValidationText.ChannelSourceValidationError;
+                            if (Source == null) validationResult = Resources.ModuleStrings.channelValidateSource1;
                             break;
                         case "Tag":
                             // An empty or null Tag is reported with the description error text.
                             // Tag also carries a unique index, but duplicates are not checked
                             // here.
-                            if (string.IsNullOrEmpty(Tag)) validationResult = ValidationText.ChannelDescriptionValidationError;
+                            if (string.IsNullOrEmpty(Tag)) validationResult = Resources.ModuleStrings.channelValidateTag1;
                             break;
                         case "UnitId":
                             // Guid.Empty means no unit has been chosen.
-                            if (UnitId == Guid.Empty) validationResult = ValidationText.ChannelUnitValidationError;
+                            if (UnitId == Guid.Empty) validationResult = Resources.ModuleStrings.channelValidateUnit1;
                             break;
                         case "NumberOfWords":
                             // Unlike the "Id" case, this case reads Source without a null check,
@@ -1263,7 +1263,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     // skipped.
                                     if (NumberOfWords < 1 | NumberOfWords > 4)
                                     {
-                                        validationResult = ValidationText.ChannelRegisterValidationErrorForModbus;
+                                        validationResult = Resources.ModuleStrings.channelValidateRegisterModbus;
                                         break;
                                     }
                                 }
@@ -1275,7 +1275,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     // A single-bit holding register accepts 1 to 32 as its count.
                                     if (NumberOfWords < 1 | NumberOfWords > 32)
                                     {
-                                        validationResult = ValidationText.ChannelRegisterValidationErrorForModbusSingleBit;
+                                        validationResult = Resources.ModuleStrings.channelValidateRegisterModbusSingleBit;
                                         break;
                                     }
                                 }
@@ -1286,7 +1286,7 @@ namespace DraraLix.DataLayer.DataClasses
                                 {
                                     if (NumberOfWords < 1 | NumberOfWords > 4)
                                     {
-                                        validationResult = ValidationText.ChannelRegisterValidationErrorForModbus;
+                                        validationResult = Resources.ModuleStrings.channelValidateRegisterModbus;
                                         break;
                                     }
                                 }
@@ -1296,7 +1296,7 @@ namespace DraraLix.DataLayer.DataClasses
                             // message is therefore set whatever the register type is.
                             if (Source.SourceType == SourceType.ModbusRtu | Source.SourceType == SourceType.ModbusTcp && RegisterType == RegisterTypes.OpcValue && NumberOfWords != 1)
                             {
-                                validationResult = ValidationText.ChannelRegisterValidationErrorForOpc;
+                                validationResult = Resources.ModuleStrings.channelValidateRegisterOpc;
                             }
                             break;
                         case "IsActive":
@@ -1310,7 +1310,7 @@ namespace DraraLix.DataLayer.DataClasses
                                 {
                                     if (string.IsNullOrEmpty(OpcItemPath))
                                     {
-                                        validationResult = ValidationText.ChannelOPCItemPathValidationError;
+                                        validationResult = Resources.ModuleStrings.channelValidateOpcItemPath;
                                     }
                                 }
                             }

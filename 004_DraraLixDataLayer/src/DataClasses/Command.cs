@@ -168,7 +168,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // Only a negative Id is reported, so the default of zero on a new command
                         // passes.
                         if (Id < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.commandValidateId1;
 
                         break;
 
@@ -176,7 +176,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // A command text made only of whitespace is reported as missing, the same
                         // as null or empty.
                         if (ExecuteCommand.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.commandValidateExecuteCommand1;
 
                         break;
                 }

@@ -5,8 +5,6 @@ using System;
 using System.ComponentModel;
 using DraraLix.DataLayer.Helpers;
 using System.Collections.ObjectModel;
-using DraraLix.DateTimeExtensions;
-using DraraLix.GSF.PQDIF;
 // THIS FILE IS A GENERATED TEMPLATE. IF MODIFICATIONS ARE MADE TO IT, THEY MAY BE OVERWRITTEN BY THE TEMPLATE GENERATION PROCESS.
 
 namespace DraraLix.DataLayer.DataClasses

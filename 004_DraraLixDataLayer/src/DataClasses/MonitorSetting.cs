@@ -3,9 +3,6 @@ using System.Linq.Expressions;
 using System;
 using DraraLix.DataLayer.Helpers;
 using System.Collections.ObjectModel;
-using DraraLix.DataLayer.Helpers.FormatConfig.Numeric;
-using DraraLix.GSF.PQDIF.Physical;
-using DraraLix.GSF.PQDIF;
 // THIS FILE IS A GENERATED TEMPLATE. IF MODIFICATIONS ARE MADE TO IT, THEY MAY BE OVERWRITTEN BY THE TEMPLATE GENERATION PROCESS.
 
 namespace DraraLix.DataLayer.DataClasses

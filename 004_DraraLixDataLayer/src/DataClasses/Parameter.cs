@@ -143,7 +143,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // IsNullOrWhiteSpace is called as an extension on Name, so a name of only
                         // spaces is reported as missing just like an empty one.
                         if (Name.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.parameterValidateName1;
 
                         break;
                 }

@@ -179,14 +179,14 @@ namespace DraraLix.DataLayer.DataClasses
                     case nameof(SourceId):
                         // A negative SourceId counts as missing; zero, the default, is accepted.
                         if (SourceId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesValidateSourceId1;
 
                         break;
 
                     case nameof(ChannelId):
                         // A negative ChannelId counts as missing; zero, the default, is accepted.
                         if (ChannelId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesValidateChannelId1;
 
                         break;
 
@@ -194,7 +194,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // Whitespace-only units are reported as missing, the same as null or
                         // empty.
                         if (Unit.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesValidateUnit1;
 
                         break;
 
@@ -202,7 +202,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // A whitespace-only reading is reported as missing regardless of
                         // DeltaValue.
                         if (Value.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesValidateValue1;
 
                         break;
                 }

@@ -180,21 +180,21 @@ namespace DraraLix.DataLayer.DataClasses
                     case nameof(SourceId):
                         // A negative SourceId is reported as missing; zero, the default, passes.
                         if (SourceId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesHistoryValidateSourceId1;
 
                         break;
 
                     case nameof(ChannelId):
                         // A negative ChannelId is reported as missing; zero, the default, passes.
                         if (ChannelId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesHistoryValidateChannelId1;
 
                         break;
 
                     case nameof(Unit):
                         // A unit of only whitespace is reported as missing, as is null or empty.
                         if (Unit.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesHistoryValidateUnit1;
 
                         break;
 
@@ -202,7 +202,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // A value of only whitespace is reported as missing, so a blank reading
                         // fails even if DeltaValue is filled.
                         if (Value.IsNullOrWhiteSpace())
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recordedValuesHistoryValidateValue1;
 
                         break;
                 }

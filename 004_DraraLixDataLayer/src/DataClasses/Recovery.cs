@@ -180,7 +180,7 @@ namespace DraraLix.DataLayer.DataClasses
                     case nameof(Id):
                         // Guid.Empty is treated as a missing id.
                         if (Id == Guid.Empty)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recoveryValidateId1;
 
                         break;
 
@@ -188,7 +188,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // Only a negative SourceId is flagged; zero, the default for a new
                         // instance, is accepted.
                         if (SourceId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.recoveryValidateSourceId1;
 
                         break;
                 }

@@ -137,14 +137,14 @@ namespace DraraLix.DataLayer.DataClasses
         {
           case nameof(Title):
             if (string.IsNullOrEmpty(Title))
-              result = Resources.BlankNotAllowed;
+              result = Resources.ModuleStrings.reportTitleValidateIsEmpty;
             break;
 
           case nameof(File):
             // A file of 10 bytes or fewer is treated as missing, just like null; for example, 11
             // bytes passes.
             if (File == null || File.Length <= 10)
-              result = Resources.FileRequired;
+              result = Resources.ModuleStrings.reportFileValidateIsEmpty;
             break;
                     default: break;
         }

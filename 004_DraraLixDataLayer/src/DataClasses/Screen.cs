@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Windows.Media.Imaging;
-using DraraLix.DataLayer.MessageBoxes;
-using DraraLix.DataLayer.Utils;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.DataLayer.DataClasses
 {

@@ -31,7 +31,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // Only a negative ScreenPageId is treated as missing; zero passes this
                         // check.
                         if (ScreenPageId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;
                 }

@@ -31,10 +31,10 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case clsCurrentContext.GC_PROPERTY_NAME:
+                    case nameof(ParentScreen):
                         if (this.ParentScreen == null)
                         {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }

@@ -31,7 +31,7 @@ namespace DraraLix.DataLayer.DataClasses
                         // A negative ScreenPageId is the only condition flagged as a missing page;
                         // zero passes.
                         if (ScreenPageId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;
                 }

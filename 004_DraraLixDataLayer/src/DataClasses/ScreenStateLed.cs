@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using DraraLix.DataLayer.MessageBoxes;
-using DraraLix.DataLayer.Utils;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.DataLayer.DataClasses
 {

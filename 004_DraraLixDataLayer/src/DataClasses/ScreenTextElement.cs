@@ -32,9 +32,9 @@ namespace DraraLix.DataLayer.DataClasses
                 {
                     // Only this property is checked; any other column name returns null and leaves
                     // no error entry.
-                    case clsCurrentContext.GC_PROPERTY_NAME:
+                    case nameof(ParentScreen):
                         if (base.ParentScreen == null) {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }

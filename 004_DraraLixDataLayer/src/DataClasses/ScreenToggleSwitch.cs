@@ -91,12 +91,12 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case clsCurrentContext.GC_PROPERTY_NAME:
+                    case nameof(ParentScreen):
                         // A toggle with no parent screen gets the shared error message, which is
                         // also stored in _errors under this column name.
                         if (this.ParentScreen == null)
                         {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }

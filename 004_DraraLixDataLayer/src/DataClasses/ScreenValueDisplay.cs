@@ -30,7 +30,7 @@ namespace DraraLix.DataLayer.DataClasses
                     case nameof(ScreenPage):
                         // A negative ScreenPageId counts as unassigned; zero is accepted.
                         if (ScreenPageId < 0)
-                            msg = DataLayerMessages.RequiredField;
+                            msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;
                 }

@@ -247,21 +247,21 @@ namespace DraraLix.DataLayer.DataClasses
                     case "SelectionGroupId":
                         // A null or empty group id is reported for this column.
                         if (String.IsNullOrEmpty(SelectionGroupId))
-                            error = Resources.SelectionGroupndud;
+                            error = Resources.ModuleStrings.CostCenterSelectionValidateCostCenterId;
                         break;
 
                     case "SourceId":
                         // The SourceId check tests SelectionGroupId, so it reports a missing
                         // source only when the group id is empty.
                         if (String.IsNullOrEmpty(SelectionGroupId))
-                            error = Resources.SourceIsNotSelected;
+                            error = Resources.ModuleStrings.CostCenterSelectionValidateSourceId;
                         break;
 
                     case "ChannelId":
                         // The ChannelId check also tests SelectionGroupId, so its message appears
                         // only when the group id is empty.
                         if (String.IsNullOrEmpty(SelectionGroupId))
-                            error = Resources.ChannelIsNotSelected;
+                            error = Resources.ModuleStrings.CostCenterSelectionValidateChannelId;
                         break;
                 }
 

@@ -166,14 +166,14 @@ namespace DraraLix.DataLayer.DataClasses
                     case "SelectionGroupId":
                         // A null or empty group id produces the selection group message.
                         if (String.IsNullOrEmpty(SelectionGroupId))
-                            error = Resources.SelectionGroupndud;
+                            error = Resources.ModuleStrings.CostCenterSelectionValidateCostCenterId;
                         break;
 
                     case "SourceId":
                         // The SourceId check tests SelectionGroupId rather than SourceId, so a
                         // source id of zero passes while a group id is set.
                         if (String.IsNullOrEmpty(SelectionGroupId))
-                            error = Resources.SourceIsNotSelected;
+                            error = Resources.ModuleStrings.CostCenterSelectionValidateSourceId;
                         break;
 
                 }

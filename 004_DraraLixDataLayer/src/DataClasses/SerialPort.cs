@@ -188,18 +188,18 @@ namespace DraraLix.DataLayer.DataClasses
           // valid.
           case nameof(Id): // Field cannot be EMPTY!
             if (Id == Guid.Empty)
-              result = Resources.IDRequired;
+              result = Resources.ModuleStrings.serialPortIdValidateIsEmpty;
             break;
 
           case nameof(Name): // Field cannot be NULL or EMPTY!
             if (string.IsNullOrEmpty(Name))
-              result = Resources.NameRequired;
+              result = Resources.ModuleStrings.serialPortNameValidateIsEmpty;
             break;
                     // Zero and negative rates are rejected; no upper bound or standard-rate check
                     // is made.
                     case nameof(BaudRate): // Field must be greater than zero!
                         if (BaudRate <= 0)
-                            result = Resources.BaudRateNull;
+                            result = Resources.ModuleStrings.serialPortBaudRateValidateIsEmpty;
                         break;
                 default: break;
         }

@@ -882,24 +882,24 @@ namespace DraraLix.DataLayer.DataClasses
                     case "Id":
                         // Negative Ids are rejected, while zero passes.
                         if (Id < 0)
-                            errorMessage = Properties.Resources.SourceIdIsInvalid;
+                            errorMessage = Resources.ModuleStrings.sourceValidateId1;
                         break;
                     case "TypeValue":
                         // Zero is treated as "no type chosen", so zero must not be used as a real
                         // SourceType value.
                         if (TypeValue == 0)
-                            errorMessage = Properties.Resources.SourceTypeIsNotSelected;
+                            errorMessage = Resources.ModuleStrings.sourceValidateTypeValue1;
                         break;
                     case "Model":
                         // The message here concerns the model, but the condition checks only that
                         // a group is set.
                         if (Group == null)
-                            errorMessage = Properties.Resources.ModelIsRequired;
+                            errorMessage = Resources.ModuleStrings.sourceValidateGroup1;
                         break;
                     case "Tag":
                         if (String.IsNullOrEmpty(Tag))
                         {
-                            errorMessage = Properties.Resources.SourceTagIsNotNull;
+                            errorMessage = Resources.ModuleStrings.sourceValidateTag1;
                         }
                         break;
                     case "IsActive":

@@ -202,10 +202,10 @@ namespace DraraLix.DataLayer.DataClasses
                 switch (columnName)
                 {
                     case nameof(Abbreviation):
-                        if (string.IsNullOrEmpty(Abbreviation)) result = Resources.AbbreviationRequired;                        
+                        if (string.IsNullOrEmpty(Abbreviation)) result = Resources.ModuleStrings.unitAbbreviationValidateIsEmpty;                        
                         break;
                     case nameof(Category):
-                        if (string.IsNullOrEmpty(Category)) result = Resources.CategoryRequired;
+                        if (string.IsNullOrEmpty(Category)) result = Resources.ModuleStrings.unitCategoryValidateIsEmpty;
                         break;
                         // Columns without a rule return null and leave no error behind.
                         default: break;

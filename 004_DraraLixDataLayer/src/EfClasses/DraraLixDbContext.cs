@@ -20,6 +20,7 @@ using DraraLix.DataLayer.Interfaces;
 using DraraLix.Licensing;
 using Action = DraraLix.DataLayer.DataClasses.Action;
 using SerialPort = DraraLix.DataLayer.DataClasses.SerialPort;
+using Container = DraraLix.DataLayer.DataClasses.Container;
 
 namespace DraraLix.DataLayer.EfClasses
 {

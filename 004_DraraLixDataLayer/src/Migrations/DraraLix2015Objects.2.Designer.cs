@@ -29,6 +29,12 @@ namespace DraraLix.DataLayer.Migrations
             };
         }
 
+        public override void Up()
+        {
+            Up_InsertUnitData();
+            Up_UpdateChannelInterval();
+        }
+
         public override void Down()
         {
             Sql(ManifestResourceLoader.GetString2(147448));

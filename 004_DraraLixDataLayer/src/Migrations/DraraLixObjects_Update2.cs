@@ -2,7 +2,6 @@ namespace DraraLix.DataLayer.Migrations
 {
     using System.Data.Entity.Migrations;
     using System.Data.Entity.Migrations.Infrastructure;
-    using Elite.ORM.Entity.Migration;
     
     public sealed class DraraLixObjects_Update2 : DbMigration, IMigrationMetadata
     {
@@ -157,7 +156,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             // MySql gets its own script, Oracle gets no BIC update at all, and MsSql or any
             // unknown provider falls through to the default script.
-            switch (Environment.DbFactory)
+            switch (DraraLix.DataLayer.EfClasses.DraraLixDbContext.DatabaseType)
             {
                 case DraraLix.DataLayer.EfClasses.DatabaseType.MySql:
                     Sql(DraraLix.DataLayer.Helper.SqlUpdateTableHelper.Up_UpdateMasterProviderBic_MySql);

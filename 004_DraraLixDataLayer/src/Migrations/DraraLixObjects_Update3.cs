@@ -30,7 +30,7 @@ namespace DraraLix.DataLayer.Migrations
 
                 // Index DDL is chosen per provider because SQL Server needs bracketed,
                 // schema-qualified names; any other provider creates no index.
-                if (DataContext.DatabaseType == DatabaseType.SQLServer)
+                if (DataContext.DatabaseType == DatabaseType.MsSql)
                 {
                     Sql("CREATE INDEX [IDX_SourceDevice_IPAddress_Port] ON [dbo].[SourceDevice] ([IPAddress], [Port])"); //microsoft sql server
                     Sql("CREATE INDEX [IDX_SourceDevice_IPAddress_Port_MonitorType] ON [dbo].[SourceDevice] ([IPAddress], [Port], [MonitorType])"); //microsoft sql server

@@ -10,6 +10,13 @@ namespace DraraLix.DataLayer.Migrations
     public sealed partial class DraraLixObjects_Version_PM20_1 : DbMigration, IMigrationMetadata
     {
         /// <summary>
+        /// The pieces of this migration hold no Up_* steps to run: only the column sets and Down.
+        /// </summary>
+        public override void Up()
+        {
+        }
+
+        /// <summary>
         /// Undoes the schema step by running its changes in reverse dependency order: foreign keys
         /// first, then indexes, columns and tables, and the primary key last. Any failure is logged
         /// and rethrown, so the migration runner still sees it and can roll back.

@@ -103,7 +103,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.Sql(Support.ManifestResourceLoader.GetString2(7691679), false, null);
                 this.Sql(Support.ManifestResourceLoader.GetString2(7691770), false, null);
-                Support.DataSeeder.eac(this);
+                InsertParameter();
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.bpi(exception, this);
@@ -126,7 +126,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.DropColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7943), null);
                 this.DropColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7924), null);
                 this.Sql(Support.ManifestResourceLoader.GetString2(7691679), false, null);
-                Support.Holder220.fwc(this);
+                DeleteParameter();
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.bpi(exception, this);

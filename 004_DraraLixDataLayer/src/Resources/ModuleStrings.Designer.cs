@@ -526,5 +526,68 @@ namespace DraraLix.DataLayer.Resources {
                 return ResourceManager.GetString("validationFieldError", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Threshold cannot be negative.
+        /// </summary>
+        public static string alarmValidateValueIsNegative {
+            get {
+                return ResourceManager.GetString("alarmValidateValueIsNegative", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OPC item path is required.
+        /// </summary>
+        public static string channelValidateOpcItemPath {
+            get {
+                return ResourceManager.GetString("channelValidateOpcItemPath", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number of words must be between 1 and 4.
+        /// </summary>
+        public static string channelValidateRegisterModbus {
+            get {
+                return ResourceManager.GetString("channelValidateRegisterModbus", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Number of bits must be between 1 and 32.
+        /// </summary>
+        public static string channelValidateRegisterModbusSingleBit {
+            get {
+                return ResourceManager.GetString("channelValidateRegisterModbusSingleBit", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Register type does not fit the source type.
+        /// </summary>
+        public static string channelValidateRegisterOpc {
+            get {
+                return ResourceManager.GetString("channelValidateRegisterOpc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Screen element must have a parent screen.
+        /// </summary>
+        public static string screenElementValidateParentScreen {
+            get {
+                return ResourceManager.GetString("screenElementValidateParentScreen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Screen page is required.
+        /// </summary>
+        public static string screenElementValidateScreenPage {
+            get {
+                return ResourceManager.GetString("screenElementValidateScreenPage", resourceCulture);
+            }
+        }
     }
 }

@@ -1,6 +1,3 @@
-using DraraLix.DataLayer.ExtensionMethods;
-using GSF.PQDIF.Implementation;
-using GSF.PQDIF.Physical;
 using GSF.PQDIF.Logical;
 using GSF.PQDIF;
 using DraraLix.DataLayer.Helpers;
