@@ -324,8 +324,8 @@ namespace DraraLix.DataLayer.DataClasses
                             // Source is checked for null first, so an alarm whose navigation
                             // property is not loaded never reaches GetSourceType.
                             if ((Source != null) &&
-                                (Source.GetSourceType() == SourceType.ModbusTcp ||
-                                Source.GetSourceType() == SourceType.ModbusRtu))
+                                (Source.Type == SourceType.ModbusTcp ||
+                                Source.Type == SourceType.ModbusRtu))
                             {
                                 // This call is made only for ModbusTcp and ModbusRtu sources, and
                                 // its return value is not used.

@@ -1182,9 +1182,9 @@ namespace DraraLix.DataLayer.DataClasses
                 // The source name is added as a prefix only when the tag does not already start
                 // with it. Tag "Pump1" on source "PLC" gives "PLC - Pump1", while "PLC-Pump1"
                 // stays as it is. This throws if Tag or Source is null.
-                return Tag.StartsWith(Source.SourceName) ?
+                return Tag.StartsWith(Source.Tag) ?
                     Tag :
-                    $"{Source.SourceName} - {Tag}";
+                    $"{Source.Tag} - {Tag}";
             }
             catch (Exception ex)
             {
@@ -1225,7 +1225,7 @@ namespace DraraLix.DataLayer.DataClasses
                             // A negative Id fails for every source type. The Modbus checks below
                             // run only when Id is zero or more and a Source is attached.
                             if (Id < 0) validationResult = Resources.ModuleStrings.channelValidateId4;
-                            else if (Source != null && (Source.SourceType == SourceType.ModbusTcp || Source.SourceType == SourceType.ModbusRtu))
+                            else if (Source != null && (Source.Type == SourceType.ModbusTcp || Source.Type == SourceType.ModbusRtu))
                             {
                                 // For Modbus sources the Id must lie between 1 and
                                 // Source.NumberOfUnits. With NumberOfUnits = 4, an Id of 0 or 5
@@ -1234,7 +1234,7 @@ namespace DraraLix.DataLayer.DataClasses
                                 // This check runs after the zero check, so when both apply its
                                 // message replaces the earlier one. If NumberOfUnits is null the
                                 // lifted comparison is false and this check does not fire.
-                                if (Id > Source?.NumberOfUnits) validationResult = Resources.ModuleStrings.channelValidateId3;
+                                if (Id > Source?.NumberOfRegisters) validationResult = Resources.ModuleStrings.channelValidateId3;
                             }
                             break;
                         case "Source":
@@ -1254,7 +1254,7 @@ namespace DraraLix.DataLayer.DataClasses
                             // Unlike the "Id" case, this case reads Source without a null check,
                             // so it needs Source to be set. The non-short-circuit | still
                             // evaluates both comparisons.
-                            if (Source.SourceType == SourceType.ModbusRtu | Source.SourceType == SourceType.ModbusTcp)
+                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.HoldingRegister)
                                 {
@@ -1268,7 +1268,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     }
                                 }
                             }
-                            if (Source.SourceType == SourceType.ModbusRtu | Source.SourceType == SourceType.ModbusTcp)
+                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.HoldingRegisterSingleBit)
                                 {
@@ -1280,7 +1280,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     }
                                 }
                             }
-                            if (Source.SourceType == SourceType.ModbusRtu | Source.SourceType == SourceType.ModbusTcp)
+                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.InputRegister)
                                 {
@@ -1294,7 +1294,7 @@ namespace DraraLix.DataLayer.DataClasses
                             // & binds tighter than |, so this reads ModbusRtu | (ModbusTcp &&
                             // OpcValue && NumberOfWords != 1). For a ModbusRtu source the OPC
                             // message is therefore set whatever the register type is.
-                            if (Source.SourceType == SourceType.ModbusRtu | Source.SourceType == SourceType.ModbusTcp && RegisterType == RegisterTypes.OpcValue && NumberOfWords != 1)
+                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp && RegisterType == RegisterTypes.OpcValue && NumberOfWords != 1)
                             {
                                 validationResult = Resources.ModuleStrings.channelValidateRegisterOpc;
                             }
@@ -1306,7 +1306,7 @@ namespace DraraLix.DataLayer.DataClasses
                             {
                                 // Source is read without a null check here as well, so an active
                                 // channel needs a Source for this check to run.
-                                if (Source.SourceType == SourceType.Opc)
+                                if (Source.Type == SourceType.Opc)
                                 {
                                     if (string.IsNullOrEmpty(OpcItemPath))
                                     {

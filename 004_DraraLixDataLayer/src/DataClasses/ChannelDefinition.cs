@@ -8,7 +8,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Contains the static meta-data for a channel, including its name, quantity measured and phase
     /// </summary>
-    public class ChannelDefinition : BaseDataClass
+    public partial class ChannelDefinition : BaseDataClass
     {
         #region [ Members ]
 

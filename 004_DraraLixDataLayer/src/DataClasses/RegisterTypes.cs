@@ -16,7 +16,9 @@ namespace DraraLix.DataLayer.DataClasses
         /// </summary>
         HoldingRegisterSingleBit = 14,
         SingleHoldingRegister = 24,
-        SingleHoldingRegisterSingleBit = 34
+        SingleHoldingRegisterSingleBit = 34,
+        // An OPC item value; OPC has no Modbus register number.
+        OpcValue = 99
     }
 
     #endregion

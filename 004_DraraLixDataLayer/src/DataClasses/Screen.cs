@@ -51,7 +51,7 @@ namespace DraraLix.DataLayer.DataClasses
         {
             // Decodes the stored bytes again on every read, so each get returns a new BitmapImage
             // instance.
-            get { return (BackgroundImageBytes.ToImage()); }
+            get { return (BitmapImageExtensionMethods.FromBytes(BackgroundImageBytes)); }
             set
             {
                 // Compares against a newly decoded image, so this is a reference comparison.
@@ -60,7 +60,7 @@ namespace DraraLix.DataLayer.DataClasses
 
                 // Setting the bytes already raises BackgroundImage, so this line raises it a
                 // second time.
-                BackgroundImageBytes = value.ToByteArray();
+                BackgroundImageBytes = value.ToBytesAsPng();
                 RaisePropertyChanged(() => BackgroundImage);
             }
         }

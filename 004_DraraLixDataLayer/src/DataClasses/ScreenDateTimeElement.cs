@@ -10,7 +10,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Date/time element: the base min/max rule is replaced, so only source 1 is checked.
     /// </summary>
-    public class ScreenDateTimeElement : ScreenElement
+    public partial class ScreenDateTimeElement : ScreenElement
     {
         // Constructor
         public ScreenDateTimeElement()

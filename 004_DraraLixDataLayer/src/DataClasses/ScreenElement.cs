@@ -622,5 +622,13 @@ namespace DraraLix.DataLayer.DataClasses
                 return ret;
             }
         }
+    
+        /// <summary>
+        /// Writes a change of the element to the debug output.
+        /// </summary>
+        private void Log(string message)
+        {
+            System.Diagnostics.Debug.WriteLine(GetType().Name + message);
+        }
     }
 }

@@ -5,7 +5,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Graph element: only a missing source 1 is reported as an error.
     /// </summary>
-    public class ScreenGraphElement : ScreenElement
+    public partial class ScreenGraphElement : ScreenElement
     {
         // Constructor
         public ScreenGraphElement()

@@ -5,7 +5,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Hot spot element: only a missing source 1 is reported as an error.
     /// </summary>
-    public class ScreenHotSpot : ScreenElement
+    public partial class ScreenHotSpot : ScreenElement
     {
         // Constructor
         public ScreenHotSpot()

@@ -27,10 +27,10 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case nameof(ScreenPage):
+                    case nameof(Screen):
                         // Only a negative ScreenPageId is treated as missing; zero passes this
                         // check.
-                        if (ScreenPageId < 0)
+                        if (ScreenId < 0)
                             msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;

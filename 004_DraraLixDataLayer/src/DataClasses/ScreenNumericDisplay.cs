@@ -1,10 +1,9 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenNumericDisplay : ScreenElement
+    public partial class ScreenNumericDisplay : ScreenElement
     {
         #region Validation
         /// <summary>

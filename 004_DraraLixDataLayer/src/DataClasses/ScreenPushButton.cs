@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenPushButton : ScreenElement
+    public partial class ScreenPushButton : ScreenElement
     {
         #region Constructors
         public ScreenPushButton()
@@ -31,8 +31,8 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case nameof(ParentScreen):
-                        if (this.ParentScreen == null)
+                    case nameof(Screen):
+                        if (this.Screen == null)
                         {
                             functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }

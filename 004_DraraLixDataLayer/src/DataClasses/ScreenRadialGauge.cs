@@ -3,7 +3,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a level indicator that shows the meter reading as a radial moving in a circular arc.
     /// </summary>
-    public class ScreenRadialGauge : ScreenElement
+    public partial class ScreenRadialGauge : ScreenElement
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ScreenRadialGauge"/> class.
@@ -27,10 +27,10 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case nameof(ScreenPage):
+                    case nameof(Screen):
                         // A negative ScreenPageId is the only condition flagged as a missing page;
                         // zero passes.
-                        if (ScreenPageId < 0)
+                        if (ScreenId < 0)
                             msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;

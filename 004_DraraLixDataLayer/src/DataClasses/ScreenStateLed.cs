@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.DataLayer.DataClasses
 {

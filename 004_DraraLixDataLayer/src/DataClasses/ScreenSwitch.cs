@@ -3,7 +3,7 @@ namespace DraraLix.DataLayer.DataClasses {
    /// Switch drawn on a schematic screen; the open or closed state picks which of the two angles is
    /// used.
    /// </summary>
-   public class ScreenSwitch : ScreenElement {
+   public partial class ScreenSwitch : ScreenElement {
 		#region IsOpen property
 
 		private bool _isOpen;
@@ -73,7 +73,7 @@ namespace DraraLix.DataLayer.DataClasses {
 				switch (columnName) {
 					case "Id":
 						if (Id < 0) {
-							result = Error_IdNegative;
+							result = Resources.ModuleStrings.channelValidateId2;
 						}
 						break;
 				}

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenTextElement : ScreenElement
+    public partial class ScreenTextElement : ScreenElement
     {
         #region Constructors
         public ScreenTextElement()
@@ -32,8 +32,8 @@ namespace DraraLix.DataLayer.DataClasses
                 {
                     // Only this property is checked; any other column name returns null and leaves
                     // no error entry.
-                    case nameof(ParentScreen):
-                        if (base.ParentScreen == null) {
+                    case nameof(Screen):
+                        if (base.Screen == null) {
                             functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;

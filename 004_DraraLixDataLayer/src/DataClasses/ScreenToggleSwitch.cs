@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenToggleSwitch : ScreenElement
+    public partial class ScreenToggleSwitch : ScreenElement
     {
 
         #region Constructors
@@ -91,10 +91,10 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case nameof(ParentScreen):
+                    case nameof(Screen):
                         // A toggle with no parent screen gets the shared error message, which is
                         // also stored in _errors under this column name.
-                        if (this.ParentScreen == null)
+                        if (this.Screen == null)
                         {
                             functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }

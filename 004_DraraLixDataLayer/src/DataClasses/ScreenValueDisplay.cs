@@ -3,7 +3,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a value display on the screen.
     /// </summary>
-    public class ScreenValueDisplay : ScreenElement
+    public partial class ScreenValueDisplay : ScreenElement
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ScreenValueDisplay"/> class.
@@ -27,9 +27,9 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case nameof(ScreenPage):
+                    case nameof(Screen):
                         // A negative ScreenPageId counts as unassigned; zero is accepted.
-                        if (ScreenPageId < 0)
+                        if (ScreenId < 0)
                             msg = Resources.ModuleStrings.screenElementValidateScreenPage;
 
                         break;

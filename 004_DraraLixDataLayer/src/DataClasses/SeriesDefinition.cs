@@ -10,7 +10,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// method, linked to a channel definition. Changes are announced through SetProperty in the
     /// same way as in Observation.
     /// </summary>
-    public class SeriesDefinition : BaseDataClass
+    public partial class SeriesDefinition : BaseDataClass
     {
         #region [ Members ]
 

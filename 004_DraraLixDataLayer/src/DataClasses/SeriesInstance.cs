@@ -10,7 +10,7 @@ using System.IO;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class SeriesInstance : BaseDataClass
+    public partial class SeriesInstance : BaseDataClass
     {
         /// <summary>
         /// Creates a new SeriesInstance.

@@ -80,17 +80,17 @@ namespace DraraLix.DataLayer.DataClasses {
 				switch (columnName) {
 					case "Id":
 						if (Id < 0) {
-							result = Error_IdNegative;
+							result = Resources.ModuleStrings.serverStateValidateId1;
 						}
 						break;
 					case "Hostname":
 						if (string.IsNullOrEmpty(Hostname)) {
-							result = Error_HostnameIsEmpty;
+							result = Resources.ModuleStrings.serverStateValidateHostname1;
 						}
 						break;
 					case "State":
 						if (string.IsNullOrEmpty(State)) {
-							result = Error_StateIsEmpty;
+							result = Resources.ModuleStrings.serverStateValidateState1;
 						}
 						break;
 				}

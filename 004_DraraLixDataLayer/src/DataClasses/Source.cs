@@ -323,14 +323,14 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped]
         public virtual System.Windows.Media.Imaging.BitmapImage Icon
         {
-            get { return IconBytes.ToBitmapImage(); }
+            get { return BitmapImageExtensionMethods.FromBytes(IconBytes); }
             set
             {
-                if (IconBytes == value.GetImageBytes())
+                if (IconBytes == value.ToBytesAsPng())
                     return;
                 // GetImageBytes is called again here rather than reused from the comparison above.
                 // Writing through IconBytes raises "IconBytes" before Icon is raised.
-                IconBytes = value.GetImageBytes();
+                IconBytes = value.ToBytesAsPng();
                 RaisePropertyChanged(() => Icon);
             }
         }
@@ -350,12 +350,12 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped]
         public virtual System.Windows.Media.Imaging.BitmapImage Image
         {
-            get { return ImageBytes.ToBitmapImage(); }
+            get { return BitmapImageExtensionMethods.FromBytes(ImageBytes); }
             set
             {
-                if (ImageBytes == value.GetImageBytes())
+                if (ImageBytes == value.ToBytesAsPng())
                     return;
-                ImageBytes = value.GetImageBytes();
+                ImageBytes = value.ToBytesAsPng();
                 RaisePropertyChanged(() => Image);
             }
         }
@@ -912,7 +912,7 @@ namespace DraraLix.DataLayer.DataClasses
                 // call, including columns with no rule, so bound views re-read the overall state
                 // after each check.
                 if (!String.IsNullOrEmpty(errorMessage))
-                    _errors.AddError(columnName, errorMessage);
+                    _errors.Add(columnName, errorMessage);
                 RaisePropertyChanged(() => IsValid);
                 RaisePropertyChanged(() => Error);
                 return errorMessage;

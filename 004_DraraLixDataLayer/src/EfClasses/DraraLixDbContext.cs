@@ -15,6 +15,7 @@ using System.Reflection;
 
 using GSF;
 using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.DataClasses.Mapping;
 using DraraLix.DataLayer.Migrations;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.Licensing;
@@ -331,9 +332,9 @@ namespace DraraLix.DataLayer.EfClasses
 
                 // Any Added channel whose Source is null throws here, because Source is
                 // dereferenced without a check. The match is a case-insensitive substring test on
-                // the source path and name.
+                // the source's model.
                 return ChangeTracker.Entries<Channel>()
-                    .Count(e => e.State == EntityState.Added && e.Entity.Source.SourcePathAndName.ToLower().Contains("PYTHAGORASSCADADB"));
+                    .Count(e => e.State == EntityState.Added && e.Entity.Source.Model.ToUpper().Contains("PYTHAGORASSCADADB"));
                 
             }
         }
@@ -343,8 +344,6 @@ namespace DraraLix.DataLayer.EfClasses
         /// </summary>
         public void SeedTestData()
         {
-            // The second SaveChanges needs the first to have committed unit ...03, because the
-            // serial port refers to it through UnitID.
             Unit testUnit1 = null;
             Unit testUnit2 = null;
             Unit testUnit3 = null;
@@ -357,41 +356,32 @@ namespace DraraLix.DataLayer.EfClasses
             testUnit1 = new Unit();
             // The IDs are fixed, so calling this a second time against the same database tries to
             // insert duplicate keys, and the first SaveChanges fails.
-            testUnit1.ID = Guid.Parse("00000000-0000-0000-0000-000000000001");
-            testUnit1.AdapterName = "LWT_Unit_1";
+            testUnit1.Id = Guid.Parse("00000000-0000-0000-0000-000000000001");
+            testUnit1.Abbreviation = "LWT_Unit_1";
             testUnit1.Description = "LWT_Unit_1";
-            testUnit1.AdapterType = "1";
-            testUnit1.LoadOrder = 1.0;
-            testUnit1.Enabled = true;
-            testUnit1.NodeID = "fe95896f-a1c6-4748-9adb-d4bf5d354532";
-            // ModifiedBy and ModifiedOn do not need to be set here; SaveChanges stamps them when
+            testUnit1.Category = "1";
+            // LastEditor and LastEditDate do not need to be set here; SaveChanges stamps them when
             // the entity has those properties.
-            testUnit1.CreatedOn = DateTime.Now;
+            testUnit1.LastEditDate = DateTime.Now;
             testUnit1Entity.Add(testUnit1);
 
 
             var testUnit2Entity = Units;
             testUnit2 = new Unit();
-            testUnit2.ID = Guid.Parse("00000000-0000-0000-0000-000000000002");
-            testUnit2.AdapterName = "LWT_Unit_2";
+            testUnit2.Id = Guid.Parse("00000000-0000-0000-0000-000000000002");
+            testUnit2.Abbreviation = "LWT_Unit_2";
             testUnit2.Description = "LWT_Unit_2";
-            testUnit2.AdapterType = "2";
-            testUnit2.LoadOrder = 1.0;
-            testUnit2.Enabled = true;
-            testUnit2.NodeID = "fe95896f-a1c6-4748-9adb-d4bf5d354532";
-            testUnit2.CreatedOn = DateTime.Now;
+            testUnit2.Category = "2";
+            testUnit2.LastEditDate = DateTime.Now;
             testUnit2Entity.Add(testUnit2);
 
             var testUnit3Entity = Units;
             testUnit3 = new Unit();
-            testUnit3.ID = Guid.Parse("00000000-0000-0000-0000-000000000003");
-            testUnit3.AdapterName = "LWT_Unit_3";
+            testUnit3.Id = Guid.Parse("00000000-0000-0000-0000-000000000003");
+            testUnit3.Abbreviation = "LWT_Unit_3";
             testUnit3.Description = "LWT_Unit_3";
-            testUnit3.AdapterType = "3";
-            testUnit3.LoadOrder = 1.0;
-            testUnit3.Enabled = true;
-            testUnit3.NodeID = "fe95896f-a1c6-4748-9adb-d4bf5d354532";
-            testUnit3.CreatedOn = DateTime.Now;
+            testUnit3.Category = "3";
+            testUnit3.LastEditDate = DateTime.Now;
             testUnit3Entity.Add(testUnit3);
 
             // The saves go through the overridden SaveChanges, so the test entities must also pass
@@ -403,15 +393,14 @@ namespace DraraLix.DataLayer.EfClasses
             var serialPortEntity = SerialPorts;
 
             testSerialPort1 = new SerialPort();
-            testSerialPort1.UnitID = Guid.Parse("00000000-0000-0000-0000-000000000003");
+            testSerialPort1.Id = Guid.Parse("00000000-0000-0000-0000-000000000001");
             testSerialPort1.Name = "Serial 1";
             // The serial line settings are 19200 baud, 8 data bits, no parity and two stop bits.
             testSerialPort1.BaudRate = 19200;
             testSerialPort1.Parity = Parity.None;
             testSerialPort1.DataBits = 8;
-            testSerialPort1.StopBit = StopBits.Two;
-            testSerialPort1.NodeID = "fe95896f-a1c6-4748-9adb-d4bf5d354532";
-            testSerialPort1.CreatedOn = DateTime.Now;
+            testSerialPort1.StopBits = StopBits.Two;
+            testSerialPort1.LastEditDate = DateTime.Now;
             var testSerialPort2 = serialPortEntity.Add(testSerialPort1);
 
             int saveResults = SaveChanges();
@@ -425,68 +414,52 @@ namespace DraraLix.DataLayer.EfClasses
         {
             #region [ Entity Mappings ]
 
-            // Every entity type needs its mapping registered here to get table and column
-            // configuration. Only some of these mapped types also have a DbSet property above.
-            modelBuilder.Configurations.Add(new Action_Mapping());
-            modelBuilder.Configurations.Add(new ActionLine_Mapping());
-            modelBuilder.Configurations.Add(new Alarm_Mapping());
-            modelBuilder.Configurations.Add(new Channel_Mapping());
-            modelBuilder.Configurations.Add(new ChannelDefinition_Mapping());
-            modelBuilder.Configurations.Add(new ChannelInstance_Mapping());
-            modelBuilder.Configurations.Add(new ChannelSetting_Mapping());
-            modelBuilder.Configurations.Add(new Command_Mapping());
-            modelBuilder.Configurations.Add(new Container_Mapping());
-            modelBuilder.Configurations.Add(new CustomSource_Mapping());
-            modelBuilder.Configurations.Add(new DataSource_Mapping());
-            modelBuilder.Configurations.Add(new Group_Mapping());
-            modelBuilder.Configurations.Add(new Link_Mapping());
-            modelBuilder.Configurations.Add(new LogItem_Mapping());
-            modelBuilder.Configurations.Add(new Parameter_Mapping());
-            modelBuilder.Configurations.Add(new PqdifFile_Mapping());
-            modelBuilder.Configurations.Add(new MonitorSetting_Mapping());
-            modelBuilder.Configurations.Add(new Observation_Mapping());
-            modelBuilder.Configurations.Add(new SeriesDefinition_Mapping());
-            modelBuilder.Configurations.Add(new SeriesInstance_Mapping());
-            modelBuilder.Configurations.Add(new RecordedValue_Mapping());
-            modelBuilder.Configurations.Add(new RecordedValueHistory_Mapping());
-            modelBuilder.Configurations.Add(new Recovery_Mapping());
-            modelBuilder.Configurations.Add(new Report_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Blob_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Calendar_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Cron_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Fired_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Job_Detail_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Lock_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Paused_Trigger_Grp_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Scheduler_State_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Simple_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Simprop_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Sched_Trigger_Mapping());
-            modelBuilder.Configurations.Add(new Screen_Mapping());
-            modelBuilder.Configurations.Add(new ScreenDateTimeElement_Mapping());
-            modelBuilder.Configurations.Add(new ScreenLevelIndicator_Mapping());
-            modelBuilder.Configurations.Add(new ScreenNumericDisplay_Mapping());
-            modelBuilder.Configurations.Add(new ScreenPushButton_Mapping());
-            modelBuilder.Configurations.Add(new ScreenRadialGauge_Mapping());
-            modelBuilder.Configurations.Add(new ScreenStateLed_Mapping());
-            modelBuilder.Configurations.Add(new ScreenSwitch_Mapping());
-            modelBuilder.Configurations.Add(new ScreenTextElement_Mapping());
-            modelBuilder.Configurations.Add(new ScreenToggleSwitch_Mapping());
-            modelBuilder.Configurations.Add(new ScreenValueDisplay_Mapping());
-            modelBuilder.Configurations.Add(new ScreenGraphElement_Mapping());
-            modelBuilder.Configurations.Add(new ScreenHotSpot_Mapping());
-            modelBuilder.Configurations.Add(new ScreenImage_Mapping());
-            modelBuilder.Configurations.Add(new ScreenDeviceElement_Mapping());
+            // The entities that have a mapping get their table and column configuration here;
+            // the others are mapped by EF's conventions from their DbSet.
+            modelBuilder.Configurations.Add(new ChannelMap());
+            modelBuilder.Configurations.Add(new PqdifChannelDefinitionMap());
+            modelBuilder.Configurations.Add(new PqdifChannelInstanceMap());
+            modelBuilder.Configurations.Add(new PqdifChannelSettingMap());
+            modelBuilder.Configurations.Add(new PqdifCustomSourceMap());
+            modelBuilder.Configurations.Add(new PqdifDataSourceMap());
+            modelBuilder.Configurations.Add(new LinkMap());
+            modelBuilder.Configurations.Add(new LogItemMap());
+            modelBuilder.Configurations.Add(new PqdifMonitorSettingMap());
+            modelBuilder.Configurations.Add(new PqdifObservationMap());
+            modelBuilder.Configurations.Add(new PqdifSeriesDefinitionMap());
+            modelBuilder.Configurations.Add(new PqdifSeriesInstanceMap());
+            modelBuilder.Configurations.Add(new RecordedValueMap());
+            modelBuilder.Configurations.Add(new RecordedValuesHistoryMap());
+            modelBuilder.Configurations.Add(new RecoveryMap());
+            modelBuilder.Configurations.Add(new ReportMap());
+            modelBuilder.Configurations.Add(new Sched_Blob_TriggersMap());
+            modelBuilder.Configurations.Add(new Sched_CalendarsMap());
+            modelBuilder.Configurations.Add(new Sched_Cron_TriggersMap());
+            modelBuilder.Configurations.Add(new Sched_Fired_TriggersMap());
+            modelBuilder.Configurations.Add(new Sched_Job_DetailsMap());
+            modelBuilder.Configurations.Add(new Sched_LocksMap());
+            modelBuilder.Configurations.Add(new Sched_Paused_Trigger_GrpsMap());
+            modelBuilder.Configurations.Add(new Sched_Scheduler_StateMap());
+            modelBuilder.Configurations.Add(new Sched_Simple_TriggersMap());
+            modelBuilder.Configurations.Add(new Sched_Simprop_TriggersMap());
+            modelBuilder.Configurations.Add(new Sched_TriggersMap());
+            modelBuilder.Configurations.Add(new ScreenMap());
+            modelBuilder.Configurations.Add(new ScreenDateTimeElementMap());
+            modelBuilder.Configurations.Add(new ScreenNumericDisplayMap());
+            modelBuilder.Configurations.Add(new ScreenPushButtonMap());
+            modelBuilder.Configurations.Add(new ScreenRadialGaugeMap());
+            modelBuilder.Configurations.Add(new ScreenStateLedMap());
+            modelBuilder.Configurations.Add(new ScreenSwitchMap());
+            modelBuilder.Configurations.Add(new ScreenTextElementMap());
+            modelBuilder.Configurations.Add(new ScreenToggleSwitchMap());
+            modelBuilder.Configurations.Add(new ScreenValueDisplayMap());
+            modelBuilder.Configurations.Add(new ScreenGraphElementMap());
+            modelBuilder.Configurations.Add(new ScreenHotSpotMap());
             // The base ScreenElement mapping is registered alongside the mappings of the concrete
             // screen element types.
-            modelBuilder.Configurations.Add(new ScreenElement_Mapping());
-            modelBuilder.Configurations.Add(new SelectionGroup_Mapping());
-            modelBuilder.Configurations.Add(new SelectionGroupChannel_Mapping());
-            modelBuilder.Configurations.Add(new SelectionGroupSource_Mapping());
-            modelBuilder.Configurations.Add(new SerialPort_Mapping());
-            modelBuilder.Configurations.Add(new ServerState_Mapping());
-            modelBuilder.Configurations.Add(new Source_Mapping());
-            modelBuilder.Configurations.Add(new Unit_Mapping());
+            modelBuilder.Configurations.Add(new SelectionGroupMap());
+            modelBuilder.Configurations.Add(new SelectionGroupChannelMap());
+            modelBuilder.Configurations.Add(new UnitMap());
 
             #endregion
         }
@@ -539,15 +512,15 @@ namespace DraraLix.DataLayer.EfClasses
             var entriesWithPossibleDateIssue = ChangeTracker.Entries().Where(e => (e.State == EntityState.Added || e.State == EntityState.Modified || e.State == EntityState.Deleted));
             foreach (var e in entriesWithPossibleDateIssue)
             {
-                // Entry.Property throws when the entity has no ModifiedBy or ModifiedOn property.
+                // Entry.Property throws when the entity has no LastEditor or LastEditDate property.
                 // The empty catch makes that a per-entity skip, so the other entries are still
                 // stamped and the save still runs.
                 try
                 {
                     if (e.State == System.Data.Entity.EntityState.Added || e.State == EntityState.Modified)
                     {
-                        e.Property("ModifiedBy").CurrentValue = UserInfo.CurrentUserID; 
-                        e.Property("ModifiedOn").CurrentValue = DateTime.Now;
+                        e.Property("LastEditor").CurrentValue = UserInfo.CurrentUserID; 
+                        e.Property("LastEditDate").CurrentValue = DateTime.Now;
                     }
 
                 }

@@ -817,12 +817,12 @@ namespace DraraLix.DataLayer.Helpers
                 if (!DeviceImages.Any())
                     return null;
 
-                deviceImage = DeviceImages.FirstOrDefault(i => i.ImageType == "Icon");
+                deviceImage = DeviceImages.FirstOrDefault(i => i.Type == "Icon");
 
                 if (deviceImage == null)
                     return null;
 
-                return deviceImage.FileData;
+                return deviceImage.Image;
             }
         }
 
@@ -839,12 +839,12 @@ namespace DraraLix.DataLayer.Helpers
                 if (!DeviceImages.Any())
                     return null;
 
-                deviceImage = DeviceImages.FirstOrDefault(i => i.ImageType == "Image");
+                deviceImage = DeviceImages.FirstOrDefault(i => i.Type == "Image");
 
                 if (deviceImage == null)
                     return null;
 
-                return deviceImage.FileData;
+                return deviceImage.Image;
             }
         }
 
@@ -901,23 +901,22 @@ namespace DraraLix.DataLayer.Helpers
                         // register of that name, so registers sharing a name but carrying
                         // different tags show only the first tag.
                         m_registerGroups = (from r in Registers
-                                            group r by r.Name
+                                            group r by r.Group
                                                 into groups
-                                            select new RegisterGroup
+                                            select new RegisterGroup(this)
                                             {
-                                                Parent = this,
-                                                Name = groups.First().Name,
+                                                Group = groups.First().Group,
                                                 Tag = groups.First().Tag
                                             }).ToList();
 
                         // Refresh associated registers of every group
                         foreach (RegisterGroup registerGroup in m_registerGroups)
                         {
-                            List<Register> allGroupRegisters = Registers.Where(r => r.Name == registerGroup.Name).ToList();
+                            List<Register> allGroupRegisters = Registers.Where(r => r.Group == registerGroup.Group).ToList();
                             // Counts every register with this name, active or not; e.g. three
                             // registers named alike, one active, give a count of 3.
-                            registerGroup.RegisterCount = Registers.Count(r => r.Name == registerGroup.Name);
-                            List<Register> allActiveRegisters = Registers.Where(r => r.Name == registerGroup.Name && r.IsActive).ToList();
+                            registerGroup.Count = Registers.Count(r => r.Group == registerGroup.Group);
+                            List<Register> allActiveRegisters = Registers.Where(r => r.Group == registerGroup.Group && r.IsSelected).ToList();
 
                             // A group is enabled only when none of its registers are active; a
                             // single active register disables the whole group. allGroupRegisters

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using GSF;
 using GSF.PQDIF.Logical;
 // ReSharper disable UnusedMember.Local
 // ReSharper disable UnusedMember.Global
@@ -796,7 +797,7 @@ namespace DraraLix.DataLayer.Helpers {
                     _channelDefinitioncommand.Parameters["ContainerId"].Value = containerId;
                     _channelDefinitioncommand.Parameters["DataSourceId"].Value = dataSourceId;
                     _channelDefinitioncommand.Parameters["Index"].Value = _channelDefinitionDisplayOrder;
-                    _channelDefinitioncommand.Parameters["ConductorName"].Value = channelDefinition.ConductorName;
+                    _channelDefinitioncommand.Parameters["ConductorName"].Value = channelDefinition.ChannelName;
                     _channelDefinitioncommand.Parameters["QuantityID"].Value = channelDefinition.QuantityID;
                     _channelDefinitioncommand.Parameters["VoltageClassID"].Value = channelDefinition.VoltageClassID;
                     _channelDefinitioncommand.Parameters["Phase"].Value = (int)channelDefinition.Phase;
@@ -805,8 +806,8 @@ namespace DraraLix.DataLayer.Helpers {
                     _channelDefinitioncommand.Parameters["QuantityMeasured"].Value = (int)channelDefinition.QuantityMeasured;
                     _channelDefinitioncommand.Parameters["PhaseDescription"].Value = channelDefinition.PhaseDescription;
                     _channelDefinitioncommand.Parameters["QuantityType"].Value = (int)channelDefinition.QuantityType;
-                    _channelDefinitioncommand.Parameters["CreatedBy"].Value = channelDefinition.CreatedBy;
-                    _channelDefinitioncommand.Parameters["CreatedDate"].Value = channelDefinition.CreatedDate;
+                    _channelDefinitioncommand.Parameters["CreatedBy"].Value = channelDefinition.LastEditor;
+                    _channelDefinitioncommand.Parameters["CreatedDate"].Value = channelDefinition.LastEditDate;
 
                     int iResult = _channelDefinitioncommand.ExecuteNonQuery();
 
@@ -844,21 +845,21 @@ namespace DraraLix.DataLayer.Helpers {
             }
 
             var xChannelDefinition = new DataClasses.ChannelDefinition();
-            xChannelDefinition.PqdifFileGuid = fileGuid;
+            xChannelDefinition.FileId = fileGuid;
             xChannelDefinition.ContainerId = containerId;
             xChannelDefinition.DataSourceId = dataSourceId;
-            xChannelDefinition.DisplayOrder = id;
-            xChannelDefinition.ConductorName = ChannelInstanceName;
+            xChannelDefinition.Id = id;
+            xChannelDefinition.ChannelName = ChannelInstanceName;
             xChannelDefinition.QuantityID = channelDefinition.QuantityID;
             xChannelDefinition.VoltageClassID = channelDefinition.VoltageClassID;
-            xChannelDefinition.Phase = channelDefinition.Phase;
+            xChannelDefinition.Phase = (Phase)channelDefinition.Phase;
             xChannelDefinition.ConfigurationID = channelDefinition.ConfigurationID;
             xChannelDefinition.QuantityMeasuredId = channelDefinition.QuantityMeasuredId;
-            xChannelDefinition.QuantityMeasured = channelDefinition.QuantityMeasured;
+            xChannelDefinition.QuantityMeasured = (QuantityMeasured)channelDefinition.QuantityMeasured;
             xChannelDefinition.PhaseDescription = channelDefinition.PhaseDescription;
             xChannelDefinition.QuantityType = guidQuantityType.Convert(channelDefinition.QuantityTypeID);
-            xChannelDefinition.CreatedBy = "System User";
-            xChannelDefinition.CreatedDate = DateTime.UtcNow;
+            xChannelDefinition.LastEditor = "System User";
+            xChannelDefinition.LastEditDate = DateTime.UtcNow;
 
             return xChannelDefinition;
         }
@@ -866,7 +867,7 @@ namespace DraraLix.DataLayer.Helpers {
         private string BuildChannelName(ChannelDefinition channelDefinition) {
             var str = "";
 
-            switch (channelDefinition.QuantityMeasured) {
+            switch ((QuantityMeasured)channelDefinition.QuantityMeasured) {
                 case QuantityMeasured.Voltage:
                     str = "Voltage";
                     break;
@@ -879,11 +880,11 @@ namespace DraraLix.DataLayer.Helpers {
                 default:
                     // For quantities other than voltage, current and power, the name is the enum
                     // name, a space, then the phase.
-                    str = channelDefinition.QuantityMeasured + " ";
+                    str = (QuantityMeasured)channelDefinition.QuantityMeasured + " ";
                     break;
             }
 
-            return str + channelDefinition.Phase;
+            return str + (Phase)channelDefinition.Phase;
         }
 
         private bool SaveSeriesDefinitions(Guid fileGuid, int containerId, int dataSourceId, int channelDefinitionId, IList<SeriesDefinition> seriesDefinitions) {
@@ -970,32 +971,32 @@ namespace DraraLix.DataLayer.Helpers {
                     _seriesDefinitions.Add(seriesDefinition);
 
                     // Get Nominals.
-                    if (seriesDefinition.PhysicalScalar.HasValue) {
-                        if (seriesDefinition.PhysicalQuantity == QuantityUnit.Volts) {
-                            if (seriesDefinition.PhysicalScalar.GetValueOrDefault() > 0 && seriesDefinition.PhysicalScalar.HasValue) {
-                                if (seriesDefinition.SeriesQuantityCharacteristics == QuantityCharacteristic.Instantaneous && !(_holdNominalVoltage > 0)) {
+                    if (seriesDefinition.SeriesNominalQuantity.HasValue) {
+                        if (seriesDefinition.QuantityUnits == QuantityUnit.Volts) {
+                            if (seriesDefinition.SeriesNominalQuantity.GetValueOrDefault() > 0 && seriesDefinition.SeriesNominalQuantity.HasValue) {
+                                if (seriesDefinition.QuantityCharacteristic == QuantityCharacteristic.Instantaneous && !(_holdNominalVoltage > 0)) {
                                     // An instantaneous voltage scalar is treated as a peak and
                                     // converted to RMS by dividing by √2. For example, 169.7056 /
                                     // 1.41421 ≈ 120.0. It is only taken if no nominal voltage is
                                     // held yet, while an RMS scalar always overwrites it.
-                                    _holdNominalVoltage = seriesDefinition.PhysicalScalar.Value / Math.Sqrt(2d);
-                                } else if (seriesDefinition.SeriesQuantityCharacteristics == QuantityCharacteristic.RMS) {
-                                    _holdNominalVoltage = seriesDefinition.PhysicalScalar.Value;
+                                    _holdNominalVoltage = seriesDefinition.SeriesNominalQuantity.Value / Math.Sqrt(2d);
+                                } else if (seriesDefinition.QuantityCharacteristic == QuantityCharacteristic.RMS) {
+                                    _holdNominalVoltage = seriesDefinition.SeriesNominalQuantity.Value;
                                 }
                             }
                         }
                     }
 
-                    if (seriesDefinition.PhysicalScalar.HasValue) {
-                        if (seriesDefinition.PhysicalQuantity == QuantityUnit.Amps) {
-                            if (seriesDefinition.PhysicalScalar.GetValueOrDefault() > 0 && seriesDefinition.PhysicalScalar.HasValue) {
+                    if (seriesDefinition.SeriesNominalQuantity.HasValue) {
+                        if (seriesDefinition.QuantityUnits == QuantityUnit.Amps) {
+                            if (seriesDefinition.SeriesNominalQuantity.GetValueOrDefault() > 0 && seriesDefinition.SeriesNominalQuantity.HasValue) {
                                 // Current uses the scalar unchanged for both instantaneous and
                                 // RMS, with no √2 scaling. An instantaneous value is only taken
                                 // when no nominal current is held.
-                                if (seriesDefinition.SeriesQuantityCharacteristics == QuantityCharacteristic.Instantaneous && !(_holdNominalCurrent > 0)) {
-                                    _holdNominalCurrent = seriesDefinition.PhysicalScalar.Value;
-                                } else if (seriesDefinition.SeriesQuantityCharacteristics == QuantityCharacteristic.RMS) {
-                                    _holdNominalCurrent = seriesDefinition.PhysicalScalar.Value;
+                                if (seriesDefinition.QuantityCharacteristic == QuantityCharacteristic.Instantaneous && !(_holdNominalCurrent > 0)) {
+                                    _holdNominalCurrent = seriesDefinition.SeriesNominalQuantity.Value;
+                                } else if (seriesDefinition.QuantityCharacteristic == QuantityCharacteristic.RMS) {
+                                    _holdNominalCurrent = seriesDefinition.SeriesNominalQuantity.Value;
                                 }
                             }
                         }
@@ -1006,16 +1007,16 @@ namespace DraraLix.DataLayer.Helpers {
                     _seriesDefinitionCommand.Parameters["DataSourceId"].Value = dataSourceId;
                     _seriesDefinitionCommand.Parameters["ChannelDefinitionId"].Value = channelDefinitionId;
                     _seriesDefinitionCommand.Parameters["Index"].Value = PointerIndex;
-                    _seriesDefinitionCommand.Parameters["DefaultDisplay"].Value = seriesDefinition.DefaultDisplay;
-                    _seriesDefinitionCommand.Parameters["HintGreekPrefix"].Value = seriesDefinition.GreekPrefix;
-                    _seriesDefinitionCommand.Parameters["HintPreferedUnit"].Value = seriesDefinition.HintPreferedUnit;
+                    _seriesDefinitionCommand.Parameters["DefaultDisplay"].Value = seriesDefinition.HintDefaultDisplay;
+                    _seriesDefinitionCommand.Parameters["HintGreekPrefix"].Value = seriesDefinition.HintGreekPrefix;
+                    _seriesDefinitionCommand.Parameters["HintPreferedUnit"].Value = seriesDefinition.HintPreferredUnits;
                     _seriesDefinitionCommand.Parameters["HintDimensionality"].Value = seriesDefinition.HintDimensionality;
                     _seriesDefinitionCommand.Parameters["Offset"].Value = seriesDefinition.Offset;
-                    _seriesDefinitionCommand.Parameters["QuantityCharacteristic"].Value = seriesDefinition.SeriesQuantityCharacteristics;
+                    _seriesDefinitionCommand.Parameters["QuantityCharacteristic"].Value = seriesDefinition.QuantityCharacteristic;
                     _seriesDefinitionCommand.Parameters["Slope"].Value = seriesDefinition.Slope;
                     _seriesDefinitionCommand.Parameters["Multiplier"].Value = seriesDefinition.Multiplier;
-                    _seriesDefinitionCommand.Parameters["PhysicalQuantity"].Value = seriesDefinition.PhysicalQuantity;
-                    _seriesDefinitionCommand.Parameters["PhysicalScalar"].Value = seriesDefinition.PhysicalScalar;
+                    _seriesDefinitionCommand.Parameters["PhysicalQuantity"].Value = seriesDefinition.QuantityUnits;
+                    _seriesDefinitionCommand.Parameters["PhysicalScalar"].Value = seriesDefinition.SeriesNominalQuantity;
                     _seriesDefinitionCommand.Parameters["StorageMethod"].Value = (int)seriesDefinition.StorageMethod;
                     _seriesDefinitionCommand.Parameters["ValueType"].Value = seriesDefinition.ValueType;
                     _seriesDefinitionCommand.Parameters["ValueTypeDescription"].Value = !String.IsNullOrEmpty(seriesDefinition.Label) ? seriesDefinition.Label : seriesDefinition.ValueType.ToString();
@@ -1044,28 +1045,28 @@ namespace DraraLix.DataLayer.Helpers {
 
         private DataClasses.SeriesDefinition BuildSeriesDefinition(Guid fileGuid, int containerId, int dataSourceId, int channelDefinitionId, int id, SeriesDefinition seriesDefinition) {
             var xSeriesDefinition = new DataClasses.SeriesDefinition();
-            xSeriesDefinition.PqdifFileGuid = fileGuid;
+            xSeriesDefinition.FileId = fileGuid;
             xSeriesDefinition.ContainerId = containerId;
             xSeriesDefinition.DataSourceId = dataSourceId;
             xSeriesDefinition.ChannelDefinitionId = channelDefinitionId;
-            xSeriesDefinition.DisplayOrder = id;
-            xSeriesDefinition.DefaultDisplay = (HintDefaultDisplay)seriesDefinition.HintDefaultDisplay;
-            xSeriesDefinition.GreekPrefix = (HintGreekPrefix)seriesDefinition.HintPrimaryUnit;
-            xSeriesDefinition.HintPreferedUnit = (HintPreferredUnit)seriesDefinition.HintPreferredUnit;
+            xSeriesDefinition.Id = id;
+            xSeriesDefinition.HintDefaultDisplay = (HintDefaultDisplay)seriesDefinition.HintDefaultDisplay;
+            xSeriesDefinition.HintGreekPrefix = (HintGreekPrefix)seriesDefinition.HintPrimaryUnit;
+            xSeriesDefinition.HintPreferredUnits = (HintPreferredUnit)seriesDefinition.HintPreferredUnit;
             xSeriesDefinition.HintDimensionality = seriesDefinition.HintDimensionality;
             xSeriesDefinition.Offset = seriesDefinition.Offset;
-            xSeriesDefinition.SeriesQuantityCharacteristics = guidQuantityCharacteristic.Convert(seriesDefinition.QuantityCharacteristic);
+            xSeriesDefinition.QuantityCharacteristic = guidQuantityCharacteristic.Convert(seriesDefinition.QuantityCharacteristic);
             // The scalar is rounded to 4 decimals before it is used for nominals and stored. For
             // example, 169.70563 becomes 169.7056.
-            xSeriesDefinition.PhysicalScalar = Math.Round(seriesDefinition.Scalar, 4);
+            xSeriesDefinition.SeriesNominalQuantity = Math.Round(seriesDefinition.Scalar, 4);
             xSeriesDefinition.Multiplier = (long)seriesDefinition.Multiplier;
-            xSeriesDefinition.PhysicalQuantity = seriesDefinition.PhysicalQuantity;
+            xSeriesDefinition.QuantityUnits = (QuantityUnit)seriesDefinition.PhysicalQuantity;
             xSeriesDefinition.Slope = seriesDefinition.Slope;
-            xSeriesDefinition.StorageMethod = seriesDefinition.StorageMethod;
+            xSeriesDefinition.StorageMethod = (StorageMethod)seriesDefinition.StorageMethod;
             xSeriesDefinition.ValueType = guidSeriesValueType.Convert(seriesDefinition.ValueType);
             xSeriesDefinition.Label = seriesDefinition.Label;
-            xSeriesDefinition.CreatedBy = "System User";
-            xSeriesDefinition.CreatedDate = DateTime.UtcNow;
+            xSeriesDefinition.LastEditor = "System User";
+            xSeriesDefinition.LastEditDate = DateTime.UtcNow;
 
             return xSeriesDefinition;
         }
@@ -1747,9 +1748,9 @@ namespace DraraLix.DataLayer.Helpers {
                         // ValueIndex is the same zero-based position as Index.
                         _seriesInstancecommand.Parameters["ValueIndex"].Value = _xmlSeriesInstanceCounter;
                         _seriesInstancecommand.Parameters["TimeRangeScalar"].Value = xSeriesInstance.TimeRangeScalar;
-                        _seriesInstancecommand.Parameters["NominalMagnitude"].Value = xSeriesInstance.NominalMagnitude;
-                        _seriesInstancecommand.Parameters["InitialValue"].Value = xSeriesInstance.InitialValue;
-                        _seriesInstancecommand.Parameters["PhysicalType"].Value = xSeriesInstance.PhysicalType;
+                        _seriesInstancecommand.Parameters["NominalMagnitude"].Value = xSeriesInstance.SeriesNominalQuantity;
+                        _seriesInstancecommand.Parameters["InitialValue"].Value = xSeriesInstance.SeriesOffset;
+                        _seriesInstancecommand.Parameters["PhysicalType"].Value = xSeriesInstance.SeriesPhysicalType;
                         _seriesInstancecommand.Parameters["Slope"].Value = xSeriesInstance.Slope;
                         _seriesInstancecommand.Parameters["StorageMethod"].Value = xSeriesInstance.StorageMethod;
                         _seriesInstancecommand.Parameters["Duration"].Value = xSeriesInstance.Duration;
@@ -1787,26 +1788,26 @@ namespace DraraLix.DataLayer.Helpers {
             ObservableCollection<DataClasses.SeriesValue> seriesValues = BuildSeriesValues(fileGuid, containerId, dataSourceId, observationId, channelInstanceId, id, channelDefinitionIndex, seriesInstance, ref observationStart, ref observationEnd, ref voltageMin, ref voltageMax);
 
             DataClasses.SeriesInstance xSeriesInstance = new DataClasses.SeriesInstance();
-            xSeriesInstance.PqdifFileGuid = fileGuid;
+            xSeriesInstance.FileId = fileGuid;
             xSeriesInstance.ContainerId = containerId;
             xSeriesInstance.DataSourceId = dataSourceId;
             xSeriesInstance.ObservationId = observationId;
             xSeriesInstance.ChannelInstanceId = channelInstanceId;
-            xSeriesInstance.DisplayOrder = id;
-            xSeriesInstance.ChannelDisplayOrder = channelDefinitionIndex;
+            xSeriesInstance.Id = id;
+            xSeriesInstance.ChannelDefinitionId = channelDefinitionIndex;
             xSeriesInstance.ValueIndex = id;
             xSeriesInstance.TimeRangeScalar = seriesInstance.TimeScale;
-            xSeriesInstance.InitialValue = (Math.Abs(seriesInstance.SampleStart) > 0.00001)
+            xSeriesInstance.SeriesOffset = (Math.Abs(seriesInstance.SampleStart) > 0.00001)
                 ? seriesInstance.SampleStart.ToString()
                 : "0";
-            xSeriesInstance.PhysicalType = (PhysicalType)seriesInstance.SampleType;
+            xSeriesInstance.SeriesPhysicalType = (PhysicalType)seriesInstance.SampleType;
             // A missing series scale is stored as 1, so a scaled value equals the raw value.
-            xSeriesInstance.NominalMagnitude = seriesInstance.SeriesScale != null ? seriesInstance.Scale : 1d;
-            xSeriesInstance.StorageMethod = seriesInstance.StorageMethod;
+            xSeriesInstance.SeriesNominalQuantity = seriesInstance.SeriesScale != null ? seriesInstance.Scale : 1d;
+            xSeriesInstance.StorageMethod = (StorageMethod)seriesInstance.StorageMethod;
             xSeriesInstance.Duration = seriesInstance.Samples;
             xSeriesInstance.SeriesValues = seriesValues;
-            xSeriesInstance.CreatedBy = "System User";
-            xSeriesInstance.CreatedDate = DateTime.UtcNow;
+            xSeriesInstance.LastEditor = "System User";
+            xSeriesInstance.LastEditDate = DateTime.UtcNow;
 
             return xSeriesInstance;
         }
@@ -1821,15 +1822,15 @@ namespace DraraLix.DataLayer.Helpers {
             foreach (object timeItem in seriesInstance.DataBuffer) {
                 // Both lookups run for every sample. They match the channel by its zero-based
                 // position and the series by its position within that channel.
-                DataClasses.ChannelDefinition channel = _channelDefinitions.FirstOrDefault(x => x.PqdifFileGuid == fileGuid &&
+                DataClasses.ChannelDefinition channel = _channelDefinitions.FirstOrDefault(x => x.FileId == fileGuid &&
                                                                                                x.ContainerId == containerId &&
                                                                                                x.DataSourceId == dataSourceId &&
-                                                                                               x.DisplayOrder == channelDefinitionIndex);
-                DataClasses.SeriesDefinition seriesDef = _seriesDefinitions.FirstOrDefault(x => x.PqdifFileGuid == fileGuid &&
+                                                                                               x.Id == channelDefinitionIndex);
+                DataClasses.SeriesDefinition seriesDef = _seriesDefinitions.FirstOrDefault(x => x.FileId == fileGuid &&
                                                                                                x.ContainerId == containerId &&
                                                                                                x.DataSourceId == dataSourceId &&
                                                                                                x.ChannelDefinitionId == channelDefinitionIndex &&
-                                                                                               x.DisplayOrder == id);
+                                                                                               x.Id == id);
 
                 double thisCycleTime = 0;
 
@@ -1853,8 +1854,8 @@ namespace DraraLix.DataLayer.Helpers {
                             if (seriesDef.ValueType == SeriesValueType.Value ||
                                 seriesDef.ValueType == SeriesValueType.Minimum ||
                                 seriesDef.ValueType == SeriesValueType.Maximum) {
-                                if (seriesDef.PhysicalQuantity == QuantityUnit.Volts) {
-                                    if (seriesDef.SeriesQuantityCharacteristics == QuantityCharacteristic.RMS) {
+                                if (seriesDef.QuantityUnits == QuantityUnit.Volts) {
+                                    if (seriesDef.QuantityCharacteristic == QuantityCharacteristic.RMS) {
                                         if (thisCycleTime < voltageMin) {
                                             voltageMin = thisCycleTime;
                                         }
@@ -1870,14 +1871,14 @@ namespace DraraLix.DataLayer.Helpers {
                 }
 
                 var xSeriesValue = new DataClasses.SeriesValue();
-                xSeriesValue.PqdifFileGuid = fileGuid;
+                xSeriesValue.FileId = fileGuid;
                 xSeriesValue.ContainerId = containerId;
                 xSeriesValue.DataSourceId = dataSourceId;
                 xSeriesValue.ObservationId = observationId;
                 xSeriesValue.ChannelInstanceId = channelInstanceId;
                 xSeriesValue.SeriesInstanceId = id;
-                xSeriesValue.DisplayOrder = indexAmount;
-                xSeriesValue.DateTime = GetTimestampForSeriesValue(fileGuid, containerId, dataSourceId, observationId, channelDefinitionIndex, channelInstanceId, id, indexAmount, thisCycleTime, ref observationStart, ref observationEnd);
+                xSeriesValue.Id = indexAmount;
+                xSeriesValue.Timestamp = GetTimestampForSeriesValue(fileGuid, containerId, dataSourceId, observationId, channelDefinitionIndex, channelInstanceId, id, indexAmount, thisCycleTime, ref observationStart, ref observationEnd);
                 xSeriesValue.Value = thisCycleTime.ToString();
 
                 seriesValues.Add(xSeriesValue);
@@ -1891,7 +1892,7 @@ namespace DraraLix.DataLayer.Helpers {
         private DateTime GetTimestampForSeriesValue(Guid fileGuid, int containerId, int dataSourceId, int observationId, int channelDefinitionIndex, int channelInstanceId, int seriesInstanceId, int index, double value, ref DateTime observationStart, ref DateTime observationEnd) {
             DateTime result = default(DateTime);
 
-            DataClasses.SeriesDefinition seriesDef = _seriesDefinitions.FirstOrDefault(s => s.PqdifFileGuid == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ChannelDefinitionId == channelDefinitionIndex && s.DisplayOrder == seriesInstanceId);
+            DataClasses.SeriesDefinition seriesDef = _seriesDefinitions.FirstOrDefault(s => s.FileId == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ChannelDefinitionId == channelDefinitionIndex && s.Id == seriesInstanceId);
 
             if (seriesDef != null) {
                 if (seriesDef.ValueType == SeriesValueType.Time) {
@@ -1911,14 +1912,14 @@ namespace DraraLix.DataLayer.Helpers {
             // This is the fallback for a series that is not itself a time series. It looks up the
             // channel's first series definition, and if that one is a time series, it reads the
             // value at the same position in its already built series instance.
-            DataClasses.SeriesDefinition seriesDefinition = _seriesDefinitions.FirstOrDefault(s => s.PqdifFileGuid == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ChannelDefinitionId == channelDefinitionIndex);
+            DataClasses.SeriesDefinition seriesDefinition = _seriesDefinitions.FirstOrDefault(s => s.FileId == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ChannelDefinitionId == channelDefinitionIndex);
 
             if (seriesDefinition != null) {
                 if (seriesDefinition.ValueType == SeriesValueType.Time) {
                     // This search works only if the time series instance was built and added to
                     // _seriesInstances before this one. It relies on the series order within the
                     // channel instance and on the list being reset for each observation.
-                    DataClasses.SeriesInstance seriesInstance = _seriesInstances.FirstOrDefault(s => s.PqdifFileGuid == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ObservationId == observationId && s.ChannelInstanceId == channelInstanceId && s.DisplayOrder == seriesDefinition.DisplayOrder);
+                    DataClasses.SeriesInstance seriesInstance = _seriesInstances.FirstOrDefault(s => s.FileId == fileGuid && s.ContainerId == containerId && s.DataSourceId == dataSourceId && s.ObservationId == observationId && s.ChannelInstanceId == channelInstanceId && s.Id == seriesDefinition.Id);
 
                     if (seriesInstance != null) {
                         // If the time series has no values, every sample of this series gets the
@@ -1934,9 +1935,9 @@ namespace DraraLix.DataLayer.Helpers {
                             index = seriesInstance.SeriesValues.Count - 1;
                         }
 
-                        double initialValue = System.Convert.ToDouble(seriesInstance.InitialValue);
+                        double initialValue = System.Convert.ToDouble(seriesInstance.SeriesOffset);
 
-                        switch (seriesDefinition.PhysicalQuantity) {
+                        switch (seriesDefinition.QuantityUnits) {
                             case QuantityUnit.Seconds: {
                                     // The relative seconds are offset by the time series
                                     // InitialValue. For example, 0.25 + 1.0 gives 1.25 s, which is

@@ -29,6 +29,15 @@ namespace DraraLix.DataLayer.Helpers
 
         }
 
+        /// <summary>
+        /// The measurement's name: the device tag, characteristic and type joined by dots.
+        /// </summary>
+        public string MeasurementName { get; set; }
+
+        public string MeasurementCharacteristic { get; set; }
+
+        public string MeasurementType { get; set; }
+
         public string Tag
         {
             get { return _tag; }

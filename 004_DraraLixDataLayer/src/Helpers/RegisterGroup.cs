@@ -26,6 +26,13 @@ namespace DraraLix.DataLayer.Helpers
             this.PropertyChanged += RegisterGroup_PropertyChanged;
         }
 
+        public string Tag { get; set; }
+
+        /// <summary>
+        /// True when none of the group's registers is active yet, so the group can be taken.
+        /// </summary>
+        public bool EnableGroup { get; set; }
+
         public string Group
         {
             get { return _group; }
@@ -66,7 +73,7 @@ namespace DraraLix.DataLayer.Helpers
             {
                 // A register with a null Group makes this comparison throw; matching is exact and
                 // case-sensitive.
-                foreach (Register r in _parent.GetAllMeasurements().Where(r => r.Group.Equals(this.Group)))
+                foreach (Register r in _parent.Registers.Where(r => r.Group.Equals(this.Group)))
                 {
                     r.IsSelected = this.IsSelected;
                     r.Interval = this.Interval;
@@ -76,7 +83,7 @@ namespace DraraLix.DataLayer.Helpers
             // An interval change alone leaves each register's selection as it is.
             if (e.PropertyName.Equals(nameof(Interval)))
             {
-                foreach (Register r in _parent.GetAllMeasurements().Where(r => r.Group.Equals(this.Group)))
+                foreach (Register r in _parent.Registers.Where(r => r.Group.Equals(this.Group)))
                 {
                     r.Interval = this.Interval;
                 }

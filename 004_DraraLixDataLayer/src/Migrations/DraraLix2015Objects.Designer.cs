@@ -7,5 +7,6 @@ using System.Resources;
 namespace DraraLix.DataLayer.Migrations {
     public sealed partial class DraraLix2015Objects : DbMigration, IMigrationMetadata {
         private readonly ResourceManager Resources = new ResourceManager(typeof(DraraLix2015Objects));
+        private static System.Func<ColumnBuilder, ColumnModel> columnFactory;
     }
 }

@@ -98,6 +98,41 @@ namespace DraraLix.Licensing
             set { continueProgram_cspx = value; }
         }
 
+        #region "Licensed features"
+        // The features and point count travel in the licence's user data; a licence that the
+        // licence service has not validated carries none, so every feature reads as absent.
+        public int NumberOfPoints { get { return UserDataNumber("NumberOfPoints"); } }
+        public int NumberOfDevelopers { get { return UserDataNumber("NumberOfDevelopers"); } }
+        public int NumberOfPowerquality { get { return UserDataNumber("NumberOfPowerquality"); } }
+        public int NumberOfReportGeneration { get { return UserDataNumber("NumberOfReportGeneration"); } }
+        public bool AdvancedCalculations { get { return UserDataFlag("AdvancedCalculations"); } }
+        public bool FaultLocationTool { get { return UserDataFlag("FaultLocationTool"); } }
+        public bool FullDbSupport { get { return UserDataFlag("FullDbSupport"); } }
+        public bool Perpetual { get { return UserDataFlag("Perpetual"); } }
+        public bool PresentationOutput { get { return UserDataFlag("PresentationOutput"); } }
+        public bool WebLink { get { return UserDataFlag("WebLink"); } }
+
+        private string UserDataValue(string key)
+        {
+            if (License.Status != LicenseStatus.Valid || !License.HasUserData)
+                return null;
+            Hashtable userData = License.ParseUserData("=");
+            return userData.ContainsKey(key) ? Convert.ToString(userData[key]) : null;
+        }
+
+        private int UserDataNumber(string key)
+        {
+            int value;
+            return int.TryParse(UserDataValue(key), out value) ? value : 0;
+        }
+
+        private bool UserDataFlag(string key)
+        {
+            bool value;
+            return bool.TryParse(UserDataValue(key), out value) && value;
+        }
+        #endregion
+
         public void ShowLicenseInfo(bool Startup)
         {
             frmLicenseInfo fl = null;
