@@ -1,0 +1,99 @@
+using System;
+using System.Data.Entity.Migrations.Model;
+using System.Data.Entity.Migrations.Sql;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.DataLayer.Helpers;
+using DraraLix.DataLayer.Resources;
+using DraraLix.Licensing;
+using Xunit;
+
+namespace DraraLix.Tests.DataLayer
+{
+    public class DataLayerTests
+    {
+        private static string GenerateMySql(MigrationOperation operation)
+        {
+            // EF's entry point, as a migration run reaches the generator.
+            MigrationSqlGenerator generator = new MySqlGenerator();
+            return generator.Generate(new[] { operation }, "5.7").Single().Sql;
+        }
+
+        private static string Identifier(string sql, string prefix)
+        {
+            return Regex.Match(sql, "`(" + prefix + "[^`]*)`").Groups[1].Value;
+        }
+
+        [Fact]
+        public void MySqlGenerator_ShortensAnIndexNameOver64Characters()
+        {
+            CreateIndexOperation index = new CreateIndexOperation { Table = "dbo.RecordedValuesHistory", Name = "IX_" + new string('C', 70) };
+            index.Columns.Add("SourceId");
+
+            string sql = GenerateMySql(index);
+
+            string name = Identifier(sql, "IX_");
+            Assert.Equal(64, name.Length);
+            Assert.StartsWith("IX_dbo.RecordedValuesHistory_", name);
+            Assert.StartsWith("CREATE INDEX `IX_dbo.RecordedValuesHistory_", sql);
+            Assert.EndsWith("ON `RecordedValuesHistory` (`SourceId`)", sql);
+        }
+
+        [Fact]
+        public void MySqlGenerator_ShortensAForeignKeyNameOver64CharactersAndKeepsShortOnes()
+        {
+            AddForeignKeyOperation key = new AddForeignKeyOperation { DependentTable = "dbo.SelectionGroupChannels", PrincipalTable = "dbo.SelectionGroups", Name = "FK_" + new string('k', 62) };
+            key.DependentColumns.Add("SelectionGroupId");
+            key.PrincipalColumns.Add("Id");
+
+            string name = Identifier(GenerateMySql(key), "FK_");
+            Assert.Equal(64, name.Length);
+            Assert.StartsWith("FK_dbo.SelectionGroupChannels_dbo.SelectionGroups_", name);
+
+            key.Name = "FK_Short";
+            Assert.Equal("FK_Short", Identifier(GenerateMySql(key), "FK_"));
+        }
+
+        [Fact]
+        public void Unit_RequiresAnAbbreviationUntilOneIsSet()
+        {
+            Unit unit = new Unit { Category = "Energy" };
+
+            Assert.Equal(ModuleStrings.unitAbbreviationValidateIsEmpty, unit["Abbreviation"]);
+            Assert.Equal("Abbreviation is required", unit["Abbreviation"]);
+            Assert.False(unit.IsValid);
+            Assert.Equal("Abbreviation is required", unit.Error);
+
+            unit.Abbreviation = "kWh";
+            Assert.Null(unit["Abbreviation"]);
+            Assert.True(unit.IsValid);
+            Assert.Null(unit.Error);
+            // Columns without a rule, like navigation properties, report no error: SaveChanges asks every one.
+            Assert.Null(unit["Channels"]);
+        }
+
+        [Fact]
+        public void GuidEquipmentType_LooksUpBothWays()
+        {
+            Guid dranetz = new Guid("{AA66B897-2DC6-4845-9EF7-7305C4DD8616}");
+            GuidEquipmentType table = new GuidEquipmentType();
+
+            Assert.Equal(EquipmentType.Dranetz_656, table.Convert(dranetz));
+            Assert.Equal(dranetz, table.Convert(EquipmentType.Dranetz_656));
+            Assert.Equal(EquipmentType.None, table.Convert(Guid.NewGuid()));
+            Assert.Equal(dranetz, new GuidEquipmentType(EquipmentType.Dranetz_656).Guid);
+            Assert.Equal(EquipmentType.Dranetz_656, new GuidEquipmentType(dranetz).Type);
+        }
+
+        [Fact]
+        public void LicenseValidator_ListsNoFeaturesForALicenceTheServiceRefused()
+        {
+            ProductLicense license = new ProductLicense();
+
+            Assert.Equal(0, license.NumberOfPoints);
+            Assert.Contains("Advanced Calculations: False", LicenseValidator.GetFeaturesList(license));
+        }
+    }
+}
