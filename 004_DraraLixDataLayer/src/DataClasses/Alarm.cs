@@ -318,14 +318,14 @@ namespace DraraLix.DataLayer.DataClasses
                         // A negative result from Bit.BitwiseDecoding is reported as a negative
                         // threshold and skips the Modbus branch.
                         if (Bit.BitwiseDecoding(this) < 0)
-                            error = Resources.ThresholdCannotBeNegative;
+                            error = Resources.ModuleStrings.alarmValidateValueIsNegative;
                         else
                         {
                             // Source is checked for null first, so an alarm whose navigation
                             // property is not loaded never reaches GetSourceType.
                             if ((Source != null) &&
-                                (Source.GetSourceType() == SourceType.ModbusTcp ||
-                                Source.GetSourceType() == SourceType.ModbusRtu))
+                                (Source.Type == SourceType.ModbusTcp ||
+                                Source.Type == SourceType.ModbusRtu))
                             {
                                 // This call is made only for ModbusTcp and ModbusRtu sources, and
                                 // its return value is not used.

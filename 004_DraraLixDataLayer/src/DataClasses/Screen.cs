@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Windows.Media.Imaging;
-using DraraLix.DataLayer.MessageBoxes;
-using DraraLix.DataLayer.Utils;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.DataLayer.DataClasses
 {
@@ -52,7 +51,7 @@ namespace DraraLix.DataLayer.DataClasses
         {
             // Decodes the stored bytes again on every read, so each get returns a new BitmapImage
             // instance.
-            get { return (BackgroundImageBytes.ToImage()); }
+            get { return (BitmapImageExtensionMethods.FromBytes(BackgroundImageBytes)); }
             set
             {
                 // Compares against a newly decoded image, so this is a reference comparison.
@@ -61,7 +60,7 @@ namespace DraraLix.DataLayer.DataClasses
 
                 // Setting the bytes already raises BackgroundImage, so this line raises it a
                 // second time.
-                BackgroundImageBytes = value.ToByteArray();
+                BackgroundImageBytes = value.ToBytesAsPng();
                 RaisePropertyChanged(() => BackgroundImage);
             }
         }

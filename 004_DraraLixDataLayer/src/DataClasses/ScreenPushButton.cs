@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenPushButton : ScreenElement
+    public partial class ScreenPushButton : ScreenElement
     {
         #region Constructors
         public ScreenPushButton()
@@ -31,10 +31,10 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case clsCurrentContext.GC_PROPERTY_NAME:
-                        if (this.ParentScreen == null)
+                    case nameof(Screen):
+                        if (this.Screen == null)
                         {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }

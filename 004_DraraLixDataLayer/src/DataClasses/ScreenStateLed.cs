@@ -1,7 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using DraraLix.DataLayer.MessageBoxes;
-using DraraLix.DataLayer.Utils;
 
 namespace DraraLix.DataLayer.DataClasses
 {

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenTextElement : ScreenElement
+    public partial class ScreenTextElement : ScreenElement
     {
         #region Constructors
         public ScreenTextElement()
@@ -32,9 +32,9 @@ namespace DraraLix.DataLayer.DataClasses
                 {
                     // Only this property is checked; any other column name returns null and leaves
                     // no error entry.
-                    case clsCurrentContext.GC_PROPERTY_NAME:
-                        if (base.ParentScreen == null) {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                    case nameof(Screen):
+                        if (base.Screen == null) {
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }

@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class ScreenToggleSwitch : ScreenElement
+    public partial class ScreenToggleSwitch : ScreenElement
     {
 
         #region Constructors
@@ -91,12 +91,12 @@ namespace DraraLix.DataLayer.DataClasses
 
                 switch (columnName)
                 {
-                    case clsCurrentContext.GC_PROPERTY_NAME:
+                    case nameof(Screen):
                         // A toggle with no parent screen gets the shared error message, which is
                         // also stored in _errors under this column name.
-                        if (this.ParentScreen == null)
+                        if (this.Screen == null)
                         {
-                            functionReturnValue = clsResources.ErrorMessages.SCREEN_ELEMENT_MUST_HAVE_A_PARENT_SCREEN;
+                            functionReturnValue = Resources.ModuleStrings.screenElementValidateParentScreen;
                         }
                         break;
                 }
