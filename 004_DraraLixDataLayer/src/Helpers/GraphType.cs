@@ -7,6 +7,7 @@ namespace DraraLix.DataLayer.Helpers
         Line = 2,
         Scatter = 3,
         Spline = 4,
-        StepLine = 5
+        StepLine = 5,
+        Area = 6
     }
 }

@@ -74,9 +74,9 @@ namespace DraraLix.Common.BaseClasses
                 // message twice publishes only once.
                 if (SetProperty(ref _error, value) == false)
                     return;
-                // Every distinct message, including null when cleared, goes to RaiseErrorException
+                // Every distinct message, including null when cleared, goes to RaiseErrorMessage
                 // subscribers.
-                _ag.GetEvent<RaiseErrorException>().Publish(_error);
+                _ag.GetEvent<RaiseErrorMessage>().Publish(new Messages.ErrorMessage { Message = _error });
             }
         }
         public bool IsBusy
@@ -122,6 +122,49 @@ namespace DraraLix.Common.BaseClasses
             // The continuation sets IsBusy from a pool thread, so PropertyChanged for it is raised
             // off the UI thread.
             var task = System.Threading.Tasks.Task.Factory.StartNew(action).ContinueWith(s => { IsBusy = false; });
+        }
+
+        protected void RunInBackground(Action action)
+        {
+            ExecuteBackgroundProcess(action);
+        }
+
+        /// <summary>
+        /// Set by the view models while they wait for a dialog or a load to finish.
+        /// </summary>
+        public bool IsWaiting
+        {
+            get { return _isWaiting; }
+            set { SetProperty(ref _isWaiting, value); }
+        }
+        private bool _isWaiting;
+
+        /// <summary>
+        /// The application's dispatcher, or null when no WPF application runs (tests, designer).
+        /// </summary>
+        protected System.Windows.Threading.Dispatcher Dispatcher
+        {
+            get { return System.Windows.Application.Current == null ? null : System.Windows.Application.Current.Dispatcher; }
+        }
+
+        /// <summary>
+        /// Runs the action on the UI thread and waits for it; without a dispatcher it runs here.
+        /// </summary>
+        protected void InvokeOnUIThread(Action action)
+        {
+            var dispatcher = Dispatcher;
+            if (dispatcher == null || dispatcher.CheckAccess()) action();
+            else dispatcher.Invoke(action);
+        }
+
+        /// <summary>
+        /// Queues the action on the UI thread and returns at once; without a dispatcher it runs here.
+        /// </summary>
+        protected void BeginInvokeOnUiThread(Action action)
+        {
+            var dispatcher = Dispatcher;
+            if (dispatcher == null) action();
+            else dispatcher.BeginInvoke(action);
         }
     }
 }

@@ -66,31 +66,31 @@ namespace DraraLix.Common.Classes
         /// </summary>
         public EvenHarmonics()
         {
-            Marker277.cqm(this, new Harmonic());
-            Marker298.cso(this, new Harmonic());
-            Marker367.czw(this, new Harmonic());
-            Marker401.ddk(this, new Harmonic());
-            Marker291.crw(this, new Harmonic());
-            Marker374.dao(this, new Harmonic());
-            Marker339.cxa(this, new Harmonic());
-            Marker421.dfi(this, new Harmonic());
-            Marker428.dgc(this, new Harmonic());
-            QuartzHolder.dic(this, new Harmonic());
-            ElmHolder.fuk(this, new Harmonic());
-            SpireHolder.grz(this, new Harmonic());
-            LumenHolder.fzs(this, new Harmonic());
-            Marker305.ctg(this, new Harmonic());
-            DeltaHolder.dgu(this, new Harmonic());
-            Marker415.des(this, new Harmonic());
-            Marker388.dcc(this, new Harmonic());
-            Marker336.cwq(this, new Harmonic());
-            Marker412.dek(this, new Harmonic());
-            NookHolder.gmx(this, new Harmonic());
-            Marker288.cro(this, new Harmonic());
-            Marker364.czo(this, new Harmonic());
-            Marker398.ddc(this, new Harmonic());
-            Marker315.cuk(this, new Harmonic());
-            Marker322.cvg(this, new Harmonic());
+            this.harmonic2 = new Harmonic();
+            this.harmonic4 = new Harmonic();
+            this.harmonic6 = new Harmonic();
+            this.harmonic8 = new Harmonic();
+            this.harmonic10 = new Harmonic();
+            this.harmonic12 = new Harmonic();
+            this.harmonic14 = new Harmonic();
+            this.harmonic16 = new Harmonic();
+            this.harmonic18 = new Harmonic();
+            this.harmonic20 = new Harmonic();
+            this.harmonic22 = new Harmonic();
+            this.harmonic24 = new Harmonic();
+            this.harmonic26 = new Harmonic();
+            this.harmonic28 = new Harmonic();
+            this.harmonic30 = new Harmonic();
+            this.harmonic32 = new Harmonic();
+            this.harmonic34 = new Harmonic();
+            this.harmonic36 = new Harmonic();
+            this.harmonic38 = new Harmonic();
+            this.harmonic40 = new Harmonic();
+            this.harmonic42 = new Harmonic();
+            this.harmonic44 = new Harmonic();
+            this.harmonic46 = new Harmonic();
+            this.harmonic48 = new Harmonic();
+            this.harmonic50 = new Harmonic();
         }
 
         /// <summary>

@@ -24,8 +24,8 @@ namespace DraraLix.Common.Classes
         /// </summary>
         public TimestampValuePair(System.DateTime timestamp, double value)
         {
-            Marker325.cvo(this, timestamp);
-            SableHolder.gfb(this, value);
+            this.timestamp = timestamp;
+            this.value = value;
         }
 
         public DateTime Timestamp
@@ -110,10 +110,10 @@ namespace DraraLix.Common.Classes
         /// </summary>
         public TimestampWithThreeValues(System.DateTime timestamp, double value1, double value2, double value3)
         {
-            WillowHolder.foy(this, timestamp);
-            Marker346.cxs(this, value1);
-            Marker381.dbg(this, value2);
-            JuniperHolder.dhk(this, value3);
+            this.timestamp = timestamp;
+            this.value1 = value1;
+            this.value2 = value2;
+            this.value3 = value3;
         }
 
         public DateTime Timestamp
@@ -252,10 +252,10 @@ namespace DraraLix.Common.Classes
         /// </summary>
         public KeyWithThreeValues(double key, double value1, double value2, double value3)
         {
-            Marker394.dcs(this, key);
-            Marker311.cty(this, value1);
-            Marker318.cuu(this, value2);
-            Marker353.cym(this, value3);
+            this.key = key;
+            this.value1 = value1;
+            this.value2 = value2;
+            this.value3 = value3;
         }
 
         public double Key

@@ -52,6 +52,11 @@ namespace DraraLix.Common.Classes
             set { _data = value; }
         }
 
+        /// <summary>
+        /// The series colour; the graph names its series, legend boxes and colour pickers after it.
+        /// </summary>
+        public System.Drawing.Color Color { get; set; }
+
         #endregion
 
     }

@@ -5,7 +5,7 @@ namespace DraraLix.Common.Converters {
     using DataLayer.Helpers;
 
     /// <summary>
-    /// Maps a SelectionPeriod to a negative hour offset, for example LastDays gives -12 hours.
+    /// Maps a SelectionPeriod to a negative hour offset, for example TwelveHours gives -12 hours.
     /// </summary>
     public class SelectionPeriodToMinimumConverter : IValueConverter {
         Object IValueConverter.Convert(Object value,
@@ -18,13 +18,13 @@ namespace DraraLix.Common.Converters {
                 // bad input yields -24 rather than an error.
                 selectionPeriodEnum = (SelectionPeriod) value;
                 switch (selectionPeriodEnum) {
-                    case SelectionPeriod.CurrentHourYesterday:
+                    case SelectionPeriod.OneHour:
                         return -1;
 
-                    case SelectionPeriod.Lasthours:
+                    case SelectionPeriod.ThreeHours:
                         return -3;
 
-                    case SelectionPeriod.LastDays:
+                    case SelectionPeriod.TwelveHours:
                         return -12;
                 }
 

@@ -5,12 +5,10 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Models;
 using DraraLix.DataLayer.Helpers;
 using Infragistics.Controls.Charts;
 using DraraLix.Common.Events;
 using System.Windows;
-using DraraLix.Common.UserControls;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
@@ -75,7 +73,7 @@ namespace DraraLix.Common.Helpers
 						// The axis name carries the series index. The category series later find
 						// their X axis by rebuilding this exact name, so both must use the same
 						// prefix and IndexOf.
-						returnValue.Add(CreateDateTimeXAxis(YAxisNameStart + seriesDataCollection.IndexOf(serieData), serieData.DataCollection, minValue, maxValue, labelType, isFrontAxis));
+						returnValue.Add(CreateDateTimeXAxis(YAxisNameStart + seriesDataCollection.IndexOf(serieData), serieData.Data, minValue, maxValue, labelType, isFrontAxis));
 						isFrontAxis = false;
 					}
 				}
@@ -91,7 +89,7 @@ namespace DraraLix.Common.Helpers
 					// The name is built by string concatenation, so with three axes already in the
 					// collection the suffix reads "31", not 4. Names only need to be unique within
 					// the collection.
-					returnValue.Add(CreateNumericYAxis(YAxisEndName + returnValue.Count + 1, unit, seriesDataCollection.Where(s => Equals(s.Unit, unit)).SelectMany(d => d.DataCollection).ToList(), isScope, false, true));
+					returnValue.Add(CreateNumericYAxis(YAxisEndName + returnValue.Count + 1, unit, seriesDataCollection.Where(s => Equals(s.Unit, unit)).SelectMany(d => d.Data).ToList(), isScope, false, true));
 				}
 				// Last throws when no Y axis was added, for example with an empty series list. The
 				// catch then publishes the error and returns the axes built so far.
@@ -145,12 +143,12 @@ namespace DraraLix.Common.Helpers
 					// 1) creates un-visible DateTimeX axes, one for each series
 					foreach (SeriesData serieData in seriesDataCollection)
 					{
-						returnValue.Add(CreateDateTimeXAxis(YAxisNameStart + seriesDataCollection.IndexOf(serieData), serieData.DataCollection, minValue, maxValue, labelType, false));
+						returnValue.Add(CreateDateTimeXAxis(YAxisNameStart + seriesDataCollection.IndexOf(serieData), serieData.Data, minValue, maxValue, labelType, false));
 					}
 				}
 				foreach (string unit in seriesDataCollection.Select(s => s.Unit).Distinct().ToList())   // one Y axis per unit of measure
 				{
-					returnValue.Add(CreateNumericYAxis(YAxisEndName + returnValue.Count + 1, unit, seriesDataCollection.Where(s => Equals(s.Unit, unit)).SelectMany(d => d.DataCollection).ToList(), isScope, false, false));
+					returnValue.Add(CreateNumericYAxis(YAxisEndName + returnValue.Count + 1, unit, seriesDataCollection.Where(s => Equals(s.Unit, unit)).SelectMany(d => d.Data).ToList(), isScope, false, false));
 				}
 			}
 			catch (Exception ex)
@@ -221,7 +219,7 @@ namespace DraraLix.Common.Helpers
 			{
 				// If every series has an empty DataCollection, Min has no elements and throws.
 				// Only a null or empty outer list reaches the fallback.
-				returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.DataCollection).Min(s => s.X);
+				returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.Data).Min(s => s.Timestamp);
 				// A point left at the default DateTime would drag the axis back to year 1. Such a
 				// minimum falls back to one day before now, in UTC.
 				if (returnValue == DateTime.MinValue) returnValue = DateTime.UtcNow.AddDays(-1);	// determines minimum date so the graph doesn't start so far back in the past
@@ -240,7 +238,7 @@ namespace DraraLix.Common.Helpers
 			DateTime returnValue = new DateTime();
 			// As with the minimum, this throws when the outer list has items but every
 			// DataCollection is empty.
-			if (seriesData != null && seriesData.Any()) returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.DataCollection).Max(s => s.X);
+			if (seriesData != null && seriesData.Any()) returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.Data).Max(s => s.Timestamp);
 			else return DateTime.UtcNow;
 			// DateTime.MaxValue is treated as "no end", and the current UTC time is used instead.
 			if (returnValue == DateTime.MaxValue) returnValue = DateTime.UtcNow;	// cannot allow dates to go beyond UtcNow
@@ -256,7 +254,7 @@ namespace DraraLix.Common.Helpers
 		{
 			double returnValue;
 			// An empty list gives 0, the same as null, because Any() is checked before Min.
-			if (data != null && data.Any()) returnValue = data.Min(v => Convert.ToDouble(v.Y));
+			if (data != null && data.Any()) returnValue = data.Min(v => Convert.ToDouble(v.Value));
 			else return 0D;
 			// Padding moves the bound away from the data on both signs. 50 becomes 48 and -50
 			// becomes -52. Floor then rounds toward negative infinity, so the padded bound is
@@ -274,7 +272,7 @@ namespace DraraLix.Common.Helpers
 		public static double GetMaximumValue(IList<GraphValue> data)
 		{
 			double returnValue;
-			if (data != null && data.Any()) returnValue = data.Max(v => Convert.ToDouble(v.Y));
+			if (data != null && data.Any()) returnValue = data.Max(v => Convert.ToDouble(v.Value));
 			else return 100D;
 			// Any maximum below 0.5 takes this branch, negatives included. 0.3 becomes 0.312 and
 			// rounds to 0.31, and -50 becomes -52. The two-decimal rounding keeps small ranges
@@ -370,7 +368,7 @@ namespace DraraLix.Common.Helpers
 						// share a name. CreateLegendItem looks series up by this "Series"+colour
 						// name.
 						categorySeries.Name = "Series" + serieData.Color.GetColorName();
-						categorySeries.ItemsSource = serieData.DataCollection;
+						categorySeries.ItemsSource = serieData.Data;
 						categorySeries.ValueMemberPath = "Title";
 						categorySeries.Tag = serieData.Color;
 						categorySeries.MarkerType = MarkerType.None;
@@ -396,7 +394,7 @@ namespace DraraLix.Common.Helpers
 						Name = graphAxis.Name + "Comments",
 						XAxis = (NumericXAxis)graphAxes[NumericYName],
 						YAxis = (NumericYAxis)graphAxis,
-						ItemsSource = commentData.DataCollection,   // sets the values from the comment series
+						ItemsSource = commentData.Data,   // sets the values from the comment series
 						XMemberPath = "ScatterSeries",
 						YMemberPath = "Title",
 						MarkerTemplate = (DataTemplate)mainWindow.FindResource("CommentDataItemStyle"),
@@ -437,7 +435,7 @@ namespace DraraLix.Common.Helpers
 						XAxis = (NumericXAxis)graphAxes[NumericXName],
 						YAxis = (NumericYAxis)graphAxes.FirstOrDefault(a => Equals(a.Title, serieData.Unit)),
 						Name = "Series" + serieData.Color.GetColorName(),
-						ItemsSource = serieData.DataCollection,
+						ItemsSource = serieData.Data,
 						XMemberPath = "ScatterSeries",
 						YMemberPath = "Title",
 						Tag = serieData.Color,
@@ -464,7 +462,7 @@ namespace DraraLix.Common.Helpers
 						YAxis = (NumericYAxis)graphAxis,
 						XMemberPath = "ScatterSeries",
 						YMemberPath = "Title",
-						ItemsSource = commentData.DataCollection, // sets the values from the comment series
+						ItemsSource = commentData.Data, // sets the values from the comment series
 						MarkerTemplate = (DataTemplate)mainWindow.FindResource("CommentDataItemStyle"),
 					};
 					returnValue.Add(scatterSeries);
@@ -520,7 +518,7 @@ namespace DraraLix.Common.Helpers
 						// Preview series use YAxisEndName as the prefix, unlike the "Series"
 						// prefix on the main graph.
 						categorySeries.Name = YAxisEndName + serieData.Color.GetColorName();
-						categorySeries.ItemsSource = serieData.DataCollection;
+						categorySeries.ItemsSource = serieData.Data;
 						categorySeries.ValueMemberPath = "Title";
 						categorySeries.Tag = serieData.Color;
 						categorySeries.MarkerType = MarkerType.None;
@@ -560,7 +558,7 @@ namespace DraraLix.Common.Helpers
 						XAxis = (NumericXAxis)previewGraphAxes[NumericXXName],
 						YAxis = (NumericYAxis)previewGraphAxes.FirstOrDefault(a => Equals(a.Title, serieData.Unit)),
 						Name = YAxisEndName + serieData.Color.GetColorName(),
-						ItemsSource = serieData.DataCollection,
+						ItemsSource = serieData.Data,
 						XMemberPath = "PreviewScatterSeries",
 						YMemberPath = "Title",
 						Tag = serieData.Color,

@@ -186,16 +186,16 @@ namespace DraraLix.Common.Helpers
                         {
                             report.Description = reportDescription;
                             report.Version = reportKey.reportVersion;
-                            report.Blob = reportBlob;
+                            report.File = reportBlob;
                         }
                         else
                         {
                             reportToInsert = new Report();
-                            reportToInsert.ReportId = Guid.NewGuid();
+                            reportToInsert.Id = Guid.NewGuid();
                             reportToInsert.Title = reportKey.reportTitle;
                             reportToInsert.Description = reportDescription;
                             reportToInsert.Version = reportKey.reportVersion;
-                            reportToInsert.Blob = reportBlob;
+                            reportToInsert.File = reportBlob;
                             report = reportToInsert;
                             context.Reports.Add(reportToInsert);
                         }
@@ -300,7 +300,7 @@ namespace DraraLix.Common.Helpers
                     }
                     if ((report != null))
                     {
-                        stream.Write(report.Blob, 0, report.Blob.Length);
+                        stream.Write(report.File, 0, report.File.Length);
                         // Rewound so the reader starts at the first byte. The stream lives in
                         // memory and stays usable after the context is disposed.
                         stream.Seek(0L, System.IO.SeekOrigin.Begin);

@@ -57,7 +57,7 @@ namespace DraraLix.Common.Messages
         /// <summary>
         /// No constructor assigns Report, so it is null unless set after construction.
         /// </summary>
-        public Report Report { get; set; }
+        public FastReport.Report Report { get; set; }
         public string ReportName { get; set; }
         public string ReportVersion { get; set; }
         public DataSet ReportData { get; set; }

@@ -1,0 +1,76 @@
+// Stand-in for FastReport .NET (FastReport.Report and its dictionary): a report keeps the template it was
+// loaded from and saves it back unchanged; connections and parameters are the ones set on it. There is no
+// renderer: Prepare builds no pages.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace FastReport
+{
+    public class Report
+    {
+        private byte[] _template = new byte[0];
+        private readonly Dictionary _dictionary = new Dictionary();
+
+        public Dictionary Dictionary { get { return _dictionary; } }
+
+        public Data.ParameterCollection Parameters { get { return _dictionary.Parameters; } }
+
+        public void Load(Stream stream)
+        {
+            var ms = new MemoryStream();
+            stream.CopyTo(ms);
+            _template = ms.ToArray();
+        }
+
+        public void Load(string fileName)
+        {
+            _template = File.ReadAllBytes(fileName);
+        }
+
+        public void Save(Stream stream)
+        {
+            stream.Write(_template, 0, _template.Length);
+        }
+
+        public bool Prepare()
+        {
+            return false;
+        }
+    }
+
+    public class Dictionary
+    {
+        private readonly Data.ConnectionCollection _connections = new Data.ConnectionCollection();
+        private readonly Data.ParameterCollection _parameters = new Data.ParameterCollection();
+
+        public Data.ConnectionCollection Connections { get { return _connections; } }
+        public Data.ParameterCollection Parameters { get { return _parameters; } }
+    }
+}
+
+namespace FastReport.Data
+{
+    public class DataConnectionBase
+    {
+        public string ConnectionString { get; set; }
+    }
+
+    public class ConnectionCollection : List<DataConnectionBase>
+    {
+    }
+
+    public class Parameter
+    {
+        public string Name { get; set; }
+        public object Value { get; set; }
+    }
+
+    public class ParameterCollection : List<Parameter>
+    {
+        public Parameter FindByName(string name)
+        {
+            return this.FirstOrDefault(p => p.Name == name);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Quartz.NET 2.x: the job-detail interface its callers pass around.
+namespace Quartz
+{
+    public interface IJobDetail
+    {
+    }
+}
