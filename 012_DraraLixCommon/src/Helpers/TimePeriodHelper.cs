@@ -30,10 +30,11 @@ namespace DraraLix.Common.Helpers
               // Rebuilding from year, month and day drops any time of day, so ranges start at
               // midnight.
               DateTime endOfWeekRefDay = new DateTime(refDay.Year, refDay.Month, refDay.Day);
-              // DayOfWeek counts Sunday as 0, so weeks run Monday to Sunday. On a Wednesday (3)
-              // this steps back 9 days to the previous week's Monday, and the end is 6 days later,
+              // Weeks run Monday to Sunday; DayOfWeek counts Sunday as 0, so (DayOfWeek + 6) % 7
+              // is the number of days since this week's Monday. On a Wednesday (3) this steps back
+              // 9 days, on a Sunday 13, to the previous week's Monday, and the end is 6 days later,
               // its Sunday.
-              DateTime startOfWeekRefDay = endOfWeekRefDay.AddDays(- (int) refDay.DayOfWeek - 6);
+              DateTime startOfWeekRefDay = endOfWeekRefDay.AddDays(- ((int) refDay.DayOfWeek + 6) % 7 - 7);
               startDateTime = startOfWeekRefDay;
               endDateTime = startDateTime.AddDays(6);
               break;
@@ -113,7 +114,7 @@ namespace DraraLix.Common.Helpers
             case TimePeriodSelection.LastWeek:
               DateTime refDay = DateTimeProvider.Today;
               DateTime endOfWeekRefDay = new DateTime(refDay.Year, refDay.Month, refDay.Day);
-              DateTime startOfWeekRefDay = endOfWeekRefDay.AddDays(- (int) refDay.DayOfWeek - 6);
+              DateTime startOfWeekRefDay = endOfWeekRefDay.AddDays(- ((int) refDay.DayOfWeek + 6) % 7 - 7);
               // A startTime of a day or more, or below zero, moves into another day. A result
               // outside DateTime's range throws and takes the fallback below.
               startDateTime = startOfWeekRefDay.Date.Add(startTime);
