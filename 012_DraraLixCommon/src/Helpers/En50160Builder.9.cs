@@ -5,8 +5,6 @@ using System.Linq;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
 using DraraLix.Common.Properties;
-using DraraLix.Common.ViewModels;
-using DraraLix.DataLayer.Classes;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
