@@ -22,12 +22,6 @@ namespace DraraLix.Common.Classes
         public double AvailableU1 { get; set; }
         public double AvailableU2 { get; set; }
         public double AvailableU3 { get; set; }
-        public double DataAvailabilityU1 { get; set; }
-        public double DataAvailabilityU2 { get; set; }
-        public double DataAvailabilityU3 { get; set; }
-        public double SeverityIndexAvailabilityU1 { get; set; }
-        public double SeverityIndexAvailabilityU2 { get; set; }
-        public double SeverityIndexAvailabilityU3 { get; set; }
         public Verdict AvailabilityStateU1 { get; set; }
         public Verdict AvailabilityStateU2 { get; set; }
         public Verdict AvailabilityStateU3 { get; set; }

@@ -3,7 +3,7 @@ namespace DraraLix.Common.Classes
     /// <summary>
     /// Total harmonic distortion of the voltage for the three phases: measured minimum, mean and
     /// maximum, the share of 10-minute values over the limit and of values present, and the
-    /// verdict text per phase.
+    /// verdict per phase.
     /// </summary>
     public class Thd
     {
@@ -22,8 +22,8 @@ namespace DraraLix.Common.Classes
         public double Day95PerThdU1 { get; set; }
         public double Day95PerThdU2 { get; set; }
         public double Day95PerThdU3 { get; set; }
-        public string DayEvalL1 { get; set; }
-        public string DayEvalL2 { get; set; }
-        public string DayEvalL3 { get; set; }
+        public Verdict DayEvalL1 { get; set; }
+        public Verdict DayEvalL2 { get; set; }
+        public Verdict DayEvalL3 { get; set; }
     }
 }

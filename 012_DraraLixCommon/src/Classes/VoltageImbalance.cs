@@ -11,8 +11,6 @@ namespace DraraLix.Common.Classes
         public double MaxValue { get; set; }
         public double NoOfNotSatisfied { get; set; }
         public double EstimateNotSatisfied { get; set; }
-        public double Availability { get; set; }
-        public double DataAvailability { get; set; }
         public Verdict DataAvailabilityState { get; set; }
     }
 }

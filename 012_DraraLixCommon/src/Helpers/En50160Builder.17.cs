@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
@@ -21,6 +22,9 @@ namespace DraraLix.Common.Helpers
         {
             En50160Data = new En50160 { Source = _source, Passed = true };
             _errorBuilder = new StringBuilder();
+            // Stored values may carry a decimal comma; they are read with a decimal point.
+            _convSep1 = ",";
+            _convSep2 = ".";
             _traceEnabled = string.Equals(Environment.GetEnvironmentVariable("draralix_verbose_configure"), "on", StringComparison.OrdinalIgnoreCase);
         }
 
@@ -40,6 +44,41 @@ namespace DraraLix.Common.Helpers
             if (current != null) _nominalCurrent = current.NominalCurrent.Value;
             var connection = settings.FirstOrDefault(m => m.SettingPhysicalConnection.HasValue);
             if (connection != null) _physicalConnection = connection.SettingPhysicalConnection.Value;
+        }
+
+        /// <summary>
+        /// The measured voltage series the sections check, taken from the observations' channels:
+        /// the average long-term flicker (Plt) and total harmonic distortion of each phase and the
+        /// average negative-sequence unbalance, within the period.
+        /// </summary>
+        private void LoadMeasuredSeries()
+        {
+            _flickerU1 = GetVoltageSeries(Phase.AN, QuantityCharacteristic.FlickerPLT);
+            _flickerU2 = GetVoltageSeries(Phase.BN, QuantityCharacteristic.FlickerPLT);
+            _flickerU3 = GetVoltageSeries(Phase.CN, QuantityCharacteristic.FlickerPLT);
+            _voltageUnbalance = GetVoltageSeries(null, QuantityCharacteristic.S2S1);
+            thdVoltagePhase1 = GetVoltageSeries(Phase.AN, QuantityCharacteristic.TotalThd);
+            thdVoltagePhase2 = GetVoltageSeries(Phase.BN, QuantityCharacteristic.TotalThd);
+            thdVoltagePhase3 = GetVoltageSeries(Phase.CN, QuantityCharacteristic.TotalThd);
+        }
+
+        private List<TimestampValuePair> GetVoltageSeries(Phase? phase, QuantityCharacteristic characteristic)
+        {
+            return _observations
+                .Where(o => o.ChannelInstances != null)
+                .SelectMany(o => o.ChannelInstances)
+                .Where(c => c.ChannelDefinition != null && c.SeriesInstances != null
+                            && c.ChannelDefinition.QuantityMeasured == QuantityMeasured.Voltage
+                            && (phase == null || c.ChannelDefinition.Phase == phase.Value))
+                .SelectMany(c => c.SeriesInstances)
+                .Where(s => s.SeriesDefinition != null && s.SeriesValues != null
+                            && s.SeriesDefinition.QuantityCharacteristic == characteristic
+                            && s.SeriesDefinition.ValueType == SeriesValueType.Average)
+                .SelectMany(s => s.SeriesValues)
+                .Where(v => v.Timestamp >= _startDate && v.Timestamp <= _endDate)
+                .Select(v => new TimestampValuePair(v.Timestamp, double.Parse(v.Value.Replace(_convSep1, _convSep2), CultureInfo.InvariantCulture)))
+                .OrderBy(p => p.Timestamp)
+                .ToList();
         }
 
         /// <summary>

@@ -33,14 +33,18 @@ namespace DraraLix.Common.Helpers
                 // CheckSelection only sets the Not7Days status. It never stops the build.
                 CheckSelection();
                 // This must run before the section builders, which depend on the expected
-                // record counts and _numberOfDays.
+                // record counts, _numberOfDays and the measured series.
                 CalculateExpectedNumberOfRecords();
+                LoadMeasuredSeries();
 
                 // success starts true, so an unselected section does not block the later
                 // sections. Each later selected section runs only while success is still true.
                 var success = true;
                 success = BuildSection(selection.DeviceInformation, success, 3, nameof(selection.DeviceInformation), BuildDeviceInformation);
                 success = BuildSection(selection.MeasurementSystem, success, 6, nameof(selection.MeasurementSystem), BuildMeasurementSystem);
+                success = BuildSection(selection.Flicker, success, 60, nameof(selection.Flicker), BuildLongTermFlicker);
+                success = BuildSection(selection.VoltageImbalance, success, 68, nameof(selection.VoltageImbalance), BuildVoltageImbalance);
+                success = BuildSection(selection.Thd, success, 76, nameof(selection.Thd), BuildTotalHarmonicDistortion);
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(100, null));
 

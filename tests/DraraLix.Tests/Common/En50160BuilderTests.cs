@@ -23,6 +23,23 @@ namespace DraraLix.Tests.Common
             return new MonitorSetting { NominalVoltage = 400, NominalFrequency = 60, DataSource = dataSource };
         }
 
+        private static void AddVoltageSeries(Observation observation, Phase phase, QuantityCharacteristic characteristic, TimeSpan step, params string[] values)
+        {
+            var channel = new ChannelInstance { ChannelDefinition = new ChannelDefinition { Phase = phase, QuantityMeasured = QuantityMeasured.Voltage } };
+            var series = new SeriesInstance { SeriesDefinition = new SeriesDefinition { QuantityCharacteristic = characteristic, ValueType = SeriesValueType.Average } };
+            for (int i = 0; i < values.Length; i++)
+                series.SeriesValues.Add(new SeriesValue { Timestamp = Monday + TimeSpan.FromTicks(step.Ticks * i), Value = values[i] });
+            channel.SeriesInstances.Add(series);
+            observation.ChannelInstances.Add(channel);
+        }
+
+        private static string[] Values(int count, string value, int overCount, string over)
+        {
+            var values = new string[count];
+            for (int i = 0; i < count; i++) values[i] = i < overCount ? over : value;
+            return values;
+        }
+
         [Fact]
         public void Build_OverAWeek_FillsDeviceAndMeasurementSystemFromTheMonitorSetting()
         {
@@ -82,6 +99,49 @@ namespace DraraLix.Tests.Common
 
             Assert.Equal(2, table.Rows.Count);
             Assert.Equal("LongDurationSwell", table.Rows[1]["DisturbanceCategory"]);
+        }
+
+        [Fact]
+        public void Flicker_APhaseOverPlt1InMoreThan5PercentOfTheTwoHourValues_IsNotSatisfied()
+        {
+            var observation = Observation(DisturbanceCategory.None, Setting());
+            var twoHours = TimeSpan.FromHours(2);
+            AddVoltageSeries(observation, Phase.AN, QuantityCharacteristic.FlickerPLT, twoHours, Values(84, "0.5", 0, null));
+            AddVoltageSeries(observation, Phase.BN, QuantityCharacteristic.FlickerPLT, twoHours, Values(84, "0.5", 5, "1.2"));
+            AddVoltageSeries(observation, Phase.CN, QuantityCharacteristic.FlickerPLT, twoHours, Values(84, "0.5", 4, "1.2"));
+            var builder = new En50160Builder(new Source(), Monday, Monday.AddDays(7).AddMilliseconds(-1), new List<Observation> { observation });
+
+            string error;
+            Assert.True(builder.Build(new UserSelection { Flicker = true }, out error));
+
+            var flicker = builder.En50160Data.LongTermFlicker;
+            Assert.Equal(Verdict.Satisfied, flicker.AvailabilityStateU1);
+            Assert.Equal(Verdict.NotSatisfied, flicker.AvailabilityStateU2);
+            Assert.Equal(Verdict.Satisfied, flicker.AvailabilityStateU3);
+            Assert.Equal(1.2, flicker.MaxU2);
+            Assert.False(builder.En50160Data.Passed);
+            Assert.Equal(En50160Status.LimitViolation, builder.En50160Data.Status);
+        }
+
+        [Fact]
+        public void Thd_MissingTenMinuteValuesCountAgainstThe95PercentRule()
+        {
+            var observation = Observation(DisturbanceCategory.None, Setting());
+            var tenMinutes = TimeSpan.FromMinutes(10);
+            AddVoltageSeries(observation, Phase.AN, QuantityCharacteristic.TotalThd, tenMinutes, Values(1008, "2,5", 0, null));
+            AddVoltageSeries(observation, Phase.BN, QuantityCharacteristic.TotalThd, tenMinutes, Values(950, "2,5", 0, null));
+            AddVoltageSeries(observation, Phase.CN, QuantityCharacteristic.TotalThd, tenMinutes, Values(1008, "2,5", 40, "8,5"));
+            var builder = new En50160Builder(new Source(), Monday, Monday.AddDays(7).AddMilliseconds(-1), new List<Observation> { observation });
+
+            string error;
+            Assert.True(builder.Build(new UserSelection { Thd = true }, out error));
+
+            var thd = builder.En50160Data.Thd;
+            Assert.Equal(2.5, thd.ThdU1Avg, 6);
+            Assert.Equal(Verdict.Satisfied, thd.DayEvalL1);
+            Assert.Equal(Verdict.NotSatisfied, thd.DayEvalL2);
+            Assert.Equal(Verdict.Satisfied, thd.DayEvalL3);
+            Assert.False(builder.En50160Data.Passed);
         }
     }
 }
