@@ -217,7 +217,7 @@ namespace DraraLix.Common.Helpers
 			DateTime returnValue = new DateTime();
 			if (seriesData != null  &&  seriesData.Any())
 			{
-				// If every series has an empty DataCollection, Min has no elements and throws.
+				// If every series has an empty Data collection, Min has no elements and throws.
 				// Only a null or empty outer list reaches the fallback.
 				returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.Data).Min(s => s.Timestamp);
 				// A point left at the default DateTime would drag the axis back to year 1. Such a
@@ -237,7 +237,7 @@ namespace DraraLix.Common.Helpers
 		{
 			DateTime returnValue = new DateTime();
 			// As with the minimum, this throws when the outer list has items but every
-			// DataCollection is empty.
+			// Data collection is empty.
 			if (seriesData != null && seriesData.Any()) returnValue = ((IEnumerable<SeriesData>)seriesData).SelectMany(d => d.Data).Max(s => s.Timestamp);
 			else return DateTime.UtcNow;
 			// DateTime.MaxValue is treated as "no end", and the current UTC time is used instead.
