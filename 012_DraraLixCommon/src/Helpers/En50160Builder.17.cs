@@ -48,11 +48,14 @@ namespace DraraLix.Common.Helpers
 
         /// <summary>
         /// The measured voltage series the sections check, taken from the observations' channels:
-        /// the average long-term flicker (Plt) and total harmonic distortion of each phase and the
-        /// average negative-sequence unbalance, within the period.
+        /// the average RMS voltage, long-term flicker (Plt) and total harmonic distortion of each
+        /// phase and the average negative-sequence unbalance, within the period.
         /// </summary>
         private void LoadMeasuredSeries()
         {
+            _voltageVariationsU1 = GetVoltageSeries(Phase.AN, QuantityCharacteristic.RMS);
+            _voltageVariationsU2 = GetVoltageSeries(Phase.BN, QuantityCharacteristic.RMS);
+            _voltageVariationsU3 = GetVoltageSeries(Phase.CN, QuantityCharacteristic.RMS);
             _flickerU1 = GetVoltageSeries(Phase.AN, QuantityCharacteristic.FlickerPLT);
             _flickerU2 = GetVoltageSeries(Phase.BN, QuantityCharacteristic.FlickerPLT);
             _flickerU3 = GetVoltageSeries(Phase.CN, QuantityCharacteristic.FlickerPLT);

@@ -42,6 +42,7 @@ namespace DraraLix.Common.Helpers
                 var success = true;
                 success = BuildSection(selection.DeviceInformation, success, 3, nameof(selection.DeviceInformation), BuildDeviceInformation);
                 success = BuildSection(selection.MeasurementSystem, success, 6, nameof(selection.MeasurementSystem), BuildMeasurementSystem);
+                success = BuildSection(selection.VoltageVariations, success, 50, nameof(selection.VoltageVariations), BuildVoltageVariations);
                 success = BuildSection(selection.Flicker, success, 60, nameof(selection.Flicker), BuildLongTermFlicker);
                 success = BuildSection(selection.VoltageImbalance, success, 68, nameof(selection.VoltageImbalance), BuildVoltageImbalance);
                 success = BuildSection(selection.Thd, success, 76, nameof(selection.Thd), BuildTotalHarmonicDistortion);

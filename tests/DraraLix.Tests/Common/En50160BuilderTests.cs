@@ -143,5 +143,26 @@ namespace DraraLix.Tests.Common
             Assert.Equal(Verdict.Satisfied, thd.DayEvalL3);
             Assert.False(builder.En50160Data.Passed);
         }
+
+        [Fact]
+        public void VoltageVariations_BandIsTenPercentOfTheNominalVoltage()
+        {
+            var observation = Observation(DisturbanceCategory.None, Setting()); // 400 V nominal
+            var tenMinutes = TimeSpan.FromMinutes(10);
+            AddVoltageSeries(observation, Phase.AN, QuantityCharacteristic.RMS, tenMinutes, Values(1008, "400", 0, null));
+            AddVoltageSeries(observation, Phase.BN, QuantityCharacteristic.RMS, tenMinutes, Values(1008, "400", 60, "370"));
+            AddVoltageSeries(observation, Phase.CN, QuantityCharacteristic.RMS, tenMinutes, Values(1008, "400", 60, "355"));
+            var builder = new En50160Builder(new Source(), Monday, Monday.AddDays(7).AddMilliseconds(-1), new List<Observation> { observation });
+
+            string error;
+            Assert.True(builder.Build(new UserSelection { VoltageVariations = true }, out error));
+
+            var variations = builder.En50160Data.VoltageVariations;
+            Assert.Equal("Satisfied", variations.U1Result1);
+            Assert.Equal("Satisfied", variations.U2Result1);
+            Assert.Equal("NotSatisfied", variations.U3Result1);
+            Assert.Equal("Satisfied", variations.U3Result2);
+            Assert.Equal(355, variations.U3MeasuredMin1);
+        }
     }
 }
