@@ -1,8 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Linq;
 using App.Markers;
+using FastReport;
+using FastReport.Export.Pdf;
+using Microsoft.VisualBasic;
+using Microsoft.Win32;
+using Microsoft.Practices.Prism.PubSubEvents;
+using Quartz.Util;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Events;
+using DraraLix.Common.Properties;
+using DraraLix.Common.ViewModels;
+using DraraLix.DataLayer;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.Common.Helpers
 {
@@ -10,87 +25,160 @@ namespace DraraLix.Common.Helpers
     {
         #region Private methods
 
-        private bool BuildTotalHarmonicDistortion()
+        private bool BuildTotalHarmonicDistortion(UserSelection selection)
         {
             try
             {
-                // Progress is reported at 0, 50 and 100. Callers can rely on 100 only on
+                // Progress is reported at 0, 50, 70 and 100. Callers can rely on 100 only on
                 // success, because the exception path returns without reporting it.
-                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
+                OnProgressChanged(new ProgressChangedEventArgs(0, null));
 
-                // When a series is empty the value falls back to 0, because Min, Average
-                // and Max throw on an empty sequence.
-                En50160Data.Thd.ThdU1Min = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Min(v => v.Value) : 0;
-                En50160Data.Thd.ThdU1Avg = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Average(v => v.Value) : 0;
-                En50160Data.Thd.ThdU1Max = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Max(v => v.Value) : 0;
-
-                En50160Data.Thd.ThdU2Min = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Min(v => v.Value) : 0;
-                En50160Data.Thd.ThdU2Avg = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Average(v => v.Value) : 0;
-                En50160Data.Thd.ThdU2Max = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Max(v => v.Value) : 0;
-
-                En50160Data.Thd.ThdU3Min = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Min(v => v.Value) : 0;
-                En50160Data.Thd.ThdU3Avg = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Average(v => v.Value) : 0;
-                En50160Data.Thd.ThdU3Max = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Max(v => v.Value) : 0;
-
-                OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-
-
-                var countOverflowThdU1 = thdVoltagePhase1.Count(v => v.Value > 8);
-                // The share above the limit is count / (expected / 100) / 100, which equals
-                // count / expected as a fraction. For example, with 1008 expected records and
-                // 50 values above 8, it is 50 / 10.08 / 100 ≈ 0.0496. Values equal to 8 do not
-                // count as exceeding.
-                En50160Data.Thd.DayLimitExceedL1 = countOverflowThdU1 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-
-                var countOverflowThdU2 = thdVoltagePhase2.Count(v => v.Value > 8);
-                En50160Data.Thd.DayLimitExceedL2 = countOverflowThdU2 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-
-                var countOverflowThdU3 = thdVoltagePhase3.Count(v => v.Value > 8);
-                En50160Data.Thd.DayLimitExceedL3 = countOverflowThdU3 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-
-                // The same formula applied to all records gives data coverage as a fraction of
-                // the expected count. For example, 1008 of 1008 records gives 1.0.
-                En50160Data.Thd.Day95PerThdU1 = thdVoltagePhase1.Count() / (_expectedNumberOfRecordsPer10Minutes/100.0)/100.0;
-                En50160Data.Thd.Day95PerThdU2 = thdVoltagePhase2.Count() / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                En50160Data.Thd.Day95PerThdU3 = thdVoltagePhase3.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-
-                // per EN50160: the share over 8 % plus the share missing may not pass 5 %.
-
-                if (En50160Data.Thd.DayLimitExceedL1 + (1 - En50160Data.Thd.Day95PerThdU1) > 0.05)
+                // The context stays open until the histogram section is built and is disposed
+                // before the final progress report.
+                using (var dbContext = DbContextFactory.GetLocalContext()) 
                 {
-                    // A rejection clears Passed, and nothing in this method sets it back
-                    // to true. One failing phase therefore rejects the whole evaluation, and
-                    // acceptance keeps whatever value was already there.
-                    En50160Data.Thd.DayEvalL1 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                {
-                    En50160Data.Thd.DayEvalL1 = Verdict.Satisfied;
+                    if (selection.IsThdSelected)
+                    {
+                        // Only PointNum 0 is queried. The remaining fields select voltage THD in
+                        // percent, and the phase is changed for each query.
+                        var info = new MeasurementInfo
+                        {
+                            Source = SourceHelper.Get(_source),
+                            PointNum = 0,
+                            Phase = Phase.PhaseA,
+                            QuantityType = QuantityType.ThdU,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityCharacteristic = QuantityCharacteristic.Thd,
+                            SeriesValueType = SeriesValueType.Max
+                        };
+
+                        var thdU1 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+
+                        // The same info object is reused, so only Phase changes here.
+                        // SeriesValueType stays Max until it is switched below.
+                        info.Phase = Phase.PhaseB;
+                        var thdU2 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+
+                        info.Phase = Phase.PhaseC;
+                        var thdU3 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+
+                        // Now get Pst values.
+
+                        info.SeriesValueType = SeriesValueType.Pst;
+                        // Phase must be reset to A because the last query left it at C.
+                        info.Phase = Phase.PhaseA;
+                        var pstU1 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        info.Phase = Phase.PhaseB;
+                        var pstU2 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        info.Phase = Phase.PhaseC;
+                        var pstU3 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+
+                        Document.Sections.Add(En50160Helper.CreateTimeSeriesSection(this, @"EN 50160 Information",
+                            En50160Helper.Get3PhaseTimeSeries(this, thdVoltagePhase1, thdVoltagePhase2, thdVoltagePhase3, 10, DateInterval.Minute),
+                            Evaluation.Selection.GridOperator, Evaluation.Selection.CustomerName,
+                            Evaluation.Selection.Substation, Evaluation.Selection.Voltage));
+
+                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+
+                        // When a series is empty the value falls back to 0, because Min, Average
+                        // and Max throw on an empty sequence.
+                        Evaluation.Values.ThdU1Min = (thdU1.Count > 0) ? thdU1.Min(v => v.Value) : 0;
+                        Evaluation.Values.ThdU1Avg = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Average(v => v.Value) : 0;
+                        Evaluation.Values.ThdU1Max = (pstU1.Count > 0) ? pstU1.Max(v => v.Value) : 0;
+
+                        Evaluation.Values.ThdU2Min = (thdU2.Count > 0) ? thdU2.Min(v => v.Value) : 0;
+                        Evaluation.Values.ThdU2Avg = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Average(v => v.Value) : 0;
+                        Evaluation.Values.ThdU2Max = (pstU2.Count > 0) ? pstU2.Max(v => v.Value) : 0;
+
+                        Evaluation.Values.ThdU3Min = (thdU3.Count > 0) ? thdU3.Min(v => v.Value) : 0;
+                        Evaluation.Values.ThdU3Avg = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Average(v => v.Value) : 0;
+                        Evaluation.Values.ThdU3Max = (pstU3.Count > 0) ? pstU3.Max(v => v.Value) : 0;
+                    }
+
+                    // This block and the accept or reject checks run even when THD is not
+                    // selected, so the evaluation values are written in every case.
+                    var countOverflowThdU1 = thdVoltagePhase1.Count(v => v.Value > 8);
+                    // The share above the limit is count / (expected / 100) / 100, which equals
+                    // count / expected as a fraction. For example, with 1008 expected records and
+                    // 50 values above 8, it is 50 / 10.08 / 100 ≈ 0.0496. Values equal to 8 do not
+                    // count as exceeding.
+                    Evaluation.Values.DayLimitExceedL1 = countOverflowThdU1 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+
+                    var countOverflowThdU2 = thdVoltagePhase2.Count(v => v.Value > 8);
+                    Evaluation.Values.DayLimitExceedL2 = countOverflowThdU2 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+
+                    var countOverflowThdU3 = thdVoltagePhase3.Count(v => v.Value > 8);
+                    Evaluation.Values.DayLimitExceedL3 = countOverflowThdU3 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+
+                    // The same formula applied to all records gives data coverage as a fraction of
+                    // the expected count. For example, 1008 of 1008 records gives 1.0.
+                    Evaluation.Values.Day95PerThdU1 = thdVoltagePhase1.Count() / (_expectedNumberOfRecordsPer10Minutes/100.0)/100.0;
+                    Evaluation.Values.Day95PerThdU2 = thdVoltagePhase2.Count() / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Evaluation.Values.Day95PerThdU3 = thdVoltagePhase3.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+
+                    // per EN50160
+
+                    if (Evaluation.Values.ThdU1Max + (1 - Evaluation.Values.DayLimitExceedL1) > 0.05)
+                    {
+                        // A rejection clears IsAccepted, and nothing in this method sets it back
+                        // to true. One failing phase therefore rejects the whole evaluation, and
+                        // acceptance keeps whatever value was already there.
+                        Evaluation.Values.DayEvalL1 = EvalHelper.SevenDayRejectDescription;
+                        Evaluation.IsAccepted = false;
+                    }
+                    else
+                    {
+                        Evaluation.Values.DayEvalL1 = EvalHelper.SevenDayAcceptDescription;
+                    }
+
+                    if (Evaluation.Values.ThdU2Max + (1 - Evaluation.Values.DayLimitExceedL2) > 0.05)
+                    {
+                        Evaluation.Values.DayEvalL2 = EvalHelper.SevenDayRejectDescription;
+                        Evaluation.IsAccepted = false;
+                    }
+                    else
+                    {
+                        Evaluation.Values.DayEvalL2 = EvalHelper.SevenDayAcceptDescription;
+                    }
+
+
+                    if (Evaluation.Values.ThdU3Max + (1 - Evaluation.Values.DayLimitExceedL3) > 0.05)
+                    {
+                        Evaluation.Values.DayEvalL3 = EvalHelper.SevenDayRejectDescription;
+                        Evaluation.IsAccepted = false;
+                    }
+                    else
+                    {
+                        Evaluation.Values.DayEvalL3 = EvalHelper.SevenDayAcceptDescription;
+                    }
+
+
+                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+
+                    if (selection.IsThdSelected)
+                    {
+                        // Create histogram
+
+                        var factor = 100.0 / thdVoltagePhase1.Count;
+                        // Each value is rounded to one decimal and grouped, and each group's count
+                        // is scaled to a percentage. For example, 25 of 1000 values rounding to
+                        // 2.3 give the pair (2.3, 2.5). If the series is empty, factor is infinity
+                        // but there are no groups, so the list is empty.
+                        var histU1 = thdVoltagePhase1.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+                        var histU2 = thdVoltagePhase2.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+                        var histU3 = thdVoltagePhase3.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+
+                        var histList = En50160Helper.Get3PhaseHistogram(this, histU1, histU2, histU3);
+
+                        Document.Sections.Add(En50160Helper.CreateHistogramSection(this,
+                            " THD - Index hodnotenia, min., max., 95%", histList,
+                            Evaluation.Selection.GridOperator, Evaluation.Selection.CustomerName,
+                            Evaluation.Selection.Substation, Evaluation.Selection.Voltage));
+                    }
                 }
 
-                if (En50160Data.Thd.DayLimitExceedL2 + (1 - En50160Data.Thd.Day95PerThdU2) > 0.05)
-                {
-                    En50160Data.Thd.DayEvalL2 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                {
-                    En50160Data.Thd.DayEvalL2 = Verdict.Satisfied;
-                }
-
-
-                if (En50160Data.Thd.DayLimitExceedL3 + (1 - En50160Data.Thd.Day95PerThdU3) > 0.05)
-                {
-                    En50160Data.Thd.DayEvalL3 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                {
-                    En50160Data.Thd.DayEvalL3 = Verdict.Satisfied;
-                }
-
-                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
@@ -100,14 +188,16 @@ namespace DraraLix.Common.Helpers
                 // text.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildThdError, ex);
+                    EventLogHelper.WriteException(eventAggregator, AggregateIdHelper.ApplicationEvent, ex);
                 }
                 else
                 {
-                    _errorBuilder.AppendLine(string.Concat(PowerQualityResources.PowerQualityResources.screenReportViewBuildThdError, MessageCatalog.GetMessage(2065), ex.Message));
+                    _errorBuilder.AppendLine(string.Concat(AggregateIdHelper.ApplicationEvent, MessageCatalog.GetMessage(2065), ex.Message));
                 }
             }
 
+            // This line is reached only after an exception. Any sections already added to Document
+            // remain there.
             return false;
         }
 

@@ -8,6 +8,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using Microsoft.VisualBasic;
 using System.Windows;
+using DraraLix.Common.Entities;
 
 namespace DraraLix.Common.Helpers
 {

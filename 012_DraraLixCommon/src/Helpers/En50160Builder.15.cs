@@ -4,8 +4,10 @@ using System.Linq;
 using System.Windows;
 using App.Markers;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Resources;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
+using DraraLix.Model;
 using Source = DraraLix.DataLayer.DataClasses.Source;
 using DataRowVersion = System.Data.DataRowVersion;
 using SettingPhysicalConnection = DraraLix.DataLayer.Helpers.SettingPhysicalConnection;
@@ -266,7 +268,7 @@ namespace DraraLix.Common.Helpers {
         /// Despite the name, this matches the Total phase rather than any single phase, for mean
         /// current in amperes.
         /// </summary>
-        static bool IsPhaseZeroCurrentFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseZeroCurrentFilter(ChannelSeriesSettingJoinB<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
                 return item.ChannelSeries.Channel.Phase == Phase.Total
                     && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
@@ -278,7 +280,7 @@ namespace DraraLix.Common.Helpers {
             }
         }
 
-        static bool IsPhaseOneFrequencyFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseOneFrequencyFilter(ChannelSeriesSettingJoinC<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
                 return item.ChannelSeries.Channel.Phase == Phase.L1
                     && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
@@ -290,7 +292,7 @@ namespace DraraLix.Common.Helpers {
             }
         }
 
-        static bool IsPhaseOnePowerFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseOnePowerFilter(ChannelSeriesSettingJoinD<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
                 return item.ChannelSeries.Channel.Phase == Phase.L1
                     && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean

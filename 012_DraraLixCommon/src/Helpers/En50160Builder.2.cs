@@ -4,6 +4,7 @@ using System.Text;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Properties;
 
 namespace DraraLix.Common.Helpers
 {
@@ -21,51 +22,224 @@ namespace DraraLix.Common.Helpers
             {
                 if (_traceEnabled)
                 {
-                    SimpleLogHelper.Trace("#Build Started");
+                    Logger.SendFinalInformation("#Build Started");
                 }
 
-                En50160Data.UserSelection = selection;
+                _observationParameter.Selection = selection;
 
                 // The main progress values are fixed milestones from 0 to 100. They rise
                 // monotonically whether or not a section is selected.
                 OnMainProgressChanged(new ProgressChangedEventArgs(0, null));
-                OnTaskChanged(new PropertyChangedEventArgs(nameof(CheckSelection)));
-                // CheckSelection only sets the Not7Days status. It never stops the build.
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.CheckSelection));
+                // CheckSelection only raises a status event. It never stops the build.
                 CheckSelection();
-                // This must run before the section builders, which depend on the expected
-                // record counts, _numberOfDays and the measured series.
+                // This must run before the section builders, which may depend on the expected
+                // record counts and _numberOfDays.
                 CalculateExpectedNumberOfRecords();
-                LoadMeasuredSeries();
 
-                // success starts true, so an unselected section does not block the later
-                // sections. Each later selected section runs only while success is still true.
+                OnMainProgressChanged(new ProgressChangedEventArgs(3, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.DeviceInformation));
                 var success = true;
-                success = BuildSection(selection.DeviceInformation, success, 3, nameof(selection.DeviceInformation), BuildDeviceInformation);
-                success = BuildSection(selection.MeasurementSystem, success, 6, nameof(selection.MeasurementSystem), BuildMeasurementSystem);
-                success = BuildSection(selection.VoltageVariations, success, 50, nameof(selection.VoltageVariations), BuildVoltageVariations);
-                success = BuildSection(selection.Flicker, success, 60, nameof(selection.Flicker), BuildLongTermFlicker);
-                success = BuildSection(selection.VoltageImbalance, success, 68, nameof(selection.VoltageImbalance), BuildVoltageImbalance);
-                success = BuildSection(selection.Thd, success, 76, nameof(selection.Thd), BuildTotalHarmonicDistortion);
+                // success starts true, so an unselected device section does not block the later
+                // sections. Each later selected section runs only while success is still true.
+                if (selection.DeviceInformation) success = BuildDeviceInformation();
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(5, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.MeasurementSystem));
+                if (selection.MeasurementSystem)
+                {
+                    if (success) success = BuildMeasurementSystem();
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(10, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.SummaryTable));
+                if (selection.SummaryTable)
+                {
+                    if (success) success = BuildSummary();
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(15, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.AggregatedInterruptSummaryTable));
+                if (selection.AggregatedInterruptSummaryTable)
+                {
+                    if (success) success = BuildAggregatedInterruptSummaryTable();
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(20, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.ProceduralInformation));
+                if (selection.ProceduralInformation)
+                {
+                    if (success) success = BuildProceduralInformation(selection.ProceduralInformationText);
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(30, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.ParameterTrendChart));
+                // Once an earlier section fails, this condition sends control to the else branch.
+                // The report then still gets the placeholder profile and limit rows instead of the
+                // chart. The same applies to every following section, so rows are always added
+                // whether or not a section was built.
+                if (success && !selection.ActualToNominalValueOnly)
+                {
+                    // The device family chooses between the two trend-chart builders. Both receive
+                    // the same selection.
+                    success = _isCbmPqDevice
+                        ? BuildParameterTrendChart(selection)
+                        : BuildParameterTrendChart8300(selection);
+                }
+                else
+                {
+                    // The profile row and the limit row are added in this order with the same four
+                    // limit values. The same pattern repeats for each section below.
+                    Report.Rows.Add(CreateProfileRow("Parameter trend profile", null,
+                        _observationParameter.Limits.ParameterTrendLower,
+                        _observationParameter.Limits.ParameterTrendUpper,
+                        _observationParameter.Limits.ParameterTrendLowerTolerance,
+                        _observationParameter.Limits.ParameterTrendUpperTolerance));
+                    Report.Rows.Add(CreateLimitRow("Parameter trend limit", null,
+                        _observationParameter.Limits.ParameterTrendLower,
+                        _observationParameter.Limits.ParameterTrendUpper,
+                        _observationParameter.Limits.ParameterTrendLowerTolerance,
+                        _observationParameter.Limits.ParameterTrendUpperTolerance));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(40, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.AggregatedMeasurementSummaryTable));
+                if (success && !selection.ActualToNominalValueOnly)
+                {
+                    success = BuildAggregatedMeasurementSummaryTable(selection);
+                }
+                else
+                {
+                    Report.Rows.Add(CreateProfileRow("Aggregated measurement profile", null,
+                        _observationParameter.Limits.AggregatedMeasurementLower,
+                        _observationParameter.Limits.AggregatedMeasurementUpper,
+                        _observationParameter.Limits.AggregatedMeasurementLowerTolerance,
+                        _observationParameter.Limits.AggregatedMeasurementUpperTolerance));
+                    Report.Rows.Add(CreateLimitRow("Aggregated measurement limit", null,
+                        _observationParameter.Limits.AggregatedMeasurementLower,
+                        _observationParameter.Limits.AggregatedMeasurementUpper,
+                        _observationParameter.Limits.AggregatedMeasurementLowerTolerance,
+                        _observationParameter.Limits.AggregatedMeasurementUpperTolerance));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(50, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveAmplitudeRise));
+                if (success && !selection.ActualToNominalValueOnly)
+                {
+                    success = BuildEventDurationTableAmpRise(selection);
+                }
+                else
+                {
+                    Report.Rows.Add(CreateProfileRow("Amplitude rise profile", null,
+                        _observationParameter.Limits.AmplitudeRiseLower,
+                        _observationParameter.Limits.AmplitudeRiseUpper,
+                        _observationParameter.Limits.AmplitudeRiseLowerTolerance,
+                        _observationParameter.Limits.AmplitudeRiseUpperTolerance));
+                    Report.Rows.Add(CreateLimitRow("Amplitude rise limit", null,
+                        _observationParameter.Limits.AmplitudeRiseLower,
+                        _observationParameter.Limits.AmplitudeRiseUpper,
+                        _observationParameter.Limits.AmplitudeRiseLowerTolerance,
+                        _observationParameter.Limits.AmplitudeRiseUpperTolerance));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(60, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveAmplitudeDip));
+                if (success && !selection.ActualToNominalValueOnly)
+                {
+                    success = BuildEventDurationTableAmpDip(selection);
+                }
+                else
+                {
+                    Report.Rows.Add(CreateProfileRow("Amplitude dip profile", null,
+                        _observationParameter.Limits.AmplitudeDipLower,
+                        _observationParameter.Limits.AmplitudeDipUpper,
+                        _observationParameter.Limits.AmplitudeDipLowerTolerance,
+                        _observationParameter.Limits.AmplitudeDipUpperTolerance));
+                    Report.Rows.Add(CreateLimitRow("Amplitude dip limit", null,
+                        _observationParameter.Limits.AmplitudeDipLower,
+                        _observationParameter.Limits.AmplitudeDipUpper,
+                        _observationParameter.Limits.AmplitudeDipLowerTolerance,
+                        _observationParameter.Limits.AmplitudeDipUpperTolerance));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(70, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveDurationInterruption));
+                if (success && !selection.ActualToNominalValueOnly)
+                {
+                    success = BuildEventDurationTableAmpInterruption(selection);
+                }
+                else
+                {
+                    Report.Rows.Add(CreateProfileRow("Interruption profile", null,
+                        _observationParameter.Limits.InterruptionLower,
+                        _observationParameter.Limits.InterruptionUpper,
+                        _observationParameter.Limits.InterruptionLowerTolerance,
+                        _observationParameter.Limits.InterruptionUpperTolerance));
+                    Report.Rows.Add(CreateLimitRow("Interruption limit", null,
+                        _observationParameter.Limits.InterruptionLower,
+                        _observationParameter.Limits.InterruptionUpper,
+                        _observationParameter.Limits.InterruptionLowerTolerance,
+                        _observationParameter.Limits.InterruptionUpperTolerance));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(80, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.Events));
+                // success != false is the same test as success. When the event section is skipped
+                // or an earlier step failed, three fixed limit rows are added with bounds 0.1 to
+                // 0.9 and zero tolerances.
+                if (selection.Events && success != false) success = BuildEvent();
+                else
+                {
+                    Report.Rows.Add(CreateLimitRow("Voltage dips", null, 0.1, 0.9, 0d, 0d));
+                    Report.Rows.Add(CreateLimitRow("Voltage interruptions", null, 0.1, 0.9, 0d, 0d));
+                    Report.Rows.Add(CreateLimitRow("Temporary overvoltages", null, 0.1, 0.9, 0d, 0d));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(90, null));
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.AmplitudeTables));
+                // This follows the same fallback rule as the events section: three fixed 0.1 to
+                // 0.9 limit rows go in when the amplitude tables are not built.
+                if (selection.AmplitudeTables && success != false) success = BuildAmplitudeRecords();
+                else
+                {
+                    Report.Rows.Add(CreateLimitRow("Amplitude records dips", null, 0.1, 0.9, 0d, 0d));
+                    Report.Rows.Add(CreateLimitRow("Amplitude records interruptions", null, 0.1, 0.9, 0d, 0d));
+                    Report.Rows.Add(CreateLimitRow("Amplitude records overvoltages", null, 0.1, 0.9, 0d, 0d));
+                }
+
+                OnMainProgressChanged(new ProgressChangedEventArgs(95, null));
+                // The task name is announced only when the log is really built. The fallback adds
+                // a header row and a 0 to 1000 limit row.
+                if (selection.Log && success != false)
+                {
+                    OnTaskChanged(new PropertyChangedEventArgs(Resources.DataQualityFileLog));
+                    success = BuildDataQualityFileLog();
+                }
+                else
+                {
+                    Report.Rows.Add(CreateHeaderRow("Data quality log", null));
+                    Report.Rows.Add(CreateLimitRow("Data quality log limit", null, 0d, 1000d, 0d, 0d));
+                }
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(100, null));
 
                 // The short delays around the final task notification give progress listeners a
                 // moment to handle the 100% and Completed updates before the compliance check
                 // runs.
-                System.Threading.Thread.Sleep(10);
-                OnTaskChanged(new PropertyChangedEventArgs("Completed"));
-                System.Threading.Thread.Sleep(10);
+                SmartApp.Delay(10);
+                OnTaskChanged(new PropertyChangedEventArgs(Resources.Completed));
+                SmartApp.Delay(10);
 
-                // The compliance check runs even when success is false, so a LimitViolation is
-                // set for a partly built report.
-                if (!En50160Data.Passed && En50160Data.Status == En50160Status.OK)
+                // The compliance check runs even when success is false, so a LimitViolation can be
+                // raised for a partly built report.
+                if (!CheckComplianceExtensions.CheckCompliance(_observationParameter))
                 {
-                    En50160Data.Status = En50160Status.LimitViolation;
+                    _observationParameter.RaiseCheckComplianceEvent(En50160Status.LimitViolation);
                 }
 
                 if (_traceEnabled)
                 {
-                    SimpleLogHelper.Trace("#Build Finished");
+                    Logger.SendFinalInformation("#Build Finished");
                 }
 
                 return success;
@@ -75,27 +249,15 @@ namespace DraraLix.Common.Helpers
             {
                 if (_traceEnabled)
                 {
-                    SimpleLogHelper.Trace("#EN50160 Build Error: " + ex);
+                    Logger.SendFinalInformation("#EN50160 Build Error: " + ex);
                 }
 
                 if (eventAggregator != null)
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildError, ex);
+                    eventAggregator.PublishException(AppNames.CommonEn50160Builder, ex);
                 else
-                    _errorBuilder.Append(PowerQualityResources.PowerQualityResources.screenReportViewBuildError + ": " + ex);
+                    _errorBuilder.Append(AppNames.CommonEn50160Builder + ": " + ex);
             }
             return false;
-        }
-
-        /// <summary>
-        /// One section of the report: announces it, builds it when it is selected and the
-        /// sections before it succeeded, and moves the main progress to its milestone.
-        /// </summary>
-        private bool BuildSection(bool selected, bool success, int progress, string task, Func<bool> build)
-        {
-            OnTaskChanged(new PropertyChangedEventArgs(task));
-            if (selected && success) success = build();
-            OnMainProgressChanged(new ProgressChangedEventArgs(progress, null));
-            return success;
         }
 
         /// <summary>
@@ -164,10 +326,10 @@ namespace DraraLix.Common.Helpers
             // so the span counts whole days. From Monday 00:00 to Sunday 23:59:59.999 it gives
             // exactly 7.0 days rather than 6.99999.
             var diff = _endDate.AddMilliseconds(1) - _startDate;
-            // A period shorter than 7 days only sets the Not7Days status.
+            // A period shorter than 7 days only raises Not7Days on the observation parameter.
             // Build still goes on and produces the rest of the report.
             if (diff.TotalDays < 7)
-                En50160Data.Status = En50160Status.Not7Days;
+                _observationParameter.RaiseCheckComplianceEvent(En50160Status.Not7Days);
         }
 
         private void CalculateExpectedNumberOfRecords()
@@ -196,24 +358,23 @@ namespace DraraLix.Common.Helpers
             try
             {
                 OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
-                // Device details are always read from the data source of the first observation's
-                // monitor setting. An empty _observations list throws here, which is caught, and the method returns false.
-                var dataSource = _observations[0].MonitorSetting.DataSource;
-                En50160Data.DeviceInformation.Type = dataSource.Name;
-                En50160Data.DeviceInformation.Equipment = dataSource.Equipment.ToString();
-                En50160Data.DeviceInformation.Vendor = dataSource.Vendor.ToString();
+                // Device details are always read from the first observation. An empty
+                // _observations list throws here, which is caught, and the method returns false.
+                _observationParameter.DeviceInformation.DeviceType = _observations[0].Device.Setting.VoltageRecordingDevice;
+                _observationParameter.DeviceInformation.Responsible = _source.Contractor;
+                _observationParameter.DeviceInformation.GridOperator = _source.SubSource;
+                _observationParameter.DeviceInformation.Location = _observations[0].Device.Setting.Address;
                 OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-                En50160Data.DeviceInformation.SerialNumber = dataSource.SerialNumber;
-                En50160Data.DeviceInformation.Firmware = dataSource.Version;
+                _observationParameter.DeviceInformation.MacId = _observations[0].Device.Setting.MacAddress;
                 OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
             {
                 if (eventAggregator != null)
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildDeviceInfoError, ex);
+                    eventAggregator.PublishException(AppNames.BuildDeviceInformation, ex);
                 else
-                    _errorBuilder.Append(PowerQualityResources.PowerQualityResources.screenReportViewBuildDeviceInfoError + ": " + ex);
+                    _errorBuilder.Append(AppNames.BuildDeviceInformation + ": " + ex);
             }
             return false;
         }
@@ -228,21 +389,71 @@ namespace DraraLix.Common.Helpers
             try
             {
                 OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
-                // System records the raw enum name of the physical connection.
-                En50160Data.MeasurementSystem.System = _physicalConnection.ToString();
+                // Type records the raw enum name. The switch below sets the analysis fields for
+                // the known connections only. Any other value leaves them as they were.
+                _observationParameter.MeasurementSystem.Type = _physicalConnection.ToString();
+                switch (_physicalConnection)
+                {
+                    case SettingPhysicalConnection.PhaseA: //A fazı
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "%";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.PhaseB: //B fazı
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "%";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.PhaseC: //C fazı
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "%";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.Phase3L:
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "%";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.Phase3N:
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "%";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.PhaseD:
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        // PhaseD and Phase3 use "A" as the measurement method where the other
+                        // phase connections use "%".
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "A";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.Phase3:
+                        _observationParameter.MeasurementSystem.Analyse = "RMS";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "A";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                    case SettingPhysicalConnection.Undefined:
+                        _observationParameter.MeasurementSystem.Analyse = "3s";
+                        _observationParameter.MeasurementSystem.MeasurementMethod = "3s";
+                        _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
+                        break;
+                }
+
                 OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-                En50160Data.MeasurementSystem.NominalVoltage = _nominalVoltage;
-                En50160Data.MeasurementSystem.NominalCurrent = _nominalCurrent;
-                En50160Data.MeasurementSystem.NominalFrequency = _nominalFrequency;
+                _observationParameter.MeasurementSystem.Supply = "3s";
+                _observationParameter.MeasurementSystem.AggregatedValues = "3s";
+                _observationParameter.MeasurementSystem.NominalVoltage = _nominalVoltage;
+                _observationParameter.MeasurementSystem.NominalCurrent = _nominalCurrent;
+                _observationParameter.MeasurementSystem.NominalFrequency = _nominalFrequency;
+                _observationParameter.MeasurementSystem.Time = "3s";
                 OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
             {
                 if (eventAggregator != null)
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildMeasurementSystemError, ex);
+                    eventAggregator.PublishException(AppNames.BuildMeasurementSystem, ex);
                 else
-                    _errorBuilder.Append(PowerQualityResources.PowerQualityResources.screenReportViewBuildMeasurementSystemError + ": " + ex);
+                    _errorBuilder.Append(AppNames.BuildMeasurementSystem + ": " + ex);
             }
             return false;
         }

@@ -2,7 +2,9 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using Microsoft.Practices.Prism.PubSubEvents;
+using DraraLix.Common.Annotations;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Constants;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 

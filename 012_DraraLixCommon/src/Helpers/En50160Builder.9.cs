@@ -1,153 +1,287 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Properties;
+using DraraLix.Common.ViewModels;
+using DraraLix.DataLayer.Classes;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.DataLayer.Helpers;
+using Microsoft.VisualBasic;
 
 namespace DraraLix.Common.Helpers
 {
     public partial class En50160Builder
     {
-        private bool BuildLongTermFlicker()
+        private bool BuildLongTermFlicker(UserSelection selection)
         {
             try
             {
-                // Progress is reported at 0, 50 and 100.
-                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
-
-                // Minimum, average and maximum of the measured Plt values. Each figure falls back
-                // to 0 when its series is empty, so a missing series shows as 0 rather than
-                // throwing.
-                En50160Data.LongTermFlicker.MinU1 = _flickerU1.Count > 0 ? _flickerU1.Min(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.AvgU1 = _flickerU1.Count > 0 ? _flickerU1.Average(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.MaxU1 = _flickerU1.Count > 0 ? _flickerU1.Max(v => v.Value) : 0d;
-
-                En50160Data.LongTermFlicker.MinU2 = _flickerU2.Count > 0 ? _flickerU2.Min(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.AvgU2 = _flickerU2.Count > 0 ? _flickerU2.Average(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.MaxU2 = _flickerU2.Count > 0 ? _flickerU2.Max(v => v.Value) : 0d;
-
-                En50160Data.LongTermFlicker.MinU3 = _flickerU3.Count > 0 ? _flickerU3.Min(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.AvgU3 = _flickerU3.Count > 0 ? _flickerU3.Average(v => v.Value) : 0d;
-                En50160Data.LongTermFlicker.MaxU3 = _flickerU3.Count > 0 ? _flickerU3.Max(v => v.Value) : 0d;
-                OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-
-                //Channel-In-Spec:
-                var limit = _flickerU1.Count(v => v.Value > 1d);
-                // Share of 2-hour records whose value exceeds 1.0, measured against the
-                // expected record count. For example, 6 readings over 1.0 out of 84 expected
-                // gives (6 / 0.84) / 100 = 0.0714, so the result is a fraction, not a
-                // percentage. If _expectedNumberOfRecordsPer2Hours is zero, the double
-                // division yields infinity or NaN instead of throwing.
-                En50160Data.LongTermFlicker.NotSatisfiedU1 =
-                    (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-
-                limit = _flickerU2.Count(v => v.Value > 1d);
-                En50160Data.LongTermFlicker.NotSatisfiedU2 =
-                    (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-
-                limit = _flickerU3.Count(v => v.Value > 1d);
-                En50160Data.LongTermFlicker.NotSatisfiedU3 =
-                    (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-
-                // Availability is the actual record count over the expected count, as a
-                // fraction. With 80 of 84 records, (80 / 0.84) / 100 = 0.952. It can exceed
-                // 1.0 when more records arrive than expected.
-                En50160Data.LongTermFlicker.AvailableU1 =
-                    (_flickerU1.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-                En50160Data.LongTermFlicker.AvailableU2 =
-                    (_flickerU2.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-                En50160Data.LongTermFlicker.AvailableU3 =
-                    (_flickerU3.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
-
-                //Check the general status: the share over the limit plus the share missing may not
-                //pass 5 % (95 % of the time within the limit); otherwise not satisfied
-                if ((En50160Data.LongTermFlicker.NotSatisfiedU1 +
-                    (1d - En50160Data.LongTermFlicker.AvailableU1) > 0.05))
+                // Progress is reported at 0, 50, 70 and 100. The 50 step is skipped when full
+                // charts are off.
+                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                var ctx = Helper.GetDbContext();
+                try
                 {
-                    En50160Data.LongTermFlicker.AvailabilityStateU1 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                    En50160Data.LongTermFlicker.AvailabilityStateU1 = Verdict.Satisfied;
+                    if (selection.UseFullCharts)
+                    {
+                        var qualifier = new MeasurementInfo();
+                        qualifier.SourceId = _source.SourceId;
+                        qualifier.VersionNr = 0;
+                        qualifier.Phase = Phase.L1E;
+                        qualifier.QuantityType = QuantityType.Volt;
+                        qualifier.QuantityMeasured = QuantityMeasured.FlickPst;
+                        qualifier.QuantityUnit = QuantityUnit.VoltRms;
 
-                if ((En50160Data.LongTermFlicker.NotSatisfiedU2 +
-                    (1d - En50160Data.LongTermFlicker.AvailableU2) > 0.05))
+                        qualifier.SeriesValueType = SeriesValueType.Mean;
+                        qualifier.QuantityCharacteristic = QuantityCharacteristic.LtfAt47s20HzCaMax;
+
+                        // The qualifier is reused and changed between calls, so each call must be
+                        // issued before the next field changes. Only Phase changes within each
+                        // group of three, and SeriesValueType changes between the groups.
+                        var u1 = GetTimestampValuePair(ctx, qualifier);
+                        qualifier.Phase = Phase.L2E;
+                        var u2 = GetTimestampValuePair(ctx, qualifier);
+                        qualifier.Phase = Phase.L3E;
+                        var u3 = GetTimestampValuePair(ctx, qualifier);
+
+                        qualifier.SeriesValueType = SeriesValueType.Integral;
+                        qualifier.Phase = Phase.L1E;
+                        var iu1 = GetTimestampValuePair(ctx, qualifier);
+                        qualifier.Phase = Phase.L2E;
+                        var iu2 = GetTimestampValuePair(ctx, qualifier);
+                        qualifier.Phase = Phase.L3E;
+                        var iu3 = GetTimestampValuePair(ctx, qualifier);
+
+                        // The chart is binned from the cached flicker series into 10-minute
+                        // averages, while the database series loaded above only feed the min and
+                        // max figures below.
+                        var groupedValues = GroupAndAverageIntoBins(_flickerU1, _flickerU2, _flickerU3, 10,
+                            DateInterval.Minute);
+                        ChartPanel.Series.Add(GetLineSeries("Instantaneous Flicker", groupedValues,
+                            Result.DiagramSettings.FlickerYAxis, Result.DiagramSettings.FlickerXAxis,
+                            Result.DiagramSettings.FlickerTitle, Result.DiagramSettings.FlickerDescription));
+                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+
+                        // Minimum comes from the Mean series, average from the cached series, and
+                        // maximum from the Integral series. Each figure falls back to 0 when its
+                        // source is empty, so a missing series shows as 0 rather than throwing.
+                        Result.LongTermFlicker.MinU1 = u1.Count <= 0 ? 0d : u1.Min(v => v.Value);
+                        Result.LongTermFlicker.AvgU1 = _flickerU1.Count > 0 ? _flickerU1.Average(v => v.Value) : 0d;
+                        Result.LongTermFlicker.MaxU1 = iu1.Count > 0 ? iu1.Max(v => v.Value) : 0d;
+
+                        Result.LongTermFlicker.MinU2 = u2.Count > 0 ? u2.Min(v => v.Value) : 0d;
+                        Result.LongTermFlicker.AvgU2 = _flickerU2.Count > 0 ? _flickerU2.Average(v => v.Value) : 0d;
+                        Result.LongTermFlicker.MaxU2 = iu2.Count > 0 ? iu2.Max(v => v.Value) : 0d;
+
+                        Result.LongTermFlicker.MinU3 = u3.Count > 0 ? u3.Min(v => v.Value) : 0d;
+                        Result.LongTermFlicker.AvgU3 = _flickerU3.Count > 0 ? _flickerU3.Average(v => v.Value) : 0d;
+                        Result.LongTermFlicker.MaxU3 = iu3.Count > 0 ? iu3.Max(v => v.Value) : 0d;
+                    }
+
+                    //Channel-In-Spec:
+                    var limit = _flickerU1.Count(v => v.Value > 1d);
+                    // Share of 2-hour records whose value exceeds 1.0, measured against the
+                    // expected record count. For example, 6 readings over 1.0 out of 84 expected
+                    // gives (6 / 0.84) / 100 = 0.0714, so the result is a fraction, not a
+                    // percentage. If _expectedNumberOfRecordsPer2Hours is zero, the double
+                    // division yields infinity or NaN instead of throwing.
+                    Result.LongTermFlicker.NotSatisfiedU1 =
+                        (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+
+                    limit = _flickerU2.Count(v => v.Value > 1d);
+                    Result.LongTermFlicker.NotSatisfiedU2 =
+                        (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+
+                    limit = _flickerU3.Count(v => v.Value > 1d);
+                    Result.LongTermFlicker.NotSatisfiedU3 =
+                        (limit / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+
+                    // Availability is the actual record count over the expected count, as a
+                    // fraction. With 80 of 84 records, (80 / 0.84) / 100 = 0.952. It can exceed
+                    // 1.0 when more records arrive than expected.
+                    Result.LongTermFlicker.AvailableU1 =
+                        (_flickerU1.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+                    Result.LongTermFlicker.AvailableU2 =
+                        (_flickerU2.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+                    Result.LongTermFlicker.AvailableU3 =
+                        (_flickerU3.Count / (_expectedNumberOfRecordsPer2Hours / 100d)) / 100d;
+
+                    //Check the general status: if one is above 95%- 100% not satisfied
+                    if ((Result.LongTermFlicker.DataAvailabilityU1 +
+                        (1d - Result.LongTermFlicker.SeverityIndexAvailabilityU1) > 0.05))
+                    {
+                        Result.LongTermFlicker.AvailabilityStateU1 = Verdict.NotSatisfied;
+                        Result.SolutionStatus = false;
+                    }
+                    else
+                        Result.LongTermFlicker.AvailabilityStateU1 = Verdict.Satisfied;
+
+                    if ((Result.LongTermFlicker.DataAvailabilityU2 +
+                        (1d - Result.LongTermFlicker.SeverityIndexAvailabilityU2) > 0.05))
+                    {
+                        Result.LongTermFlicker.AvailabilityStateU2 = Verdict.NotSatisfied;
+                        Result.SolutionStatus = false;
+                    }
+                    else
+                        Result.LongTermFlicker.AvailabilityStateU2 = Verdict.Satisfied;
+
+                    if ((Result.LongTermFlicker.DataAvailabilityU3 +
+                        (1d - Result.LongTermFlicker.SeverityIndexAvailabilityU3) > 0.05))
+                    {
+                        Result.LongTermFlicker.AvailabilityStateU3 = Verdict.NotSatisfied;
+                        Result.SolutionStatus = false;
+                    }
+                    else
+                        Result.LongTermFlicker.AvailabilityStateU3 = Verdict.Satisfied;
+
+                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+
+                    if (selection.UseFullCharts)
+                    {
+                        var shares = new ClassShareCalculator();
+                        // The factor turns group counts into percentages of all U1 readings. With
+                        // no U1 readings it becomes infinity rather than throwing. The same factor
+                        // is used for the U2 and U3 groups, so their shares are scaled by the U1
+                        // count.
+                        shares.factor = 100d / _flickerU1.Count;
+                        var u1Values = _flickerU1.Select(v => RoundToNearestX(v.Value, 1));
+                        var u1Hist = u1Values.GroupBy(d => d).Select(shares.ProjectGroupCount).ToList();
+                        var u2Values = _flickerU2.Select(v => RoundToNearestX(v.Value, 1));
+                        var u2Hist = u2Values.GroupBy(d => d).Select(shares.ProjectGroupCountB).ToList();
+                        var u3Values = _flickerU3.Select(v => RoundToNearestX(v.Value, 1));
+                        var u3Hist = u3Values.GroupBy(d => d).Select(shares.ProjectGroupCountC).ToList();
+                        List<KeyWithThreeValues> resultHist = GetHistogram(u1Hist, u2Hist, u3Hist);
+
+                        ChartPanel.Series.Add(GetPieSeries("Instantaneous Flicker Severity Distribution", resultHist,
+                            Result.DiagramSettings.FlickerYAxis, Result.DiagramSettings.FlickerXAxis,
+                            Result.DiagramSettings.FlickerTitle, Result.DiagramSettings.FlickerDescription));
+                    }
+                }
+                finally
                 {
-                    En50160Data.LongTermFlicker.AvailabilityStateU2 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
+                    // The context is disposed before progress reaches 100, even when building
+                    // fails. An exception raised here is still caught by the outer handler.
+                    if (ctx != null)
+                        ctx.Dispose();
                 }
-                else
-                    En50160Data.LongTermFlicker.AvailabilityStateU2 = Verdict.Satisfied;
-
-                if ((En50160Data.LongTermFlicker.NotSatisfiedU3 +
-                    (1d - En50160Data.LongTermFlicker.AvailableU3) > 0.05))
-                {
-                    En50160Data.LongTermFlicker.AvailabilityStateU3 = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                    En50160Data.LongTermFlicker.AvailabilityStateU3 = Verdict.Satisfied;
-
-                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
             {
                 // Errors go to the event aggregator when one is present and are otherwise
                 // collected as text. In both cases the method returns false instead of rethrowing.
-                if (eventAggregator != null)
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildLongTermFlickerError, ex);
+                if (_ag != null)
+                    _ag.PublishException(Resources.ErrorBuildingLongTermFlicker, ex);
                 else
-                    _errorBuilder.Append(PowerQualityResources.PowerQualityResources.screenReportViewBuildLongTermFlickerError + "  " + ex);
+                    _errorBuilder.Append(Resources.ErrorBuildingLongTermFlicker + "  " + ex.ToFormattedString());
             }
             return false;
         }
 
-        private bool BuildVoltageImbalance()
+        private bool BuildVoltageImbalance(UserSelection selection)
         {
             try
             {
-                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
-                // Minimum, average and maximum of the measured unbalance; an empty series gives 0.
-                En50160Data.VoltageImbalance.MinValue =
-                    _voltageUnbalance.Count <= 0 ? 0d : _voltageUnbalance.Min(v => v.Value);
-                En50160Data.VoltageImbalance.AvgValue =
-                    _voltageUnbalance.Count > 0 ? _voltageUnbalance.Average(v => v.Value) : 0d;
-                En50160Data.VoltageImbalance.MaxValue =
-                    _voltageUnbalance.Count > 0 ? _voltageUnbalance.Max(v => v.Value) : 0d;
-                OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-
-                //Channel-In-Spec:
-                var limit = _voltageUnbalance.Count(v => v.Value > 2d);
-                // Same fraction scheme as the flicker section, using the 10-minute expected
-                // count and a 2.0 threshold. With 10 of 1008 expected records over 2.0, the
-                // result is (10 / 10.08) / 100 = 0.0099.
-                En50160Data.VoltageImbalance.NoOfNotSatisfied =
-                    (limit / (_expectedNumberOfRecordsPer10Minutes / 100d)) / 100d;
-                // Despite its name, this holds the record count over the expected count, which
-                // is the data availability fraction for the unbalance series.
-                En50160Data.VoltageImbalance.EstimateNotSatisfied =
-                    (_voltageUnbalance.Count / (_expectedNumberOfRecordsPer10Minutes / 100d)) / 100d;
-
-                // The share over the limit plus the share missing may not pass 5 %. A failure here
-                // clears the overall Passed, and a pass leaves it as it was.
-                if ((En50160Data.VoltageImbalance.NoOfNotSatisfied +
-                    (1d - En50160Data.VoltageImbalance.EstimateNotSatisfied) > 0.05))
+                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                var ctx = Helper.GetDbContext();
+                try
                 {
-                    En50160Data.VoltageImbalance.DataAvailabilityState = Verdict.NotSatisfied;
-                    En50160Data.Passed = false;
-                }
-                else
-                    En50160Data.VoltageImbalance.DataAvailabilityState = Verdict.Satisfied;
+                    // This section is gated by UseShortPqSet, not UseFullCharts. The limit and
+                    // availability figures below are computed either way.
+                    if (selection.UseShortPqSet)
+                    {
+                        var quant = new MeasurementInfo();
+                        quant.SourceId = _source.SourceId;
+                        quant.VersionNr = 0;
+                        quant.Phase = Phase.Unknown;
+                        quant.QuantityType = QuantityType.Volt;
+                        quant.QuantityMeasured = QuantityMeasured.VoltageUnbalance;
+                        quant.QuantityUnit = QuantityUnit.Percent;
 
-                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
+                        // mean
+                        quant.SeriesValueType = SeriesValueType.Mean;
+                        quant.QuantityCharacteristic = QuantityCharacteristic.B47s10MinMean95Up;
+                        var pql1 = GetTimestampValuePair(ctx, quant);
+                        //integral
+                        quant.SeriesValueType = SeriesValueType.Integral;
+                        var iql1 = GetTimestampValuePair(ctx, quant);
+
+                        // The Mean series, the cached series and the Integral series are passed in
+                        // that order as the three lines of the chart.
+                        var groupedValues = GroupAndAverageIntoBins(pql1, _voltageUnbalance, iql1, 10,
+                            DateInterval.Minute);
+                        ChartPanel.Series.Add(GetLineSeries("Voltage Unbalance", groupedValues,
+                            Result.DiagramSettings.UnbalanceYAxis, Result.DiagramSettings.UnbalanceXAxis,
+                            Result.DiagramSettings.UnbalanceTitle, Result.DiagramSettings.UnbalanceDescription));
+
+                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                        // As in the flicker section, minimum, average and maximum are taken from
+                        // three different series, and an empty source gives 0.
+                        Result.VoltageImbalance.MinValue =
+                            pql1.Count <= 0 ? 0d : pql1.Min(v => v.Value);
+                        Result.VoltageImbalance.AvgValue =
+                            _voltageUnbalance.Count > 0 ? _voltageUnbalance.Average(v => v.Value) : 0d;
+                        Result.VoltageImbalance.MaxValue =
+                            iql1.Count > 0 ? iql1.Max(v => v.Value) : 0d;
+                    }
+
+                    //Channel-In-Spec:
+                    var limit = _voltageUnbalance.Count(v => v.Value > 2d);
+                    // Same fraction scheme as the flicker section, using the 10-minute expected
+                    // count and a 2.0 threshold. With 10 of 1008 expected records over 2.0, the
+                    // result is (10 / 10.08) / 100 = 0.0099.
+                    Result.VoltageImbalance.NoOfNotSatisfied =
+                        (limit / (_expectedNumberOfRecordsPer10Minutes / 100d)) / 100d;
+                    // Despite its name, this holds the record count over the expected count, which
+                    // is the data availability fraction for the unbalance series.
+                    Result.VoltageImbalance.EstimateNotSatisfied =
+                        (_voltageUnbalance.Count / (_expectedNumberOfRecordsPer10Minutes / 100d)) / 100d;
+
+                    // A failure here clears the overall SolutionStatus, and a pass leaves it as it
+                    // was.
+                    if ((Result.VoltageImbalance.DataAvailability +
+                        (1d - Result.VoltageImbalance.Availability) > 0.05))
+                    {
+                        Result.VoltageImbalance.DataAvailabilityState = Verdict.NotSatisfied;
+                        Result.SolutionStatus = false;
+                    }
+                    else
+                        Result.VoltageImbalance.DataAvailabilityState = Verdict.Satisfied;
+
+                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+
+                    if (selection.UseShortPqSet)
+                    {
+                        var builder = new KeyWithThreeValuesBuilder();
+                        // An empty unbalance series gives an infinite factor, but the grouping
+                        // then produces no entries, so nothing is multiplied by it.
+                        builder.factor = 100d / _voltageUnbalance.Count;
+                        var kpVals = _voltageUnbalance.Select(v => RoundToNearestX(v.Value, 1));
+                        var resultKp = kpVals.GroupBy(d => d).Select(builder.BuildKeyWithThreeValues).ToList();
+                        ChartPanel.Series.Add(GetPieSeries("Voltage Unbalance Distribution", resultKp,
+                            Result.DiagramSettings.UnbalanceYAxis, Result.DiagramSettings.UnbalanceXAxis,
+                            Result.DiagramSettings.UnbalanceTitle, Result.DiagramSettings.UnbalanceDescription));
+                    }
+                }
+                finally
+                {
+                    if (ctx != null)
+                        ctx.Dispose();
+                }
+                OnProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
             {
-                if (eventAggregator != null)
-                    eventAggregator.PublicError(PowerQualityResources.PowerQualityResources.screenReportViewBuildVoltageImbalanceError, ex);
+                if (_ag != null)
+                    _ag.PublishException(Resources.ErrorBuildingVoltageImbalance, ex);
                 else
-                    _errorBuilder.Append(PowerQualityResources.PowerQualityResources.screenReportViewBuildVoltageImbalanceError + "  " + ex);
+                    _errorBuilder.Append(Resources.ErrorBuildingVoltageImbalance + "  " + ex.ToFormattedString());
             }
             return false;
         }

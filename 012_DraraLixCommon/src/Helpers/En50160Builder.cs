@@ -180,6 +180,7 @@ namespace DraraLix.Common.Helpers
                 // source, dates or observations. The voltage and frequency are loaded last and may
                 // replace the default nominal values.
                 this.InitValues();
+                this.LoadJobFtpSetting();
 
                 this.LoadVoltageFrequency(source);
             }
