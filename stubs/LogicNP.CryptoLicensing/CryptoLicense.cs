@@ -56,7 +56,9 @@ namespace LogicNP.CryptoLicensing
         MachineCodeInvalid,
         DebuggerDetected,
         GenericFailure,
-        EvaluationlTampered
+        EvaluationlTampered,
+        RemainingUsesExpired,
+        LicenseDetailsChanged
     }
 
     public class CryptoLicense
@@ -147,6 +149,45 @@ namespace LogicNP.CryptoLicensing
         public string DeactivateLocally()
         {
             return "";
+        }
+
+        /// <summary>No licence was validated, so it carries no feature.</summary>
+        public bool IsFeaturePresentEx(int feature)
+        {
+            return false;
+        }
+
+        public LicenseStatus GetLicenseStatus()
+        {
+            return this.Status;
+        }
+
+        /// <summary>Only a validated licence can be a trial licence.</summary>
+        public bool IsTrialLicense()
+        {
+            return false;
+        }
+
+        public bool IsTrialProduct()
+        {
+            return false;
+        }
+
+        /// <summary>Only a validated licence names a client product.</summary>
+        public bool HasClientProduct()
+        {
+            return false;
+        }
+
+        public string GetClientProductName()
+        {
+            return null;
+        }
+
+        /// <summary>Removes the stored licence; with a storage mode other than None only from that storage.</summary>
+        public bool Delete(LicenseStorageMode storageMode)
+        {
+            return this.Remove();
         }
 
         public string GetLocalMachineCodeAsString()

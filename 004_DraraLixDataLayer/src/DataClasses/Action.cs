@@ -8,7 +8,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// An action: a named list of lines (e-mail, Modbus TCP, Modbus RTU, Smartcontrol) that the
     /// service carries out when the action is executed.
     /// </summary>
-    public class Action : BaseDataClass
+    public partial class Action : BaseDataClass
     {
         #region [ Members ]
         private int _id;

@@ -6,7 +6,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// One step of an <see cref="Action"/>: an e-mail to send, or a Modbus register to write over
     /// TCP (address and port) or RTU (a serial port), or a Smartcontrol command.
     /// </summary>
-    public class ActionLine : BaseDataClass
+    public partial class ActionLine : BaseDataClass
     {
         #region [ Members ]
         private int _id;

@@ -10,7 +10,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// DataClass representing the <see cref="Alarm"/>
     /// </summary>
-    public class Alarm : BaseDataClass
+    public partial class Alarm : BaseDataClass
     {
         #region [ Members ]
 

@@ -11,7 +11,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// A measurement point on a modbus or OPC server.
     /// </summary>
-    public class Channel : BaseDataClass
+    public partial class Channel : BaseDataClass
     {
         /// <summary>
         /// Create a new instance of <see cref="Channel"/>.

@@ -6,7 +6,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a command that can be created to be executed in periodically basis by the Console Application.
     /// </summary>
-    public class Command : BaseDataClass
+    public partial class Command : BaseDataClass
     {
         #region [ Members ]
 

@@ -7,7 +7,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// A log record that an operator acknowledges; Category and Level are enum views over the
     /// stored integer values.
     /// </summary>
-    public class LogItem : BaseDataClass
+    public partial class LogItem : BaseDataClass
     {
         private int _id;
         private DateTime _timestamp;

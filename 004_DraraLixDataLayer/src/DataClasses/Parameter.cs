@@ -6,7 +6,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a configuration parameter.
     /// </summary>
-    public class Parameter : BaseDataClass
+    public partial class Parameter : BaseDataClass
     {
         #region [ Members ]
 

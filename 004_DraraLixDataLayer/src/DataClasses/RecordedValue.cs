@@ -6,7 +6,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a value read from a  source channel.
     /// </summary>
-    public class RecordedValue : BaseDataClass
+    public partial class RecordedValue : BaseDataClass
     {
         #region [ Members ]
 

@@ -6,7 +6,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// <summary>
     /// Represents a recovery that is processed by DraraLix.Recovery.exe.
     /// </summary>
-    public class Recovery : BaseDataClass
+    public partial class Recovery : BaseDataClass
     {
         #region [ Members ]
 

@@ -11,7 +11,7 @@ namespace DraraLix.DataLayer.DataClasses
   /// Serial port settings record; Parity and StopBits are enum views over the integer values that
   /// are stored.
   /// </summary>
-  public class SerialPort : BaseDataClass
+  public partial class SerialPort : BaseDataClass
   {
     #region [ Members ]
     private Guid _id;

@@ -4,7 +4,7 @@ namespace DraraLix.DataLayer.DataClasses {
 	/// <summary>
 	/// Logged status of one server: host, log time and state text.
 	/// </summary>
-	public class ServerState : BaseDataClass {
+	public partial class ServerState : BaseDataClass {
 		#region Id property
 
 		private int _id;

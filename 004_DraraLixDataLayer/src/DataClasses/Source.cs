@@ -7,7 +7,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-    public class Source : BaseDataClass, IComparable, IDevice
+    public partial class Source : BaseDataClass, IComparable, IDevice
     {
         /// <summary>
         /// Both collections start empty so code can add channels and links to a new source before

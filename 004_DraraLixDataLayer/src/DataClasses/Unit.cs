@@ -11,7 +11,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// Unit of measure, optionally tied to a base unit through a conversion factor; only
     /// Abbreviation and Category are checked as required.
     /// </summary>
-    public class Unit : BaseDataClass
+    public partial class Unit : BaseDataClass
     {
         #region [ Members ]
         private Guid _id;

@@ -77,7 +77,7 @@ namespace DraraLix.Service.Mediators
             }
             catch (Exception ex)
             {
-              EventLogger.Log(this._source.AdvancedInfo, LogLevel.Error, LogCategory.Exception, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
             }
           }
         }
@@ -105,7 +105,7 @@ namespace DraraLix.Service.Mediators
         return;
       if (this._traceEnabled)
         AppTrace.Trace(string.Format(Constants.RuntimeMediatorFailTrace, (object) source.Name));
-      EventLogger.Log(this._source.AdvancedInfo, LogLevel.Error, LogCategory.Exception, this.ClassNameLogText, Constants.NotAuthenticatedAppMessage);
+      EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, Constants.NotAuthenticatedAppMessage);
     }
   }
   internal sealed class ModbusRtuMediator : Mediator
@@ -181,7 +181,7 @@ namespace DraraLix.Service.Mediators
           }
           else
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Information, LogCategory.Exception, this.ClassNameLogText, string.Format(Resources.Info_ChannelStepReadErrorValue, (object) this._source.Name, (object) channel.ShortIdentity));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_ChannelStepReadErrorValue, (object) this._source.Name, (object) channel.ShortIdentity));
             continue;
           }
           try
@@ -200,13 +200,13 @@ namespace DraraLix.Service.Mediators
           }
           catch (Exception ex)
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Error, LogCategory.Exception, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
           }
         }
       }
       catch (Exception ex)
       {
-        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Information, LogCategory.Exception, this.ClassNameLogText, string.Format(Resources.Info_ModbusRTUExceptionValue, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_ModbusRTUExceptionValue, (object) ExceptionHandler.ParseInnerExceptions(ex)));
         return false;
       }
       return flag;

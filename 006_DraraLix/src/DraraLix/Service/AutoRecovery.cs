@@ -293,7 +293,7 @@ namespace DraraLix.Service
                                     {
                                         break;
                                     }
-                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                    DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                         "RecoverSmartcontrolChannels",
                                         ServiceManager.GetFlattenedExceptionPrefixedDetails(
                                             Resources.RecoveryPrefix, channel.Source.Id,
@@ -391,13 +391,13 @@ namespace DraraLix.Service
                                                 // creating duplicates.
                                                 if (cex.Message.Contains(("PK_RECORDEDVALUE")))
                                                 {
-                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Trace, LogCategory.Recovery,
+                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Debug, LogCategory.System,
                                                         "RecoverSmartcontrolChannels",
                                                         cex.Message);
                                                 }
                                                 else
                                                 {
-                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                                         "RecoverSmartcontrolChannels",
                                                         cex.Message);
                                                 }
@@ -450,7 +450,7 @@ namespace DraraLix.Service
             }
             catch (Exception ex)
             {
-                DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                     "RecoverSmartcontrolChannels",
                     ServiceManager.GetFlattenedExceptionPrefixedDetails(
                         Resources.RecoveryPrefix, channel.Source.Id, channel.Id, ex.Message));
@@ -727,8 +727,8 @@ namespace DraraLix.Service
                     pChannel = ServiceManager.SmartLoggerDeviceChannelIndex(data.DeviceChannels, channel.Index) - 1;
                     if (pChannel < 0)
                     {
-                        DraraLixLogger.Log("AutoRecovery", LogLevel.Error,
-                            LogCategory.Recovery, "RecoverSmartLoggerChannels",
+                        DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
+                            LogCategory.System, "RecoverSmartLoggerChannels",
                             ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
                                 channel.Source.Id, channel.Id,
                                 "Error while calculating data values array index"));
@@ -790,13 +790,13 @@ namespace DraraLix.Service
                                     // without error.
                                     if (cex.Message.Contains(("PK_RECORDEDVALUE")))
                                     {
-                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Trace, LogCategory.Recovery,
+                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Debug, LogCategory.System,
                                             "RecoverSmartLoggerChannels",
                                             cex.Message);
                                     }
                                     else
                                     {
-                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                        DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                             "RecoverSmartLoggerChannels",
                                             cex.Message);
                                     }
@@ -832,8 +832,8 @@ namespace DraraLix.Service
             }
             catch (Exception ex)
             {
-                DraraLixLogger.Log("AutoRecovery", LogLevel.Error,
-                    LogCategory.Recovery, "RecoverSmartLoggerChannels",
+                DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
+                    LogCategory.System, "RecoverSmartLoggerChannels",
                     ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
                         channel.Source.Id, channel.Id, ex.Message));
             }

@@ -96,7 +96,7 @@ namespace DraraLix.Service
 			if (Initialize()) {
                 // Logging is only usable after Initialize succeeds, so failures before this point
                 // go to LogError and Debug output.
-                Logging.Log("Service.Controller", LogLevel.Debug, LogCategory.Application, "Monitor", Helpers.Runtime.AssemblyInfo.ProductVersion);
+                Logging.Log("Service.Controller", LogLevel.Debug, LogCategory.System, "Monitor", Helpers.Runtime.AssemblyInfo.ProductVersion);
 			} else {
 				if (_traceEnabled) Debug.WriteLine("Initialize Service Failed");
 				LogError();
@@ -186,7 +186,7 @@ namespace DraraLix.Service
 									if(_traceEnabled) Debug.WriteLine("Channel.Retry: " + Config.Retry );
 									if(_traceEnabled) Debug.WriteLine("Attempting to shutdown and recycle reader '" + ChannelAccessor.GetDeviceName(writer._channel) + "'" );
 
-                                    Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.Application, "Monitor", "Datalogger monitoring thread '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has crashed!.  Datalogger will be restarted!");
+                                    Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Datalogger monitoring thread '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has crashed!.  Datalogger will be restarted!");
 
 									writer.SetReadWriteInterrupt(true);	
                                     writer.SetWriterState(WriterState.Stopping);
@@ -209,7 +209,7 @@ namespace DraraLix.Service
                                     if (writer._retryCount >= MAXRETRYCOUNT) {
                                         // Stop retrying this reader - log event and move to next reader
                                         // The thread has failed to successfully start after the required number of retries
-                                        Logging.Log("Service.Controller", LogLevel.Error, LogCategory.Application, "Monitor", "Datalogger '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has failed the maximum number of attempts to restart and will be disabled for '60' seconds.");
+                                        Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "Datalogger '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has failed the maximum number of attempts to restart and will be disabled for '60' seconds.");
 
                                         // The count is left one below the limit, so after
                                         // reactivation a single further failure deactivates the
@@ -226,7 +226,7 @@ namespace DraraLix.Service
                                         continue;
                                     } else {
                                         // spawn the new writer thread...
-                                        Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.Application, "Monitor", "Attempting to restart '" + ChannelAccessor.GetDeviceName(writer._channel) + "'.");
+                                        Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Attempting to restart '" + ChannelAccessor.GetDeviceName(writer._channel) + "'.");
 
                                         // Restarts on the same proxy; the retry count rises only
                                         // after the start call returns.
@@ -261,7 +261,7 @@ namespace DraraLix.Service
                         // Only turns readings off; nothing in this loop turns them back on.
                         if (!LicenseAccessor.IsKeyEnabled(((ProductLicense)_license).Key, 20)) { 	// 20 = Data Acquisition Key
 							PermissionAccessor.SetReadingsPermitted(false);
-							Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.Application, "Data Acquisition is not permitted", "Data Acquisition is not permitted by the license.");
+							Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Data Acquisition is not permitted", "Data Acquisition is not permitted by the license.");
                             AppLogger.AppLogger.Log("DraraLix.Service", "Data Acquisition is not permitted by the license.", EventLogEntryType.Warning, 100);
 						}
 					}
@@ -283,7 +283,7 @@ namespace DraraLix.Service
 								}
 							}
 						} catch (Exception ex) {
-							Logging.Log("Service.Controller", LogLevel.Error, LogCategory.Application, "Monitor", "Error checking for outstanding requests: " + ex.GetMessageAndStackTrace());
+							Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "Error checking for outstanding requests: " + ex.GetMessageAndStackTrace());
 
 						}
 					}
@@ -323,7 +323,7 @@ namespace DraraLix.Service
 				if(_traceEnabled && _running) Debug.WriteLine("An exception occurred during the background processing loop" + ex.GetMessageAndStackTrace());
 
 				if (_running) {
-                    Logging.Log("Service.Controller", LogLevel.Error, LogCategory.Application, "Monitor", "An exception orrurred whilst monitoring connections" + ex.GetMessageAndStackTrace());
+                    Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "An exception orrurred whilst monitoring connections" + ex.GetMessageAndStackTrace());
 				}
 			} finally {
 				if (_traceEnabled) Debug.WriteLine("Monitor Exit (2)");
@@ -377,7 +377,7 @@ namespace DraraLix.Service
             // give other stuff time to catch up...?
 			Thread.Sleep(1000);
 			
-            Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.Application, "Stop", "Service controller for '" + DataStore.GetProductInformation().GetProductFormattedName() + "' has stopped.");
+            Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Stop", "Service controller for '" + DataStore.GetProductInformation().GetProductFormattedName() + "' has stopped.");
 			
             // Aborting raises ThreadAbortException in Monitor, ending any sleep in the loop.
             _controllerThread.Abort();
@@ -412,7 +412,7 @@ namespace DraraLix.Service
                 if (_traceEnabled) Debug.WriteLine(" System Initializing Hardware Device Drivers..");
                 Factory.DataStore.Logger.RegisterLoggers();
 
-                Logging.Log("Service.Controller", LogLevel.Debug, LogCategory.Application, "System Initializing", "All systems initialized.");
+                Logging.Log("Service.Controller", LogLevel.Debug, LogCategory.System, "System Initializing", "All systems initialized.");
                 return true;
             } catch (Exception ex) {
                 if (_traceEnabled) Debug.WriteLine(" System Initialization FAILED..");

@@ -6,7 +6,7 @@ namespace DraraLix.Service
     using System.Configuration.Install;
     using System.ServiceProcess;
 
-    [System.ComponentModel.RunInszaltaFenttribute(true)]
+    [System.ComponentModel.RunInstaller(true)]
     public class DraraLixServiceInstaller : System.Configuration.Install.Installer
     {
         public DraraLixServiceInstaller()

@@ -112,6 +112,37 @@ namespace DraraLix.Licensing
         public bool PresentationOutput { get { return UserDataFlag("PresentationOutput"); } }
         public bool WebLink { get { return UserDataFlag("WebLink"); } }
 
+        /// <summary>The licence itself, as the service names it.</summary>
+        public CryptoLicense CryptoLicense { get { return License; } }
+
+        /// <summary>The licence code that identifies this licence.</summary>
+        public string Key { get { return License.LicenseCode; } }
+
+        /// <summary>Number of sources the licence allows (1 = trial, 10000 or more = unlimited).</summary>
+        public int UserLicenseSourceCount { get { return UserDataNumber("NumberOfSources"); } }
+
+        /// <summary>A licence that names no product of its own serves every product.</summary>
+        public bool IsGenericProduct()
+        {
+            return string.IsNullOrEmpty(UserDataValue("Product"));
+        }
+
+        /// <summary>The source count from the user data; sets error when the licence carries none.</summary>
+        public int GetIntUserData(ref string error)
+        {
+            string value = UserDataValue("NumberOfSources");
+            int count;
+            if (!int.TryParse(value, out count))
+                error = "The licence holds no source count.";
+            return count;
+        }
+
+        /// <summary>True when the validated licence carries the feature (see Features).</summary>
+        public bool Allows(int feature)
+        {
+            return License.Status == LicenseStatus.Valid && License.IsFeaturePresentEx(feature);
+        }
+
         private string UserDataValue(string key)
         {
             if (License.Status != LicenseStatus.Valid || !License.HasUserData)

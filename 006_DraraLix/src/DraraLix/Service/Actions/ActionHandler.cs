@@ -54,7 +54,7 @@ namespace DraraLix.Service.Actions
             catch (Exception ex)
             {
                 e = ex;
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while creating Action thread", EventHandler.GetSecondsSinceStart() + "SC-Action" + EventHandler.FlattenException(ex));
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while creating Action thread", EventHandler.GetSecondsSinceStart() + "SC-Action" + EventHandler.FlattenException(ex));
             }
         }
 
@@ -77,7 +77,7 @@ namespace DraraLix.Service.Actions
             catch (Exception ex)
             {
                 e = ex;
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while destroying action thread", EventHandler.GetSecondsSinceStart() + EventHandler.FlattenException(ex));
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while destroying action thread", EventHandler.GetSecondsSinceStart() + EventHandler.FlattenException(ex));
             }
         }
 
@@ -128,7 +128,7 @@ namespace DraraLix.Service.Actions
                     catch (Exception e)
                     {
                         processActionLoopException = e;
-                        EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", "commands.Code = '_nocode_', ErrorDescription = " + EventHandler.FlattenException(e));
+                        EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", "commands.Code = '_nocode_', ErrorDescription = " + EventHandler.FlattenException(e));
                     }
 
                     // Polls about ten times a second. A pass that fails is retried after the same
@@ -145,7 +145,7 @@ namespace DraraLix.Service.Actions
                 // Exceptions raised while stopping are expected, for example the abort from
                 // KillThread. They are logged only when End has not been set.
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", "ErrorDescription = " + EventHandler.FlattenException(e));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", "ErrorDescription = " + EventHandler.FlattenException(e));
             }
         }
 
@@ -165,19 +165,19 @@ namespace DraraLix.Service.Actions
 
                     switch ((ActionTypes)line.Action_Type_Id)
                     {
-                        case ActionTypes.EMail:
+                        case ActionTypes.Email:
                             ProcessEmailActionLine(line);
                             break;
                         case ActionTypes.Wait:
                             WaitFor(line);
                             break;
-                        case ActionTypes.ModbusRTU:
+                        case ActionTypes.ModbusRtu:
                             ProcessModbusRtuActionLine(line);
                             break;
                         default:
                             // Unknown type ids are logged and skipped; the remaining lines still
                             // run.
-                            EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", EventHandler.GetSecondsSinceStart() + line.Action_Type_Id);
+                            EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.GetSecondsSinceStart() + line.Action_Type_Id);
                             break;
                     }
                 }
@@ -188,7 +188,7 @@ namespace DraraLix.Service.Actions
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -203,13 +203,13 @@ namespace DraraLix.Service.Actions
                 if (SendEmailActionCommand.Send(line.Param1, line.Param2, line.Param3, out expResult))
                     return true;
 
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to send email", expResult);
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to send email", expResult);
             }
             catch (Exception ex)
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -254,7 +254,7 @@ namespace DraraLix.Service.Actions
                             return true;
                         break;
                     }
-                    case RegisterTypes.HoldingRegisterBit:
+                    case RegisterTypes.HoldingRegisterSingleBit:
                     {
                         if (line.Param4_Int.HasValue)
                         {
@@ -282,7 +282,7 @@ namespace DraraLix.Service.Actions
                         }
                         break;
                     }
-                    case RegisterTypes.InputRegisters:
+                    case RegisterTypes.InputRegister:
                     {
                         var id7 = line.Modbus_Unique_Id_Device_Address;
                         byte id8 = (byte) id7.Value;
@@ -325,13 +325,13 @@ namespace DraraLix.Service.Actions
 
                 // Reached whenever the device call returns false. It is also reached when a
                 // bit-type line has no Param4_Int, which skips the call altogether.
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.GetSecondsSinceStart());
             }
             catch (Exception ex)
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Failed to execute command", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -402,7 +402,7 @@ namespace DraraLix.Service.Actions
                             }
                             break;
                         }
-                        case RegisterTypes.HoldingRegisterBit:
+                        case RegisterTypes.HoldingRegisterSingleBit:
                         {
                             if (line.Param4_Int.HasValue)
                             {
@@ -418,7 +418,7 @@ namespace DraraLix.Service.Actions
                             }
                             break;
                         }
-                        case RegisterTypes.InputRegisters:
+                        case RegisterTypes.InputRegister:
                         {
                             var portNo = line.IpPort;
                             var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
@@ -461,7 +461,7 @@ namespace DraraLix.Service.Actions
 
                     // A false result from any device call is logged here once, with the elapsed
                     // seconds only and no line details.
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.GetSecondsSinceStart());
 
                     return false;
                 }
@@ -472,7 +472,7 @@ namespace DraraLix.Service.Actions
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while sending email action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while sending email action", EventHandler.FlattenException(ex));
             }
 
             return false;

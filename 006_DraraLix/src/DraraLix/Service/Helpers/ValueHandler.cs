@@ -46,9 +46,9 @@ namespace DraraLix.Service.Helpers
             {
                 switch (channel.ModbusDataType)
                 {
-                    case ModbusDataTypes.UInt16: //0
+                    case ModbusDataTypes.Bit: //0
                         return inputs[0].ToString();
-                    case ModbusDataTypes.UINT16: //11
+                    case ModbusDataTypes.Char: //11
                         return ProcessModbusChar(inputs);
                     case ModbusDataTypes.Int8: //21
                         // Only the low byte of the first register is kept and read as signed, e.g.
@@ -58,54 +58,46 @@ namespace DraraLix.Service.Helpers
                     case ModbusDataTypes.Int16: //22
                         // Int16 is always decoded big-endian and ignores the channel's byte order,
                         // unlike the 32- and 64-bit cases.
-                        return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt16(GetByteArray(inputs, ByteOrder.Big_Endian), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt16(GetByteArray(inputs, ByteOrder.AB_CD), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Int32: //23
                         return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Int64: //24
                         return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt64(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.Single: //31
+                    case ModbusDataTypes.Real: //31
                         return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.TimestampInSeconds: //41
+                    case ModbusDataTypes.RealBasedTime: //41
                         // WordOrder 1 passes the registers in read order; any other value swaps
                         // the two words before building the float seconds.
                         float ts32 = channel.ChannelTypeEquipment.WordOrder == 1 ? ModbusUtility.GetSingle(inputs[0], inputs[1]) : ModbusUtility.GetSingle(inputs[1], inputs[0]);
                         DateTime dt41 = Convert.ToDateTime(Strings.Constants.epoch1970);
                         DateTime d = dt41.AddSeconds(ts32);
                         return d.ToString(Strings.Constants.format_03);
-                    case ModbusDataTypes.TimestampUInt32: //42
+                    case ModbusDataTypes.IntBasedTime: //42
                         // The register count is not checked here, so anything other than two
                         // registers makes ToUInt32 read a different byte range or throw.
                         uint timestamp = BitConverter.ToUInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0);
                         DateTime dt42 = Convert.ToDateTime(Strings.Constants.epoch1970);
                         DateTime dt43 = dt42.AddSeconds(timestamp);
                         return dt43.ToString(Strings.Constants.format_03);
-                    case ModbusDataTypes.UInt8Enumeration: //51
+                    case ModbusDataTypes.UInt8: //51
                         {
                             // Only the low byte of the first register is kept, e.g. 0x0102 becomes
                             // 2.
                             byte uint8EnumVal = (byte)inputs[0];
                             return ProcessDouble(uint8EnumVal, channel, convSep1, convSep2, lastValueStr, out deltaValue);
                         }
-                    case ModbusDataTypes.UInt16Enumeration: //52
-                        return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt16(GetByteArray(inputs, ByteOrder.Big_Endian), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.UInt32Enumeration: //53
+                    case ModbusDataTypes.UInt16: //52
+                        return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt16(GetByteArray(inputs, ByteOrder.AB_CD), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                    case ModbusDataTypes.UInt32: //53
                         return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.UInt64Enumeration: //54
+                    case ModbusDataTypes.UInt64: //54
                         return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt64(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.Float32: //61
+                    case ModbusDataTypes.Float: //61
                         return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.Float64: //62
+                    case ModbusDataTypes.Double: //62
                         return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToDouble(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
-                    case ModbusDataTypes.ModbusDateTime: //63
+                    case ModbusDataTypes.DateTime: //63
                         return ProcessModbusDateTime(inputs, channel, out deltaValue);
-                    case ModbusDataTypes.TimestampNtp: //55
-                    case ModbusDataTypes.Float16: //56
-                    case ModbusDataTypes.Float: //57
-                    case ModbusDataTypes.Double: //58
-                    case ModbusDataTypes.HexInteger: //59
-                    case ModbusDataTypes.D4IEEE754Half: //60
-                    // The named types above deliberately share the unsupported path with unknown
-                    // values.
                     default:
                         if (traceEnabled)
                             Log.WriteLine(Strings.Constants.traceString + channel.ChannelTypeEquipment.Index + channel.Name);
@@ -113,7 +105,7 @@ namespace DraraLix.Service.Helpers
                         // concurrent callers could log the same warning more than once.
                         if (!typeConversionWarningChannels.Contains(channel.Alias))
                         {
-                            Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.DEVICE, Strings.Constants.LineItf, string.Format(Strings.Constants.InvalidModbusMap, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
+                            Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItf, string.Format(Strings.Constants.InvalidModbusMap, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
                             typeConversionWarningChannels.Add(channel.Alias); //so that tracing happens only once
                         }
                         return null;
@@ -125,7 +117,7 @@ namespace DraraLix.Service.Helpers
                 // and mapped to null rather than rethrown.
                 if (traceEnabled)
                     Log.WriteLine(Strings.Constants.trace2String + ex.Message);
-                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Error, LogCategory.DEVICE, Strings.Constants.LineItf, ex.Message);
+                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItf, ex.Message);
                 return null;
             }
         }
@@ -149,7 +141,7 @@ namespace DraraLix.Service.Helpers
                 {
                     switch (channel.ModbusDataType)
                     {
-                        case ModbusDataTypes.UInt16: //0
+                        case ModbusDataTypes.Bit: //0
                             int valInt32;
                             // Separators are swapped to the OS locale before parsing, so "1,5" and
                             // "1.5" both parse under either culture.
@@ -165,27 +157,27 @@ namespace DraraLix.Service.Helpers
                                 else
                                     break;
                             }
-                        case ModbusDataTypes.UINT16: //11
+                        case ModbusDataTypes.Char: //11
                             return value;
                         case ModbusDataTypes.Int8: //21
                         case ModbusDataTypes.Int16: //22
                         case ModbusDataTypes.Int32: //23
-                        case ModbusDataTypes.Single: //31
-                        case ModbusDataTypes.UInt8Enumeration: //51
-                        case ModbusDataTypes.UInt16Enumeration: //52
-                        case ModbusDataTypes.UInt32Enumeration: //53
-                        case ModbusDataTypes.Float32: //61
-                        case ModbusDataTypes.Float64: //62
+                        case ModbusDataTypes.Real: //31
+                        case ModbusDataTypes.UInt8: //51
+                        case ModbusDataTypes.UInt16: //52
+                        case ModbusDataTypes.UInt32: //53
+                        case ModbusDataTypes.Float: //61
+                        case ModbusDataTypes.Double: //62
                             double valDouble;
                             if (double.TryParse(CommonFunctions.ToOSLocale(value, convSep1, convSep2), out valDouble))
                                 return ProcessDouble(valDouble, channel, convSep1, convSep2, lastValueStr, out deltaValue);
                             else
                                 break;
-                        case ModbusDataTypes.TimestampInSeconds: //41
+                        case ModbusDataTypes.RealBasedTime: //41
                             return value;
-                        case ModbusDataTypes.TimestampUInt32: //42
+                        case ModbusDataTypes.IntBasedTime: //42
                             return value;
-                        case ModbusDataTypes.ModbusDateTime: //63
+                        case ModbusDataTypes.DateTime: //63
                             return value;
                     }
 
@@ -193,7 +185,7 @@ namespace DraraLix.Service.Helpers
                         Log.WriteLine(Strings.Constants.traceString + channel.ChannelTypeEquipment.Index + channel.Name);
                     if (!typeConversionWarningChannels.Contains(channel.Alias))
                     {
-                        Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.DEVICE, Strings.Constants.LineItfValue, String.Format(Strings.Constants.invalidModbusMapWithoutEquipmentName, value, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
+                        Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItfValue, String.Format(Strings.Constants.invalidModbusMapWithoutEquipmentName, value, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
                         typeConversionWarningChannels.Add(channel.Alias); //so that tracing happens only once
                     }
                     return null;
@@ -203,7 +195,7 @@ namespace DraraLix.Service.Helpers
             {
                 if (traceEnabled)
                     Log.WriteLine(Strings.Constants.trace3String + ex.Message);
-                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Error, LogCategory.DEVICE, Strings.Constants.LineItfValue, ex.Message);
+                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItfValue, ex.Message);
                 return null;
             }
         }
@@ -330,7 +322,7 @@ namespace DraraLix.Service.Helpers
 
             switch (byteOrder)
             {
-                case ByteOrder.Big_Endian:
+                case ByteOrder.AB_CD:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -341,7 +333,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.Middle_Big_Endian:
+                case ByteOrder.CD_AB:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -350,7 +342,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.Little_Endian:
+                case ByteOrder.DC_BA:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -359,7 +351,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.Middle_Little_Endian:
+                case ByteOrder.BA_DC:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -466,7 +458,7 @@ namespace DraraLix.Service.Helpers
 
             switch (byteOrder)
             {
-                case ByteOrder.Big_Endian:
+                case ByteOrder.AB_CD:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {
@@ -475,7 +467,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.Middle_Big_Endian:
+                case ByteOrder.CD_AB:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {
@@ -484,7 +476,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.Little_Endian:
+                case ByteOrder.DC_BA:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {
@@ -493,7 +485,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.Middle_Little_Endian:
+                case ByteOrder.BA_DC:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {

@@ -7,7 +7,7 @@ namespace DraraLix.Service.Mediators
     
     using Modbus.Data;
     
-    using ModbusTcp;
+    using ModbusTcpMaster = DraraLix.Service.Proxies.ModbusTcpProxy;
     
     using DraraLix.DataLayer;
     using DraraLix.DataLayer.DataClasses;
@@ -52,7 +52,7 @@ namespace DraraLix.Service.Mediators
                 if (addr.HasValue)
                 {
                     ushort[] result = null;
-                    if(channel.GetRegisterType()== RegisterTypes.InputRegisters) // read only
+                    if(channel.GetRegisterType()== RegisterTypes.InputRegister) // read only
                     {
                         result = ModbusTcpMaster.ReadInputRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)addr, 1);
                     }
@@ -102,13 +102,13 @@ namespace DraraLix.Service.Mediators
                         
                         switch(item.GetRegisterType())
                         {
-                            case RegisterTypes.Coils: 
+                            case RegisterTypes.Coil: 
                                 // The channel start register plus the source offset is cast to
                                 // ushort. The sum wraps silently above 65535.
                                 coilResult  = ModbusTcpMaster.ReadCoils(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.InputRegisters:
+                            case RegisterTypes.InputRegister:
                                 regResult = ModbusTcpMaster.ReadInputRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.HoldingRegisters: 
+                            case RegisterTypes.HoldingRegister: 
                                 regResult           = ModbusTcpMaster.ReadHoldingRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
                             case RegisterTypes.DiscreteInputs:
                                 coilResult = ModbusTcpMaster.ReadDiscreteInputs(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters(), _source.GetByteOrder()); break;
@@ -124,7 +124,7 @@ namespace DraraLix.Service.Mediators
                             var sordConv = (item.format!=null && !Functions.IsStringEmptyOrWhiteSpace(item.format.order) ? item.format.order.ToUpper() : item.sourceFormat!=null && !Functions.IsStringEmptyOrWhiteSpace(item.sourceFormat.order)? item.sourceFormat.order : "ABCD");
                             string rawResult;
                             string value;
-                            if( item.GetRegisterType()==RegisterTypes.Coils || item.GetRegisterType()==RegisterTypes.DiscreteInputs)
+                            if( item.GetRegisterType()==RegisterTypes.Coil || item.GetRegisterType()==RegisterTypes.DiscreteInputs)
                             {
                                 // For bit types only the first returned bit is converted, even if
                                 // more were read.
@@ -156,18 +156,18 @@ namespace DraraLix.Service.Mediators
                             }
                             catch(Exception e)
                             {
-                                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogError, LogCategory.WorkerThread, "Receive", string.Format(Strings.ModbusCannotAddChannel + "[" + _source.Name + "]", rawResult, item.name, e.GetInnerMostCritical()));
+                                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.FatalError, LogCategory.System, "Receive", string.Format(Strings.ModbusCannotAddChannel + "[" + _source.Name + "]", rawResult, item.name, e.GetInnerMostCritical()));
                             }//catch
                         }
                         else
                         {
-                            LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "Receive", string.Format(Strings.InputDataNotMatching, _source.Name, item.name));
+                            LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "Receive", string.Format(Strings.InputDataNotMatching, _source.Name, item.name));
                         }
                     }//foreach                    
                 }//if
                 else
                 {
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogError, LogCategory.WorkerThread, "Receive", string.Concat(Strings.SiemensCannotConnectToSource + "[" + _source.Name + "]", "502"));
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.FatalError, LogCategory.System, "Receive", string.Concat(Strings.SiemensCannotConnectToSource + "[" + _source.Name + "]", "502"));
                     return false;
                 }//else
             }
@@ -176,7 +176,7 @@ namespace DraraLix.Service.Mediators
                 // Any exception during the pass drops the connection, so the next pass reconnects
                 // through CheckConnection.
                 ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
-                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "Receive", string.Concat(Strings.ModbusCannotReadFromSource + "[" + _source.Name + "]", e.GetInnerMostCritical()));
+                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "Receive", string.Concat(Strings.ModbusCannotReadFromSource + "[" + _source.Name + "]", e.GetInnerMostCritical()));
                 return false;
             }
             return result;//succeeded
@@ -201,7 +201,7 @@ namespace DraraLix.Service.Mediators
                     {
                         ModbusTcpMaster.ConnectToServer(_source.ip, _source.port ?? 502);
                     }
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogDebug, LogCategory.WorkerThread, "CheckConnection", Strings.DeviceSourceConnectionSuccessful + "[" + _source.Name + "]");
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Debug, LogCategory.System, "CheckConnection", Strings.DeviceSourceConnectionSuccessful + "[" + _source.Name + "]");
                 } catch (SocketException e) {
                     // A socket error saying the socket is already connected triggers a second
                     // disconnect and reconnect. It still returns true, even if the port is absent
@@ -212,7 +212,7 @@ namespace DraraLix.Service.Mediators
                         ModbusTcpMaster.ConnectToServer(_source.ip, _source.port.Value);
                     }
                 } catch (Exception e) {
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "CheckConnection", e.GetInnerMostCritical());
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "CheckConnection", e.GetInnerMostCritical());
                     return false;
                 }
             }

@@ -65,7 +65,7 @@ namespace DraraLix.Service.Mediators
                     if (_traceEnabled)
                         Logger.LogTrace(@"OpcDaMediator.OpcDaMediator() failed " + SharedMediatorVariables.SourceText(_source));
 
-                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Ping()",
+                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Ping()",
                         string.Format(SharedMediatorVariables.CannotContactStationText, result.Status));
                 }
             }
@@ -130,7 +130,7 @@ namespace DraraLix.Service.Mediators
                 }
                 else
                 {
-                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                         string.Format(SharedMediatorVariables.CannotContactStationText, @"station"));
                     return false;
                 }
@@ -142,7 +142,7 @@ namespace DraraLix.Service.Mediators
                 // disconnect server
                 _opcServer.Disconnect();
 
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                     string.Format(SharedMediatorVariables.ErrorWhileRunningMediatorText, Oi.ExceptionText(ex)));
 
                 return false;
@@ -200,14 +200,14 @@ namespace DraraLix.Service.Mediators
                     // A shorter result array than the channel list is logged without value
                     // details; a channel with a null value is not logged at all.
                     if (channel >= result!.GetLength(0))
-                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                             Oi.ExceptionText(ex));
                     else
                     {
                         x = result[channel].Value;
 
                         if (x != null)
-                            Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                            Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                                 string.Format(SharedMediatorVariables.ErrorInStreamOpcDaText, x, channelsToCollect[channel].Id, Oi.ExceptionText(ex)));
                     }
                     // A failing channel never stops the loop, so the rest are still recorded and
@@ -267,7 +267,7 @@ namespace DraraLix.Service.Mediators
 
                     if (result != null)
                     {
-                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Ping()",
+                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Ping()",
                             string.Format(SharedMediatorVariables.CannotContactStationText, result.Status));
                         return false;
                     }
@@ -277,12 +277,12 @@ namespace DraraLix.Service.Mediators
             }
             catch (System.Net.Sockets.SocketException ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
                 return false;
             }
             catch (Exception ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
                 return false;
             }
 

@@ -155,7 +155,7 @@ namespace DraraLix.Service.Mediators
                                         if (!calcUnit.Equals(""))
                                         {
                                             Logger.Log(_source.Name + @" (" + SharedMediatorVariables.SourceText(_source) + @")",
-                                                LogLevel.Error, LogCategory.Hms, @"File (" + file + @")",
+                                                LogLevel.FatalError, LogCategory.Communication, @"File (" + file + @")",
                                                 string.Format(SharedMediatorVariables.ErrorWhileRunningMediatorText, calcUnit));
                                             continue;
                                         }
@@ -188,14 +188,14 @@ namespace DraraLix.Service.Mediators
                 }
                 else
                 {
-                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"PqdifFtp-Mediator.Receive()",
+                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"PqdifFtp-Mediator.Receive()",
                         string.Format(SharedMediatorVariables.CannotContactStationText, @"station"));
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"PqdifFtp-Mediator.Receive()",
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"PqdifFtp-Mediator.Receive()",
                     string.Format(SharedMediatorVariables.ErrorWhileRunningMediatorText, Oi.ExceptionText(ex)));
                 return false;
             }
@@ -214,7 +214,7 @@ namespace DraraLix.Service.Mediators
         {
             try
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Debug, LogCategory.Hms, @"PqdifFtp-Mediator.CheckConnection()",
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Debug, LogCategory.Communication, @"PqdifFtp-Mediator.CheckConnection()",
                     string.Format(SharedMediatorVariables.TestingConnectionText, _source.Host));
 
                 // Same reachability test as in the constructor, but here a null reply counts as
@@ -230,7 +230,7 @@ namespace DraraLix.Service.Mediators
             }
             catch (Exception ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"PqdifFtp-Mediator.CheckConnection()",
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"PqdifFtp-Mediator.CheckConnection()",
                     Oi.ExceptionText(ex));
                 return false;
             }

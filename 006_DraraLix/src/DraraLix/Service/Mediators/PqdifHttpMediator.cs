@@ -21,7 +21,7 @@ namespace DraraLix.Service.Mediators
 
       try
       {
-        LogDc.AddLog(_source.Id, LogLevel.Verbose, LogCategory.DataTransfer,
+        LogDc.AddLog(_source.Id, LogLevel.Debug, LogCategory.Communication,
           Resources.ConnectioningToHttpServer,
           string.Format(Resources.ConnectingToHost, _source.Host));
         return true;
@@ -29,7 +29,7 @@ namespace DraraLix.Service.Mediators
       catch (Exception exception)
       {
         error = exception;
-        LogDc.AddLog(_source.Id, LogLevel.Error, LogCategory.DataTransfer,
+        LogDc.AddLog(_source.Id, LogLevel.FatalError, LogCategory.Communication,
           Resources.ConnectioningToHttpServer,
           exception.FlattenErrorMessages());
         return false;
@@ -109,8 +109,8 @@ namespace DraraLix.Service.Mediators
                     // copy in place.
                     if (errorMessage != Resources.ChannelInProcess)
                     {
-                      LogDc.AddLog(_source.Id, LogLevel.Error,
-                        LogCategory.DataTransfer,
+                      LogDc.AddLog(_source.Id, LogLevel.FatalError,
+                        LogCategory.Communication,
                         Resources.ReadChannelDataFailed,
                         string.Format(Resources.OutFileHasError, file.Key,
                           errorMessage));
@@ -137,15 +137,15 @@ namespace DraraLix.Service.Mediators
           return true;
         }
         LogDc.AddLog(_source.Id, LogLevel.Warning,
-          LogCategory.DataTransfer, Resources.HttpReceivingFailed,
+          LogCategory.Communication, Resources.HttpReceivingFailed,
           Resources.ConnectionNotEstablished);
         return false;
       }
       catch (Exception exception)
       {
         error = exception;
-        LogDc.AddLog(_source.Id, LogLevel.Error,
-          LogCategory.DataTransfer, Resources.HttpReceivingFailed,
+        LogDc.AddLog(_source.Id, LogLevel.FatalError,
+          LogCategory.Communication, Resources.HttpReceivingFailed,
           exception.FlattenErrorMessages());
         return false;
       }

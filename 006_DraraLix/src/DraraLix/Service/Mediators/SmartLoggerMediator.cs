@@ -80,14 +80,14 @@ namespace DraraLix.Service.Mediators
                 // value.
                 if (!SLProxy.GetSmartLoggerData(_deviceId, _smartlogger.NetworkConnection, _smartlogger.NetworkConnectionLocalid.ToString(), out workingTable))
                 {
-                    LogBase.Log(_source.Id, LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(MediatorResources.Receiver005, "returned nothing"));
+                    LogBase.Log(_source.Id, LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.Receiver005, "returned nothing"));
                     return false;
                 }
             }
             catch (Exception ex)
             {
                 exception = ex;
-                LogBase.Log(_source.Id, LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(MediatorResources.Receiver005, exception.ToString()));
+                LogBase.Log(_source.Id, LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.Receiver005, exception.ToString()));
                 return false;
             }
 
@@ -168,14 +168,14 @@ namespace DraraLix.Service.Mediators
                         {
                             exception = ex;
                             LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                                LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
+                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
                         }
                     }
                 }
                 else
                 {
                     LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                        LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(SLProxy.SmartLoggerErrorMessages004, sel.ChannelCol, _source.Name));
+                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(SLProxy.SmartLoggerErrorMessages004, sel.ChannelCol, _source.Name));
                 }
             }
             // True means the table was read, even if some or all channels were missing or failed.

@@ -119,7 +119,7 @@ namespace DraraLix.Service.Mediators
                 // reopen it.
                 if(SCProxy.SmartControlKeyExist(_source.DataSource))
                     SCProxy.CloseSmartControlConnection(_source.DataSource);
-                LogBase.Log(_source.Id, LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(MediatorResources.Receiver005, exception.ToString()));
+                LogBase.Log(_source.Id, LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.Receiver005, exception.ToString()));
                 return false;
             }
 
@@ -187,14 +187,14 @@ namespace DraraLix.Service.Mediators
                         {
                             exception = ex;
                             LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                                LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
+                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
                         }
                     }
                 }
                 else
                 {
                     LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                        LogLevel.Error, LogCategory.Receiver, "SmartData", String.Format("Failed to get value for ch in. Row: {0} , col: {1}", sel.ChannelCol, _source.Name));
+                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format("Failed to get value for ch in. Row: {0} , col: {1}", sel.ChannelCol, _source.Name));
                 }
             }
             // True means data was loaded for this day, regardless of how many channels were found.
@@ -248,14 +248,14 @@ namespace DraraLix.Service.Mediators
                 catch (SocketException soex)
                 {
                     socketException = soex;
-                    LogBase.Log(_source.Id, LogLevel.Error, LogCategory.Receiver, MediatorResources.Receiver006, 
+                    LogBase.Log(_source.Id, LogLevel.FatalError, LogCategory.Communication, MediatorResources.Receiver006, 
                         socketException.ToString());
                     return false;
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    LogBase.Log(_source.Id, LogLevel.Error, LogCategory.Receiver, MediatorResources.Receiver007, 
+                    LogBase.Log(_source.Id, LogLevel.FatalError, LogCategory.Communication, MediatorResources.Receiver007, 
                         exception.ToString());
                     return false;
                 }

@@ -81,7 +81,7 @@ namespace DraraLix.Service.Proxies
                 state.DateUpdated = DateTime.UtcNow;
                 state.Source = "Collect Engine";
                 engineState = state;
-                var ss = db.ServerState.Add(engineState);
+                var ss = db.ServerStateLogging.Add(engineState);
                 
                 int saved = db.SaveChanges();
 
@@ -95,7 +95,7 @@ namespace DraraLix.Service.Proxies
                 {
                     var cmds = db.Commands.RemoveRange(commands);
                     var saved2 = db.SaveChanges();
-                    CollectEngine.Log("DbProxy.Initialise:", LogLevel.Info, LogCategory.DATA, "Pending Commands", "All pending Commands have been removed" );
+                    CollectEngine.Log("DbProxy.Initialise:", LogLevel.Info, LogCategory.Database, "Pending Commands", "All pending Commands have been removed" );
                 }
             }
             catch (Exception e)
@@ -103,7 +103,7 @@ namespace DraraLix.Service.Proxies
                 ex = e;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
 
-                CollectEngine.Log("DbProxy.Initialise", LogLevel.Error, LogCategory.DATA, "Constructor", ex.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("DbProxy.Initialise", LogLevel.FatalError, LogCategory.Database, "Constructor", ex.ToMessageAndCompleteStacktrace());
 
             }
         }
@@ -114,7 +114,7 @@ namespace DraraLix.Service.Proxies
             Exception ex = null;
             try
             {
-                var engineStates = db.ServerState;
+                var engineStates = db.ServerStateLogging;
                 engineState = new ServerState();
                 engineState.DateCreated = DateTime.Now;
                 engineState.DateUpdated = DateTime.UtcNow;
@@ -128,7 +128,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = e;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("DbProxy.ShutDown", LogLevel.Error, LogCategory.DATA, "DbProxy.ShutDown", ex.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("DbProxy.ShutDown", LogLevel.FatalError, LogCategory.Database, "DbProxy.ShutDown", ex.ToMessageAndCompleteStacktrace());
             }
         }
 
@@ -149,7 +149,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = e;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("DbProxy.ReadSystemSettings", LogLevel.Error, LogCategory.DATA, "DbProxy.ReadSystemSettings", ex.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("DbProxy.ReadSystemSettings", LogLevel.FatalError, LogCategory.Database, "DbProxy.ReadSystemSettings", ex.ToMessageAndCompleteStacktrace());
                 // Unlike the other read methods, a settings failure is rethrown, so start-up stops
                 // if parameters cannot be loaded.
                 throw new CollectException("ReadSystemSettings, Reason=" + ex.ToMessageAndCompleteStacktrace());
@@ -168,7 +168,7 @@ namespace DraraLix.Service.Proxies
                 int licensedForSourceCount = license.GetIntUserData(ref licenseError);
                 if (!String.IsNullOrEmpty(licenseError))
                 {
-                    CollectEngine.Log("GetConfiguration", LogLevel.Error, LogCategory.DATA, "License validation", "license aborted: " + licenseError);
+                    CollectEngine.Log("GetConfiguration", LogLevel.FatalError, LogCategory.Database, "License validation", "license aborted: " + licenseError);
                     CollectEngine.ShutDown(0);
                     throw new LicenseException(typeof(ProductLicense), _license, "license aborted: " + licenseError);
                 }
@@ -181,7 +181,7 @@ namespace DraraLix.Service.Proxies
                     {
                         if (licensedForSourceCount > license.UserLicenseSourceCount)
                         {
-                            CollectEngine.Log("GetConfiguration", LogLevel.Error, LogCategory.DATA, "License validation", "license aborted: source count configured=" + licensedForSourceCount + ", source count required=" + license.UserLicenseSourceCount);
+                            CollectEngine.Log("GetConfiguration", LogLevel.FatalError, LogCategory.Database, "License validation", "license aborted: source count configured=" + licensedForSourceCount + ", source count required=" + license.UserLicenseSourceCount);
                             CollectEngine.ShutDown(0);
                             throw new LicenseException(typeof(ProductLicense), _license, "license aborted: source count configured=" + licensedForSourceCount + ", source count required=" + license.UserLicenseSourceCount);
                         }
@@ -249,7 +249,7 @@ namespace DraraLix.Service.Proxies
                             {
                                 // One bad source is logged and skipped; configuration continues
                                 // with the remaining sources.
-                                CollectEngine.Log(source.GetType().ToString(), LogLevel.Error, LogCategory.CONFIG, "Configuring Source=" + source.Name + ", Serial=" + source.Serial, ex.ToMessageAndCompleteStacktrace());           // the operation is aborted, do not rethrow
+                                CollectEngine.Log(source.GetType().ToString(), LogLevel.FatalError, LogCategory.System, "Configuring Source=" + source.Name + ", Serial=" + source.Serial, ex.ToMessageAndCompleteStacktrace());           // the operation is aborted, do not rethrow
                             }
                         }
                     }
@@ -263,7 +263,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception ex)
             {
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("Get Config", LogLevel.Error, LogCategory.DATA, "Get Config", ex.ToMessageAndCompleteStacktrace());           // the operation is aborted but the service does not shutdown
+                CollectEngine.Log("Get Config", LogLevel.FatalError, LogCategory.Database, "Get Config", ex.ToMessageAndCompleteStacktrace());           // the operation is aborted but the service does not shutdown
             }
 
             // Null is returned for any non-licence failure, so callers must handle a missing
@@ -320,7 +320,7 @@ namespace DraraLix.Service.Proxies
             {
                 e = ex;
                 while (e.InnerException != null) { e = e.InnerException; }
-                CollectEngine.Log("DbProxy.AddRecording", LogLevel.Error, LogCategory.DATA, "Add Recording", e.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("DbProxy.AddRecording", LogLevel.FatalError, LogCategory.Database, "Add Recording", e.ToMessageAndCompleteStacktrace());
             }
             finally
             {
@@ -347,7 +347,7 @@ namespace DraraLix.Service.Proxies
                     {
                         Trace.WriteLine("SaveChanges,ADD,Log: " + logItem.ToMessageString());
                     }
-                    dbCtx.Logs.Add(logItem);
+                    dbCtx.Logging.Add(logItem);
                     int saved = dbCtx.SaveChanges();
                 }
                 finally
@@ -456,12 +456,12 @@ namespace DraraLix.Service.Proxies
                                     if (innerException.ToMessageAndCompleteStacktrace().Contains("2601"))
                                     {
                                         // 'duplicate' error
-                                        CollectEngine.Log("DbProxy.Flush", LogLevel.Info, LogCategory.DATA, "SaveChanges", innerException.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
+                                        CollectEngine.Log("DbProxy.Flush", LogLevel.Info, LogCategory.Database, "SaveChanges", innerException.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
                                     }
                                     else 
                                     {
                                         // Lock Timeout etc.
-                                        CollectEngine.Log("DbProxy.Flush", LogLevel.Error, LogCategory.DATA, "SaveChanges", innerException.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
+                                        CollectEngine.Log("DbProxy.Flush", LogLevel.FatalError, LogCategory.Database, "SaveChanges", innerException.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
                                     }
                                 }                            
                             }
@@ -492,7 +492,7 @@ namespace DraraLix.Service.Proxies
                     {
                         Trace.WriteLine("recordingmanager.flush, failed with reason:" + ex2.ToMessageAndCompleteStacktrace());
                     }
-                    CollectEngine.Log("DbProxy.Flush", LogLevel.Error, LogCategory.DATA, "DbProxy.Flush, Flushing Recordings", ex2.ToMessageAndCompleteStacktrace());
+                    CollectEngine.Log("DbProxy.Flush", LogLevel.FatalError, LogCategory.Database, "DbProxy.Flush, Flushing Recordings", ex2.ToMessageAndCompleteStacktrace());
                     // List is only cleared if successful so all changes are still there in Pending ChannelRecordings
                     // do not rethrow
                 }
@@ -539,7 +539,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception ex)
                 {
                     ex2 = ex;
-                    CollectEngine.Log("DbProxy.Flush", LogLevel.Error, LogCategory.DATA, "DbProxy.Flush, Flushing Recoveries", ex2.ToMessageAndCompleteStacktrace());
+                    CollectEngine.Log("DbProxy.Flush", LogLevel.FatalError, LogCategory.Database, "DbProxy.Flush, Flushing Recoveries", ex2.ToMessageAndCompleteStacktrace());
                     // List is only cleared if successful so all changes are still there in Pending Recoveries
                     // do not rethrow
                 }
@@ -555,7 +555,7 @@ namespace DraraLix.Service.Proxies
             {
                 Exception ex3 = ex;
                 while (ex3.InnerException != null) { ex3 = ex3.InnerException; }
-                CollectEngine.Log("DbProxy.Flush", LogLevel.Error, LogCategory.DATA, "DbProxy.Flush", ex3.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("DbProxy.Flush", LogLevel.FatalError, LogCategory.Database, "DbProxy.Flush", ex3.ToMessageAndCompleteStacktrace());
                 // List is only cleared if successful so all changes are still there
                 // do not rethrow
             }
@@ -609,7 +609,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = ex2;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("CheckAndAddRecovery", LogLevel.Error, LogCategory.DATA, "CheckAndAddRecovery", ex.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
+                CollectEngine.Log("CheckAndAddRecovery", LogLevel.FatalError, LogCategory.Database, "CheckAndAddRecovery", ex.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
                 // The error is logged and rethrown, so AddRecording's handler logs it a second
                 // time and the rest of AddRecording (ResetNextRecordingDateAfter, the flush
                 // request) is skipped for this value.
@@ -638,7 +638,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = ex2;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("GetRecoveries", LogLevel.Warning, LogCategory.DATA, "GetRecoveries", ex.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
+                CollectEngine.Log("GetRecoveries", LogLevel.Warning, LogCategory.Database, "GetRecoveries", ex.ToMessageAndCompleteStacktrace());           // operation is aborted but the service does not shut down
                 return null;
             }
             finally
@@ -663,7 +663,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = ex2;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("GetUnits", LogLevel.Warning, LogCategory.DATA, "GetUnits", ex.ToMessageAndCompleteStacktrace());           // not fatal
+                CollectEngine.Log("GetUnits", LogLevel.Warning, LogCategory.Database, "GetUnits", ex.ToMessageAndCompleteStacktrace());           // not fatal
                 return null;
             }
             finally
@@ -707,7 +707,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = ex2;
                 while (ex.InnerException != null) { ex = ex.InnerException; }
-                CollectEngine.Log("SetProcessedRecovery", LogLevel.Error, LogCategory.DATA, "SetProcessedRecovery", ex.ToMessageAndCompleteStacktrace());
+                CollectEngine.Log("SetProcessedRecovery", LogLevel.FatalError, LogCategory.Database, "SetProcessedRecovery", ex.ToMessageAndCompleteStacktrace());
                 throw new CollectException("SetCommand, Reason=" + ex.ToMessageAndCompleteStacktrace());
             }
         }

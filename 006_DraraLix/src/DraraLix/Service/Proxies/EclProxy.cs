@@ -71,7 +71,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 exception = exc;
-                LogBase.Log("Proxies.AddSerialPort", LogLevel.Error, LogCategory.Receiver, "Failed to open serial port " + key, exception.ToString());
+                LogBase.Log("Proxies.AddSerialPort", LogLevel.FatalError, LogCategory.Communication, "Failed to open serial port " + key, exception.ToString());
                 return false;
             }
             return true;
@@ -134,8 +134,8 @@ namespace DraraLix.Service.Proxies
                         {
                             LogBase.Log(
                                 "Proxies.AddSerialPort",
-                                LogLevel.Error, 
-                                LogCategory.Receiver, 
+                                LogLevel.FatalError, 
+                                LogCategory.Communication, 
                                 String.Concat(ECLProxyResources.ECLProxyResources_015, key, ECLProxyResources.ECLProxyResources_008, summator, ECLProxyResources.ECLProxyResources_008, channelName),
                                 Resources.CommPortError); 
                             // Returns null when no value is found, and also when the extracted
@@ -146,8 +146,8 @@ namespace DraraLix.Service.Proxies
                         {
                             LogBase.Log(
                                 "Proxies.AddSerialPort", 
-                                LogLevel.Error, 
-                                LogCategory.Receiver, 
+                                LogLevel.FatalError, 
+                                LogCategory.Communication, 
                                 String.Concat(ECLProxyResources.ECLProxyResources_015, key, ECLProxyResources.ECLProxyResources_008, summator, ECLProxyResources.ECLProxyResources_008, channelName),
                                 ECLProxyResources.ECLProxyResources_009); 
                             return null; 
@@ -160,8 +160,8 @@ namespace DraraLix.Service.Proxies
                 else
                     LogBase.Log(
                         "Proxies.AddSerialPort", 
-                        LogLevel.Error, 
-                        LogCategory.Receiver, 
+                        LogLevel.FatalError, 
+                        LogCategory.Communication, 
                         ECLProxyResources.ECLProxyResources_015 + key, 
                         String.Format(ECLProxyResources.ECLProxyResources_005, key)); 
             }
@@ -171,7 +171,7 @@ namespace DraraLix.Service.Proxies
                 LogBase.Log(
                    "Proxies.AddSerialPort", 
                    LogLevel.Warning,
-                   LogCategory.Receiver, 
+                   LogCategory.Communication, 
                    String.Concat(ECLProxyResources.ECLProxyResources_015, key, ECLProxyResources.ECLProxyResources_008, summator, ECLProxyResources.ECLProxyResources_008, channelName),
                    exception.ToString());
             }
@@ -216,7 +216,7 @@ namespace DraraLix.Service.Proxies
                 LogBase.Log(
                     "Proxies.AddSerialPort", 
                     LogLevel.Warning, 
-                    LogCategory.Receiver, 
+                    LogCategory.Communication, 
                     ECLProxyResources.ECLProxyResources_016 + key,
                     exception.ToString());
                 return false;

@@ -8,8 +8,6 @@ namespace DraraLix.Service.Proxies
     
     using DraraLix.DataLayer.DataClasses;
 
-    using HmDataEntities = DraraLix.DataLayer.HmDataEntities;
-    using ObdDataEntities = DraraLix.DataLayer.ObdDataEntities;
     using DraraLix.Service.Mediators;
     
     /// <summary>
@@ -145,7 +143,7 @@ namespace DraraLix.Service.Proxies
                             {
                                 Source = "LogProxy",
                                 Timestamp = DateTime.UtcNow,
-                                Level = LogLevel.LogWarning,
+                                Level = LogLevel.Warning,
                                 Function = "AddLogging",
                                 Message = Strings.LogCannotWriteToFile + FileError
                             };
@@ -157,7 +155,7 @@ namespace DraraLix.Service.Proxies
                             {
                                 Source = "LogProxy",
                                 Timestamp = DateTime.UtcNow,
-                                Level = LogLevel.LogWarning,
+                                Level = LogLevel.Warning,
                                 Function = "AddLogging",
                                 Message = Strings.LogWrittenToFile + LogBroker.LogFileName
                             };

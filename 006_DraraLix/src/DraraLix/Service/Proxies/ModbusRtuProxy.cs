@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using SerialPort = System.IO.Ports.SerialPort;
 using global::DraraLix.DataLayer.DataClasses;
 using global::DraraLix.Service.Helpers;
 using Modbus.Device;
@@ -105,7 +106,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceAddSerialPortCaption + key, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceAddSerialPortCaption + key, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 		}
@@ -131,7 +132,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceReadCoilsCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceReadCoilsCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return null;
 			}
 			finally
@@ -164,7 +165,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceReadInputRegistrersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceReadInputRegistrersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return null;
 			}
 			finally
@@ -217,7 +218,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceReadHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceReadHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return null;
 			}
 			finally
@@ -248,7 +249,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceReadHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Warning, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceReadHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return null;
 			}
 			finally
@@ -303,7 +304,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -352,7 +353,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterBitCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -387,7 +388,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteSingleHoldingRegisterCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -422,7 +423,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteMultipleHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteMultipleHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -457,7 +458,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteMultipleHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteMultipleHoldingRegistersCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -490,7 +491,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceWriteSingleCoilCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceWriteSingleCoilCaption + key + GlobalTexts.ModbusSerialProxyModbusAddress + addr, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally
@@ -539,7 +540,7 @@ namespace DraraLix.Service.Proxies
 			}
 			catch (Exception ex)
 			{
-				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.Error, LogCategory.ModbusSerial, GlobalTexts.ModbusSerialProxyServiceCloseSerialPortCaption + key, ExceptionHelper.GetAllExceptionDetails(ex));
+				LogClient.LogError(GlobalTexts.ModbusSerialProxyLogType, LogLevel.FatalError, LogCategory.Communication, GlobalTexts.ModbusSerialProxyServiceCloseSerialPortCaption + key, ExceptionHelper.GetAllExceptionDetails(ex));
 				return false;
 			}
 			finally

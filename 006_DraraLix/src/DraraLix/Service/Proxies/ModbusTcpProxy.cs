@@ -81,7 +81,7 @@ namespace DraraLix.Service.Proxies
 
                 if (clients.ContainsKey(key + "|" + portNumber))
                 {
-                    new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.WebPortalError,
+                    new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                         string.Format("Client for device {0}", key),
                         "Client for device already created");
                     return true;
@@ -92,26 +92,26 @@ namespace DraraLix.Service.Proxies
                 // resolved leaves all three dictionaries unchanged.
                 client.Connect(key, portNumber);
 
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Client created");
                 clients.Add(key + "|" + portNumber, client);
                 master = ModbusIpMaster.CreateIp(client);
                 masters.Add(key + "|" + portNumber, master);
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Master created");
                 // The mutex is added last, and every operation tests the mutex key first. Until
                 // this line runs, reads and writes for the device return null or false instead of
                 // using the half-built entry.
                 mut = new Mutex();
                 mutex.Add(key + "|" + portNumber, mut);
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Mutex created");
                 return true;
             }
             catch (Exception e)
             {
                 ex = e;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                     string.Format("Client for device {0}", key), e.Format());
                 return false;
             }
@@ -183,7 +183,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 ex = exc;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                     $"Exception at ReadCoils for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
                 return null;
@@ -225,7 +225,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 ex = exc;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                     $"Exception at ReadInputRegisters for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
                 return null;
@@ -286,8 +286,8 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 ex = exc;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error,
-                    LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError,
+                    LogCategory.Communication,
                     $"Exception at ReadHoldingRegisterBit for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
                 return null;
@@ -327,7 +327,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 ex = exc;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                     $"Exception at ReadHoldingRegisters for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
                 return null;
@@ -396,7 +396,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteSingleHoldingRegisterBit for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -455,7 +455,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteSingleHoldingRegisterBit for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -502,7 +502,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteSingleHoldingRegister for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -548,7 +548,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteMultipleHoldingRegisters for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -593,7 +593,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteMultipleHoldingRegisters for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -632,7 +632,7 @@ namespace DraraLix.Service.Proxies
             {
                 ex = exc;
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Warning,
-                    LogCategory.WebPortalError,
+                    LogCategory.Communication,
                     $"Exception at WriteSingleCoil for slave device: {key}|{portNumber}|{addr}",
                     ex.Format());
             }
@@ -671,7 +671,7 @@ namespace DraraLix.Service.Proxies
                     catch (Exception exc)
                     {
                         ex1 = exc;
-                        new Repository().AddLog("ModbusTcpProxy", LogLevel.Fatal, LogCategory.WebPortalError,
+                        new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                             $"Exception closing master for slave device {key}|{portNumber}",
                             ex1.Format());
                     }
@@ -686,7 +686,7 @@ namespace DraraLix.Service.Proxies
                     catch (Exception exc)
                     {
                         ex2 = exc;
-                        new Repository().AddLog("ModbusTcpProxy", LogLevel.Fatal, LogCategory.WebPortalError,
+                        new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                             $"Exception closing client for slave device {key}|{portNumber}",
                             ex2.Format());
                     }
@@ -709,7 +709,7 @@ namespace DraraLix.Service.Proxies
                     catch (Exception exc)
                     {
                         ex3 = exc;
-                        new Repository().AddLog("ModbusTcpProxy", LogLevel.Fatal, LogCategory.WebPortalError,
+                        new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                             $"Exception closing mutex for slave device {key}|{portNumber}",
                             ex3.Format());
                     }
@@ -719,7 +719,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception exc)
             {
                 ex = exc;
-                new Repository().AddLog("ModbusTcpProxy", LogLevel.Error, LogCategory.WebPortalError,
+                new Repository().AddLog("ModbusTcpProxy", LogLevel.FatalError, LogCategory.Communication,
                     $"Stopping the communication with slave device {key}|{portNumber}",
                     ex.Format());
                 return false;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
-using Jace;
 using KENWOINTERFACELib;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
@@ -161,7 +160,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "AddClient key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "AddClient key:{0}", key, exception.ToDataString());
                 }
                 return false;
             }
@@ -205,7 +204,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Warning, LogCategory.Service, "CheckClient key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Warning, LogCategory.System, "CheckClient key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -285,7 +284,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "SmartControlProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "SmartControlProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -334,7 +333,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "ReadWorkingTable key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "ReadWorkingTable key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -381,7 +380,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "ReadFlashRange key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "ReadFlashRange key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -435,7 +434,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Warning, LogCategory.Service, "CloseClient key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Warning, LogCategory.System, "CloseClient key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -494,7 +493,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(key, LogLevel.Critical, LogCategory.Service, @"GetNetworkVariableList exception:{0}", exception.ToDataString());
+                    AppLogger.LogFormat(key, LogLevel.FatalError, LogCategory.System, @"GetNetworkVariableList exception:{0}", exception.ToDataString());
                 }
                 return null;
             }

@@ -133,7 +133,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "ReadDeviceId key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "ReadDeviceId key:{0}", key, exception.ToDataString());
                     return false;
                 }
             }
@@ -175,7 +175,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "SmartLoggerProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "SmartLoggerProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -223,7 +223,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "SmartLoggerProxy.ReadMemoryValues key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "SmartLoggerProxy.ReadMemoryValues key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally

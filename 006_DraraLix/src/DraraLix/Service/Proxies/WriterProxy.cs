@@ -7,7 +7,6 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Licensing;
 using DraraLix.Service.Alert;
-using DraraLix.Service.Csv;
 using DraraLix.Service.Mediators;
 
 namespace DraraLix.Service.Proxies
@@ -243,7 +242,7 @@ namespace DraraLix.Service.Proxies
                 else
                 {
                     _lastRecordingTime = Service.ManualTiming ? Service.UtcDateTime() : Service.Now();
-                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.Service,
+                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System,
                         "CreateThread", 
                         "Write Key={0}".FormatString(Tag));
                 }
@@ -292,8 +291,8 @@ namespace DraraLix.Service.Proxies
                 ex = ex2;
                 // A failed restart is logged as an alert and a failed first start as fatal; both
                 // leave the writer faulted.
-                logLevel = restart ? LogLevel.Alert : LogLevel.Fatal;
-                Data.Data.Log(_source.Description, logLevel, LogCategory.Service, "CreateThread",
+                logLevel = restart ? LogLevel.Warning : LogLevel.FatalError;
+                Data.Data.Log(_source.Description, logLevel, LogCategory.System, "CreateThread",
                     "Message :{0},{1}".FormatString(Tag, ex.Message));
                 State = WriterState.Fault;
             }
@@ -347,7 +346,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception ex2)
             {
                 ex = ex2;
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "KillThread Exception", 
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "KillThread Exception", 
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -461,7 +460,7 @@ namespace DraraLix.Service.Proxies
                     {
                         ex = ex.InnerException;
                     }
-                    Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                    Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                         "Message :{0}".FormatString(ex.Message));
                     State = WriterState.Fault;
                 }
@@ -486,7 +485,7 @@ namespace DraraLix.Service.Proxies
                 
                 if (channels.Any())
                 {
-                    Data.Data.Log(_source.Description, LogLevel.Verbose, LogCategory.Service, "CollectChannels",           
+                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System, "CollectChannels",           
                         "localDateTime = {0}".FormatString(LastRecordingTime));
                     if (_traceEnabled)
                     {
@@ -573,7 +572,7 @@ namespace DraraLix.Service.Proxies
                         {
                             Console.WriteLine("{0} - TryReadChannels NOT SUCCESSFUL", _source.Tag);
                         }
-                        Data.Data.Log(_source.Description, LogLevel.Verbose, LogCategory.Service, "CollectChannels",
+                        Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System, "CollectChannels",
                             "Unsuccessful");
                         State = WriterState.Fault;
                     }
@@ -591,7 +590,7 @@ namespace DraraLix.Service.Proxies
                     Console.WriteLine("{0} - TryReadChannels EXCEPTION {1}", _source.Tag, ex.Message);
                 }
 
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0},{1}".FormatString(_source.Tag, ex.Message));
             }
         }
@@ -690,7 +689,7 @@ namespace DraraLix.Service.Proxies
                     ex = ex.InnerException;
                 }
                 Console.WriteLine("{0} - ProcessAlarms {1}", _source.Tag, ex.Message);
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -720,7 +719,7 @@ namespace DraraLix.Service.Proxies
                         // the two limits logs on every crossing.
                         if (!_lowerLimitWarningSend[channel.Id])
                         {
-                            Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                            Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                                 "{0} is below the lower limit. ({1}) {2}".FormatString(result,
                                     channel.Name, channel.LowerLimit));
                             _lowerLimitWarningSend[channel.Id] = true;
@@ -732,7 +731,7 @@ namespace DraraLix.Service.Proxies
                     {
                         if (!_upperLimitWarningSend[channel.Id])
                         {
-                            Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                            Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                                 "{0} is above the upper limit. ({1}) {2}".FormatString(result,
                                     channel.Name, channel.UpperLimit));
                             _upperLimitWarningSend[channel.Id] = true;
@@ -753,7 +752,7 @@ namespace DraraLix.Service.Proxies
                 {
                     ex = ex.InnerException;
                 }
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -815,7 +814,7 @@ namespace DraraLix.Service.Proxies
                 {
                     ex = ex.InnerException;
                 }
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "GetLastStoredRecordedValue Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "GetLastStoredRecordedValue Exception",
                     "Message :{0},{1}".FormatString(_source.Tag, ex.Message));
             }
         }

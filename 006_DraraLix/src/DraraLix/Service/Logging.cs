@@ -1,0 +1,208 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.Service.Proxies;
+
+namespace DraraLix.Service
+{
+    // The service's files log under several names; each of them hands the entry on to LogProxy,
+    // which writes it to the database log and, at its level, to the log file.
+
+    internal static class Logging
+    {
+        internal static void Initialize()
+        {
+            LogProxy.Initialise();
+        }
+
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+    }
+
+    internal static class Logger
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+
+        internal static void LogTrace(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class LogBase
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+
+        internal static void Trace(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class LogClient
+    {
+        internal static void LogError(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+    }
+
+    internal static class LogDc
+    {
+        internal static void AddLog(int sourceId, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(sourceId.ToString(CultureInfo.InvariantCulture), level, category, function, message);
+        }
+    }
+
+    internal sealed class Repository
+    {
+        internal void AddLog(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+    }
+
+    internal static class DraraLixLogger
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+
+        internal static void Log(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class EventLogger
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+
+        /// <summary>Writes to the service's event log, or to the trace listeners where there is none.</summary>
+        internal static void LogEvent(string source, string message, EventLogEntryType type, int eventId, short category)
+        {
+            try
+            {
+                EventLog.WriteEntry(source, message, type, eventId, category);
+            }
+            catch (Exception e)
+            {
+                System.Diagnostics.Trace.WriteLine(source + ": " + message + " (" + e.Message + ")");
+            }
+        }
+    }
+
+    internal static class AppTrace
+    {
+        internal static void Trace(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class CollectEngine
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+    }
+
+    /// <summary>Where LogProxy writes: the database log through DbProxy, the file beside the program.</summary>
+    internal static class LogBroker
+    {
+        internal static LogLevel LogPriority
+        {
+            get { return SystemSettings.LogLevel; }
+        }
+
+        internal static LogLevel FileLogPriority
+        {
+            get { return SystemSettings.LogLevel; }
+        }
+
+        internal static string LogFileName
+        {
+            get { return Support.ExceptionLogger.LogFileName; }
+        }
+
+        internal static bool AddLogging(LogItem logItem, out string error)
+        {
+            return DbProxy.AddLogging(logItem, out error);
+        }
+
+        internal static bool WriteLogFile(string timestamp, string source, string function, string message, out string error)
+        {
+            try
+            {
+                File.AppendAllText(LogFileName, timestamp + " [" + source + "][" + function + "] " + message + Environment.NewLine);
+                error = "";
+                return true;
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                return false;
+            }
+        }
+    }
+}
+
+namespace DraraLix.Service.Helpers.Logger
+{
+    internal static class Logger
+    {
+        internal static void Error(Exception exception)
+        {
+            Support.ExceptionLogger.Log(exception);
+        }
+    }
+}
+
+namespace DraraLix.Service.AppLogger
+{
+    internal static class AppLogger
+    {
+        internal static void Log(string source, string message, EventLogEntryType type = EventLogEntryType.Information, int eventId = 0)
+        {
+            EventLogger.LogEvent(source, message, type, eventId, 0);
+        }
+    }
+}
+
+namespace DraraLix.Service.Data
+{
+    internal static class Data
+    {
+        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        {
+            LogProxy.AddLogging(source, level, category, function, message);
+        }
+    }
+}
+
+namespace DraraLix.Service.Helpers.Runtime
+{
+    internal static class AssemblyInfo
+    {
+        internal static string ProductVersion
+        {
+            get { return typeof(AssemblyInfo).Assembly.GetName().Version.ToString(); }
+        }
+    }
+}
