@@ -10,7 +10,9 @@ namespace DraraLix.DataLayer.DataClasses
 		Email = 0,
 		ModbusTcp = 1,
 		ModbusRtu = 2,
-		Smartcontrol = 3
+		Smartcontrol = 3,
+		/// <summary>Pause before the next line, for the line's Timeout in milliseconds.</summary>
+		Wait = 4
 	}
 
     #endregion    

@@ -60,6 +60,10 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public int SampleRate { get { return Interval; } }
         [NotMapped] public int BitLength { get { return NumberOfWords; } }
         [NotMapped] public RecordedValue LastValue { get { return LastRecordedValue; } }
+        [NotMapped] public RecordedValue CurrentValue { get { return LastRecordedValue; } }
+        [NotMapped] public ChannelTypes Type { get { return ChannelType; } }
+        /// <summary>A counter channel: its total is the value to check.</summary>
+        [NotMapped] public bool TotalizerActualValue { get { return ChannelType == ChannelTypes.CounterValue; } }
         /// <summary>In memory: when the channel was last read.</summary>
         [NotMapped] public DateTime LastReading { get; set; }
         /// <summary>In memory: the seconds between two reads of the channel.</summary>
@@ -93,6 +97,8 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public string UnitName { get { return Unit; } set { Unit = value; } }
         [NotMapped] public string UnitShortname { get { return Unit; } set { Unit = value; } }
         [NotMapped] public string RawValue { get { return Value; } set { Value = value; } }
+        [NotMapped] public string Value1 { get { return Value; } }
+        [NotMapped] public string TotalValue { get { return Value; } }
         [NotMapped] public string Raw { get { return Value; } set { Value = value; } }
         [NotMapped] public string ConvertedValue { get { return Value; } set { Value = value; } }
         [NotMapped] public DateTime UtcTimestamp { get { return Timestamp; } set { Timestamp = value; } }
@@ -141,6 +147,14 @@ namespace DraraLix.DataLayer.DataClasses
         {
             return Timestamp.ToString("yyyy-MM-dd HH:mm:ss") + " [" + Level + "][" + Category + "][" + Class + "][" + Function + "] " + Message;
         }
+    }
+
+    public partial class Recovery
+    {
+        [NotMapped] public int ChannelIndex { get { return ChannelId; } set { ChannelId = value; } }
+        [NotMapped] public DateTime RecoverStartDatetime { get { return StartDate; } set { StartDate = value; } }
+        [NotMapped] public DateTime RecoverEndDatetime { get { return EndDate; } set { EndDate = value; } }
+        [NotMapped] public DateTime DateAdded { get { return Timestamp; } set { Timestamp = value; } }
     }
 
     public partial class ServerState

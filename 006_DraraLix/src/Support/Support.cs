@@ -77,7 +77,7 @@ namespace DraraLix.Service.Mediators
             }
             catch (Exception ex)
             {
-              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
             }
           }
         }
@@ -181,7 +181,7 @@ namespace DraraLix.Service.Mediators
           }
           else
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_ChannelStepReadErrorValue, (object) this._source.Name, (object) channel.ShortIdentity));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ChannelStepReadErrorValue, (object) this._source.Name, (object) channel.ShortIdentity));
             continue;
           }
           try
@@ -200,13 +200,13 @@ namespace DraraLix.Service.Mediators
           }
           catch (Exception ex)
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
           }
         }
       }
       catch (Exception ex)
       {
-        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Resources.Info_ModbusRTUExceptionValue, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ModbusRTUExceptionValue, (object) ExceptionHandler.ParseInnerExceptions(ex)));
         return false;
       }
       return flag;
@@ -236,7 +236,7 @@ namespace DraraLix.Service.Mediators
         {
           ushort[] numArray = RegisterUtility.GetRegisterType(channel) == RegisterTypes.InputRegister ? ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, (ushort) 1) : ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, (ushort) 1);
           if (numArray == null || !((IEnumerable<ushort>) numArray).Any<ushort>())
-            throw new Exception(string.Format(Resources.ModbusReadErrorText, (object) this._source.Name, (object) channel.ShortIdentity));
+            throw new Exception(string.Format(Properties.Resources.ModbusReadErrorText, (object) this._source.Name, (object) channel.ShortIdentity));
           // Decodes the single scale register as a signed 16-bit exponent using the register's
           // byte order, so the scale ends up as a power of ten. A raw value of 2 gives 100, and
           // 0xFFFE reads as -2, which gives 0.01.

@@ -264,7 +264,7 @@ namespace DraraLix.Service
                                 channel.Source.Name + " " + channel.Source.Id +
                                 " of working set could not be found. Please check your driver!", LogLevel.Warning,
                                 LogCategory.Communication, "RecoverSmartcontrolChannels",
-                                String.Format(Resources.WorkingTableEntryNotFound, channel.Index, channel.Source.Id));
+                                String.Format(Properties.Resources.WorkingTableEntryNotFound, channel.Index, channel.Source.Id));
                             return true;
                         }
                         if (traceEnabled)
@@ -296,8 +296,8 @@ namespace DraraLix.Service
                                     DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                         "RecoverSmartcontrolChannels",
                                         ServiceManager.GetFlattenedExceptionPrefixedDetails(
-                                            Resources.RecoveryPrefix, channel.Source.Id,
-                                            channel.Id, Resources.RecordsBeyondRecoveryWindow));
+                                            Properties.Resources.RecoveryPrefix, channel.Source.Id,
+                                            channel.Id, Properties.Resources.RecordsBeyondRecoveryWindow));
                                     break;
                                 }
                                 insertCount++;
@@ -453,7 +453,7 @@ namespace DraraLix.Service
                 DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                     "RecoverSmartcontrolChannels",
                     ServiceManager.GetFlattenedExceptionPrefixedDetails(
-                        Resources.RecoveryPrefix, channel.Source.Id, channel.Id, ex.Message));
+                        Properties.Resources.RecoveryPrefix, channel.Source.Id, channel.Id, ex.Message));
             }
             return false;
 
@@ -715,7 +715,7 @@ namespace DraraLix.Service
                     if (devDataEnumerated == false)
                     {
                         DraraLixLogger.Log(channel.Source.Name, LogLevel.Warning, LogCategory.Communication, "RecoverSmartLoggerChannel",
-                            String.Format(Resources.SmartLoggerDataNotAvailable, "Please check EE service and file system"));
+                            String.Format(Properties.Resources.SmartLoggerDataNotAvailable, "Please check EE service and file system"));
                         return false;
                     }
                     if (traceEnabled)
@@ -729,7 +729,7 @@ namespace DraraLix.Service
                     {
                         DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
                             LogCategory.System, "RecoverSmartLoggerChannels",
-                            ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
+                            ServiceManager.GetFlattenedExceptionPrefixedDetails(Properties.Resources.RecoveryPrefix,
                                 channel.Source.Id, channel.Id,
                                 "Error while calculating data values array index"));
                         return false;
@@ -834,7 +834,7 @@ namespace DraraLix.Service
             {
                 DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
                     LogCategory.System, "RecoverSmartLoggerChannels",
-                    ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
+                    ServiceManager.GetFlattenedExceptionPrefixedDetails(Properties.Resources.RecoveryPrefix,
                         channel.Source.Id, channel.Id, ex.Message));
             }
             return false;
@@ -899,7 +899,7 @@ namespace DraraLix.Service
                 recovered = false;
                 if (channel != null)
                 {
-                    if (lRecovery.Source.SourceType == SourceType.SmartControl)
+                    if (lRecovery.Source.SourceType == SourceType.Smartcontrol)
                     {
                         recovered = RecoverSmartcontrolChannel(channel, lRecovery.RecoverStartDatetime, lRecovery.RecoverEndDatetime);
                     }

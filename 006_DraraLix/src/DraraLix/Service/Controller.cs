@@ -127,7 +127,7 @@ namespace DraraLix.Service
 
 			// start all writer threads
 			foreach (var writer in _writers.Values) {
-                writer.StartWriter(false);
+                writer.CreateThread(false);
 			}
 
 			try {
@@ -164,90 +164,90 @@ namespace DraraLix.Service
 						foreach (WriterProxy writer in _writers.Values) {
 							TimeSpan timespan;
 							if (!Config.UseUniversalTime) {
-								timespan = DateTime.Now - writer._LastReadTime;
+								timespan = DateTime.Now - writer.LastRecordingTime;
 							} else {
-								timespan = DateTime.UtcNow - writer._LastReadTime;
+								timespan = DateTime.UtcNow - writer.LastRecordingTime;
 							}
 
 							// The allowance grows with each restart already made: with a 30 s
 							// timeout, Retry 3 and two prior restarts, 180 s are subtracted before
 							// the stall test.
-							double totalSeconds = timespan.TotalSeconds - (writer._retryCount * ((double)writer._timeout * Config.Retry));
+							double totalSeconds = timespan.TotalSeconds - (writer.NumberOfRestarts * ((double)writer.SmallestInterval * Config.Retry));
 
-							if (writer._writerState != WriterState.Deactivated && writer._writerState != WriterState.Starting) {
+							if (writer.State != WriterState.Deactivated && writer.State != WriterState.Starting) {
 								// A writer counts as unresponsive only once the remaining silence
 								// exceeds one full timeout times Config.Retry, so slow but live
 								// readers are not recycled.
-								if (totalSeconds > (double)writer._timeout * Config.Retry) {
+								if (totalSeconds > (double)writer.SmallestInterval * Config.Retry) {
 									// writer thread has crashed.. attempt to shut down and re-start it....
-									if(_traceEnabled) Debug.WriteLine("Reader '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has stopped responding" );
+									if(_traceEnabled) Debug.WriteLine("Reader '" + writer.Description + "' has stopped responding" );
 									if(_traceEnabled) Debug.WriteLine("TotalSeconds: " + totalSeconds );
-									if(_traceEnabled) Debug.WriteLine("ReadFailedCount: " + writer._retryCount );
+									if(_traceEnabled) Debug.WriteLine("ReadFailedCount: " + writer.NumberOfRestarts );
 									if(_traceEnabled) Debug.WriteLine("Channel.Retry: " + Config.Retry );
-									if(_traceEnabled) Debug.WriteLine("Attempting to shutdown and recycle reader '" + ChannelAccessor.GetDeviceName(writer._channel) + "'" );
+									if(_traceEnabled) Debug.WriteLine("Attempting to shutdown and recycle reader '" + writer.Description + "'" );
 
-                                    Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Datalogger monitoring thread '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has crashed!.  Datalogger will be restarted!");
+                                    Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Datalogger monitoring thread '" + writer.Description + "' has crashed!.  Datalogger will be restarted!");
 
-									writer.SetReadWriteInterrupt(true);	
-                                    writer.SetWriterState(WriterState.Stopping);
+									writer.End = true;	
+                                    writer.State = WriterState.Stopping;
 
 									//Wait up to 10 seconds for this works to stop or gracefully
                                     var writerTimeout = 0;
                                     // Polls once a second for up to ten seconds; the writer clears
                                     // _stopping when its loop has ended.
                                     for (writerTimeout = 0; writerTimeout < 10; writerTimeout++) {
-                                        if (!writer._stopping) break;
+                                        if (!writer.IsAlive) break;
                                         Thread.Sleep(1000);
                                     }
 										
 									// check to see if the thread thread failed to terminate correctly..
-									if(writer._stopping){
-                                        writer.CloseWriter();
+									if(writer.IsAlive){
+                                        writer.KillThread();
                                     };
                                     Thread.Sleep(1000);
                                     // check to see if the max retries reached...
-                                    if (writer._retryCount >= MAXRETRYCOUNT) {
+                                    if (writer.NumberOfRestarts >= MAXRETRYCOUNT) {
                                         // Stop retrying this reader - log event and move to next reader
                                         // The thread has failed to successfully start after the required number of retries
-                                        Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "Datalogger '" + ChannelAccessor.GetDeviceName(writer._channel) + "' has failed the maximum number of attempts to restart and will be disabled for '60' seconds.");
+                                        Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "Datalogger '" + writer.Description + "' has failed the maximum number of attempts to restart and will be disabled for '60' seconds.");
 
                                         // The count is left one below the limit, so after
                                         // reactivation a single further failure deactivates the
                                         // reader again.
-                                        writer._retryCount = MAXRETRYCOUNT - 1;
-                                        writer._activeState = false;
-                                        writer.SetWriterState(WriterState.Deactivated);
+                                        writer.NumberOfRestarts = MAXRETRYCOUNT - 1;
+                                        writer.Activated = false;
+                                        writer.State = WriterState.Deactivated;
                                         // Uses local time, and the reactivation check also uses
                                         // local time, so this pair does not follow
                                         // Config.UseUniversalTime.
-                                        writer._deactivatedTime = DateTime.Now;
+                                        writer.DeactivateTime = DateTime.Now;
                                         // Skips the deactivation check below for this pass, so the
                                         // 60 second pause always starts on the next tick.
                                         continue;
                                     } else {
                                         // spawn the new writer thread...
-                                        Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Attempting to restart '" + ChannelAccessor.GetDeviceName(writer._channel) + "'.");
+                                        Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Monitor", "Attempting to restart '" + writer.Description + "'.");
 
                                         // Restarts on the same proxy; the retry count rises only
                                         // after the start call returns.
-                                        writer.StartWriter(true);
-                                        writer._retryCount = writer._retryCount + 1;
-                                        if (_traceEnabled) Debug.WriteLine("StartWriter _retryCount++ to " + writer._retryCount);
+                                        writer.CreateThread(true);
+                                        writer.NumberOfRestarts = writer.NumberOfRestarts + 1;
+                                        if (_traceEnabled) Debug.WriteLine("StartWriter _retryCount++ to " + writer.NumberOfRestarts);
                                         continue;
                                     }
 								}
 							}
 							// The thread has been deactivated..
-							if (writer._writerState == WriterState.Deactivated) {
+							if (writer.State == WriterState.Deactivated) {
 								// Retry the thread if the deactivated time is at least sixty seconds
-								TimeSpan deactivatedTimespan = DateTime.Now - writer._deactivatedTime;
+								TimeSpan deactivatedTimespan = DateTime.Now - writer.DeactivateTime;
 								// Reactivation happens here by state change only; the stall test
 								// above then applies again on later ticks.
 								if (deactivatedTimespan.TotalSeconds >= 60) {
 									// Reset the activeState of the thread back to true
-									writer._activeState = true;
+									writer.Activated = true;
 									// Update writerState of the thread to Writing
-									writer.SetWriterState(WriterState.Active);
+									writer.State = WriterState.Active;
 								}
 							}
 						}
@@ -311,10 +311,10 @@ namespace DraraLix.Service
 				// close individual writer threads
 				foreach (var writer in _writers.Values) {
 					if (_traceEnabled) {
-                        AppLogger.AppLogger.Log("DraraLix.Service", "Closing writer '" + ChannelAccessor.GetDeviceName(writer._channel) + "'.");
+                        AppLogger.AppLogger.Log("DraraLix.Service", "Closing writer '" + writer.Description + "'.");
 					}
-					writer.SetReadWriteInterrupt(true);
-					writer.SetWriterState(WriterState.Stopping);
+					writer.End = true;
+					writer.State = WriterState.Stopping;
 				}
 
 			} catch (Exception ex) {
@@ -349,7 +349,7 @@ namespace DraraLix.Service
 			if (_writers != null) {
 				if (_writers.Count > 0) {
 					foreach (var writer in _writers.Values) {
-						writer.SetReadWriteInterrupt(true);
+						writer.End = true;
 					}
 				}
 			}
@@ -365,9 +365,9 @@ namespace DraraLix.Service
 				if (_writers.Count > 0) {
 					foreach (var writer in _writers.Values) {
 						if (_traceEnabled){
-                            Debug.WriteLine("Stopping writer '" + ChannelAccessor.GetDeviceName(writer._channel) + "'.");
+                            Debug.WriteLine("Stopping writer '" + writer.Description + "'.");
 						}
-						writer.CloseWriter();
+						writer.KillThread();
 					}
 				}
 			}

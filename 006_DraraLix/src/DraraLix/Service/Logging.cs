@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Service.Proxies;
+using DraraLix.Service.Helpers;
 
 namespace DraraLix.Service
 {
@@ -17,17 +18,17 @@ namespace DraraLix.Service
             LogProxy.Initialise();
         }
 
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
     }
 
     internal static class Logger
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
 
         internal static void LogTrace(string message)
@@ -38,9 +39,9 @@ namespace DraraLix.Service
 
     internal static class LogBase
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
 
         internal static void Trace(string message)
@@ -51,9 +52,9 @@ namespace DraraLix.Service
 
     internal static class LogClient
     {
-        internal static void LogError(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void LogError(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
     }
 
@@ -67,17 +68,17 @@ namespace DraraLix.Service
 
     internal sealed class Repository
     {
-        internal void AddLog(string source, LogLevel level, LogCategory category, string function, string message)
+        internal void AddLog(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
     }
 
     internal static class DraraLixLogger
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
 
         internal static void Log(string message)
@@ -88,9 +89,9 @@ namespace DraraLix.Service
 
     internal static class EventLogger
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
 
         /// <summary>Writes to the service's event log, or to the trace listeners where there is none.</summary>
@@ -117,9 +118,9 @@ namespace DraraLix.Service
 
     internal static class CollectEngine
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
     }
 
@@ -167,9 +168,9 @@ namespace DraraLix.Service.Helpers.Logger
 {
     internal static class Logger
     {
-        internal static void Error(Exception exception)
+        internal static void Error(Exception exception, params object[] values)
         {
-            Support.ExceptionLogger.Log(exception);
+            Support.ExceptionLogger.DebugErrorStringToFile(exception, values);
         }
     }
 }
@@ -189,9 +190,9 @@ namespace DraraLix.Service.Data
 {
     internal static class Data
     {
-        internal static void Log(string source, LogLevel level, LogCategory category, string function, string message)
+        internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
-            LogProxy.AddLogging(source, level, category, function, message);
+            LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);
         }
     }
 }

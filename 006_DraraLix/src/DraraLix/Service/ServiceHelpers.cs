@@ -12,6 +12,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.Licensing;
 using DraraLix.Service.Proxies;
 using DraraLix.Service.Resources;
+using DraraLix.Service.Helpers;
 using LogicNP.CryptoLicensing;
 using Support;
 
@@ -298,12 +299,8 @@ namespace DraraLix.Service
             DbProxy.Initialise();
             return DbProxy.GetConfiguration(license);
         }
-
-        internal static string GetDeviceName(Channel channel)
-        {
-            return channel == null || channel.Source == null ? "" : channel.Source.Description;
-        }
     }
+
 
     internal static class DataStore
     {

@@ -106,7 +106,7 @@ namespace DraraLix.Service.Actions
 
                             foreach (var command in commands)
                             {
-                                action = dbContext.Actions.FirstOrDefault(x => x.Id == command.Param1 && x.IsActive);
+                                action = dbContext.Actions.FirstOrDefault(x => x.Id.ToString() == command.Param1 && x.Enabled);
                                 if (action != null)
                                 {
                                     ProcessAction(action);
@@ -174,6 +174,9 @@ namespace DraraLix.Service.Actions
                         case ActionTypes.ModbusRtu:
                             ProcessModbusRtuActionLine(line);
                             break;
+                        case ActionTypes.ModbusTcp:
+                            ProcessModbusTcpActionLine(line);
+                            break;
                         default:
                             // Unknown type ids are logged and skipped; the remaining lines still
                             // run.
@@ -238,7 +241,7 @@ namespace DraraLix.Service.Actions
 
                 switch (line.RegisterType)
                 {
-                    case RegisterTypes.DiscreteInputs:
+                    case RegisterTypes.Coil:
                     {
                         var id1 = line.Modbus_Unique_Id_Device_Address;
                         // The casts are unchecked and wrap silently. A device address of 300
@@ -269,7 +272,7 @@ namespace DraraLix.Service.Actions
                         }
                         break;
                     }
-                    case RegisterTypes.InputRegisterBit:
+                    case RegisterTypes.SingleHoldingRegisterSingleBit:
                     {
                         if (line.Param4_Int.HasValue)
                         {
@@ -369,7 +372,7 @@ namespace DraraLix.Service.Actions
 
                     switch (line.RegisterType)
                     {
-                        case RegisterTypes.DiscreteInputs:
+                        case RegisterTypes.Coil:
                         {
                             var portNo = line.IpPort;
                             // IpPort was already required to be non-null above, so the port
@@ -386,7 +389,7 @@ namespace DraraLix.Service.Actions
                                 return true;
                             break;
                         }
-                        case RegisterTypes.InputRegisterBit:
+                        case RegisterTypes.SingleHoldingRegisterSingleBit:
                         {
                             if (line.Param4_Int.HasValue)
                             {

@@ -60,22 +60,22 @@ namespace DraraLix.Service.Helpers
                         // unlike the 32- and 64-bit cases.
                         return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt16(GetByteArray(inputs, ByteOrder.AB_CD), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Int32: //23
-                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt32(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Int64: //24
-                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt64(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToInt64(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Real: //31
-                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.RealBasedTime: //41
                         // WordOrder 1 passes the registers in read order; any other value swaps
                         // the two words before building the float seconds.
-                        float ts32 = channel.ChannelTypeEquipment.WordOrder == 1 ? ModbusUtility.GetSingle(inputs[0], inputs[1]) : ModbusUtility.GetSingle(inputs[1], inputs[0]);
+                        float ts32 = channel.Source.GetByteOrder() == ByteOrder.AB_CD ? ModbusUtility.GetSingle(inputs[0], inputs[1]) : ModbusUtility.GetSingle(inputs[1], inputs[0]);
                         DateTime dt41 = Convert.ToDateTime(Strings.Constants.epoch1970);
                         DateTime d = dt41.AddSeconds(ts32);
                         return d.ToString(Strings.Constants.format_03);
                     case ModbusDataTypes.IntBasedTime: //42
                         // The register count is not checked here, so anything other than two
                         // registers makes ToUInt32 read a different byte range or throw.
-                        uint timestamp = BitConverter.ToUInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0);
+                        uint timestamp = BitConverter.ToUInt32(GetByteArray(inputs, channel.Source.GetByteOrder()), 0);
                         DateTime dt42 = Convert.ToDateTime(Strings.Constants.epoch1970);
                         DateTime dt43 = dt42.AddSeconds(timestamp);
                         return dt43.ToString(Strings.Constants.format_03);
@@ -89,23 +89,23 @@ namespace DraraLix.Service.Helpers
                     case ModbusDataTypes.UInt16: //52
                         return inputs.Length != 1 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt16(GetByteArray(inputs, ByteOrder.AB_CD), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.UInt32: //53
-                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt32(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt32(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.UInt64: //54
-                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt64(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToUInt64(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Float: //61
-                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 2 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToSingle(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.Double: //62
-                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToDouble(GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
+                        return inputs.Length != 4 ? Strings.Constants.errorValue : ProcessDouble(BitConverter.ToDouble(GetByteArray(inputs, channel.Source.GetByteOrder()), 0), channel, convSep1, convSep2, lastValueStr, out deltaValue);
                     case ModbusDataTypes.DateTime: //63
                         return ProcessModbusDateTime(inputs, channel, out deltaValue);
                     default:
                         if (traceEnabled)
-                            Log.WriteLine(Strings.Constants.traceString + channel.ChannelTypeEquipment.Index + channel.Name);
+                            Log.WriteLine(Strings.Constants.traceString + channel.SourceId + channel.Name);
                         // Checking and adding to the shared list is not synchronised, so
                         // concurrent callers could log the same warning more than once.
                         if (!typeConversionWarningChannels.Contains(channel.Alias))
                         {
-                            Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItf, string.Format(Strings.Constants.InvalidModbusMap, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
+                            Trace.Insert(channel.SourceId, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItf, string.Format(Strings.Constants.InvalidModbusMap, channel.Source.Description, channel.Alias, channel.ModbusDataType));
                             typeConversionWarningChannels.Add(channel.Alias); //so that tracing happens only once
                         }
                         return null;
@@ -117,7 +117,7 @@ namespace DraraLix.Service.Helpers
                 // and mapped to null rather than rethrown.
                 if (traceEnabled)
                     Log.WriteLine(Strings.Constants.trace2String + ex.Message);
-                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItf, ex.Message);
+                Trace.Insert(channel.SourceId, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItf, ex.Message);
                 return null;
             }
         }
@@ -182,10 +182,10 @@ namespace DraraLix.Service.Helpers
                     }
 
                     if (traceEnabled)
-                        Log.WriteLine(Strings.Constants.traceString + channel.ChannelTypeEquipment.Index + channel.Name);
+                        Log.WriteLine(Strings.Constants.traceString + channel.SourceId + channel.Name);
                     if (!typeConversionWarningChannels.Contains(channel.Alias))
                     {
-                        Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItfValue, String.Format(Strings.Constants.invalidModbusMapWithoutEquipmentName, value, channel.ChannelTypeEquipment.Name, channel.Alias, channel.ModbusDataType));
+                        Trace.Insert(channel.SourceId, LogLevel.Warning, LogCategory.Communication, Strings.Constants.LineItfValue, String.Format(Strings.Constants.invalidModbusMapWithoutEquipmentName, value, channel.Source.Description, channel.Alias, channel.ModbusDataType));
                         typeConversionWarningChannels.Add(channel.Alias); //so that tracing happens only once
                     }
                     return null;
@@ -195,7 +195,7 @@ namespace DraraLix.Service.Helpers
             {
                 if (traceEnabled)
                     Log.WriteLine(Strings.Constants.trace3String + ex.Message);
-                Trace.Insert(channel.ChannelTypeEquipment.Index, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItfValue, ex.Message);
+                Trace.Insert(channel.SourceId, LogLevel.FatalError, LogCategory.Communication, Strings.Constants.LineItfValue, ex.Message);
                 return null;
             }
         }
@@ -245,7 +245,7 @@ namespace DraraLix.Service.Helpers
 
             if (inputs.Length != 3)
                 return "";
-            byte[] tmpBytes = GetByteArray(inputs, channel.ChannelTypeEquipment.ByteOrder);
+            byte[] tmpBytes = GetByteArray(inputs, channel.Source.GetByteOrder());
 
             return string.Concat(Strings.Constants.dateTimePrefix, tmpBytes[0], tmpBytes[1].ToString(Strings.Constants.format_02), tmpBytes[2].ToString(Strings.Constants.format_02), " ",
                 tmpBytes[3].ToString(Strings.Constants.format_02), tmpBytes[4].ToString(Strings.Constants.format_02), tmpBytes[5].ToString(Strings.Constants.format_02));

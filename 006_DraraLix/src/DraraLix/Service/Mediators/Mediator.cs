@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using DraraLix.DataLayer.DataClasses;
@@ -38,7 +39,53 @@ namespace DraraLix.Service.Mediators
 
         internal bool End { get { return _end; } set { _end = value; } }
 
+        // A stop request of the writer (End) under the names the mediators read it by.
+        protected bool Cancelled { get { return _end; } }
+        protected bool CancelRequestPending { get { return _end; } }
+        protected bool CancellationPending() { return _end; }
+        protected bool Stopping() { return _end; }
+
+        protected string ClassNameLogText { get { return GetType().Name; } }
+
+        private DateTime _lastDay = DateTime.MinValue;
+
+        /// <summary>True on the first call of each calendar day.</summary>
+        protected bool NewDay()
+        {
+            if (_lastDay == DateTime.Today)
+                return false;
+            _lastDay = DateTime.Today;
+            return true;
+        }
+
+        protected static string ToVariant(object value)
+        {
+            return System.Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Decodes a read text by the channel's data type (ValueHandler); ftype is the delta value.</summary>
+        protected static string ConvertData(string data, Channel channel, string convSep1, string convSep2, string unit, out string ftype)
+        {
+            return ValueHandler.ProcessValue(data, channel, convSep1, convSep2, channel.LastRecordedValue == null ? null : channel.LastRecordedValue.Value, out ftype);
+        }
+
+        protected static string Convert(string data, Channel channel, string convSep1, string convSep2, string fragment, out string convertedValue)
+        {
+            return convertedValue = ValueHandler.ProcessValue(data, channel, convSep1, convSep2, channel.LastRecordedValue == null ? null : channel.LastRecordedValue.Value, out fragment);
+        }
+
         public abstract bool Receive(List<Channel> channelsToCollect);
         public abstract bool Stop();
+
+        /// <summary>Reads the channels due; false when the read failed.</summary>
+        public bool TryReadChannels(List<Channel> channelsToCollect)
+        {
+            return Receive(channelsToCollect);
+        }
+
+        public bool Disconnect()
+        {
+            return Stop();
+        }
     }
 }

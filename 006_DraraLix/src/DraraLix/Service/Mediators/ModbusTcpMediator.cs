@@ -12,6 +12,7 @@ namespace DraraLix.Service.Mediators
     using DraraLix.DataLayer;
     using DraraLix.DataLayer.DataClasses;
     using DraraLix.Service.Proxies;
+    using DraraLix.Service.Helpers;
 
     using Channel = DraraLix.DataLayer.DataClasses.Channel;
     using RecordedValue = DraraLix.DataLayer.DataClasses.RecordedValue;
@@ -31,7 +32,7 @@ namespace DraraLix.Service.Mediators
             {
                 var iport = _source.port.Value;
                 string ip = _source.ip;
-                if (!ModbusTcpMaster.ConnectToServer(ip, iport))
+                if (!ModbusTcpMaster.AddClient(ip, iport))
                 {
                     throw new Exception(Strings.ModbusCannotConnectToSource + _source.Name);
                 }
@@ -63,7 +64,7 @@ namespace DraraLix.Service.Mediators
                     
                     if(result!=null && result.Any())
                     {
-                        var exponent = BitConverter.ToInt16(ByteOrderConvertor.ToBytes(result, channel.Source.GetByteOrder()), 0);
+                        var exponent = BitConverter.ToInt16(ValueHandler.GetByteArray(result, channel.Source.GetByteOrder()), 0);
                         channel.factor = Math.Pow(10d, exponent);
                     }
                     else
@@ -110,8 +111,6 @@ namespace DraraLix.Service.Mediators
                                 regResult = ModbusTcpMaster.ReadInputRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
                             case RegisterTypes.HoldingRegister: 
                                 regResult           = ModbusTcpMaster.ReadHoldingRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.DiscreteInputs:
-                                coilResult = ModbusTcpMaster.ReadDiscreteInputs(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters(), _source.GetByteOrder()); break;
                         }
                         
                         // A read counts only if exactly the configured number of coils or
@@ -119,12 +118,11 @@ namespace DraraLix.Service.Mediators
                         // the loop moves on.
                         if ((coilResult != null && coilResult.Count() == item.GetNumberRegisters()) || (regResult != null && regResult.Count() == item.GetNumberRegisters()))//Datenabfrage erfolgreich
                         {
-                            // Byte order comes from the channel format, upper-cased, then falls
-                            // back to the source format as written, then to "ABCD".
-                            var sordConv = (item.format!=null && !Functions.IsStringEmptyOrWhiteSpace(item.format.order) ? item.format.order.ToUpper() : item.sourceFormat!=null && !Functions.IsStringEmptyOrWhiteSpace(item.sourceFormat.order)? item.sourceFormat.order : "ABCD");
+                            // Byte order comes from the channel's source.
+                            var sordConv = item.Source.GetByteOrder().ToString();
                             string rawResult;
                             string value;
-                            if( item.GetRegisterType()==RegisterTypes.Coil || item.GetRegisterType()==RegisterTypes.DiscreteInputs)
+                            if( item.GetRegisterType()==RegisterTypes.Coil)
                             {
                                 // For bit types only the first returned bit is converted, even if
                                 // more were read.
@@ -150,8 +148,7 @@ namespace DraraLix.Service.Mediators
                                     SourceId                    = item.Source.Id,
                                     SourceName                  = item.Source.Name,
                                     ChannelId                   = item.GetId(),
-                                    ChannelName                 = item.name,
-                                    ChannelType                 = item.type.GetEvaluationType()
+                                    ChannelName                 = item.name
                                 });
                             }
                             catch(Exception e)
@@ -175,7 +172,7 @@ namespace DraraLix.Service.Mediators
             {
                 // Any exception during the pass drops the connection, so the next pass reconnects
                 // through CheckConnection.
-                ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
+                ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
                 LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "Receive", string.Concat(Strings.ModbusCannotReadFromSource + "[" + _source.Name + "]", e.GetInnerMostCritical()));
                 return false;
             }
@@ -196,10 +193,10 @@ namespace DraraLix.Service.Mediators
             if (!ModbusTcpMaster.IsConnected(_source.ip, _source.port ?? 502))
             {
                 try {
-                    ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
+                    ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
                     if (!Functions.IsStringEmptyOrWhiteSpace(_source.ip))
                     {
-                        ModbusTcpMaster.ConnectToServer(_source.ip, _source.port ?? 502);
+                        ModbusTcpMaster.AddClient(_source.ip, _source.port ?? 502);
                     }
                     LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Debug, LogCategory.System, "CheckConnection", Strings.DeviceSourceConnectionSuccessful + "[" + _source.Name + "]");
                 } catch (SocketException e) {
@@ -207,9 +204,9 @@ namespace DraraLix.Service.Mediators
                     // disconnect and reconnect. It still returns true, even if the port is absent
                     // and no reconnect happens.
                     if (e.ErrorCode == (int)SocketError.IsConnected) {
-                    ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
+                    ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
                     if (_source.port.HasValue)
-                        ModbusTcpMaster.ConnectToServer(_source.ip, _source.port.Value);
+                        ModbusTcpMaster.AddClient(_source.ip, _source.port.Value);
                     }
                 } catch (Exception e) {
                     LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "CheckConnection", e.GetInnerMostCritical());

@@ -22,15 +22,15 @@ namespace DraraLix.Service.Mediators
       try
       {
         LogDc.AddLog(_source.Id, LogLevel.Debug, LogCategory.Communication,
-          Resources.ConnectioningToHttpServer,
-          string.Format(Resources.ConnectingToHost, _source.Host));
+          Properties.Resources.ConnectioningToHttpServer,
+          string.Format(Properties.Resources.ConnectingToHost, _source.Host));
         return true;
       }
       catch (Exception exception)
       {
         error = exception;
         LogDc.AddLog(_source.Id, LogLevel.FatalError, LogCategory.Communication,
-          Resources.ConnectioningToHttpServer,
+          Properties.Resources.ConnectioningToHttpServer,
           exception.FlattenErrorMessages());
         return false;
       }
@@ -107,12 +107,12 @@ namespace DraraLix.Service.Mediators
                     // ChannelInProcess is not treated as a failure, so the file still goes on to
                     // archiving and deletion; any other message logs the error and leaves the temp
                     // copy in place.
-                    if (errorMessage != Resources.ChannelInProcess)
+                    if (errorMessage != Properties.Resources.ChannelInProcess)
                     {
                       LogDc.AddLog(_source.Id, LogLevel.FatalError,
                         LogCategory.Communication,
-                        Resources.ReadChannelDataFailed,
-                        string.Format(Resources.OutFileHasError, file.Key,
+                        Properties.Resources.ReadChannelDataFailed,
+                        string.Format(Properties.Resources.OutFileHasError, file.Key,
                           errorMessage));
                       continue;
                     }
@@ -137,15 +137,15 @@ namespace DraraLix.Service.Mediators
           return true;
         }
         LogDc.AddLog(_source.Id, LogLevel.Warning,
-          LogCategory.Communication, Resources.HttpReceivingFailed,
-          Resources.ConnectionNotEstablished);
+          LogCategory.Communication, Properties.Resources.HttpReceivingFailed,
+          Properties.Resources.ConnectionNotEstablished);
         return false;
       }
       catch (Exception exception)
       {
         error = exception;
         LogDc.AddLog(_source.Id, LogLevel.FatalError,
-          LogCategory.Communication, Resources.HttpReceivingFailed,
+          LogCategory.Communication, Properties.Resources.HttpReceivingFailed,
           exception.FlattenErrorMessages());
         return false;
       }

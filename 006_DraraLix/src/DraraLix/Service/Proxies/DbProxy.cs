@@ -205,7 +205,7 @@ namespace DraraLix.Service.Proxies
                             try
                             {
                                 // validate any 'high speed recording' values
-                                var channels = source.Channels.Where(c => WriterProxy.IsAvailable(c)).ToList();
+                                var channels = source.Channels.Where(c => c.IsActive).ToList();
                                 if (channels != null)
                                 {
                                     if (channels.Count > 0)
@@ -218,13 +218,13 @@ namespace DraraLix.Service.Proxies
                                         }
 
                                         // recordings
-                                        var writer = WriterProxy.CreateInstance(source, _license);
+                                        var writer = new WriterProxy(source, _license);
                                         // The writer cycle is the shortest recording frequency
                                         // among its channels, so the fastest channel is never
                                         // recorded late. channels is never empty here, so Min
                                         // cannot throw.
-                                        writer.RecordingProcessCycle = channels.Min(c => c.RecordingFrequencySeconds);
-                                        writer.Configure(channels);
+                                        writer.SmallestInterval = channels.Min(c => c.RecordingFrequencySeconds);
+                                        writer.AddChannels(channels);
                                         // writers is static and never cleared, so a second call
                                         // adds existing keys again and Add throws; that error is
                                         // logged per source and the source is skipped.
@@ -236,8 +236,8 @@ namespace DraraLix.Service.Proxies
                                 {
                                     if (source.PqdifRetrieval != PqdifRetrieval.None)
                                     {
-                                        var writerP = WriterProxy.CreateInstance(source, _license, true);
-                                        writerP.RecordingProcessCycle = (int)source.PqdifListProcessFrequencySeconds;
+                                        var writerP = new WriterProxy(source, _license, true);
+                                        writerP.SmallestInterval = (int)source.PqdifListProcessFrequencySeconds;
                                         // PQDIF writers are keyed by 900000 plus the source id so
                                         // they do not collide with the recording writer for the
                                         // same source. Example: source 42 gives key 900042.
@@ -298,10 +298,10 @@ namespace DraraLix.Service.Proxies
                 // value queued for the next Flush.
                 pendingRecordings.Add(channel.ToRecordedValue());
 
-                writer.SetRecordCycle(channel.ToRecordedValue().Timestamp);
+                writer.LastRecordingTime = channel.ToRecordedValue().Timestamp;
                 if (CollectEngine.CheckIfOverflowingIsEnabled())
                 {
-                    if (writer.SourceType == SourceType.ModbusStrataNet || writer.SourceType == SourceType.ModbusDirect)          // ModbusDirect or ModbusStrataNet
+                    if (writer.Type == SourceType.ModbusTcp || writer.Type == SourceType.ModbusRtu)          // ModbusDirect or ModbusStrataNet
                     {
                         CheckAndAddRecovery( channel);
                     }
@@ -385,8 +385,8 @@ namespace DraraLix.Service.Proxies
             Recovery recovery = null;
             try
             {
-                recovery = Recovery.CreateInstance();
-                recovery.ChannelDefinition = channel.ChannelDefinition;
+                recovery = new Recovery { Id = Guid.NewGuid() };
+                recovery.ChannelId = channel.Id;
                 recovery.SourceId = channel.SourceId;
                 recovery.DateAdded = DateTime.UtcNow;
                 recovery.StartDate = pTimestamp;

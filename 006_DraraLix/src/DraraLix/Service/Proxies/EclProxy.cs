@@ -79,7 +79,7 @@ namespace DraraLix.Service.Proxies
 
         internal static string ReadChannelValue(string key, string summator, string channelName, string function)
         {
-            string data = Resources.SqlErrorChar;
+            string data = Properties.Resources.SqlErrorChar;
             StringBuilder sb;
             int i;
             bool found;
@@ -137,7 +137,7 @@ namespace DraraLix.Service.Proxies
                                 LogLevel.FatalError, 
                                 LogCategory.Communication, 
                                 String.Concat(ECLProxyResources.ECLProxyResources_015, key, ECLProxyResources.ECLProxyResources_008, summator, ECLProxyResources.ECLProxyResources_008, channelName),
-                                Resources.CommPortError); 
+                                Properties.Resources.CommPortError); 
                             // Returns null when no value is found, and also when the extracted
                             // value is empty. Both cases are logged.
                             return null; 

@@ -355,36 +355,40 @@ namespace DraraLix.Service.Proxies
         {
             if (!pqdifRetrieval)
             {
+                // One mediator per source type (DataLayer's SourceType).
                 switch (_source.SourceType)
                 {
-                    case SourceType.Dnp3:
-                        _mediator = new Dnp3Mediator(_source);
+                    case SourceType.Http:
+                        _mediator = new HttpMediator(_source);
                         break;
-                    case SourceType.Modbus:
-                        _mediator = new ModbusMediator(_source);
+                    case SourceType.ModbusTcp:
+                        _mediator = new ModbusTcpMediator(_source);
                         break;
-                    case SourceType.Opc_Da:
+                    case SourceType.Opc:
                         _mediator = new OpcDaMediator(_source);
                         break;
-                    case SourceType.OpcHda:
-                        _mediator = new OpcHdaMediator(_source);
+                    case SourceType.Smartcontrol:
+                        _mediator = new SmartcontrolMediator(_source);
                         break;
-                    case SourceType.Plc_Toolkit:
-                        _mediator = new PlcToolkitMediator(_source);
+                    case SourceType.ModbusRtu:
+                        _mediator = new ModbusRtuMediator(_source);
                         break;
-                    case SourceType.PqubeV3:
-                        _mediator = new PqubeV3Mediator(_source);
+                    case SourceType.Ecl:
+                        _mediator = new EclMediator(_source);
                         break;
-                    case SourceType.Enmet:
-                        _mediator = new EnmetMediator(_source);
+                    case SourceType.SmartLogger:
+                        _mediator = new SmartLoggerMediator(_source);
                         break;
-                    case SourceType.FTP:
+                    case SourceType.PqdifFtp:
                         // Without the licence feature no mediator is created for this type, and
                         // collection fails on first use of the mediator.
                         if (_license.Allows(22))
                         {
-                            _mediator = new FtpMediator(_source);
+                            _mediator = new PqdifFtpMediator(_source);
                         }
+                        break;
+                    case SourceType.PqdifHttp:
+                        _mediator = new PqdifHttpMediator(_source);
                         break;
                     default:
                         // Unsupported types fail construction or restart; on restart the exception
@@ -404,10 +408,10 @@ namespace DraraLix.Service.Proxies
                 switch (_source.PqdifRetrieval)
                 {
                     case PqdifRetrieval.Http:
-                        _mediator = new HttpMediator(_source);
+                        _mediator = new PqdifHttpMediator(_source);
                         break;
-                    case PqdifRetrieval.FileOnly:
-                        _mediator = new FileOnlyMediator(_source);
+                    case PqdifRetrieval.Ftp:
+                        _mediator = new PqdifFtpMediator(_source);
                         break;
                 }
             }
