@@ -59,7 +59,12 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public int RecordingFrequencySeconds { get { return Interval; } }
         [NotMapped] public int SampleRate { get { return Interval; } }
         [NotMapped] public int BitLength { get { return NumberOfWords; } }
-        [NotMapped] public RecordedValue LastValue { get { return LastRecordedValue; } }
+        /// <summary>The value last handed on for storing.</summary>
+        [NotMapped] public RecordedValue LastValue { get { return LastStoredRecordedValue; } }
+        [NotMapped] public RecordedValue RecordedValue { get { return LastStoredRecordedValue; } set { LastStoredRecordedValue = value; } }
+        [NotMapped] public Unit Reference { get { return Unit; } }
+        /// <summary>The tariff counters whose readings of 0 are filtered (the *_0_Filter channel types).</summary>
+        [NotMapped] public bool Is0FilteringActive { get { return ChannelTypeValue > 1000; } }
         [NotMapped] public RecordedValue CurrentValue { get { return LastRecordedValue; } }
         [NotMapped] public ChannelTypes Type { get { return ChannelType; } }
         /// <summary>A counter channel: its total is the value to check.</summary>
@@ -75,6 +80,21 @@ namespace DraraLix.DataLayer.DataClasses
         public int GetNumberRegisters() { return NumberOfWords; }
         public int GetFactorRegister() { return UnitFactorRegister; }
         public RecordedValue ToRecordedValue() { return LastRecordedValue; }
+
+        /// <summary>A reading of 0 takes the earlier value instead.</summary>
+        public void SetEarlierValueIf0(RecordedValue earlier)
+        {
+            double value;
+            if (earlier != null && LastRecordedValue != null && double.TryParse(LastRecordedValue.Value, out value) && value == 0)
+                LastRecordedValue.Value = earlier.Value;
+        }
+
+        /// <summary>The value is handed on for storing; the next one is due an interval after it.</summary>
+        public void ResetNextRecordingDateAfter(RecordedValue value)
+        {
+            LastStoredRecordedValue = value;
+            NextCollectTime = value.Timestamp.AddSeconds(Interval);
+        }
 
         /// <summary>A value read from the device becomes the channel's last recorded value.</summary>
         public void AddRecordedValue(RecordedValue value)
@@ -123,6 +143,25 @@ namespace DraraLix.DataLayer.DataClasses
         /// <summary>Number of registers, or for bit writes the bit number.</summary>
         [NotMapped] public int? Param1_Int { get { return RegisterCount; } }
         [NotMapped] public int? Param4_Int { get { return RegisterCount; } }
+    }
+
+    public partial class Alarm
+    {
+        [NotMapped] public bool Active { get { return IsActive; } }
+        [NotMapped] public string Condition { get { return Operator; } }
+        [NotMapped] public double Limit { get { return Value; } }
+        /// <summary>The alarm is named by the action it triggers.</summary>
+        [NotMapped] public string Name { get { return ActionId; } }
+        [NotMapped] public bool Triggered { get { return IsProcessed; } set { IsProcessed = value; } }
+    }
+
+    public partial class Command
+    {
+        [NotMapped] public string Name { get { return ExecuteCommand; } set { ExecuteCommand = value; } }
+        [NotMapped] public DateTime Parameter5 { get { return Timestamp; } set { Timestamp = value; } }
+        [NotMapped] public int ChannelId { get { int id; return int.TryParse(Param1, out id) ? id : 0; } set { Param1 = value.ToString(); } }
+        [NotMapped] public string Parameter2 { get { return Param2; } set { Param2 = value; } }
+        [NotMapped] public string Parameter3 { get { return Param3; } set { Param3 = value; } }
     }
 
     public partial class Action

@@ -116,8 +116,46 @@ namespace DraraLix.Service
         }
     }
 
+    internal sealed class CollectException : Exception
+    {
+        internal CollectException(string message) : base(message)
+        {
+        }
+    }
+
+    /// <summary>The collection engine's settings and its database buffer (DbProxy).</summary>
     internal static class CollectEngine
     {
+        /// <summary>Gap threshold factor: 1 means one recording interval plus 10 seconds.</summary>
+        internal const int CollectCycle = 1;
+
+        internal static int MaxValuesToFlush
+        {
+            get { return SystemSettings.MaxPending; }
+        }
+
+        internal static bool CheckIfOverflowingIsEnabled()
+        {
+            return SystemSettings.DoAutoRecovery;
+        }
+
+        /// <summary>The buffered values are written by DbProxy.Flush on a pool thread.</summary>
+        internal static void RequestFlush()
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(state => DbProxy.Flush());
+        }
+
+        internal static void AddRecovery(Channel channel, DateTime start, double milliseconds)
+        {
+            DbProxy.AddRecovery(channel, start, milliseconds);
+        }
+
+        /// <summary>The engine stops collecting: its stop row goes to ServerState.</summary>
+        internal static void ShutDown(int exitCode)
+        {
+            DbProxy.ShutDown();
+        }
+
         internal static void Log(object source, LogLevel level, LogCategory category, string function, string message)
         {
             LogProxy.AddLogging(Convert.ToString(source, CultureInfo.InvariantCulture), level, category, function, message);

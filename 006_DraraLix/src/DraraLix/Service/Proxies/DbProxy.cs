@@ -142,7 +142,7 @@ namespace DraraLix.Service.Proxies
                 foreach (var param in db.Parameters)
                 {
                     setting = param;
-                    SystemSettingManager.SetSystemParameter(setting.Key, setting.Value);
+                    SystemSettings.AddSystemParameter(setting.Name, setting.Value);
                 }
             }
             catch (Exception e)
@@ -193,10 +193,10 @@ namespace DraraLix.Service.Proxies
                 
                 foreach (var source in sources)
                 {
-                    if (source.SourceType == SourceType.NONE)                   // overall information only, no runtime info required
+                    if (source.SourceType == SourceType.VirtualDevice || source.SourceType == SourceType.ExternalDevice)                   // overall information only, no runtime info required
                     {
                     }
-                    else if (source.CommunicationPort == null || source.CommunicationPort.Port == null || source.CommunicationPort.Port.Length == 0)
+                    else if (string.IsNullOrEmpty(source.Host) && string.IsNullOrEmpty(source.ComPort))
                     {
                     }
                     else

@@ -534,6 +534,8 @@ namespace DraraLix.Service.Proxies
                             }
                             if (channel5.CurrentValue != null)
                             {
+                                // The value read goes to the database buffer (flushed by DbProxy).
+                                DbProxy.AddRecording(this, channel5);
                                 if (double.TryParse(channel5.CurrentValue.Value1, out value))
                                 {
                                     // Both parses read Value1, so value and num2 are always equal
