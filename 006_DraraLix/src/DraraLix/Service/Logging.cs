@@ -4,7 +4,7 @@ using System.Globalization;
 using System.IO;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Service.Proxies;
-using DraraLix.Service.Helpers;
+using SystemSettings = DraraLix.Service.Helpers.SystemSettings;
 
 namespace DraraLix.Service
 {

@@ -12,7 +12,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.Licensing;
 using DraraLix.Service.Proxies;
 using DraraLix.Service.Resources;
-using DraraLix.Service.Helpers;
+using SystemSettings = DraraLix.Service.Helpers.SystemSettings;
 using LogicNP.CryptoLicensing;
 using Support;
 

@@ -1,6 +1,6 @@
 using System;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.Service.Helpers;
+using SystemSettings = DraraLix.Service.Helpers.SystemSettings;
 
 namespace DraraLix.Service
 {

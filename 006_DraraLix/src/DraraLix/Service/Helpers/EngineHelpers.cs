@@ -206,3 +206,23 @@ namespace DraraLix.Service.Proxies
         }
     }
 }
+
+namespace DraraLix.Service.Helpers
+{
+    /// <summary>Value conversion warnings of a source, in the service log.</summary>
+    internal static class Trace
+    {
+        internal static void Insert(int sourceId, LogLevel level, LogCategory category, string function, string message)
+        {
+            Proxies.LogProxy.AddLogging(sourceId.ToString(CultureInfo.InvariantCulture), level, category, function, message);
+        }
+    }
+
+    internal static class Log
+    {
+        internal static void WriteLine(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+}

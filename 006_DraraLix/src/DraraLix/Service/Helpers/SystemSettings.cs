@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.Service.Helpers
 {

@@ -122,18 +122,21 @@ namespace DraraLix.Service.Mediators
                             var sordConv = item.Source.GetByteOrder().ToString();
                             string rawResult;
                             string value;
+                            string deltaValue;
                             if( item.GetRegisterType()==RegisterTypes.Coil)
                             {
                                 // For bit types only the first returned bit is converted, even if
                                 // more were read.
-                                rawResult = RegisterInput.SetDataBuffer(coilResult[0].ToString(), item, _convSep1, _convSep2, sordConv, out value);
+                                rawResult = coilResult[0] ? "1" : "0";
+                                value = ValueHandler.ProcessValue(rawResult, item, _convSep1, _convSep2, item.LastValue == null ? null : item.LastValue.Value, out deltaValue);
                             }else{
-                                rawResult = ToByteInput.SetData(regResult, item, _convSep1, _convSep2, sordConv, out value);
+                                rawResult = string.Join(" ", regResult);
+                                value = ValueHandler.ProcessValue(regResult, item, _convSep1, _convSep2, item.LastValue == null ? null : item.LastValue.Value, out deltaValue);
                             }
-                            // A null raw result means the conversion rejected the data. The
+                            // A null value means the conversion rejected the data. The
                             // channel is skipped without a log entry and does not count as
                             // success.
-                            if (rawResult == null) continue;
+                            if (value == null) continue;
                             result = true;
                             
                             // A failure to store one value is logged and does not stop the
@@ -144,7 +147,8 @@ namespace DraraLix.Service.Mediators
                                 {
                                     UtcTimestamp                = logTime,
                                     RawValue                    = rawResult,
-                                    ConvertedValue              = value,             //set by SetData()
+                                    ConvertedValue              = value,             //set by ProcessValue()
+                                    DeltaValue                  = deltaValue,
                                     SourceId                    = item.Source.Id,
                                     SourceName                  = item.Source.Name,
                                     ChannelId                   = item.GetId(),

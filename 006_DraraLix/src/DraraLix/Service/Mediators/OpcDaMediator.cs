@@ -159,15 +159,8 @@ namespace DraraLix.Service.Mediators
                     if (CancellationPending())
                         break;
 
-                    // The conversion fragment is the upper-cased secondary specifier when present,
-                    // otherwise the trimmed primary specifier, or "" when both are blank.
-                    if (channelsToCollect[channel].SecondarySpecifier == null ||
-                        string.IsNullOrEmpty(channelsToCollect[channel].SecondarySpecifier.Trim()))
-                        fragment2 = channelsToCollect[channel].PrimarySpecifier == null ||
-                            string.IsNullOrEmpty(channelsToCollect[channel].PrimarySpecifier.Trim()) ?
-                            "" : channelsToCollect[channel].PrimarySpecifier.Trim();
-                    else
-                        fragment2 = channelsToCollect[channel].SecondarySpecifier.Trim().ToUpper();
+                    // The conversion fragment is the channel's unit text, or "" when it is blank.
+                    fragment2 = string.IsNullOrWhiteSpace(channelsToCollect[channel].UnitStr) ? "" : channelsToCollect[channel].UnitStr.Trim();
 
                     // The converted value replaces the raw value in the result; a null result
                     // suppresses recording for this channel.
@@ -180,11 +173,9 @@ namespace DraraLix.Service.Mediators
                         // The server timestamp is preferred; sampleTime is used only when none is
                         // specified.
                         recordedValue.SampleTime = result[channel].TimestampSpecified ? result[channel].Timestamp : sampleTime;
-                        recordedValue.Version = channelsToCollect[channel].Source.Version;
                         recordedValue.SourceName = channelsToCollect[channel].Source.Name;
-                        recordedValue.Interval = channelsToCollect[channel].Interval;
                         recordedValue.ChannelId = channelsToCollect[channel].Id;
-                        recordedValue.Region = System.Convert.ToString(channelsToCollect[channel].Region);
+                        recordedValue.SourceId = channelsToCollect[channel].SourceId;
                         // Raw stores the unconverted text with _convSep1 replaced by _convSep2,
                         // e.g. "1.5" becomes "1,5" when these are "." and ",".
                         recordedValue.Raw = ToVariant(result[channel].Value).Replace(_convSep1, _convSep2);

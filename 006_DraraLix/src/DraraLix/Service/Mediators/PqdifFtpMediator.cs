@@ -144,8 +144,8 @@ namespace DraraLix.Service.Mediators
                                     // calcGuid and calcUnit are passed by reference and are not
                                     // reset between files, so a value set for one file is still
                                     // present for the next.
-                                    pqdifFile2.GetInfoFromFile(srcFile, _source.Version,
-                                        _source.PqdifStorage == PqdifStorage.DatabaseSource, ref calcGuid, ref calcUnit);
+                                    pqdifFile2.ImportPqdifIntoDatabase(srcFile, _source.Id,
+                                        _source.PqdifStorage == PqdifStorage.Database, out calcGuid, out calcUnit);
 
                                     if (!string.IsNullOrEmpty(calcUnit))
                                     {
@@ -161,7 +161,7 @@ namespace DraraLix.Service.Mediators
                                         }
                                     }
 
-                                    if (_source.PqdifStorage == PqdifStorage.Local)
+                                    if (_source.PqdifStorage == PqdifStorage.Disk)
                                     {
                                         // The copy goes back into _source.Path, and File.Copy
                                         // throws if a file of that name already exists there,

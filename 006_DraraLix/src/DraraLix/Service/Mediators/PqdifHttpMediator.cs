@@ -100,7 +100,7 @@ namespace DraraLix.Service.Mediators
                   client.DownloadFile("http://" + _source.Host + file.Value, outFile);
 
                   pqdifHandler = new PqdifHandler();
-                  pqdifHandler.ReadChannelData(outFile, _source.FilterChannelCount, _source.PqdifStorage == PqdifStorage.GeniuDb, out uuid, out errorMessage);
+                  pqdifHandler.ImportPqdifIntoDatabase(outFile, _source.Id, _source.PqdifStorage == PqdifStorage.Database, out uuid, out errorMessage);
 
                   if (!string.IsNullOrEmpty(errorMessage))
                   {
@@ -120,7 +120,7 @@ namespace DraraLix.Service.Mediators
 
                   // Only folder-structure storage is archived, and only when an archiving folder
                   // is set.
-                  if (_source.PqdifStorage == PqdifStorage.FolderStructure)
+                  if (_source.PqdifStorage == PqdifStorage.Disk)
                   {
                     if (DraraLix.DataLayer.Helpers.Helper.IsArchivingFolderSet(_source.ArchivingPath))
                       FileUtils.MoveFile(outFile,

@@ -8,6 +8,7 @@ using System.Threading;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Licensing;
+using SystemSettings = DraraLix.Service.Helpers.SystemSettings;
 using System.Security.Policy;
 using System.Linq.Expressions;
 

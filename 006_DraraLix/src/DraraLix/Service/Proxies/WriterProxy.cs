@@ -668,7 +668,7 @@ namespace DraraLix.Service.Proxies
                                         Name = "Alarm",
                                         Parameter3 = alarm2.Name,
                                         ChannelId = channel.ChannelId,
-                                        Parameter2 = value.ToString(Application.Configuration.DecimalPlacesFormat)
+                                        Parameter2 = value.ToString(System.Globalization.CultureInfo.InvariantCulture)
                                     });
                                     alarm2.Triggered = true;
                                     continue;
