@@ -15,7 +15,7 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public string ip { get { return Hostname; } }
         [NotMapped] public string Address { get { return Hostname; } }
         [NotMapped] public string DataSource { get { return Hostname; } }
-        [NotMapped] public string NetworkConnection { get { return Url; } }
+        [NotMapped] public string NetworkConnection { get { return Hostname; } }
         /// <summary>Host of the device, or of the PQDIF file server for PQDIF sources.</summary>
         [NotMapped]
         public string Host
@@ -25,6 +25,7 @@ namespace DraraLix.DataLayer.DataClasses
         }
         [NotMapped] public string Path { get { return PqdifPath; } }
         [NotMapped] public string ArchivingPath { get { return PqdifStoragePath; } }
+        [NotMapped] public string NetworkConnectionProtocol { get { return Password; } }
         [NotMapped] public string Progid { get { return OpcServerName; } }
         [NotMapped] public int? port { get { return PortNumber; } }
         [NotMapped] public int? Port { get { return PortNumber; } }

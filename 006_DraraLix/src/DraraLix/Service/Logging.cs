@@ -245,3 +245,25 @@ namespace DraraLix.Service.Helpers.Runtime
         }
     }
 }
+
+namespace DraraLix.Service.Proxies
+{
+    /// <summary>The device proxies' log: entries with a formatted function text, and trace notes.</summary>
+    internal static class AppLogger
+    {
+        internal static void LogFormat(string source, LogLevel level, LogCategory category, string functionFormat, params object[] args)
+        {
+            LogProxy.AddLogging(source, level, category, string.Format(functionFormat, args), args.Length > 1 ? Convert.ToString(args[args.Length - 1]) : "");
+        }
+
+        internal static void DebugFormat(string format, params object[] args)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Format(format, args));
+        }
+
+        internal static void DebugExceptionFormat(Exception exception, params object[] values)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Join(" ", values) + ": " + exception.Message);
+        }
+    }
+}

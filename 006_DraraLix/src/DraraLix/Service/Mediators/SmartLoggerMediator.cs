@@ -38,13 +38,13 @@ namespace DraraLix.Service.Mediators
 
                 // A failed address check throws, so an instance always has a device id and a
                 // non-null _smartlogger. Any exception is traced and then rethrown to the caller.
-                if (SLProxy.ValidateAddress(source.DataSource, source.NetworkConnection, source.NetworkConnectionLocalid.ToString(), out _deviceId))
+                if (SLProxy.ValidateAddress(source.Tag, source.NetworkConnection, source.NetworkConnectionLocalid.ToString(), out _deviceId))
                 {
                     _smartlogger = source;
                 }
                 else
                 {
-                    throw new ArgumentNullException(String.Format("Invalid DataSource connection {0}:{1}", source.DataSource, source.NetworkConnection));
+                    throw new ArgumentNullException(String.Format("Invalid DataSource connection {0}:{1}", source.Tag, source.NetworkConnection));
                 }
             }
             catch (Exception ex)
@@ -104,28 +104,28 @@ namespace DraraLix.Service.Mediators
                 // The proxy's column index is treated as 1-based, and subtracting one turns it
                 // into an array index. A result of 0 or less means the column is missing, which
                 // leaves isFound false and logs the channel instead.
-                colindex = SLProxy.ConvertChNameToColIndex(workingTable.ColNames, sel.ChannelCol) - 1;
+                colindex = SLProxy.ConvertChNameToColIndex(workingTable.header, sel.ChannelName) - 1;
                 if (colindex > -1)
                 {
                     isFound = true;
                     // Only the first data row is read; any later rows are ignored.
-                    double reading = workingTable.SlmData[0].Values[colindex];
+                    double reading = workingTable.values[0].value[colindex];
                     data = reading.ToString("G");
                 }
                 if (isFound)
                 {
                     // The column unit takes priority over the channel unit. When both are null or
                     // blank, "°" is used as the unit.
-                    if (sel.CampbellColUnit == null || String.IsNullOrEmpty(sel.CampbellColUnit.Trim()))
+                    if (sel.UnitStr == null || String.IsNullOrEmpty(sel.UnitStr.Trim()))
                     {
-                        if ((sel.Unit == null) || (String.IsNullOrEmpty(sel.Unit.Trim()))) 
+                        if ((sel.Unit == null) || (String.IsNullOrEmpty(sel.Unit.Abbreviation))) 
                             unit = "°";
                         else
-                            unit = (sel.Unit.Trim());
+                            unit = (sel.Unit.Abbreviation.Trim());
                     }
                     else
                     {
-                        unit = Convert.ToString(sel.CampbellColUnit.Trim());
+                        unit = System.Convert.ToString(sel.UnitStr.Trim());
                     }
 
                     // A null result means the value was rejected during conversion. In that case
@@ -141,10 +141,10 @@ namespace DraraLix.Service.Mediators
                             // 13:05:00". A parse failure is caught below and logged for this
                             // channel only.
                             if (!NODA.InService)
-                                time = DateTime.ParseExact(workingTable.SlmData[0].TimeStamp, "yyyy-MM-dd HH:mm:ss", SLProxy.CampbellCultureInfo());
+                                time = DateTime.ParseExact(workingTable.values[0].time, "yyyy-MM-dd HH:mm:ss", SLProxy.CampbellCultureInfo());
                             else
                             {
-                                DateTime t = DateTime.ParseExact(workingTable.SlmData[0].TimeStamp, "yyyy-MM-dd HH:mm:ss", SLProxy.CampbellCultureInfo());
+                                DateTime t = DateTime.ParseExact(workingTable.values[0].time, "yyyy-MM-dd HH:mm:ss", SLProxy.CampbellCultureInfo());
                                 // When running in service mode, the parsed time is converted to
                                 // local time, which treats it as UTC or unspecified.
                                 time = t.ToLocalTime();
@@ -155,27 +155,25 @@ namespace DraraLix.Service.Mediators
                             channel = sel;
                             RecordedValue value = new RecordedValue();
                             value.CollectedTime = collectTime;
-                            value.ChannelId = sel.Mvs_Channel.ValueSeqNoSource;
-                            value.ChannelName = sel.Mvs_Channel.Name;
-                            value.ChannelCol = sel.ChannelCol;
-                            value.ReceiverControlId = sel.ReceiverControlId;
-                            value.MeasurementCode = ValueCodeConverter.ToMeasurementCode(sel.MeasurementCode);
+                            value.SourceId = sel.SourceId;
+                            value.ChannelId = sel.Id;
+                            value.ChannelName = sel.Name;
                             value.RawValue = data;
-                            value.FlagTypeCode = ftype;
+                            value.DeltaValue = ftype;
                             channel.AddRecordedValue(value);
                         }
                         catch (Exception ex)
                         {
                             exception = ex;
                             LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
+                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.Id, exception.ToString()));
                         }
                     }
                 }
                 else
                 {
                     LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(SLProxy.SmartLoggerErrorMessages004, sel.ChannelCol, _source.Name));
+                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(SLProxy.SmartLoggerErrorMessages004, sel.ChannelName, _source.Name));
                 }
             }
             // True means the table was read, even if some or all channels were missing or failed.

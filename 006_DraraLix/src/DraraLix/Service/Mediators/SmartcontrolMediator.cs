@@ -133,14 +133,14 @@ namespace DraraLix.Service.Mediators
                 isFound = false;
                 // The receiver table is tried first. The data table is consulted only when the
                 // receiver table does not hold this column.
-                if (smartReceiverWorkingTable != null && SCProxy.ValueExist(smartReceiverWorkingTable, sel.ChannelCol))
+                if (smartReceiverWorkingTable != null && SCProxy.ValueExist(smartReceiverWorkingTable, sel.Index))
                 {
                     isFound = true;
-                    data = SCProxy.GetValue(smartReceiverWorkingTable, sel.ChannelCol);
+                    data = SCProxy.GetValue(smartReceiverWorkingTable, sel.Index);
                 }
                 else
                 {
-                    workingTableEntry = SCProxy.GetAtCol(dataWorkingTable, sel.ChannelCol);
+                    workingTableEntry = SCProxy.GetAtCol(dataWorkingTable, sel.Index);
                     if (workingTableEntry != null)
                     {
                         isFound = true;
@@ -151,16 +151,16 @@ namespace DraraLix.Service.Mediators
                 {
                     // The column unit takes priority over the channel unit. When both are null or
                     // blank, "°" is used as the unit.
-                    if (sel.CampbellColUnit == null || String.IsNullOrEmpty(sel.CampbellColUnit.Trim()))
+                    if (sel.UnitStr == null || String.IsNullOrEmpty(sel.UnitStr.Trim()))
                     {
-                        if ((sel.Unit == null) || (String.IsNullOrEmpty(sel.Unit.Trim()))) 
+                        if ((sel.Unit == null) || (String.IsNullOrEmpty(sel.Unit.Abbreviation))) 
                             unit = "°";
                         else
-                            unit = (sel.Unit.Trim());
+                            unit = (sel.Unit.Abbreviation.Trim());
                     }
                     else
                     {
-                        unit = Convert.ToString(sel.CampbellColUnit.Trim());
+                        unit = System.Convert.ToString(sel.UnitStr.Trim());
                     }
                     
                     // A null result means the value was rejected during conversion, and the
@@ -174,27 +174,25 @@ namespace DraraLix.Service.Mediators
                             channel = sel;
                             RecordedValue value = new RecordedValue();
                             value.CollectedTime = collectTime;
-                            value.ChannelId = sel.Mvs_Channel.ValueSeqNoSource;
-                            value.ChannelName = sel.Mvs_Channel.Name;
-                            value.ChannelCol = sel.ChannelCol;
-                            value.ReceiverControlId = sel.ReceiverControlId;
-                            value.MeasurementCode = ValueCodeConverter.ToMeasurementCode(sel.MeasurementCode);
+                            value.SourceId = sel.SourceId;
+                            value.ChannelId = sel.Id;
+                            value.ChannelName = sel.Name;
                             value.RawValue = data;
-                            value.FlagTypeCode = ftype;
+                            value.DeltaValue = ftype;
                             channel.AddRecordedValue(value);
                         }
                         catch (Exception ex)
                         {
                             exception = ex;
                             LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.ReceiverControlId, exception.ToString()));
+                                LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format(MediatorResources.SmartDataErrorMessages019, data, sel.Id, exception.ToString()));
                         }
                     }
                 }
                 else
                 {
                     LogBase.Log(_source.Id + " (" + _source.Name + ")",
-                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format("Failed to get value for ch in. Row: {0} , col: {1}", sel.ChannelCol, _source.Name));
+                        LogLevel.FatalError, LogCategory.Communication, "SmartData", String.Format("Failed to get value for ch in. Row: {0} , col: {1}", sel.Index, _source.Name));
                 }
             }
             // True means data was loaded for this day, regardless of how many channels were found.

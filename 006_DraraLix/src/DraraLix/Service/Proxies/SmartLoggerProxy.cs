@@ -117,12 +117,12 @@ namespace DraraLix.Service.Proxies
                     result = WebClientProxy.GetDataWithWebClient("http://" + url + ":" + port + "/Portal/GetDeviceList");
                     deviceList = JsonConvert.DeserializeObject<SmartLoggerDeviceList>(result);
                     // FirstOrDefault takes the first match, so duplicate ids resolve to the
-                    // earlier list entry; an entry with a null IEC62056_Id throws here and ends up
+                    // earlier list entry; an entry with a null value throws here and ends up
                     // in the false path.
-                    item = deviceList.ToList<SmartLoggerDeviceListItem>().FirstOrDefault(d => d.IEC62056_Id.Equals(key));
+                    item = deviceList.values.FirstOrDefault(d => d.value.Equals(key));
                     if (item != null)
                     {
-                        deviceId = item.Code;
+                        deviceId = item.id;
                         return true;
                     }
                     else
