@@ -170,6 +170,11 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public bool IsActive { get { return Enabled; } }
     }
 
+    public partial class Unit
+    {
+        [NotMapped] public string Name { get { return Abbreviation; } }
+    }
+
     public partial class SerialPort
     {
         [NotMapped] public string ComPort { get { return Name; } }

@@ -173,7 +173,7 @@ namespace DraraLix.Service
                 // If the port does not parse as an int, firstParam stays 0.
                 int.TryParse(channel.Source.Port.ToString(), out firstParam);
                 Boolean clientsOpened = ServiceManager.ClientsOpened(channel.Source.Address,
-                    firstParam, channel.Source.IsServerSide);
+                    firstParam, channel.Source.NetworkConnectionProtocol);
                 if (clientsOpened == false)
                 {
                     return false;
@@ -358,7 +358,6 @@ namespace DraraLix.Service
                                             // order.
                                             fRecording = new RecordedValue();
                                             fRecording.Timestamp = (DateTime)record.GetCurrentRecordDateTime();
-                                            fRecording.Interpreter = channel.Source.Interpreter;
                                             fRecording.SourceId = channel.Source.Id;
                                             fRecording.ChannelIndex = channel.Index;
                                             fRecording.ChannelId = channel.Id;
@@ -710,7 +709,7 @@ namespace DraraLix.Service
                             + "RecordOutDateTime: " + eDate.ToShortDateString() + "->" + eDate.ToLongTimeString();
                         DraraLixLogger.Log(infoMsg1);
                     }
-                    Boolean devDataEnumerated = ServiceManager.GetSmartLoggerDeviceData(dataFilePath, channel.Source.DeviceName,
+                    Boolean devDataEnumerated = ServiceManager.GetSmartLoggerDeviceData(dataFilePath, channel.Source.Address,
                         channel.Source.Port.ToString(), sDate, eDate, out data);
                     if (devDataEnumerated == false)
                     {
@@ -724,7 +723,7 @@ namespace DraraLix.Service
                     }
                     // SmartLoggerDeviceChannelIndex is treated as one-based. A result of 0 or less
                     // cannot be mapped and ends the recovery with false.
-                    pChannel = ServiceManager.SmartLoggerDeviceChannelIndex(data.DeviceChannels, channel.Index) - 1;
+                    pChannel = ServiceManager.SmartLoggerDeviceChannelIndex(data.addresses, channel.Index) - 1;
                     if (pChannel < 0)
                     {
                         DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
@@ -734,9 +733,9 @@ namespace DraraLix.Service
                                 "Error while calculating data values array index"));
                         return false;
                     }
-                    foreach (SmartLoggerDeviceDataValue dataRow in data.DataRows)
+                    foreach (SmartLoggerDeviceDataValue dataRow in data.values)
                     {
-                        DateTime valTimestamp = DateTime.ParseExact(dataRow.Timestamp,
+                        DateTime valTimestamp = DateTime.ParseExact(dataRow.time,
                             Ext_Timestamp_Expression, ServiceManager.GetEnglishCultureInfo());
                         // With no earlier value, the gap is taken as one day, so the first row
                         // passes the spacing check whenever SampleRate is below 86400000 ms.
@@ -749,7 +748,7 @@ namespace DraraLix.Service
                             // are never stored.
                             if ((valTimestamp > startDate && valTimestamp < endDate) == true)
                             {
-                                var value = dataRow.Data[pChannel];
+                                var value = dataRow.value[pChannel];
                                 // Logger values are fixed to two decimals before separator
                                 // conversion. For example, 12.3456 becomes "12.35" in the current
                                 // culture.
@@ -760,7 +759,6 @@ namespace DraraLix.Service
                                     out fr);
                                 COLLECT_OUTPUT = new RecordedValue();
                                 COLLECT_OUTPUT.Timestamp = valTimestamp;
-                                COLLECT_OUTPUT.Interpreter = channel.Source.Interpreter;
                                 COLLECT_OUTPUT.SourceId = channel.Source.Id;
                                 COLLECT_OUTPUT.ChannelIndex = channel.Index;
                                 COLLECT_OUTPUT.ChannelId = channel.Id;
