@@ -25,6 +25,13 @@ namespace DraraLix.DataLayer.DataClasses
         }
         [NotMapped] public string Path { get { return PqdifPath; } }
         [NotMapped] public string ArchivingPath { get { return PqdifStoragePath; } }
+        /// <summary>The connection settings of the source: the source itself (ConnectionString = serial port).</summary>
+        [NotMapped] public Source Connection { get { return this; } }
+        [NotMapped] public string ConnectionString { get { return ComPort; } }
+        [NotMapped] public string HostName { get { return Hostname; } }
+        [NotMapped] public string UserName { get { return Username; } }
+        /// <summary>The ECL summator address.</summary>
+        [NotMapped] public int? CustomRegisters { get { return DeviceAddress; } }
         [NotMapped] public string NetworkConnectionProtocol { get { return Password; } }
         [NotMapped] public string Progid { get { return OpcServerName; } }
         [NotMapped] public int? port { get { return PortNumber; } }
@@ -49,6 +56,9 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public string Alias { get { return Tag; } }
         [NotMapped] public string ShortIdentity { get { return Tag; } }
         [NotMapped] public string Physical { get { return OpcItemPath; } }
+        /// <summary>The ECL function and channel name of the channel.</summary>
+        [NotMapped] public string GsmConnectIndex { get { return EclFunction; } }
+        [NotMapped] public string RegStepCounter { get { return ChannelName; } }
         [NotMapped] public int ChannelId { get { return Id; } }
         [NotMapped] public int Index { get { return Register; } }
         [NotMapped] public ModbusDataTypes ModbusDataType { get { return DataType; } }

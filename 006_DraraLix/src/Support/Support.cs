@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Data.Entity;
 using System.Diagnostics;
 using System.Linq;
+using DraraLix.Service.Proxies;
 
 namespace Support
 {
@@ -55,7 +56,7 @@ namespace DraraLix.Service.Mediators
         {
           // Unit choice: the channel type's unit goes through GetUnitName, the default type's unit
           // is used as is, and with neither the NoUnit marker is used.
-          string str1 = channel.ChannelType == null || string.IsNullOrEmpty(channel.ChannelType.Unit) ? (channel.DefaultChannelType == null || string.IsNullOrEmpty(channel.DefaultChannelType.Unit) ? DefaultUnits.NoUnit : channel.DefaultChannelType.Unit) : RegisterUtility.GetUnitName(channel.ChannelType.Unit);
+          string str1 = string.IsNullOrEmpty(channel.UnitStr) ? DefaultUnits.NoUnit : RegisterUtility.GetUnitName(channel.UnitStr);
           string str2;
           string str3 = EclUtility.ConvertResult(s1, channel, this._convSep1, this._convSep2, str1, out str2);
           // A null quality indicator means the conversion gave nothing to store.
@@ -66,13 +67,13 @@ namespace DraraLix.Service.Mediators
               channel.AddRecordedValue(new RecordedValue()
               {
                 EntryDateTime = dateTime,
-                UnitShortname = RegisterUtility.GetUnitShortName(channel.Register),
-                RegisterName = channel.Register.Name,
+                UnitShortname = str1,
+                SourceId = channel.SourceId,
+                SourceName = this._source.Tag,
                 ChannelId = channel.Id,
-                ShortIdentity = channel.ShortIdentity,
-                ReadFrequency = EnumUtility.GetChannelReadFrequency(channel.ReadFrequency),
-                QualityIndicator = str3,
-                ExtraInfo = str2
+                ChannelName = channel.ShortIdentity,
+                Value = str3,
+                DeltaValue = str2
               });
             }
             catch (Exception ex)
@@ -130,7 +131,7 @@ namespace DraraLix.Service.Mediators
           ushort[] numArray1 = (ushort[]) null;
           switch (RegisterUtility.GetRegisterType(channel))
           {
-            case RegisterTypes.Discrete:
+            case RegisterTypes.Coil:
               flagArray = ModbusReadUtility.ReadDiscreteInputs(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
               break;
             case RegisterTypes.InputRegister:
@@ -139,38 +140,31 @@ namespace DraraLix.Service.Mediators
             case RegisterTypes.HoldingRegister:
               numArray1 = ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
               break;
-            case RegisterTypes.HoldingRegisterExt:
+            case RegisterTypes.HoldingRegisterSingleBit:
               flagArray = ModbusReadUtility.ReadHoldingExtRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength, ByteDataConvertUtility.GetByteOrder(this._source));
               break;
           }
           string str2;
           string str3;
+          string index;
           // A read only counts when it returned exactly BitLength items. Anything shorter, longer
           // or null, and any register type not handled in the switch, is logged as a step read
           // error and the channel is skipped.
           if (flagArray != null && ((IEnumerable<bool>) flagArray).Count<bool>() == channel.BitLength || numArray1 != null && ((IEnumerable<ushort>) numArray1).Count<ushort>() == channel.BitLength)
           {
-            string index;
-            if (channel.ChannelType == null || string.IsNullOrEmpty(channel.ChannelType.Unit))
+            if (string.IsNullOrEmpty(channel.UnitStr))
             {
-              if (channel.DefaultChannelType == null || string.IsNullOrEmpty(channel.DefaultChannelType.Unit))
-              {
-                index = DefaultUnits.NoUnit;
-              }
-              else
-              {
-                index = channel.DefaultChannelType.Unit;
-              }
+              index = DefaultUnits.NoUnit;
             }
             else
             {
-              index = RegisterUtility.GetUnitName(channel.ChannelType.Unit);
+              index = RegisterUtility.GetUnitName(channel.UnitStr);
             }
             string lStationUnit = index;
             // Discrete inputs and extended holding registers are converted from their first bit
             // only. Input and holding registers go through the Int16 converter with every word
             // read.
-            str3 = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Discrete || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterExt ? EclUtility.ConvertResult(flagArray[0].ToString(), channel, this._convSep1, this._convSep2, lStationUnit, out str2) : ModbusRtuUtility.ConvertInt16Channel(numArray1, channel, this._convSep1, this._convSep2, lStationUnit, out str2);
+            str3 = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Coil || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterSingleBit ? EclUtility.ConvertResult(flagArray[0].ToString(), channel, this._convSep1, this._convSep2, lStationUnit, out str2) : ModbusRtuUtility.ConvertInt16Channel(numArray1, channel, this._convSep1, this._convSep2, lStationUnit, out str2);
             // A null conversion result means there is nothing to store, so the channel is passed
             // over silently.
             if (str3 == null)
@@ -189,13 +183,13 @@ namespace DraraLix.Service.Mediators
             channel.AddRecordedValue(new RecordedValue()
             {
               EntryDateTime = dateTime,
-              UnitShortname = RegisterUtility.GetUnitShortName(channel.Register),
-              RegisterName = channel.Register.Name,
+              UnitShortname = index,
+              SourceId = channel.SourceId,
+              SourceName = this._source.Tag,
               ChannelId = channel.Id,
-              ShortIdentity = channel.ShortIdentity,
-              ReadFrequency = EnumUtility.GetChannelReadFrequency(channel.ReadFrequency),
-              QualityIndicator = str3,
-              ExtraInfo = str2
+              ChannelName = channel.ShortIdentity,
+              Value = str3,
+              DeltaValue = str2
             });
           }
           catch (Exception ex)
@@ -221,6 +215,7 @@ namespace DraraLix.Service.Mediators
       // A failed licence check throws, so no unlicensed RTU mediator can be created.
       if (!MediatorLicenseUtility.IsModbusRuntimeMediatorAccepted(source.Connection.ConnectionString, source.Connection.HostName, source.Connection.PortNumber, source.Connection.UserName, source.Connection.Password))
         throw new Exception(Constants.NotAuthenticatedAppMessage);
+      ModbusRtuProxy.AddSerialPort(source.ComPort, source.BaudRate ?? 9600, (System.IO.Ports.Parity) (source.Parity ?? 0), source.DataBits ?? 8, (System.IO.Ports.StopBits) (source.StopBits ?? 1));
       // Channels with a positive scale address offset get their scale factor read once here,
       // before any collection. If any of these reads comes back empty, the constructor throws and
       // the mediator is never created.
@@ -240,8 +235,8 @@ namespace DraraLix.Service.Mediators
           // Decodes the single scale register as a signed 16-bit exponent using the register's
           // byte order, so the scale ends up as a power of ten. A raw value of 2 gives 100, and
           // 0xFFFE reads as -2, which gives 0.01.
-          short num = BitConverter.ToInt16(ByteDataConvertUtility.ConvertUshortToBytes(numArray, ByteDataConvertUtility.GetByteOrder(channel.Register)), 0);
-          channel.Value = Math.Pow(10.0, (double) num);
+          short num = BitConverter.ToInt16(ByteDataConvertUtility.ConvertUshortToBytes(numArray, ByteDataConvertUtility.GetByteOrder(this._source)), 0);
+          channel.factor = Math.Pow(10.0, (double) num);
         }
       }
     }
