@@ -25,9 +25,9 @@ namespace DraraLix.DataLayer.DataClasses
         }
         [NotMapped] public string Path { get { return PqdifPath; } }
         [NotMapped] public string ArchivingPath { get { return PqdifStoragePath; } }
-        /// <summary>The connection settings of the source: the source itself (ConnectionString = serial port).</summary>
+        /// <summary>The connection settings of the source: the source itself (ConnectionString = its serial port).</summary>
         [NotMapped] public Source Connection { get { return this; } }
-        [NotMapped] public string ConnectionString { get { return ComPort; } }
+        [NotMapped] public string ConnectionString { get { return SerialPort == null ? null : SerialPort.Name; } }
         [NotMapped] public string HostName { get { return Hostname; } }
         [NotMapped] public string UserName { get { return Username; } }
         /// <summary>The ECL summator address.</summary>

@@ -215,7 +215,7 @@ namespace DraraLix.Service.Mediators
       // A failed licence check throws, so no unlicensed RTU mediator can be created.
       if (!MediatorLicenseUtility.IsModbusRuntimeMediatorAccepted(source.Connection.ConnectionString, source.Connection.HostName, source.Connection.PortNumber, source.Connection.UserName, source.Connection.Password))
         throw new Exception(Constants.NotAuthenticatedAppMessage);
-      ModbusRtuProxy.AddSerialPort(source.ComPort, source.BaudRate ?? 9600, (System.IO.Ports.Parity) (source.Parity ?? 0), source.DataBits ?? 8, (System.IO.Ports.StopBits) (source.StopBits ?? 1));
+      ModbusRtuProxy.AddSerialPort(source.SerialPort.Name, source.SerialPort.BaudRate, source.SerialPort.Parity, source.SerialPort.DataBits, source.SerialPort.StopBits);
       // Channels with a positive scale address offset get their scale factor read once here,
       // before any collection. If any of these reads comes back empty, the constructor throws and
       // the mediator is never created.

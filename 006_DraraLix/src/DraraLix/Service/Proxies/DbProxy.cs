@@ -197,7 +197,7 @@ namespace DraraLix.Service.Proxies
                     if (source.SourceType == SourceType.VirtualDevice || source.SourceType == SourceType.ExternalDevice)                   // overall information only, no runtime info required
                     {
                     }
-                    else if (string.IsNullOrEmpty(source.Host) && string.IsNullOrEmpty(source.ComPort))
+                    else if (string.IsNullOrEmpty(source.Host) && source.SerialPort == null)
                     {
                     }
                     else
