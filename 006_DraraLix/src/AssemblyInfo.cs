@@ -1,2 +1,4 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
+[assembly: InternalsVisibleTo("DraraLix.Tests")]
