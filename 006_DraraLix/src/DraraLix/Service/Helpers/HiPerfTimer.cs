@@ -24,14 +24,21 @@ namespace DraraLix.Service.Helpers
         #region Polyinvokes
 
         // Retrieves the current value of the high-resolution performance counter
-        [DllImport("Kernel32.dll")]
+        // (Stopwatch reads this counter on Windows and has one on other systems, where Kernel32 is absent.)
         // return true if the function succeeds, false otherwise
-        private static extern bool QueryPerformanceCounter(out long lpPerformanceCount);
+        private static bool QueryPerformanceCounter(out long lpPerformanceCount)
+        {
+            lpPerformanceCount = System.Diagnostics.Stopwatch.GetTimestamp();
+            return true;
+        }
 
         // Retrieves the frequency of the high-resolution performance counter
-        [DllImport("Kernel32.dll")]
         // return true if the function succeeds, false otherwise
-        private static extern bool QueryPerformanceFrequency(out long lpFrequency);
+        private static bool QueryPerformanceFrequency(out long lpFrequency)
+        {
+            lpFrequency = System.Diagnostics.Stopwatch.Frequency;
+            return System.Diagnostics.Stopwatch.IsHighResolution;
+        }
 
         #endregion Polyinvokes
 
