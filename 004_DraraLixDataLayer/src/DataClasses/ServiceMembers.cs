@@ -66,7 +66,8 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public decimal? Offset { get { return Correction; } }
         [NotMapped] public double PreMultiplicationFactor { get { return UnitFactor; } }
         [NotMapped] public double factor { get { return UnitFactor; } set { UnitFactor = value; } }
-        [NotMapped] public bool Calculated { get { return !string.IsNullOrEmpty(Calculation); } }
+        /// <summary>The channel stores the difference to its previous value.</summary>
+        [NotMapped] public bool Calculated { get { return StoreDelta; } }
         [NotMapped] public int RecordingFrequencySeconds { get { return Interval; } }
         [NotMapped] public int SampleRate { get { return Interval; } }
         [NotMapped] public int BitLength { get { return NumberOfWords; } }

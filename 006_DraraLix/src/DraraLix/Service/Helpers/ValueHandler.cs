@@ -297,7 +297,7 @@ namespace DraraLix.Service.Helpers
 
         /// <summary>
         /// Splits each register into low/high bytes, then reorders for BitConverter on this
-        /// little-endian host. Big_Endian reverses the whole buffer, e.g. words {0x0102,0x0304}
+        /// little-endian host. AB_CD (big endian) reverses the whole buffer, e.g. words {0x0102,0x0304}
         /// become bytes 04 03 02 01. Returns null on empty input or an unknown order.
         /// </summary>
         internal static byte[] GetByteArray(ushort[] inputs, ByteOrder byteOrder)
@@ -333,7 +333,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.CD_AB:
+                case ByteOrder.BA_DC:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -342,7 +342,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.DC_BA:
+                case ByteOrder.CD_AB:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -351,7 +351,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     return orderedBytes;
-                case ByteOrder.BA_DC:
+                case ByteOrder.DC_BA:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < inputs.Length; tmpCnt2++)
                     {
@@ -467,7 +467,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.CD_AB:
+                case ByteOrder.BA_DC:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {
@@ -476,7 +476,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.DC_BA:
+                case ByteOrder.CD_AB:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {
@@ -485,7 +485,7 @@ namespace DraraLix.Service.Helpers
                         tmpCnt++;
                     }
                     break;
-                case ByteOrder.BA_DC:
+                case ByteOrder.DC_BA:
                     tmpCnt = 0;
                     for (tmpCnt2 = 0; tmpCnt2 < shortInputs.Length; tmpCnt2++)
                     {

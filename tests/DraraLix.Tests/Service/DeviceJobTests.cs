@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.Service.Mediators;
+using Xunit;
+
+namespace DraraLix.Tests.Service
+{
+    // The jobs behind the licence check, from the service's own mediators and proxies down to local
+    // peers on 127.0.0.1, with sources and channels made in memory (no database here).
+    public class DeviceJobTests
+    {
+        internal static Source ModbusSource(int port, ByteOrder byteOrder, params Channel[] channels)
+        {
+            var source = new Source { Id = 7, Tag = "M7", Description = "Meter 7", Type = SourceType.ModbusTcp, Hostname = "127.0.0.1", PortNumber = port, DeviceAddress = 1, RegisterOffset = 0, ByteOrderEnum = byteOrder, IsActive = true };
+            source.Channels = new ObservableCollection<Channel>(channels);
+            foreach (Channel channel in channels)
+            {
+                channel.Source = source;
+                channel.SourceId = source.Id;
+            }
+            return source;
+        }
+
+        internal static Channel RegisterChannel(int id, RegisterTypes type, int register, int words, ModbusDataTypes dataType)
+        {
+            return new Channel { Id = id, Tag = "C" + id, ChannelName = "Channel " + id, RegisterType = type, Register = register, NumberOfWords = words, DataType = dataType, UnitFactor = 1, IsActive = true, Interval = 1 };
+        }
+
+        [Fact]
+        public void ModbusTcpReadDecodesRegistersByTypeAndByteOrder()
+        {
+            using (var slave = new ModbusSlave())
+            {
+                // 12.5f is 0x41480000; the device sends its low word first (CD_AB).
+                slave.Registers[10] = 0x0000;
+                slave.Registers[11] = 0x4148;
+                slave.Registers[20] = 0xFFFE;
+                slave.Coils[3] = true;
+                Channel power = RegisterChannel(1, RegisterTypes.HoldingRegister, 10, 2, ModbusDataTypes.Float);
+                Channel count = RegisterChannel(2, RegisterTypes.InputRegister, 20, 1, ModbusDataTypes.Int16);
+                Channel state = RegisterChannel(3, RegisterTypes.Coil, 3, 1, ModbusDataTypes.Bit);
+                Source source = ModbusSource(slave.Port, ByteOrder.CD_AB, power, count, state);
+
+                var mediator = new ModbusTcpMediator(source);
+                Assert.True(mediator.Receive(new List<Channel>(source.Channels)));
+
+                Assert.Equal("12.5", power.LastRecordedValue.Value);
+                Assert.Equal("-2", count.LastRecordedValue.Value);
+                Assert.Equal("1", state.LastRecordedValue.Value);
+                Assert.Equal(7, power.LastRecordedValue.SourceId);
+                Assert.Equal(1, power.LastRecordedValue.ChannelId);
+            }
+        }
+
+        [Fact]
+        public void ModbusTcpSourceThatIsDownFailsTheMediator()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Source source = ModbusSource(port, ByteOrder.AB_CD, RegisterChannel(1, RegisterTypes.HoldingRegister, 0, 1, ModbusDataTypes.Int16));
+
+            Exception e = Assert.ThrowsAny<Exception>(() => new ModbusTcpMediator(source));
+            Assert.Contains("Meter 7", e.Message);
+        }
+    }
+}

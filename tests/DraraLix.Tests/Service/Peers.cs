@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace DraraLix.Tests.Service
+{
+    /// <summary>A Modbus TCP slave on 127.0.0.1: coils and registers, functions 1, 3, 4, 5, 6 and 16.</summary>
+    internal sealed class ModbusSlave : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly ushort[] Registers = new ushort[100];
+        public readonly bool[] Coils = new bool[100];
+
+        public ModbusSlave()
+        {
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    new Thread(() => Answer(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException)
+            {
+            }
+        }
+
+        private void Answer(TcpClient client)
+        {
+            using (client)
+            using (NetworkStream stream = client.GetStream())
+            {
+                try
+                {
+                    while (true)
+                    {
+                        byte[] header = Read(stream, 7);
+                        byte[] pdu = Read(stream, (header[4] << 8 | header[5]) - 1);
+                        byte[] reply = Reply(pdu);
+                        byte[] frame = new byte[7 + reply.Length];
+                        Array.Copy(header, frame, 7);
+                        frame[4] = (byte)((reply.Length + 1) >> 8);
+                        frame[5] = (byte)(reply.Length + 1);
+                        Array.Copy(reply, 0, frame, 7, reply.Length);
+                        stream.Write(frame, 0, frame.Length);
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        private byte[] Reply(byte[] pdu)
+        {
+            int address = pdu[1] << 8 | pdu[2], count = pdu[3] << 8 | pdu[4];
+            lock (Registers)
+            {
+                switch (pdu[0])
+                {
+                    case 1:
+                        var bits = new byte[2 + (count + 7) / 8];
+                        bits[0] = 1;
+                        bits[1] = (byte)(bits.Length - 2);
+                        for (int i = 0; i < count; i++)
+                            if (Coils[address + i]) bits[2 + i / 8] |= (byte)(1 << (i % 8));
+                        return bits;
+                    case 3:
+                    case 4:
+                        var words = new List<byte> { pdu[0], (byte)(count * 2) };
+                        for (int i = 0; i < count; i++)
+                            words.AddRange(new[] { (byte)(Registers[address + i] >> 8), (byte)Registers[address + i] });
+                        return words.ToArray();
+                    case 5:
+                        Coils[address] = pdu[3] == 0xFF;
+                        return pdu;
+                    case 6:
+                        Registers[address] = (ushort)count;
+                        return pdu;
+                    case 16:
+                        for (int i = 0; i < count; i++)
+                            Registers[address + i] = (ushort)(pdu[6 + 2 * i] << 8 | pdu[7 + 2 * i]);
+                        return new[] { pdu[0], pdu[1], pdu[2], pdu[3], pdu[4] };
+                    default:
+                        return new byte[] { (byte)(pdu[0] | 0x80), 1 };
+                }
+            }
+        }
+
+        private static byte[] Read(Stream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (int read = 0, n; read < count; read += n)
+                if ((n = stream.Read(buffer, read, count - read)) == 0) throw new IOException("closed");
+            return buffer;
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
+
+    /// <summary>An SMTP sink on 127.0.0.1 that keeps the DATA of each mail it accepts.</summary>
+    internal sealed class SmtpSink : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public readonly List<string> Mails = new List<string>();
+
+        public SmtpSink()
+        {
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
+                    using (var writer = new StreamWriter(client.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
+                    {
+                        writer.WriteLine("220 sink");
+                        string line;
+                        while ((line = reader.ReadLine()) != null && !line.StartsWith("QUIT"))
+                        {
+                            if (line.StartsWith("DATA"))
+                            {
+                                writer.WriteLine("354 go");
+                                var data = new StringBuilder();
+                                while ((line = reader.ReadLine()) != ".")
+                                    data.AppendLine(line);
+                                lock (Mails) Mails.Add(data.ToString());
+                            }
+                            writer.WriteLine(line.StartsWith("EHLO") ? "250 sink" : "250 ok");
+                        }
+                        writer.WriteLine("221 bye");
+                    }
+                }
+            }
+            catch (Exception e) when (e is SocketException || e is IOException || e is ObjectDisposedException)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
+
+    /// <summary>An HTTP server on 127.0.0.1 answering GETs by path from a table.</summary>
+    internal sealed class HttpPeer : IDisposable
+    {
+        private readonly HttpListener listener = new HttpListener();
+        public readonly Dictionary<string, string> Pages = new Dictionary<string, string>();
+
+        public HttpPeer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public int Port { get; private set; }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    string page;
+                    bool found = Pages.TryGetValue(context.Request.Url.AbsolutePath, out page);
+                    context.Response.StatusCode = found ? 200 : 404;
+                    byte[] body = Encoding.UTF8.GetBytes(page ?? "");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Close();
+        }
+    }
+}
