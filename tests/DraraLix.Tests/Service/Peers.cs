@@ -114,19 +114,22 @@ namespace DraraLix.Tests.Service
         }
     }
 
-    /// <summary>An SMTP sink on 127.0.0.1 that keeps the DATA of each mail it accepts.</summary>
-    internal sealed class SmtpSink : IDisposable
+    /// <summary>
+    /// An SMTP sink on 127.0.0.1 that keeps the DATA of each mail it accepts. One for the test run, on
+    /// the port of the service's e-mail settings (tests' App.config).
+    /// </summary>
+    internal sealed class SmtpSink
     {
-        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        public static readonly SmtpSink Shared = new SmtpSink(int.Parse(System.Configuration.ConfigurationManager.AppSettings["EmailSMTPPort"]));
+        private readonly TcpListener listener;
         public readonly List<string> Mails = new List<string>();
 
-        public SmtpSink()
+        private SmtpSink(int port)
         {
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
-
-        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 
         private void Serve()
         {
@@ -159,11 +162,6 @@ namespace DraraLix.Tests.Service
             catch (Exception e) when (e is SocketException || e is IOException || e is ObjectDisposedException)
             {
             }
-        }
-
-        public void Dispose()
-        {
-            listener.Stop();
         }
     }
 
@@ -212,3 +210,4 @@ namespace DraraLix.Tests.Service
         }
     }
 }
+

@@ -67,7 +67,8 @@ namespace DraraLix.Service.Proxies
                     mailMessage = mail;
                     AddRecipients(mailMessage, ConfigurationManager.AppSettings.Get("EmailRecipient"));
                     smtpClient = new SmtpClient(ConfigurationManager.AppSettings.Get("EmailSMTPServer"));
-                    smtpClient.UseDefaultCredentials = true;
+                    // The default credentials are set below (Credentials = DefaultNetworkCredentials), which is what
+                    // UseDefaultCredentials = true sets; Mono refuses that flag itself.
                     using (SmtpClient smtp = smtpClient)
                     {
                         // Without EmailSMTPPort the SmtpClient keeps its default port; a
@@ -176,7 +177,8 @@ namespace DraraLix.Service.Proxies
                 try
                 {
                     smtpClient = new SmtpClient(ConfigurationManager.AppSettings.Get("EmailSMTPServer"));
-                    smtpClient.UseDefaultCredentials = true;
+                    // The default credentials are set below (Credentials = DefaultNetworkCredentials), which is what
+                    // UseDefaultCredentials = true sets; Mono refuses that flag itself.
                     using (SmtpClient smtp = smtpClient)
                     {
                         if (!String.IsNullOrEmpty(ConfigurationManager.AppSettings.Get("EmailSMTPPort")))
