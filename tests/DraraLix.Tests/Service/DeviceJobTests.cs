@@ -66,5 +66,40 @@ namespace DraraLix.Tests.Service
             Exception e = Assert.ThrowsAny<Exception>(() => new ModbusTcpMediator(source));
             Assert.Contains("Meter 7", e.Message);
         }
+
+        [Fact]
+        public void SmartLoggerValuesComeFromThePortalByColumn()
+        {
+            using (var portal = new HttpPeer())
+            {
+                portal.Pages["/Portal/GetDeviceList"] = "{\"errorcode\":0,\"header\":[\"value\",\"id\"],\"values\":[{\"value\":\"OTHER\",\"id\":\"3\"},{\"value\":\"SL-42\",\"id\":\"9\"}]}";
+                portal.Pages["/Portal/GetDeviceRealtime/9"] = "{\"errorcode\":0,\"devicename\":\"SL-42\",\"deviceid\":\"9\",\"header\":[\"U1\",\"I1\"],\"addresses\":[1,2],\"values\":[{\"time\":\"2026-01-31 13:05:00\",\"value\":[231.5,4.25]}]}";
+                var current = new Channel { Id = 2, Tag = "I1", ChannelName = "I1", DataType = ModbusDataTypes.Float, UnitFactor = 1, IsActive = true, Interval = 60 };
+                var missing = new Channel { Id = 3, Tag = "P1", ChannelName = "P1", DataType = ModbusDataTypes.Float, UnitFactor = 1, IsActive = true, Interval = 60 };
+                var source = new Source { Id = 8, Tag = "SL-42", Description = "Logger", Type = SourceType.SmartLogger, Hostname = "127.0.0.1", PortNumber = portal.Port, IsActive = true };
+                source.Channels = new ObservableCollection<Channel> { current, missing };
+                current.Source = missing.Source = source;
+                current.SourceId = missing.SourceId = 8;
+
+                var mediator = new SmartLoggerMediator(source);
+                Assert.True(mediator.Receive(new List<Channel>(source.Channels)));
+
+                Assert.Equal("4.25", current.LastRecordedValue.Value);
+                Assert.Equal(new DateTime(2026, 1, 31, 13, 5, 0), current.LastRecordedValue.Timestamp);
+                Assert.Null(missing.LastRecordedValue);
+            }
+        }
+
+        [Fact]
+        public void SmartLoggerNotInThePortalFailsTheMediator()
+        {
+            using (var portal = new HttpPeer())
+            {
+                portal.Pages["/Portal/GetDeviceList"] = "{\"errorcode\":0,\"header\":[],\"values\":[{\"value\":\"OTHER\",\"id\":\"3\"}]}";
+                var source = new Source { Id = 8, Tag = "SL-42", Description = "Logger", Type = SourceType.SmartLogger, Hostname = "127.0.0.1", PortNumber = portal.Port, IsActive = true, Channels = new ObservableCollection<Channel>() };
+
+                Assert.Throws<ArgumentNullException>(() => new SmartLoggerMediator(source));
+            }
+        }
     }
 }
