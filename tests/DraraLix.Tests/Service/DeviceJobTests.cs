@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using DraraLix.DataLayer.DataClasses;
+using System.Threading;
+using DraraLix.Licensing;
 using DraraLix.Service.Mediators;
+using DraraLix.Service.Proxies;
+using LogicNP.CryptoLicensing;
 using Xunit;
 
 namespace DraraLix.Tests.Service
@@ -99,6 +103,37 @@ namespace DraraLix.Tests.Service
                 var source = new Source { Id = 8, Tag = "SL-42", Description = "Logger", Type = SourceType.SmartLogger, Hostname = "127.0.0.1", PortNumber = portal.Port, IsActive = true, Channels = new ObservableCollection<Channel>() };
 
                 Assert.Throws<ArgumentNullException>(() => new SmartLoggerMediator(source));
+            }
+        }
+
+        [Fact]
+        public void WriterThreadReadsItsSourceOnTheChannelsInterval()
+        {
+            using (var slave = new ModbusSlave())
+            {
+                slave.Registers[5] = 230;
+                Channel voltage = RegisterChannel(1, RegisterTypes.HoldingRegister, 5, 1, ModbusDataTypes.UInt16);
+                Source source = ModbusSource(slave.Port, ByteOrder.AB_CD, voltage);
+                // The writer the controller starts per source (ChannelAccessor.GetWriterConfigurations).
+                var writer = new WriterProxy(source, new ProductLicense(LicenseStorageMode.ToFile, System.IO.Path.GetTempFileName(), "<product-code>"));
+                writer.AddChannels(new List<Channel>(source.Channels));
+                writer.CreateThread(false);
+                try
+                {
+                    Assert.True(SpinWait.SpinUntil(() => voltage.LastRecordedValue != null, 5000));
+                    Assert.Equal("230", voltage.LastRecordedValue.Value);
+                    slave.Registers[5] = 231;
+                    Assert.True(SpinWait.SpinUntil(() => voltage.LastRecordedValue.Value == "231", 5000));
+                    // Each value then goes to DbProxy's database buffer, which cannot open here
+                    // (no EF model under Mono): the writer logs that and keeps reading.
+                    Assert.True(writer.IsAlive);
+                }
+                finally
+                {
+                    writer.End = true;
+                    writer.KillThread();
+                }
+                Assert.False(writer.IsAlive);
             }
         }
     }
