@@ -136,5 +136,27 @@ namespace DraraLix.Tests.Service
                 Assert.False(writer.IsAlive);
             }
         }
+
+        [Fact]
+        public void PqdifHttpWalksTheListingDownToTheDatabaseCheck()
+        {
+            using (var server = new HttpPeer())
+            {
+                server.Pages["/pqdif/"] = "<a href=\"../\">up</a> <a href=\"Day1/\">Day1</a> <A HREF='Meter.PQD'>x</A> <a href=notes.txt>n</a>";
+                server.Pages["/pqdif/day1/"] = "<a href=\"../\">up</a><a href=\"b.pqd\">b</a>";
+                var source = new Source { Id = 9, Tag = "PQ9", Description = "PQ meter", Type = SourceType.PqdifHttp, PqdifHostname = "http://127.0.0.1:" + server.Port, PqdifPath = "/pqdif/", IsActive = true };
+                var mediator = new PqdifHttpMediator(source);
+
+                var files = new Dictionary<string, string>();
+                typeof(PqdifHttpMediator).GetMethod("GetPqdifFileListing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(mediator, new object[] { source.Host, source.Path, files });
+                Assert.Equal(new Dictionary<string, string> { { "meter.pqd", "/pqdif/meter.pqd" }, { "b.pqd", "/pqdif/day1/b.pqd" } }, files);
+
+                // Receive walks the same listing, then asks the database which files it already has:
+                // no EF model here, so it logs that and reports failure before any download.
+                Assert.False(mediator.Receive(null));
+                Assert.DoesNotContain("/pqdif/meter.pqd", server.Requests);
+            }
+        }
     }
 }

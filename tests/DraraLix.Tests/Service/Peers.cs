@@ -170,6 +170,7 @@ namespace DraraLix.Tests.Service
     {
         private readonly HttpListener listener = new HttpListener();
         public readonly Dictionary<string, string> Pages = new Dictionary<string, string>();
+        public readonly List<string> Requests = new List<string>();
 
         public HttpPeer()
         {
@@ -192,6 +193,7 @@ namespace DraraLix.Tests.Service
                 {
                     HttpListenerContext context = listener.GetContext();
                     string page;
+                    lock (Requests) Requests.Add(context.Request.Url.AbsolutePath);
                     bool found = Pages.TryGetValue(context.Request.Url.AbsolutePath, out page);
                     context.Response.StatusCode = found ? 200 : 404;
                     byte[] body = Encoding.UTF8.GetBytes(page ?? "");

@@ -13,8 +13,10 @@ namespace DraraLix.Service
 
     internal static class Logging
     {
+        /// <summary>The system settings (log levels among them) come from the database's Parameters first.</summary>
         internal static void Initialize()
         {
+            DbProxy.ReadSystemSettings();
             LogProxy.Initialise();
         }
 
