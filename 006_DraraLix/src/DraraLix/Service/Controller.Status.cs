@@ -27,13 +27,16 @@ namespace DraraLix.Service
             Logging.Log("Service.Controller", LogLevel.FatalError, LogCategory.System, "Monitor", "The controller could not start collecting; see the log entries before this one.");
         }
 
-        /// <summary>Runs the pending recoveries (AutoRecovery) and lets collection resume when they are done.</summary>
+        /// <summary>
+        /// Hands the pending recoveries to the auto recovery; further requests wait (RecoveryAccessor.Paused)
+        /// until its worker has finished them.
+        /// </summary>
         private static void ProcessAndRemovePendingRequests(List<Recovery> pendingRequests)
         {
             AutoRecovery.License = _license;
             AutoRecovery.Recoveries = pendingRequests;
-            if (!AutoRecovery.StartRecoverSamples(_writers))
-                ProcessingCommand = false;
+            AutoRecovery.IsRecovering = true;
+            AutoRecovery.StartRecoverSamples(_writers);
         }
 
         /// <summary>After recovery the writers read again from now on.</summary>
