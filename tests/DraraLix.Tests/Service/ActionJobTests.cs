@@ -66,15 +66,13 @@ namespace DraraLix.Tests.Service
         {
             SmtpSink sink = SmtpSink.Shared;
             int mails = sink.Mails.Count;
-            {
-                string error;
-                Assert.True(EmailProxy.SendMail("10:00", "Meter 7", "Receive", "no answer", out error), error);
-                Assert.False(EmailProxy.SendMail("10:01", "Meter 7", "Receive", "no answer", out error));
-                Assert.Equal("This e-mail was already sent less than a minute ago.", error);
-                Assert.True(EmailProxy.SendMail("10:01", "Meter 7", "Receive", "timeout", out error));
-                Assert.Equal(mails + 2, sink.Mails.Count);
-                Assert.Contains("10:00 Meter 7 Receive: no answer", sink.Mails[mails]);
-            }
+            string error;
+            Assert.True(EmailProxy.SendMail("10:00", "Meter 7", "Receive", "no answer", out error), error);
+            Assert.False(EmailProxy.SendMail("10:01", "Meter 7", "Receive", "no answer", out error));
+            Assert.Equal("This e-mail was already sent less than a minute ago.", error);
+            Assert.True(EmailProxy.SendMail("10:01", "Meter 7", "Receive", "timeout", out error));
+            Assert.Equal(mails + 2, sink.Mails.Count);
+            Assert.Contains("10:00 Meter 7 Receive: no answer", sink.Mails[mails]);
         }
     }
 }

@@ -59,14 +59,25 @@ namespace DraraLix.Tests.Service
         }
 
         [Fact]
-        public void ModbusTcpSourceThatIsDownFailsTheMediator()
+        public void ModbusTcpSourceThatGoesDownFailsTheRead()
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Source source = ModbusSource(port, ByteOrder.AB_CD, RegisterChannel(1, RegisterTypes.HoldingRegister, 0, 1, ModbusDataTypes.Int16));
+            Channel power = RegisterChannel(1, RegisterTypes.HoldingRegister, 10, 1, ModbusDataTypes.Int16);
+            Source source;
+            ModbusTcpMediator mediator;
+            using (var slave = new ModbusSlave())
+            {
+                slave.Registers[10] = 17;
+                source = ModbusSource(slave.Port, ByteOrder.AB_CD, power);
+                mediator = new ModbusTcpMediator(source);
+                Assert.True(mediator.Receive(new List<Channel> { power }));
+            }
+            RecordedValue last = power.LastRecordedValue;
 
+            // The reads fail, nothing is recorded, and the next pass finds the peer still down.
+            Assert.False(mediator.Receive(new List<Channel> { power }));
+            Assert.False(mediator.Receive(new List<Channel> { power }));
+            Assert.Same(last, power.LastRecordedValue);
+            // A new mediator for the source cannot connect and fails with the source's name.
             Exception e = Assert.ThrowsAny<Exception>(() => new ModbusTcpMediator(source));
             Assert.Contains("Meter 7", e.Message);
         }

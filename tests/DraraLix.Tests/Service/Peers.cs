@@ -14,6 +14,7 @@ namespace DraraLix.Tests.Service
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         public readonly ushort[] Registers = new ushort[100];
         public readonly bool[] Coils = new bool[100];
+        private readonly List<TcpClient> clients = new List<TcpClient>();
 
         public ModbusSlave()
         {
@@ -30,6 +31,7 @@ namespace DraraLix.Tests.Service
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
+                    lock (clients) clients.Add(client);
                     new Thread(() => Answer(client)) { IsBackground = true }.Start();
                 }
             }
@@ -108,9 +110,11 @@ namespace DraraLix.Tests.Service
             return buffer;
         }
 
+        /// <summary>The slave goes away: no new connections, the open ones are closed.</summary>
         public void Dispose()
         {
             listener.Stop();
+            lock (clients) clients.ForEach(c => c.Close());
         }
     }
 
