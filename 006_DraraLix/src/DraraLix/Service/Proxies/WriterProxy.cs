@@ -245,6 +245,9 @@ namespace DraraLix.Service.Proxies
                     Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System,
                         "CreateThread", 
                         "Write Key={0}".FormatString(Tag));
+                    // The first start picks up each channel's last stored value, the reference for
+                    // deltas and gap checks.
+                    GetLastStoredRecordedValue(_channels);
                 }
 
                 proxyThreadStart = Collect;
