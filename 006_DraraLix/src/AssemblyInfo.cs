@@ -1,3 +1,4 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
-[assembly: AssemblyVersion("2015.37.1.4")]
+[assembly: InternalsVisibleTo("DraraLix.Tests")]

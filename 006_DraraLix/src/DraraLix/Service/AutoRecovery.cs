@@ -173,7 +173,7 @@ namespace DraraLix.Service
                 // If the port does not parse as an int, firstParam stays 0.
                 int.TryParse(channel.Source.Port.ToString(), out firstParam);
                 Boolean clientsOpened = ServiceManager.ClientsOpened(channel.Source.Address,
-                    firstParam, channel.Source.IsServerSide);
+                    firstParam, channel.Source.NetworkConnectionProtocol);
                 if (clientsOpened == false)
                 {
                     return false;
@@ -264,7 +264,7 @@ namespace DraraLix.Service
                                 channel.Source.Name + " " + channel.Source.Id +
                                 " of working set could not be found. Please check your driver!", LogLevel.Warning,
                                 LogCategory.Communication, "RecoverSmartcontrolChannels",
-                                String.Format(Resources.WorkingTableEntryNotFound, channel.Index, channel.Source.Id));
+                                String.Format(Properties.Resources.WorkingTableEntryNotFound, channel.Index, channel.Source.Id));
                             return true;
                         }
                         if (traceEnabled)
@@ -293,11 +293,11 @@ namespace DraraLix.Service
                                     {
                                         break;
                                     }
-                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                    DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                         "RecoverSmartcontrolChannels",
                                         ServiceManager.GetFlattenedExceptionPrefixedDetails(
-                                            Resources.RecoveryPrefix, channel.Source.Id,
-                                            channel.Id, Resources.RecordsBeyondRecoveryWindow));
+                                            Properties.Resources.RecoveryPrefix, channel.Source.Id,
+                                            channel.Id, Properties.Resources.RecordsBeyondRecoveryWindow));
                                     break;
                                 }
                                 insertCount++;
@@ -358,7 +358,6 @@ namespace DraraLix.Service
                                             // order.
                                             fRecording = new RecordedValue();
                                             fRecording.Timestamp = (DateTime)record.GetCurrentRecordDateTime();
-                                            fRecording.Interpreter = channel.Source.Interpreter;
                                             fRecording.SourceId = channel.Source.Id;
                                             fRecording.ChannelIndex = channel.Index;
                                             fRecording.ChannelId = channel.Id;
@@ -391,13 +390,13 @@ namespace DraraLix.Service
                                                 // creating duplicates.
                                                 if (cex.Message.Contains(("PK_RECORDEDVALUE")))
                                                 {
-                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Trace, LogCategory.Recovery,
+                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Debug, LogCategory.System,
                                                         "RecoverSmartcontrolChannels",
                                                         cex.Message);
                                                 }
                                                 else
                                                 {
-                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                                    DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                                         "RecoverSmartcontrolChannels",
                                                         cex.Message);
                                                 }
@@ -450,10 +449,10 @@ namespace DraraLix.Service
             }
             catch (Exception ex)
             {
-                DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                     "RecoverSmartcontrolChannels",
                     ServiceManager.GetFlattenedExceptionPrefixedDetails(
-                        Resources.RecoveryPrefix, channel.Source.Id, channel.Id, ex.Message));
+                        Properties.Resources.RecoveryPrefix, channel.Source.Id, channel.Id, ex.Message));
             }
             return false;
 
@@ -710,12 +709,12 @@ namespace DraraLix.Service
                             + "RecordOutDateTime: " + eDate.ToShortDateString() + "->" + eDate.ToLongTimeString();
                         DraraLixLogger.Log(infoMsg1);
                     }
-                    Boolean devDataEnumerated = ServiceManager.GetSmartLoggerDeviceData(dataFilePath, channel.Source.DeviceName,
+                    Boolean devDataEnumerated = ServiceManager.GetSmartLoggerDeviceData(dataFilePath, channel.Source.Address,
                         channel.Source.Port.ToString(), sDate, eDate, out data);
                     if (devDataEnumerated == false)
                     {
                         DraraLixLogger.Log(channel.Source.Name, LogLevel.Warning, LogCategory.Communication, "RecoverSmartLoggerChannel",
-                            String.Format(Resources.SmartLoggerDataNotAvailable, "Please check EE service and file system"));
+                            String.Format(Properties.Resources.SmartLoggerDataNotAvailable, "Please check EE service and file system"));
                         return false;
                     }
                     if (traceEnabled)
@@ -724,19 +723,19 @@ namespace DraraLix.Service
                     }
                     // SmartLoggerDeviceChannelIndex is treated as one-based. A result of 0 or less
                     // cannot be mapped and ends the recovery with false.
-                    pChannel = ServiceManager.SmartLoggerDeviceChannelIndex(data.DeviceChannels, channel.Index) - 1;
+                    pChannel = ServiceManager.SmartLoggerDeviceChannelIndex(data.addresses, channel.Index) - 1;
                     if (pChannel < 0)
                     {
-                        DraraLixLogger.Log("AutoRecovery", LogLevel.Error,
-                            LogCategory.Recovery, "RecoverSmartLoggerChannels",
-                            ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
+                        DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
+                            LogCategory.System, "RecoverSmartLoggerChannels",
+                            ServiceManager.GetFlattenedExceptionPrefixedDetails(Properties.Resources.RecoveryPrefix,
                                 channel.Source.Id, channel.Id,
                                 "Error while calculating data values array index"));
                         return false;
                     }
-                    foreach (SmartLoggerDeviceDataValue dataRow in data.DataRows)
+                    foreach (SmartLoggerDeviceDataValue dataRow in data.values)
                     {
-                        DateTime valTimestamp = DateTime.ParseExact(dataRow.Timestamp,
+                        DateTime valTimestamp = DateTime.ParseExact(dataRow.time,
                             Ext_Timestamp_Expression, ServiceManager.GetEnglishCultureInfo());
                         // With no earlier value, the gap is taken as one day, so the first row
                         // passes the spacing check whenever SampleRate is below 86400000 ms.
@@ -749,7 +748,7 @@ namespace DraraLix.Service
                             // are never stored.
                             if ((valTimestamp > startDate && valTimestamp < endDate) == true)
                             {
-                                var value = dataRow.Data[pChannel];
+                                var value = dataRow.value[pChannel];
                                 // Logger values are fixed to two decimals before separator
                                 // conversion. For example, 12.3456 becomes "12.35" in the current
                                 // culture.
@@ -760,7 +759,6 @@ namespace DraraLix.Service
                                     out fr);
                                 COLLECT_OUTPUT = new RecordedValue();
                                 COLLECT_OUTPUT.Timestamp = valTimestamp;
-                                COLLECT_OUTPUT.Interpreter = channel.Source.Interpreter;
                                 COLLECT_OUTPUT.SourceId = channel.Source.Id;
                                 COLLECT_OUTPUT.ChannelIndex = channel.Index;
                                 COLLECT_OUTPUT.ChannelId = channel.Id;
@@ -790,13 +788,13 @@ namespace DraraLix.Service
                                     // without error.
                                     if (cex.Message.Contains(("PK_RECORDEDVALUE")))
                                     {
-                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Trace, LogCategory.Recovery,
+                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Debug, LogCategory.System,
                                             "RecoverSmartLoggerChannels",
                                             cex.Message);
                                     }
                                     else
                                     {
-                                        DraraLixLogger.Log("AutoRecovery", LogLevel.Error, LogCategory.Recovery,
+                                        DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError, LogCategory.System,
                                             "RecoverSmartLoggerChannels",
                                             cex.Message);
                                     }
@@ -832,9 +830,9 @@ namespace DraraLix.Service
             }
             catch (Exception ex)
             {
-                DraraLixLogger.Log("AutoRecovery", LogLevel.Error,
-                    LogCategory.Recovery, "RecoverSmartLoggerChannels",
-                    ServiceManager.GetFlattenedExceptionPrefixedDetails(Resources.RecoveryPrefix,
+                DraraLixLogger.Log("AutoRecovery", LogLevel.FatalError,
+                    LogCategory.System, "RecoverSmartLoggerChannels",
+                    ServiceManager.GetFlattenedExceptionPrefixedDetails(Properties.Resources.RecoveryPrefix,
                         channel.Source.Id, channel.Id, ex.Message));
             }
             return false;
@@ -899,7 +897,7 @@ namespace DraraLix.Service
                 recovered = false;
                 if (channel != null)
                 {
-                    if (lRecovery.Source.SourceType == SourceType.SmartControl)
+                    if (lRecovery.Source.SourceType == SourceType.Smartcontrol)
                     {
                         recovered = RecoverSmartcontrolChannel(channel, lRecovery.RecoverStartDatetime, lRecovery.RecoverEndDatetime);
                     }

@@ -54,7 +54,7 @@ namespace DraraLix.Service.Actions
             catch (Exception ex)
             {
                 e = ex;
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while creating Action thread", EventHandler.GetSecondsSinceStart() + "SC-Action" + EventHandler.FlattenException(ex));
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while creating Action thread", EventHandler.GetSecondsSinceStart() + "SC-Action" + EventHandler.FlattenException(ex));
             }
         }
 
@@ -77,7 +77,7 @@ namespace DraraLix.Service.Actions
             catch (Exception ex)
             {
                 e = ex;
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while destroying action thread", EventHandler.GetSecondsSinceStart() + EventHandler.FlattenException(ex));
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while destroying action thread", EventHandler.GetSecondsSinceStart() + EventHandler.FlattenException(ex));
             }
         }
 
@@ -106,7 +106,7 @@ namespace DraraLix.Service.Actions
 
                             foreach (var command in commands)
                             {
-                                action = dbContext.Actions.FirstOrDefault(x => x.Id == command.Param1 && x.IsActive);
+                                action = dbContext.Actions.FirstOrDefault(x => x.Id.ToString() == command.Param1 && x.Enabled);
                                 if (action != null)
                                 {
                                     ProcessAction(action);
@@ -128,7 +128,7 @@ namespace DraraLix.Service.Actions
                     catch (Exception e)
                     {
                         processActionLoopException = e;
-                        EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", "commands.Code = '_nocode_', ErrorDescription = " + EventHandler.FlattenException(e));
+                        EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", "commands.Code = '_nocode_', ErrorDescription = " + EventHandler.FlattenException(e));
                     }
 
                     // Polls about ten times a second. A pass that fails is retried after the same
@@ -145,7 +145,7 @@ namespace DraraLix.Service.Actions
                 // Exceptions raised while stopping are expected, for example the abort from
                 // KillThread. They are logged only when End has not been set.
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", "ErrorDescription = " + EventHandler.FlattenException(e));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", "ErrorDescription = " + EventHandler.FlattenException(e));
             }
         }
 
@@ -165,19 +165,22 @@ namespace DraraLix.Service.Actions
 
                     switch ((ActionTypes)line.Action_Type_Id)
                     {
-                        case ActionTypes.EMail:
+                        case ActionTypes.Email:
                             ProcessEmailActionLine(line);
                             break;
                         case ActionTypes.Wait:
                             WaitFor(line);
                             break;
-                        case ActionTypes.ModbusRTU:
+                        case ActionTypes.ModbusRtu:
                             ProcessModbusRtuActionLine(line);
+                            break;
+                        case ActionTypes.ModbusTcp:
+                            ProcessModbusTcpActionLine(line);
                             break;
                         default:
                             // Unknown type ids are logged and skipped; the remaining lines still
                             // run.
-                            EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Error while processing action", EventHandler.GetSecondsSinceStart() + line.Action_Type_Id);
+                            EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.GetSecondsSinceStart() + line.Action_Type_Id);
                             break;
                     }
                 }
@@ -188,7 +191,7 @@ namespace DraraLix.Service.Actions
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -203,13 +206,13 @@ namespace DraraLix.Service.Actions
                 if (SendEmailActionCommand.Send(line.Param1, line.Param2, line.Param3, out expResult))
                     return true;
 
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to send email", expResult);
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to send email", expResult);
             }
             catch (Exception ex)
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while processing action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while processing action", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -238,7 +241,7 @@ namespace DraraLix.Service.Actions
 
                 switch (line.RegisterType)
                 {
-                    case RegisterTypes.DiscreteInputs:
+                    case RegisterTypes.Coil:
                     {
                         var id1 = line.Modbus_Unique_Id_Device_Address;
                         // The casts are unchecked and wrap silently. A device address of 300
@@ -254,7 +257,7 @@ namespace DraraLix.Service.Actions
                             return true;
                         break;
                     }
-                    case RegisterTypes.HoldingRegisterBit:
+                    case RegisterTypes.HoldingRegisterSingleBit:
                     {
                         if (line.Param4_Int.HasValue)
                         {
@@ -269,7 +272,7 @@ namespace DraraLix.Service.Actions
                         }
                         break;
                     }
-                    case RegisterTypes.InputRegisterBit:
+                    case RegisterTypes.SingleHoldingRegisterSingleBit:
                     {
                         if (line.Param4_Int.HasValue)
                         {
@@ -282,7 +285,7 @@ namespace DraraLix.Service.Actions
                         }
                         break;
                     }
-                    case RegisterTypes.InputRegisters:
+                    case RegisterTypes.InputRegister:
                     {
                         var id7 = line.Modbus_Unique_Id_Device_Address;
                         byte id8 = (byte) id7.Value;
@@ -325,13 +328,13 @@ namespace DraraLix.Service.Actions
 
                 // Reached whenever the device call returns false. It is also reached when a
                 // bit-type line has no Param4_Int, which skips the call altogether.
-                EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+                EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.GetSecondsSinceStart());
             }
             catch (Exception ex)
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Failed to execute command", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.FlattenException(ex));
             }
 
             return false;
@@ -369,7 +372,7 @@ namespace DraraLix.Service.Actions
 
                     switch (line.RegisterType)
                     {
-                        case RegisterTypes.DiscreteInputs:
+                        case RegisterTypes.Coil:
                         {
                             var portNo = line.IpPort;
                             // IpPort was already required to be non-null above, so the port
@@ -386,7 +389,7 @@ namespace DraraLix.Service.Actions
                                 return true;
                             break;
                         }
-                        case RegisterTypes.InputRegisterBit:
+                        case RegisterTypes.SingleHoldingRegisterSingleBit:
                         {
                             if (line.Param4_Int.HasValue)
                             {
@@ -402,7 +405,7 @@ namespace DraraLix.Service.Actions
                             }
                             break;
                         }
-                        case RegisterTypes.HoldingRegisterBit:
+                        case RegisterTypes.HoldingRegisterSingleBit:
                         {
                             if (line.Param4_Int.HasValue)
                             {
@@ -418,7 +421,7 @@ namespace DraraLix.Service.Actions
                             }
                             break;
                         }
-                        case RegisterTypes.InputRegisters:
+                        case RegisterTypes.InputRegister:
                         {
                             var portNo = line.IpPort;
                             var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
@@ -461,7 +464,7 @@ namespace DraraLix.Service.Actions
 
                     // A false result from any device call is logged here once, with the elapsed
                     // seconds only and no line details.
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Actions, "Failed to execute command", EventHandler.GetSecondsSinceStart());
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Failed to execute command", EventHandler.GetSecondsSinceStart());
 
                     return false;
                 }
@@ -472,7 +475,7 @@ namespace DraraLix.Service.Actions
             {
                 e = ex;
                 if (!End)
-                    EventHandler.WriteLogEntry("SC-Action", LogLevel.Error, LogCategory.Exceptions, "Error while sending email action", EventHandler.FlattenException(ex));
+                    EventHandler.WriteLogEntry("SC-Action", LogLevel.FatalError, LogCategory.System, "Error while sending email action", EventHandler.FlattenException(ex));
             }
 
             return false;

@@ -7,11 +7,12 @@ namespace DraraLix.Service.Mediators
     
     using Modbus.Data;
     
-    using ModbusTcp;
+    using ModbusTcpMaster = DraraLix.Service.Proxies.ModbusTcpProxy;
     
     using DraraLix.DataLayer;
     using DraraLix.DataLayer.DataClasses;
     using DraraLix.Service.Proxies;
+    using DraraLix.Service.Helpers;
 
     using Channel = DraraLix.DataLayer.DataClasses.Channel;
     using RecordedValue = DraraLix.DataLayer.DataClasses.RecordedValue;
@@ -31,7 +32,7 @@ namespace DraraLix.Service.Mediators
             {
                 var iport = _source.port.Value;
                 string ip = _source.ip;
-                if (!ModbusTcpMaster.ConnectToServer(ip, iport))
+                if (!ModbusTcpMaster.AddClient(ip, iport))
                 {
                     throw new Exception(Strings.ModbusCannotConnectToSource + _source.Name);
                 }
@@ -52,7 +53,7 @@ namespace DraraLix.Service.Mediators
                 if (addr.HasValue)
                 {
                     ushort[] result = null;
-                    if(channel.GetRegisterType()== RegisterTypes.InputRegisters) // read only
+                    if(channel.GetRegisterType()== RegisterTypes.InputRegister) // read only
                     {
                         result = ModbusTcpMaster.ReadInputRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)addr, 1);
                     }
@@ -63,7 +64,7 @@ namespace DraraLix.Service.Mediators
                     
                     if(result!=null && result.Any())
                     {
-                        var exponent = BitConverter.ToInt16(ByteOrderConvertor.ToBytes(result, channel.Source.GetByteOrder()), 0);
+                        var exponent = BitConverter.ToInt16(ValueHandler.GetByteArray(result, channel.Source.GetByteOrder()), 0);
                         channel.factor = Math.Pow(10d, exponent);
                     }
                     else
@@ -102,16 +103,14 @@ namespace DraraLix.Service.Mediators
                         
                         switch(item.GetRegisterType())
                         {
-                            case RegisterTypes.Coils: 
+                            case RegisterTypes.Coil: 
                                 // The channel start register plus the source offset is cast to
                                 // ushort. The sum wraps silently above 65535.
                                 coilResult  = ModbusTcpMaster.ReadCoils(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.InputRegisters:
+                            case RegisterTypes.InputRegister:
                                 regResult = ModbusTcpMaster.ReadInputRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.HoldingRegisters: 
+                            case RegisterTypes.HoldingRegister: 
                                 regResult           = ModbusTcpMaster.ReadHoldingRegisters(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters()); break;
-                            case RegisterTypes.DiscreteInputs:
-                                coilResult = ModbusTcpMaster.ReadDiscreteInputs(_source.ip, _source.port ?? 502, unitaddr, (ushort)(item.GetStartRegister()+item.Source.GetRegisterOffset()), (ushort)item.GetNumberRegisters(), _source.GetByteOrder()); break;
                         }
                         
                         // A read counts only if exactly the configured number of coils or
@@ -119,23 +118,25 @@ namespace DraraLix.Service.Mediators
                         // the loop moves on.
                         if ((coilResult != null && coilResult.Count() == item.GetNumberRegisters()) || (regResult != null && regResult.Count() == item.GetNumberRegisters()))//Datenabfrage erfolgreich
                         {
-                            // Byte order comes from the channel format, upper-cased, then falls
-                            // back to the source format as written, then to "ABCD".
-                            var sordConv = (item.format!=null && !Functions.IsStringEmptyOrWhiteSpace(item.format.order) ? item.format.order.ToUpper() : item.sourceFormat!=null && !Functions.IsStringEmptyOrWhiteSpace(item.sourceFormat.order)? item.sourceFormat.order : "ABCD");
+                            // Byte order comes from the channel's source.
+                            var sordConv = item.Source.GetByteOrder().ToString();
                             string rawResult;
                             string value;
-                            if( item.GetRegisterType()==RegisterTypes.Coils || item.GetRegisterType()==RegisterTypes.DiscreteInputs)
+                            string deltaValue;
+                            if( item.GetRegisterType()==RegisterTypes.Coil)
                             {
                                 // For bit types only the first returned bit is converted, even if
                                 // more were read.
-                                rawResult = RegisterInput.SetDataBuffer(coilResult[0].ToString(), item, _convSep1, _convSep2, sordConv, out value);
+                                rawResult = coilResult[0] ? "1" : "0";
+                                value = ValueHandler.ProcessValue(rawResult, item, _convSep1, _convSep2, item.LastValue == null ? null : item.LastValue.Value, out deltaValue);
                             }else{
-                                rawResult = ToByteInput.SetData(regResult, item, _convSep1, _convSep2, sordConv, out value);
+                                rawResult = string.Join(" ", regResult);
+                                value = ValueHandler.ProcessValue(regResult, item, _convSep1, _convSep2, item.LastValue == null ? null : item.LastValue.Value, out deltaValue);
                             }
-                            // A null raw result means the conversion rejected the data. The
+                            // A null value means the conversion rejected the data. The
                             // channel is skipped without a log entry and does not count as
                             // success.
-                            if (rawResult == null) continue;
+                            if (value == null) continue;
                             result = true;
                             
                             // A failure to store one value is logged and does not stop the
@@ -146,28 +147,28 @@ namespace DraraLix.Service.Mediators
                                 {
                                     UtcTimestamp                = logTime,
                                     RawValue                    = rawResult,
-                                    ConvertedValue              = value,             //set by SetData()
+                                    ConvertedValue              = value,             //set by ProcessValue()
+                                    DeltaValue                  = deltaValue,
                                     SourceId                    = item.Source.Id,
                                     SourceName                  = item.Source.Name,
                                     ChannelId                   = item.GetId(),
-                                    ChannelName                 = item.name,
-                                    ChannelType                 = item.type.GetEvaluationType()
+                                    ChannelName                 = item.name
                                 });
                             }
                             catch(Exception e)
                             {
-                                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogError, LogCategory.WorkerThread, "Receive", string.Format(Strings.ModbusCannotAddChannel + "[" + _source.Name + "]", rawResult, item.name, e.GetInnerMostCritical()));
+                                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.FatalError, LogCategory.System, "Receive", string.Format(Strings.ModbusCannotAddChannel + "[" + _source.Name + "]", rawResult, item.name, e.GetInnerMostCritical()));
                             }//catch
                         }
                         else
                         {
-                            LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "Receive", string.Format(Strings.InputDataNotMatching, _source.Name, item.name));
+                            LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "Receive", string.Format(Strings.InputDataNotMatching, _source.Name, item.name));
                         }
                     }//foreach                    
                 }//if
                 else
                 {
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogError, LogCategory.WorkerThread, "Receive", string.Concat(Strings.SiemensCannotConnectToSource + "[" + _source.Name + "]", "502"));
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.FatalError, LogCategory.System, "Receive", string.Concat(Strings.SiemensCannotConnectToSource + "[" + _source.Name + "]", "502"));
                     return false;
                 }//else
             }
@@ -175,8 +176,8 @@ namespace DraraLix.Service.Mediators
             {
                 // Any exception during the pass drops the connection, so the next pass reconnects
                 // through CheckConnection.
-                ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
-                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "Receive", string.Concat(Strings.ModbusCannotReadFromSource + "[" + _source.Name + "]", e.GetInnerMostCritical()));
+                ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
+                LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "Receive", string.Concat(Strings.ModbusCannotReadFromSource + "[" + _source.Name + "]", e.GetInnerMostCritical()));
                 return false;
             }
             return result;//succeeded
@@ -196,23 +197,23 @@ namespace DraraLix.Service.Mediators
             if (!ModbusTcpMaster.IsConnected(_source.ip, _source.port ?? 502))
             {
                 try {
-                    ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
+                    ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
                     if (!Functions.IsStringEmptyOrWhiteSpace(_source.ip))
                     {
-                        ModbusTcpMaster.ConnectToServer(_source.ip, _source.port ?? 502);
+                        ModbusTcpMaster.AddClient(_source.ip, _source.port ?? 502);
                     }
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogDebug, LogCategory.WorkerThread, "CheckConnection", Strings.DeviceSourceConnectionSuccessful + "[" + _source.Name + "]");
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Debug, LogCategory.System, "CheckConnection", Strings.DeviceSourceConnectionSuccessful + "[" + _source.Name + "]");
                 } catch (SocketException e) {
                     // A socket error saying the socket is already connected triggers a second
                     // disconnect and reconnect. It still returns true, even if the port is absent
                     // and no reconnect happens.
                     if (e.ErrorCode == (int)SocketError.IsConnected) {
-                    ModbusTcpMaster.DisconnectFromServer(_source.ip, _source.port ?? 502);
+                    ModbusTcpMaster.CloseClient(_source.ip, _source.port ?? 502);
                     if (_source.port.HasValue)
-                        ModbusTcpMaster.ConnectToServer(_source.ip, _source.port.Value);
+                        ModbusTcpMaster.AddClient(_source.ip, _source.port.Value);
                     }
                 } catch (Exception e) {
-                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.LogWarning, LogCategory.WorkerThread, "CheckConnection", e.GetInnerMostCritical());
+                    LogProxy.AddLogging("ModbusTcpMediator", LogLevel.Warning, LogCategory.System, "CheckConnection", e.GetInnerMostCritical());
                     return false;
                 }
             }

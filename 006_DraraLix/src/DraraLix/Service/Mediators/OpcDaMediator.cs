@@ -65,7 +65,7 @@ namespace DraraLix.Service.Mediators
                     if (_traceEnabled)
                         Logger.LogTrace(@"OpcDaMediator.OpcDaMediator() failed " + SharedMediatorVariables.SourceText(_source));
 
-                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Ping()",
+                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Ping()",
                         string.Format(SharedMediatorVariables.CannotContactStationText, result.Status));
                 }
             }
@@ -130,7 +130,7 @@ namespace DraraLix.Service.Mediators
                 }
                 else
                 {
-                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                    Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                         string.Format(SharedMediatorVariables.CannotContactStationText, @"station"));
                     return false;
                 }
@@ -142,7 +142,7 @@ namespace DraraLix.Service.Mediators
                 // disconnect server
                 _opcServer.Disconnect();
 
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                     string.Format(SharedMediatorVariables.ErrorWhileRunningMediatorText, Oi.ExceptionText(ex)));
 
                 return false;
@@ -159,15 +159,8 @@ namespace DraraLix.Service.Mediators
                     if (CancellationPending())
                         break;
 
-                    // The conversion fragment is the upper-cased secondary specifier when present,
-                    // otherwise the trimmed primary specifier, or "" when both are blank.
-                    if (channelsToCollect[channel].SecondarySpecifier == null ||
-                        string.IsNullOrEmpty(channelsToCollect[channel].SecondarySpecifier.Trim()))
-                        fragment2 = channelsToCollect[channel].PrimarySpecifier == null ||
-                            string.IsNullOrEmpty(channelsToCollect[channel].PrimarySpecifier.Trim()) ?
-                            "" : channelsToCollect[channel].PrimarySpecifier.Trim();
-                    else
-                        fragment2 = channelsToCollect[channel].SecondarySpecifier.Trim().ToUpper();
+                    // The conversion fragment is the channel's unit text, or "" when it is blank.
+                    fragment2 = string.IsNullOrWhiteSpace(channelsToCollect[channel].UnitStr) ? "" : channelsToCollect[channel].UnitStr.Trim();
 
                     // The converted value replaces the raw value in the result; a null result
                     // suppresses recording for this channel.
@@ -180,11 +173,9 @@ namespace DraraLix.Service.Mediators
                         // The server timestamp is preferred; sampleTime is used only when none is
                         // specified.
                         recordedValue.SampleTime = result[channel].TimestampSpecified ? result[channel].Timestamp : sampleTime;
-                        recordedValue.Version = channelsToCollect[channel].Source.Version;
                         recordedValue.SourceName = channelsToCollect[channel].Source.Name;
-                        recordedValue.Interval = channelsToCollect[channel].Interval;
                         recordedValue.ChannelId = channelsToCollect[channel].Id;
-                        recordedValue.Region = System.Convert.ToString(channelsToCollect[channel].Region);
+                        recordedValue.SourceId = channelsToCollect[channel].SourceId;
                         // Raw stores the unconverted text with _convSep1 replaced by _convSep2,
                         // e.g. "1.5" becomes "1,5" when these are "." and ",".
                         recordedValue.Raw = ToVariant(result[channel].Value).Replace(_convSep1, _convSep2);
@@ -200,14 +191,14 @@ namespace DraraLix.Service.Mediators
                     // A shorter result array than the channel list is logged without value
                     // details; a channel with a null value is not logged at all.
                     if (channel >= result!.GetLength(0))
-                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                             Oi.ExceptionText(ex));
                     else
                     {
                         x = result[channel].Value;
 
                         if (x != null)
-                            Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Hms, @"OpcDa-Mediator.Receive()",
+                            Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Warning, LogCategory.Communication, @"OpcDa-Mediator.Receive()",
                                 string.Format(SharedMediatorVariables.ErrorInStreamOpcDaText, x, channelsToCollect[channel].Id, Oi.ExceptionText(ex)));
                     }
                     // A failing channel never stops the loop, so the rest are still recorded and
@@ -267,7 +258,7 @@ namespace DraraLix.Service.Mediators
 
                     if (result != null)
                     {
-                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.Ping()",
+                        Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.Ping()",
                             string.Format(SharedMediatorVariables.CannotContactStationText, result.Status));
                         return false;
                     }
@@ -277,12 +268,12 @@ namespace DraraLix.Service.Mediators
             }
             catch (System.Net.Sockets.SocketException ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
                 return false;
             }
             catch (Exception ex)
             {
-                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.Error, LogCategory.Hms, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
+                Logger.Log(SharedMediatorVariables.SourceText(_source), LogLevel.FatalError, LogCategory.Communication, @"OpcDa-Mediator.CheckConnection()", Oi.ExceptionText(ex));
                 return false;
             }
 

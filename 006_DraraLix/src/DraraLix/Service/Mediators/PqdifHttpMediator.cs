@@ -21,16 +21,16 @@ namespace DraraLix.Service.Mediators
 
       try
       {
-        LogDc.AddLog(_source.Id, LogLevel.Verbose, LogCategory.DataTransfer,
-          Resources.ConnectioningToHttpServer,
-          string.Format(Resources.ConnectingToHost, _source.Host));
+        LogDc.AddLog(_source.Id, LogLevel.Debug, LogCategory.Communication,
+          Properties.Resources.ConnectioningToHttpServer,
+          string.Format(Properties.Resources.ConnectingToHost, _source.Host));
         return true;
       }
       catch (Exception exception)
       {
         error = exception;
-        LogDc.AddLog(_source.Id, LogLevel.Error, LogCategory.DataTransfer,
-          Resources.ConnectioningToHttpServer,
+        LogDc.AddLog(_source.Id, LogLevel.FatalError, LogCategory.Communication,
+          Properties.Resources.ConnectioningToHttpServer,
           exception.FlattenErrorMessages());
         return false;
       }
@@ -100,19 +100,19 @@ namespace DraraLix.Service.Mediators
                   client.DownloadFile("http://" + _source.Host + file.Value, outFile);
 
                   pqdifHandler = new PqdifHandler();
-                  pqdifHandler.ReadChannelData(outFile, _source.FilterChannelCount, _source.PqdifStorage == PqdifStorage.GeniuDb, out uuid, out errorMessage);
+                  pqdifHandler.ImportPqdifIntoDatabase(outFile, _source.Id, _source.PqdifStorage == PqdifStorage.Database, out uuid, out errorMessage);
 
                   if (!string.IsNullOrEmpty(errorMessage))
                   {
                     // ChannelInProcess is not treated as a failure, so the file still goes on to
                     // archiving and deletion; any other message logs the error and leaves the temp
                     // copy in place.
-                    if (errorMessage != Resources.ChannelInProcess)
+                    if (errorMessage != Properties.Resources.ChannelInProcess)
                     {
-                      LogDc.AddLog(_source.Id, LogLevel.Error,
-                        LogCategory.DataTransfer,
-                        Resources.ReadChannelDataFailed,
-                        string.Format(Resources.OutFileHasError, file.Key,
+                      LogDc.AddLog(_source.Id, LogLevel.FatalError,
+                        LogCategory.Communication,
+                        Properties.Resources.ReadChannelDataFailed,
+                        string.Format(Properties.Resources.OutFileHasError, file.Key,
                           errorMessage));
                       continue;
                     }
@@ -120,7 +120,7 @@ namespace DraraLix.Service.Mediators
 
                   // Only folder-structure storage is archived, and only when an archiving folder
                   // is set.
-                  if (_source.PqdifStorage == PqdifStorage.FolderStructure)
+                  if (_source.PqdifStorage == PqdifStorage.Disk)
                   {
                     if (DraraLix.DataLayer.Helpers.Helper.IsArchivingFolderSet(_source.ArchivingPath))
                       FileUtils.MoveFile(outFile,
@@ -137,15 +137,15 @@ namespace DraraLix.Service.Mediators
           return true;
         }
         LogDc.AddLog(_source.Id, LogLevel.Warning,
-          LogCategory.DataTransfer, Resources.HttpReceivingFailed,
-          Resources.ConnectionNotEstablished);
+          LogCategory.Communication, Properties.Resources.HttpReceivingFailed,
+          Properties.Resources.ConnectionNotEstablished);
         return false;
       }
       catch (Exception exception)
       {
         error = exception;
-        LogDc.AddLog(_source.Id, LogLevel.Error,
-          LogCategory.DataTransfer, Resources.HttpReceivingFailed,
+        LogDc.AddLog(_source.Id, LogLevel.FatalError,
+          LogCategory.Communication, Properties.Resources.HttpReceivingFailed,
           exception.FlattenErrorMessages());
         return false;
       }

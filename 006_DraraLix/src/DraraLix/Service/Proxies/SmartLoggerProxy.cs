@@ -117,12 +117,12 @@ namespace DraraLix.Service.Proxies
                     result = WebClientProxy.GetDataWithWebClient("http://" + url + ":" + port + "/Portal/GetDeviceList");
                     deviceList = JsonConvert.DeserializeObject<SmartLoggerDeviceList>(result);
                     // FirstOrDefault takes the first match, so duplicate ids resolve to the
-                    // earlier list entry; an entry with a null IEC62056_Id throws here and ends up
+                    // earlier list entry; an entry with a null value throws here and ends up
                     // in the false path.
-                    item = deviceList.ToList<SmartLoggerDeviceListItem>().FirstOrDefault(d => d.IEC62056_Id.Equals(key));
+                    item = deviceList.values.FirstOrDefault(d => d.value.Equals(key));
                     if (item != null)
                     {
-                        deviceId = item.Code;
+                        deviceId = item.id;
                         return true;
                     }
                     else
@@ -133,7 +133,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "ReadDeviceId key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "ReadDeviceId key:{0}", key, exception.ToDataString());
                     return false;
                 }
             }
@@ -175,7 +175,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "SmartLoggerProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "SmartLoggerProxy.ReadCurrentValues key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally
@@ -223,7 +223,7 @@ namespace DraraLix.Service.Proxies
                 catch (Exception exception)
                 {
                     ex = exception;
-                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.Critical, LogCategory.Service, "SmartLoggerProxy.ReadMemoryValues key:{0}", key, exception.ToDataString());
+                    AppLogger.LogFormat(Constants.ErrorLog, LogLevel.FatalError, LogCategory.System, "SmartLoggerProxy.ReadMemoryValues key:{0}", key, exception.ToDataString());
                     return false;
                 }
                 finally

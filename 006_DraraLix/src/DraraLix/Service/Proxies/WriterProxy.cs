@@ -7,7 +7,6 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Licensing;
 using DraraLix.Service.Alert;
-using DraraLix.Service.Csv;
 using DraraLix.Service.Mediators;
 
 namespace DraraLix.Service.Proxies
@@ -243,9 +242,12 @@ namespace DraraLix.Service.Proxies
                 else
                 {
                     _lastRecordingTime = Service.ManualTiming ? Service.UtcDateTime() : Service.Now();
-                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.Service,
+                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System,
                         "CreateThread", 
                         "Write Key={0}".FormatString(Tag));
+                    // The first start picks up each channel's last stored value, the reference for
+                    // deltas and gap checks.
+                    GetLastStoredRecordedValue(_channels);
                 }
 
                 proxyThreadStart = Collect;
@@ -292,8 +294,8 @@ namespace DraraLix.Service.Proxies
                 ex = ex2;
                 // A failed restart is logged as an alert and a failed first start as fatal; both
                 // leave the writer faulted.
-                logLevel = restart ? LogLevel.Alert : LogLevel.Fatal;
-                Data.Data.Log(_source.Description, logLevel, LogCategory.Service, "CreateThread",
+                logLevel = restart ? LogLevel.Warning : LogLevel.FatalError;
+                Data.Data.Log(_source.Description, logLevel, LogCategory.System, "CreateThread",
                     "Message :{0},{1}".FormatString(Tag, ex.Message));
                 State = WriterState.Fault;
             }
@@ -347,7 +349,7 @@ namespace DraraLix.Service.Proxies
             catch (Exception ex2)
             {
                 ex = ex2;
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "KillThread Exception", 
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "KillThread Exception", 
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -356,36 +358,40 @@ namespace DraraLix.Service.Proxies
         {
             if (!pqdifRetrieval)
             {
+                // One mediator per source type (DataLayer's SourceType).
                 switch (_source.SourceType)
                 {
-                    case SourceType.Dnp3:
-                        _mediator = new Dnp3Mediator(_source);
+                    case SourceType.Http:
+                        _mediator = new HttpMediator(_source);
                         break;
-                    case SourceType.Modbus:
-                        _mediator = new ModbusMediator(_source);
+                    case SourceType.ModbusTcp:
+                        _mediator = new ModbusTcpMediator(_source);
                         break;
-                    case SourceType.Opc_Da:
+                    case SourceType.Opc:
                         _mediator = new OpcDaMediator(_source);
                         break;
-                    case SourceType.OpcHda:
-                        _mediator = new OpcHdaMediator(_source);
+                    case SourceType.Smartcontrol:
+                        _mediator = new SmartcontrolMediator(_source);
                         break;
-                    case SourceType.Plc_Toolkit:
-                        _mediator = new PlcToolkitMediator(_source);
+                    case SourceType.ModbusRtu:
+                        _mediator = new ModbusRtuMediator(_source);
                         break;
-                    case SourceType.PqubeV3:
-                        _mediator = new PqubeV3Mediator(_source);
+                    case SourceType.Ecl:
+                        _mediator = new EclMediator(_source);
                         break;
-                    case SourceType.Enmet:
-                        _mediator = new EnmetMediator(_source);
+                    case SourceType.SmartLogger:
+                        _mediator = new SmartLoggerMediator(_source);
                         break;
-                    case SourceType.FTP:
+                    case SourceType.PqdifFtp:
                         // Without the licence feature no mediator is created for this type, and
                         // collection fails on first use of the mediator.
                         if (_license.Allows(22))
                         {
-                            _mediator = new FtpMediator(_source);
+                            _mediator = new PqdifFtpMediator(_source);
                         }
+                        break;
+                    case SourceType.PqdifHttp:
+                        _mediator = new PqdifHttpMediator(_source);
                         break;
                     default:
                         // Unsupported types fail construction or restart; on restart the exception
@@ -405,10 +411,10 @@ namespace DraraLix.Service.Proxies
                 switch (_source.PqdifRetrieval)
                 {
                     case PqdifRetrieval.Http:
-                        _mediator = new HttpMediator(_source);
+                        _mediator = new PqdifHttpMediator(_source);
                         break;
-                    case PqdifRetrieval.FileOnly:
-                        _mediator = new FileOnlyMediator(_source);
+                    case PqdifRetrieval.Ftp:
+                        _mediator = new PqdifFtpMediator(_source);
                         break;
                 }
             }
@@ -461,7 +467,7 @@ namespace DraraLix.Service.Proxies
                     {
                         ex = ex.InnerException;
                     }
-                    Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                    Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                         "Message :{0}".FormatString(ex.Message));
                     State = WriterState.Fault;
                 }
@@ -486,7 +492,7 @@ namespace DraraLix.Service.Proxies
                 
                 if (channels.Any())
                 {
-                    Data.Data.Log(_source.Description, LogLevel.Verbose, LogCategory.Service, "CollectChannels",           
+                    Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System, "CollectChannels",           
                         "localDateTime = {0}".FormatString(LastRecordingTime));
                     if (_traceEnabled)
                     {
@@ -531,6 +537,8 @@ namespace DraraLix.Service.Proxies
                             }
                             if (channel5.CurrentValue != null)
                             {
+                                // The value read goes to the database buffer (flushed by DbProxy).
+                                DbProxy.AddRecording(this, channel5);
                                 if (double.TryParse(channel5.CurrentValue.Value1, out value))
                                 {
                                     // Both parses read Value1, so value and num2 are always equal
@@ -573,7 +581,7 @@ namespace DraraLix.Service.Proxies
                         {
                             Console.WriteLine("{0} - TryReadChannels NOT SUCCESSFUL", _source.Tag);
                         }
-                        Data.Data.Log(_source.Description, LogLevel.Verbose, LogCategory.Service, "CollectChannels",
+                        Data.Data.Log(_source.Description, LogLevel.Debug, LogCategory.System, "CollectChannels",
                             "Unsuccessful");
                         State = WriterState.Fault;
                     }
@@ -591,7 +599,7 @@ namespace DraraLix.Service.Proxies
                     Console.WriteLine("{0} - TryReadChannels EXCEPTION {1}", _source.Tag, ex.Message);
                 }
 
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0},{1}".FormatString(_source.Tag, ex.Message));
             }
         }
@@ -663,7 +671,7 @@ namespace DraraLix.Service.Proxies
                                         Name = "Alarm",
                                         Parameter3 = alarm2.Name,
                                         ChannelId = channel.ChannelId,
-                                        Parameter2 = value.ToString(Application.Configuration.DecimalPlacesFormat)
+                                        Parameter2 = value.ToString(System.Globalization.CultureInfo.InvariantCulture)
                                     });
                                     alarm2.Triggered = true;
                                     continue;
@@ -690,7 +698,7 @@ namespace DraraLix.Service.Proxies
                     ex = ex.InnerException;
                 }
                 Console.WriteLine("{0} - ProcessAlarms {1}", _source.Tag, ex.Message);
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -720,7 +728,7 @@ namespace DraraLix.Service.Proxies
                         // the two limits logs on every crossing.
                         if (!_lowerLimitWarningSend[channel.Id])
                         {
-                            Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                            Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                                 "{0} is below the lower limit. ({1}) {2}".FormatString(result,
                                     channel.Name, channel.LowerLimit));
                             _lowerLimitWarningSend[channel.Id] = true;
@@ -732,7 +740,7 @@ namespace DraraLix.Service.Proxies
                     {
                         if (!_upperLimitWarningSend[channel.Id])
                         {
-                            Data.Data.Log(_source.Description, LogLevel.Alert, LogCategory.Service, "CollectChannels",
+                            Data.Data.Log(_source.Description, LogLevel.Warning, LogCategory.System, "CollectChannels",
                                 "{0} is above the upper limit. ({1}) {2}".FormatString(result,
                                     channel.Name, channel.UpperLimit));
                             _upperLimitWarningSend[channel.Id] = true;
@@ -753,7 +761,7 @@ namespace DraraLix.Service.Proxies
                 {
                     ex = ex.InnerException;
                 }
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "CollectSource Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "CollectSource Exception",
                     "Message :{0}".FormatString(ex.Message));
             }
         }
@@ -815,7 +823,7 @@ namespace DraraLix.Service.Proxies
                 {
                     ex = ex.InnerException;
                 }
-                Data.Data.Log(_source.Description, LogLevel.Fatal, LogCategory.Service, "GetLastStoredRecordedValue Exception",
+                Data.Data.Log(_source.Description, LogLevel.FatalError, LogCategory.System, "GetLastStoredRecordedValue Exception",
                     "Message :{0},{1}".FormatString(_source.Tag, ex.Message));
             }
         }
