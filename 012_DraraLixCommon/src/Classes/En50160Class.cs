@@ -131,6 +131,11 @@ namespace DraraLix.Common.Classes
             get { return _interharmonics; }
             set { _interharmonics = value; }
         }
+        /// <summary>
+        /// The bounds of the profile and limit rows the report gets for a section it does not build.
+        /// </summary>
+        public ReportLimits Limits { get; set; } = new ReportLimits();
+
         public UserSelection UserSelection
         {
             get { return _userSelection; }
@@ -154,6 +159,12 @@ namespace DraraLix.Common.Classes
         /// </summary>
         private double _dataCoverage;
         private string _deviceError;
+
+        public string DeviceType { get; set; }
+        public string Responsible { get; set; }
+        public string GridOperator { get; set; }
+        public string Location { get; set; }
+        public string MacId { get; set; }
 
 
         public string Type

@@ -1,3 +1,4 @@
+using System.Linq;
 using App.Markers;
 using System;
 
@@ -114,6 +115,14 @@ namespace DraraLix.Common.Classes
             this.value1 = value1;
             this.value2 = value2;
             this.value3 = value3;
+        }
+
+        /// <summary>
+        /// One measurement of the phase given by index (1 to 3); the other two values stay 0.
+        /// </summary>
+        public TimestampWithThreeValues(System.DateTime timestamp, double value, int index)
+            : this(timestamp, index == 1 ? value : 0d, index == 2 ? value : 0d, index == 3 ? value : 0d)
+        {
         }
 
         public DateTime Timestamp
@@ -256,6 +265,15 @@ namespace DraraLix.Common.Classes
             this.value1 = value1;
             this.value2 = value2;
             this.value3 = value3;
+        }
+
+        /// <summary>
+        /// The sum of the values found for the key, as the value of the phase given by index (1 to
+        /// 3); the other two values stay 0.
+        /// </summary>
+        public KeyWithThreeValues(double key, System.Collections.Generic.List<double> values, int index)
+            : this(key, index == 1 ? values.Sum() : 0d, index == 2 ? values.Sum() : 0d, index == 3 ? values.Sum() : 0d)
+        {
         }
 
         public double Key

@@ -31,5 +31,12 @@ namespace DraraLix.Common.Classes
         public double NominalCurrent { get => nominalCurrent; set => nominalCurrent = value; }
         public double NominalFrequency { get => nominalFrequency; set => nominalFrequency = value; }
         public string OperatingMode { get => operatingMode; set => operatingMode = value; }
+        public string Type { get; set; }
+        public string Analyse { get; set; }
+        public string MeasurementMethod { get; set; }
+        public string EvaluationMethod { get; set; }
+        public string Supply { get; set; }
+        public string AggregatedValues { get; set; }
+        public string Time { get; set; }
     }
 }

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Interfaces.Collect;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.Common.Views;
 using System.Windows;
 
 namespace DraraLix.Common.Helpers

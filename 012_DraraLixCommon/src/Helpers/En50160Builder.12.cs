@@ -5,9 +5,7 @@ using App.Markers;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.EfClasses;
-using DraraLix.DataLayer.Extensions;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.DataLayer.Models;
 
 namespace DraraLix.Common.Helpers {
 	public partial class En50160Builder {

@@ -8,7 +8,6 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using Microsoft.VisualBasic;
 using System.Windows;
-using DraraLix.Common.Entities;
 
 namespace DraraLix.Common.Helpers
 {
@@ -146,7 +145,7 @@ namespace DraraLix.Common.Helpers
 
             // Sorting before grouping makes the groups, and so the rows, come out in ascending
             // value order.
-            return enumerable.OrderBy(d => d.Value).GroupBy(l => l.Value)
+            return enumerable.OrderBy(d => d.Key).GroupBy(l => l.Key)
                 .Select(BuildMaxKeyValues).ToList();
         }
 
@@ -160,16 +159,16 @@ namespace DraraLix.Common.Helpers
             _results = context.Database.SqlQuery<SeriesInstance>(
                     "qm.GetSeriesValues @_typeId, @_seriesTypeId, @_sourceIds, @_unitId, @_towerId, @_measurementTypeId, @_measurementNumber,"
                     + "@_startDate, @_endDate",
-                    new object[] { (int)info.Type,
-                    info.Series == null ? 0 : info.Series.Id,
-                    SourceHelper.GetIds(_source),
-                    (int)info.SelectedUnit, (int)info.Phase, (int)info.MeasurementType, info.Tower == null ? 0 : info.Tower.Id,
+                    new object[] { (int)info.QuantityType,
+                    info.ChannelId,
+                    _source.Id,
+                    (int)info.QuantityUnit, (int)info.Phase, (int)info.QuantityMeasured, info.ChannelGroupId,
                     _startDate, _endDate}).ToList();
 
             resultsCopy = _results.SelectMany(GetSeriesValues)
                 .Where(IsWithinPeriod).Select(
-                p => new TimestampValuePair(p.MeasTime, 
-                    Convert.ToDouble(p.Ang.Replace(_convSep1, _convSep2)))).ToList();
+                p => new TimestampValuePair(p.Timestamp, 
+                    Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2)))).ToList();
             // CompressList depends on this ascending order to measure the period.
             return resultsCopy.OrderBy(r => r.Timestamp).ToList();
         }
@@ -289,36 +288,36 @@ namespace DraraLix.Common.Helpers
                 foreach (KeyWithThreeValues l in list)
                 {
                     row = table.NewRow();
-                    row["ValueColumn"] = l.Value;
-                    row["ActualColumn"] = l.Percentage;
-                    row["ActualHighColumn"] = l.Minimum;
-                    row["ActualLowColumn"] = l.Maximum;
+                    row["ValueColumn"] = l.Key;
+                    row["ActualColumn"] = l.Value1;
+                    row["ActualHighColumn"] = l.Value2;
+                    row["ActualLowColumn"] = l.Value3;
 
                     // A data row within 0.001 of a limit carries that limit's marker, instead of
                     // adding a second row at almost the same value.
                     if (veryhigh > 0)
-                        if (Math.Abs(l.Value - veryhigh) < 0.001)
+                        if (Math.Abs(l.Key - veryhigh) < 0.001)
                         {
                             row["95pHighHighColumn"] = 100;
                             isVeryHighSet = true;
                         }
 
                     if (high > 0)
-                        if (Math.Abs(l.Value - high) < 0.001)
+                        if (Math.Abs(l.Key - high) < 0.001)
                         {
                             row["95pHighColumn"] = 100;
                             isHighSet = true;
                         }
 
                     if (low > 0)
-                        if (Math.Abs(l.Value - low) < 0.001)
+                        if (Math.Abs(l.Key - low) < 0.001)
                         {
                             row["95pLowColumn"] = 100;
                             isLowSet = true;
                         }
 
                     if (verylow > 0)
-                        if (Math.Abs(l.Value - verylow) < 0.001)
+                        if (Math.Abs(l.Key - verylow) < 0.001)
                         {
                             row["95pLowLowColumn"] = 100;
                             isVeryLowSet = true;

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Windows;
 using App.Markers;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Resources;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.Model;
 using Source = DraraLix.DataLayer.DataClasses.Source;
 using DataRowVersion = System.Data.DataRowVersion;
 using SettingPhysicalConnection = DraraLix.DataLayer.Helpers.SettingPhysicalConnection;
@@ -108,13 +106,13 @@ namespace DraraLix.Common.Helpers {
                         readObservation = list[i];
                         newRow = returnTable.NewRow();
                         newRow["Id"] = i;
-                        newRow[Localize.EventDevice_HeaderChannel] = list[i].GetChannelTitle();
-                        newRow[Localize.EventDevice_HeaderSeries] = list[i].GetSeriesTitle();
-                        newRow["StartDate"] = readObservation.StartDate;
+                        newRow[Localize.EventDevice_HeaderChannel] = list[i].TriggerChannelNames;
+                        newRow[Localize.EventDevice_HeaderSeries] = list[i].ObservationName;
+                        newRow["StartDate"] = readObservation.TimeStart;
                         newRow["Duration"] = readObservation.Duration;
-                        newRow["EndDate"] = readObservation.EndDate;
-                        newRow["Measured100%"] = readObservation.Measured100;
-                        newRow["Measured10%"] = readObservation.Measured10;
+                        newRow["EndDate"] = readObservation.TimeEnd;
+                        newRow["Measured100%"] = readObservation.VoltageMax;
+                        newRow["Measured10%"] = readObservation.VoltageMin;
                         returnTable.Rows.Add(newRow);
                     }
                 }
@@ -205,7 +203,7 @@ namespace DraraLix.Common.Helpers {
             try {
                 // A null PhysicalConnection falls back to the type's default value instead of
                 // staying null.
-                _physicalConnection = _observations[0].Setting.PhysicalConnection ?? default(SettingPhysicalConnection);
+                _physicalConnection = _observations[0].MonitorSetting.SettingPhysicalConnection ?? default(SettingPhysicalConnection);
 
                 // This uses local time, not UTC.
                 CreatedOn = DateTime.Now;
@@ -215,22 +213,22 @@ namespace DraraLix.Common.Helpers {
                 _harmonicsMaxList = new List<KeyValuePair<double, double>>();
                 _interharmonicsMeanList = new List<KeyValuePair<double, double>>();
                 _interharmonicsMaxList = new List<KeyValuePair<double, double>>();
-                firstNomVoltage = _observations[0].Setting.NominalVoltage;
+                firstNomVoltage = _observations[0].MonitorSetting.NominalVoltage;
                 if (firstNomVoltage != null && firstNomVoltage > 0) {
                     _nominalVoltage = (double)firstNomVoltage;
                 }
-                firstNomCurrent = _observations[0].Setting.NominalCurrent;
+                firstNomCurrent = _observations[0].MonitorSetting.NominalCurrent;
                 if (firstNomCurrent != null && firstNomCurrent > 0) {
                     _nominalCurrent = (double)firstNomCurrent;
                 }
-                firstNomFrequency = _observations[0].Setting.NominalFrequency;
+                firstNomFrequency = _observations[0].MonitorSetting.NominalFrequency;
                 if (firstNomFrequency != null && firstNomFrequency > 0) {
                     _nominalFrequency = (double)firstNomFrequency;
                 }
 
                 // Both hardware strings must match exactly, including case, to set the flag.
                 // Otherwise the flag keeps its earlier value.
-                if (source.TypeHardware == "CBM" && source.SubtypeHardware == "CBMpq") {
+                if (source.Brand == "CBM" && source.Model == "CBMpq") {
                     _isCbmPqDevice = true;
                 }
             } catch (Exception ex) {
@@ -254,10 +252,10 @@ namespace DraraLix.Common.Helpers {
         /// </summary>
         static bool IsPhaseOneVoltageFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
-                return item.ChannelSeries.Channel.Phase == Phase.L1
-                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
-                    && item.ChannelSeries.Series.QuantityCharacteristic == QuantityCharacteristic.Voltage
-                    && item.ChannelSeries.Series.QuantityUnit == QuantityUnit.Volt;
+                return item.ChannelSeries.Channel.Phase == Phase.AN
+                    && item.ChannelSeries.Series.ValueType == SeriesValueType.Average
+                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Voltage
+                    && item.ChannelSeries.Series.QuantityUnits == QuantityUnit.Volts;
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, item);
                 throw;
@@ -268,36 +266,36 @@ namespace DraraLix.Common.Helpers {
         /// Despite the name, this matches the Total phase rather than any single phase, for mean
         /// current in amperes.
         /// </summary>
-        static bool IsPhaseZeroCurrentFilter(ChannelSeriesSettingJoinB<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseZeroCurrentFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
                 return item.ChannelSeries.Channel.Phase == Phase.Total
-                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
-                    && item.ChannelSeries.Series.QuantityCharacteristic == QuantityCharacteristic.Current
-                    && item.ChannelSeries.Series.QuantityUnit == QuantityUnit.Ampere;
+                    && item.ChannelSeries.Series.ValueType == SeriesValueType.Average
+                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Current
+                    && item.ChannelSeries.Series.QuantityUnits == QuantityUnit.Amps;
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, item);
                 throw;
             }
         }
 
-        static bool IsPhaseOneFrequencyFilter(ChannelSeriesSettingJoinC<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseOneFrequencyFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
-                return item.ChannelSeries.Channel.Phase == Phase.L1
-                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
+                return item.ChannelSeries.Channel.Phase == Phase.AN
+                    && item.ChannelSeries.Series.ValueType == SeriesValueType.Average
                     && item.ChannelSeries.Series.QuantityCharacteristic == QuantityCharacteristic.Frequency
-                    && item.ChannelSeries.Series.QuantityUnit == QuantityUnit.Hertz;
+                    && item.ChannelSeries.Series.QuantityUnits == QuantityUnit.Hertz;
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, item);
                 throw;
             }
         }
 
-        static bool IsPhaseOnePowerFilter(ChannelSeriesSettingJoinD<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
+        static bool IsPhaseOnePowerFilter(ChannelSeriesSettingJoin<ChannelSeriesPair<ChannelDefinition, SeriesDefinition>, ChannelSetting> item) {
             try {
-                return item.ChannelSeries.Channel.Phase == Phase.L1
-                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Mean
-                    && item.ChannelSeries.Series.QuantityCharacteristic == QuantityCharacteristic.ActivePower
-                    && item.ChannelSeries.Series.QuantityUnit == QuantityUnit.Watt;
+                return item.ChannelSeries.Channel.Phase == Phase.AN
+                    && item.ChannelSeries.Series.ValueType == SeriesValueType.Average
+                    && item.ChannelSeries.Channel.QuantityMeasured == QuantityMeasured.Power
+                    && item.ChannelSeries.Series.QuantityUnits == QuantityUnit.Watts;
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, item);
                 throw;
@@ -324,7 +322,7 @@ namespace DraraLix.Common.Helpers {
 
         static bool HasPositiveCount(Observation observation) {
             try {
-                return observation.Count > 0;
+                return observation.ChannelInstances != null && observation.ChannelInstances.Count > 0;
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, observation);
                 throw;
@@ -336,8 +334,8 @@ namespace DraraLix.Common.Helpers {
         /// </summary>
         static bool IsMeasuredPhaseQuantity(DataInfo info) {
             try {
-                return info.QuantityMeasured == QuantityMeasured.Mean
-                    && (info.Phase == Phase.L1 || info.Phase == Phase.L2 || info.Phase == Phase.L3);
+                return info.QuantityMeasured == QuantityMeasured.Voltage
+                    && (info.Phase == Phase.AN || info.Phase == Phase.BN || info.Phase == Phase.CN);
             } catch (Exception ex) {
                 ExceptionLogger.Error(ex, info);
                 throw;

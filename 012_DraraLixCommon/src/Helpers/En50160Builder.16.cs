@@ -23,7 +23,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     // A bare throw rethrows the exception with its original stack trace, so the
                     // logged failure still reaches the caller unchanged. The same pattern is used
                     // throughout this file.
@@ -39,7 +39,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     throw;
                 }
             }
@@ -52,7 +52,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     throw;
                 }
             }
@@ -72,14 +72,14 @@ namespace DraraLix.Common.Helpers
                     // Fills in the key and the weighted count. The same count times factor is
                     // computed in the pair methods below, but here it goes into a
                     // KeyWithThreeValues.
-                    result = SingletonHolder308.fho();
-                    Marker394.dct(result, dl.Key);
-                    Marker311.ctz(result, dl.Count() * factor);
+                    result = new KeyWithThreeValues();
+                    result.Key = dl.Key;
+                    result.Value1 = dl.Count() * factor;
                     return result;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl, result);
+                    ExceptionLogger.Error(exc, this, dl, result);
                     throw;
                 }
             }
@@ -97,7 +97,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     throw;
                 }
             }
@@ -110,7 +110,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     throw;
                 }
             }
@@ -123,7 +123,7 @@ namespace DraraLix.Common.Helpers
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, dl);
+                    ExceptionLogger.Error(exc, this, dl);
                     throw;
                 }
             }
@@ -133,32 +133,32 @@ namespace DraraLix.Common.Helpers
         {
             public double factor;
 
-            public TimestampWithThreeValues MapObservation(Observation o)
+            public KeyWithThreeValues MapObservation(Observation o)
             {
                 try
                 {
-                    var timeSpan = InstanceHolder148.dub(o);
-                    double offset = Marker058.fzd(ref timeSpan);
+                    var timeSpan = o.Duration;
+                    double offset = timeSpan.TotalSeconds;
 
                     double val;
                     // Voltage unbalance and harmonics observations take their value from
                     // ValueVoltageUnbalance; every other type uses ValueVoltage. Either value is
                     // scaled by factor.
-                    if (o.Type == DisturbanceCategory.VoltageUnbalance || o.Type == DisturbanceCategory.Harmonics)
+                    if (o.DisturbanceCategory == DisturbanceCategory.Imbalance || o.DisturbanceCategory == DisturbanceCategory.WaveDistortionHarmonic)
                     {
-                        val = o.ValueVoltageUnbalance * factor;
+                        val = o.VoltageMax * factor;
                     }
                     else
                     {
-                        val = o.ValueVoltage * factor;
+                        val = o.VoltageMin * factor;
                     }
                     // Only the first value column is filled; the second and third are always 0
                     // here.
-                    return new TimestampWithThreeValues(offset, val, 0, 0);
+                    return new KeyWithThreeValues(offset, val, 0, 0);
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, o);
+                    ExceptionLogger.Error(exc, this, o);
                     throw;
                 }
             }
@@ -173,17 +173,17 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
+                    var timeSpan = l.Timestamp - Builder._startDate;
                     // The elapsed time is cast to int and divided by interval with integer
                     // division, so the result is truncated; the + 1 makes the first interval 1
                     // instead of 0. Example: 7.9 elapsed units with interval 3 gives 7 / 3 + 1 =
                     // 3. An interval of 0 throws DivideByZeroException, which is logged and
                     // rethrown.
-                    return (int)Marker213.gpo(ref timeSpan) / interval + 1;
+                    return (int)timeSpan.TotalHours / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -198,14 +198,14 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
+                    var timeSpan = l.Timestamp - Builder._startDate;
                     // This does the same as IndexTimestamp but measures the elapsed time with a
                     // different call, so the index counts in a different time unit.
-                    return (int)Marker047.fyh(ref timeSpan) / interval + 1;
+                    return (int)timeSpan.TotalMinutes / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -220,14 +220,14 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
+                    var timeSpan = l.Timestamp - Builder._startDate;
                     // This uses the same call that MapObservation uses to turn its time span into
                     // the offset.
-                    return (int)Marker058.fzd(ref timeSpan) / interval + 1;
+                    return (int)timeSpan.TotalSeconds / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -243,13 +243,13 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    return SingletonHolder037.emp(c);
+                    return c.Value;
                 }
                 catch (Exception exc)
                 {
                     // The call is static, so there is no instance to log; only the element is
                     // logged.
-                    Loggers.LogHelper.LogError(exc, c);
+                    ExceptionLogger.Error(exc, c);
                     throw;
                 }
             }
@@ -260,9 +260,9 @@ namespace DraraLix.Common.Helpers
                 // 1, 2 or 3; the other two are set to 0. With any other index all three are 0.
                 // Each Average runs over the group again, and Average throws on an empty group,
                 // which GroupBy never produces.
-                Marker346.cxt(result, index == 1 ? cl.Average(c => SelectValue(c)) : 0d);
-                Marker381.dbh(result, index == 2 ? cl.Average(c => SelectValue(c)) : 0d);
-                JuniperHolder.dhl(result, index == 3 ? cl.Average(c => SelectValue(c)) : 0d);
+                result.Value1 = index == 1 ? cl.Average(c => SelectValue(c)) : 0d;
+                result.Value2 = index == 2 ? cl.Average(c => SelectValue(c)) : 0d;
+                result.Value3 = index == 3 ? cl.Average(c => SelectValue(c)) : 0d;
             }
 
             /// <summary>
@@ -274,12 +274,12 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
-                    return (int)Marker044.fyb(ref timeSpan) / interval + 1;
+                    var timeSpan = l.Timestamp - Builder._startDate;
+                    return (int)timeSpan.TotalDays / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -289,18 +289,18 @@ namespace DraraLix.Common.Helpers
                 TimestampWithThreeValues result = default(TimestampWithThreeValues);
                 try
                 {
-                    result = Marker140.ggw();
+                    result = new TimestampWithThreeValues();
                     // The group key times interval is handed, together with the start date, to the
                     // call that produces the row's timestamp. Because the index counts from 1, key
                     // k gives k * interval, the end of that interval rather than its start: with
                     // interval 3, group 1 gives 3.
-                    WillowHolder.foz(result, SingletonHolder079.epw(ref Builder._startDate, cl.Key * interval));
+                    result.Timestamp = Builder._startDate.AddDays(cl.Key * interval);
                     FillValues(result, cl);
                     return result;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, cl, result);
+                    ExceptionLogger.Error(exc, this, cl, result);
                     throw;
                 }
             }
@@ -309,12 +309,12 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
-                    return (int)Marker213.gpo(ref timeSpan) / interval + 1;
+                    var timeSpan = l.Timestamp - Builder._startDate;
+                    return (int)timeSpan.TotalHours / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -324,14 +324,14 @@ namespace DraraLix.Common.Helpers
                 TimestampWithThreeValues result = default(TimestampWithThreeValues);
                 try
                 {
-                    result = Marker140.ggw();
-                    WillowHolder.foz(result, Marker097.gcv(ref Builder._startDate, cl.Key * interval));
+                    result = new TimestampWithThreeValues();
+                    result.Timestamp = Builder._startDate.AddHours(cl.Key * interval);
                     FillValues(result, cl);
                     return result;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, cl, result);
+                    ExceptionLogger.Error(exc, this, cl, result);
                     throw;
                 }
             }
@@ -340,12 +340,12 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    var timeSpan = Marker056.fyz(Marker114.ged(l), Builder._startDate);
-                    return (int)Marker047.fyh(ref timeSpan) / interval + 1;
+                    var timeSpan = l.Timestamp - Builder._startDate;
+                    return (int)timeSpan.TotalMinutes / interval + 1;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, l);
+                    ExceptionLogger.Error(exc, this, l);
                     throw;
                 }
             }
@@ -355,14 +355,14 @@ namespace DraraLix.Common.Helpers
                 TimestampWithThreeValues result = default(TimestampWithThreeValues);
                 try
                 {
-                    result = Marker140.ggw();
-                    WillowHolder.foz(result, InstanceHolder72.dof(ref Builder._startDate, cl.Key * interval));
+                    result = new TimestampWithThreeValues();
+                    result.Timestamp = Builder._startDate.AddMinutes(cl.Key * interval);
                     FillValues(result, cl);
                     return result;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, cl, result);
+                    ExceptionLogger.Error(exc, this, cl, result);
                     throw;
                 }
             }
@@ -380,11 +380,11 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    return InstanceHolder213.dzf(ref c);
+                    return c.Value;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, c);
+                    ExceptionLogger.Error(exc, c);
                     throw;
                 }
             }
@@ -394,19 +394,19 @@ namespace DraraLix.Common.Helpers
                 KeyWithThreeValues result = default(KeyWithThreeValues);
                 try
                 {
-                    result = SingletonHolder308.fho();
-                    Marker394.dct(result, cl.Key);
+                    result = new KeyWithThreeValues();
+                    result.Key = cl.Key;
                     // Exactly one of the three columns gets the average of the group's values,
                     // chosen by index 1, 2 or 3; the other two stay 0, so an index outside 1 to 3
                     // gives a row of zeros.
-                    Marker311.ctz(result, index == 1 ? cl.Average(c => SelectValue(c)) : 0d);
-                    Marker318.cuv(result, index == 2 ? cl.Average(c => SelectValue(c)) : 0d);
-                    Marker353.cyn(result, index == 3 ? cl.Average(c => SelectValue(c)) : 0d);
+                    result.Value1 = index == 1 ? cl.Average(c => SelectValue(c)) : 0d;
+                    result.Value2 = index == 2 ? cl.Average(c => SelectValue(c)) : 0d;
+                    result.Value3 = index == 3 ? cl.Average(c => SelectValue(c)) : 0d;
                     return result;
                 }
                 catch (Exception exc)
                 {
-                    Loggers.LogHelper.LogError(exc, this, cl, result);
+                    ExceptionLogger.Error(exc, this, cl, result);
                     throw;
                 }
             }

@@ -4,7 +4,6 @@ using System.Text;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Properties;
 
 namespace DraraLix.Common.Helpers
 {
@@ -25,7 +24,7 @@ namespace DraraLix.Common.Helpers
                     Logger.SendFinalInformation("#Build Started");
                 }
 
-                _observationParameter.Selection = selection;
+                _observationParameter.UserSelection = selection;
 
                 // The main progress values are fixed milestones from 0 to 100. They rise
                 // monotonically whether or not a section is selected.
@@ -53,23 +52,23 @@ namespace DraraLix.Common.Helpers
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(10, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.SummaryTable));
-                if (selection.SummaryTable)
+                if (selection.RecordingIntervals)
                 {
-                    if (success) success = BuildSummary();
+                    if (success) success = BuildRecordingIntervals();
                 }
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(15, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.AggregatedInterruptSummaryTable));
-                if (selection.AggregatedInterruptSummaryTable)
+                if (selection.LimitValues)
                 {
-                    if (success) success = BuildAggregatedInterruptSummaryTable();
+                    if (success) success = BuildLimitValues();
                 }
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(20, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.ProceduralInformation));
-                if (selection.ProceduralInformation)
+                if (selection.SummaryValues)
                 {
-                    if (success) success = BuildProceduralInformation(selection.ProceduralInformationText);
+                    if (success) success = BuildSummaryValues(selection.OnlyHarmonics);
                 }
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(30, null));
@@ -78,13 +77,13 @@ namespace DraraLix.Common.Helpers
                 // The report then still gets the placeholder profile and limit rows instead of the
                 // chart. The same applies to every following section, so rows are always added
                 // whether or not a section was built.
-                if (success && !selection.ActualToNominalValueOnly)
+                if (success && selection.PowerFrequency)
                 {
                     // The device family chooses between the two trend-chart builders. Both receive
                     // the same selection.
                     success = _isCbmPqDevice
-                        ? BuildParameterTrendChart(selection)
-                        : BuildParameterTrendChart8300(selection);
+                        ? BuildPowerFrequencyCbm(selection)
+                        : BuildPowerFrequency(selection);
                 }
                 else
                 {
@@ -104,9 +103,9 @@ namespace DraraLix.Common.Helpers
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(40, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.AggregatedMeasurementSummaryTable));
-                if (success && !selection.ActualToNominalValueOnly)
+                if (success && selection.VoltageVariations)
                 {
-                    success = BuildAggregatedMeasurementSummaryTable(selection);
+                    success = BuildVoltageVariations(selection);
                 }
                 else
                 {
@@ -124,9 +123,9 @@ namespace DraraLix.Common.Helpers
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(50, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveAmplitudeRise));
-                if (success && !selection.ActualToNominalValueOnly)
+                if (success && selection.Flicker)
                 {
-                    success = BuildEventDurationTableAmpRise(selection);
+                    success = BuildLongTermFlicker(selection);
                 }
                 else
                 {
@@ -144,9 +143,9 @@ namespace DraraLix.Common.Helpers
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(60, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveAmplitudeDip));
-                if (success && !selection.ActualToNominalValueOnly)
+                if (success && selection.VoltageImbalance)
                 {
-                    success = BuildEventDurationTableAmpDip(selection);
+                    success = BuildVoltageImbalance(selection);
                 }
                 else
                 {
@@ -164,9 +163,9 @@ namespace DraraLix.Common.Helpers
 
                 OnMainProgressChanged(new ProgressChangedEventArgs(70, null));
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.EventDurationCurveDurationInterruption));
-                if (success && !selection.ActualToNominalValueOnly)
+                if (success && selection.Thd)
                 {
-                    success = BuildEventDurationTableAmpInterruption(selection);
+                    success = BuildTotalHarmonicDistortion(selection);
                 }
                 else
                 {
@@ -187,7 +186,7 @@ namespace DraraLix.Common.Helpers
                 // success != false is the same test as success. When the event section is skipped
                 // or an earlier step failed, three fixed limit rows are added with bounds 0.1 to
                 // 0.9 and zero tolerances.
-                if (selection.Events && success != false) success = BuildEvent();
+                if (selection.HarmonicVoltages && success != false) success = BuildHarmonics();
                 else
                 {
                     Report.Rows.Add(CreateLimitRow("Voltage dips", null, 0.1, 0.9, 0d, 0d));
@@ -199,7 +198,7 @@ namespace DraraLix.Common.Helpers
                 OnTaskChanged(new PropertyChangedEventArgs(Resources.AmplitudeTables));
                 // This follows the same fallback rule as the events section: three fixed 0.1 to
                 // 0.9 limit rows go in when the amplitude tables are not built.
-                if (selection.AmplitudeTables && success != false) success = BuildAmplitudeRecords();
+                if (selection.InterharmonicVoltages && success != false) success = BuildInterharmonics();
                 else
                 {
                     Report.Rows.Add(CreateLimitRow("Amplitude records dips", null, 0.1, 0.9, 0d, 0d));
@@ -210,10 +209,10 @@ namespace DraraLix.Common.Helpers
                 OnMainProgressChanged(new ProgressChangedEventArgs(95, null));
                 // The task name is announced only when the log is really built. The fallback adds
                 // a header row and a 0 to 1000 limit row.
-                if (selection.Log && success != false)
+                if (selection.EventsSummary && success != false)
                 {
                     OnTaskChanged(new PropertyChangedEventArgs(Resources.DataQualityFileLog));
-                    success = BuildDataQualityFileLog();
+                    success = BuildEventSummary();
                 }
                 else
                 {
@@ -360,12 +359,12 @@ namespace DraraLix.Common.Helpers
                 OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
                 // Device details are always read from the first observation. An empty
                 // _observations list throws here, which is caught, and the method returns false.
-                _observationParameter.DeviceInformation.DeviceType = _observations[0].Device.Setting.VoltageRecordingDevice;
-                _observationParameter.DeviceInformation.Responsible = _source.Contractor;
-                _observationParameter.DeviceInformation.GridOperator = _source.SubSource;
-                _observationParameter.DeviceInformation.Location = _observations[0].Device.Setting.Address;
+                _observationParameter.DeviceInformation.DeviceType = _observations[0].DataSource.Equipment.ToString();
+                _observationParameter.DeviceInformation.Responsible = _observations[0].DataSource.Owner;
+                _observationParameter.DeviceInformation.GridOperator = _source.Description;
+                _observationParameter.DeviceInformation.Location = _observations[0].DataSource.Location;
                 OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
-                _observationParameter.DeviceInformation.MacId = _observations[0].Device.Setting.MacAddress;
+                _observationParameter.DeviceInformation.MacId = _observations[0].DataSource.SerialNumber;
                 OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
@@ -394,44 +393,44 @@ namespace DraraLix.Common.Helpers
                 _observationParameter.MeasurementSystem.Type = _physicalConnection.ToString();
                 switch (_physicalConnection)
                 {
-                    case SettingPhysicalConnection.PhaseA: //A fazı
+                    case SettingPhysicalConnection.SinglePhase: //A fazı
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.PhaseB: //B fazı
+                    case SettingPhysicalConnection.SplitSinglePhase: //B fazı
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.PhaseC: //C fazı
+                    case SettingPhysicalConnection.TwoPhase: //C fazı
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.Phase3L:
+                    case SettingPhysicalConnection.DeltaThreeVoltagesThreeCurrents:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.Phase3N:
+                    case SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.PhaseD:
+                    case SettingPhysicalConnection.TwoElementDelta:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         // PhaseD and Phase3 use "A" as the measurement method where the other
                         // phase connections use "%".
                         _observationParameter.MeasurementSystem.MeasurementMethod = "A";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.Phase3:
+                    case SettingPhysicalConnection.WyeTwoVoltagesThreeCurrents:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "A";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.Undefined:
+                    case SettingPhysicalConnection.None:
                         _observationParameter.MeasurementSystem.Analyse = "3s";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "3s";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";

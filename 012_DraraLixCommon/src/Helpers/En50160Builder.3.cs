@@ -4,12 +4,9 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Presentation.UI.ViewModels.En50160;
-using DraraLix.Common.Presentation.UI.Views.En50160;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.DataLayer.VisualizationCharts;
 
 namespace DraraLix.Common.Helpers
 {

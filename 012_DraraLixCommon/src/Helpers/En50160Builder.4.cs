@@ -5,9 +5,7 @@ using System.Linq;
 using System.Reflection;
 using App.Markers;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Classes.CountryFilter;
 using DraraLix.DataLayer;
-using DraraLix.DataLayer.Classes.Constants;
 using DraraLix.DataLayer.DataClasses;
 #endregion
 namespace DraraLix.Common.Helpers

@@ -2,9 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using Microsoft.Practices.Prism.PubSubEvents;
-using DraraLix.Common.Annotations;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Constants;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 

@@ -8,7 +8,6 @@ using Microsoft.VisualBasic;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.Common.Components;
 
 namespace DraraLix.Common.Helpers
 {

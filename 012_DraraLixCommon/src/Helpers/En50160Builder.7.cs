@@ -4,7 +4,6 @@ using System.Linq;
 using App.Markers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Prism;
 using DraraLix.DataLayer;
 
 namespace DraraLix.Common.Helpers

@@ -180,9 +180,8 @@ namespace DraraLix.Common.Helpers
                 // source, dates or observations. The voltage and frequency are loaded last and may
                 // replace the default nominal values.
                 this.InitValues();
-                this.LoadJobFtpSetting();
 
-                this.LoadVoltageFrequency(source);
+                this.Initialize(source);
             }
             catch (Exception ex)
             {

@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Microsoft.Practices.Prism.PubSubEvents;
+using DraraLix.Common.Classes;
+using DraraLix.DataLayer.DataClasses;
+
+namespace DraraLix.Common.Helpers
+{
+    /// <summary>
+    /// The state and the small members the pieces of the builder share: the result they fill in,
+    /// the report rows and the task names.
+    /// </summary>
+    public partial class En50160Builder
+    {
+        /// <summary>
+        /// The result the sections fill in (the observation parameter of the pieces).
+        /// </summary>
+        private En50160 _observationParameter { get { return En50160Data; } }
+
+        /// <summary>
+        /// The report's rows: one profile, limit or header row per section that is not built.
+        /// </summary>
+        private DataTable Report { get { return DataTables.Tables[ReportTableName]; } }
+
+        private const string ReportTableName = "En50160";
+
+        /// <summary>
+        /// When the report was made, for which sources, and its title.
+        /// </summary>
+        private DateTime CreatedOn;
+        private readonly List<Source> Sources = new List<Source>();
+        private string Title;
+
+        /// <summary>
+        /// The selectors the averaging and maximum helpers cache on first use.
+        /// </summary>
+        private static Func<TimestampValuePair, double> PairValueSelector, PairValueSelectorTwo;
+        private static Func<TimestampWithThreeValues, double> ThreeValueMaxSelector;
+        private static Func<KeyWithThreeValues, double> KeyMaxSelector;
+
+        /// <summary>
+        /// Column names of the report's tables.
+        /// </summary>
+        private static class Localize
+        {
+            internal const string EnergyImbalance_HeaderProbability = "Probability";
+            internal const string EnergyImbalance_HeaderLevel2 = "Level2";
+            internal const string EnergyImbalance_HeaderPercent = "Percent";
+            internal const string EventDevice_HeaderChannel = "Channel";
+            internal const string EventDevice_HeaderSeries = "Series";
+            internal const string ReportEN50160_Title = "EN 50160";
+        }
+
+        /// <summary>
+        /// A channel of the source with one of its series, and the setting the channel is measured
+        /// with: the rows the series filters of the builder select from.
+        /// </summary>
+        internal class ChannelSeriesPair<TChannel, TSeries>
+        {
+            public TChannel Channel { get; set; }
+            public TSeries Series { get; set; }
+        }
+
+        internal class ChannelSeriesSettingJoin<TChannelSeries, TSetting>
+        {
+            public TChannelSeries ChannelSeries { get; set; }
+            public TSetting Setting { get; set; }
+        }
+
+        private void InitValues()
+        {
+            En50160Data = new En50160 { Source = _source };
+            _errorBuilder = new StringBuilder();
+            // Stored values may carry a decimal comma; they are read with a decimal point.
+            _convSep1 = ",";
+            _convSep2 = ".";
+            var table = new DataTable(ReportTableName);
+            table.Columns.Add("Kind", typeof(string));
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Value", typeof(object));
+            table.Columns.Add("Lower", typeof(double));
+            table.Columns.Add("Upper", typeof(double));
+            table.Columns.Add("LowerTolerance", typeof(double));
+            table.Columns.Add("UpperTolerance", typeof(double));
+            DataTables = new DataSet(ReportTableName);
+            DataTables.Tables.Add(table);
+        }
+
+        private DataRow CreateRow(string kind, string name, object value, double lower, double upper, double lowerTolerance, double upperTolerance)
+        {
+            var row = Report.NewRow();
+            row["Kind"] = kind;
+            row["Name"] = name;
+            row["Value"] = value ?? DBNull.Value;
+            row["Lower"] = lower;
+            row["Upper"] = upper;
+            row["LowerTolerance"] = lowerTolerance;
+            row["UpperTolerance"] = upperTolerance;
+            return row;
+        }
+
+        private DataRow CreateProfileRow(string name, object value, double lower, double upper, double lowerTolerance, double upperTolerance)
+        {
+            return CreateRow("Profile", name, value, lower, upper, lowerTolerance, upperTolerance);
+        }
+
+        private DataRow CreateLimitRow(string name, object value, double lower, double upper, double lowerTolerance, double upperTolerance)
+        {
+            return CreateRow("Limit", name, value, lower, upper, lowerTolerance, upperTolerance);
+        }
+
+        private DataRow CreateHeaderRow(string name, object value)
+        {
+            return CreateRow("Header", name, value, 0d, 0d, 0d, 0d);
+        }
+
+        /// <summary>
+        /// The names of the builder's tasks, as its progress announces them.
+        /// </summary>
+        private static class Resources
+        {
+            internal const string CheckSelection = "Check selection";
+            internal const string DeviceInformation = "Device information";
+            internal const string MeasurementSystem = "Measurement system";
+            internal const string SummaryTable = "Recording intervals";
+            internal const string AggregatedInterruptSummaryTable = "Limit values";
+            internal const string ProceduralInformation = "Summary values";
+            internal const string ParameterTrendChart = "Power frequency";
+            internal const string AggregatedMeasurementSummaryTable = "Voltage variations";
+            internal const string EventDurationCurveAmplitudeRise = "Long-term flicker";
+            internal const string EventDurationCurveAmplitudeDip = "Voltage unbalance";
+            internal const string EventDurationCurveDurationInterruption = "Total harmonic distortion";
+            internal const string Events = "Harmonics";
+            internal const string AmplitudeTables = "Interharmonics";
+            internal const string DataQualityFileLog = "Events";
+            internal const string Completed = "Completed";
+            internal const string CalcDataForEn50160FailedMessage = "Calculating the EN 50160 data failed";
+            internal const string ErrorBuildingLongTermFlicker = "Error building the long-term flicker";
+            internal const string ErrorBuildingVoltageImbalance = "Error building the voltage unbalance";
+        }
+
+        /// <summary>
+        /// The names the builder's errors are published under.
+        /// </summary>
+        private static class AppNames
+        {
+            internal const string CommonEn50160Builder = "En50160Builder";
+            internal const string BuildDeviceInformation = "BuildDeviceInformation";
+            internal const string BuildMeasurementSystem = "BuildMeasurementSystem";
+        }
+    }
+
+    /// <summary>
+    /// The compliance state of an EN 50160 result.
+    /// </summary>
+    public static class CheckComplianceExtensions
+    {
+        /// <summary>
+        /// Compliant while no section has failed the result.
+        /// </summary>
+        public static bool CheckCompliance(En50160 result)
+        {
+            return result.Passed;
+        }
+
+        /// <summary>
+        /// Records a state other than OK; a limit violation fails the result.
+        /// </summary>
+        public static void RaiseCheckComplianceEvent(this En50160 result, En50160Status status)
+        {
+            result.Status = status;
+            if (status == En50160Status.LimitViolation) result.Passed = false;
+        }
+
+        /// <summary>
+        /// Shows the error to the user through the shell's error message.
+        /// </summary>
+        public static void PublishException(this IEventAggregator ag, string title, Exception ex)
+        {
+            MessageSender.SendException(ag, title, ex);
+        }
+    }
+
+    /// <summary>
+    /// The builder's trace, written only while tracing is on.
+    /// </summary>
+    internal static class SimpleLogHelper
+    {
+        internal static void Trace(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class Logger
+    {
+        internal static void SendFinalInformation(string message)
+        {
+            System.Diagnostics.Trace.WriteLine(message);
+        }
+    }
+
+    internal static class SmartApp
+    {
+        /// <summary>
+        /// Waits the given milliseconds.
+        /// </summary>
+        internal static void Delay(int milliseconds)
+        {
+            Thread.Sleep(milliseconds);
+        }
+    }
+
+    /// <summary>
+    /// The builder's texts, named by id. They lived in the hidden string table, so every text reads
+    /// as empty.
+    /// </summary>
+    internal enum StrId
+    {
+        SMARTEN50160BUILDER_EVENTAGGREGATOR_NULL,
+        SMARTEN50160BUILDER_OBSERVATIONS_NULL,
+        SMARTEN50160BUILDER_OBSERVATIONS_COUNT_ZERO,
+        SMARTEN50160BUILDER_BEFOREENDBUILDING
+    }
+
+    internal static class Res
+    {
+        internal static string Get(StrId id)
+        {
+            return string.Empty;
+        }
+    }
+}
