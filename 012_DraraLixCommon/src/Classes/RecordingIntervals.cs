@@ -29,5 +29,20 @@ namespace DraraLix.Common.Classes
         public double Interharmonics { get => interharmonics; set => interharmonics = value; }
         public double ShortTermFlicker { get => shortTermFlicker; set => shortTermFlicker = value; }
         public double LongTermFlicker { get => longTermFlicker; set => longTermFlicker = value; }
+
+        /// <summary>
+        /// Totals and recording intervals, in seconds, of the recorded series, and the shares the
+        /// report's pie charts show.
+        /// </summary>
+        public double Cnt1Total { get; set; }
+        public double Cnt2Total { get; set; }
+        public double Cnt3Total { get; set; }
+        public double Cnt1_1 { get; set; }
+        public double Cnt1_2 { get; set; }
+        public double Cnt1_3 { get; set; }
+        public double Cnt2_2 { get; set; }
+        public double Cnt2_3 { get; set; }
+        public double PieChart2_3 { get; set; }
+        public double RelationHz { get; set; }
     }
 }

@@ -27,7 +27,7 @@ namespace DraraLix.Common.Helpers
             {
                 // Progress is reported at 0, 50, 70 and 100. Callers can rely on 100 only on
                 // success, because the exception path returns without reporting it.
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
 
                 // The context stays open until the histogram section is built and is disposed
                 // before the final progress report.
@@ -75,7 +75,7 @@ namespace DraraLix.Common.Helpers
                             Evaluation.Selection.GridOperator, Evaluation.Selection.CustomerName,
                             Evaluation.Selection.Substation, Evaluation.Selection.Voltage));
 
-                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                        OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                         // When a series is empty the value falls back to 0, because Min, Average
                         // and Max throw on an empty sequence.
@@ -150,7 +150,7 @@ namespace DraraLix.Common.Helpers
                     }
 
 
-                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
                     if (selection.IsThdSelected)
                     {
@@ -174,7 +174,7 @@ namespace DraraLix.Common.Helpers
                     }
                 }
 
-                OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)

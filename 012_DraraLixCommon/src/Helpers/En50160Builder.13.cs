@@ -21,7 +21,7 @@ namespace DraraLix.Common.Helpers
         {
             try
             {
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
                 using (var db = new DraraLixDbContext())
                 {
                     var observations = _observations.Where(HasPositiveCount).ToList();
@@ -63,7 +63,7 @@ namespace DraraLix.Common.Helpers
                     var trendTable = ConstructTrendTable(DtoClasses.TrendTableName);
                     ReportDataSet.Tables.Add(trendTable);
 
-                    OnProgressChanged(new ProgressChangedEventArgs(40, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(40, null));
 
                     if (Settings.Instance.HarmonicsInterharmonicsShow)
                     {
@@ -119,7 +119,7 @@ namespace DraraLix.Common.Helpers
                                 }
                             }
 
-                            OnProgressChanged(new ProgressChangedEventArgs(70, null));
+                            OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
                             // Runs the same DataInfo query a second time for the voltage pass, so
                             // a change to the filter above does not affect this list.
@@ -177,7 +177,7 @@ namespace DraraLix.Common.Helpers
                             }
                         }
                     }
-                    OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 }
                 return true;
             }

@@ -23,6 +23,12 @@ namespace DraraLix.Common.Helpers
         private En50160 _observationParameter { get { return En50160Data; } }
 
         /// <summary>
+        /// The result, as the sections that fill in the report's view name it.
+        /// </summary>
+        private En50160 ViewModel { get { return En50160Data; } }
+        private En50160 Model { get { return En50160Data; } }
+
+        /// <summary>
         /// The report's rows: one profile, limit or header row per section that is not built.
         /// </summary>
         private DataTable Report { get { return DataTables.Tables[ReportTableName]; } }

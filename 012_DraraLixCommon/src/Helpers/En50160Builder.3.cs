@@ -20,8 +20,8 @@ namespace DraraLix.Common.Helpers
                 // Progress moves in three steps: 0 at the start, 50 after the interruption series,
                 // and 100 after the database context is disposed. On an exception, 100 is never
                 // reported.
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
-                using (DraraLixDbContext context = DraraLixDbContext.Create())
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
+                using (DraraLixDbContext context = new DraraLixDbContext())
                 {
                     RelativeTimeCalculator calculator = new RelativeTimeCalculator();
 
@@ -33,17 +33,17 @@ namespace DraraLix.Common.Helpers
                     MeasurementInfo measurementInfo = new MeasurementInfo
                     {
                         SourceId = _source.Id,
-                        AddressTransducer = 0,
-                        Phase = Phase.L123,
-                        QuantityType = QuantityType.Calculated,
-                        QuantityMeasured = QuantityMeasured.VoltageRms,
-                        QuantityUnit = QuantityUnit.VRms,
-                        QuantityCharacteristic = QuantityCharacteristic.Rventd_Nachricht,
-                        SeriesValueType = SeriesValueType.SetOfRmsValues
+                        ChannelId = 0,
+                        Phase = Phase.LN_AVE,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.RMS
                     };
                     // Each query replaces calculator.data. The Elapsed selectors used below always
                     // work on the series loaded just before them.
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     #region Cnt1_1
 
@@ -76,11 +76,11 @@ namespace DraraLix.Common.Helpers
                     // The same MeasurementInfo is reused and changed field by field. Every field
                     // not set here keeps its value from the previous query, so reordering the
                     // regions changes which series is loaded.
-                    measurementInfo.QuantityMeasured = QuantityMeasured.VoltageTimeInterval;
-                    measurementInfo.QuantityUnit = QuantityUnit.P;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.İnterruption_Duration;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Seconds;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
 
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
                     if (calculator.data.Count() > 0)
                     {
                         double preparedData =
@@ -98,16 +98,16 @@ namespace DraraLix.Common.Helpers
                     
                     #region Cnt1_3
                     // From here on the Phase depends on the connection type and stays set for the
-                    // later series. Cnt1_2 above still reads with Phase.L123 because it runs
+                    // later series. Cnt1_2 above still reads with Phase.LN_AVE because it runs
                     // before this change.
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                       ? Phase.VaVbVc
-                       : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.VoltageTimeInterval;
-                    measurementInfo.QuantityUnit = QuantityUnit.P;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.İnterruption_Duration;
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                       ? Phase.LN_AVE
+                       : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Seconds;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
 
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -128,18 +128,18 @@ namespace DraraLix.Common.Helpers
 
                     #endregion
 
-                    OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                     #region Cnt2_2(dip)
                     // The dip and swell queries switch both the quantity and the unit to V. A
                     // stale unit from the interval queries would select a different series.
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                      ? Phase.VaVbVc
-                      : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.V;
-                    measurementInfo.QuantityUnit = QuantityUnit.V;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.Rdown;
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                      ? Phase.LN_AVE
+                      : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Volts;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -156,13 +156,13 @@ namespace DraraLix.Common.Helpers
                     #endregion
 
                     #region Cnt2_3(Swell)
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                      ? Phase.VaVbVc
-                      : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.V;
-                    measurementInfo.QuantityUnit = QuantityUnit.V;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.Rup;
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                      ? Phase.LN_AVE
+                      : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Volts;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -180,7 +180,7 @@ namespace DraraLix.Common.Helpers
                     }
                     #endregion
                 }
-                OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)

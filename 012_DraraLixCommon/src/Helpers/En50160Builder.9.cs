@@ -19,7 +19,7 @@ namespace DraraLix.Common.Helpers
             {
                 // Progress is reported at 0, 50, 70 and 100. The 50 step is skipped when full
                 // charts are off.
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
                 var ctx = Helper.GetDbContext();
                 try
                 {
@@ -61,7 +61,7 @@ namespace DraraLix.Common.Helpers
                         ChartPanel.Series.Add(GetLineSeries("Instantaneous Flicker", groupedValues,
                             Result.DiagramSettings.FlickerYAxis, Result.DiagramSettings.FlickerXAxis,
                             Result.DiagramSettings.FlickerTitle, Result.DiagramSettings.FlickerDescription));
-                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                        OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                         // Minimum comes from the Mean series, average from the cached series, and
                         // maximum from the Integral series. Each figure falls back to 0 when its
@@ -135,7 +135,7 @@ namespace DraraLix.Common.Helpers
                     else
                         Result.LongTermFlicker.AvailabilityStateU3 = Verdict.Satisfied;
 
-                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
                     if (selection.UseFullCharts)
                     {
@@ -165,7 +165,7 @@ namespace DraraLix.Common.Helpers
                     if (ctx != null)
                         ctx.Dispose();
                 }
-                OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
@@ -184,7 +184,7 @@ namespace DraraLix.Common.Helpers
         {
             try
             {
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
                 var ctx = Helper.GetDbContext();
                 try
                 {
@@ -216,7 +216,7 @@ namespace DraraLix.Common.Helpers
                             Result.DiagramSettings.UnbalanceYAxis, Result.DiagramSettings.UnbalanceXAxis,
                             Result.DiagramSettings.UnbalanceTitle, Result.DiagramSettings.UnbalanceDescription));
 
-                        OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                        OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
                         // As in the flicker section, minimum, average and maximum are taken from
                         // three different series, and an empty source gives 0.
                         Result.VoltageImbalance.MinValue =
@@ -250,7 +250,7 @@ namespace DraraLix.Common.Helpers
                     else
                         Result.VoltageImbalance.DataAvailabilityState = Verdict.Satisfied;
 
-                    OnProgressChanged(new ProgressChangedEventArgs(70, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
                     if (selection.UseShortPqSet)
                     {
@@ -270,7 +270,7 @@ namespace DraraLix.Common.Helpers
                     if (ctx != null)
                         ctx.Dispose();
                 }
-                OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
