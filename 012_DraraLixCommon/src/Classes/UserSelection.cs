@@ -66,6 +66,11 @@ namespace DraraLix.Common.Classes
         public bool OnlyHarmonics { get { return _onlyHarmonics; } set { _onlyHarmonics = value; } }
         public bool HarmonicVoltages { get { return _harmonicVoltages; } set { _harmonicVoltages = value; } }
         public bool InterharmonicVoltages { get { return _interharmonicVoltages; } set { _interharmonicVoltages = value; } }
+
+        /// <summary>
+        /// The cumulated power-frequency chart shows the seconds per frequency merged by frequency.
+        /// </summary>
+        public bool AggregatedByHour { get; set; }
         public bool EventsSummary { get { return _eventsSummary; } set { _eventsSummary = value; } }
         /// <summary>
         /// Backed by _eventsAll, so the property name and the field name differ. Rename both

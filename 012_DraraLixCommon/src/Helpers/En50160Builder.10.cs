@@ -31,65 +31,65 @@ namespace DraraLix.Common.Helpers
 
                 // The context stays open until the histogram section is built and is disposed
                 // before the final progress report.
-                using (var dbContext = DbContextFactory.GetLocalContext()) 
+                using (var dbContext = new DraraLixDbContext()) 
                 {
-                    if (selection.IsThdSelected)
+                    if (selection.Thd)
                     {
                         // Only PointNum 0 is queried. The remaining fields select voltage THD in
                         // percent, and the phase is changed for each query.
                         var info = new MeasurementInfo
                         {
-                            Source = SourceHelper.Get(_source),
-                            PointNum = 0,
-                            Phase = Phase.PhaseA,
-                            QuantityType = QuantityType.ThdU,
+                            SourceId = _source.Id,
+                            ChannelId = 0,
+                            Phase = Phase.AN,
+                            QuantityType = QuantityType.ValueLog,
                             QuantityMeasured = QuantityMeasured.Voltage,
                             QuantityUnit = QuantityUnit.Percent,
-                            QuantityCharacteristic = QuantityCharacteristic.Thd,
-                            SeriesValueType = SeriesValueType.Max
+                            QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                            ValueType = SeriesValueType.Maximum
                         };
 
-                        var thdU1 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        var thdU1 = GetMeasurementData(dbContext, info);
 
                         // The same info object is reused, so only Phase changes here.
                         // SeriesValueType stays Max until it is switched below.
-                        info.Phase = Phase.PhaseB;
-                        var thdU2 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        info.Phase = Phase.BN;
+                        var thdU2 = GetMeasurementData(dbContext, info);
 
-                        info.Phase = Phase.PhaseC;
-                        var thdU3 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        info.Phase = Phase.CN;
+                        var thdU3 = GetMeasurementData(dbContext, info);
 
                         // Now get Pst values.
 
-                        info.SeriesValueType = SeriesValueType.Pst;
+                        info.ValueType = SeriesValueType.P95;
                         // Phase must be reset to A because the last query left it at C.
-                        info.Phase = Phase.PhaseA;
-                        var pstU1 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
-                        info.Phase = Phase.PhaseB;
-                        var pstU2 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
-                        info.Phase = Phase.PhaseC;
-                        var pstU3 = MeasurementQueryHelper.GetTwoHourMeasurements(this, dbContext, info);
+                        info.Phase = Phase.AN;
+                        var pstU1 = GetMeasurementData(dbContext, info);
+                        info.Phase = Phase.BN;
+                        var pstU2 = GetMeasurementData(dbContext, info);
+                        info.Phase = Phase.CN;
+                        var pstU3 = GetMeasurementData(dbContext, info);
 
-                        Document.Sections.Add(En50160Helper.CreateTimeSeriesSection(this, @"EN 50160 Information",
-                            En50160Helper.Get3PhaseTimeSeries(this, thdVoltagePhase1, thdVoltagePhase2, thdVoltagePhase3, 10, DateInterval.Minute),
-                            Evaluation.Selection.GridOperator, Evaluation.Selection.CustomerName,
-                            Evaluation.Selection.Substation, Evaluation.Selection.Voltage));
+                        DataTables.Tables.Add(CreateDataTableOverTime(@"EN 50160 Information",
+                            CombineLists(thdVoltagePhase1, thdVoltagePhase2, thdVoltagePhase3, 10, DateInterval.Minute),
+                            Model.LimitValues.ThdVeryHigh, Model.LimitValues.ThdHigh,
+                            Model.LimitValues.ThdLow, Model.LimitValues.ThdVeryLow));
 
                         OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                         // When a series is empty the value falls back to 0, because Min, Average
                         // and Max throw on an empty sequence.
-                        Evaluation.Values.ThdU1Min = (thdU1.Count > 0) ? thdU1.Min(v => v.Value) : 0;
-                        Evaluation.Values.ThdU1Avg = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Average(v => v.Value) : 0;
-                        Evaluation.Values.ThdU1Max = (pstU1.Count > 0) ? pstU1.Max(v => v.Value) : 0;
+                        Model.Thd.ThdU1Min = (thdU1.Count > 0) ? thdU1.Min(v => v.Value) : 0;
+                        Model.Thd.ThdU1Avg = (thdVoltagePhase1.Count > 0) ? thdVoltagePhase1.Average(v => v.Value) : 0;
+                        Model.Thd.ThdU1Max = (pstU1.Count > 0) ? pstU1.Max(v => v.Value) : 0;
 
-                        Evaluation.Values.ThdU2Min = (thdU2.Count > 0) ? thdU2.Min(v => v.Value) : 0;
-                        Evaluation.Values.ThdU2Avg = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Average(v => v.Value) : 0;
-                        Evaluation.Values.ThdU2Max = (pstU2.Count > 0) ? pstU2.Max(v => v.Value) : 0;
+                        Model.Thd.ThdU2Min = (thdU2.Count > 0) ? thdU2.Min(v => v.Value) : 0;
+                        Model.Thd.ThdU2Avg = (thdVoltagePhase2.Count > 0) ? thdVoltagePhase2.Average(v => v.Value) : 0;
+                        Model.Thd.ThdU2Max = (pstU2.Count > 0) ? pstU2.Max(v => v.Value) : 0;
 
-                        Evaluation.Values.ThdU3Min = (thdU3.Count > 0) ? thdU3.Min(v => v.Value) : 0;
-                        Evaluation.Values.ThdU3Avg = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Average(v => v.Value) : 0;
-                        Evaluation.Values.ThdU3Max = (pstU3.Count > 0) ? pstU3.Max(v => v.Value) : 0;
+                        Model.Thd.ThdU3Min = (thdU3.Count > 0) ? thdU3.Min(v => v.Value) : 0;
+                        Model.Thd.ThdU3Avg = (thdVoltagePhase3.Count > 0) ? thdVoltagePhase3.Average(v => v.Value) : 0;
+                        Model.Thd.ThdU3Max = (pstU3.Count > 0) ? pstU3.Max(v => v.Value) : 0;
                     }
 
                     // This block and the accept or reject checks run even when THD is not
@@ -99,60 +99,60 @@ namespace DraraLix.Common.Helpers
                     // count / expected as a fraction. For example, with 1008 expected records and
                     // 50 values above 8, it is 50 / 10.08 / 100 ≈ 0.0496. Values equal to 8 do not
                     // count as exceeding.
-                    Evaluation.Values.DayLimitExceedL1 = countOverflowThdU1 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.Thd.DayLimitExceedL1 = countOverflowThdU1 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var countOverflowThdU2 = thdVoltagePhase2.Count(v => v.Value > 8);
-                    Evaluation.Values.DayLimitExceedL2 = countOverflowThdU2 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.Thd.DayLimitExceedL2 = countOverflowThdU2 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var countOverflowThdU3 = thdVoltagePhase3.Count(v => v.Value > 8);
-                    Evaluation.Values.DayLimitExceedL3 = countOverflowThdU3 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.Thd.DayLimitExceedL3 = countOverflowThdU3 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     // The same formula applied to all records gives data coverage as a fraction of
                     // the expected count. For example, 1008 of 1008 records gives 1.0.
-                    Evaluation.Values.Day95PerThdU1 = thdVoltagePhase1.Count() / (_expectedNumberOfRecordsPer10Minutes/100.0)/100.0;
-                    Evaluation.Values.Day95PerThdU2 = thdVoltagePhase2.Count() / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Evaluation.Values.Day95PerThdU3 = thdVoltagePhase3.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.Thd.Day95PerThdU1 = thdVoltagePhase1.Count() / (_expectedNumberOfRecordsPer10Minutes/100.0)/100.0;
+                    Model.Thd.Day95PerThdU2 = thdVoltagePhase2.Count() / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.Thd.Day95PerThdU3 = thdVoltagePhase3.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     // per EN50160
 
-                    if (Evaluation.Values.ThdU1Max + (1 - Evaluation.Values.DayLimitExceedL1) > 0.05)
+                    if (Model.Thd.ThdU1Max + (1 - Model.Thd.DayLimitExceedL1) > 0.05)
                     {
                         // A rejection clears IsAccepted, and nothing in this method sets it back
                         // to true. One failing phase therefore rejects the whole evaluation, and
                         // acceptance keeps whatever value was already there.
-                        Evaluation.Values.DayEvalL1 = EvalHelper.SevenDayRejectDescription;
-                        Evaluation.IsAccepted = false;
+                        Model.Thd.DayEvalL1 = Verdict.NotSatisfied;
+                        Model.Passed = false;
                     }
                     else
                     {
-                        Evaluation.Values.DayEvalL1 = EvalHelper.SevenDayAcceptDescription;
+                        Model.Thd.DayEvalL1 = Verdict.Satisfied;
                     }
 
-                    if (Evaluation.Values.ThdU2Max + (1 - Evaluation.Values.DayLimitExceedL2) > 0.05)
+                    if (Model.Thd.ThdU2Max + (1 - Model.Thd.DayLimitExceedL2) > 0.05)
                     {
-                        Evaluation.Values.DayEvalL2 = EvalHelper.SevenDayRejectDescription;
-                        Evaluation.IsAccepted = false;
+                        Model.Thd.DayEvalL2 = Verdict.NotSatisfied;
+                        Model.Passed = false;
                     }
                     else
                     {
-                        Evaluation.Values.DayEvalL2 = EvalHelper.SevenDayAcceptDescription;
+                        Model.Thd.DayEvalL2 = Verdict.Satisfied;
                     }
 
 
-                    if (Evaluation.Values.ThdU3Max + (1 - Evaluation.Values.DayLimitExceedL3) > 0.05)
+                    if (Model.Thd.ThdU3Max + (1 - Model.Thd.DayLimitExceedL3) > 0.05)
                     {
-                        Evaluation.Values.DayEvalL3 = EvalHelper.SevenDayRejectDescription;
-                        Evaluation.IsAccepted = false;
+                        Model.Thd.DayEvalL3 = Verdict.NotSatisfied;
+                        Model.Passed = false;
                     }
                     else
                     {
-                        Evaluation.Values.DayEvalL3 = EvalHelper.SevenDayAcceptDescription;
+                        Model.Thd.DayEvalL3 = Verdict.Satisfied;
                     }
 
 
                     OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
-                    if (selection.IsThdSelected)
+                    if (selection.Thd)
                     {
                         // Create histogram
 
@@ -161,16 +161,16 @@ namespace DraraLix.Common.Helpers
                         // is scaled to a percentage. For example, 25 of 1000 values rounding to
                         // 2.3 give the pair (2.3, 2.5). If the series is empty, factor is infinity
                         // but there are no groups, so the list is empty.
-                        var histU1 = thdVoltagePhase1.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
-                        var histU2 = thdVoltagePhase2.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
-                        var histU3 = thdVoltagePhase3.Select(v => Utils.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+                        var histU1 = thdVoltagePhase1.Select(v => Math.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+                        var histU2 = thdVoltagePhase2.Select(v => Math.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
+                        var histU3 = thdVoltagePhase3.Select(v => Math.Round(v.Value, 1)).GroupBy(d => d).Select(g => new KeyValuePair<double, double>(g.Key, g.Count() * factor)).ToList();
 
-                        var histList = En50160Helper.Get3PhaseHistogram(this, histU1, histU2, histU3);
+                        var histList = CombineLists(histU1, histU2, histU3);
 
-                        Document.Sections.Add(En50160Helper.CreateHistogramSection(this,
+                        DataTables.Tables.Add(CreateDataTableDistribution(
                             " THD - Index hodnotenia, min., max., 95%", histList,
-                            Evaluation.Selection.GridOperator, Evaluation.Selection.CustomerName,
-                            Evaluation.Selection.Substation, Evaluation.Selection.Voltage));
+                            Model.LimitValues.ThdVeryHigh, Model.LimitValues.ThdHigh,
+                            Model.LimitValues.ThdLow, Model.LimitValues.ThdVeryLow));
                     }
                 }
 
@@ -184,11 +184,11 @@ namespace DraraLix.Common.Helpers
                 // text.
                 if (eventAggregator != null)
                 {
-                    EventLogHelper.WriteException(eventAggregator, AggregateIdHelper.ApplicationEvent, ex);
+                    eventAggregator.PublishException(AppNames.CommonEn50160Builder, ex);
                 }
                 else
                 {
-                    _errorBuilder.AppendLine(string.Concat(AggregateIdHelper.ApplicationEvent, MessageCatalog.GetMessage(2065), ex.Message));
+                    _errorBuilder.AppendLine(string.Concat(AppNames.CommonEn50160Builder, MessageCatalog.GetMessage(2065), ex.Message));
                 }
             }
 

@@ -36,6 +36,34 @@ namespace DraraLix.Common.Helpers
         private const string ReportTableName = "En50160";
 
         /// <summary>
+        /// The power-frequency evaluation of CBM devices (section .7) and the bounds of its charts.
+        /// </summary>
+        private readonly CbmState AppState = new CbmState();
+
+        private sealed class CbmState
+        {
+            public readonly CbmChartSettings ChartSettings = new CbmChartSettings();
+            public readonly CbmPowerFrequency PowerFrequency = new CbmPowerFrequency();
+        }
+
+        private sealed class CbmChartSettings
+        {
+            public double FrequencyAxisMinimum, FrequencyAxisMaximum, DurationAxisMinimum, DurationAxisMaximum;
+            public double CumulatedFrequencyAxisMinimum, CumulatedFrequencyAxisMaximum, CumulatedDurationAxisMinimum, CumulatedDurationAxisMaximum;
+        }
+
+        /// <summary>
+        /// Seconds below and above the nominal frequency's bands, the measured range, the coverage
+        /// of the period and the two ratings.
+        /// </summary>
+        private sealed class CbmPowerFrequency
+        {
+            public string Evaluation, ExtendedEvaluation;
+            public double StartInterval, EndInterval, Coverage, ExtendedCoverage, Norm, ExtendedNorm;
+            public double AbsoluteDecrease, AbsoluteIncrease, RelativeDecrease, RelativeIncrease, ExtendedDecrease, ExtendedIncrease;
+        }
+
+        /// <summary>
         /// When the report was made, for which sources, and its title.
         /// </summary>
         private DateTime CreatedOn;

@@ -5,6 +5,8 @@ using App.Markers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer;
+using DraraLix.Common.Events;
+using System.ComponentModel;
 
 namespace DraraLix.Common.Helpers
 {
@@ -14,25 +16,25 @@ namespace DraraLix.Common.Helpers
         {
             try
             {
-                Mediation.Instance.ProgressBarValue = 0;
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
 
                 // With no data, both charts get empty series, both ratings are set to FAIL, and
                 // the call still returns true.
                 if (_powerFrequencyX == null || _powerFrequencyX.Count == 0)
                 {
-                    EventAggregator.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1267), new List<TimestampValuePair>(),
-                        AppState.Instance.ChartSettings.FrequencyAxisMinimum,
-                        AppState.Instance.ChartSettings.FrequencyAxisMaximum,
-                        AppState.Instance.ChartSettings.DurationAxisMinimum,
-                        AppState.Instance.ChartSettings.DurationAxisMaximum));
-                    EventAggregator.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1312), new List<KeyWithThreeValues>(),
-                        AppState.Instance.ChartSettings.CumulatedFrequencyAxisMinimum,
-                        AppState.Instance.ChartSettings.CumulatedFrequencyAxisMaximum,
-                        AppState.Instance.ChartSettings.CumulatedDurationAxisMinimum,
-                        AppState.Instance.ChartSettings.CumulatedDurationAxisMaximum));
+                    eventAggregator?.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1267), new List<TimestampValuePair>(),
+                        AppState.ChartSettings.FrequencyAxisMinimum,
+                        AppState.ChartSettings.FrequencyAxisMaximum,
+                        AppState.ChartSettings.DurationAxisMinimum,
+                        AppState.ChartSettings.DurationAxisMaximum));
+                    eventAggregator?.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1312), new List<KeyWithThreeValues>(),
+                        AppState.ChartSettings.CumulatedFrequencyAxisMinimum,
+                        AppState.ChartSettings.CumulatedFrequencyAxisMaximum,
+                        AppState.ChartSettings.CumulatedDurationAxisMinimum,
+                        AppState.ChartSettings.CumulatedDurationAxisMaximum));
 
-                    AppState.Instance.PowerFrequency.Evaluation = EvaluationEnum.FAIL.ToString();
-                    AppState.Instance.PowerFrequency.ExtendedEvaluation = EvaluationEnum.FAIL.ToString();
+                    AppState.PowerFrequency.Evaluation = Verdict.NotSatisfied.ToString();
+                    AppState.PowerFrequency.ExtendedEvaluation = Verdict.NotSatisfied.ToString();
 
                     return true;
                 }
@@ -41,16 +43,16 @@ namespace DraraLix.Common.Helpers
                 List<KeyWithThreeValues> bySeconds = _powerFrequencyX.Select((t, i) => new KeyWithThreeValues
                 {
                     Key = t.Value,
-                    Value = _powerFrequencyY[i].Value
+                    Value1 = _powerFrequencyY[i].Value
                 }).ToList();
-                Mediation.Instance.ProgressBarValue = 50;
+                OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                 var tmp = _powerFrequencyY.FirstOrDefault(f => f.Value > 0);
 
                 // The bin value is looked up by the position of the first positive count in
                 // _powerFrequencyY. If none is positive, the lookup throws and the catch returns
                 // false.
-                AppState.Instance.PowerFrequency.StartInterval = _powerFrequencyX[_powerFrequencyY.IndexOf(tmp)].Value;
+                AppState.PowerFrequency.StartInterval = _powerFrequencyX[_powerFrequencyY.IndexOf(tmp)].Value;
 
                 double seconds = 0;
 
@@ -60,76 +62,76 @@ namespace DraraLix.Common.Helpers
                 }
                 // Coverage is the sum of bin value times seconds, scaled by 100 per day. For
                 // example, 7 days with a weighted sum of 700 gives 7.0.
-                AppState.Instance.PowerFrequency.Coverage = seconds / (100 * _numberOfDays);
+                AppState.PowerFrequency.Coverage = seconds / (100 * _numberOfDays);
 
                 tmp = _powerFrequencyY.LastOrDefault(f => f.Value > 0);
 
                 // Uses the same lookup with the last positive count, giving the upper end of the
                 // measured range.
-                AppState.Instance.PowerFrequency.EndInterval = _powerFrequencyX[_powerFrequencyY.IndexOf(tmp)].Value;
+                AppState.PowerFrequency.EndInterval = _powerFrequencyX[_powerFrequencyY.IndexOf(tmp)].Value;
 
-                AppState.Instance.PowerFrequency.AbsoluteDecrease = bySeconds.Where(r => r.Key <= _nominalFrequency - 0.5)
-                    .Sum(r => r.Value);
+                AppState.PowerFrequency.AbsoluteDecrease = bySeconds.Where(r => r.Key <= _nominalFrequency - 0.5)
+                    .Sum(r => r.Value1);
 
-                AppState.Instance.PowerFrequency.AbsoluteIncrease = bySeconds.Where(r => r.Key >= _nominalFrequency + 0.5)
-                    .Sum(r => r.Value);
+                AppState.PowerFrequency.AbsoluteIncrease = bySeconds.Where(r => r.Key >= _nominalFrequency + 0.5)
+                    .Sum(r => r.Value1);
 
                 // Norm is total seconds over days over 100. For example, 70000 seconds over 7 days
                 // gives 100.
-                AppState.Instance.PowerFrequency.Norm =
-                    bySeconds.Sum(r => r.Value)/
+                AppState.PowerFrequency.Norm =
+                    bySeconds.Sum(r => r.Value1)/
                     _numberOfDays/
                     100; 
 
                 // Fails when the relative time plus the uncovered share, 1 minus Coverage, exceeds
                 // 0.5. This step and the extended check both clear IsSuccessful but never set it
                 // back to true.
-                if (AppState.Instance.PowerFrequency.RelativeDecrease +
-                    (1 - AppState.Instance.PowerFrequency.Coverage) > 0.5 ||
-                     AppState.Instance.PowerFrequency.RelativeIncrease +
-                     (1 - AppState.Instance.PowerFrequency.Coverage) > 0.5)
+                if (AppState.PowerFrequency.RelativeDecrease +
+                    (1 - AppState.PowerFrequency.Coverage) > 0.5 ||
+                     AppState.PowerFrequency.RelativeIncrease +
+                     (1 - AppState.PowerFrequency.Coverage) > 0.5)
                 {
-                    AppState.Instance.PowerFrequency.Evaluation = EvaluationEnum.FAIL.ToString();
-                    AppState.Instance.IsSuccessful = false;
+                    AppState.PowerFrequency.Evaluation = Verdict.NotSatisfied.ToString();
+                    En50160Data.Passed = false;
                 }
                 else
                 {
-                    AppState.Instance.PowerFrequency.Evaluation = EvaluationEnum.OK.ToString();
+                    AppState.PowerFrequency.Evaluation = Verdict.Satisfied.ToString();
                 }
 
                 // The extended figures reuse the ±0.5 Hz sums, Norm and Coverage computed above.
-                AppState.Instance.PowerFrequency.ExtendedDecrease = AppState.Instance.PowerFrequency.AbsoluteDecrease;
-                AppState.Instance.PowerFrequency.ExtendedIncrease = AppState.Instance.PowerFrequency.AbsoluteIncrease;
-                AppState.Instance.PowerFrequency.ExtendedNorm = AppState.Instance.PowerFrequency.Norm;
+                AppState.PowerFrequency.ExtendedDecrease = AppState.PowerFrequency.AbsoluteDecrease;
+                AppState.PowerFrequency.ExtendedIncrease = AppState.PowerFrequency.AbsoluteIncrease;
+                AppState.PowerFrequency.ExtendedNorm = AppState.PowerFrequency.Norm;
 
 
                 // The relative limits are asymmetric: at or below nominal minus 3 Hz, and at or
                 // above nominal plus 2 Hz.
-                AppState.Instance.PowerFrequency.RelativeDecrease =
-                    bySeconds.Where(r => r.Key <= _nominalFrequency - 3).Sum(r => r.Value);
+                AppState.PowerFrequency.RelativeDecrease =
+                    bySeconds.Where(r => r.Key <= _nominalFrequency - 3).Sum(r => r.Value1);
 
                 
 
-                AppState.Instance.PowerFrequency.RelativeIncrease =
-                    bySeconds.Where(r => r.Key >= _nominalFrequency + 2).Sum(r => r.Value);
+                AppState.PowerFrequency.RelativeIncrease =
+                    bySeconds.Where(r => r.Key >= _nominalFrequency + 2).Sum(r => r.Value1);
 
                 
 
-                AppState.Instance.PowerFrequency.ExtendedCoverage = AppState.Instance.PowerFrequency.Coverage;
+                AppState.PowerFrequency.ExtendedCoverage = AppState.PowerFrequency.Coverage;
             
                 // The extended rating has a zero threshold. Any time at or beyond ±0.5 Hz, or any
                 // coverage below 1, fails it.
-                if (AppState.Instance.PowerFrequency.ExtendedDecrease +
-                     (1 - AppState.Instance.PowerFrequency.ExtendedCoverage) > 0 ||
-                     AppState.Instance.PowerFrequency.ExtendedIncrease +
-                     (1 - AppState.Instance.PowerFrequency.ExtendedCoverage) > 0)
+                if (AppState.PowerFrequency.ExtendedDecrease +
+                     (1 - AppState.PowerFrequency.ExtendedCoverage) > 0 ||
+                     AppState.PowerFrequency.ExtendedIncrease +
+                     (1 - AppState.PowerFrequency.ExtendedCoverage) > 0)
                 {
-                    AppState.Instance.PowerFrequency.ExtendedEvaluation = EvaluationEnum.FAIL.ToString();
-                    AppState.Instance.IsSuccessful = false;
+                    AppState.PowerFrequency.ExtendedEvaluation = Verdict.NotSatisfied.ToString();
+                    En50160Data.Passed = false;
                 }
                 else
                 {
-                    AppState.Instance.PowerFrequency.ExtendedEvaluation = EvaluationEnum.OK.ToString();
+                    AppState.PowerFrequency.ExtendedEvaluation = Verdict.Satisfied.ToString();
                 }
 
                 if (selection.AggregatedByHour)
@@ -145,7 +147,7 @@ namespace DraraLix.Common.Helpers
                         if (fav != null)
                         {
                             //found this item, update its value
-                            fav.Value = (fav.Value + record.Value)/2; //average
+                            fav.Value1 = (fav.Value1 + record.Value1)/2; //average
                         }
                         else
                         {
@@ -157,19 +159,19 @@ namespace DraraLix.Common.Helpers
 
                     // The hourly view publishes an empty time series, so only the cumulated chart
                     // shows data.
-                    EventAggregator.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1267), new List<TimestampValuePair>(),
-                        AppState.Instance.ChartSettings.FrequencyAxisMinimum,
-                        AppState.Instance.ChartSettings.FrequencyAxisMaximum,
-                        AppState.Instance.ChartSettings.DurationAxisMinimum,
-                        AppState.Instance.ChartSettings.DurationAxisMaximum));
-                    EventAggregator.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1312), pfCummulated,
-                        AppState.Instance.ChartSettings.CumulatedFrequencyAxisMinimum,
-                        AppState.Instance.ChartSettings.CumulatedFrequencyAxisMaximum,
-                        AppState.Instance.ChartSettings.CumulatedDurationAxisMinimum,
-                        AppState.Instance.ChartSettings.CumulatedDurationAxisMaximum));
+                    eventAggregator?.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1267), new List<TimestampValuePair>(),
+                        AppState.ChartSettings.FrequencyAxisMinimum,
+                        AppState.ChartSettings.FrequencyAxisMaximum,
+                        AppState.ChartSettings.DurationAxisMinimum,
+                        AppState.ChartSettings.DurationAxisMaximum));
+                    eventAggregator?.GetEvent<ChartDataEvent>().Publish(new ChartData(this, MessageCatalog.GetMessage(1312), pfCummulated,
+                        AppState.ChartSettings.CumulatedFrequencyAxisMinimum,
+                        AppState.ChartSettings.CumulatedFrequencyAxisMaximum,
+                        AppState.ChartSettings.CumulatedDurationAxisMinimum,
+                        AppState.ChartSettings.CumulatedDurationAxisMaximum));
                 }
 
-                Mediation.Instance.ProgressBarValue = 100;
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
@@ -178,7 +180,7 @@ namespace DraraLix.Common.Helpers
                 // the error text.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.Publish(new ExceptionEvent(new Exception(string.Format("Cbm tuple calculation failed."), ex)));
+                    eventAggregator.PublishException("Cbm tuple calculation failed.", ex);
                 }
                 else
                 {
