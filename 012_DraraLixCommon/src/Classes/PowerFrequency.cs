@@ -122,5 +122,12 @@ namespace DraraLix.Common.Classes
             get { return _result2; }
             set { _result2 = value; }
         }
+
+        /// <summary>
+        /// The first band's result and shares as the export shows them.
+        /// </summary>
+        public string ResultExport1 { get; set; }
+        public double ViolationsLowExport1 { get; set; }
+        public double ViolationsHighExport1 { get; set; }
     }
 }

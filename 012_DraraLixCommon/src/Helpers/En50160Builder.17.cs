@@ -78,6 +78,33 @@ namespace DraraLix.Common.Helpers
         private static Func<KeyWithThreeValues, double> KeyMaxSelector;
 
         /// <summary>
+        /// The records of the period, the first of each slot of the given length from the start.
+        /// </summary>
+        private List<TimestampValuePair> FindPresentTimestamps(List<TimestampValuePair> data, TimeSpan slot)
+        {
+            return data.Where(p => p.Timestamp >= _startDate && p.Timestamp <= _endDate)
+                .GroupBy(p => (p.Timestamp - _startDate).Ticks / slot.Ticks).Select(g => g.First()).ToList();
+        }
+
+        // The records of 2-hour, 10-second and 10-minute series, against which the expected counts
+        // of these intervals are compared.
+        private List<TimestampValuePair> FindMissingTimestampsLong(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromHours(2)); }
+        private List<TimestampValuePair> FindMissingTimestampsShort(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromSeconds(10)); }
+        private List<TimestampValuePair> FindMissingTimestampsMedium(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromMinutes(10)); }
+
+        /// <summary>
+        /// Names and texts of the power-frequency section's tables and results.
+        /// </summary>
+        private static class Resm
+        {
+            internal const string FreqStart = "Power frequency";
+            internal const string FreqDistr = "Power frequency distribution";
+            internal const string Ok = "OK";
+            internal const string OtherValues = "Other values";
+            internal const string CalcModule = "En50160Builder";
+        }
+
+        /// <summary>
         /// Column names of the report's tables.
         /// </summary>
         private static class Localize

@@ -1,4 +1,5 @@
 using System;
+using App.Markers;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -47,7 +48,7 @@ namespace DraraLix.Common.Helpers
             }
             catch (Exception ex)
             {
-                VistaApplicationContext.Log.Error(ex, graphStart, correctData, missingData, limitViolation, width);
+                ExceptionLogger.Error(ex, graphStart, correctData, missingData, limitViolation, width);
                 throw;
             }
         }
@@ -63,37 +64,37 @@ namespace DraraLix.Common.Helpers
             MeasurementInfo infoZalvevex = null;
             try
             {
-                if (_isZenremexPqDevice)
+                if (_isCbmPqDevice)
                 {
-                    infoZenremex = MeasurementInfo.Factory();
-                    infoZenremex.NetworkId = _source.NetworkId;
-                    infoZenremex.PortNumber = 0;
-                    infoZenremex.Phase = Phase.L1;
-                    infoZenremex.QuantityType = QuantityType.FundamentalFrequency;
-                    infoZenremex.QuantityMeasured = QuantityMeasured.C;
+                    infoZenremex = new MeasurementInfo();
+                    infoZenremex.SourceId = _source.Id;
+                    infoZenremex.ChannelId = 0;
+                    infoZenremex.Phase = Phase.AN;
+                    infoZenremex.QuantityType = QuantityType.ValueLog;
+                    infoZenremex.QuantityMeasured = QuantityMeasured.Voltage;
                     infoZenremex.QuantityUnit = QuantityUnit.Hertz;
-                    infoZenremex.QuantityCharacteristic = QuantityCharacteristic.JwgFrequency;
-                    infoZenremex.SeriesValueType = SeriesValueType.Frequency;
+                    infoZenremex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoZenremex.ValueType = SeriesValueType.Frequency;
                     info = infoZenremex;
                 }
                 else
                 {
-                    infoZalvevex = MeasurementInfo.Factory();
-                    infoZalvevex.NetworkId = _source.NetworkId;
-                    infoZalvevex.PortNumber = 0;
+                    infoZalvevex = new MeasurementInfo();
+                    infoZalvevex.SourceId = _source.Id;
+                    infoZalvevex.ChannelId = 0;
                     infoZalvevex.Phase = Phase.Total;
-                    infoZalvevex.QuantityType = QuantityType.DeltaDeviation;
-                    infoZalvevex.QuantityMeasured = QuantityMeasured.C;
+                    infoZalvevex.QuantityType = QuantityType.ValueLog;
+                    infoZalvevex.QuantityMeasured = QuantityMeasured.Voltage;
                     infoZalvevex.QuantityUnit = QuantityUnit.Percent;
-                    infoZalvevex.QuantityCharacteristic = QuantityCharacteristic.AvgVoltage;
-                    infoZalvevex.SeriesValueType = SeriesValueType.Avg;
+                    infoZalvevex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoZalvevex.ValueType = SeriesValueType.Average;
                     info = infoZalvevex;
                 }
                 return info;
             }
             catch (Exception ex)
             {
-                VistaApplicationContext.Log.Error(ex, this, info, infoZenremex, infoZalvevex);
+                ExceptionLogger.Error(ex, this, info, infoZenremex, infoZalvevex);
                 throw;
             }
         }
@@ -138,7 +139,7 @@ namespace DraraLix.Common.Helpers
                     // zero this divides by zero and yields infinity rather than throwing, since it
                     // is float arithmetic.
                     missingData = 100 - (missing.Count() / (actualNumber / 100f));
-                    if (missingData > 0) Value1.SetCellAppearanceFromEn50160Status(En50160Status.MissingData);
+                    if (missingData > 0) Model.RaiseCheckComplianceEvent(En50160Status.MissingData);
                     // Values lying exactly on a limit count as violations, because the test uses
                     // <= and >=.
                     count = missing.Count(k => k.Value <= lowLimit || k.Value >= highLimit);
@@ -152,12 +153,12 @@ namespace DraraLix.Common.Helpers
                     correctData = fallback1;
                     missingData = fallback2;
                     limitViolation = fallback3;
-                    Value1.SetCellAppearanceFromEn50160Status(En50160Status.MissingData);
+                    Model.RaiseCheckComplianceEvent(En50160Status.MissingData);
                 }
             }
             catch (Exception ex)
             {
-                VistaApplicationContext.Log.Error(ex, this, data, lowLimit, highLimit, fallback1, fallback2, fallback3, correctData, missingData, limitViolation, interval, timeElement, actualNumber, missing, count);
+                ExceptionLogger.Error(ex, this, data, lowLimit, highLimit, fallback1, fallback2, fallback3, correctData, missingData, limitViolation, interval, timeElement, actualNumber, missing, count);
                 throw;
             }
         }
@@ -183,7 +184,7 @@ namespace DraraLix.Common.Helpers
                     {
                         // num of broken records
                         missingData = 100f - (float)dataY.Sum(d => d.Value) / _numberOfDays;
-                        if (missingData > 0) Value1.SetCellAppearanceFromEn50160Status(En50160Status.MissingData);
+                        if (missingData > 0) Model.RaiseCheckComplianceEvent(En50160Status.MissingData);
                         count1 = 0;
                         for (index = 0; index < dataX.Count(); index++)
                         {
@@ -201,7 +202,7 @@ namespace DraraLix.Common.Helpers
                         correctData = fallback1;
                         missingData = fallback2;
                         limitViolation = fallback3;
-                        Value1.SetCellAppearanceFromEn50160Status(En50160Status.MissingData);
+                        Model.RaiseCheckComplianceEvent(En50160Status.MissingData);
                     }
                 }
                 else
@@ -209,12 +210,12 @@ namespace DraraLix.Common.Helpers
                     correctData = fallback1;
                     missingData = fallback2;
                     limitViolation = fallback3;
-                    Value1.SetCellAppearanceFromEn50160Status(En50160Status.MissingData);
+                    Model.RaiseCheckComplianceEvent(En50160Status.MissingData);
                 }
             }
             catch (Exception ex)
             {
-                VistaApplicationContext.Log.Error(ex, this, dataX, dataY, lowLimit, highLimit, fallback1, fallback2, fallback3, correctData, missingData, limitViolation, count1, index);
+                ExceptionLogger.Error(ex, this, dataX, dataY, lowLimit, highLimit, fallback1, fallback2, fallback3, correctData, missingData, limitViolation, count1, index);
                 throw;
             }
         }
@@ -242,44 +243,44 @@ namespace DraraLix.Common.Helpers
             {
                 try
                 {
-                    ChangeProgress(new ProgressChangedEventArgs(0, null));
-                    db = DraraLixDbContext.Factory();
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
+                    db = new DraraLixDbContext();
                     try
                     {
-                        if (selection.CheckFrequency)
+                        if (selection.PowerFrequency)
                         {
-                            infoZalvevexFreq = MeasurementInfo.Factory();
-                            infoZalvevexFreq.NetworkId = _source.NetworkId;
-                            infoZalvevexFreq.PortNumber = 0;
+                            infoZalvevexFreq = new MeasurementInfo();
+                            infoZalvevexFreq.SourceId = _source.Id;
+                            infoZalvevexFreq.ChannelId = 0;
                             infoZalvevexFreq.Phase = Phase.Total;
-                            infoZalvevexFreq.QuantityType = QuantityType.DeltaDeviation;
-                            infoZalvevexFreq.QuantityMeasured = QuantityMeasured.C;
+                            infoZalvevexFreq.QuantityType = QuantityType.ValueLog;
+                            infoZalvevexFreq.QuantityMeasured = QuantityMeasured.Voltage;
                             infoZalvevexFreq.QuantityUnit = QuantityUnit.Percent;
-                            infoZalvevexFreq.QuantityCharacteristic = QuantityCharacteristic.AvgVoltage;
-                            infoZalvevexFreq.SeriesValueType = SeriesValueType.Min;
+                            infoZalvevexFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                            infoZalvevexFreq.ValueType = SeriesValueType.Minimum;
                             info = infoZalvevexFreq;
-                            data = GetTimeStampValues(db, info);
+                            data = GetMeasurementData(db, info);
                             // When no total-phase series exists, the same query is repeated with
                             // Phase.NA.
                             if (data.Count() == 0)
                             {
-                                info.Phase = Phase.NA;
-                                data = GetTimeStampValues(db, info);
+                                info.Phase = Phase.None;
+                                data = GetMeasurementData(db, info);
                             }
 
                             // The same key object is reused, so only the value type changes for
                             // the maximum series.
-                            info.SeriesValueType = SeriesValueType.Max;
-                            maxData = GetTimeStampValues(db, info);
+                            info.ValueType = SeriesValueType.Maximum;
+                            maxData = GetMeasurementData(db, info);
                             // Merges the min, average and max series onto 10-minute steps to make
                             // the three-column export table.
-                            values = PerfomMerging(data, _powerFrequency, maxData, 10, DateInterval.Minute);
-                            ExcelReport.DataLists.Add(CreateExcelDataListByThreeVars(Resm.FreqStart, values, Value1.ExportSettings.Language, Value1.ExportSettings.DecimalPlaces, Value1.ExportSettings.DateFormat, Value1.ExportSettings.NumberFormat));
+                            values = CombineLists(data, _powerFrequency, maxData, 10, DateInterval.Minute);
+                            DataTables.Tables.Add(CreateDataTableOverTime(Resm.FreqStart, values, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
 
-                            ChangeProgress(new ProgressChangedEventArgs(50, null));
-                            Value1.Frequency.Freq_XMin10 = data.Count() > 0 ? data.Min(v => v.Value) : 0;
-                            Value1.Frequency.Freq_XAvg10 = _powerFrequency.Count() > 0 ? _powerFrequency.Average(v => v.Value) : 0;
-                            Value1.Frequency.Freq_XMax10 = maxData.Count() > 0 ? maxData.Max(v => v.Value) : 0;
+                            OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
+                            Model.PowerFrequency.MeasuredMin1 = data.Count() > 0 ? data.Min(v => v.Value) : 0;
+                            Model.PowerFrequency.MeasuredMean1 = _powerFrequency.Count() > 0 ? _powerFrequency.Average(v => v.Value) : 0;
+                            Model.PowerFrequency.MeasuredMax1 = maxData.Count() > 0 ? maxData.Max(v => v.Value) : 0;
                         }
 
                         // Counts readings more than 0.5 Hz from nominal, one count for each side.
@@ -289,57 +290,57 @@ namespace DraraLix.Common.Helpers
                         // Gives a fraction from 0 upward, not a percent: dividing by expected /
                         // 100 makes a percent and the extra / 100 makes a fraction. Example: 50
                         // readings out of 5000 expected gives 0.01.
-                        Value1.Frequency.Freq_X_Fequency_Small = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Value1.Frequency.Freq_X_Fequency_Big = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsLow1 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh1 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
                         // Capped at 1 so that surplus records cannot make the missing share
                         // negative.
-                        Value1.Frequency.Freq_X_Record_Count_incomplete = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
+                        Model.PowerFrequency.DataQuality1 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
                                                                              ? 1
                                                                              : ((_powerFrequency.Count() /
                                                                                  (_expectedNumberOfRecordsPer10Seconds /
                                                                                   100d)) / 100d);
                         // Missing records are added to each side's out-of-band share, so data gaps
                         // count against compliance. The status fails when either side exceeds 0.5.
-                        if ((Value1.Frequency.Freq_X_Fequency_Big + (1.0d - Value1.Frequency.Freq_X_Record_Count_incomplete)) > 0.5 ||
-                            (Value1.Frequency.Freq_X_Fequency_Small + (1.0d - Value1.Frequency.Freq_X_Record_Count_incomplete)) > 0.5)
+                        if ((Model.PowerFrequency.ViolationsHigh1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5 ||
+                            (Model.PowerFrequency.ViolationsLow1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5)
                         {
-                            Value1.Frequency.Freq_X_Status = Resm.OtherValues;
+                            Model.PowerFrequency.Result1 = Resm.OtherValues;
                             // A failure here clears the overall compliance flag; an Ok result
                             // never sets it back.
-                            Value1.IsEn50160 = false;
+                            Model.Passed = false;
                         }
                         else
                         {
-                            Value1.Frequency.Freq_X_Status = Resm.Ok;
+                            Model.PowerFrequency.Result1 = Resm.Ok;
                         }
-                        Value1.Frequency.Freq_X_Status_Excel = Value1.Frequency.Freq_X_Status;
-                        Value1.Frequency.Freq_X_Fequency_Small_Excel = Value1.Frequency.Freq_X_Fequency_Small;
-                        Value1.Frequency.Freq_X_Fequency_Big_Excel = Value1.Frequency.Freq_X_Fequency_Big;
+                        Model.PowerFrequency.ResultExport1 = Model.PowerFrequency.Result1;
+                        Model.PowerFrequency.ViolationsLowExport1 = Model.PowerFrequency.ViolationsLow1;
+                        Model.PowerFrequency.ViolationsHighExport1 = Model.PowerFrequency.ViolationsHigh1;
 
                         // The wider band is asymmetric, running from nominal - 3 Hz up to nominal
                         // + 2 Hz.
                         smallStucky = _powerFrequency.Count(v => v.Value < (_nominalFrequency - 3.0d));
                         bigStucky = _powerFrequency.Count(v => v.Value > (_nominalFrequency + 2.0d));
 
-                        Value1.Frequency.Freq_XY_Fequency_Small = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Value1.Frequency.Freq_XY_Fequency_Big = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Value1.Frequency.Freq_XY_Record_Count = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
+                        Model.PowerFrequency.ViolationsLow2 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh2 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.DataQuality2 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
                                                                    ? 1
                                                                    : ((_powerFrequency.Count() /
                                                                        (_expectedNumberOfRecordsPer10Seconds / 100d)) /
                                                                       100d);
                         // This check compares fractions against 47 and 52.
-                        if ((Value1.Frequency.Freq_XY_Fequency_Small + (1.0d - Value1.Frequency.Freq_XY_Record_Count)) < 47 || (Value1.Frequency.Freq_XY_Fequency_Big + (1.0d - Value1.Frequency.Freq_XY_Record_Count)) > 52)
+                        if ((Model.PowerFrequency.ViolationsLow2 + (1.0d - Model.PowerFrequency.DataQuality2)) < 47 || (Model.PowerFrequency.ViolationsHigh2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 52)
                         {
-                            Value1.Frequency.Freq_XY_Status = Resm.OtherValues;
-                            Value1.IsEn50160 = false;
+                            Model.PowerFrequency.Result2 = Resm.OtherValues;
+                            Model.Passed = false;
                         }
                         else
                         {
-                            Value1.Frequency.Freq_XY_Status = Resm.Ok;
+                            Model.PowerFrequency.Result2 = Resm.Ok;
                         }
 
-                        if(selection.CheckFrequency)
+                        if(selection.PowerFrequency)
                         {
                             // Gives the percent weight of a single reading. If _powerFrequency is
                             // empty this is infinity, but the grouping then has no rows.
@@ -352,11 +353,11 @@ namespace DraraLix.Common.Helpers
                                            r =>
                                            new KeyWithThreeValues
                                                {
-                                                   Key1 = r.Key,
-                                                   Key2 = factor*r.Count(),
-                                                   Key3 = factor * r.Count()
+                                                   Key = r.Key,
+                                                   Value1 = factor*r.Count(),
+                                                   Value2 = factor * r.Count()
                                                }).ToList();
-                            ExcelReport.DataLists.Add(CreateExcelDataListByThreeVars(Resm.FreqDistr, chartTable, Value1.ExportSettings.Language, Value1.ExportSettings.DecimalPlaces, Value1.ExportSettings.DateFormat, Value1.ExportSettings.NumberFormat));
+                            DataTables.Tables.Add(CreateDataTableDistribution(Resm.FreqDistr, chartTable, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
                         }
                     }
                     finally
@@ -366,7 +367,7 @@ namespace DraraLix.Common.Helpers
                         db?.Dispose();
                     }
 
-                    ChangeProgress(new ProgressChangedEventArgs(100, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                     return true;
                 }
                 catch (Exception exc)
@@ -376,18 +377,18 @@ namespace DraraLix.Common.Helpers
                     // collected as text for later reporting.
                     if (eventAggregator != null)
                     {
-                        eventAggregator.PublishError(Resm.CalcModule, ex);
+                        eventAggregator.PublishException(Resm.CalcModule, ex);
                     }
                     else
                     {
-                        _errorBuilder.Append($"{Resm.CalcModule}: {ex.GetFullMessage()}");
+                        _errorBuilder.Append($"{Resm.CalcModule}: {ex}");
                     }
                 }
                 return false;
             }
             catch (Exception exception)
             {
-                VistaApplicationContext.Log.Error(exception, this, selection, db, info, data, maxData, values, infoZalvevexFreq, smallStucky, bigStucky, stucked, chartTable, ex);
+                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoZalvevexFreq, smallStucky, bigStucky, stucked, chartTable, ex);
                 throw;
             }
         }
