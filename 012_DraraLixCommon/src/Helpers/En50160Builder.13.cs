@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
+using System.Globalization;
+using App.Markers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.DataClasses;
@@ -28,62 +30,62 @@ namespace DraraLix.Common.Helpers
                     // Both branches add the MRS, median and trend tables, so later steps can
                     // expect all three even with no observations. The else branch returns early
                     // and skips progress reports 40 to 100.
-                    if (Settings.Instance.UseBestPhaseForSummaryTables && observations.Count() > 0)
+                    if (Model.UserSelection.EventsSummary && observations.Count() > 0)
                     {
                         var context = new FactorContext();
-                        var mrsTable = ConstructMrsTable(DtoClasses.MrsTableName, observations);
-                        ReportDataSet.Tables.Add(mrsTable);
+                        var mrsTable = CreateDataTableObservations(DtoClasses.MrsTableName, observations);
+                        DataTables.Tables.Add(mrsTable);
                         // Scales values to percent of nominal voltage; with a nominal of 230 the
                         // factor is about 0.4348, so 230 maps to 100.
                         context.factor = 100.0 / _nominalVoltage;
                         var list = new List<KeyWithThreeValues>(
                             from o in observations
-                            where o.DisturbanceType == DisturbanceCategory.RapidVoltageChange ||
-                                  o.DisturbanceType == DisturbanceCategory.VoltageSwell ||
-                                  o.DisturbanceType == DisturbanceCategory.VoltageDip ||
-                                  o.DisturbanceType == DisturbanceCategory.TransientSwell ||
-                                  o.DisturbanceType == DisturbanceCategory.TransientImpulse ||
-                                  o.DisturbanceType == DisturbanceCategory.TransientOscillatory
+                            where o.DisturbanceCategory == DisturbanceCategory.VoltageFluctuation ||
+                                  o.DisturbanceCategory == DisturbanceCategory.ShortDurationTemporarySwell ||
+                                  o.DisturbanceCategory == DisturbanceCategory.ShortDurationTemporarySag ||
+                                  o.DisturbanceCategory == DisturbanceCategory.Transient ||
+                                  o.DisturbanceCategory == DisturbanceCategory.TransientImpulsive ||
+                                  o.DisturbanceCategory == DisturbanceCategory.TransientOscillatory
                             select context.MapObservation(o));
-                        ReportDataSet.Tables.Add(GetMedianAndMili(DtoClasses.MedianTableName, list, 0d, 1000d));
+                        DataTables.Tables.Add(CreateDataTableItic(DtoClasses.MedianTableName, list, 0d, 1000d));
                     }
                     else
                     {
                         // Empty MRS, median and trend tables keep the schema in place when the
                         // best-phase option is off or nothing has a positive count.
-                        var mrs = ConstructMrsTable(DtoClasses.MrsTableName, new List<Observation>());
-                        ReportDataSet.Tables.Add(mrs);
-                        ReportDataSet.Tables.Add(GetMedianAndMili(DtoClasses.MedianTableName,
-                            new List<KeyWithThreeValues>(), 0d, 1000d, 0d, 0d));
+                        var mrs = CreateDataTableObservations(DtoClasses.MrsTableName, new List<Observation>());
+                        DataTables.Tables.Add(mrs);
+                        DataTables.Tables.Add(CreateDataTableItic(DtoClasses.MedianTableName,
+                            new List<KeyWithThreeValues>(), 0d, 1000d));
                         var emptyTrendTable = ConstructTrendTable(DtoClasses.TrendTableName);
-                        ReportDataSet.Tables.Add(emptyTrendTable);
+                        DataTables.Tables.Add(emptyTrendTable);
                         return true;
                     }
 
                     var trendTable = ConstructTrendTable(DtoClasses.TrendTableName);
-                    ReportDataSet.Tables.Add(trendTable);
+                    DataTables.Tables.Add(trendTable);
 
                     OnTaskProgressChanged(new ProgressChangedEventArgs(40, null));
 
-                    if (Settings.Instance.HarmonicsInterharmonicsShow)
+                    if (Model.UserSelection.EventsDetails)
                     {
                         for (var i = 0; i < observations.Count(); i++)
                         {
                             var infos = db.Database.SqlQuery<DataInfo>(GetDataInfosSqlStatement,
-                                observations[i].ChannelGroupId, observations[i].QuantityMeasured,
-                                observations[i].QuantityCharacteristic, observations[i].QuantityType).ToList();
+                                observations[i].Id, (int)QuantityMeasured.Voltage,
+                                (int)QuantityCharacteristic.RMS, (int)QuantityType.ValueLog).ToList();
                             foreach (var channel in infos.Where(IsMeasuredPhaseQuantity).OrderBy(s => s.Phase))
                             {
                                 var serieses =
                                     db.Database.SqlQuery<SeriesInstance>(GetDataInfoSeriesSqlStatement, channel.QuantityType,
-                                        channel.FilterVersion, channel.QuantityCharacteristic, channel.FilterType,
-                                        (int) channel.Phase, (int) channel.Direction, (int) channel.QuantityMeasured,
-                                        (int) channel.DataModel, (int) channel.Cluster).ToList();
+                                        channel.ObservationId, channel.QuantityCharacteristic, (int)channel.ValueType,
+                                        (int) channel.Phase, (int) channel.QuantityUnit, (int) channel.QuantityMeasured,
+                                        channel.DataSourceId, channel.ContainerId).ToList();
                                 var marValues = serieses.SelectMany(s => s.SeriesValues).Select(p =>
                                 {
                                     var r = new GraphValue();
-                                    r.SetNewXvalue(p.Timestamp);
-                                    r.SetNewYvalue(p.Value.Split(_convSep1, _convSep2).ToDouble());
+                                    r.Timestamp = p.Timestamp;
+                                    r.Value = double.Parse(p.Value.Replace(_convSep1, _convSep2), CultureInfo.InvariantCulture);
                                     return r;
                                 }).ToList();
                                 if (marValues.Count() > 0)
@@ -95,7 +97,7 @@ namespace DraraLix.Common.Helpers
                                     DateTime? lastTimestamp = null;
                                     // Sorting by time keeps durations non-negative, whatever order
                                     // the series come back in.
-                                    foreach (var val in marValues.OrderBy(v => v.Time))
+                                    foreach (var val in marValues.OrderBy(v => v.Timestamp))
                                     {
                                         var rowVoltageTrend = trendTable.NewRow();
                                         // The counter is the observation's index, which ties trend
@@ -106,14 +108,14 @@ namespace DraraLix.Common.Helpers
                                         if (!lastTimestamp.HasValue)
                                         {
                                             rowVoltageTrend[DtoClasses.TrendDurationFromPreviousFieldName] = 0.0;
-                                            lastTimestamp = val.Time;
+                                            lastTimestamp = val.Timestamp;
                                         }
                                         else
                                         {
                                             rowVoltageTrend[DtoClasses.TrendDurationFromPreviousFieldName] =
-                                                (val.Time - lastTimestamp.Value).TotalSeconds;
+                                                (val.Timestamp - lastTimestamp.Value).TotalSeconds;
                                         }
-                                        rowVoltageTrend[DtoClasses.TrendValueFieldName] = val.Y;
+                                        rowVoltageTrend[DtoClasses.TrendValueFieldName] = val.Value;
                                         trendTable.Rows.Add(rowVoltageTrend);
                                     }
                                 }
@@ -124,9 +126,9 @@ namespace DraraLix.Common.Helpers
                             // Runs the same DataInfo query a second time for the voltage pass, so
                             // a change to the filter above does not affect this list.
                             var infoss =
-                                db.Database.SqlQuery<DataInfo>(GetDataInfosSqlStatement, observations[i].ChannelGroupId,
-                                    observations[i].QuantityMeasured, observations[i].QuantityCharacteristic,
-                                    observations[i].QuantityType).ToList();
+                                db.Database.SqlQuery<DataInfo>(GetDataInfosSqlStatement, observations[i].Id,
+                                    (int)QuantityMeasured.Voltage, (int)QuantityCharacteristic.RMS,
+                                    (int)QuantityType.ValueLog).ToList();
                             // The single | evaluates all three comparisons, with the same result
                             // as ||. Only the phase-to-earth voltage channels L1E, L2E and L3E are
                             // kept, ordered by phase.
@@ -134,27 +136,27 @@ namespace DraraLix.Common.Helpers
                                 infoss.Where(
                                     s =>
                                         s.QuantityMeasured == QuantityMeasured.Voltage &&
-                                        (s.Phase == Phase.L1E | s.Phase == Phase.L2E | s.Phase == Phase.L3E))
+                                        (s.Phase == Phase.AN | s.Phase == Phase.BN | s.Phase == Phase.CN))
                                     .OrderBy(s => s.Phase);
 
                             foreach (var voltage in dinfos)
                             {
                                 var serieses =
                                     db.Database.SqlQuery<SeriesInstance>(GetDataInfoSeriesSqlStatement, voltage.QuantityType,
-                                        voltage.FilterVersion, voltage.QuantityCharacteristic, voltage.FilterType,
-                                        (int) voltage.Phase, (int) voltage.Direction, (int) voltage.QuantityMeasured,
-                                        (int) voltage.DataModel, (int) voltage.Cluster).ToList();
+                                        voltage.ObservationId, voltage.QuantityCharacteristic, (int)voltage.ValueType,
+                                        (int) voltage.Phase, (int) voltage.QuantityUnit, (int) voltage.QuantityMeasured,
+                                        voltage.DataSourceId, voltage.ContainerId).ToList();
                                 var allValues = serieses.SelectMany(s => s.SeriesValues).Select(p =>
                                 {
                                     var r = new GraphValue();
-                                    r.SetNewXvalue(p.Timestamp);
-                                    r.SetNewYvalue(p.Value.Split(_convSep1, _convSep2).ToDouble());
+                                    r.Timestamp = p.Timestamp;
+                                    r.Value = double.Parse(p.Value.Replace(_convSep1, _convSep2), CultureInfo.InvariantCulture);
                                     return r;
                                 }).ToList();
                                 if (allValues.Count() > 0)
                                 {
                                     DateTime? lastTimestamp = null;
-                                    foreach (var val in allValues.OrderBy(v => v.Time))
+                                    foreach (var val in allValues.OrderBy(v => v.Timestamp))
                                     {
                                         var rowViVLTrend = trendTable.NewRow();
                                         rowViVLTrend[DtoClasses.TrendCounterFieldName] = i;
@@ -163,14 +165,14 @@ namespace DraraLix.Common.Helpers
                                         if (!lastTimestamp.HasValue)
                                         {
                                             rowViVLTrend[DtoClasses.TrendDurationFromPreviousFieldName] = 0.0;
-                                            lastTimestamp = val.Time;
+                                            lastTimestamp = val.Timestamp;
                                         }
                                         else
                                         {
                                             rowViVLTrend[DtoClasses.TrendDurationFromPreviousFieldName] =
-                                                (val.Time - lastTimestamp.Value).TotalSeconds;
+                                                (val.Timestamp - lastTimestamp.Value).TotalSeconds;
                                         }
-                                        rowViVLTrend[DtoClasses.TrendValueFieldName] = val.Y;
+                                        rowViVLTrend[DtoClasses.TrendValueFieldName] = val.Value;
                                         trendTable.Rows.Add(rowViVLTrend);
                                     }
                                 }
@@ -187,12 +189,12 @@ namespace DraraLix.Common.Helpers
                 // text under the Pdf error group.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishError(Texts.BuildEventSummaryTablesFailed, ex);
+                    eventAggregator.PublishException(Texts.BuildEventSummaryTablesFailed, ex);
                 }
                 else
                 {
                     _errorBuilder.AppendLine(string.Format(Texts.BuildEventSummaryTablesFailed, ErrorGroups.Pdf,
-                        ex.ToInfoString()));
+                        ex));
                 }
             }
             return false;
@@ -204,7 +206,7 @@ namespace DraraLix.Common.Helpers
             Harmonic returnValue;
             // Checked before any query, so an unsupported characteristic fails without touching
             // the database.
-            if (type != QuantityCharacteristic.Harmonics && type != QuantityCharacteristic.Interharmonics)
+            if (type != QuantityCharacteristic.HRMS && type != QuantityCharacteristic.InterharmonicRMS)
             {
                 throw new ArgumentException(Texts.HarmonicOrInterharmonics);
             }
@@ -212,17 +214,17 @@ namespace DraraLix.Common.Helpers
             returnValue = new Harmonic();
 
             var allHarmonicsInfo = new MeasurementInfo();
-            allHarmonicsInfo.SetNewSourceID(_source.SourceId);
-            allHarmonicsInfo.SetNewChannelGroupID(channelGroupId);
-            allHarmonicsInfo.SetNewPhase(phase);
-            allHarmonicsInfo.SetNewQuantityType(QuantityType.PowerQuality);
-            allHarmonicsInfo.SetNewQuantityMeasured(QuantityMeasured.Voltage);
-            allHarmonicsInfo.SetNewUnit(QuantityUnit.Volt);
-            allHarmonicsInfo.SetNewCharacteristic(type);
-            allHarmonicsInfo.SetNewParameterAgregation(SeriesValueType.Average);
+            allHarmonicsInfo.SourceId = _source.Id;
+            allHarmonicsInfo.ChannelGroupId = channelGroupId;
+            allHarmonicsInfo.Phase = phase;
+            allHarmonicsInfo.QuantityType = QuantityType.ValueLog;
+            allHarmonicsInfo.QuantityMeasured = QuantityMeasured.Voltage;
+            allHarmonicsInfo.QuantityUnit = QuantityUnit.Volts;
+            allHarmonicsInfo.QuantityCharacteristic = type;
+            allHarmonicsInfo.ValueType = SeriesValueType.Average;
             var allHarmonicsSeriesInfo = allHarmonicsInfo;
 
-            var allValues = GetTimestampValuePairs(db, allHarmonicsSeriesInfo);
+            var allValues = GetMeasurementData(db, allHarmonicsSeriesInfo);
 
             // With no values, mean, min and max keep whatever a new Harmonic starts with, and the
             // verdict below still runs on that Max.
@@ -230,25 +232,25 @@ namespace DraraLix.Common.Helpers
             {
                 // Stored values are divided by 100, so a raw 4 is kept as 0.04. The limit is
                 // scaled the same way in the comparisons below.
-                returnValue.SetNewMeanWithin95(allValues.Average(d => d.Value)/100);
+                returnValue.Mean = allValues.Average(d => d.Value)/100;
             }
             if (allValues.Count() > 0)
             {
-                returnValue.SetNewMin(allValues.Min(d => d.Value)/100);
+                returnValue.Min = allValues.Min(d => d.Value)/100;
             }
             if (allValues.Count() > 0)
             {
-                returnValue.SetNewMax(allValues.Max(d => d.Value)/100);
+                returnValue.Max = allValues.Max(d => d.Value)/100;
             }
             // Only a strictly greater sum fails. With limit 8 and missing 0, a Max of 0.08 is Ok
             // and 0.081 is NotOk.
-            returnValue.SetNewVerdict((returnValue.Max + missing > limit/100) ? VerdictResult.NotOk : VerdictResult.Ok);
+            returnValue.Result = ((returnValue.Max + missing > limit/100) ? Verdict.NotSatisfied : Verdict.Satisfied).ToString();
 
-            if (Settings.IsSummaryTablesShow)
+            if (Model.UserSelection.EventsSummary)
             {
                 // The summary flag is true only when the sum is strictly below the limit, so a sum
                 // exactly at the limit sets it to false.
-                Settings.SetNewMarSummaryVerdict(returnValue.Max + missing < limit/100);
+                _marSummaryVerdict = returnValue.Max + missing < limit/100;
             }
 
             // Expresses the stored values as percent of the limit. With limit 8 the factor is
@@ -256,17 +258,17 @@ namespace DraraLix.Common.Helpers
             // infinite factor under double arithmetic, not an exception.
             var factor = 100/limit;
 
-            if (type == QuantityCharacteristic.Harmonics)
+            if (type == QuantityCharacteristic.HRMS)
             {
-                _harmonicsMeanList.Add(new KeyValuePair<double, double>(channelGroupId, returnValue.MeanWithin95*100*factor));
+                _harmonicsMeanList.Add(new KeyValuePair<double, double>(channelGroupId, returnValue.Mean*100*factor));
                 // The max entry holds the spread above the mean, in percent of the limit, not the
                 // absolute maximum.
-                _harmonicsMaxList.Add(new KeyValuePair<double, double>(channelGroupId, (returnValue.Max - returnValue.MeanWithin95)*100*factor));
+                _harmonicsMaxList.Add(new KeyValuePair<double, double>(channelGroupId, (returnValue.Max - returnValue.Mean)*100*factor));
             }
             else
             {
-                _interharmonicsMeanList.Add(new KeyValuePair<double, double>(channelGroupId, returnValue.MeanWithin95*100*factor));
-                _interharmonicsMaxList.Add(new KeyValuePair<double, double>(channelGroupId, (returnValue.Max - returnValue.MeanWithin95)*100*factor));
+                _interharmonicsMeanList.Add(new KeyValuePair<double, double>(channelGroupId, returnValue.Mean*100*factor));
+                _interharmonicsMaxList.Add(new KeyValuePair<double, double>(channelGroupId, (returnValue.Max - returnValue.Mean)*100*factor));
             }
 
             return returnValue;
@@ -275,11 +277,11 @@ namespace DraraLix.Common.Helpers
         private List<TimestampValuePair> CompressListHours(List<TimestampValuePair> list, int interval)
         {
             return
-                list.GroupBy(trp => (int) (trp.TimeStamp - _startDate).TotalMinutes/(interval*10))
+                list.GroupBy(trp => (int) (trp.Timestamp - _startDate).TotalMinutes/(interval*10))
                     .Select(
                         cl => new TimestampValuePair
                         {
-                            TimeStamp = _startDate.AddMinutes(cl.Key*10),
+                            Timestamp = _startDate.AddMinutes(cl.Key*10),
                             Value = cl.Average(c => c.Value)
                         }).ToList();
         }

@@ -105,6 +105,79 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
+        /// Names of the event summary's tables and of the trend table's columns.
+        /// </summary>
+        private static class DtoClasses
+        {
+            internal const string MrsTableName = "Mrs";
+            internal const string MedianTableName = "Median";
+            internal const string TrendTableName = "Trend";
+            internal const string TrendCounterFieldName = "Counter";
+            internal const string TrendTimeBaseFieldName = "TimeBase";
+            internal const string TrendCategoryFieldName = "Category";
+            internal const string TrendDurationFromPreviousFieldName = "DurationFromPrevious";
+            internal const string TrendValueFieldName = "Value";
+        }
+
+        /// <summary>
+        /// The trend table: per observation and phase, the seconds since the previous value and the
+        /// value.
+        /// </summary>
+        private DataTable ConstructTrendTable(string tableName)
+        {
+            var table = new DataTable(tableName) { Locale = System.Globalization.CultureInfo.InvariantCulture };
+            table.Columns.Add(DtoClasses.TrendCounterFieldName, typeof(int));
+            table.Columns.Add(DtoClasses.TrendTimeBaseFieldName, typeof(string));
+            table.Columns.Add(DtoClasses.TrendCategoryFieldName, typeof(int));
+            table.Columns.Add(DtoClasses.TrendDurationFromPreviousFieldName, typeof(double));
+            table.Columns.Add(DtoClasses.TrendValueFieldName, typeof(double));
+            return table;
+        }
+
+        /// <summary>
+        /// Whether the last harmonic checked kept within its limit (the summary tables' verdict).
+        /// </summary>
+        private bool _marSummaryVerdict;
+
+        /// <summary>
+        /// The channels of an observation (@p0) that measure the given quantity (@p1) with the given
+        /// characteristic (@p2) and quantity type (@p3), with one row per series definition.
+        /// </summary>
+        private const string GetDataInfosSqlStatement =
+            "SELECT ci.FileId, ci.ContainerId, ci.DataSourceId, ci.ObservationId, cd.ChannelName, cd.Phase, cd.QuantityMeasured, cd.QuantityType, " +
+            "sd.QuantityCharacteristic, sd.QuantityUnits AS QuantityUnit, sd.ValueType " +
+            "FROM ChannelInstance ci " +
+            "JOIN PqdifChannelDefinition cd ON cd.FileId = ci.FileId AND cd.ContainerId = ci.ContainerId AND cd.DataSourceId = ci.DataSourceId AND cd.Id = ci.ChannelDefinitionId " +
+            "JOIN dlm_pqdif2.SeriesDefinition sd ON sd.FileId = cd.FileId AND sd.ContainerID = cd.ContainerId AND sd.DataSourceID = cd.DataSourceId AND sd.ChannelDefinitionID = cd.Id " +
+            "WHERE ci.ObservationId = @p0 AND cd.QuantityMeasured = @p1 AND sd.QuantityCharacteristic = @p2 AND cd.QuantityType = @p3";
+
+        /// <summary>
+        /// The series instances of one channel's series: quantity type (@p0), observation (@p1),
+        /// characteristic (@p2), value type (@p3), phase (@p4), unit (@p5), quantity measured (@p6),
+        /// data source (@p7) and container (@p8).
+        /// </summary>
+        private const string GetDataInfoSeriesSqlStatement =
+            "SELECT si.* FROM PqdifSeriesInstances si " +
+            "JOIN PqdifChannelDefinition cd ON cd.FileId = si.FileId AND cd.ContainerId = si.ContainerId AND cd.DataSourceId = si.DataSourceId AND cd.Id = si.ChannelDefinitionId " +
+            "JOIN dlm_pqdif2.SeriesDefinition sd ON sd.FileId = si.FileId AND sd.ContainerID = si.ContainerId AND sd.DataSourceID = si.DataSourceId AND sd.ChannelDefinitionID = si.ChannelDefinitionId AND sd.ID = si.SeriesDefinitionId " +
+            "WHERE cd.QuantityType = @p0 AND si.ObservationId = @p1 AND sd.QuantityCharacteristic = @p2 AND sd.ValueType = @p3 AND cd.Phase = @p4 " +
+            "AND sd.QuantityUnits = @p5 AND cd.QuantityMeasured = @p6 AND si.DataSourceId = @p7 AND si.ContainerId = @p8";
+
+        /// <summary>
+        /// Texts of the event summary's errors.
+        /// </summary>
+        private static class Texts
+        {
+            internal const string BuildEventSummaryTablesFailed = "Building the event summary tables failed ({0}): {1}";
+            internal const string HarmonicOrInterharmonics = "Only harmonics or interharmonics can be read.";
+        }
+
+        private static class ErrorGroups
+        {
+            internal const string Pdf = "Pdf";
+        }
+
+        /// <summary>
         /// Column names of the report's tables.
         /// </summary>
         private static class Localize
