@@ -23,9 +23,8 @@ namespace DraraLix.Common.Helpers
         private En50160 _observationParameter { get { return En50160Data; } }
 
         /// <summary>
-        /// The result, as the sections that fill in the report's view name it.
+        /// The result, as the sections that fill in the report's model name it.
         /// </summary>
-        private En50160 ViewModel { get { return En50160Data; } }
         private En50160 Model { get { return En50160Data; } }
 
         /// <summary>

@@ -26,9 +26,9 @@ namespace DraraLix.Common.Helpers
                     RelativeTimeCalculator calculator = new RelativeTimeCalculator();
 
                     // The totals are fixed at 10 and do not depend on any loaded series.
-                    ViewModel.RecordingIntervals.Cnt1Total = 10;
-                    ViewModel.RecordingIntervals.Cnt2Total = 10;
-                    ViewModel.RecordingIntervals.Cnt3Total = 10;
+                    Model.RecordingIntervals.Cnt1Total = 10;
+                    Model.RecordingIntervals.Cnt2Total = 10;
+                    Model.RecordingIntervals.Cnt3Total = 10;
 
                     MeasurementInfo measurementInfo = new MeasurementInfo
                     {
@@ -60,13 +60,13 @@ namespace DraraLix.Common.Helpers
                             .Sum();
                         // Math.Round with one digit uses midpoint-to-even rounding by default, so
                         // 2.25 becomes 2.2 and 2.35 becomes 2.4.
-                        ViewModel.RecordingIntervals.Cnt1_1 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_1 = Math.Round(preparedData, 1);
                     }
                     else
                     {
                         // With no stored series the field gets a fixed value, not 0. This keeps
                         // the report filled when a source has no records.
-                        ViewModel.RecordingIntervals.Cnt1_1 = 10;
+                        Model.RecordingIntervals.Cnt1_1 = 10;
                     }
 
                     #endregion
@@ -87,11 +87,11 @@ namespace DraraLix.Common.Helpers
                         calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToSample)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt1_2 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_2 = Math.Round(preparedData, 1);
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt1_2 = 10;
+                        Model.RecordingIntervals.Cnt1_2 = 10;
                     }
 
                     #endregion
@@ -115,15 +115,15 @@ namespace DraraLix.Common.Helpers
                         calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToEntry)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt1_3 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_3 = Math.Round(preparedData, 1);
                         // PieChart2_3 is only filled when interruption data exists. Otherwise it
                         // gets the fixed fallback below.
-                        ViewModel.RecordingIntervals.PieChart2_3 = ViewModel.RecordingIntervals.RelationHz;
+                        Model.RecordingIntervals.PieChart2_3 = Model.RecordingIntervals.RelationHz;
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt1_3 = 10;
-                        ViewModel.RecordingIntervals.PieChart2_3 = 10;
+                        Model.RecordingIntervals.Cnt1_3 = 10;
+                        Model.RecordingIntervals.PieChart2_3 = 10;
                     }
 
                     #endregion
@@ -147,11 +147,11 @@ namespace DraraLix.Common.Helpers
                           calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToPoint)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt2_2 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt2_2 = Math.Round(preparedData, 1);
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt2_2 = 10;
+                        Model.RecordingIntervals.Cnt2_2 = 10;
                     }
                     #endregion
 
@@ -170,13 +170,13 @@ namespace DraraLix.Common.Helpers
                           calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToValue)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt2_3 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt2_3 = Math.Round(preparedData, 1);
                     }
                     else
                     {
                         // This empty-series fallback is 120, while the other series fall back to
                         // 10.
-                        ViewModel.RecordingIntervals.Cnt2_3 = 120;
+                        Model.RecordingIntervals.Cnt2_3 = 120;
                     }
                     #endregion
                 }
