@@ -22,104 +22,104 @@ namespace DraraLix.Common.Helpers
             try
             {
 
-                Report(new ProgressChangedEventArgs(0, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
 
                 using (var db = new DraraLixDbContext())
                 {
                     //
                     // Применения VII
                     //
-                    if (selection.ApplicationVII)
+                    if (selection.VoltageVariations)
                     {
                         // One MeasurementInfo is reused for all six queries, with only Phase and
                         // SeriesValueType changed between calls. This relies on GetValues reading
                         // the fields at call time. If it keeps a reference or defers the query,
                         // every result would see the last settings.
                         var mi = new MeasurementInfo();
-                        mi.DeviceId                     = _source.Value;
-                        mi.HarmonicOrder                = 0;
-                        mi.Phase                        = DataLayer.Helpers.Phase.U1;
-                        mi.QuantityType                 = DataLayer.Helpers.QuantityType.Voltage;
+                        mi.SourceId                     = _source.Id;
+                        mi.ChannelId                    = 0;
+                        mi.Phase                        = DataLayer.Helpers.Phase.AB;
+                        mi.QuantityType                 = DataLayer.Helpers.QuantityType.ValueLog;
                         mi.QuantityMeasured             = DataLayer.Helpers.QuantityMeasured.Voltage;
-                        mi.QuantityUnit                 = DataLayer.Helpers.QuantityUnit.Volt;
-                        mi.QuantityCharacteristic       = DataLayer.Helpers.QuantityCharacteristic.Maximum;
-                        mi.SeriesValueType              = DataLayer.Helpers.SeriesValueType.TenMillisecondsAggregatedByRms;
+                        mi.QuantityUnit                 = DataLayer.Helpers.QuantityUnit.Volts;
+                        mi.QuantityCharacteristic       = DataLayer.Helpers.QuantityCharacteristic.RMS;
+                        mi.ValueType                    = DataLayer.Helpers.SeriesValueType.Maximum;
 
-                        var U1U2U3Max = GetValues(db, mi);
+                        var U1U2U3Max = GetMeasurementData(db, mi);
 
-                        mi.Phase = DataLayer.Helpers.Phase.U2;
-                        var U2U3Max = GetValues(db, mi);
+                        mi.Phase = DataLayer.Helpers.Phase.BC;
+                        var U2U3Max = GetMeasurementData(db, mi);
 
-                        mi.Phase = DataLayer.Helpers.Phase.U3;
-                        var U3U1Max = GetValues(db, mi);
+                        mi.Phase = DataLayer.Helpers.Phase.CA;
+                        var U3U1Max = GetMeasurementData(db, mi);
 
 
                         // From here on the queries use the zero-passage RMS series. The three
                         // loads before this line used the plain RMS series.
-                        mi.SeriesValueType = DataLayer.Helpers.SeriesValueType.TenMillisecondsAggregatedByZeroPassageRms;
+                        mi.ValueType = DataLayer.Helpers.SeriesValueType.Minimum;
 
 
-                        mi.Phase = DataLayer.Helpers.Phase.U1;
-                        var U1U2U3Min = GetValues(db, mi);
+                        mi.Phase = DataLayer.Helpers.Phase.AB;
+                        var U1U2U3Min = GetMeasurementData(db, mi);
 
-                        mi.Phase = DataLayer.Helpers.Phase.U2;
-                        var U2U3Min = GetValues(db, mi);
+                        mi.Phase = DataLayer.Helpers.Phase.BC;
+                        var U2U3Min = GetMeasurementData(db, mi);
 
-                        mi.Phase = DataLayer.Helpers.Phase.U3;
-                        var U3U1Min = GetValues(db, mi);
+                        mi.Phase = DataLayer.Helpers.Phase.CA;
+                        var U3U1Min = GetMeasurementData(db, mi);
                         
                         // The phase lists are grouped into 10-minute intervals for the chart
                         // report. This grouping happens inside the ApplicationVII branch only.
-                        var monitoredChannels = GroupByInterval(this._voltageVariationsU1, this._voltageVariationsU2, this._voltageVariationsU3, 10, DateInterval.Minute);
+                        var monitoredChannels = CombineLists(this._voltageVariationsU1, this._voltageVariationsU2, this._voltageVariationsU3, 10, DateInterval.Minute);
 
 
-                        Controller.Reports.PostOrUpdate(
-                                AppVII(
+                        DataTables.Tables.Add(
+                                CreateDataTableOverTime(
                                 "Application VII",
                                 monitoredChannels,
-                                Context.Info.Device,
-                                Context.Info.HeadInfo,
-                                Context.Info.DeviceInfo,
-                                Context.Info.Settings
+                                Model.LimitValues.VoltageVeryHigh,
+                                Model.LimitValues.VoltageHigh,
+                                Model.LimitValues.VoltageLow,
+                                Model.LimitValues.VoltageVeryLow
                                 ));
 
                         
 
 
-                        Report(new ProgressChangedEventArgs(20, null));
+                        OnTaskProgressChanged(new ProgressChangedEventArgs(20, null));
 
 
 
                         // Each statistic is set to 0 when its sequence is empty, because Min, Max
                         // and Average throw on an empty sequence. A 0 in the result therefore
                         // means either no data or a real zero reading.
-                        this.Context.ResultRow.MinU1U2U3Min10min =
+                        Model.VoltageVariations.U1MeasuredMin1 =
                             U1U2U3Max.Count() > 0 ? U1U2U3Max.Min(v => (double)v.Value) : 0;
 
                         // The averages are taken from the _voltageVariations lists, not from the
                         // series loaded just above.
-                        this.Context.ResultRow.AverageU1U2U3Min10minValuesOverOneWeek =
+                        Model.VoltageVariations.U1MeasuredMean1 =
                             _voltageVariationsU1.Count > 0 ? _voltageVariationsU1.Average(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.MaxU1U2U3Min10min =
+                        Model.VoltageVariations.U1MeasuredMax1 =
                             U1U2U3Min.Count() > 0 ? U1U2U3Min.Max(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.MinU2U3U1Min10min =
+                        Model.VoltageVariations.U2MeasuredMin1 =
                             U2U3Max.Count() > 0 ? U2U3Max.Min(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.AverageU2U3U1Min10minValuesOverOneWeek =
+                        Model.VoltageVariations.U2MeasuredMean1 =
                             _voltageVariationsU2.Count > 0 ? _voltageVariationsU2.Average(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.MaxU2U3U1Min10min =
+                        Model.VoltageVariations.U2MeasuredMax1 =
                             U2U3Min.Count() > 0 ? U2U3Min.Max(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.MinU3U1U2Min10min =
+                        Model.VoltageVariations.U3MeasuredMin1 =
                             U3U1Max.Count() > 0 ? U3U1Max.Min(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.AverageU3U1U2Min10minValuesOverOneWeek =
+                        Model.VoltageVariations.U3MeasuredMean1 =
                             _voltageVariationsU3.Count > 0 ? _voltageVariationsU3.Average(v => (double)v.Value) : 0;
 
-                        this.Context.ResultRow.MaxU3U1U2Min10min =
+                        Model.VoltageVariations.U3MeasuredMax1 =
                             U3U1Min.Count() > 0 ? U3U1Min.Max(v => (double)v.Value) : 0;
                     }
 
@@ -138,8 +138,8 @@ namespace DraraLix.Common.Helpers
                     // under the band with 1008 expected gives 30 / 10.08 / 100 = 0.0298. The
                     // denominator is the expected record count, not the loaded count, so missing
                     // records lower this share rather than raising it.
-                    this.Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentUnder = U1Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentOver = U1Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsLow1 = U1Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsHigh1 = U1Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U2Under =
                         _voltageVariationsU2.Count(v => (double)v.Value < _nominalVoltage - 23.0);
@@ -147,15 +147,15 @@ namespace DraraLix.Common.Helpers
                         _voltageVariationsU2.Count(v => (double)v.Value > _nominalVoltage + 23.0);
 
                     
-                    this.Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentUnder = U2Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentOver = U2Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsLow1 = U2Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsHigh1 = U2Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U3Under =
                         _voltageVariationsU3.Count(v => (double)v.Value < _nominalVoltage - 23.0);
                     var U3Over =
                         _voltageVariationsU3.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    this.Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentUnder = U3Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentOver = U3Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsLow1 = U3Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsHigh1 = U3Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     
                     // Availability is capped at 1.0 only when the loaded count exceeds the
@@ -163,65 +163,65 @@ namespace DraraLix.Common.Helpers
                     // gives 0.950. The conformity checks below add (1 − availability) to each
                     // out-of-band share, so missing data counts against the device just like
                     // out-of-band values.
-                    this.Context.ResultRow.AvailabilityU1U2U3U1U2U3 = _voltageVariationsU1.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU1.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.AvailabilityU2U3U1U2U3U1 = _voltageVariationsU2.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU2.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.AvailabilityU3U1U2U3U1U2 = _voltageVariationsU3.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU3.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1DataQuality1 = _voltageVariationsU1.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU1.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2DataQuality1 = _voltageVariationsU2.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU2.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3DataQuality1 = _voltageVariationsU3.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU3.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     // U1
-                    if (Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentUnder + (1.0 - Context.ResultRow.AvailabilityU1U2U3U1U2U3) > 0.05 || Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentOver + (1.0 - Context.ResultRow.AvailabilityU1U2U3U1U2U3) > 0.05)
+                    if (Model.VoltageVariations.U1ViolationsLow1 + (1.0 - Model.VoltageVariations.U1DataQuality1) > 0.05 || Model.VoltageVariations.U1ViolationsHigh1 + (1.0 - Model.VoltageVariations.U1DataQuality1) > 0.05)
                     {
-                        this.Context.ResultRow.ConformityU1U2U3Min10min = ConformityLabel.NotAcceptable;
+                        Model.VoltageVariations.U1Result1 = Verdict.NotSatisfied.ToString();
                         // IsConforming is only ever set to false in this method, never back to
                         // true. Its starting value and any earlier failures from other checks are
                         // therefore kept.
-                        this.Context.IsConforming = false;
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU1U2U3Min10min = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U1Result1 = Verdict.Satisfied.ToString();
                     }
 
 
                     // U2
-                    if (Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentUnder + (1.0 - Context.ResultRow.AvailabilityU2U3U1U2U3U1) > 0.05 || Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentOver + (1.0 - Context.ResultRow.AvailabilityU2U3U1U2U3U1) > 0.05)
+                    if (Model.VoltageVariations.U2ViolationsLow1 + (1.0 - Model.VoltageVariations.U2DataQuality1) > 0.05 || Model.VoltageVariations.U2ViolationsHigh1 + (1.0 - Model.VoltageVariations.U2DataQuality1) > 0.05)
                     {
-                        this.Context.ResultRow.ConformityU2U3U1Min10min = ConformityLabel.NotAcceptable;
-                        this.Context.IsConforming = false;
+                        Model.VoltageVariations.U2Result1 = Verdict.NotSatisfied.ToString();
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU2U3U1Min10min = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U2Result1 = Verdict.Satisfied.ToString();
                     }
 
                     // U3
-                    if (Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentUnder + (1.0 - Context.ResultRow.AvailabilityU3U1U2U3U1U2) > 0.05 || Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentOver + (1.0 - Context.ResultRow.AvailabilityU3U1U2U3U1U2) > 0.05)
+                    if (Model.VoltageVariations.U3ViolationsLow1 + (1.0 - Model.VoltageVariations.U3DataQuality1) > 0.05 || Model.VoltageVariations.U3ViolationsHigh1 + (1.0 - Model.VoltageVariations.U3DataQuality1) > 0.05)
                     {
-                        this.Context.ResultRow.ConformityU3U1U2Min10min = ConformityLabel.NotAcceptable;
-                        this.Context.IsConforming = false;
+                        Model.VoltageVariations.U3Result1 = Verdict.NotSatisfied.ToString();
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU3U1U2Min10min = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U3Result1 = Verdict.Satisfied.ToString();
                     }
 
 
 
 
 
-                    Report(new ProgressChangedEventArgs(40, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(40, null));
 
                     // The _v2 fields take copies of the statistics and availability already
                     // computed. The copies must come after those calculations; the availability
                     // copies at 215 are read by the stricter tests below.
-                    this.Context.ResultRow.MinU1U2U3Min10min_v2 = this.Context.ResultRow.MinU1U2U3Min10min;
-                    this.Context.ResultRow.AverageU1U2U3Min10minValuesOverOneWeek_v2 = this.Context.ResultRow.AverageU1U2U3Min10minValuesOverOneWeek;
-                    this.Context.ResultRow.MaxU1U2U3Min10min_v2 = this.Context.ResultRow.MaxU1U2U3Min10min;
-                    this.Context.ResultRow.MinU2U3U1Min10min_v2 = this.Context.ResultRow.MinU2U3U1Min10min;
-                    this.Context.ResultRow.AverageU2U3U1Min10minValuesOverOneWeek_v2 = this.Context.ResultRow.AverageU2U3U1Min10minValuesOverOneWeek;
-                    this.Context.ResultRow.MaxU2U3U1Min10min_v2 = this.Context.ResultRow.MaxU2U3U1Min10min;
-                    this.Context.ResultRow.MinU3U1U2Min10min_v2 = this.Context.ResultRow.MinU3U1U2Min10min;
-                    this.Context.ResultRow.AverageU3U1U2Min10minValuesOverOneWeek_v2 = this.Context.ResultRow.AverageU3U1U2Min10minValuesOverOneWeek;
-                    this.Context.ResultRow.MaxU3U1U2Min10min_v2 = this.Context.ResultRow.MaxU3U1U2Min10min;
+                    Model.VoltageVariations.U1MeasuredMin2 = Model.VoltageVariations.U1MeasuredMin1;
+                    Model.VoltageVariations.U1MeasuredMean2 = Model.VoltageVariations.U1MeasuredMean1;
+                    Model.VoltageVariations.U1MeasuredMax2 = Model.VoltageVariations.U1MeasuredMax1;
+                    Model.VoltageVariations.U2MeasuredMin2 = Model.VoltageVariations.U2MeasuredMin1;
+                    Model.VoltageVariations.U2MeasuredMean2 = Model.VoltageVariations.U2MeasuredMean1;
+                    Model.VoltageVariations.U2MeasuredMax2 = Model.VoltageVariations.U2MeasuredMax1;
+                    Model.VoltageVariations.U3MeasuredMin2 = Model.VoltageVariations.U3MeasuredMin1;
+                    Model.VoltageVariations.U3MeasuredMean2 = Model.VoltageVariations.U3MeasuredMean1;
+                    Model.VoltageVariations.U3MeasuredMax2 = Model.VoltageVariations.U3MeasuredMax1;
 
                     // The lower limit here is 34.5 volts below nominal. The upper limit stays at
                     // 23.0 volts, so the over-band counts match the ones computed above.
@@ -229,65 +229,65 @@ namespace DraraLix.Common.Helpers
                         _voltageVariationsU1.Count(v => (double)v.Value < _nominalVoltage - 34.5);
                     var U1Over10 =
                         _voltageVariationsU1.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    this.Context.ResultRow.U1U2U3Min10minValuesNotWithin15percentUnder = U1Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentOver_v2 = U1Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsLow2 = U1Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsHigh2 = U1Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U2Under15 =
                         _voltageVariationsU2.Count(v => (double)v.Value < _nominalVoltage - 34.5);
                     var U2Over10 =
                         _voltageVariationsU2.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    this.Context.ResultRow.U2U3U1Min10minValuesNotWithin15percentUnder = U2Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentOver_v2 = U2Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsLow2 = U2Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsHigh2 = U2Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U3Under15 =
                         _voltageVariationsU3.Count(v => (double)v.Value < _nominalVoltage - 34.5);
                     var U3Over10 =
                         _voltageVariationsU3.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    this.Context.ResultRow.U3U1U2Min10minValuesNotWithin15percentUnder = U3Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    this.Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentOver_v2 = U3Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsLow2 = U3Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsHigh2 = U3Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
-                    this.Context.ResultRow.AvailabilityU1U2U3U1U2U3_v2 = this.Context.ResultRow.AvailabilityU1U2U3U1U2U3;
-                    this.Context.ResultRow.AvailabilityU2U3U1U2U3U1_v2 = this.Context.ResultRow.AvailabilityU2U3U1U2U3U1;
-                    this.Context.ResultRow.AvailabilityU3U1U2U3U1U2_v2 = this.Context.ResultRow.AvailabilityU3U1U2U3U1U2;
+                    Model.VoltageVariations.U1DataQuality2 = Model.VoltageVariations.U1DataQuality1;
+                    Model.VoltageVariations.U2DataQuality2 = Model.VoltageVariations.U2DataQuality1;
+                    Model.VoltageVariations.U3DataQuality2 = Model.VoltageVariations.U3DataQuality1;
 
                     // U1
-                    if (Context.ResultRow.U1U2U3Min10minValuesNotWithin15percentUnder + (1.0 - Context.ResultRow.AvailabilityU1U2U3U1U2U3_v2) > 0 || Context.ResultRow.U1U2U3Min10minValuesNotWithin10percentOver_v2 + (1.0 - Context.ResultRow.AvailabilityU1U2U3U1U2U3_v2) > 0)
+                    if (Model.VoltageVariations.U1ViolationsLow2 + (1.0 - Model.VoltageVariations.U1DataQuality2) > 0 || Model.VoltageVariations.U1ViolationsHigh2 + (1.0 - Model.VoltageVariations.U1DataQuality2) > 0)
                     {
-                        this.Context.ResultRow.ConformityU1U2U3Min10min_v2 = ConformityLabel.NotAcceptable;
-                        this.Context.IsConforming = false;
+                        Model.VoltageVariations.U1Result2 = Verdict.NotSatisfied.ToString();
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU1U2U3Min10min_v2 = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U1Result2 = Verdict.Satisfied.ToString();
                     }
 
                     // U2
-                    if (Context.ResultRow.U2U3U1Min10minValuesNotWithin15percentUnder + (1.0 - Context.ResultRow.AvailabilityU2U3U1U2U3U1_v2) > 0 || Context.ResultRow.U2U3U1Min10minValuesNotWithin10percentOver_v2 + (1.0 - Context.ResultRow.AvailabilityU2U3U1U2U3U1_v2) > 0)
+                    if (Model.VoltageVariations.U2ViolationsLow2 + (1.0 - Model.VoltageVariations.U2DataQuality2) > 0 || Model.VoltageVariations.U2ViolationsHigh2 + (1.0 - Model.VoltageVariations.U2DataQuality2) > 0)
                     {
-                        this.Context.ResultRow.ConformityU2U3U1Min10min_v2 = ConformityLabel.NotAcceptable;
-                        this.Context.IsConforming = false;
+                        Model.VoltageVariations.U2Result2 = Verdict.NotSatisfied.ToString();
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU2U3U1Min10min_v2 = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U2Result2 = Verdict.Satisfied.ToString();
                     }
 
                     // U3
-                    if (Context.ResultRow.U3U1U2Min10minValuesNotWithin15percentUnder + (1.0 - Context.ResultRow.AvailabilityU3U1U2U3U1U2_v2) > 0 || Context.ResultRow.U3U1U2Min10minValuesNotWithin10percentOver_v2 + (1.0 - Context.ResultRow.AvailabilityU3U1U2U3U1U2_v2) > 0)
+                    if (Model.VoltageVariations.U3ViolationsLow2 + (1.0 - Model.VoltageVariations.U3DataQuality2) > 0 || Model.VoltageVariations.U3ViolationsHigh2 + (1.0 - Model.VoltageVariations.U3DataQuality2) > 0)
                     {
-                        this.Context.ResultRow.ConformityU3U1U2Min10min_v2 = ConformityLabel.NotAcceptable;
-                        this.Context.IsConforming = false;
+                        Model.VoltageVariations.U3Result2 = Verdict.NotSatisfied.ToString();
+                        this.Model.Passed = false;
                     }
                     else
                     {
-                        this.Context.ResultRow.ConformityU3U1U2Min10min_v2 = ConformityLabel.Acceptable;
+                        Model.VoltageVariations.U3Result2 = Verdict.Satisfied.ToString();
                     }
 
-                    Report(new ProgressChangedEventArgs(70, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(70, null));
 
 
                     // Применения VII
-                    if (selection.ApplicationVII)
+                    if (selection.VoltageVariations)
                     {
                         var pairFactory = new GroupCountPairFactory();
                         // The factor is 100 divided by the U1 count, and it is used for all three
@@ -307,21 +307,21 @@ namespace DraraLix.Common.Helpers
                         var roundedU3 = _voltageVariationsU3.Select(v => Math.Round((double)v.Value, 0));
                         var distributionU3 = roundedU3.GroupBy(d => d).Select(pairFactory.CreatePairThird).ToList();
 
-                        var distribution = BuildKeyWithThreeValues(distributionU1, distributionU2, distributionU3);
+                        var distribution = CombineLists(distributionU1, distributionU2, distributionU3);
 
-                        Controller.Reports.PostOrUpdate(
-                                AppVIIDistribution(
+                        DataTables.Tables.Add(
+                                CreateDataTableDistribution(
                                 MessageCatalog.GetMessage(1416),
                                 distribution,
-                                Context.Info.Device,
-                                Context.Info.HeadInfo,
-                                Context.Info.DeviceInfo,
-                                Context.Info.Settings
+                                Model.LimitValues.VoltageVeryHigh,
+                                Model.LimitValues.VoltageHigh,
+                                Model.LimitValues.VoltageLow,
+                                Model.LimitValues.VoltageVeryLow
                                 ));
                     }
                 }
 
-                Report(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
 
                 return true;
             }
@@ -331,11 +331,11 @@ namespace DraraLix.Common.Helpers
                 // text instead of being published.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishError(Properties.Resources.CalcDataForEn50160FailedMessage, exc);
+                    eventAggregator.PublishException(Resources.CalcDataForEn50160FailedMessage, exc);
                 }
                 else
                 {
-                    this._errorBuilder.AppendLine(string.Format(Properties.Resources.CalcDataForEn50160FailedMessage, MessageCatalog.GetMessage(2065), exc.Message));
+                    this._errorBuilder.AppendLine(string.Format(Resources.CalcDataForEn50160FailedMessage, MessageCatalog.GetMessage(2065), exc.Message));
                 }
             }
 
