@@ -136,6 +136,11 @@ namespace DraraLix.Common.Classes
         /// </summary>
         public ReportLimits Limits { get; set; } = new ReportLimits();
 
+        /// <summary>
+        /// The scale settings of the three phases, in percent.
+        /// </summary>
+        public En50160Settings Settings { get; set; } = new En50160Settings();
+
         public UserSelection UserSelection
         {
             get { return _userSelection; }
@@ -165,6 +170,11 @@ namespace DraraLix.Common.Classes
         public string GridOperator { get; set; }
         public string Location { get; set; }
         public string MacId { get; set; }
+
+        /// <summary>
+        /// The device measures harmonics and interharmonics up to the 50th order (else the 25th).
+        /// </summary>
+        public bool IsExtended { get; set; }
 
 
         public string Type

@@ -28,3 +28,16 @@ namespace DraraLix.Common.Classes
         public double InterruptionUpperTolerance { get; set; }
     }
 }
+
+namespace DraraLix.Common.Classes
+{
+    /// <summary>
+    /// The scales of the three phases, in percent; the first value of each counts.
+    /// </summary>
+    public class En50160Settings
+    {
+        public System.Collections.Generic.List<float> ScalesL1 { get; set; }
+        public System.Collections.Generic.List<float> ScalesL2 { get; set; }
+        public System.Collections.Generic.List<float> ScalesL3 { get; set; }
+    }
+}

@@ -15,6 +15,12 @@ namespace DraraLix.Common.Classes
         }
 
         public double DataQuality { get; set; }
+
+        /// <summary>
+        /// The share by which the phase's scale setting sits below 100; the orders' limits are
+        /// checked against 1 minus it.
+        /// </summary>
+        public float Reduction { get; set; }
         /// <summary>
         /// The property name is spelled OddHarminics; anything binding or mapping by name must use
         /// that spelling.

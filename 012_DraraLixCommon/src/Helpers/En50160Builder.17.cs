@@ -104,6 +104,15 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
+        /// The chart points of an interharmonics phase: its means, or the fallback points where it
+        /// has none, with its maxima.
+        /// </summary>
+        private List<KeyWithThreeValues> MoveListIfNull(List<KeyValuePair<double, double>> meanList, List<KeyValuePair<double, double>> maxList, List<KeyValuePair<double, double>> fallback)
+        {
+            return CombineLists(meanList.Count > 0 ? meanList : fallback, maxList, null);
+        }
+
+        /// <summary>
         /// Names of the event summary's tables and of the trend table's columns.
         /// </summary>
         private static class DtoClasses
@@ -272,6 +281,7 @@ namespace DraraLix.Common.Helpers
             internal const string AmplitudeTables = "Interharmonics";
             internal const string DataQualityFileLog = "Events";
             internal const string Completed = "Completed";
+            internal const string TitleError = "Error";
             internal const string CalcDataForEn50160FailedMessage = "Calculating the EN 50160 data failed";
             internal const string ErrorBuildingLongTermFlicker = "Error building the long-term flicker";
             internal const string ErrorBuildingVoltageImbalance = "Error building the voltage unbalance";
