@@ -113,6 +113,14 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
+        /// Whether the period ends after 2015, from when the harmonics up to the 49th order count.
+        /// </summary>
+        private static bool IsLaterThan2015(DateTime date)
+        {
+            return date.Year > 2015;
+        }
+
+        /// <summary>
         /// Names of the event summary's tables and of the trend table's columns.
         /// </summary>
         private static class DtoClasses
