@@ -8,6 +8,7 @@ using System.Threading;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.Common.Helpers
 {
@@ -85,11 +86,51 @@ namespace DraraLix.Common.Helpers
                 .GroupBy(p => (p.Timestamp - _startDate).Ticks / slot.Ticks).Select(g => g.First()).ToList();
         }
 
-        // The records of 2-hour, 10-second and 10-minute series, against which the expected counts
-        // of these intervals are compared.
-        private List<TimestampValuePair> FindMissingTimestampsLong(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromHours(2)); }
-        private List<TimestampValuePair> FindMissingTimestampsShort(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromSeconds(10)); }
-        private List<TimestampValuePair> FindMissingTimestampsMedium(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromMinutes(10)); }
+        // The records of series recorded every interval hours, seconds or minutes, against which the
+        // expected counts of 2-hour, 10-second and 10-minute records are compared.
+        private List<TimestampValuePair> FindMissingTimestampsLong(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromHours(interval)); }
+        private List<TimestampValuePair> FindMissingTimestampsShort(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromSeconds(interval)); }
+        private List<TimestampValuePair> FindMissingTimestampsMedium(List<TimestampValuePair> data, int interval) { return FindPresentTimestamps(data, TimeSpan.FromMinutes(interval)); }
+
+        /// <summary>
+        /// The shares, in percent, of a series' records within nominal ± tolerance, of the records
+        /// missing and of those beyond the band; the fallback shares where no record is found.
+        /// </summary>
+        private void CheckInterval(List<TimestampValuePair> data, double nominal, double tolerance, float fallback1, float fallback2, float fallback3,
+            out float withinLimits, out float missing, out float outOfLimits, int interval, string timeElement)
+        {
+            CalculateSummaryValues(data, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
+                out withinLimits, out missing, out outOfLimits, interval, timeElement);
+        }
+
+        /// <summary>
+        /// The same shares for a CBM device's seconds (dataY) per frequency (dataX).
+        /// </summary>
+        private void CheckInterval(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, double nominal, double tolerance, float fallback1, float fallback2, float fallback3,
+            out float withinLimits, out float missing, out float outOfLimits)
+        {
+            CalculateSummaryValuesFreqZenremex(dataX, dataY, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
+                out withinLimits, out missing, out outOfLimits);
+        }
+
+        /// <summary>
+        /// The limit, in percent of the nominal voltage, of a harmonic order up to 25, as the
+        /// harmonics section (.11) checks it; orders without a limit get 100.
+        /// </summary>
+        private static float CalculateHarmonicFromLimit(int order)
+        {
+            switch (order)
+            {
+                case 1: case 3: case 7: return 5f;
+                case 5: return 6f;
+                case 9: case 23: case 25: return 1.5f;
+                case 11: return 3.5f;
+                case 13: return 3f;
+                case 17: case 2: return 2f;
+                case 4: return 1f;
+                default: return order > 0 && order <= 25 ? 0.5f : 100f;
+            }
+        }
 
         /// <summary>
         /// Names and texts of the power-frequency section's tables and results.
@@ -239,6 +280,42 @@ namespace DraraLix.Common.Helpers
             table.Columns.Add("UpperTolerance", typeof(double));
             DataTables = new DataSet(ReportTableName);
             DataTables.Tables.Add(table);
+        }
+
+        /// <summary>
+        /// The voltage dips (sags) and swells among the observations, for the dip and swell report.
+        /// </summary>
+        public List<Observation> ObservationsVoltageDipSwell
+        {
+            get { return _observations.Where(o => DipSwellCategories.Contains(o.DisturbanceCategory)).ToList(); }
+        }
+
+        private static readonly DisturbanceCategory[] DipSwellCategories =
+        {
+            DisturbanceCategory.ShortDurationInstantSag, DisturbanceCategory.ShortDurationInstantSwell,
+            DisturbanceCategory.ShortDurationMomentarySag, DisturbanceCategory.ShortDurationMomentarySwell,
+            DisturbanceCategory.ShortDurationTemporarySag, DisturbanceCategory.ShortDurationTemporarySwell,
+            DisturbanceCategory.LongDurationSag, DisturbanceCategory.LongDurationSwell
+        };
+
+        /// <summary>
+        /// The dips and swells as one table for the dip and swell report.
+        /// </summary>
+        public DataSet ToDataSetVoltageDipSwellReport()
+        {
+            var table = new DataTable("VoltageDipSwell");
+            table.Columns.Add("ObservationName", typeof(string));
+            table.Columns.Add("DisturbanceCategory", typeof(string));
+            table.Columns.Add("TimeStart", typeof(DateTime));
+            table.Columns.Add("TimeEnd", typeof(DateTime));
+            table.Columns.Add("Duration", typeof(TimeSpan));
+            table.Columns.Add("VoltageMin", typeof(double));
+            table.Columns.Add("VoltageMax", typeof(double));
+            foreach (var o in ObservationsVoltageDipSwell)
+                table.Rows.Add(o.ObservationName, o.DisturbanceCategory.ToString(), o.TimeStart, o.TimeEnd, o.Duration, o.VoltageMin, o.VoltageMax);
+            var dataSet = new DataSet("VoltageDipSwell");
+            dataSet.Tables.Add(table);
+            return dataSet;
         }
 
         private DataRow CreateRow(string kind, string name, object value, double lower, double upper, double lowerTolerance, double upperTolerance)

@@ -281,7 +281,7 @@ namespace DraraLix.Common.Helpers
         /// These are custom event accessors over private delegate fields. Subscribers are invoked
         /// through a local copy, so an unsubscribe during the raise does not cause a null call.
         /// </summary>
-        public event PropertyChangedEventHandler TaskChanged
+        public event PropertyChangedEventHandler PropertyChanged
         {
             add { propertyChangedHandler += value; }
             remove { propertyChangedHandler -= value; }
@@ -293,7 +293,7 @@ namespace DraraLix.Common.Helpers
             if (handler != null) handler(this, e);
         }
 
-        public event ProgressChangedEventHandler MainProgressChanged
+        public event ProgressChangedEventHandler ReportProgressChanged
         {
             add { mainProgressChangedHandlers += value; }
             remove { mainProgressChangedHandlers -= value; }
@@ -305,7 +305,7 @@ namespace DraraLix.Common.Helpers
             if (handler != null) handler(this, e);
         }
 
-        public event ProgressChangedEventHandler TaskProgressChanged
+        public event ProgressChangedEventHandler EComplianceProgressChanged
         {
             add { secondaryProgressHandler += value; }
             remove { secondaryProgressHandler -= value; }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Linq;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -22,11 +23,11 @@ namespace DraraLix.Common.Helpers
             // success.
             try
             {
-                EventPublisher.Publish(this, StateInfo.Create(0));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
 
                 // One context serves every query in the run and is disposed when the block ends,
                 // including when an exception jumps to the catch.
-                using (var dbContext = DataContextFactory.Context)
+                using (var dbContext = new DraraLixDbContext())
                 {
                     // create reusable objects
                     MeasurementInfo measurementInfo;
@@ -35,7 +36,7 @@ namespace DraraLix.Common.Helpers
                     // be published before the next call.
                     float voltageDipProb, voltageSwellProb, voltageIntProb;
 
-                    measurementInfo = MeasurementInfoBuilder.Create(this);
+                    measurementInfo = GetFreqMeasurementInfo();
 
                     if (!onlyHarmonics)
                     {
@@ -46,17 +47,17 @@ namespace DraraLix.Common.Helpers
                             // its own value type. The next call reuses the same object with only
                             // the value type switched to Average, so these two calls must stay in
                             // this order.
-                            _powerFrequencyX = GetValues(dbContext, measurementInfo);
-                            measurementInfo.SetFilterValueType(SeriesValueType.Average);
-                            _powerFrequencyY = GetValues(dbContext, measurementInfo);
+                            _powerFrequencyX = GetMeasurementData(dbContext, measurementInfo);
+                            measurementInfo.ValueType = SeriesValueType.Average;
+                            _powerFrequencyY = GetMeasurementData(dbContext, measurementInfo);
                             // The CBM device path checks a pair of series (X and Y) with the band
                             // split 90/10/0. The other path below uses 99/1/0 on a single series,
                             // so the two device kinds are judged against different band shares.
-                            FlagHelper.CheckInterval(this, _powerFrequencyX, _powerFrequencyY, SettingInfoHelper.GetNominalFrequency(SettingsHelper.GetSetting(DeviceObject)), SettingInfoHelper.GetToleranceFrequency(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb);
+                            CheckInterval(_powerFrequencyX, _powerFrequencyY, _nominalFrequency, _nominalFrequency / 100, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb);
                         }
                         else
                         {
-                            _powerFrequency = GetValues(dbContext, measurementInfo);
+                            _powerFrequency = GetMeasurementData(dbContext, measurementInfo);
 
                             // An empty result for the default phase is retried with Phase.None.
                             // That way a device that only records the phase-less series still gets
@@ -64,35 +65,34 @@ namespace DraraLix.Common.Helpers
                             if (_powerFrequency.Count == 0)
                             {
                                 // No data for phase 1, maybe only phase 4
-                                measurementInfo.SetFilterPhase(Phase.None);
-                                _powerFrequency = GetValues(dbContext, measurementInfo);
+                                measurementInfo.Phase = Phase.None;
+                                _powerFrequency = GetMeasurementData(dbContext, measurementInfo);
                             }
 
-                            // This call passes 99/1/0 as the band shares and 10 with
-                            // StateFlags.CarryOverBroken as the trailing arguments, the same
-                            // trailing pair used by most of the sections below.
-                            FlagHelper.CheckInterval(this, _powerFrequency, SettingInfoHelper.GetNominalFrequency(SettingsHelper.GetSetting(DeviceObject)), SettingInfoHelper.GetToleranceFrequency(SettingsHelper.GetSetting(DeviceObject)), 99, 1, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                            // This call passes 99/1/0 as the band shares and the 10-second
+                            // records as the trailing arguments.
+                            CheckInterval(_powerFrequency, _nominalFrequency, _nominalFrequency / 100, 99, 1, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "xParVoltage");
                         }
 
                         // Despite their names, the three out values are just the three band
                         // results in order. The first goes to the "Prob" flag, the second to the
                         // plain flag and the third to the "Unacceptable" flag. Every section below
                         // maps them the same way.
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).PowerFrequencyProb, 0, voltageIntProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).PowerFrequency, 0, voltageDipProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).PowerFrequencyUnacceptable, 0, voltageSwellProb);
+                        Model.SummaryInfo.PowerWithinLimits[0] = voltageIntProb;
+                        Model.SummaryInfo.PowerMissingData[0] = voltageDipProb;
+                        Model.SummaryInfo.PowerOutOfLimits[0] = voltageSwellProb;
 
                         // Frequency uses a tighter trigger than the other sections. A combined
                         // share above 0.5 of the second and third bands clears the carry-over
                         // flag, where the others need more than 5.
                         if (voltageDipProb + voltageSwellProb > 0.5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
                         #endregion
                     }
 
-                    EventPublisher.Publish(this, StateInfo.Create(10));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(10, null));
 
                     if (!onlyHarmonics)
                     {
@@ -101,63 +101,63 @@ namespace DraraLix.Common.Helpers
                         // A fresh MeasurementInfo is built for each section so filters set by an
                         // earlier section, such as value type or harmonic order, do not carry into
                         // this query.
-                        measurementInfo = MeasurementInfoBuilder.Create();
-                        measurementInfo.SetFilterSource(_source.Id);
-                        measurementInfo.SetFilterHarmonic(0);
-                        measurementInfo.SetFilterPhase(Phase.AllUrms);
-                        measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                        measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.LtePres);
-                        measurementInfo.SetFilterQuantityUnit(QuantityUnit.V);
-                        measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.Um);
-                        measurementInfo.SetFilterValueType(SeriesValueType.Maximum);
+                        measurementInfo = new MeasurementInfo();
+                        measurementInfo.SourceId = _source.Id;
+                        measurementInfo.ChannelGroupId = 0;
+                        measurementInfo.Phase = Phase.AB;
+                        measurementInfo.QuantityType = QuantityType.ValueLog;
+                        measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                        measurementInfo.QuantityUnit = QuantityUnit.Volts;
+                        measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
+                        measurementInfo.ValueType = SeriesValueType.Maximum;
                         // A phase-to-neutral single-voltage connection reads the Crms family of
                         // phases instead of the Urms ones. The same substitution repeats in every
                         // section below.
-                        if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                        if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                         {
-                            measurementInfo.SetFilterPhase(Phase.AllCrms);
+                            measurementInfo.Phase = Phase.AN;
                         }
-                        _voltageVariationsU1 = GetValues(dbContext, measurementInfo);
-                        FlagHelper.CheckInterval(this, _voltageVariationsU1, SettingInfoHelper.GetNominalVoltage(SettingsHelper.GetSetting(DeviceObject)), SettingInfoHelper.GetToleranceVoltage(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase1, 0, voltageIntProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase1, 0, voltageDipProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase1, 0, voltageSwellProb);
+                        _voltageVariationsU1 = GetMeasurementData(dbContext, measurementInfo);
+                        CheckInterval(_voltageVariationsU1, _nominalVoltage, _nominalVoltage / 10, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                        Model.SummaryInfo.VariationsWithinLimits[0] = voltageIntProb;
+                        Model.SummaryInfo.VariationsMissingData[0] = voltageDipProb;
+                        Model.SummaryInfo.VariationsOutOfLimits[0] = voltageSwellProb;
                         // Carry-over is cleared once the second and third bands together exceed 5.
                         // Each phase is tested on its own, and one failing phase is enough.
                         if (voltageDipProb + voltageSwellProb > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
 
                         // A delta connection is handled as one measured voltage, so phases 2 and 3
                         // are skipped and get fixed flag values instead.
-                        if (_physicalConnection != SettingPhysicalConnection.SingleVoltageDelta)
+                        if (_physicalConnection != SettingPhysicalConnection.SinglePhase)
                         {
                             // The phase filter is the only thing changed on the reused object, so
                             // phase 2 runs with exactly the same quantity filters as phase 1.
-                            measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.BurmsCrms : Phase.BrmsArms);
-                            _voltageVariationsU2 = GetValues(dbContext, measurementInfo);
-                            FlagHelper.CheckInterval(this, _voltageVariationsU2, SettingInfoHelper.GetNominalVoltage(SettingsHelper.GetSetting(DeviceObject)), SettingInfoHelper.GetToleranceVoltage(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase2, 0, voltageIntProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase2, 0, voltageDipProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase2, 0, voltageSwellProb);
+                            measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.BN : Phase.BC;
+                            _voltageVariationsU2 = GetMeasurementData(dbContext, measurementInfo);
+                            CheckInterval(_voltageVariationsU2, _nominalVoltage, _nominalVoltage / 10, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                            Model.SummaryInfo.Variations2WithinLimits[0] = voltageIntProb;
+                            Model.SummaryInfo.Variations2MissingData[0] = voltageDipProb;
+                            Model.SummaryInfo.Variations2OutOfLimits[0] = voltageSwellProb;
                             if (voltageDipProb + voltageSwellProb > 5)
                             {
-                                SetCarryOverFlag(DeviceObject, false);
+                                Model.Passed = false;
                             }
                             // A phase-to-phase connection has two measured voltages, so only phase
                             // 3 falls back to fixed values.
-                            if (_physicalConnection != SettingPhysicalConnection.SingleVoltagePhaseToPhase)
+                            if (_physicalConnection != SettingPhysicalConnection.SplitSinglePhase)
                             {
-                                measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.CrmsArmsBrms : Phase.CrmsArms);
-                                _voltageVariationsU3 = GetValues(dbContext, measurementInfo);
-                                FlagHelper.CheckInterval(this, _voltageVariationsU3, SettingInfoHelper.GetNominalVoltage(SettingsHelper.GetSetting(DeviceObject)), SettingInfoHelper.GetToleranceVoltage(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase3, 0, voltageIntProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase3, 0, voltageDipProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase3, 0, voltageSwellProb);
+                                measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.CN : Phase.CA;
+                                _voltageVariationsU3 = GetMeasurementData(dbContext, measurementInfo);
+                                CheckInterval(_voltageVariationsU3, _nominalVoltage, _nominalVoltage / 10, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                                Model.SummaryInfo.Variations3WithinLimits[0] = voltageIntProb;
+                                Model.SummaryInfo.Variations3MissingData[0] = voltageDipProb;
+                                Model.SummaryInfo.Variations3OutOfLimits[0] = voltageSwellProb;
                                 if (voltageDipProb + voltageSwellProb > 5)
                                 {
-                                    SetCarryOverFlag(DeviceObject, false);
+                                    Model.Passed = false;
                                 }
                             }
                             else
@@ -166,225 +166,225 @@ namespace DraraLix.Common.Helpers
                                 // than being left unset. Report consumers therefore always find
                                 // all three phases populated. The same fixed triple is used in
                                 // every section.
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase3, 0, 90);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase3, 0, 10);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase3, 0, 0);
+                                Model.SummaryInfo.Variations3WithinLimits[0] = 90;
+                                Model.SummaryInfo.Variations3MissingData[0] = 10;
+                                Model.SummaryInfo.Variations3OutOfLimits[0] = 0;
                             }
                         }
                         else
                         {
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase2, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase2, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase2, 0, 0);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterruptProbPhase3, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageDipsProbPhase3, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageSwellsProbPhase3, 0, 0);
+                            Model.SummaryInfo.Variations2WithinLimits[0] = 90;
+                            Model.SummaryInfo.Variations2MissingData[0] = 10;
+                            Model.SummaryInfo.Variations2OutOfLimits[0] = 0;
+                            Model.SummaryInfo.Variations3WithinLimits[0] = 90;
+                            Model.SummaryInfo.Variations3MissingData[0] = 10;
+                            Model.SummaryInfo.Variations3OutOfLimits[0] = 0;
                         }
 
                         #endregion
                     }
 
-                    EventPublisher.Publish(this, StateInfo.Create(20));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(20, null));
 
                     if (!onlyHarmonics)
                     {
                         #region <Flicker> - 10 min values are derived from 10 consecutive 'short term' flicker severity values Pst - Cl.1: pct:95, lim:1
 
-                        measurementInfo = MeasurementInfoBuilder.Create();
-                        measurementInfo.SetFilterSource(_source.Id);
-                        measurementInfo.SetFilterHarmonic(0);
-                        measurementInfo.SetFilterPhase(Phase.AllUrms);
-                        measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                        measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.LtePres);
-                        measurementInfo.SetFilterQuantityUnit(QuantityUnit.None);
-                        measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.Pl);
-                        measurementInfo.SetFilterValueType(SeriesValueType.Maximum);
-                        if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                        measurementInfo = new MeasurementInfo();
+                        measurementInfo.SourceId = _source.Id;
+                        measurementInfo.ChannelGroupId = 0;
+                        measurementInfo.Phase = Phase.AB;
+                        measurementInfo.QuantityType = QuantityType.ValueLog;
+                        measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                        measurementInfo.QuantityUnit = QuantityUnit.None;
+                        measurementInfo.QuantityCharacteristic = QuantityCharacteristic.FlickerPLT;
+                        measurementInfo.ValueType = SeriesValueType.Maximum;
+                        if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                         {
-                            measurementInfo.SetFilterPhase(Phase.AllCrms);
+                            measurementInfo.Phase = Phase.AN;
                         }
-                        _flickerU1 = GetValues(dbContext, measurementInfo);
+                        _flickerU1 = GetMeasurementData(dbContext, measurementInfo);
                         // Flicker compares against the configured percentage and norm for flicker
                         // severity. Its trailing argument is 2 where the voltage sections pass 10.
-                        FlagHelper.CheckInterval(this, _flickerU1, EN50160Info.GetPercentageFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, StateFlags.CarryOverBroken);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase1, 0, voltageIntProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase1, 0, voltageDipProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase1, 0, voltageSwellProb);
+                        CheckInterval(_flickerU1, 0, Model.LimitValues.FlickerHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, "yParVoltage");
+                        Model.SummaryInfo.FlickerWithinLimits[0] = voltageIntProb;
+                        Model.SummaryInfo.FlickerMissingData[0] = voltageDipProb;
+                        Model.SummaryInfo.FlickerOutOfLimits[0] = voltageSwellProb;
                         if (voltageDipProb + voltageSwellProb > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
 
-                        if (_physicalConnection != SettingPhysicalConnection.SingleVoltageDelta)
+                        if (_physicalConnection != SettingPhysicalConnection.SinglePhase)
                         {
-                            measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.BurmsCrms : Phase.BrmsArms);
-                            _flickerU2 = GetValues(dbContext, measurementInfo);
-                            FlagHelper.CheckInterval(this, _flickerU2, EN50160Info.GetPercentageFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, StateFlags.CarryOverBroken);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase2, 0, voltageIntProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase2, 0, voltageDipProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase2, 0, voltageSwellProb);
+                            measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.BN : Phase.BC;
+                            _flickerU2 = GetMeasurementData(dbContext, measurementInfo);
+                            CheckInterval(_flickerU2, 0, Model.LimitValues.FlickerHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, "yParVoltage");
+                            Model.SummaryInfo.Flicker2WithinLimits[0] = voltageIntProb;
+                            Model.SummaryInfo.Flicker2MissingData[0] = voltageDipProb;
+                            Model.SummaryInfo.Flicker2OutOfLimits[0] = voltageSwellProb;
                             if (voltageDipProb + voltageSwellProb > 5)
                             {
-                                SetCarryOverFlag(DeviceObject, false);
+                                Model.Passed = false;
                             }
-                            if (_physicalConnection != SettingPhysicalConnection.SingleVoltagePhaseToPhase)
+                            if (_physicalConnection != SettingPhysicalConnection.SplitSinglePhase)
                             {
-                                measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.CrmsArmsBrms : Phase.CrmsArms);
-                                _flickerU3 = GetValues(dbContext, measurementInfo);
-                                FlagHelper.CheckInterval(this, _flickerU3, EN50160Info.GetPercentageFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormFlickerSeverity(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, StateFlags.CarryOverBroken);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase3, 0, voltageIntProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase3, 0, voltageDipProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase3, 0, voltageSwellProb);
+                                measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.CN : Phase.CA;
+                                _flickerU3 = GetMeasurementData(dbContext, measurementInfo);
+                                CheckInterval(_flickerU3, 0, Model.LimitValues.FlickerHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 2, "yParVoltage");
+                                Model.SummaryInfo.Flicker3WithinLimits[0] = voltageIntProb;
+                                Model.SummaryInfo.Flicker3MissingData[0] = voltageDipProb;
+                                Model.SummaryInfo.Flicker3OutOfLimits[0] = voltageSwellProb;
                                 if (voltageDipProb + voltageSwellProb > 5)
                                 {
-                                    SetCarryOverFlag(DeviceObject, false);
+                                    Model.Passed = false;
                                 }
                             }
                             else
                             {
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase3, 0, 90);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase3, 0, 10);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase3, 0, 0);
+                                Model.SummaryInfo.Flicker3WithinLimits[0] = 90;
+                                Model.SummaryInfo.Flicker3MissingData[0] = 10;
+                                Model.SummaryInfo.Flicker3OutOfLimits[0] = 0;
                             }
                         }
                         else
                         {
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase2, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase2, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase2, 0, 0);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityProbPhase3, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityPhase3, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).FlickerSeverityUnacceptablePhase3, 0, 0);
+                            Model.SummaryInfo.Flicker2WithinLimits[0] = 90;
+                            Model.SummaryInfo.Flicker2MissingData[0] = 10;
+                            Model.SummaryInfo.Flicker2OutOfLimits[0] = 0;
+                            Model.SummaryInfo.Flicker3WithinLimits[0] = 90;
+                            Model.SummaryInfo.Flicker3MissingData[0] = 10;
+                            Model.SummaryInfo.Flicker3OutOfLimits[0] = 0;
                         }
 
                         #endregion
                     }
 
-                    EventPublisher.Publish(this, StateInfo.Create(30));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(30, null));
                     if (!onlyHarmonics)
                     {
                         #region <Voltage unbalance> - 10 min intervals - Cl.1: 95pct <= 2%
 
-                        measurementInfo = MeasurementInfoBuilder.Create();
-                        measurementInfo.SetFilterSource(_source.Id);
-                        measurementInfo.SetFilterHarmonic(0);
-                        measurementInfo.SetFilterPhase(Phase.MfundPos);
-                        measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                        measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.None);
-                        measurementInfo.SetFilterQuantityUnit(QuantityUnit.Percent);
-                        measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.Unom);
-                        measurementInfo.SetFilterValueType(SeriesValueType.Maximum);
-                        _voltageUnbalance = GetValues(dbContext, measurementInfo);
+                        measurementInfo = new MeasurementInfo();
+                        measurementInfo.SourceId = _source.Id;
+                        measurementInfo.ChannelGroupId = 0;
+                        measurementInfo.Phase = Phase.Plus;
+                        measurementInfo.QuantityType = QuantityType.ValueLog;
+                        measurementInfo.QuantityMeasured = QuantityMeasured.None;
+                        measurementInfo.QuantityUnit = QuantityUnit.Percent;
+                        measurementInfo.QuantityCharacteristic = QuantityCharacteristic.S2S1;
+                        measurementInfo.ValueType = SeriesValueType.Maximum;
+                        _voltageUnbalance = GetMeasurementData(dbContext, measurementInfo);
                         // Unbalance is checked on a single phase-less series (MfundPos) with the
                         // 99/1/0 split, like power frequency, rather than per phase.
-                        FlagHelper.CheckInterval(this, _voltageUnbalance, EN50160Info.GetPercentageVoltageUnbalance(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormVoltageUnbalance(SettingsHelper.GetSetting(DeviceObject)), 99, 1, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageUnbalanceProb, 0, voltageIntProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageUnbalance, 0, voltageDipProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageUnbalanceUnacceptable, 0, voltageSwellProb);
+                        CheckInterval(_voltageUnbalance, 0, Model.LimitValues.UnbalanceHigh, 99, 1, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                        Model.SummaryInfo.UnbalanceWithinLimits[0] = voltageIntProb;
+                        Model.SummaryInfo.UnbalanceMissingData[0] = voltageDipProb;
+                        Model.SummaryInfo.UnbalanceOutOfLimits[0] = voltageSwellProb;
                         if (voltageDipProb + voltageSwellProb > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
                         #endregion
 
                     }
 
-                    EventPublisher.Publish(this, StateInfo.Create(40));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(40, null));
                     if (!onlyHarmonics)
                     {
                         #region <THD u> 1,5s angled at 3s intervals
 
-                        measurementInfo = MeasurementInfoBuilder.Create();
-                        measurementInfo.SetFilterSource(_source.Id);
-                        measurementInfo.SetFilterHarmonic(0);
-                        measurementInfo.SetFilterPhase(Phase.AllUrms);
-                        measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                        measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.LtePres);
-                        measurementInfo.SetFilterQuantityUnit(QuantityUnit.Percent);
-                        measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.UTHD);
-                        measurementInfo.SetFilterValueType(SeriesValueType.Maximum);
-                        if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                        measurementInfo = new MeasurementInfo();
+                        measurementInfo.SourceId = _source.Id;
+                        measurementInfo.ChannelGroupId = 0;
+                        measurementInfo.Phase = Phase.AB;
+                        measurementInfo.QuantityType = QuantityType.ValueLog;
+                        measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                        measurementInfo.QuantityUnit = QuantityUnit.Percent;
+                        measurementInfo.QuantityCharacteristic = QuantityCharacteristic.TotalThd;
+                        measurementInfo.ValueType = SeriesValueType.Maximum;
+                        if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                         {
-                            measurementInfo.SetFilterPhase(Phase.AllCrms);
+                            measurementInfo.Phase = Phase.AN;
                         }
-                        thdVoltagePhase1 = GetValues(dbContext, measurementInfo);
-                        FlagHelper.CheckInterval(this, thdVoltagePhase1, EN50160Info.GetPercentageTHDU(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormTHDU(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase1, 0, voltageIntProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase1, 0, voltageDipProb);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase1, 0, voltageSwellProb);
+                        thdVoltagePhase1 = GetMeasurementData(dbContext, measurementInfo);
+                        CheckInterval(thdVoltagePhase1, 0, Model.LimitValues.ThdHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                        Model.SummaryInfo.ThdWithinLimits[0] = voltageIntProb;
+                        Model.SummaryInfo.ThdMissingData[0] = voltageDipProb;
+                        Model.SummaryInfo.ThdOutOfLimits[0] = voltageSwellProb;
                         if (voltageDipProb + voltageSwellProb > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
 
-                        if (_physicalConnection != SettingPhysicalConnection.SingleVoltageDelta)
+                        if (_physicalConnection != SettingPhysicalConnection.SinglePhase)
                         {
-                            measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.BurmsCrms : Phase.BrmsArms);
-                            thdVoltagePhase2 = GetValues(dbContext, measurementInfo);
-                            FlagHelper.CheckInterval(this, thdVoltagePhase2, EN50160Info.GetPercentageTHDU(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormTHDU(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase2, 0, voltageIntProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase2, 0, voltageDipProb);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase2, 0, voltageSwellProb);
+                            measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.BN : Phase.BC;
+                            thdVoltagePhase2 = GetMeasurementData(dbContext, measurementInfo);
+                            CheckInterval(thdVoltagePhase2, 0, Model.LimitValues.ThdHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                            Model.SummaryInfo.Thd2WithinLimits[0] = voltageIntProb;
+                            Model.SummaryInfo.Thd2MissingData[0] = voltageDipProb;
+                            Model.SummaryInfo.Thd2OutOfLimits[0] = voltageSwellProb;
                             if (voltageDipProb + voltageSwellProb > 5)
                             {
-                                SetCarryOverFlag(DeviceObject, false);
+                                Model.Passed = false;
                             }
-                            if (_physicalConnection != SettingPhysicalConnection.SingleVoltagePhaseToPhase)
+                            if (_physicalConnection != SettingPhysicalConnection.SplitSinglePhase)
                             {
-                                measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.CrmsArmsBrms : Phase.CrmsArms);
-                                thdVoltagePhase3 = GetValues(dbContext, measurementInfo);
-                                FlagHelper.CheckInterval(this, thdVoltagePhase3, EN50160Info.GetPercentageTHDU(SettingsHelper.GetSetting(DeviceObject)), EN50160Info.GetNormTHDU(SettingsHelper.GetSetting(DeviceObject)), 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase3, 0, voltageIntProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase3, 0, voltageDipProb);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase3, 0, voltageSwellProb);
+                                measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.CN : Phase.CA;
+                                thdVoltagePhase3 = GetMeasurementData(dbContext, measurementInfo);
+                                CheckInterval(thdVoltagePhase3, 0, Model.LimitValues.ThdHigh, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
+                                Model.SummaryInfo.Thd3WithinLimits[0] = voltageIntProb;
+                                Model.SummaryInfo.Thd3MissingData[0] = voltageDipProb;
+                                Model.SummaryInfo.Thd3OutOfLimits[0] = voltageSwellProb;
                                 if (voltageDipProb + voltageSwellProb > 5)
                                 {
-                                    SetCarryOverFlag(DeviceObject, false);
+                                    Model.Passed = false;
                                 }
                             }
                             else
                             {
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase3, 0, 90);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase3, 0, 10);
-                                ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase3, 0, 0);
+                                Model.SummaryInfo.Thd3WithinLimits[0] = 90;
+                                Model.SummaryInfo.Thd3MissingData[0] = 10;
+                                Model.SummaryInfo.Thd3OutOfLimits[0] = 0;
                             }
                         }
                         else
                         {
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase2, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase2, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase2, 0, 0);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUProbPhase3, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUPhase3, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).ThdUUnacceptablePhase3, 0, 0);
+                            Model.SummaryInfo.Thd2WithinLimits[0] = 90;
+                            Model.SummaryInfo.Thd2MissingData[0] = 10;
+                            Model.SummaryInfo.Thd2OutOfLimits[0] = 0;
+                            Model.SummaryInfo.Thd3WithinLimits[0] = 90;
+                            Model.SummaryInfo.Thd3MissingData[0] = 10;
+                            Model.SummaryInfo.Thd3OutOfLimits[0] = 0;
                         }
 
                         #endregion
                     }
 
-                    EventPublisher.Publish(this, StateInfo.Create(60));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(60, null));
                     // phase1 is decided once here and shared by the harmonics and interharmonics
                     // sections for their first-phase filter.
-                    Phase phase1 = Phase.AllUrms;
-                    if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                    Phase phase1 = Phase.AB;
+                    if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                     {
-                        phase1 = Phase.AllCrms;
+                        phase1 = Phase.AN;
                     }
 
                     #region <Harmonics> -  means average for 10 min - Cl.1: pct:95, over interval 1 week, lim is table based
 
-                    measurementInfo = MeasurementInfoBuilder.Create();
-                    measurementInfo.SetFilterSource(_source.Id);
-                    measurementInfo.SetFilterHarmonic(0);
-                    measurementInfo.SetFilterPhase(phase1);
-                    measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                    measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.LtePres);
-                    measurementInfo.SetFilterQuantityUnit(QuantityUnit.Percent);
-                    measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.Uh_phv);
-                    measurementInfo.SetFilterValueType(SeriesValueType.R_m_s);
-                    if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                    measurementInfo = new MeasurementInfo();
+                    measurementInfo.SourceId = _source.Id;
+                    measurementInfo.ChannelGroupId = 0;
+                    measurementInfo.Phase = phase1;
+                    measurementInfo.QuantityType = QuantityType.ValueLog;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Percent;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.HRMS;
+                    measurementInfo.ValueType = SeriesValueType.RMS;
+                    if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                     {
-                        measurementInfo.SetFilterPhase(Phase.AllCrms);
+                        measurementInfo.Phase = Phase.AN;
                     }
 
                     // avgNotExceed and avgUnacceptable sum the second and third band shares over
@@ -396,8 +396,8 @@ namespace DraraLix.Common.Helpers
                     // with only the harmonic number changing per pass.
                     for (int i = 1; i <= 25; i++)
                     {
-                        measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
-                        _harmonicsU1 = GetValues(dbContext, measurementInfo);
+                        measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
+                        _harmonicsU1 = GetMeasurementData(dbContext, measurementInfo);
 
                         // Orders without readings are skipped before count is raised. They do not
                         // pull the average down. For example, if only orders 1 and 3 return data
@@ -415,11 +415,11 @@ namespace DraraLix.Common.Helpers
                         }
 
                         // above harmonic 25 the limit is 100 => line inf
-                        float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).NominalVoltage, i);
+                        float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
                         // Unlike the earlier sections, the lower bound is 0 and the upper bound is
                         // the per-order limit. Each order is therefore judged against its own
                         // limit before the results are averaged.
-                        FlagHelper.CheckInterval(this, _harmonicsU1, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                        CheckInterval(_harmonicsU1, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                         avgNotExceed += voltageDipProb;
                         avgUnacceptable += voltageSwellProb;
                     }
@@ -431,21 +431,21 @@ namespace DraraLix.Common.Helpers
                     // The first band is derived as 100 minus the other two averages, instead of
                     // averaging the first out value. The three published numbers for a phase
                     // therefore always sum to 100.
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase1, 0, 100 - avgNotExceed - avgUnacceptable);
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase1, 0, avgNotExceed);
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase1, 0, avgUnacceptable);
+                    Model.SummaryInfo.HarmonicsWithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                    Model.SummaryInfo.HarmonicsMissingData[0] = avgNotExceed;
+                    Model.SummaryInfo.HarmonicsOutOfLimits[0] = avgUnacceptable;
                     // The carry-over test uses the averaged shares, so a single bad order can be
                     // diluted by clean ones.
                     if (avgUnacceptable + avgNotExceed > 5)
                     {
-                        SetCarryOverFlag(DeviceObject, false);
+                        Model.Passed = false;
                     }
 
-                    if (_physicalConnection != SettingPhysicalConnection.SingleVoltageDelta)
+                    if (_physicalConnection != SettingPhysicalConnection.SinglePhase)
                     {
                         // The harmonic number left on the object from the previous loop does not
                         // matter, because every pass sets it again before querying.
-                        measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.BurmsCrms : Phase.BrmsArms);
+                        measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.BN : Phase.BC;
                         // The accumulators are reset before each phase. Without this, phase 2
                         // would start from phase 1's sums and count.
                         avgNotExceed = 0;
@@ -453,8 +453,8 @@ namespace DraraLix.Common.Helpers
                         count = 0;
                         for (int i = 1; i <= 25; i++)
                         {
-                            measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
-                            _harmonicsU2 = GetValues(dbContext, measurementInfo);
+                            measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
+                            _harmonicsU2 = GetMeasurementData(dbContext, measurementInfo);
 
                             if (_harmonicsU2.Count == 0) { continue; }
 							
@@ -466,31 +466,31 @@ namespace DraraLix.Common.Helpers
                             }
 
                             // above harmonic 25 the limit is 100 => line inf
-                            float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).NominalVoltage, i);
-                            FlagHelper.CheckInterval(this, _harmonicsU2, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                            float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
+                            CheckInterval(_harmonicsU2, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                             avgNotExceed += voltageDipProb;
                             avgUnacceptable += voltageSwellProb;
                         }
 
                         avgNotExceed /= count; // calculate average flag values
                         avgUnacceptable /= count;
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase2, 0, 100 - avgNotExceed - avgUnacceptable);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase2, 0, avgNotExceed);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase2, 0, avgUnacceptable);
+                        Model.SummaryInfo.Harmonics2WithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                        Model.SummaryInfo.Harmonics2MissingData[0] = avgNotExceed;
+                        Model.SummaryInfo.Harmonics2OutOfLimits[0] = avgUnacceptable;
                         if (avgUnacceptable + avgNotExceed > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
-                        if (_physicalConnection != SettingPhysicalConnection.SingleVoltagePhaseToPhase)
+                        if (_physicalConnection != SettingPhysicalConnection.SplitSinglePhase)
                         {
-                            measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.CrmsArmsBrms : Phase.CrmsArms);
+                            measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.CN : Phase.CA;
                             avgNotExceed = 0;
                             avgUnacceptable = 0;
                             count = 0;
                             for (int i = 1; i <= 25; i++)
                             {
-                                measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
-                                _harmonicsU3 = GetValues(dbContext, measurementInfo);
+                                measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
+                                _harmonicsU3 = GetMeasurementData(dbContext, measurementInfo);
 
                                 if (_harmonicsU3.Count == 0) { continue; }
 								
@@ -502,57 +502,57 @@ namespace DraraLix.Common.Helpers
                                 }
 
                                 // above harmonic 25 the limit is 100 => line inf
-                                float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).NominalVoltage, i);
-                                FlagHelper.CheckInterval(this, _harmonicsU3, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                                float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
+                                CheckInterval(_harmonicsU3, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                                 avgNotExceed += voltageDipProb;
                                 avgUnacceptable += voltageSwellProb;
                             }
 
                             avgNotExceed /= count; // calculate average flag values
                             avgUnacceptable /= count;
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase3, 0, 100 - avgNotExceed - avgUnacceptable);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase3, 0, avgNotExceed);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase3, 0, avgUnacceptable);
+                            Model.SummaryInfo.Harmonics3WithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                            Model.SummaryInfo.Harmonics3MissingData[0] = avgNotExceed;
+                            Model.SummaryInfo.Harmonics3OutOfLimits[0] = avgUnacceptable;
                             if (avgUnacceptable + avgNotExceed > 5)
                             {
-                                SetCarryOverFlag(DeviceObject, false);
+                                Model.Passed = false;
                             }
                         }
                         else
                         {
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase3, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase3, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase3, 0, 0);
+                            Model.SummaryInfo.Harmonics3WithinLimits[0] = 90;
+                            Model.SummaryInfo.Harmonics3MissingData[0] = 10;
+                            Model.SummaryInfo.Harmonics3OutOfLimits[0] = 0;
                         }
                     }
                     else
                     {
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase2, 0, 90);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase2, 0, 10);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase2, 0, 0);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalProbPhase3, 0, 90);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicNormalPhase3, 0, 10);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageHarmonicUnacceptablePhase3, 0, 0);
+                        Model.SummaryInfo.Harmonics2WithinLimits[0] = 90;
+                        Model.SummaryInfo.Harmonics2MissingData[0] = 10;
+                        Model.SummaryInfo.Harmonics2OutOfLimits[0] = 0;
+                        Model.SummaryInfo.Harmonics3WithinLimits[0] = 90;
+                        Model.SummaryInfo.Harmonics3MissingData[0] = 10;
+                        Model.SummaryInfo.Harmonics3OutOfLimits[0] = 0;
                     }
 
                     #endregion
 
-                    EventPublisher.Publish(this, StateInfo.Create(80));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(80, null));
 
                     #region <Interharmonics> - means average for 10 min - Cl.1: pct:95, over interval 1 week, lim is table based
 
-                    measurementInfo = MeasurementInfoBuilder.Create();
-                    measurementInfo.SetFilterSource(_source.Id);
-                    measurementInfo.SetFilterHarmonic(0);
-                    measurementInfo.SetFilterPhase(phase1);
-                    measurementInfo.SetFilterQuantityType(QuantityType.Specific);
-                    measurementInfo.SetFilterQuantityMeasured(QuantityMeasured.LtePres);
-                    measurementInfo.SetFilterQuantityUnit(QuantityUnit.Percent);
-                    measurementInfo.SetFilterQuantityCharacteristic(QuantityCharacteristic.Ui_phv);
-                    measurementInfo.SetFilterValueType(SeriesValueType.R_m_s);
-                    if (_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral)
+                    measurementInfo = new MeasurementInfo();
+                    measurementInfo.SourceId = _source.Id;
+                    measurementInfo.ChannelGroupId = 0;
+                    measurementInfo.Phase = phase1;
+                    measurementInfo.QuantityType = QuantityType.ValueLog;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Percent;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.InterharmonicRMS;
+                    measurementInfo.ValueType = SeriesValueType.RMS;
+                    if (_physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents)
                     {
-                        measurementInfo.SetFilterPhase(Phase.AllCrms);
+                        measurementInfo.Phase = Phase.AN;
                     }
 
                     avgNotExceed = 0;
@@ -562,10 +562,10 @@ namespace DraraLix.Common.Helpers
                     // orders take part in the average.
                     for (int i = 0; i <= 25; i++)
                     {
-                        measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
+                        measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
                         // These values are compared as fetched. There is no rescaling by nominal
                         // voltage here, unlike the harmonics section.
-                        _interharmonicsU1 = GetValues(dbContext, measurementInfo);
+                        _interharmonicsU1 = GetMeasurementData(dbContext, measurementInfo);
 
                         if (_interharmonicsU1.Count == 0) { continue; }
 						
@@ -573,8 +573,8 @@ namespace DraraLix.Common.Helpers
 
                         // The limit is looked up from the configured frequency plan for
                         // interharmonics, where harmonics use the nominal voltage setting.
-                        float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).FrequencyPlan, i);
-                        FlagHelper.CheckInterval(this, _interharmonicsU1, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                        float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
+                        CheckInterval(_interharmonicsU1, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                         avgNotExceed += voltageDipProb;
                         avgUnacceptable += voltageSwellProb;
                     }
@@ -582,97 +582,97 @@ namespace DraraLix.Common.Helpers
                     // As with harmonics, the average only covers orders that returned data.
                     avgNotExceed /= count; // calculate average flag values
                     avgUnacceptable /= count;
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase1, 0, 100 - avgNotExceed - avgUnacceptable);
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase1, 0, avgNotExceed);
-                    ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase1, 0, avgUnacceptable);
+                    Model.SummaryInfo.InterharmonicsWithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                    Model.SummaryInfo.InterharmonicsMissingData[0] = avgNotExceed;
+                    Model.SummaryInfo.InterharmonicsOutOfLimits[0] = avgUnacceptable;
                     if (avgUnacceptable + avgNotExceed > 5)
                     {
-                        SetCarryOverFlag(DeviceObject, false);
+                        Model.Passed = false;
                     }
 
-                    if (_physicalConnection != SettingPhysicalConnection.SingleVoltageDelta)
+                    if (_physicalConnection != SettingPhysicalConnection.SinglePhase)
                     {
-                        measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.BurmsCrms : Phase.BrmsArms);
+                        measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.BN : Phase.BC;
                         avgNotExceed = 0;
                         avgUnacceptable = 0;
                         count = 0;
                         for (int i = 0; i <= 25; i++)
                         {
-                            measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
-                            _interharmonicsU2 = GetValues(dbContext, measurementInfo);
+                            measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
+                            _interharmonicsU2 = GetMeasurementData(dbContext, measurementInfo);
 
                             if (_interharmonicsU2.Count == 0) { continue; }
 							
                             count++;
 
-                            float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).FrequencyPlan, i);
-                            FlagHelper.CheckInterval(this, _interharmonicsU2, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                            float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
+                            CheckInterval(_interharmonicsU2, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                             avgNotExceed += voltageDipProb;
                             avgUnacceptable += voltageSwellProb;
                         }
 
                         avgNotExceed /= count; // calculate average flag values
                         avgUnacceptable /= count;
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase2, 0, 100 - avgNotExceed - avgUnacceptable);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase2, 0, avgNotExceed);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase2, 0, avgUnacceptable);
+                        Model.SummaryInfo.Interharmonics2WithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                        Model.SummaryInfo.Interharmonics2MissingData[0] = avgNotExceed;
+                        Model.SummaryInfo.Interharmonics2OutOfLimits[0] = avgUnacceptable;
                         if (avgUnacceptable + avgNotExceed > 5)
                         {
-                            SetCarryOverFlag(DeviceObject, false);
+                            Model.Passed = false;
                         }
-                        if (_physicalConnection != SettingPhysicalConnection.SingleVoltagePhaseToPhase)
+                        if (_physicalConnection != SettingPhysicalConnection.SplitSinglePhase)
                         {
-                            measurementInfo.SetFilterPhase(_physicalConnection == SettingPhysicalConnection.SingleVoltagePhaseToNeutral ? Phase.CrmsArmsBrms : Phase.CrmsArms);
+                            measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents ? Phase.CN : Phase.CA;
                             avgNotExceed = 0;
                             avgUnacceptable = 0;
                             count = 0;
                             for (int i = 0; i <= 25; i++)
                             {
-                                measurementInfo.SetFilterHarmonic(i); // set number of harmonic to measure
-                                _interharmonicsU3 = GetValues(dbContext, measurementInfo);
+                                measurementInfo.ChannelGroupId = i; // set number of harmonic to measure
+                                _interharmonicsU3 = GetMeasurementData(dbContext, measurementInfo);
 
                                 if (_interharmonicsU3.Count == 0) { continue; }
 								
                                 count++;
 
-                                float lim = i > 25 ? 100 : EN50160Info.CalculateHarmonicFromLimit(SettingsHelper.GetSetting(DeviceObject).FrequencyPlan, i);
-                                FlagHelper.CheckInterval(this, _interharmonicsU3, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, StateFlags.CarryOverBroken);
+                                float lim = i > 25 ? 100 : CalculateHarmonicFromLimit(i);
+                                CheckInterval(_interharmonicsU3, 0, lim, 90, 10, 0, out voltageIntProb, out voltageDipProb, out voltageSwellProb, 10, "");
                                 avgNotExceed += voltageDipProb;
                                 avgUnacceptable += voltageSwellProb;
                             }
 
                             avgNotExceed /= count; // calculate average flag values
                             avgUnacceptable /= count;
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase3, 0, 100 - avgNotExceed - avgUnacceptable);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase3, 0, avgNotExceed);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase3, 0, avgUnacceptable);
+                            Model.SummaryInfo.Interharmonics3WithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
+                            Model.SummaryInfo.Interharmonics3MissingData[0] = avgNotExceed;
+                            Model.SummaryInfo.Interharmonics3OutOfLimits[0] = avgUnacceptable;
                             if (avgUnacceptable + avgNotExceed > 5)
                             {
-                                SetCarryOverFlag(DeviceObject, false);
+                                Model.Passed = false;
                             }
                         }
                         else
                         {
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase3, 0, 90);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase3, 0, 10);
-                            ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase3, 0, 0);
+                            Model.SummaryInfo.Interharmonics3WithinLimits[0] = 90;
+                            Model.SummaryInfo.Interharmonics3MissingData[0] = 10;
+                            Model.SummaryInfo.Interharmonics3OutOfLimits[0] = 0;
                         }
                     }
                     else
                     {
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase2, 0, 90);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase2, 0, 10);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase2, 0, 0);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalProbPhase3, 0, 90);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicNormalPhase3, 0, 10);
-                        ActionHelper.PublishOrUpdateFlag(FlagInfoHelper.Get(DeviceObject).VoltageInterharmonicUnacceptablePhase3, 0, 0);
+                        Model.SummaryInfo.Interharmonics2WithinLimits[0] = 90;
+                        Model.SummaryInfo.Interharmonics2MissingData[0] = 10;
+                        Model.SummaryInfo.Interharmonics2OutOfLimits[0] = 0;
+                        Model.SummaryInfo.Interharmonics3WithinLimits[0] = 90;
+                        Model.SummaryInfo.Interharmonics3MissingData[0] = 10;
+                        Model.SummaryInfo.Interharmonics3OutOfLimits[0] = 0;
                     }
 
                     #endregion
 
                     // Reaching 100 and returning true means every section finished. Any exception
                     // before this point skips the remaining sections and the final progress step.
-                    EventPublisher.Publish(this, StateInfo.Create(100));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 }
                 return true;
             }
@@ -683,11 +683,11 @@ namespace DraraLix.Common.Helpers
                 // rethrowing.
                 if (eventAggregator != null)
                 {
-                    EventPublisher.PublishError(eventAggregator, SystemEvents.MenuItemErrorOccured, ex);
+                    eventAggregator.PublishException(Resources.CalcDataForEn50160FailedMessage, ex);
                 }
                 else
                 {
-                    _errorBuilder.AppendLine(SystemEvents.MenuItemErrorOccured + ": " + ex.Message);
+                    _errorBuilder.AppendLine(Resources.CalcDataForEn50160FailedMessage + ": " + ex.Message);
                 }
             }
             // Flags published before the failure stay as they were written, so a false result can

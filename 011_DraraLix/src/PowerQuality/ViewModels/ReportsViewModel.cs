@@ -361,7 +361,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                             // The builder gets a copy of the selection chosen per report type, not
                             // the bound UserSelection.
-                            Func<bool> result = () => builder.Initialize(selection);
+                            Func<bool> result = () => builder.Build(selection);
 
                             OnShowProgressView(EventArgs.Empty);
                             // The build runs on a worker thread. Its progress events update the
