@@ -184,7 +184,7 @@ namespace DraraLix.Common.Helpers
                 // text.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(AppNames.CommonEn50160Builder, ex);
+                    eventAggregator.PublicError(AppNames.CommonEn50160Builder, ex);
                 }
                 else
                 {

@@ -354,7 +354,7 @@ namespace DraraLix.Common.Helpers
                 // An error goes to the event aggregator when one exists. Otherwise the error is
                 // appended to _errorBuilder, so a failure is never rethrown to the caller.
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(nameof(BuildHarmonics), e);
+                    eventAggregator.PublicError(nameof(BuildHarmonics), e);
                 else
                     _errorBuilder.Append(nameof(BuildHarmonics) + ": Ошибка при создании гармоник " + e);
                 // A false result means some sections may already have been saved through

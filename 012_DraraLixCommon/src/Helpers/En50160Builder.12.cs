@@ -315,7 +315,7 @@ namespace DraraLix.Common.Helpers {
 				// When no event aggregator is available, the error goes into _errorBuilder instead
 				// of a dialog, so the caller must read that builder to see why false was returned.
 				if (eventAggregator != null)
-					eventAggregator.PublishException(Resources.TitleError, ex);
+					eventAggregator.PublicError(Resources.TitleError, ex);
 				else
 					_errorBuilder.AppendLine(string.Concat(Resources.TitleError, MessageCatalog.GetMessage(2065), ex));
 			}

@@ -189,7 +189,7 @@ namespace DraraLix.Common.Helpers
                 // text under the Pdf error group.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(Texts.BuildEventSummaryTablesFailed, ex);
+                    eventAggregator.PublicError(Texts.BuildEventSummaryTablesFailed, ex);
                 }
                 else
                 {

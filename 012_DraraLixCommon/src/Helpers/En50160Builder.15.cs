@@ -549,26 +549,6 @@ namespace DraraLix.Common.Helpers {
             }
         }
 
-        internal sealed class CountGroupAggregator {
-            public double factor;
-
-            public KeyWithThreeValues BuildCountAggregate(IGrouping<double, double> group) {
-                KeyWithThreeValues values = null;
-                try {
-                    values = new KeyWithThreeValues();
-                    values.Key = group.Key;
-                    // Value1 is the number of readings in the group scaled by factor. For example,
-                    // 25 readings with factor 0.4 give 10. Value2 and Value3 are left at their
-                    // defaults.
-                    values.Value1 = group.Count() * factor;
-                    return values;
-                } catch (Exception ex) {
-                    ExceptionLogger.Error(ex, this, group, values);
-                    throw;
-                }
-            }
-        }
-
         internal sealed class RecordMatcher {
             public KeyWithThreeValues record;
 
@@ -580,39 +560,6 @@ namespace DraraLix.Common.Helpers {
                     return Math.Abs(values.Key - record.Key) < 0.01;
                 } catch (Exception ex) {
                     ExceptionLogger.Error(ex, this, values);
-                    throw;
-                }
-            }
-        }
-
-        internal sealed class GroupCountPairFactory {
-            public double factor;
-
-            public KeyValuePair<double, double> CreatePairFirst(IGrouping<double, double> group) {
-                try {
-                    // The pair holds the key and the scaled count. For example, 12 readings with
-                    // factor 0.5 give (key, 6).
-                    return new KeyValuePair<double, double>(group.Key, group.Count() * factor);
-                } catch (Exception ex) {
-                    ExceptionLogger.Error(ex, this, group);
-                    throw;
-                }
-            }
-
-            public KeyValuePair<double, double> CreatePairSecond(IGrouping<double, double> group) {
-                try {
-                    return new KeyValuePair<double, double>(group.Key, group.Count() * factor);
-                } catch (Exception ex) {
-                    ExceptionLogger.Error(ex, this, group);
-                    throw;
-                }
-            }
-
-            public KeyValuePair<double, double> CreatePairThird(IGrouping<double, double> group) {
-                try {
-                    return new KeyValuePair<double, double>(group.Key, group.Count() * factor);
-                } catch (Exception ex) {
-                    ExceptionLogger.Error(ex, this, group);
                     throw;
                 }
             }

@@ -85,50 +85,6 @@ namespace DraraLix.Common.Helpers
             }
         }
 
-        internal sealed class GroupCountPairer
-        {
-            public double factor;
-
-            public KeyValuePair<double, double> PairGroupCount(IGrouping<double, double> dl)
-            {
-                try
-                {
-                    return new KeyValuePair<double, double>(dl.Key, dl.Count() * factor);
-                }
-                catch (Exception exc)
-                {
-                    ExceptionLogger.Error(exc, this, dl);
-                    throw;
-                }
-            }
-
-            public KeyValuePair<double, double> PairGroupCountB(IGrouping<double, double> dl)
-            {
-                try
-                {
-                    return new KeyValuePair<double, double>(dl.Key, dl.Count() * factor);
-                }
-                catch (Exception exc)
-                {
-                    ExceptionLogger.Error(exc, this, dl);
-                    throw;
-                }
-            }
-
-            public KeyValuePair<double, double> PairGroupCountC(IGrouping<double, double> dl)
-            {
-                try
-                {
-                    return new KeyValuePair<double, double>(dl.Key, dl.Count() * factor);
-                }
-                catch (Exception exc)
-                {
-                    ExceptionLogger.Error(exc, this, dl);
-                    throw;
-                }
-            }
-        }
-
         internal sealed class FactorContext
         {
             public double factor;

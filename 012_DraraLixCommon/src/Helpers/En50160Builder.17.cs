@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
@@ -403,14 +402,6 @@ namespace DraraLix.Common.Helpers
         {
             result.Status = status;
             if (status == En50160Status.LimitViolation) result.Passed = false;
-        }
-
-        /// <summary>
-        /// Shows the error to the user through the shell's error message.
-        /// </summary>
-        public static void PublishException(this IEventAggregator ag, string title, Exception ex)
-        {
-            MessageSender.SendException(ag, title, ex);
         }
     }
 

@@ -252,7 +252,7 @@ namespace DraraLix.Common.Helpers
                 }
 
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(AppNames.CommonEn50160Builder, ex);
+                    eventAggregator.PublicError(AppNames.CommonEn50160Builder, ex);
                 else
                     _errorBuilder.Append(AppNames.CommonEn50160Builder + ": " + ex);
             }
@@ -371,7 +371,7 @@ namespace DraraLix.Common.Helpers
             catch (Exception ex)
             {
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(AppNames.BuildDeviceInformation, ex);
+                    eventAggregator.PublicError(AppNames.BuildDeviceInformation, ex);
                 else
                     _errorBuilder.Append(AppNames.BuildDeviceInformation + ": " + ex);
             }
@@ -450,7 +450,7 @@ namespace DraraLix.Common.Helpers
             catch (Exception ex)
             {
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(AppNames.BuildMeasurementSystem, ex);
+                    eventAggregator.PublicError(AppNames.BuildMeasurementSystem, ex);
                 else
                     _errorBuilder.Append(AppNames.BuildMeasurementSystem + ": " + ex);
             }

@@ -189,7 +189,7 @@ namespace DraraLix.Common.Helpers
                 // method returns false, so the caller can tell that the section is incomplete.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(MethodBase.GetCurrentMethod().Name, ex);
+                    eventAggregator.PublicError(MethodBase.GetCurrentMethod().Name, ex);
                 }
                 else
                 {

@@ -178,7 +178,7 @@ namespace DraraLix.Common.Helpers
         // error text so it is not lost.
         if (eventAggregator != null)
         {
-          eventAggregator.PublishException(MethodBase.GetCurrentMethod().Name, ex);
+          eventAggregator.PublicError(MethodBase.GetCurrentMethod().Name, ex);
         }
         else
         {

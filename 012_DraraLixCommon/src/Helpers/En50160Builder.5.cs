@@ -683,7 +683,7 @@ namespace DraraLix.Common.Helpers
                 // rethrowing.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(Resources.CalcDataForEn50160FailedMessage, ex);
+                    eventAggregator.PublicError(Resources.CalcDataForEn50160FailedMessage, ex);
                 }
                 else
                 {

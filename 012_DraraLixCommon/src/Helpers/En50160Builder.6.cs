@@ -377,7 +377,7 @@ namespace DraraLix.Common.Helpers
                     // collected as text for later reporting.
                     if (eventAggregator != null)
                     {
-                        eventAggregator.PublishException(Resm.CalcModule, ex);
+                        eventAggregator.PublicError(Resm.CalcModule, ex);
                     }
                     else
                     {

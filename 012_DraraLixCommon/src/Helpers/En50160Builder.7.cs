@@ -180,7 +180,7 @@ namespace DraraLix.Common.Helpers
                 // the error text.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException("Cbm tuple calculation failed.", ex);
+                    eventAggregator.PublicError("Cbm tuple calculation failed.", ex);
                 }
                 else
                 {

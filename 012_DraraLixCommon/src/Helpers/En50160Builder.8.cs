@@ -289,7 +289,7 @@ namespace DraraLix.Common.Helpers
                     // Применения VII
                     if (selection.VoltageVariations)
                     {
-                        var pairFactory = new GroupCountPairFactory();
+                        var pairFactory = new ClassShareCalculator();
                         // The factor is 100 divided by the U1 count, and it is used for all three
                         // phases, so each U2 and U3 bucket is scaled against the U1 count. If U1
                         // is empty, the division gives positive infinity rather than an exception.
@@ -299,13 +299,13 @@ namespace DraraLix.Common.Helpers
                         // buckets. Math.Round uses banker's rounding by default, so 229.5 becomes
                         // 230 and 228.5 becomes 228.
                         var roundedU1 = _voltageVariationsU1.Select(v => Math.Round((double)v.Value, 0));
-                        var distributionU1 = roundedU1.GroupBy(d => d).Select(pairFactory.CreatePairFirst).ToList();
+                        var distributionU1 = roundedU1.GroupBy(d => d).Select(pairFactory.ProjectGroupCount).ToList();
 
                         var roundedU2 = _voltageVariationsU2.Select(v => Math.Round((double)v.Value, 0));
-                        var distributionU2 = roundedU2.GroupBy(d => d).Select(pairFactory.CreatePairSecond).ToList();
+                        var distributionU2 = roundedU2.GroupBy(d => d).Select(pairFactory.ProjectGroupCountB).ToList();
 
                         var roundedU3 = _voltageVariationsU3.Select(v => Math.Round((double)v.Value, 0));
-                        var distributionU3 = roundedU3.GroupBy(d => d).Select(pairFactory.CreatePairThird).ToList();
+                        var distributionU3 = roundedU3.GroupBy(d => d).Select(pairFactory.ProjectGroupCountC).ToList();
 
                         var distribution = CombineLists(distributionU1, distributionU2, distributionU3);
 
@@ -331,7 +331,7 @@ namespace DraraLix.Common.Helpers
                 // text instead of being published.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(Resources.CalcDataForEn50160FailedMessage, exc);
+                    eventAggregator.PublicError(Resources.CalcDataForEn50160FailedMessage, exc);
                 }
                 else
                 {

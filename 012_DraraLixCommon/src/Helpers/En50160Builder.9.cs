@@ -173,7 +173,7 @@ namespace DraraLix.Common.Helpers
                 // Errors go to the event aggregator when one is present and are otherwise
                 // collected as text. In both cases the method returns false instead of rethrowing.
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(Resources.ErrorBuildingLongTermFlicker, ex);
+                    eventAggregator.PublicError(Resources.ErrorBuildingLongTermFlicker, ex);
                 else
                     _errorBuilder.Append(Resources.ErrorBuildingLongTermFlicker + "  " + ex);
             }
@@ -276,7 +276,7 @@ namespace DraraLix.Common.Helpers
             catch (Exception ex)
             {
                 if (eventAggregator != null)
-                    eventAggregator.PublishException(Resources.ErrorBuildingVoltageImbalance, ex);
+                    eventAggregator.PublicError(Resources.ErrorBuildingVoltageImbalance, ex);
                 else
                     _errorBuilder.Append(Resources.ErrorBuildingVoltageImbalance + "  " + ex);
             }
