@@ -393,17 +393,17 @@ namespace DraraLix.Common.Helpers
                 _observationParameter.MeasurementSystem.Type = _physicalConnection.ToString();
                 switch (_physicalConnection)
                 {
-                    case SettingPhysicalConnection.SinglePhase: //A fazı
+                    case SettingPhysicalConnection.SinglePhase:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.SplitSinglePhase: //B fazı
+                    case SettingPhysicalConnection.SplitSinglePhase:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
                         break;
-                    case SettingPhysicalConnection.TwoPhase: //C fazı
+                    case SettingPhysicalConnection.TwoPhase:
                         _observationParameter.MeasurementSystem.Analyse = "RMS";
                         _observationParameter.MeasurementSystem.MeasurementMethod = "%";
                         _observationParameter.MeasurementSystem.EvaluationMethod = "3s";
