@@ -131,6 +131,16 @@ namespace DraraLix.Common.Classes
             get { return _interharmonics; }
             set { _interharmonics = value; }
         }
+        /// <summary>
+        /// The bounds of the profile and limit rows the report gets for a section it does not build.
+        /// </summary>
+        public ReportLimits Limits { get; set; } = new ReportLimits();
+
+        /// <summary>
+        /// The scale settings of the three phases, in percent.
+        /// </summary>
+        public En50160Settings Settings { get; set; } = new En50160Settings();
+
         public UserSelection UserSelection
         {
             get { return _userSelection; }
@@ -154,6 +164,17 @@ namespace DraraLix.Common.Classes
         /// </summary>
         private double _dataCoverage;
         private string _deviceError;
+
+        public string DeviceType { get; set; }
+        public string Responsible { get; set; }
+        public string GridOperator { get; set; }
+        public string Location { get; set; }
+        public string MacId { get; set; }
+
+        /// <summary>
+        /// The device measures harmonics and interharmonics up to the 50th order (else the 25th).
+        /// </summary>
+        public bool IsExtended { get; set; }
 
 
         public string Type

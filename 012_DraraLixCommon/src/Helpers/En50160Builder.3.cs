@@ -4,12 +4,9 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Presentation.UI.ViewModels.En50160;
-using DraraLix.Common.Presentation.UI.Views.En50160;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.DataLayer.VisualizationCharts;
 
 namespace DraraLix.Common.Helpers
 {
@@ -23,30 +20,30 @@ namespace DraraLix.Common.Helpers
                 // Progress moves in three steps: 0 at the start, 50 after the interruption series,
                 // and 100 after the database context is disposed. On an exception, 100 is never
                 // reported.
-                OnProgressChanged(new ProgressChangedEventArgs(0, null));
-                using (DraraLixDbContext context = DraraLixDbContext.Create())
+                OnTaskProgressChanged(new ProgressChangedEventArgs(0, null));
+                using (DraraLixDbContext context = new DraraLixDbContext())
                 {
                     RelativeTimeCalculator calculator = new RelativeTimeCalculator();
 
                     // The totals are fixed at 10 and do not depend on any loaded series.
-                    ViewModel.RecordingIntervals.Cnt1Total = 10;
-                    ViewModel.RecordingIntervals.Cnt2Total = 10;
-                    ViewModel.RecordingIntervals.Cnt3Total = 10;
+                    Model.RecordingIntervals.Cnt1Total = 10;
+                    Model.RecordingIntervals.Cnt2Total = 10;
+                    Model.RecordingIntervals.Cnt3Total = 10;
 
                     MeasurementInfo measurementInfo = new MeasurementInfo
                     {
                         SourceId = _source.Id,
-                        AddressTransducer = 0,
-                        Phase = Phase.L123,
-                        QuantityType = QuantityType.Calculated,
-                        QuantityMeasured = QuantityMeasured.VoltageRms,
-                        QuantityUnit = QuantityUnit.VRms,
-                        QuantityCharacteristic = QuantityCharacteristic.Rventd_Nachricht,
-                        SeriesValueType = SeriesValueType.SetOfRmsValues
+                        ChannelId = 0,
+                        Phase = Phase.LN_AVE,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.RMS
                     };
                     // Each query replaces calculator.data. The Elapsed selectors used below always
                     // work on the series loaded just before them.
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     #region Cnt1_1
 
@@ -63,13 +60,13 @@ namespace DraraLix.Common.Helpers
                             .Sum();
                         // Math.Round with one digit uses midpoint-to-even rounding by default, so
                         // 2.25 becomes 2.2 and 2.35 becomes 2.4.
-                        ViewModel.RecordingIntervals.Cnt1_1 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_1 = Math.Round(preparedData, 1);
                     }
                     else
                     {
                         // With no stored series the field gets a fixed value, not 0. This keeps
                         // the report filled when a source has no records.
-                        ViewModel.RecordingIntervals.Cnt1_1 = 10;
+                        Model.RecordingIntervals.Cnt1_1 = 10;
                     }
 
                     #endregion
@@ -79,38 +76,38 @@ namespace DraraLix.Common.Helpers
                     // The same MeasurementInfo is reused and changed field by field. Every field
                     // not set here keeps its value from the previous query, so reordering the
                     // regions changes which series is loaded.
-                    measurementInfo.QuantityMeasured = QuantityMeasured.VoltageTimeInterval;
-                    measurementInfo.QuantityUnit = QuantityUnit.P;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.İnterruption_Duration;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Seconds;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
 
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
                     if (calculator.data.Count() > 0)
                     {
                         double preparedData =
                         calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToSample)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt1_2 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_2 = Math.Round(preparedData, 1);
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt1_2 = 10;
+                        Model.RecordingIntervals.Cnt1_2 = 10;
                     }
 
                     #endregion
                     
                     #region Cnt1_3
                     // From here on the Phase depends on the connection type and stays set for the
-                    // later series. Cnt1_2 above still reads with Phase.L123 because it runs
+                    // later series. Cnt1_2 above still reads with Phase.LN_AVE because it runs
                     // before this change.
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                       ? Phase.VaVbVc
-                       : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.VoltageTimeInterval;
-                    measurementInfo.QuantityUnit = QuantityUnit.P;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.İnterruption_Duration;
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                       ? Phase.LN_AVE
+                       : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Seconds;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
 
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -118,31 +115,31 @@ namespace DraraLix.Common.Helpers
                         calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToEntry)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt1_3 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt1_3 = Math.Round(preparedData, 1);
                         // PieChart2_3 is only filled when interruption data exists. Otherwise it
                         // gets the fixed fallback below.
-                        ViewModel.RecordingIntervals.PieChart2_3 = ViewModel.RecordingIntervals.RelationHz;
+                        Model.RecordingIntervals.PieChart2_3 = Model.RecordingIntervals.RelationHz;
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt1_3 = 10;
-                        ViewModel.RecordingIntervals.PieChart2_3 = 10;
+                        Model.RecordingIntervals.Cnt1_3 = 10;
+                        Model.RecordingIntervals.PieChart2_3 = 10;
                     }
 
                     #endregion
 
-                    OnProgressChanged(new ProgressChangedEventArgs(50, null));
+                    OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
 
                     #region Cnt2_2(dip)
                     // The dip and swell queries switch both the quantity and the unit to V. A
                     // stale unit from the interval queries would select a different series.
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                      ? Phase.VaVbVc
-                      : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.V;
-                    measurementInfo.QuantityUnit = QuantityUnit.V;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.Rdown;
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                      ? Phase.LN_AVE
+                      : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Volts;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -150,22 +147,22 @@ namespace DraraLix.Common.Helpers
                           calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToPoint)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt2_2 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt2_2 = Math.Round(preparedData, 1);
                     }
                     else
                     {
-                        ViewModel.RecordingIntervals.Cnt2_2 = 10;
+                        Model.RecordingIntervals.Cnt2_2 = 10;
                     }
                     #endregion
 
                     #region Cnt2_3(Swell)
-                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.Wye
-                      ? Phase.VaVbVc
-                      : Phase.Vab;
-                    measurementInfo.QuantityMeasured = QuantityMeasured.V;
-                    measurementInfo.QuantityUnit = QuantityUnit.V;
-                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.Rup;
-                    calculator.data = GetTimestampValuePairList<double>(context, measurementInfo);
+                    measurementInfo.Phase = _physicalConnection == SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents
+                      ? Phase.LN_AVE
+                      : Phase.LL_AVE;
+                    measurementInfo.QuantityMeasured = QuantityMeasured.Voltage;
+                    measurementInfo.QuantityUnit = QuantityUnit.Volts;
+                    measurementInfo.QuantityCharacteristic = QuantityCharacteristic.RMS;
+                    calculator.data = GetMeasurementData(context, measurementInfo);
 
                     if (calculator.data.Count() > 0)
                     {
@@ -173,17 +170,17 @@ namespace DraraLix.Common.Helpers
                           calculator.data.Skip(1).Take(100)
                             .Select(calculator.ElapsedSecondsToValue)
                             .Sum();
-                        ViewModel.RecordingIntervals.Cnt2_3 = Math.Round(preparedData, 1);
+                        Model.RecordingIntervals.Cnt2_3 = Math.Round(preparedData, 1);
                     }
                     else
                     {
                         // This empty-series fallback is 120, while the other series fall back to
                         // 10.
-                        ViewModel.RecordingIntervals.Cnt2_3 = 120;
+                        Model.RecordingIntervals.Cnt2_3 = 120;
                     }
                     #endregion
                 }
-                OnProgressChanged(new ProgressChangedEventArgs(100, null));
+                OnTaskProgressChanged(new ProgressChangedEventArgs(100, null));
                 return true;
             }
             catch (Exception ex)
@@ -192,7 +189,7 @@ namespace DraraLix.Common.Helpers
                 // method returns false, so the caller can tell that the section is incomplete.
                 if (eventAggregator != null)
                 {
-                    eventAggregator.PublishException(MethodBase.GetCurrentMethod().Name, ex);
+                    eventAggregator.PublicError(MethodBase.GetCurrentMethod().Name, ex);
                 }
                 else
                 {
