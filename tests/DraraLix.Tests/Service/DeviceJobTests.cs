@@ -169,5 +169,31 @@ namespace DraraLix.Tests.Service
                 Assert.DoesNotContain("/pqdif/meter.pqd", server.Requests);
             }
         }
+
+        [Fact]
+        public void PqdifFtpWalksTheListingDownToTheDatabaseCheck()
+        {
+            using (var server = new FtpPeer())
+            {
+                server.Listings["/pqdif"] = new[] { "drwxr-xr-x 1 pq pq 0 Jan 31 13:05 day1", "-rw-r--r-- 1 pq pq 9 Jan 31 13:05 meter.pqd", "-rw-r--r-- 1 pq pq 9 Jan 31 13:05 notes.txt" };
+                server.Listings["/pqdif/day1"] = new[] { "-rw-r--r-- 1 pq pq 9 Jan 31 13:05 b.pqd", "-rw-r--r-- 1 pq pq 9 Jan 31 13:05 c.PQD" };
+                var source = new Source { Id = 9, Tag = "PQ9", Description = "PQ meter", Type = SourceType.PqdifFtp, PqdifHostname = "127.0.0.1", PqdifPath = "/pqdif", Username = "pq", Password = "secret", IsActive = true };
+                // The constructor and each Receive ping the host first.
+                var mediator = new PqdifFtpMediator(source);
+
+                var ftp = new System.Net.FtpClient.FtpClient { Host = source.Host, Credentials = new System.Net.NetworkCredential("pq", "secret"), DataConnectionType = System.Net.FtpClient.FtpDataConnectionType.PASV };
+                ftp.Connect();
+                var files = new List<string>();
+                typeof(PqdifFtpMediator).GetMethod("GetPqdifFileListing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(mediator, new object[] { ftp, files, source.Path });
+                Assert.Equal(new[] { "/pqdif/day1/b.pqd", "/pqdif/meter.pqd" }, files);
+
+                // Receive logs in, walks the same tree, then asks the database which files it already
+                // has: no EF model here, so it logs that and reports failure before any download.
+                Assert.False(mediator.Receive(null));
+                Assert.Contains("PASS secret", server.Commands);
+                Assert.DoesNotContain(server.Commands, c => c.StartsWith("RETR"));
+            }
+        }
     }
 }

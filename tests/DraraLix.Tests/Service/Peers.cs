@@ -215,5 +215,89 @@ namespace DraraLix.Tests.Service
             listener.Close();
         }
     }
+
+    /// <summary>
+    /// An FTP server on 127.0.0.1:21 (the port the PQDIF FTP mediator connects to) with the commands the
+    /// FTP client sends for a directory walk: listings in the Unix LIST form from a table, over passive
+    /// data connections; anything else (FEAT, SYST, ...) is refused. It keeps each command.
+    /// </summary>
+    internal sealed class FtpPeer : IDisposable
+    {
+        private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 21);
+        public readonly Dictionary<string, string[]> Listings = new Dictionary<string, string[]>();
+        public readonly List<string> Commands = new List<string>();
+
+        public FtpPeer()
+        {
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    new Thread(() => Answer(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException)
+            {
+            }
+        }
+
+        private void Answer(TcpClient client)
+        {
+            TcpListener data = null;
+            using (client)
+            using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
+            using (var writer = new StreamWriter(client.GetStream(), Encoding.ASCII) { AutoFlush = true, NewLine = "\r\n" })
+            {
+                try
+                {
+                    writer.WriteLine("220 peer");
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        lock (Commands) Commands.Add(line);
+                        string verb = line.Split(' ')[0].ToUpperInvariant(), arg = line.Length > verb.Length ? line.Substring(verb.Length + 1) : "";
+                        switch (verb)
+                        {
+                            case "USER": writer.WriteLine("331 password"); break;
+                            case "PASS": writer.WriteLine("230 in"); break;
+                            case "TYPE": writer.WriteLine("200 ok"); break;
+                            case "CWD": writer.WriteLine(Listings.ContainsKey(arg) ? "250 ok" : "550 no such directory"); break;
+                            case "PASV":
+                                data = new TcpListener(IPAddress.Loopback, 0);
+                                data.Start();
+                                int port = ((IPEndPoint)data.LocalEndpoint).Port;
+                                writer.WriteLine("227 passive (127,0,0,1," + (port >> 8) + "," + (port & 255) + ")");
+                                break;
+                            case "LIST":
+                                writer.WriteLine("150 listing");
+                                using (TcpClient connection = data.AcceptTcpClient())
+                                using (var list = new StreamWriter(connection.GetStream(), Encoding.ASCII) { NewLine = "\r\n" })
+                                    foreach (string entry in Listings[arg])
+                                        list.WriteLine(entry);
+                                data.Stop();
+                                writer.WriteLine("226 done");
+                                break;
+                            default: writer.WriteLine("502 not here"); break;
+                        }
+                    }
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException)
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
 }
 
