@@ -35,7 +35,8 @@ namespace DraraLix.Tests.Service
                     new Thread(() => Answer(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            // Dispose ends a waiting Accept with a SocketException, the next one with an InvalidOperationException.
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
             }
         }
@@ -243,7 +244,7 @@ namespace DraraLix.Tests.Service
                     new Thread(() => Answer(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
             }
         }
