@@ -35,9 +35,9 @@ namespace DraraLix.Tests.Service
                     new Thread(() => Answer(client)) { IsBackground = true }.Start();
                 }
             }
-            // Dispose ends a waiting Accept with a SocketException, the next one with an InvalidOperationException.
             catch (Exception e) when (e is SocketException || e is InvalidOperationException)
             {
+                // Dispose ends a waiting Accept with a SocketException, the next one with an InvalidOperationException.
             }
         }
 
