@@ -61,7 +61,7 @@ namespace DraraLix.Tests.Service
                         stream.Write(frame, 0, frame.Length);
                     }
                 }
-                catch (IOException)
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException)
                 {
                 }
             }
