@@ -106,6 +106,21 @@ namespace DraraLix.Tests.Service
         }
 
         [Fact]
+        public void AutoRecoveryDownloadsTheLoggersMemoryForItsPeriod()
+        {
+            // AutoRecovery's SmartLogger path reads the database first; its portal download is this proxy call.
+            using (var portal = new HttpPeer())
+            {
+                portal.Pages["/Portal/Download/9:slk:25:2026_3_5_9_07_02:2026_3_5_10_07_02"] = "{\"errorcode\":0,\"deviceid\":\"9\",\"header\":[\"U1\"],\"addresses\":[1],\"values\":[{\"time\":\"2026-03-05 09:10:00,0000\",\"value\":[230.5]}]}";
+                DraraLix.DataLayer.Helpers.SmartLoggerDeviceData data;
+
+                Assert.True(SmartLoggerProxy.ReadMemoryValues("9", "127.0.0.1", portal.Port.ToString(), new DateTime(2026, 3, 5, 9, 7, 2), new DateTime(2026, 3, 5, 10, 7, 2), out data));
+                Assert.Equal(new List<int> { 1 }, data.addresses);
+                Assert.Single(data.values);
+            }
+        }
+
+        [Fact]
         public void SmartLoggerNotInThePortalFailsTheMediator()
         {
             using (var portal = new HttpPeer())
