@@ -10,7 +10,8 @@ namespace DraraLix.DataLayer.EfClasses
 		MsSql = 0,
 		MySql = 1,
 		Oracle = 2,
-		Effort = 3
+		Effort = 3,
+		SqlCe = 4
 	}
 
 	#endregion

@@ -46,7 +46,7 @@ namespace DraraLix.BaseData.ViewModels
         public ObservableCollection<Parameter> Parameters
         {
             get { return _parameters; }
-            set { SetProperty(ref _parameters, value, () => Parameters); }
+            set { SetProperty(ref _parameters, value); }
         }
 
         public Parameter Parameter
@@ -56,7 +56,7 @@ namespace DraraLix.BaseData.ViewModels
             {
                 // OkCommand is asked to re-check CanExecute only when the selection really
                 // changed.
-                if (SetProperty(ref _parameter, value, () => Parameter))
+                if (SetProperty(ref _parameter, value))
                     OkCommand.RaiseCanExecuteChanged();
             }
         }
@@ -72,7 +72,7 @@ namespace DraraLix.BaseData.ViewModels
 
         private void LoadData()
         {
-            DoOnDispatcher(() =>
+            InvokeOnUIThread(() =>
             {
                 try
                 {
@@ -80,7 +80,7 @@ namespace DraraLix.BaseData.ViewModels
                     _dbContext = null;
                     // A fresh context replaces the old one, so any unsaved edits from earlier are
                     // dropped on reload.
-                    _dbContext = DbContextManager.Create();
+                    _dbContext = DataLayer.EfClasses.DraraLixDbContextFactory.Create();
 
                     ////
                     var culture = (System.Globalization.CultureInfo)_uc.Resolve(typeof(System.Globalization.CultureInfo));
@@ -107,7 +107,7 @@ namespace DraraLix.BaseData.ViewModels
                 {
                     // Load errors are published as a notification instead of thrown, so the view
                     // model survives a failed load.
-                    _ag.GetEvent<NotificationEvent>().Publish(new NotificationEventArgs(Resources.ModuleStrings.messageTitleError, ex));
+                    MessageSender.SendException(_ag, Resources.ModuleStrings.messageTitleError, ex);
                 }
             }
             );
@@ -131,7 +131,7 @@ namespace DraraLix.BaseData.ViewModels
                 ex = e;
                 // Save errors are published; the view stays put and the unsaved edits remain in
                 // the context.
-                _ag.GetEvent<NotificationEvent>().Publish(new NotificationEventArgs(Resources.ModuleStrings.messageTitleError, ex));
+                MessageSender.SendException(_ag, Resources.ModuleStrings.messageTitleError, ex);
             }
 
         }
@@ -153,7 +153,7 @@ namespace DraraLix.BaseData.ViewModels
             {
                 ////
                 ex = e;
-                _ag.GetEvent<NotificationEvent>().Publish(new NotificationEventArgs(Resources.ModuleStrings.messageTitleError, ex));
+                MessageSender.SendException(_ag, Resources.ModuleStrings.messageTitleError, ex);
             }
 
         }

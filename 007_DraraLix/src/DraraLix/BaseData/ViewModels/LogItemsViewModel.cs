@@ -8,7 +8,7 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Events;
-using DraraLix.Common.Security;
+using DraraLix.Common.Helpers;
 using DraraLix.Common.Utils;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
@@ -77,14 +77,14 @@ namespace DraraLix.BaseData.ViewModels
                         // entities stay in the collection after the context is disposed.
                         using (var context = new DraraLixDbContext())
                         {
-                            LogItems = context.LogItems.GetLogItemsLatest();
+                            LogItems = context.Logging.GetLogItemsLatest();
                         }
 
                         RefreshNeeded = false;
                     }
                     catch (Exception ex)
                     {
-                        ExceptionPolicyHelper.HandleException(_ag, Strings.ErrorDuringLoading, ex);
+                        MessageSender.SendException(_ag, Strings.ErrorDuringLoading, ex);
                     }
                 });
         }
@@ -97,7 +97,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelOkErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelOkErrorMesasge, ex);
             }
         }
 
@@ -113,7 +113,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelRefreshingErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelRefreshingErrorMesasge, ex);
             }
         }
         #endregion

@@ -14,7 +14,7 @@ using DraraLix.Common.Controls;
 using DraraLix.Common.Events;
 using DraraLix.Common.Interfaces;
 using DraraLix.Common.Messages;
-using DraraLix.Common.Security;
+using DraraLix.Common.Helpers;
 using DraraLix.Common.Utils;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
@@ -116,9 +116,9 @@ namespace DraraLix.BaseData.ViewModels
                     {
                         _dbContext = null;
 
-                        _dbContext = DbContextFactory.CreateNewDbContext();
+                        _dbContext = DraraLixDbContextFactory.Create();
 
-                        if (SettingsManager.ConnectionType != DatabaseType.SqlCe)
+                        if (DraraLixDbContext.DatabaseType != DatabaseType.SqlCe)
                         {
                             var cultureInfo = _uc.Resolve<CultureInfo>() as CultureInfo;
                             if (cultureInfo != null)
@@ -137,7 +137,7 @@ namespace DraraLix.BaseData.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        ExceptionPolicyHelper.HandleException(_ag, Strings.ErrorDuringLoading, ex);
+                        MessageSender.SendException(_ag, Strings.ErrorDuringLoading, ex);
                     }
                 });
         }
@@ -155,7 +155,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelRowSelectionChangedErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelRowSelectionChangedErrorMesasge, ex);
             }
         }
 
@@ -171,7 +171,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelOkErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelOkErrorMesasge, ex);
             }
         }
 
@@ -232,7 +232,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelSaveErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelSaveErrorMesasge, ex);
                 return false;
             }
 
@@ -281,7 +281,7 @@ namespace DraraLix.BaseData.ViewModels
             }
             catch (Exception ex)
             {
-                ExceptionPolicyHelper.HandleException(_ag, Strings.ViewModelCancelErrorMesasge, ex);
+                MessageSender.SendException(_ag, Strings.ViewModelCancelErrorMesasge, ex);
             }
         }
 
@@ -291,7 +291,7 @@ namespace DraraLix.BaseData.ViewModels
             // notification and nothing is removed.
             if (_dbContext.Sources.Any(s=>s.SerialPortId == SerialPort.Id))
             {
-                NotificationHelper.SendNotification(_ag, Strings.UsedInSourceErrorTitle, Strings.UsedInSourceErrorMessage);
+                MessageSender.SendNotification(_ag, Strings.UsedInSourceErrorTitle, Strings.UsedInSourceErrorMessage);
                 return;
             }
 
@@ -338,7 +338,7 @@ namespace DraraLix.BaseData.ViewModels
                         // does not trigger this check again.
                         _serialPort.PropertyChanged -= _serialPort_PropertyChanged;
                     }
-                    NotificationHelper.SendNotification(_ag, Strings.NameUsedByOtherSerialPortErrorTitle, Strings.NameUsedByOtherSerialPortErrorMessage);
+                    MessageSender.SendNotification(_ag, Strings.NameUsedByOtherSerialPortErrorTitle, Strings.NameUsedByOtherSerialPortErrorMessage);
                     SerialPort.Name = "";
                     if (_serialPort != null)
                     {

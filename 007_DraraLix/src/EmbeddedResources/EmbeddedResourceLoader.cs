@@ -1,0 +1,14 @@
+namespace EmbeddedResources
+{
+    /// <summary>
+    /// Reads the assembly's hidden strings. They lived in an encrypted resource that is not part of the
+    /// source, so every string reads as empty.
+    /// </summary>
+    internal static class EmbeddedResourceLoader
+    {
+        internal static string GetString(int id)
+        {
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+// Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain grid that holds its rows'
+// data (ItemsSource) and the active row's item, raising ActiveCellChanged when that item changes; it draws nothing.
+using System;
+using System.Collections;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+[assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls.Grids")]
+
+namespace Infragistics.Controls.Grids
+{
+    public class XamGrid : Control
+    {
+        public static readonly DependencyProperty ItemsSourceProperty =
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamGrid), new PropertyMetadata(null));
+
+        public static readonly DependencyProperty ActiveItemProperty =
+            DependencyProperty.Register("ActiveItem", typeof(object), typeof(XamGrid), new PropertyMetadata(null, OnActiveItemChanged));
+
+        public event EventHandler<EventArgs> ActiveCellChanged;
+
+        public IEnumerable ItemsSource
+        {
+            get { return (IEnumerable)GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        public object ActiveItem
+        {
+            get { return GetValue(ActiveItemProperty); }
+            set { SetValue(ActiveItemProperty, value); }
+        }
+
+        private static void OnActiveItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (XamGrid)d;
+            grid.ActiveCellChanged?.Invoke(grid, EventArgs.Empty);
+        }
+    }
+}
