@@ -302,9 +302,9 @@ namespace DraraLix.BaseData.ViewModels
                     {
                         SerialPorts.Remove(SerialPort);
                         _dbContext.SerialPorts.Remove(SerialPort);
+                        _serialPortChanged = true;
                         Save();
                         SerialPort = null;
-                        _serialPortChanged = true;
                     }
                 })
             {
