@@ -72,7 +72,7 @@ namespace DraraLix.BaseData.ViewModels
 
         private void LoadData()
         {
-            InvokeOnUIThread(() =>
+            BeginInvokeOnUiThread(() =>
             {
                 try
                 {
