@@ -1,5 +1,6 @@
 // Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain grid that holds its rows'
-// data (ItemsSource) and the active row's item, raising ActiveCellChanged when that item changes; it draws nothing.
+// data (ItemsSource), its editing settings and the active row's item, raising ActiveCellChanged when that item
+// changes; it draws nothing.
 using System;
 using System.Collections;
 using System.Windows;
@@ -19,6 +20,14 @@ namespace Infragistics.Controls.Grids
             DependencyProperty.Register("ActiveItem", typeof(object), typeof(XamGrid), new PropertyMetadata(null, OnActiveItemChanged));
 
         public event EventHandler<EventArgs> ActiveCellChanged;
+
+        public XamGrid()
+        {
+            EditingSettings = new EditingSettings();
+        }
+
+        /// <summary>How the cells may be edited; none unless the XAML allows it.</summary>
+        public EditingSettings EditingSettings { get; set; }
 
         public IEnumerable ItemsSource
         {
