@@ -37,6 +37,68 @@ namespace FastReport
         {
             return false;
         }
+
+        public Preview.PreviewControl Preview { get; set; }
+
+        /// <summary>
+        /// Registers each table of the data set as a data source named after the table, disabled.
+        /// </summary>
+        public void RegisterData(System.Data.DataSet data)
+        {
+            foreach (System.Data.DataTable table in data.Tables)
+            {
+                AddDataSource(table.TableName, table);
+            }
+        }
+
+        public void RegisterData(System.Data.DataSet data, string name)
+        {
+            RegisterData(data);
+        }
+
+        /// <summary>
+        /// Registers business objects (a list, a dictionary) as one data source under the name, disabled.
+        /// </summary>
+        public void RegisterData(System.Collections.IEnumerable data, string name)
+        {
+            AddDataSource(name, data);
+        }
+
+        private void AddDataSource(string name, object data)
+        {
+            _dictionary.DataSources.RemoveAll(d => d.Name == name);
+            _dictionary.DataSources.Add(new Data.DataSourceBase { Name = name, Reference = data });
+        }
+
+        public Data.DataSourceBase GetDataSource(string alias)
+        {
+            return _dictionary.DataSources.FirstOrDefault(d => d.Name == alias);
+        }
+
+        /// <summary>
+        /// Shows the prepared report in the preview control set in Preview. Prepare renders no pages, so the
+        /// control tells what it holds; without a preview control nothing is shown.
+        /// </summary>
+        public void ShowPrepared()
+        {
+            if (Preview != null)
+            {
+                Preview.ShowPrepared(_template.Length,
+                    _dictionary.DataSources.Where(d => d.Enabled).Select(d => d.Name).ToArray(), 0);
+            }
+        }
+
+        /// <summary>
+        /// The report designer is part of the product; the stand-in opens none and reports no change.
+        /// </summary>
+        public bool Design()
+        {
+            return false;
+        }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class Dictionary
@@ -46,6 +108,8 @@ namespace FastReport
 
         public Data.ConnectionCollection Connections { get { return _connections; } }
         public Data.ParameterCollection Parameters { get { return _parameters; } }
+
+        public List<Data.DataSourceBase> DataSources { get; } = new List<Data.DataSourceBase>();
     }
 }
 

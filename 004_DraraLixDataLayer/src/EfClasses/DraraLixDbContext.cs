@@ -595,5 +595,13 @@ namespace DraraLix.DataLayer.EfClasses
         }
 
         #endregion
+
+        /// <summary>
+        /// Gets the database server's current time.
+        /// </summary>
+        public DateTime DatabaseTime
+        {
+            get { return Database.SqlQuery<DateTime>("SELECT CURRENT_TIMESTAMP").Single(); }
+        }
     }
 }

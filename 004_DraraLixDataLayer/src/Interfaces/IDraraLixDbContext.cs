@@ -197,5 +197,10 @@ namespace DraraLix.DataLayer.Interfaces
         /// never live measurement data.
         /// </summary>
         void SeedTestData();
+
+        /// <summary>
+        /// Gets the database server's current time.
+        /// </summary>
+        System.DateTime DatabaseTime { get; }
     }
 }

@@ -69,6 +69,15 @@ namespace DraraLix.Common.Messages
         /// </summary>
         public Dictionary<string, object> Parameters { get; set; }
 
+        // The names the report designer (DraraLix.Reports) reads: the version is the date-from and date-to value.
+        public string ReportFile { get { return ReportName; } }
+        public string ReportDateFrom { get { return ReportVersion; } }
+        public string ReportDateTo { get { return ReportVersion; } }
+        public FastReport.Report NewReport { get { return Report; } }
+        public DataSet ReportDataRealModel { get { return ReportData; } }
+        public string ReportTableName { get { return ReportDataSetName; } }
+        public List<object> ReportParameters { get { return ReportObject; } }
+        public string ReportParametersName { get { return ReportObjectName; } }
     }
     public class ShowGroupDetailsMessage
     {

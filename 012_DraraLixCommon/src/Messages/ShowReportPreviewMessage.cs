@@ -263,5 +263,21 @@ namespace DraraLix.Common.Messages
         }
       }
     }
+
+    // The names the report preview (DraraLix.Reports) reads.
+    public string ReportFile { get { return ReportName; } }
+
+    /// <summary>
+    /// The stored template's version; null previews the newest version.
+    /// </summary>
+    public string ReportVersion { get; set; }
+
+    public DataSet ReportDataRealModel { get { return ReportData; } }
+
+    public string ReportTableName { get { return ReportDataSetName; } }
+
+    public List<object> ReportParameters { get { return ReportObject; } }
+
+    public string ReportParametersName { get { return ReportObjectName; } }
   }
 }

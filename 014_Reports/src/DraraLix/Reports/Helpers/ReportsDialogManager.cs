@@ -9,6 +9,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Unity;
 using System.Windows.Forms;
 using DraraLix.Common.Events;
+using DraraLix.Common.Helpers;
 using DraraLix.Reports.Forms;
 using DraraLix.Reports.Interfaces;
 using DraraLix.Reports.Resources;
@@ -57,8 +58,8 @@ namespace DraraLix.Reports.Helpers
             // No template found: the user gets a warning naming the file and nothing is shown.
             if (rep == null)
             {
-                _ag.GetEvent<ShowMessageBoxEvent>().Publish(new ShowMessageBoxMessage(ModuleStrings.dialogReportViewerLoadingWarningTitle, String.Format("{0} {1}"
-                    , "Nepodarilo sa nacitat reportovaci subor", message.ReportFile)));
+                MessageSender.SendErrorMessage(_ag, ModuleStrings.dialogReportViewerLoadingWarningTitle, String.Format("{0} {1}"
+                    , "Nepodarilo sa nacitat reportovaci subor", message.ReportFile));
                 return;
             }
             /*******************************************************************************
@@ -256,7 +257,7 @@ namespace DraraLix.Reports.Helpers
                 ex = _ex;
                 // Any error while loading, binding or designing is shown as a message box instead
                 // of being rethrown.
-                _ag.GetEvent<ShowMessageBoxEvent>().Publish(new ShowMessageBoxMessage(ModuleStrings.messageTitleSelectedReportChanged, ex.ToString()));
+                MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleSelectedReportChanged, ex.ToString());
             }
         }
     }

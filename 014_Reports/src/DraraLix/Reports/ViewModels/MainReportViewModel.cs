@@ -22,6 +22,7 @@ using System.Security;
 using System.Threading.Tasks;
 using System.Windows;
 using Infragistics.Controls.Grids;
+using LOGGER;
 
 namespace DraraLix.Reports.ViewModels
 {
@@ -166,20 +167,20 @@ namespace DraraLix.Reports.ViewModels
             {
                 if (!string.IsNullOrWhiteSpace(reportVersion))
                 {
-                    this.Report = Reports.FirstOrDefault(r => r.title == reportTitle
-                        && r.date_from == reportVersion);
+                    this.Report = Reports.FirstOrDefault(r => r.Title == reportTitle
+                        && r.Version == reportVersion);
                 }
                 else
                 {
-                    // Ordering is by the date_from value as stored, so it is only chronological if
+                    // Ordering is by the Version value as stored, so it is only chronological if
                     // that value sorts that way.
-                    this.Report = Reports.OrderByDescending(r => r.date_from).FirstOrDefault(r => r.title == reportTitle);
+                    this.Report = Reports.OrderByDescending(r => r.Version).FirstOrDefault(r => r.Title == reportTitle);
                 }
             }
             catch (Exception _ex)
             {
                 ex = _ex;
-                _ag.GetEvent<ShowMessageBoxEvent>().Publish(new ShowMessageBoxMessage(ModuleStrings.dialogReportViewerLoadingErrorMessage, ex.ToString()));
+                MessageSender.SendErrorMessage(_ag, ModuleStrings.dialogReportViewerLoadingErrorMessage, ex.ToString());
             }
         }
 
@@ -194,7 +195,7 @@ namespace DraraLix.Reports.ViewModels
                 if (Reports != null && Report != null)
                 {
                     Reports.ReplaceInList(Report);
-                    _dbContext.ReportRepository.Update(Report);
+                    _dbContext.Entry(Report).State = System.Data.Entity.EntityState.Modified;
                 }
                 _dbContext.SaveChanges();
             }
@@ -215,7 +216,7 @@ namespace DraraLix.Reports.ViewModels
             {
                 // The database time, culture and report list are loaded only once the context
                 // reports the database as updated.
-                if (!_dbContext.DatabaseUpdated)
+                if (!_dbContext.IsDatabaseCompatible)
                 {
                     return;
                 }
@@ -244,12 +245,12 @@ namespace DraraLix.Reports.ViewModels
                          * Setting CurrentDate                               *
                         ******************************************************/
                         context.SystemS.SetCurrentDate(_dbContext.DatabaseTime);
-                        Reports = _dbContext.ReportRepository.Query().ToList();
+                        Reports = _dbContext.Reports.ToList();
                     }
                     catch (Exception _ex)
                     {
                         ex = _ex;
-                        _ag.GetEvent<ShowMessageBoxEvent>().Publish(new ShowMessageBoxMessage(ModuleStrings.messageTitleError, ex.ToString()));
+                        MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleError, ex.ToString());
                     }
                 }).ContinueWith((t) =>
                 {
@@ -282,7 +283,7 @@ namespace DraraLix.Reports.ViewModels
             catch (Exception _ex)
             {
                 ex = _ex;
-                _ag.GetEvent<ShowMessageBoxEvent>().Publish(new ShowMessageBoxMessage(ModuleStrings.messageTitleSelectedReportChanged, ex.ToString()));
+                MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleSelectedReportChanged, ex.ToString());
             }
         }
 
