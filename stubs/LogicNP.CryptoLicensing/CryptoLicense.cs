@@ -198,5 +198,67 @@ namespace LogicNP.CryptoLicensing
                 return Convert.ToBase64String(hash, 0, 12);
             }
         }
+
+        /// <summary>Only a validated licence has an expiry date.</summary>
+        public DateTime DateExpires
+        {
+            get { return DateTime.MinValue; }
+        }
+
+        /// <summary>No licence was validated, so no functionality of the application is active.</summary>
+        public bool IsAppFunctionalityActive(Enum functionality)
+        {
+            return false;
+        }
+
+        /// <summary>Only a validated licence can be one of a native client.</summary>
+        public bool IsNativeClient()
+        {
+            return false;
+        }
+
+        public string ConfigInitialFile { get; private set; }
+
+        public string ConfigFileLocation { get; private set; }
+
+        /// <summary>The configuration is local when no other location (a registry path) was given.</summary>
+        public bool IsLocalConfig()
+        {
+            return string.IsNullOrEmpty(this.ConfigFileLocation);
+        }
+
+        public void SetLicenseStorageMode(LicenseStorageMode storageMode)
+        {
+            this.StorageMode = storageMode;
+        }
+
+        public void SetLicenseKeyFileLocation(string path)
+        {
+            this.FileStoragePath = path;
+        }
+
+        public void SetConfigInitialFile(string file)
+        {
+            this.ConfigInitialFile = file;
+        }
+
+        public void SetConfigFileLocation(string location)
+        {
+            this.ConfigFileLocation = location;
+        }
+
+        /// <summary>Writes the licence code to the file.</summary>
+        public void Serialize(string file)
+        {
+            System.IO.File.WriteAllText(file, this.LicenseCode ?? "");
+        }
+
+        /// <summary>Reads the licence code from the storage file; true when the licence is then valid, which it never is here.</summary>
+        public bool LoadLicense()
+        {
+            if (this.StorageMode == LicenseStorageMode.ToFile && System.IO.File.Exists(this.FileStoragePath))
+                this.LicenseCode = System.IO.File.ReadAllText(this.FileStoragePath);
+            return this.Status == LicenseStatus.Valid;
+        }
     }
 }

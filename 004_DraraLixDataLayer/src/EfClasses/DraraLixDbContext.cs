@@ -595,5 +595,10 @@ namespace DraraLix.DataLayer.EfClasses
         }
 
         #endregion
+
+        /// <summary>
+        /// The users registered under the installation's licence (the client's start checks for one).
+        /// </summary>
+        public DbSet<EmployeeLicenceUser> EmployeeLicenceUsers { get; set; }
     }
 }

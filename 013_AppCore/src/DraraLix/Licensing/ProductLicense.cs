@@ -493,5 +493,48 @@ namespace DraraLix.Licensing
             }
         }
         #endregion
+
+        #region "Client queries"
+        /// <summary>True when the validated licence carries the feature (a value of the Features numbering).</summary>
+        public bool HasPremiumFeature(Enum feature)
+        {
+            return Allows(Convert.ToInt32(feature));
+        }
+
+        public bool IsTrial()
+        {
+            return License.Status == LicenseStatus.Valid && License.IsTrialLicense();
+        }
+
+        public string GetExpirationDate()
+        {
+            return License.DateExpires.ToShortDateString();
+        }
+
+        /// <summary>The version of the licensed program (the running application).</summary>
+        public string GetProductVersion()
+        {
+            System.Reflection.Assembly program = System.Reflection.Assembly.GetEntryAssembly() ?? typeof(ProductLicense).Assembly;
+            return program.GetName().Version.ToString();
+        }
+
+        /// <summary>The feature flags the licence's user data sets, comma separated.</summary>
+        public string GetPremiumFeaturesString()
+        {
+            List<string> features = new List<string>();
+            if (AdvancedCalculations) features.Add("Advanced Calculations");
+            if (FaultLocationTool) features.Add("Fault Location Tool");
+            if (FullDbSupport) features.Add("Full Database Support");
+            if (PresentationOutput) features.Add("Presentation Output");
+            if (WebLink) features.Add("WebLink");
+            return string.Join(", ", features);
+        }
+
+        /// <summary>The licensed application, as the licence dialogs title it.</summary>
+        public ApplicationInfo ApplicationInfo
+        {
+            get { return new ApplicationInfo(ProductName); }
+        }
+        #endregion
     }
 }

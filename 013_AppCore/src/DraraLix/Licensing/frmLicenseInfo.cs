@@ -71,5 +71,14 @@ namespace DraraLix.Licensing
             this.Text = "License";
             base.ResumeLayout(false);
         }
+
+        /// <summary>
+        /// As above, with the application's description as the window's title.
+        /// </summary>
+        public frmLicenseInfo(ProductLicense license, string description, bool startup)
+            : this(license, startup)
+        {
+            this.Text = description;
+        }
     }
 }

@@ -57,7 +57,7 @@ namespace DraraLix.Shell
             // The state buttons bind to the warnings view model, while the rest of the window
             // binds to the shell view model.
             spStateButtons.DataContext = vmWarnings;
-            Title = vm.Title;
+            Title = vm.ShellTitle;
 
 
             // Prism delivers these events on the publisher's thread. Confirmation and success
@@ -76,6 +76,9 @@ namespace DraraLix.Shell
                 .Subscribe(RaiseErrorMessage);
 
             var commException = _ag.GetEvent<RaiseErrorException>()
+                .Subscribe(RaiseErrorException);
+
+            var commError = _ag.GetEvent<ErrorEvent>()
                 .Subscribe(RaiseErrorException);
 
             var refreshScreen = _ag.GetEvent<RefreshScreenEvent>()
@@ -107,35 +110,35 @@ namespace DraraLix.Shell
             // Property names that are not listed here are ignored.
             switch (e.PropertyName)
             {
-                case nameof(IWarningsViewModel.SystemStateBrushKey):
+                case nameof(IWarningsViewModel.SystemBrush):
                     // Invoke runs synchronously, so the brush is applied before the handler
                     // returns. If the key is missing or is not a Brush, "as" yields null and the
                     // foreground is cleared.
                     Application.Current.Dispatcher.Invoke(delegate()
                     {
                         btnSystemState.Foreground =
-                            Application.Current.Resources[_vmWarnings.SystemStateBrushKey] as Brush;
+                            Application.Current.Resources[_vmWarnings.SystemBrush] as Brush;
                     });
                     break;
-                case nameof(IWarningsViewModel.CommunicationStateBrushKey):
+                case nameof(IWarningsViewModel.CommunicationBrush):
                     Application.Current.Dispatcher.Invoke(delegate()
                     {
                         btnCommunicationState.Foreground =
-                            Application.Current.Resources[_vmWarnings.CommunicationStateBrushKey] as Brush;
+                            Application.Current.Resources[_vmWarnings.CommunicationBrush] as Brush;
                     });
                     break;
-                case nameof(IWarningsViewModel.DatabaseStateBrushKey):
+                case nameof(IWarningsViewModel.DatabaseBrush):
                     Application.Current.Dispatcher.Invoke(delegate()
                     {
                         btnDatabaseState.Foreground =
-                            Application.Current.Resources[_vmWarnings.DatabaseStateBrushKey] as Brush;
+                            Application.Current.Resources[_vmWarnings.DatabaseBrush] as Brush;
                     });
                     break;
-                case nameof(IWarningsViewModel.SystemWarningsCount):
+                case nameof(IWarningsViewModel.SystemItemsCount):
                     // Counts with more digits get a smaller font: 0 to 9 use 11, 10 to 99 use 10,
                     // and 100 or more use 8. For example, 150 gives 8. Negative counts fall into
                     // the first band.
-                    if (_vmWarnings.SystemWarningsCount < 10)
+                    if (_vmWarnings.SystemItemsCount < 10)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -143,7 +146,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.SystemWarningsCount >= 10 && _vmWarnings.SystemWarningsCount < 100)
+                    if (_vmWarnings.SystemItemsCount >= 10 && _vmWarnings.SystemItemsCount < 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -152,7 +155,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.SystemWarningsCount >= 100)
+                    if (_vmWarnings.SystemItemsCount >= 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -160,8 +163,8 @@ namespace DraraLix.Shell
                         });
                     }
                     break;
-                case nameof(IWarningsViewModel.CommunicationWarningsCount):
-                    if (_vmWarnings.CommunicationWarningsCount < 10)
+                case nameof(IWarningsViewModel.CommunicationItemsCount):
+                    if (_vmWarnings.CommunicationItemsCount < 10)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -169,7 +172,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.CommunicationWarningsCount >= 10 && _vmWarnings.CommunicationWarningsCount < 100)
+                    if (_vmWarnings.CommunicationItemsCount >= 10 && _vmWarnings.CommunicationItemsCount < 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -177,7 +180,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.CommunicationWarningsCount >= 100)
+                    if (_vmWarnings.CommunicationItemsCount >= 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -185,8 +188,8 @@ namespace DraraLix.Shell
                         });
                     }
                     break;
-                case nameof(IWarningsViewModel.DatabaseWarningsCount):
-                    if (_vmWarnings.DatabaseWarningsCount < 10)
+                case nameof(IWarningsViewModel.DatabaseItemsCount):
+                    if (_vmWarnings.DatabaseItemsCount < 10)
                     {
                         Application.Current.Dispatcher.Invoke(delegate ()
                         {
@@ -194,7 +197,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.DatabaseWarningsCount >= 10 && _vmWarnings.DatabaseWarningsCount < 100)
+                    if (_vmWarnings.DatabaseItemsCount >= 10 && _vmWarnings.DatabaseItemsCount < 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -202,7 +205,7 @@ namespace DraraLix.Shell
                         });
                     }
 
-                    if (_vmWarnings.DatabaseWarningsCount >= 100)
+                    if (_vmWarnings.DatabaseItemsCount >= 100)
                     {
                         Application.Current.Dispatcher.Invoke(delegate()
                         {
@@ -263,6 +266,8 @@ namespace DraraLix.Shell
             dialogWindow.SetDetailsText(TextHandler.GetDetailedInformation(message));
             // Every dialog kind is capped at the same 700 height.
             dialogWindow.SetMaximumHeigt(700d);
+            // The window hands its result to the requester's callback.
+            dialogWindow.CallBack = message.Callback;
             dialogWindow.ShowDialog();
         }
 
@@ -299,7 +304,7 @@ namespace DraraLix.Shell
         {
             dialogWindow.SetDialogType(DialogType.Success);
             dialogWindow.SetTitle(message.Title);
-            dialogWindow.SetPlainText(message.TextResults);
+            dialogWindow.SetPlainText(message.Message);
             dialogWindow.SetMaximumHeigt(700d);
             dialogWindow.ShowDialog();
         }
@@ -308,7 +313,7 @@ namespace DraraLix.Shell
         {
             dialogWindow.SetDialogType(DialogType.Warning);
             dialogWindow.SetTitle(message.Title);
-            dialogWindow.SetPlainText(message.TextResults);
+            dialogWindow.SetPlainText(message.Message);
             dialogWindow.SetMaximumHeigt(700d);
             dialogWindow.ShowDialog();
         }
@@ -353,7 +358,7 @@ namespace DraraLix.Shell
             dialogWindow.SetDialogType(DialogType.Error);
             // A null or empty title falls back to the generic fatal error title.
             dialogWindow.SetTitle(string.IsNullOrEmpty(error.Title) ? Texts.ApplicationFatalErrorTitle : error.Title);
-            dialogWindow.SetPlainText(error.TextResults);
+            dialogWindow.SetPlainText(error.Message);
             dialogWindow.SetMaximumHeigt(700d);
             dialogWindow.ShowDialog();
         }

@@ -15,6 +15,7 @@ namespace DraraLix.Common.Helpers
         Scada = 12,
         LoadControl = 13,
         RcmAndIso = 14,
+        JobScheduling = 15,
         AutoRecovery = 20,
         Actions = 21,
         VirtualChannels = 22,

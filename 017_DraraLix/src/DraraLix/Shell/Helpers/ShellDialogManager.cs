@@ -14,7 +14,7 @@ namespace DraraLix.Shell.Helpers
 {
     /// <summary>
     /// Listens on the event aggregator for dialog requests and shows each dialog modally, answering
-    /// through EventHelper with the model ID that came with the request.
+    /// through the callback that came with the request.
     /// </summary>
     public class ShellDialogManager
     {
@@ -37,7 +37,7 @@ namespace DraraLix.Shell.Helpers
             {
                 child = new SaveFileDialog();
                 child.Filter = mesg.Filter;
-                child.Title = mesg.SaveFileDialogTitle;
+                child.Title = mesg.Title;
                 child.FileName = mesg.FileName;
 
                 bool? dlgreturn = child.ShowDialog();
@@ -45,7 +45,7 @@ namespace DraraLix.Shell.Helpers
                 // so the requester hears nothing back.
                 if (dlgreturn.HasValue && dlgreturn.Value == true)
                 {
-                    EventHelper.PublishMessage(mesg.TargetModelID, child.FileName);
+                    mesg.Callback(child.FileName);
                 }
             }
             catch (Exception ex)
@@ -62,7 +62,7 @@ namespace DraraLix.Shell.Helpers
 
             try
             {
-                var child = new GeneralInputBox(mesg.WindowTitle,mesg.Title,mesg.Description);
+                var child = new GeneralInputBox(mesg.Title,mesg.Title,mesg.Message);
                 // The reply is sent from Closed rather than after ShowDialog returns, so it goes
                 // out before ShowDialog returns to this method.
                 child.Closed += (s, e) => 
@@ -72,7 +72,7 @@ namespace DraraLix.Shell.Helpers
                                             bool? dlgreturn = child.DialogResult;
                                             if (dlgreturn.HasValue && dlgreturn.Value == true)
                                             {
-                                                EventHelper.PublishMessage(mesg.TargetModelID, child.GetResult());
+                                                mesg.Callback(child.GetResult());
                                             }
                                         }
                                         catch (Exception ex)

@@ -44,5 +44,9 @@ namespace DraraLix.Shell.Interfaces
         DelegateCommand LoadActionLinesCommand { get; }
         DelegateCommand OkCommand { get; }
         DelegateCommand SaveCommand { get; }
+        /// <summary>
+        /// Lets the views shown finish their work before the window closes.
+        /// </summary>
+        System.Threading.Tasks.Task DeactivateCurrentItem();
     }
 }

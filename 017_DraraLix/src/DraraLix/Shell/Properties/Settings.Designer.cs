@@ -1,6 +1,6 @@
 namespace DraraLix.Shell.Properties
 {
-    using App;
+    using global::App;
     using System;
     using System.CodeDom.Compiler;
     using System.Configuration;
@@ -264,6 +264,20 @@ namespace DraraLix.Shell.Properties
                     throw;
                 }
             }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode, DefaultSettingValue("0")]
+        public double ShellMinWidth
+        {
+            get { return (double) this["ShellMinWidth"]; }
+            set { this["ShellMinWidth"] = value; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode, DefaultSettingValue("0")]
+        public double ShellMinHeight
+        {
+            get { return (double) this["ShellMinHeight"]; }
+            set { this["ShellMinHeight"] = value; }
         }
     }
 }

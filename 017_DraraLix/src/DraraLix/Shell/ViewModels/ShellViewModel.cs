@@ -17,6 +17,7 @@ using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Constants;
 using DraraLix.Common.Events;
 using DraraLix.Common.Interfaces;
+using DraraLix.Common.Messages;
 using DraraLix.Common.Logging;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
@@ -28,6 +29,9 @@ using DraraLix.Sources.Interfaces;
 
 namespace DraraLix.Shell.ViewModels
 {
+   using LicenseMenuItems = DraraLix.Common.Helpers.Features;
+   using Resources = DraraLix.Shell.Properties.Resources;
+
    /// <summary>
    /// Main window view model. It builds the top menu, tracks the toolbar, loads settings and
    /// groups, and routes menu commands to events or views in the dock region.
@@ -107,7 +111,7 @@ namespace DraraLix.Shell.ViewModels
          BuildXamMenu();
          BuildToolbarXamMenu();
          
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(InformationPanel.Views.InformationPanelView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
       }
       #endregion
 
@@ -177,19 +181,19 @@ namespace DraraLix.Shell.ViewModels
                // PowerQuality alone maps to basic-plus.
                if (_license.HasPremiumFeature(LicenseMenuItems.LoadControl))
                {
-                  img.UriSource = new Uri("pack://application:,,,/NordeLix.Shell;component/Resources/Images/NordeLix_Logo_Premium_plus.png");
+                  img.UriSource = new Uri("pack://application:,,,/DraraLix.Shell;component/Resources/Images/NordeLix_Logo_Premium_plus.png");
                }
                else if (_license.HasPremiumFeature(LicenseMenuItems.Scada))
                {
-                  img.UriSource = new Uri("pack://application:,,,/NordeLix.Shell;component/Resources/Images/NordeLix_Logo_Premium_plus.png");
+                  img.UriSource = new Uri("pack://application:,,,/DraraLix.Shell;component/Resources/Images/NordeLix_Logo_Premium_plus.png");
                }
                else if (_license.HasPremiumFeature(LicenseMenuItems.PowerQuality))
                {
-                  img.UriSource = new Uri("pack://application:,,,/NordeLix.Shell;component/Resources/Images/NordeLix_Logo_Basic_plus.png");
+                  img.UriSource = new Uri("pack://application:,,,/DraraLix.Shell;component/Resources/Images/NordeLix_Logo_Basic_plus.png");
                }
                else
                {
-                  img.UriSource = new Uri("pack://application:,,,/NordeLix.Shell;component/Resources/Images/NordeLix_Logo_Basic.png");
+                  img.UriSource = new Uri("pack://application:,,,/DraraLix.Shell;component/Resources/Images/NordeLix_Logo_Basic.png");
                }
                // EndInit must follow the UriSource assignment. The BitmapImage cannot be changed
                // after this call.
@@ -312,7 +316,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/overview.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/overview.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          // This header text is the key UpdateMenuItem uses to find and replace the item, so it
@@ -328,7 +332,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/energy_management.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/energy_management.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuEnergyManagement;
@@ -342,7 +346,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/power-quality.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/power-quality.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuPowerQuality;
@@ -356,7 +360,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/scada.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/scada.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuScada;
@@ -370,7 +374,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/load_control.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/load_control.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuLoadControl;
@@ -384,7 +388,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/tools.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/tools.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuTools;
@@ -448,7 +452,7 @@ namespace DraraLix.Shell.ViewModels
          XamMenuItem menuItem = new XamMenuItem();
 
          var icon = new Image();
-         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/settings.png", UriKind.Absolute));
+         icon.Source = new BitmapImage(new Uri(@"/Resources/Images/settings.png", UriKind.Relative));
          menuItem.Icon = icon;
 
          menuItem.Header = Resources.MenuSettings;
@@ -498,11 +502,11 @@ namespace DraraLix.Shell.ViewModels
 
          if (_sourcesVm != null)
          {
-            _overviewMenu = _sourcesVm.OverviewMenuItem;
+            _overviewMenu = _sourcesVm.MenuItem;
 
             LoadOverviewCommand.RaiseCanExecuteChanged();
 
-            UpdateMenuItem(Resources.MenuOverview, _sourcesVm.OverviewMenuItem);
+            UpdateMenuItem(Resources.MenuOverview, _sourcesVm.MenuItem);
          }
       }
 
@@ -524,13 +528,13 @@ namespace DraraLix.Shell.ViewModels
          {
             // An event that arrives before the energy module has created its menu item is ignored.
             // The next event can still fill it in.
-            if (_energyVm.EnergyManagementMenuItem != null)
+            if (_energyVm.MenuItem != null)
             {
-               _energyManagementMenu = _energyVm.EnergyManagementMenuItem;
+               _energyManagementMenu = _energyVm.MenuItem;
 
                LoadEnergyManagementCommand.RaiseCanExecuteChanged();
 
-               UpdateMenuItem(Resources.MenuEnergyManagement, _energyVm.EnergyManagementMenuItem);
+               UpdateMenuItem(Resources.MenuEnergyManagement, _energyVm.MenuItem);
             }
          }
       }
@@ -551,11 +555,11 @@ namespace DraraLix.Shell.ViewModels
 
          if (_powerQualityVm != null)
          {
-            _powerQualityMenu = _powerQualityVm.PowerQualityMenuItem;
+            _powerQualityMenu = _powerQualityVm.MenuItem;
 
             LoadPowerQualityCommand.RaiseCanExecuteChanged();
 
-            UpdateMenuItem(Resources.MenuPowerQuality, _powerQualityVm.PowerQualityMenuItem);
+            UpdateMenuItem(Resources.MenuPowerQuality, _powerQualityVm.MenuItem);
          }
       }
 
@@ -575,11 +579,11 @@ namespace DraraLix.Shell.ViewModels
 
          if (_scadaVm != null)
          {
-            _scadaMenu = _scadaVm.ScadaMenuItem;
+            _scadaMenu = _scadaVm.MenuItem;
 
             LoadScadaCommand.RaiseCanExecuteChanged();
 
-            UpdateMenuItem(Resources.MenuScada, _scadaVm.ScadaMenuItem);
+            UpdateMenuItem(Resources.MenuScada, _scadaVm.MenuItem);
          }
       }
 
@@ -646,7 +650,7 @@ namespace DraraLix.Shell.ViewModels
          {
             int nchanges = _dbContext.SaveChanges();
 
-            _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(InformationPanel.Views.InformationPanelView));
+            _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
          }
          catch (Exception e)
          {
@@ -716,7 +720,7 @@ namespace DraraLix.Shell.ViewModels
             return;
          }
 
-         _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportPreview("Reports", dsReport, "Report", propertiesDictionary));
+         _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage("Reports", dsReport, "Report", propertiesDictionary));
       }
 
       /// <summary>
@@ -736,7 +740,7 @@ namespace DraraLix.Shell.ViewModels
          propertiesDictionary.Add("StartDate", startDate);
          propertiesDictionary.Add("EndDate", endDate);
 
-         _ag.GetEvent<ShowReportDesignEvent>().Publish(new ReportDesign("Reports", "EldaTia Report", dsReport, "Report", propertiesDictionary));
+         _ag.GetEvent<ShowReportDesignEvent>().Publish(new ShowReportDesignMessage("Reports", "EldaTia Report", dsReport, "Report", propertiesDictionary));
       }
 
       /// <summary>
@@ -745,14 +749,14 @@ namespace DraraLix.Shell.ViewModels
       /// </summary>
       private void LoadHome()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(InformationPanel.Views.InformationPanelView));
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(PrintSources.Views.PrintSourcesView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Sources.Views.Print.Sources));
       }
 
       private void LoadInfo()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(InformationPanel.Views.InformationPanelView));
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Options.Views.OptionsView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.About));
       }
       /// <summary>
       /// Feature views are opened by publishing an event with a null payload, which the owning
@@ -785,49 +789,69 @@ namespace DraraLix.Shell.ViewModels
       [Localizable(false)]
       private void LoadConfigurations()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Configurations.Views.ConfigurationsView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(BaseData.Views.Configurations));
       }
 
       [Localizable(false)]
       private void LoadSerialPorts()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Communications.SerialPorts.Views.SerialPortsView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(BaseData.Views.SerialPortsView));
       }
 
       [Localizable(false)]
       private void LoadLogging()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Logging.Views.LoggingView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(BaseData.Views.LogItems));
       }
 
       [Localizable(false)]
       private void LoadJobMaintenance()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(JobMaintenance.Views.JobMaintenanceView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Scheduling.Jobs.Views.JobsView));
       }
 
       private void LoadPrintSources()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(PrintSources.Views.PrintSourcesView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Sources.Views.Print.Sources));
       }
 
       [Localizable(false)]
       private void LoadActions()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Actions.Views.ActionsView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Actions.Views.Actions.Actions));
       }
 
       [Localizable(false)]
       private void LoadServicesAdmin()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(ServiceAdmin.Views.ServicesView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Actions.Views.ServicesAdmin));
       }
 
       [Localizable(false)]
       private void LoadCheckAndRepair()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(CheckAndRepair.Views.CheckAndRepairView));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Actions.Views.CheckAndRepair));
       }
       #endregion
+
+      /// <summary>
+      /// Navigates away from the views shown in the regions, so they can finish their work (as
+      /// INavigationAware.OnNavigatedFrom) before the window closes.
+      /// </summary>
+      public System.Threading.Tasks.Task DeactivateCurrentItem()
+      {
+         NavigationContext context = new NavigationContext(new Uri(string.Empty, UriKind.Relative));
+         foreach (IRegion region in _rg.Regions)
+         {
+            foreach (object view in region.ActiveViews.ToList())
+            {
+               INavigationAware aware = view as INavigationAware ?? (view as FrameworkElement)?.DataContext as INavigationAware;
+               if (aware != null)
+                  aware.OnNavigatedFrom(context);
+            }
+         }
+
+         return System.Threading.Tasks.Task.FromResult(true);
+      }
    }
 }

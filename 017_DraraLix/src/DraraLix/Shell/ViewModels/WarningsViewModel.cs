@@ -12,6 +12,7 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Constants;
+using DraraLix.Common.Helpers;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Interfaces;
@@ -208,7 +209,7 @@ namespace DraraLix.Shell.ViewModels
                                 // at 500. A new collection is assigned on every load, so
                                 // SetProperty always reports a change and the count and visibility
                                 // notifications fire.
-                                SystemItems = _dbContext.LogItems.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.System))
+                                SystemItems = _dbContext.Logging.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.System))
                                                                  .OrderByDescending(i => i.Timestamp).Take(500).ToObservableCollection();
 
                                 if ( SystemItems.Any() )
@@ -216,13 +217,13 @@ namespace DraraLix.Shell.ViewModels
                                     // Min is taken because a lower Severity value counts as more
                                     // critical. Only Information maps to "i"; every other value
                                     // maps to "!".
-                                    int severityOfMostCritical = SystemItems.Min(i => i.Severity);
+                                    int severityOfMostCritical = SystemItems.Min(i => i.LevelValue);
                                     switch ( severityOfMostCritical )
                                     {
-                                        case ((int)LogSeverity.Information):
+                                        case ((int)LogLevel.Info):
                                             SystemBrush = "i";
                                             break;
-                                        case ((int)LogSeverity.Warning):
+                                        case ((int)LogLevel.Warning):
                                             SystemBrush = "!";
                                             break;
                                         default:
@@ -239,18 +240,18 @@ namespace DraraLix.Shell.ViewModels
                             {
                                 // Same query and cap as the system list, for the communication
                                 // category.
-                                CommunicationItems = _dbContext.LogItems.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.Communication))
+                                CommunicationItems = _dbContext.Logging.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.Communication))
                                                                         .OrderByDescending(i => i.Timestamp).Take(500).ToObservableCollection();
 
                                 if ( CommunicationItems.Any() )
                                 {
-                                    int severityOfMostCritical = CommunicationItems.Min(i => i.Severity);
+                                    int severityOfMostCritical = CommunicationItems.Min(i => i.LevelValue);
                                     switch ( severityOfMostCritical )
                                     {
-                                        case ((int)LogSeverity.Information):
+                                        case ((int)LogLevel.Info):
                                             CommunicationBrush = "i";
                                             break;
-                                        case ((int)LogSeverity.Warning):
+                                        case ((int)LogLevel.Warning):
                                             CommunicationBrush = "!";
                                             break;
                                         default:
@@ -267,18 +268,18 @@ namespace DraraLix.Shell.ViewModels
                             {
                                 // Same query and cap as the system list, for the database
                                 // category.
-                                DatabaseItems = _dbContext.LogItems.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.Database))
+                                DatabaseItems = _dbContext.Logging.Where(i => (i.AcknowledgedBy == null) && (i.CategoryValue == (int)LogCategory.Database))
                                                                    .OrderByDescending(i => i.Timestamp).Take(500).ToObservableCollection();
 
                                 if ( DatabaseItems.Any() )
                                 {
-                                    int severityOfMostCritical = DatabaseItems.Min(i => i.Severity);
+                                    int severityOfMostCritical = DatabaseItems.Min(i => i.LevelValue);
                                     switch ( severityOfMostCritical )
                                     {
-                                        case ((int)LogSeverity.Information):
+                                        case ((int)LogLevel.Info):
                                             DatabaseBrush = "i";
                                             break;
-                                        case ((int)LogSeverity.Warning):
+                                        case ((int)LogLevel.Warning):
                                             DatabaseBrush = "!";
                                             break;
                                         default:
@@ -292,7 +293,7 @@ namespace DraraLix.Shell.ViewModels
                         }
                         catch ( Exception ex )
                         {
-                            _ag.LogError(ErrorResources.LoadingWarningItemsFailed, ex);
+                            _ag.PublicError(ErrorResources.LoadingWarningItemsFailed, ex);
                         }
                         finally
                         {
@@ -364,7 +365,7 @@ namespace DraraLix.Shell.ViewModels
                         if ( !logItem.CanBeAcknowledged() ) continue;
 
                         logItem.AcknowledgedBy = AccountCode.AccountCodeCurrent;
-                        logItem.AcknowledgedWhen = TimeStamp.UtcNow;
+                        logItem.AcknowledgedDate = TimeStamp.UtcNow;
                         System.Threading.Thread.Sleep(0);
                     }
 
@@ -375,7 +376,7 @@ namespace DraraLix.Shell.ViewModels
             }
             catch ( Exception ex )
             {
-                _ag.LogError(ErrorResources.AcknowledgingWarningItemFailed, ex);
+                _ag.PublicError(ErrorResources.AcknowledgingWarningItemFailed, ex);
             }
             finally
             {

@@ -103,13 +103,13 @@ namespace DraraLix.Shell.Views
 				// Show WpfForm
 				bool? dialogHost = this._kl.ShowDialog();
 
-				if (String.Equals(Settings.Default.ApplicationConfigFile, DraraLix.Licensing.Licensing.Local))
+				if (String.Equals(Settings.Default.ClientLicenseFile, DraraLix.Licensing.Licensing.Local))
 				{
-					configPath = Settings.Default.ApplicationConfigFile;
+					configPath = Settings.Default.ClientLicenseFile;
 				}
 				else
 				{
-					configPath = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ApplicationConfigFile);
+					configPath = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ClientLicenseFile);
 				}
 
 				// DO NOT reconfigure Native Client
@@ -153,16 +153,16 @@ namespace DraraLix.Shell.Views
 				// Show WpfForm
 				bool? dialogHost = this._kl.ShowDialog();
 
-				if (form.Succeeded)
+				if (form.IsSuccesfull)
 				{
 					string configFile;
-					if (String.Equals(Settings.Default.ApplicationConfigFile, DraraLix.Licensing.Licensing.Local))
+					if (String.Equals(Settings.Default.ClientLicenseFile, DraraLix.Licensing.Licensing.Local))
 					{
-						configFile = Settings.Default.ApplicationConfigFile;
+						configFile = Settings.Default.ClientLicenseFile;
 					}
 					else
 					{
-						configFile = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ApplicationConfigFile);
+						configFile = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ClientLicenseFile);
 					}
 
 					license.License.Serialize(configFile);
@@ -190,13 +190,13 @@ namespace DraraLix.Shell.Views
 
 			try
 			{
-				if (String.Equals(Settings.Default.ServiceApplicationConfigFile, DraraLix.Licensing.Licensing.Local))
+				if (String.Equals(Settings.Default.ServiceLicenseFile, DraraLix.Licensing.Licensing.Local))
 				{
-					licenseKeyFileLocation = Settings.Default.ServiceApplicationConfigFile;
+					licenseKeyFileLocation = Settings.Default.ServiceLicenseFile;
 				}
 				else
 				{
-					licenseKeyFileLocation = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceApplicationConfigFile);
+					licenseKeyFileLocation = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceLicenseFile);
 				}
 
 				license = new DraraLix.Licensing.ProductLicense(LogicNP.CryptoLicensing.LicenseStorageMode.ToFile, licenseKeyFileLocation, String.Concat(Properties.Resources.Servie_AppCode, Properties.Resources.Service_ProductCode));
@@ -262,13 +262,13 @@ namespace DraraLix.Shell.Views
 
 			try
 			{
-				if (String.Equals(Settings.Default.ServiceApplicationConfigFile, DraraLix.Licensing.Licensing.Local))
+				if (String.Equals(Settings.Default.ServiceLicenseFile, DraraLix.Licensing.Licensing.Local))
 				{
-					licenseKeyFileLocation = Settings.Default.ServiceApplicationConfigFile;
+					licenseKeyFileLocation = Settings.Default.ServiceLicenseFile;
 				}
 				else
 				{
-					licenseKeyFileLocation = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceApplicationConfigFile);
+					licenseKeyFileLocation = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceLicenseFile);
 				}
 
 				license = new DraraLix.Licensing.ProductLicense(LogicNP.CryptoLicensing.LicenseStorageMode.ToFile, licenseKeyFileLocation, String.Concat(Properties.Resources.Servie_AppCode, Properties.Resources.Service_ProductCode));
@@ -294,16 +294,16 @@ namespace DraraLix.Shell.Views
 				// Show WpfForm
 				bool? dialogHost = this._kl.ShowDialog();
 
-				if (form.Succeeded)
+				if (form.IsSuccesfull)
 				{
 					string configFile;
-					if (String.Equals(Settings.Default.ServiceApplicationConfigFile, DraraLix.Licensing.Licensing.Local))
+					if (String.Equals(Settings.Default.ServiceLicenseFile, DraraLix.Licensing.Licensing.Local))
 					{
-						configFile = Settings.Default.ServiceApplicationConfigFile;
+						configFile = Settings.Default.ServiceLicenseFile;
 					}
 					else
 					{
-						configFile = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceApplicationConfigFile);
+						configFile = Path.Combine(DraraLix.Shell.Global.Constants.ConfigPath, Settings.Default.ServiceLicenseFile);
 					}
 
 					license.License.Serialize(configFile);
