@@ -81,6 +81,9 @@ namespace DraraLix.Shell
             var commError = _ag.GetEvent<ErrorEvent>()
                 .Subscribe(RaiseErrorException);
 
+            var commWarning = _ag.GetEvent<WarningEvent>()
+                .Subscribe(warning => RaiseNotifyMessage(new NotifyMessage { Message = warning }));
+
             var refreshScreen = _ag.GetEvent<RefreshScreenEvent>()
                 .Subscribe(RefreshScreen);
 
