@@ -111,7 +111,7 @@ namespace DraraLix.Shell.ViewModels
          BuildXamMenu();
          BuildToolbarXamMenu();
          
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.About));
       }
       #endregion
 
@@ -650,7 +650,7 @@ namespace DraraLix.Shell.ViewModels
          {
             int nchanges = _dbContext.SaveChanges();
 
-            _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
+            _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.About));
          }
          catch (Exception e)
          {
@@ -749,14 +749,14 @@ namespace DraraLix.Shell.ViewModels
       /// </summary>
       private void LoadHome()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.About));
          _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Sources.Views.Print.Sources));
       }
 
       private void LoadInfo()
       {
-         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
          _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.About));
+         _rg.RegisterViewWithRegion(RegionNames.DockRegion, typeof(Views.Home));
       }
       /// <summary>
       /// Feature views are opened by publishing an event with a null payload, which the owning
