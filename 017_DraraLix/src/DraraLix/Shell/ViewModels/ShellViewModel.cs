@@ -306,6 +306,7 @@ namespace DraraLix.Shell.ViewModels
          menuItems.Add(BuildScadaXamMenu());
          menuItems.Add(BuildLoadControlXamMenu());
          menuItems.Add(BuildToolsXamMenu());
+         menuItems.Add(BuildSettingsXamMenu());
 
          MenuItems = menuItems;
       }
