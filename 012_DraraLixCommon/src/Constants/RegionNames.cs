@@ -1,12 +1,15 @@
+using DraraLix.Common.BaseClasses;
+
 namespace DraraLix.Common.Constants
 {
     /// <summary>
-    /// Names of the regions the shell's window declares (Shell.xaml): the main region that the modules
-    /// navigate, and the dock region the shell's tools menu fills.
+    /// Names of the shell's regions, as <see cref="StringConst"/> gives them.
     /// </summary>
     public static class RegionNames
     {
-        public const string MainRegion = BaseClasses.StringConst.MAINREGION;
+        public const string MainRegion = StringConst.MAINREGION;
+
+        /// <summary>The region beside the main region that the shell's tools menu fills.</summary>
         public const string DockRegion = "DockRegion";
     }
 }

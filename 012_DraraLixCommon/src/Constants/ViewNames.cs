@@ -1,12 +1,12 @@
+using DraraLix.Common.BaseClasses;
+
 namespace DraraLix.Common.Constants
 {
     /// <summary>
-    /// Names under which the shell registers its own views for navigation: the start (home) view and the
-    /// information (about and licence) view.
+    /// Names of the shell's views, as <see cref="StringConst"/> gives them; the start view is the home view.
     /// </summary>
     public static class ViewNames
     {
-        public const string StartView = BaseClasses.StringConst.SHELLHOMEVIEW;
-        public const string InfoView = BaseClasses.StringConst.SHELLINFOVIEW;
+        public const string StartView = StringConst.SHELLHOMEVIEW;
     }
 }

@@ -6,6 +6,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using LogicNP.CryptoLicensing;
+using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Constants;
 using DraraLix.Common.Helpers;
 using DraraLix.Licensing;
@@ -55,7 +56,7 @@ namespace DraraLix.Shell
                 return null;
 
             foreach (Type moduleType in ModuleInitializers)
-                ((IModule)_container.Resolve(moduleType, null)).Initialize();
+                ((IModule)_container.Resolve(moduleType)).Initialize();
 
             _container.Resolve<IRegionManager>().RequestNavigate(RegionNames.MainRegion, ViewNames.StartView);
             return shell;
@@ -63,23 +64,23 @@ namespace DraraLix.Shell
 
         private void ConfigureContainer()
         {
-            _container.RegisterInstance<IEventAggregator>(new EventAggregator());
-            _container.RegisterInstance<IRegionManager>(new RegionManager(_container));
+            _container.RegisterInstance(typeof(IEventAggregator), new EventAggregator(), new ContainerControlledLifetimeManager());
+            _container.RegisterInstance(typeof(IRegionManager), new RegionManager(_container), new ContainerControlledLifetimeManager());
             // The settings' keys are hidden strings, so the licence file is the setting's declared default;
             // no validation key is given.
             string licenseFile = (string)Properties.Settings.Default.Properties["ClientLicenseFile"].DefaultValue;
-            _container.RegisterInstance(new ProductLicense(LicenseStorageMode.ToFile,
-                Path.Combine(Global.Constants.ConfigPath, licenseFile), string.Empty));
-            _container.RegisterInstance(CultureInfo.CurrentUICulture);
+            _container.RegisterInstance(typeof(ProductLicense), new ProductLicense(LicenseStorageMode.ToFile,
+                Path.Combine(Global.Constants.ConfigPath, licenseFile), string.Empty), new ContainerControlledLifetimeManager());
+            _container.RegisterInstance(typeof(CultureInfo), CultureInfo.CurrentUICulture, new ContainerControlledLifetimeManager());
 
             _container.RegisterType<IShellViewModel, ShellViewModel>(new ContainerControlledLifetimeManager());
             _container.RegisterType<IWarningsViewModel, WarningsViewModel>(new ContainerControlledLifetimeManager());
 
             _dialogManager = new ShellDialogManager(_container);
-            _container.RegisterInstance(_dialogManager);
+            _container.RegisterInstance(typeof(ShellDialogManager), _dialogManager, new ContainerControlledLifetimeManager());
 
             _container.RegisterType<object, Home>(ViewNames.StartView);
-            _container.RegisterType<object, About>(ViewNames.InfoView);
+            _container.RegisterType<object, About>(StringConst.SHELLINFOVIEW);
         }
     }
 }
