@@ -603,5 +603,10 @@ namespace DraraLix.DataLayer.EfClasses
         {
             get { return Database.SqlQuery<DateTime>("SELECT CURRENT_TIMESTAMP").Single(); }
         }
+
+        /// <summary>
+        /// The users registered under the installation's licence (the client's start checks for one).
+        /// </summary>
+        public DbSet<EmployeeLicenceUser> EmployeeLicenceUsers { get; set; }
     }
 }

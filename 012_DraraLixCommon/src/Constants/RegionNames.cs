@@ -8,5 +8,8 @@ namespace DraraLix.Common.Constants
     public static class RegionNames
     {
         public const string MainRegion = StringConst.MAINREGION;
+
+        /// <summary>The region beside the main region that the shell's tools menu fills.</summary>
+        public const string DockRegion = "DockRegion";
     }
 }
