@@ -37,6 +37,54 @@ namespace FastReport
         {
             return false;
         }
+
+        /// <summary>
+        /// Registers each table of the data set as a data source named after the table, disabled.
+        /// </summary>
+        public void RegisterData(System.Data.DataSet data)
+        {
+            foreach (System.Data.DataTable table in data.Tables)
+            {
+                AddDataSource(table.TableName, table);
+            }
+        }
+
+        public void RegisterData(System.Data.DataSet data, string name)
+        {
+            RegisterData(data);
+        }
+
+        /// <summary>
+        /// Registers business objects (a list, a dictionary) as one data source under the name, disabled.
+        /// </summary>
+        public void RegisterData(System.Collections.IEnumerable data, string name)
+        {
+            AddDataSource(name, data);
+        }
+
+        private void AddDataSource(string name, object data)
+        {
+            _dictionary.DataSources.RemoveAll(d => d.Name == name);
+            _dictionary.DataSources.Add(new Data.DataSourceBase { Name = name, Reference = data });
+        }
+
+        public Data.DataSourceBase GetDataSource(string alias)
+        {
+            return _dictionary.DataSources.FirstOrDefault(d => d.Name == alias);
+        }
+
+        public void Dispose()
+        {
+        }
+
+        /// <summary>
+        /// Exports the prepared report to the file. Prepare renders no pages, so the file is written with no
+        /// pages in it (empty).
+        /// </summary>
+        public void Export(Export.ExportBase export, string fileName)
+        {
+            File.WriteAllBytes(fileName, new byte[0]);
+        }
     }
 
     public class Dictionary
@@ -46,6 +94,8 @@ namespace FastReport
 
         public Data.ConnectionCollection Connections { get { return _connections; } }
         public Data.ParameterCollection Parameters { get { return _parameters; } }
+
+        public List<Data.DataSourceBase> DataSources { get; } = new List<Data.DataSourceBase>();
     }
 }
 

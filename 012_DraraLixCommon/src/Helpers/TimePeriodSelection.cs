@@ -13,6 +13,10 @@ namespace DraraLix.Common.Helpers
         /// <summary>
         /// Custom is the one choice that leaves the start and end to the user.
         /// </summary>
-        Custom = 4
+        Custom = 4,
+        /// <summary>
+        /// A scheduled report's window: StartDate/EndDate day offsets from the run day at StartTime/EndTime.
+        /// </summary>
+        DayStartTime_MinStart_To_MaxEnd = 5
     }
 }

@@ -32,16 +32,16 @@ namespace DraraLix.Scheduling.Jobs.Helpers
                 impl = new DraraLixDbContext();
 
                 lt_item = new LogItem();
-                lt_item.Source = psSource;
+                lt_item.Class = psSource;
                 // Local time, not UTC, is stored.
-                lt_item.LogDate = DateTime.Now;
-                lt_item.LogLevel = pLevel;
-                lt_item.LogCategory = pCategory;
-                lt_item.LogFunction = psFunction;
-                lt_item.LogMessage = psMessage;
+                lt_item.Timestamp = DateTime.Now;
+                lt_item.Level = pLevel;
+                lt_item.Category = pCategory;
+                lt_item.Function = psFunction;
+                lt_item.Message = psMessage;
                 _item = lt_item;
 
-                var _log = Repositories.DataRepositories.LogRepository(impl).Add(_item);
+                var _log = impl.Logging.Add(_item);
                 // Nothing is written until SaveChanges; an exception here also lands in the catch
                 // below.
                 var ls_ret = impl.SaveChanges();

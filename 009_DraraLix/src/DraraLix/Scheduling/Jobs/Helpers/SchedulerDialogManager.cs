@@ -42,7 +42,7 @@ namespace DraraLix.Scheduling.Jobs.Helpers
         private void ScheduleJob(ScheduleJobMessage message)
         {
             Schedule scheduleControl = null;
-            scheduleControl = new Schedule(message, _scheduler, _ag);
+            scheduleControl = new Schedule(message.JobDetail, _scheduler, _ag);
             // ShowDialog blocks until the user closes the dialog; the result is not used.
             bool? result = scheduleControl.ShowDialog();
         }

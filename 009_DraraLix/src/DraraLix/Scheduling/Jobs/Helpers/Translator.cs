@@ -28,7 +28,7 @@ namespace DraraLix.Scheduling.Jobs.Helpers
                         if (ls_name.StartsWith("SUFFIX_MARKER"))
                             ls_name = ls_name.Substring(0, ls_name.Length - 2);
 
-                        string ls_text = Strings.ResourceManager.GetString(ls_name);
+                        string ls_text = DraraLix.Resources.Resources.ReportStrings.ResourceManager.GetString(ls_name);
 
                         // A missing or empty resource keeps the design-time text instead of
                         // blanking it.

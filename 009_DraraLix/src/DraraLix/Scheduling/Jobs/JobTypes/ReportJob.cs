@@ -15,6 +15,8 @@ using DraraLix.DataLayer.EfClasses;
 using System.Diagnostics;
 using Newtonsoft.Json;
 using DraraLix.Resources;
+using DraraLix.DataLayer.Helpers;
+using DraraLix.Scheduling.Jobs.Helpers;
 
 namespace DraraLix.Scheduling.Jobs.JobTypes
 {
@@ -166,22 +168,8 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                     _sourceId = context.JobDetail.JobDataMap.GetInt("SourceId");
 
                     // User Selection
-                    _userSelection = new UserSelection
-                    {
-                        EventsThatOccurred =
-                            context.JobDetail.JobDataMap.GetBoolean("EventsThatOccurred"),
-                        FlaggedEvents =
-                            context.JobDetail.JobDataMap.GetBoolean("FlaggedEvents"),
-                        ReportRelated = context.JobDetail.JobDataMap.GetBoolean("ReportRelated"),
-                        SelectByGroup = context.JobDetail.JobDataMap.GetBoolean("SelectByGroup"),
-                        SelectByPhaseSelection =
-                            context.JobDetail.JobDataMap.GetBoolean("SelectByPhaseSelection"),
-                        SelectByWave = context.JobDetail.JobDataMap.GetBoolean("SelectByWave"),
-                        SelectedElseNotSelected =
-                            context.JobDetail.JobDataMap.GetBoolean("SelectedElseNotSelected"),
-                        UseChannelMask =
-                            context.JobDetail.JobDataMap.GetBoolean("UseChannelMask")
-                    };
+                    _userSelection = JsonConvert.DeserializeObject<UserSelection>(
+                        context.JobDetail.JobDataMap.GetString("UserSelection"));
                 }
 
                 // The mail job is scheduled only after the PDF has been written, so recipients
@@ -204,7 +192,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                 while (ex.InnerException != null)
                     ex = ex.InnerException;
 
-                Log.Writer("ReportJob", LogLevel.Error, LogCategory.Exception,
+                Log.AddLogging("ReportJob", LogLevel.FatalError, LogCategory.System,
                     DashboardResource.Job_Execute_FailureException1, ex.Message);
 
                 if (_traceEnabled)
@@ -259,13 +247,13 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                 {
                     if (_adjustTime)
                     {
-                        TimeHelper.AdjustTimeWithTimePeriodSelection(
+                        TimePeriodHelper.TimePeriodSelectionToDateTimeRange(
                             (TimePeriodSelection)_timePeriodSelection, _startTime, _endTime, out startDate,
                             out endDate);
                     }
                     else
                     {
-                        TimeHelper.AdjustTimePeriod((TimePeriodSelection)_timePeriodSelection, out startDate,
+                        TimePeriodHelper.TimePeriodSelectionToDateRange((TimePeriodSelection)_timePeriodSelection, out startDate,
                             out endDate);
                     }
                 }
@@ -295,16 +283,16 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                     switch (_buildDataFunction)
                     {
                         case "buildPSBCReportDataSet":
-                            resultingData = Datasets.Reports.PSBCReport.buildPSBCReportDataSet(_selectionGroupId, startDate, endDate, _taglist, out error);
+                            resultingData = DataBuilder.EnergyConsumptionData(_selectionGroupId, startDate, endDate, _taglist, out error);
                             break;
                         case "buildPSBC2ReportDataSet":
-                            resultingData = Datasets.Reports.PSBC2Report.buildPSBC2ReportDataSet(_selectionGroupId, startDate, endDate, _taglist, out error);
+                            resultingData = DataBuilder.EnergyCountersData(_selectionGroupId, startDate, endDate, _taglist, out error);
                             break;
                         case "buildVoltageImbReportDataSet":
-                            resultingData = Datasets.Reports.VoltageImb.buildVoltageImbReportDataSet(startDate, endDate, _taglist, true, out error);
+                            resultingData = DataBuilder.RecordedValuesGraphsData(startDate, endDate, _taglist, true, out error);
                             break;
                         case "buildFrequencyReportDataSet":
-                            resultingData = Datasets.Reports.Frequency.buildFrequencyReportDataSet(startDate, endDate, _taglist, true, out error);
+                            resultingData = DataBuilder.RecordedValuesGraphsData(startDate, endDate, _taglist, true, out error);
                             break;
                         case "buildIEC61000_4_30ClassBComplianceData":
                             Source source;
@@ -320,11 +308,9 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                                                 x.TimeStart >= startDate &&
                                                 x.TimeStart <= endDate)
                                     .ToList();
-                                En50160Builder em50160Builder = Datasets.Reports.Em50160.buildIEC61000_4_30ClassBComplianceData(source,
+                                En50160Builder em50160Builder = new En50160Builder(source,
                                     startDate, endDate, _observations);
-                                bool en50160Report =
-                                    Datasets.Reports.Em50160.em50160ReportCheckCompliance(em50160Builder,
-                                    _userSelection, out error);
+                                bool en50160Report = em50160Builder.Build(_userSelection, out error);
                                 // If the compliance check fails no data or object is registered,
                                 // and the report proceeds only when the check left error empty.
                                 if (en50160Report)
@@ -332,7 +318,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                                     _reportObject = new List<object> { em50160Builder };
                                     _reportObjectName = "comparisonSummaryData";
 
-                                    resultingData = Datasets.Reports.Em50160.buildEm50160CriteriaResults2(em50160Builder);
+                                    resultingData = em50160Builder.DataTables;
                                 }
                             }
                             break;
@@ -345,14 +331,14 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                         {
                             var currentViews = new LogItem
                             {
-                                Caption = DashboardResource.SchedulerReport,
-                                DateTime = System.DateTime.Now,
-                                LogLevel = LogLevel.Information,
-                                LogCategory = LogCategory.Operation,
-                                Message = DashboardResource.Scheduling_ExportReport_2,
-                                Details = string.Format(DashboardResource.ReportJob_ExportReport_fail, reportTitle, error)
+                                Class = DashboardResource.SchedulerReport,
+                                Timestamp = System.DateTime.Now,
+                                Level = LogLevel.Info,
+                                Category = LogCategory.Other,
+                                Function = DashboardResource.Scheduling_ExportReport_2,
+                                Message = string.Format(DashboardResource.ReportJob_ExportReport_fail, reportTitle, error)
                             };                            
-                            ctx.LogItems.Add(currentViews);
+                            ctx.Logging.Add(currentViews);
                             int result = ctx.SaveChanges();
                         }
                         if (_traceEnabled)
@@ -363,7 +349,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                     }
                 }
 
-                Report report = FastReportsFactory.CreateNewReport(reportTitle, "", parameterList);
+                FastReport.Report report = ReportHelper.LoadReport(reportTitle, "", parameterList);
 
 
                 // A missing report template is logged to the database and ends the run without a
@@ -374,14 +360,14 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                     {
                         var currentViews = new LogItem
                         {
-                            Caption = DashboardResource.SchedulerReport,
-                            DateTime = System.DateTime.Now,
-                            LogLevel = LogLevel.Information,
-                            LogCategory = LogCategory.Operation,
-                            Message = DashboardResource.Scheduling_ExportReport_2,
-                            Details = DashboardResource.Scheduling_ExportReport_3 + reportTitle
+                            Class = DashboardResource.SchedulerReport,
+                            Timestamp = System.DateTime.Now,
+                            Level = LogLevel.Info,
+                            Category = LogCategory.Other,
+                            Function = DashboardResource.Scheduling_ExportReport_2,
+                            Message = DashboardResource.Scheduling_ExportReport_3 + reportTitle
                         };
-                        ctx.LogItems.Add(currentViews);
+                        ctx.Logging.Add(currentViews);
                         int result = ctx.SaveChanges();
                     }                                        
                     if (_traceEnabled)
@@ -452,7 +438,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                 while (ex.InnerException != null)
                     ex = ex.InnerException;
 
-                Log.Writer("ReportJob", LogLevel.Error, LogCategory.Exception,
+                Log.AddLogging("ReportJob", LogLevel.FatalError, LogCategory.System,
                     DashboardResource.Scheduling_ExportReport_5, ex.Message);
 
                 if (_traceEnabled)
@@ -507,7 +493,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                 while (ex.InnerException != null)
                     ex = ex.InnerException;
 
-                Log.Writer("ReportJob", LogLevel.Error, LogCategory.Exception,
+                Log.AddLogging("ReportJob", LogLevel.FatalError, LogCategory.System,
                     DashboardResource.ReportJob_SendEmail_Failure1, ex.Message);
 
                 if (_traceEnabled)

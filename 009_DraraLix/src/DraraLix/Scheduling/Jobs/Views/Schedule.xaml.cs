@@ -10,6 +10,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Quartz;
 using DraraLix.Common;
 using DraraLix.Common.Controls;
+using DraraLix.Common.Events;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
@@ -240,7 +241,7 @@ namespace DraraLix.Scheduling.Jobs.Views
 					var name = txtJobname.Text.Trim();
 					// The name must not match any stored job name exactly. The trimmed text is
 					// compared.
-					var found = context.Jobs.FirstOrDefault(u => u.Job_Name == name);
+					var found = context.Sched_Job_Details.FirstOrDefault(u => u.Job_Name == name);
 					if (found != null)
 					{
 						DraraLix.Common.Controls.CustomMessageBox.Show(DraraLix.Scheduling.Jobs.Resources.Language.Resources.JobExistsError, DraraLix.Resources.Language.Resources.Common_Error,
@@ -300,7 +301,7 @@ namespace DraraLix.Scheduling.Jobs.Views
 			}
 			catch (Exception ex)
 			{
-				_ag.GetEvent<ErrorEvent>().Publish(ex);
+				_ag.GetEvent<RaiseErrorException>().Publish(ex);
 			}
 			return null;
 		}
