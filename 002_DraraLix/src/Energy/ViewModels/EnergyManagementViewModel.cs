@@ -1409,9 +1409,10 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameEnergyUsage");
+                    ddm.Put("JobType", "ReportNameEnergyUsage");
+                    ddm.Put("BuildDataFunction", "buildPSBCReportDataSet");
                     ddm.Put("FileName", "EnergyConsumption");
-                    ddm.Put("TableNames", "_TableListEnergyUsage");
+                    ddm.Put("DataSetName", "_TableListEnergyUsage");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
                     ddm.Put("SelectionGroupId", this.SelectionGroup.SelectionGroupID);
@@ -1419,7 +1420,7 @@ namespace DraraLix.Energy.ViewModels
                     // TimeSpan.Days truncates toward zero. A start seven days back at the current
                     // time of day gives -7.
                     TimeSpan offsetstart = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart.Days);
+                    ddm.Put("StartDate", offsetstart.Days);
                     TimeSpan offsetend = this.EndDate - DateTime.Now;
                     // An end in the past is moved one day further back, because truncation toward
                     // zero would otherwise round it up. For example, at 10:00 an end of yesterday
@@ -1427,22 +1428,22 @@ namespace DraraLix.Energy.ViewModels
                     // end later today gives 0.
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend.Days);
+                        ddm.Put("EndDate", offsetend.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend.Days - 1);
+                        ddm.Put("EndDate", offsetend.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
                     // The scheduled job stores day offsets from now instead of absolute dates, so
                     // every run reports a window relative to its own run time. The StartDateTime
                     // and EndDateTime parameters are still fixed at the values they had when
                     // scheduled.
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
@@ -1483,30 +1484,31 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
                     
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameEnergyCounters");
+                    ddm.Put("JobType", "ReportNameEnergyCounters");
+                    ddm.Put("BuildDataFunction", "buildPSBC2ReportDataSet");
                     ddm.Put("FileName", "EnergyCounters");
-                    ddm.Put("TableNames", "_TableListEnergyUsage");
+                    ddm.Put("DataSetName", "_TableListEnergyUsage");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
                     ddm.Put("SelectionGroupId", this.SelectionGroup.SelectionGroupID);
                     
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
@@ -1552,31 +1554,32 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameRecordedValuesGraphs");
+                    ddm.Put("JobType", "ReportNameRecordedValuesGraphs");
+                    ddm.Put("BuildDataFunction", "buildVoltageImbReportDataSet");
                     ddm.Put("FileName", "RecordedValuesGraphs");
-                    ddm.Put("TableNames", "DATATABLE");
+                    ddm.Put("DataSetName", "DATATABLE");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
 
                     // The same day-offset rule as the consumption report is applied here. This
                     // report type stores no SelectionGroupId.
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
@@ -1615,29 +1618,30 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameLoadProfileGraphs");
+                    ddm.Put("JobType", "ReportNameLoadProfileGraphs");
+                    ddm.Put("BuildDataFunction", "buildFrequencyReportDataSet");
                     ddm.Put("FileName", "LoadProfileGraphs");
-                    ddm.Put("TableNames", "DATATABLE");
+                    ddm.Put("DataSetName", "DATATABLE");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
 
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;

@@ -67,7 +67,7 @@ namespace DraraLix.Sources.Views.Print
                 .Build();
 
             dataMap = detail.JobDataMap;
-            dataMap.Put("name", Constants.Report_Sources_Print);
+            dataMap.Put("JobType", Constants.Report_Sources_Print);
             dataMap.Put("title", "Sources");
 
             lstViewParam = new Dictionary<string, object>
@@ -77,7 +77,7 @@ namespace DraraLix.Sources.Views.Print
                 };
             // The report parameters are stored as a JSON string rather than a dictionary object in
             // the job data map.
-            dataMap.Put("pars", JsonConvert.SerializeObject(lstViewParam));
+            dataMap.Put("Parameters", JsonConvert.SerializeObject(lstViewParam));
             _ag.GetEvent<ScheduleJobEvent>().Publish(new ScheduleJobRequest(detail));
         }
     }

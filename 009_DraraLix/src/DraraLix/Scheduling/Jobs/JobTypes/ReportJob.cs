@@ -292,7 +292,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                             resultingData = DataBuilder.RecordedValuesGraphsData(startDate, endDate, _taglist, true, out error);
                             break;
                         case "buildFrequencyReportDataSet":
-                            resultingData = DataBuilder.RecordedValuesGraphsData(startDate, endDate, _taglist, true, out error);
+                            resultingData = DataBuilder.LoadProfileData(startDate, endDate, _taglist, true, out error);
                             break;
                         case "buildIEC61000_4_30ClassBComplianceData":
                             Source source;
