@@ -56,6 +56,23 @@ namespace DraraLix.Tests.Scheduling
         }
 
         [Fact]
+        public void ClientSchedulerIsTheDummyWhenTheSharedConfigNamesNoAddress()
+        {
+            string path = DraraLix.Scheduling.Jobs.Application.CommunicationPath;
+            string shared = File.ReadAllText(path);
+            try
+            {
+                File.WriteAllText(path, shared.Replace("<value>127.0.0.1</value>", "<value></value>"));
+
+                Assert.IsType<App.Core.DummyScheduler>(ClientScheduler());
+            }
+            finally
+            {
+                File.WriteAllText(path, shared);
+            }
+        }
+
+        [Fact]
         public void SimpleJobLogsItsKeyAndMessage()
         {
             var capture = new CapturingLoggerFactoryAdapter();
