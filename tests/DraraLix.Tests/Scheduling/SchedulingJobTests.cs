@@ -64,7 +64,8 @@ namespace DraraLix.Tests.Scheduling
             {
                 File.WriteAllText(path, shared.Replace("<value>127.0.0.1</value>", "<value></value>"));
 
-                Assert.IsType<App.Core.DummyScheduler>(ClientScheduler());
+                // The sources print queues nothing on a scheduler of this name.
+                Assert.Equal("DisabledScheduler", Assert.IsType<App.Core.DummyScheduler>(ClientScheduler()).SchedulerName);
             }
             finally
             {

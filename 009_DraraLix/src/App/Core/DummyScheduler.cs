@@ -228,9 +228,9 @@ namespace App.Core
         }
         public string SchedulerName
         {
-            // The only safe member; returns "Dummy" to tell the fallback apart from a live
-            // scheduler.
-            get { return "Dummy"; }
+            // The only safe member; returns "DisabledScheduler", the name the sources print checks,
+            // to tell the fallback apart from a live scheduler.
+            get { return "DisabledScheduler"; }
         }
         /// <summary>
         /// Shutdown throws too, so application exit code must skip it for the fallback.
