@@ -38,6 +38,8 @@ namespace FastReport
             return false;
         }
 
+        public Preview.PreviewControl Preview { get; set; }
+
         /// <summary>
         /// Registers each table of the data set as a data source named after the table, disabled.
         /// </summary>
@@ -71,6 +73,27 @@ namespace FastReport
         public Data.DataSourceBase GetDataSource(string alias)
         {
             return _dictionary.DataSources.FirstOrDefault(d => d.Name == alias);
+        }
+
+        /// <summary>
+        /// Shows the prepared report in the preview control set in Preview. Prepare renders no pages, so the
+        /// control tells what it holds; without a preview control nothing is shown.
+        /// </summary>
+        public void ShowPrepared()
+        {
+            if (Preview != null)
+            {
+                Preview.ShowPrepared(_template.Length,
+                    _dictionary.DataSources.Where(d => d.Enabled).Select(d => d.Name).ToArray(), 0);
+            }
+        }
+
+        /// <summary>
+        /// The report designer is part of the product; the stand-in opens none and reports no change.
+        /// </summary>
+        public bool Design()
+        {
+            return false;
         }
 
         public void Dispose()

@@ -1,5 +1,6 @@
-// Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain control over its items
-// with the selected rows and their change event; it draws nothing of its own.
+// Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain grid that holds its rows'
+// data (ItemsSource), its editing settings and the active row's item, raising ActiveCellChanged when that item
+// changes; it draws nothing.
 using System;
 using System.Collections;
 using System.Windows;
@@ -15,9 +16,18 @@ namespace Infragistics.Controls.Grids
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamGrid), new PropertyMetadata(null));
 
-        private readonly SelectionSettings _selectionSettings = new SelectionSettings();
+        public static readonly DependencyProperty ActiveItemProperty =
+            DependencyProperty.Register("ActiveItem", typeof(object), typeof(XamGrid), new PropertyMetadata(null, OnActiveItemChanged));
 
-        public event EventHandler<SelectionCollectionChangedEventArgs<SelectedRowsCollection>> SelectedRowsCollectionChanged;
+        public event EventHandler<EventArgs> ActiveCellChanged;
+
+        public XamGrid()
+        {
+            EditingSettings = new EditingSettings();
+        }
+
+        /// <summary>How the cells may be edited; none unless the XAML allows it.</summary>
+        public EditingSettings EditingSettings { get; set; }
 
         public IEnumerable ItemsSource
         {
@@ -25,6 +35,23 @@ namespace Infragistics.Controls.Grids
             set { SetValue(ItemsSourceProperty, value); }
         }
 
+        public object ActiveItem
+        {
+            get { return GetValue(ActiveItemProperty); }
+            set { SetValue(ActiveItemProperty, value); }
+        }
+
+        private static void OnActiveItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var grid = (XamGrid)d;
+            grid.ActiveCellChanged?.Invoke(grid, EventArgs.Empty);
+        }
+
+        private readonly SelectionSettings _selectionSettings = new SelectionSettings();
+
+        public event EventHandler<SelectionCollectionChangedEventArgs<SelectedRowsCollection>> SelectedRowsCollectionChanged;
+
+        /// <summary>The selected rows.</summary>
         public SelectionSettings SelectionSettings { get { return _selectionSettings; } }
 
         protected virtual void OnSelectedRowsCollectionChanged(SelectionCollectionChangedEventArgs<SelectedRowsCollection> args)

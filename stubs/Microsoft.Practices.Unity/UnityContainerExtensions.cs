@@ -1,7 +1,5 @@
-// Stand-in for Unity 3's Microsoft.Practices.Unity.UnityContainerExtensions: the generic and shorter forms of
-// registering and resolving, each handed on to the container's full form.
-using System;
-
+// Stand-in for Unity 3's UnityContainerExtensions (Microsoft.Practices.Unity): the generic and short forms of
+// registering and resolving, each handed on to the container's full call.
 namespace Microsoft.Practices.Unity
 {
     public static class UnityContainerExtensions
@@ -16,7 +14,7 @@ namespace Microsoft.Practices.Unity
             return container.RegisterType(typeof(TFrom), typeof(TTo), name, null, injectionMembers);
         }
 
-        public static IUnityContainer RegisterInstance(this IUnityContainer container, Type t, object instance, LifetimeManager lifetimeManager)
+        public static IUnityContainer RegisterInstance(this IUnityContainer container, System.Type t, object instance, LifetimeManager lifetimeManager)
         {
             return container.RegisterInstance(t, null, instance, lifetimeManager);
         }
@@ -26,7 +24,7 @@ namespace Microsoft.Practices.Unity
             return (T)container.Resolve(typeof(T), null, overrides);
         }
 
-        public static object Resolve(this IUnityContainer container, Type t, params ResolverOverride[] overrides)
+        public static object Resolve(this IUnityContainer container, System.Type t, params ResolverOverride[] overrides)
         {
             return container.Resolve(t, null, overrides);
         }

@@ -301,7 +301,7 @@ namespace DraraLix.Scheduling.Jobs.Views
 			}
 			catch (Exception ex)
 			{
-				_ag.GetEvent<RaiseErrorException>().Publish(ex);
+				_ag.GetEvent<ErrorEvent>().Publish(ex);
 			}
 			return null;
 		}
