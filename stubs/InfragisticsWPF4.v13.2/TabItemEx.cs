@@ -1,4 +1,4 @@
-// Stand-in for Infragistics WPF 13.2's TabItemEx (Infragistics.Windows.Controls): a plain WPF tab item.
+// Stand-in for Infragistics WPF 13.2's TabItemEx (Infragistics.Windows.Controls): a plain WPF TabItem.
 using System.Windows.Controls;
 
 namespace Infragistics.Windows.Controls

@@ -1,4 +1,4 @@
-// Stand-in for Infragistics WPF 13.2's XamTabControl (Infragistics.Windows.Controls): a plain WPF tab control.
+// Stand-in for Infragistics WPF 13.2's XamTabControl (Infragistics.Windows.Controls): a plain WPF TabControl.
 using System.Windows.Controls;
 using System.Windows.Markup;
 
