@@ -504,5 +504,10 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
 
         }
         #endregion
+
+        /// <summary>
+        /// The group report jobs are built in (the Schedule view schedules them in the same group).
+        /// </summary>
+        public const string JobGroup = GlobalConstants.JobGroupName;
     }
 }
