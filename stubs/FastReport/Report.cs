@@ -99,6 +99,15 @@ namespace FastReport
         public void Dispose()
         {
         }
+
+        /// <summary>
+        /// Exports the prepared report to the file. Prepare renders no pages, so the file is written with no
+        /// pages in it (empty).
+        /// </summary>
+        public void Export(Export.ExportBase export, string fileName)
+        {
+            File.WriteAllBytes(fileName, new byte[0]);
+        }
     }
 
     public class Dictionary

@@ -46,5 +46,18 @@ namespace Infragistics.Controls.Grids
             var grid = (XamGrid)d;
             grid.ActiveCellChanged?.Invoke(grid, EventArgs.Empty);
         }
+
+        private readonly SelectionSettings _selectionSettings = new SelectionSettings();
+
+        public event EventHandler<SelectionCollectionChangedEventArgs<SelectedRowsCollection>> SelectedRowsCollectionChanged;
+
+        /// <summary>The selected rows.</summary>
+        public SelectionSettings SelectionSettings { get { return _selectionSettings; } }
+
+        protected virtual void OnSelectedRowsCollectionChanged(SelectionCollectionChangedEventArgs<SelectedRowsCollection> args)
+        {
+            var handler = SelectedRowsCollectionChanged;
+            if (handler != null) handler(this, args);
+        }
     }
 }

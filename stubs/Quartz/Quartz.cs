@@ -3,5 +3,14 @@ namespace Quartz
 {
     public interface IJobDetail
     {
+        JobKey Key { get; }
+
+        System.Type JobType { get; }
+
+        bool Durable { get; }
+
+        JobDataMap JobDataMap { get; }
+
+        JobBuilder GetJobBuilder();
     }
 }
