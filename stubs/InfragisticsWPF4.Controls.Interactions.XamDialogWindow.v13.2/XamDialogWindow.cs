@@ -35,5 +35,15 @@ namespace Infragistics.Controls.Interactions
             get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
+
+        public Visibility MinimizeButtonVisibility { get; set; }
+
+        public Visibility MaximizeButtonVisibility { get; set; }
+
+        public StartupPosition StartupPosition { get; set; }
+
+        public bool CloseRequested { get; set; }
+
+        public bool ShowUISounds { get; set; }
     }
 }

@@ -174,6 +174,12 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public int ChannelId { get { int id; return int.TryParse(Param1, out id) ? id : 0; } set { Param1 = value.ToString(); } }
         [NotMapped] public string Parameter2 { get { return Param2; } set { Param2 = value; } }
         [NotMapped] public string Parameter3 { get { return Param3; } set { Param3 = value; } }
+        /// <summary>The command's kind; the service runs "EXECUTE-ACTION" commands.</summary>
+        [NotMapped] public CommandTypes Type { get { return ExecuteCommand == "EXECUTE-ACTION" ? CommandTypes.Execute : CommandTypes.None; } set { ExecuteCommand = value == CommandTypes.Execute ? "EXECUTE-ACTION" : null; } }
+        /// <summary>The action to execute; the service reads its Id from Param1.</summary>
+        [NotMapped] public int ActionId { get { int id; return int.TryParse(Param1, out id) ? id : 0; } set { Param1 = value.ToString(); } }
+        /// <summary>Who queued the command.</summary>
+        [NotMapped] public string Source { get { return Param2; } set { Param2 = value; } }
     }
 
     public partial class Action

@@ -92,6 +92,11 @@ namespace DraraLix.Common.Messages
         public ActionTypes ActionType { get; set; }
 
         public Action<bool> Callback { get; private set; }
+
+        /// <summary>
+        /// The line the dialog edits; told whether its changes were kept when the dialog closes.
+        /// </summary>
+        public DataLayer.DataClasses.ActionLine ActionLine { get; set; }
     }
     public class CurrentScreenChangedMessage
     {

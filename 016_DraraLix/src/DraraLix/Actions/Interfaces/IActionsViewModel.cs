@@ -75,5 +75,11 @@ namespace DraraLix.Actions.Interfaces
         void OnNavigatedTo(NavigationContext navigationContext);
         bool IsNavigationTarget(NavigationContext navigationContext);
         void OnNavigatedFrom(NavigationContext navigationContext);
+
+        Views.Actions.IActionLineDetails ActionLineDetailsEmail { get; }
+        Views.Actions.IActionLineDetails ActionLineDetailsModbusRtu { get; }
+        Views.Actions.IActionLineDetails ActionLineDetailsModbusTcp { get; }
+        List<KeyValuePair<string, int>> SmartcontrolActionsList { get; }
+
     }
 }

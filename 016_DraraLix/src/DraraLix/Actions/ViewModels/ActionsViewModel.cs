@@ -15,7 +15,9 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Actions.Interfaces;
+using DraraLix.Actions.Views.Actions;
 using DraraLix.Common.BaseClasses;
+using DraraLix.Common.Helpers;
 using DraraLix.Common.Events;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer;
@@ -61,14 +63,14 @@ namespace DraraLix.Actions.ViewModels
             CancelCommand = new DelegateCommand(Cancel);
 
             AddCommand = new DelegateCommand(Add,
-                () => license.IsFeatureActive(21));
+                () => license.License.IsFeaturePresentEx(21));
             DeleteCommand = new DelegateCommand(Delete,
                 () => Action != null);
 
             AddLineCommand = new DelegateCommand<string>(AddLine,
-                _ => license.IsFeatureActive(21) && Action != null);
+                _ => license.License.IsFeaturePresentEx(21) && Action != null);
             EditLineCommand = new DelegateCommand(EditLine,
-                () => license.IsFeatureActive(21) && ActionLine != null);
+                () => license.License.IsFeaturePresentEx(21) && ActionLine != null);
             DeleteLineCommand = new DelegateCommand(DeleteLine,
                 () => ActionLine != null);
 
@@ -239,7 +241,7 @@ namespace DraraLix.Actions.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(ex);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -256,7 +258,7 @@ namespace DraraLix.Actions.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(ex);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -301,7 +303,7 @@ namespace DraraLix.Actions.ViewModels
                 Sender = string.Empty,
                 Port = 502,
                 Slave = 1,
-                RegisterType = RegisterTypes.Read,
+                RegisterType = RegisterTypes.HoldingRegister,
                 Register = 0,
                 RegisterCount = 16,
                 Code = 1,
@@ -334,7 +336,8 @@ namespace DraraLix.Actions.ViewModels
             // reports acceptance.
             var message = new ShowActionLineDetailsMessage(AddLine_Callback)
             {
-                ActionType = ActionLine.Type
+                ActionType = ActionLine.Type,
+                ActionLine = ActionLine
             };
 
             _ag.GetEvent<ShowActionLineDetailsEvent>().Publish(message);
@@ -382,7 +385,8 @@ namespace DraraLix.Actions.ViewModels
 
             var message = new ShowActionLineDetailsMessage(EditLine_Callback)
             {
-                ActionType = ActionLine.Type
+                ActionType = ActionLine.Type,
+                ActionLine = ActionLine
             };
 
             _ag.GetEvent<ShowActionLineDetailsEvent>().Publish(message);
@@ -399,7 +403,7 @@ namespace DraraLix.Actions.ViewModels
             else
             {
                 // Changes were rejected
-                _dbContext.DbContext.Refresh(RefreshMode.StoreWins, ActionLine);
+                ((System.Data.Entity.Infrastructure.IObjectContextAdapter)_dbContext).ObjectContext.Refresh(RefreshMode.StoreWins, ActionLine);
             }
         }
 
@@ -422,11 +426,11 @@ namespace DraraLix.Actions.ViewModels
                 // failed save.
                 Save();
 
-                _rg.RequestNavigate(Constants.MainRegion, Constants.TestsView);
+                _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(Strings.CommandFailed);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -462,7 +466,7 @@ namespace DraraLix.Actions.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(Strings.CommandFailed);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -481,11 +485,11 @@ namespace DraraLix.Actions.ViewModels
 
                 LoadData();
 
-                _rg.RequestNavigate(Constants.MainRegion, Constants.TestsView);
+                _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(Strings.CommandFailed);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -518,7 +522,7 @@ namespace DraraLix.Actions.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.GetEvent<ShowErrorEvent>().Publish(Strings.CommandFailed);
+                MessageSender.SendException(_ag, Strings.CommandFailed, ex);
             }
         }
 
@@ -651,5 +655,42 @@ namespace DraraLix.Actions.ViewModels
         }
 
         #endregion Callback for messages fromm GUI layer
+
+        /// <summary>
+        /// The name the actions screen is registered and navigated to under.
+        /// </summary>
+        public const string Progid = "ActionSection";
+
+        private IActionLineDetails _actionLineDetailsEmail;
+        private IActionLineDetails _actionLineDetailsModbusRtu;
+        private IActionLineDetails _actionLineDetailsModbusTcp;
+
+        /// <summary>
+        /// The line editors the actions screen shows in its dialog, made once and bound to this
+        /// view model.
+        /// </summary>
+        public IActionLineDetails ActionLineDetailsEmail
+        {
+            get { return _actionLineDetailsEmail ?? (_actionLineDetailsEmail = new ActionLineDetailsEmail(this)); }
+        }
+
+        public IActionLineDetails ActionLineDetailsModbusRtu
+        {
+            get { return _actionLineDetailsModbusRtu ?? (_actionLineDetailsModbusRtu = new ActionLineDetailsModbusRtu(this)); }
+        }
+
+        public IActionLineDetails ActionLineDetailsModbusTcp
+        {
+            get { return _actionLineDetailsModbusTcp ?? (_actionLineDetailsModbusTcp = new ActionLineDetailsModbusTcp(this)); }
+        }
+
+        /// <summary>
+        /// The actions a Smartcontrol line can start, by name.
+        /// </summary>
+        public List<KeyValuePair<string, int>> SmartcontrolActionsList
+        {
+            get { return Actions == null ? null : Actions.Select(a => new KeyValuePair<string, int>(a.Name, a.Id)).ToList(); }
+        }
+
     }
 }

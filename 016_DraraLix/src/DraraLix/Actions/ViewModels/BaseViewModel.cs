@@ -129,7 +129,7 @@ namespace DraraLix.Actions.ViewModels
             // All three screens replace each other in the same region. The target is the view
             // model's Progid, which must match the name its view was registered under, and it is
             // not localized.
-            this._rg.RequestNavigate("MainRegion", ActionsContainerViewModel.Progid);
+            this._rg.RequestNavigate("MainRegion", ActionsViewModel.Progid);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace DraraLix.Actions.ViewModels
         private void LoadServicesAdmin()
         {
             // This navigates by Progid into the same region as the other screens.
-            this._rg.RequestNavigate("MainRegion", ServiceAdministrationViewModel.Progid);
+            this._rg.RequestNavigate("MainRegion", ServiceViewModel.Progid);
         }
 
         /// <summary>
@@ -153,9 +153,17 @@ namespace DraraLix.Actions.ViewModels
         private void LoadCheckAndRepair()
         {
             // This is reached only when feature 20 allowed the command to execute.
-            this._rg.RequestNavigate("MainRegion", CheckAndRepairViewModel.Progid);
+            this._rg.RequestNavigate("MainRegion", RecoverViewModel.Progid);
         }
 
         #endregion
+
+        /// <summary>
+        ///     True while a designer shows the view model.
+        /// </summary>
+        private static bool DesignMode
+        {
+            get { return IsInDesignMode; }
+        }
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using DraraLix.Common.BaseClasses;
+using DraraLix.Common.Helpers;
 using Infragistics.Controls.Grids;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -15,7 +16,6 @@ using Microsoft.Practices.Unity;
 using DraraLix.Actions.Interfaces;
 using DraraLix.Common;
 using DraraLix.Common.Extensions;
-using DraraLix.Common.Properties;
 using DraraLix.Common.Events;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
@@ -63,7 +63,7 @@ namespace DraraLix.Actions.ViewModels
             if (!LicenseProvider.IsDemoLicenseValid)
             {
                 _license = (ProductLicense)UnityContainer.Resolve(typeof(ProductLicense));
-                if (_license.ModuleBits.Contains(20))
+                if (_license.License.IsFeaturePresentEx(20))
                 {
                     OnPossibleRecoveriesSelectionChanged = new DelegateCommand<SelectedRowsCollection>(PossibleRecoveriesSelectionChanged);
                     OnPlannedRecoveriesSelectionChanged = new DelegateCommand<SelectedRowsCollection>(PlannedRecoveriesSelectionChanged);
@@ -308,7 +308,7 @@ namespace DraraLix.Actions.ViewModels
             try
             {
                 // A fresh context drops entities cached by the previous one before reloading.
-                _dbContext = DraraLixDbContext.Create();
+                _dbContext = new DraraLixDbContext();
                 LoadData();
             }
             catch (Exception exception)
@@ -327,7 +327,7 @@ namespace DraraLix.Actions.ViewModels
             Exception loadException = null;
             try
             {
-                if (!_dbContext.CanConnect()) return;
+                if (!_dbContext.Database.Exists()) return;
                 try
                 {
                     LoadSources();
@@ -336,8 +336,7 @@ namespace DraraLix.Actions.ViewModels
                 catch (Exception exception)
                 {
                     loadException = exception;
-                    EventAggregator.GetEvent<StatusReportEvent>()
-                                   .Publish(new StatusReportMessage(Resources.LoadingDataFailed, loadException));
+                    MessageSender.SendException(EventAggregator, Resources.LoadingDataFailed, loadException);
                 }
             }
             catch (Exception exception)
@@ -355,7 +354,7 @@ namespace DraraLix.Actions.ViewModels
         {
             try
             {
-                if (!_dbContext.CanConnect()) return;
+                if (!_dbContext.Database.Exists()) return;
                 Dispatcher.Invoke(delegate
                     {
                         var culture = (System.Globalization.CultureInfo)UnityContainer.Resolve(typeof(System.Globalization.CultureInfo));
@@ -388,7 +387,7 @@ namespace DraraLix.Actions.ViewModels
         {
             try
             {
-                if (!_dbContext.CanConnect()) return;
+                if (!_dbContext.Database.Exists()) return;
                 Dispatcher.Invoke(delegate
                     {
                         var culture = (System.Globalization.CultureInfo)UnityContainer.Resolve(typeof(System.Globalization.CultureInfo));
@@ -399,7 +398,7 @@ namespace DraraLix.Actions.ViewModels
                         }
                         // Sources are read through a short-lived context without tracking. Only
                         // sources with TypeValue 4 or 7 are offered.
-                        using (var context = DraraLixDbContext.Create())
+                        using (var context = new DraraLixDbContext())
                         {
                             Sources = new ObservableCollection<Source>(context.Sources
                                                                                .Where(x => x.TypeValue == 4 ||
@@ -423,7 +422,7 @@ namespace DraraLix.Actions.ViewModels
         {
             try
             {
-                if (!_dbContext.CanConnect()) return;
+                if (!_dbContext.Database.Exists()) return;
                 // Clearing the source clears the channel list instead of querying.
                 if (Source == null)
                 {
@@ -438,7 +437,7 @@ namespace DraraLix.Actions.ViewModels
                             if (!Thread.CurrentThread.CurrentCulture.Equals(culture.Parent))
                                 Thread.CurrentThread.CurrentCulture = culture.Parent;
                         }
-                        using (var context = DraraLixDbContext.Create())
+                        using (var context = new DraraLixDbContext())
                         {
                             // Source is included so each channel carries its source after the
                             // context is disposed.
@@ -468,8 +467,7 @@ namespace DraraLix.Actions.ViewModels
             catch (Exception exception)
             {
                 loadException = exception;
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.DataSelectionFailed, loadException));
+                MessageSender.SendException(EventAggregator, Resources.DataSelectionFailed, loadException);
             }
         }
 
@@ -485,8 +483,7 @@ namespace DraraLix.Actions.ViewModels
             catch (Exception exception)
             {
                 loadException = exception;
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.DataSelectionFailed, loadException));
+                MessageSender.SendException(EventAggregator, Resources.DataSelectionFailed, loadException);
             }
         }
 
@@ -498,13 +495,12 @@ namespace DraraLix.Actions.ViewModels
                 try
                 {
                     // Closes this screen by removing its view from the base region.
-                    RegionManager.Regions[Region.Base].RemoveView<RecoverView>();
+                    RegionManager.Regions[StringConst.MAINREGION].RemoveView<Views.CheckAndRepair>();
                 }
                 catch (Exception exception)
                 {
                     loadException = exception;
-                    EventAggregator.GetEvent<StatusReportEvent>()
-                                   .Publish(new StatusReportMessage(Resources.RecoveryFailed, loadException));
+                    MessageSender.SendException(EventAggregator, Resources.RecoveryFailed, loadException);
                 }
             }
             catch (Exception exception)
@@ -537,8 +533,7 @@ namespace DraraLix.Actions.ViewModels
             catch (Exception exception)
             {
                 loadException = exception;
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.RecoveryFailed, loadException));
+                MessageSender.SendException(EventAggregator, Resources.RecoveryFailed, loadException);
             }
         }
 
@@ -582,7 +577,7 @@ namespace DraraLix.Actions.ViewModels
                         // 900000 ms, so a 20 minute hole becomes a recovery and a 10 minute hole
                         // does not.
                         if ((recordedValue.UtcTimestamp - holdTimestamp).TotalMilliseconds >
-                            channel.WaitingForReadingFromSource * maxTimeToReading)
+                            channel.Interval * maxTimeToReading)
                         {
                             // The duplicate test compares against the whole requested range, not
                             // against holdTimestamp, so it rarely matches interior gaps. When it
@@ -607,7 +602,7 @@ namespace DraraLix.Actions.ViewModels
                                 // application dispatcher. BeginInvoke queues the add and does not
                                 // wait for it, so the snapshot taken before the loop never sees
                                 // recoveries added during the same check.
-                                Application.Current.Dispatcher.BeginInvoke(new Action(() => { Recoveries.Add(recovery); }));
+                                Application.Current.Dispatcher.BeginInvoke(new System.Action(() => { Recoveries.Add(recovery); }));
                                 // Moving the window start to this reading makes the next gap
                                 // measure from here.
                                 holdTimestamp = recordedValue.UtcTimestamp;
@@ -617,7 +612,7 @@ namespace DraraLix.Actions.ViewModels
                     }
                     // Trailing gap: the time after the last reading up to the clamped end date is
                     // checked against the same threshold.
-                    if ((endDate - holdTimestamp).TotalMilliseconds > channel.WaitingForReadingFromSource * maxTimeToReading)
+                    if ((endDate - holdTimestamp).TotalMilliseconds > channel.Interval * maxTimeToReading)
                     {
                         if (recoveries.FirstOrDefault(
                                     r =>
@@ -633,7 +628,7 @@ namespace DraraLix.Actions.ViewModels
                                     StartDate = holdTimestamp,
                                     EndDate = endDate
                                 };
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() => { Recoveries.Add(recovery); }));
+                            Application.Current.Dispatcher.BeginInvoke(new System.Action(() => { Recoveries.Add(recovery); }));
                         }
                     }
                 }
@@ -653,14 +648,13 @@ namespace DraraLix.Actions.ViewModels
                                     StartDate = startDate,
                                     EndDate = endDate
                                 };
-                        Application.Current.Dispatcher.BeginInvoke(new Action(() => { Recoveries.Add(recovery); }));
+                        Application.Current.Dispatcher.BeginInvoke(new System.Action(() => { Recoveries.Add(recovery); }));
                     }
                 }
             }
             catch (Exception exception)
             {
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.RecoveryFailedDOOVIsaved, exception));
+                MessageSender.SendException(EventAggregator, Resources.RecoveryFailedDOOVIsaved, exception);
             }
         }
 
@@ -719,12 +713,11 @@ namespace DraraLix.Actions.ViewModels
                 _dbContext.SaveChanges();
                 RecoveryList = null;
                 LoadRecoveries();
-                if(exists) EventAggregator.GetEvent<StatusReportEvent>().Publish(new StatusReportMessage(Resources.RecoveryFailedDOOVIsaved, Resources.TimeSpanFromAndToAlreadyExists));
+                if(exists) MessageSender.SendErrorMessage(EventAggregator, Resources.RecoveryFailedDOOVIsaved, Resources.TimeSpanFromAndToAlreadyExists);
             }
             catch (Exception exception)
             {
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.RecoveryFailedDOOVIsaved, exception));
+                MessageSender.SendException(EventAggregator, Resources.RecoveryFailedDOOVIsaved, exception);
             }
             finally
             {
@@ -765,13 +758,12 @@ namespace DraraLix.Actions.ViewModels
                                         int i = _dbContext.SaveChanges();
                                     }
                                 }
-                                RefreshAll();
+                                RefreshData();
                             }
                         }
                         catch (Exception exception)
                         {
-                            EventAggregator.GetEvent<StatusReportEvent>()
-                                           .Publish(new StatusReportMessage(Resources.RecoveryFailedDOOVIsaved, exception));
+                            MessageSender.SendException(EventAggregator, Resources.RecoveryFailedDOOVIsaved, exception);
                         }
                     }) { Message = Resources.ConfirmDelete, Title = Resources.TitlePleaseVerify };
                 EventAggregator.GetEvent<ConfirmationRequestEvent>().Publish(confirmationMessage);
@@ -798,8 +790,7 @@ namespace DraraLix.Actions.ViewModels
             catch (Exception exception)
             {
                 loadException = exception;
-                EventAggregator.GetEvent<StatusReportEvent>()
-                               .Publish(new StatusReportMessage(Resources.RecoveryFailedDOOVIsaved, loadException));
+                MessageSender.SendException(EventAggregator, Resources.RecoveryFailedDOOVIsaved, loadException);
             }
             finally
             {
@@ -818,7 +809,7 @@ namespace DraraLix.Actions.ViewModels
                 LoadSources();
                 if (Source != null)
                 {
-                    if (message.Id == Source.Id) LoadChannels();
+                    if (message.SourceId == Source.Id) LoadChannels();
                 }
             }
             catch(Exception exception)
@@ -834,7 +825,7 @@ namespace DraraLix.Actions.ViewModels
             {
                 if (Source != null)
                 {
-                    if (message.Id == Source.Id) LoadChannels();
+                    if (message.SourceId == Source.Id) LoadChannels();
                 }
             }
             catch (Exception exception)
@@ -962,5 +953,17 @@ namespace DraraLix.Actions.ViewModels
         }
 
         #endregion
+
+        /// <summary>
+        /// The name the check and repair screen is registered and navigated to under.
+        /// </summary>
+        public const string Progid = "CheckAndRepairSection";
+
+        private IUnityContainer UnityContainer { get { return _uc; } }
+
+        private IEventAggregator EventAggregator { get { return _ag; } }
+
+        private IRegionManager RegionManager { get { return _rg; } }
+
     }
 }

@@ -309,7 +309,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                _rg.RequestNavigate(RegionNames.MainRegion, RegionNames.HomeView);
+                _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
             }
             catch (Exception ex)
             {
@@ -339,7 +339,7 @@ namespace DraraLix.Actions.ViewModels
                     _scDataCollection = ServiceControlHelper.GetNewServiceController(ResourceStrings.DatacollectionServiceEndPoint);
                     if (_scDataCollection != null)
                     {
-                        if (_scDataCollection.IsServiceInstalled(Encrypt(DATACOLLECTION_SERVICE_NAME)))
+                        if (_scDataCollection.ServiceInstalled(Encrypt(DATACOLLECTION_SERVICE_NAME)))
                         {
                             DataCollectServiceControlEnabled = true;
 
@@ -374,7 +374,7 @@ namespace DraraLix.Actions.ViewModels
                     _scScheduler = ServiceControlHelper.GetNewServiceController(ResourceStrings.SchedulerServiceEndPoint);
                     if (_scScheduler != null)
                     {
-                        if (_scScheduler.IsServiceInstalled(Encrypt(SCHEDULER_SERVICE_NAME)))
+                        if (_scScheduler.ServiceInstalled(Encrypt(SCHEDULER_SERVICE_NAME)))
                         {
                             SchedulerServiceControlEnabled = true;
 
@@ -434,7 +434,7 @@ namespace DraraLix.Actions.ViewModels
                 {
                     try
                     {
-                        status = _scDataCollection.GetServiceStatus(Encrypt(DATACOLLECTION_SERVICE_NAME));
+                        status = _scDataCollection.GetStatus(Encrypt(DATACOLLECTION_SERVICE_NAME));
                         if (!string.Equals(status, StatusDataCollectionService))
                         {
                             StatusDataCollectionService = status;
@@ -463,7 +463,7 @@ namespace DraraLix.Actions.ViewModels
                 {
                     try
                     {
-                        statusScheduler = _scScheduler.GetServiceStatus(Encrypt(SCHEDULER_SERVICE_NAME));
+                        statusScheduler = _scScheduler.GetStatus(Encrypt(SCHEDULER_SERVICE_NAME));
                         if (!string.Equals(statusScheduler, StatusSchedulerService))
                         {
                             StatusSchedulerService = statusScheduler;
@@ -513,7 +513,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                bool success = _scDataCollection.StartService(Encrypt(DATACOLLECTION_SERVICE_NAME));
+                bool success = _scDataCollection.Start(Encrypt(DATACOLLECTION_SERVICE_NAME));
             }
             catch (Exception exception)
             {
@@ -531,7 +531,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                _scDataCollection.StopService(Encrypt(DATACOLLECTION_SERVICE_NAME));
+                _scDataCollection.Stop(Encrypt(DATACOLLECTION_SERVICE_NAME));
             }
             catch (Exception exception)
             {
@@ -557,13 +557,13 @@ namespace DraraLix.Actions.ViewModels
                 StopDataCollectionService();
 
                 //Check the status of the service and wait for max. 35 seconds to heve stopped
-                while (index < 35 && !string.Equals(_scDataCollection.GetServiceStatus(Encrypt(DATACOLLECTION_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
+                while (index < 35 && !string.Equals(_scDataCollection.GetStatus(Encrypt(DATACOLLECTION_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
                 {
                     System.Threading.Thread.Sleep(1000);
                     index ++;
                 }
 
-                if (string.Equals(_scDataCollection.GetServiceStatus(Encrypt(DATACOLLECTION_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
+                if (string.Equals(_scDataCollection.GetStatus(Encrypt(DATACOLLECTION_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
                 {
                     StartDataCollectionService();
                 }
@@ -584,7 +584,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                bool success = _scScheduler.StartService(Encrypt(SCHEDULER_SERVICE_NAME));
+                bool success = _scScheduler.Start(Encrypt(SCHEDULER_SERVICE_NAME));
             }
             catch (Exception exception)
             {
@@ -602,7 +602,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                _scScheduler.StopService(Encrypt(SCHEDULER_SERVICE_NAME));
+                _scScheduler.Stop(Encrypt(SCHEDULER_SERVICE_NAME));
             }
             catch (Exception exception)
             {
@@ -628,13 +628,13 @@ namespace DraraLix.Actions.ViewModels
                 StopSchedulerService();
 
                 //Check the status of the service and wait for max. 35 seconds to heve stopped
-                while (index < 35 && !string.Equals(_scScheduler.GetServiceStatus(Encrypt(SCHEDULER_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
+                while (index < 35 && !string.Equals(_scScheduler.GetStatus(Encrypt(SCHEDULER_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
                 {
                     System.Threading.Thread.Sleep(1000);
                     index ++;
                 }
 
-                if (string.Equals(_scScheduler.GetServiceStatus(Encrypt(SCHEDULER_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
+                if (string.Equals(_scScheduler.GetStatus(Encrypt(SCHEDULER_SERVICE_NAME)), ResourceStrings.StatusServiceStopped))
                 {
                     System.Threading.Thread.Sleep(1000);
                     StartSchedulerService();
@@ -777,5 +777,21 @@ namespace DraraLix.Actions.ViewModels
             get { return RefreshNeeded; }
             set { RefreshNeeded = value; }
         }
+
+        /// <summary>
+        /// The name the services screen is registered and navigated to under.
+        /// </summary>
+        public const string Progid = "ServicesSection";
+
+        private static void ShowErrorDialog(IEventAggregator ag, string title, string message)
+        {
+            DraraLix.Common.Helpers.MessageSender.SendErrorMessage(ag, title, message);
+        }
+
+        private static void HandleException(IEventAggregator ag, string title, Exception ex)
+        {
+            DraraLix.Common.Helpers.MessageSender.SendException(ag, title, ex);
+        }
+
     }
 }

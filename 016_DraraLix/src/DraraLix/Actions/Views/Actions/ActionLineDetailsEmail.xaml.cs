@@ -4,7 +4,6 @@ using System.Windows.Input;
 using DraraLix.Actions.Interfaces;
 using DraraLix.DataLayer.Actions;
 using DraraLix.Resources.Localization;
-using DraraLix.Common.Types;
 using DraraLix.DataLayer;
 
 namespace DraraLix.Actions.Views.Actions

@@ -35,69 +35,69 @@ namespace DraraLix.Actions.Views.Actions
             //Lists
             var lstRegisterType = new Dictionary<string, int>
             {
-               { Resources.Localization.Resources.Action_Register_Input_Status_16_bits, (int)ModbusMasterRegisterType.InputStatus },
-               { Resources.Localization.Resources.Action_Register_Input_Registers_32_bis, (int)ModbusMasterRegisterType.InputRegisters },
-               { Resources.Localization.Resources.Action_Register_Holding_Registers_16_bits, (int)ModbusMasterRegisterType.HoldingRegisters },
-               { Resources.Localization.Resources.Action_Register_Holding_Registers_32_bits, (int)ModbusMasterRegisterType.ReadWrite32HoldRegisters },
-               { Resources.Localization.Resources.Action_Register_Coil_Data_1_bit, (int)ModbusMasterRegisterType.Coil }
+               { DraraLix.Resources.Localization.Resources.Action_Register_Input_Status_16_bits, (int)ModbusMasterRegisterType.InputStatus },
+               { DraraLix.Resources.Localization.Resources.Action_Register_Input_Registers_32_bis, (int)ModbusMasterRegisterType.InputRegisters },
+               { DraraLix.Resources.Localization.Resources.Action_Register_Holding_Registers_16_bits, (int)ModbusMasterRegisterType.HoldingRegisters },
+               { DraraLix.Resources.Localization.Resources.Action_Register_Holding_Registers_32_bits, (int)ModbusMasterRegisterType.ReadWrite32HoldRegisters },
+               { DraraLix.Resources.Localization.Resources.Action_Register_Coil_Data_1_bit, (int)ModbusMasterRegisterType.Coil }
             };
             // Each combo box shows the dictionary keys as text and carries the int value. Keys are
             // localized strings, so two resources with the same text would make the dictionary
             // initializer throw.
             cmbRegisterType.AddToCombobox(lstRegisterType);
-            cmbRegisterType.SetComboboxText(Resources.Localization.Resources.Shared_Select);
-            cmbRegisterType.SetComboboxToolTip(Resources.Localization.Resources.Tooltips_Select_a_value);
+            cmbRegisterType.SetComboboxText(DraraLix.Resources.Localization.Resources.Shared_Select);
+            cmbRegisterType.SetComboboxToolTip(DraraLix.Resources.Localization.Resources.Tooltips_Select_a_value);
 
             // Word width in bits, offered only for input registers (see
             // cmbRegisterType_SelectionChanged).
             var lstRegisterBits = new Dictionary<string, int>
             {
-               { Resources.Localization.Resources.Action_Bits_16_bits, 16 },
-               { Resources.Localization.Resources.Action_Bits_32_bits, 32 }
+               { DraraLix.Resources.Localization.Resources.Action_Bits_16_bits, 16 },
+               { DraraLix.Resources.Localization.Resources.Action_Bits_32_bits, 32 }
             };
             cmbBits.AddToCombobox(lstRegisterBits);
-            cmbBits.SetComboboxText(Resources.Localization.Resources.Shared_Select);
-            cmbBits.SetComboboxToolTip(Resources.Localization.Resources.Tooltips_Select_a_value);
+            cmbBits.SetComboboxText(DraraLix.Resources.Localization.Resources.Shared_Select);
+            cmbBits.SetComboboxToolTip(DraraLix.Resources.Localization.Resources.Tooltips_Select_a_value);
 
 
             // Values are one-based while the labels are zero-based: "Bit 0" maps to 1 and "Bit 15"
             // maps to 16. Code that reads this value must subtract one to get the bit index.
             var lstBits = new Dictionary<string, int>
             {
-               { Resources.Localization.Resources.Shared_Bit_0, 1 },
-               { Resources.Localization.Resources.Shared_Bit_1, 2 },
-               { Resources.Localization.Resources.Shared_Bit_2, 3 },
-               { Resources.Localization.Resources.Shared_Bit_3, 4 },
-               { Resources.Localization.Resources.Shared_Bit_4, 5 },
-               { Resources.Localization.Resources.Shared_Bit_5, 6 },
-               { Resources.Localization.Resources.Shared_Bit_6, 7 },
-               { Resources.Localization.Resources.Shared_Bit_7, 8 },
-               { Resources.Localization.Resources.Shared_Bit_8, 9 },
-               { Resources.Localization.Resources.Shared_Bit_9, 10 },
-               { Resources.Localization.Resources.Shared_Bit_10, 11 },
-               { Resources.Localization.Resources.Shared_Bit_11, 12 },
-               { Resources.Localization.Resources.Shared_Bit_12, 13 },
-               { Resources.Localization.Resources.Shared_Bit_13, 14 },
-               { Resources.Localization.Resources.Shared_Bit_14, 15 },
-               { Resources.Localization.Resources.Shared_Bit_15, 16 }
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_0, 1 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_1, 2 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_2, 3 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_3, 4 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_4, 5 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_5, 6 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_6, 7 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_7, 8 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_8, 9 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_9, 10 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_10, 11 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_11, 12 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_12, 13 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_13, 14 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_14, 15 },
+               { DraraLix.Resources.Localization.Resources.Shared_Bit_15, 16 }
             };
             cmbBit.AddToCombobox(lstBits);
-            cmbBit.SetComboboxText(Resources.Localization.Resources.Shared_Select);
-            cmbBit.SetComboboxToolTip(Resources.Localization.Resources.Tooltips_Select_a_value);
+            cmbBit.SetComboboxText(DraraLix.Resources.Localization.Resources.Shared_Select);
+            cmbBit.SetComboboxToolTip(DraraLix.Resources.Localization.Resources.Tooltips_Select_a_value);
 
 
             // Byte order codes 0 to 3, paired with the localized label for each ordering.
             var lstByteOrder = new Dictionary<string, int>
             {
-               { Resources.Localization.Resources.Byte_Order_AB_CD, 0 },
-               { Resources.Localization.Resources.Byte_Order_BA_CD, 1 },
-               { Resources.Localization.Resources.Byte_Order_AB_DC, 2 },
-               { Resources.Localization.Resources.Byte_Order_BA_DC, 3 }
+               { DraraLix.Resources.Localization.Resources.Byte_Order_AB_CD, 0 },
+               { DraraLix.Resources.Localization.Resources.Byte_Order_BA_CD, 1 },
+               { DraraLix.Resources.Localization.Resources.Byte_Order_AB_DC, 2 },
+               { DraraLix.Resources.Localization.Resources.Byte_Order_BA_DC, 3 }
             };
 
             cmbByteOrder.AddToCombobox(lstByteOrder);
-            cmbByteOrder.SetComboboxText(Resources.Localization.Resources.Shared_Select);
-            cmbByteOrder.SetComboboxToolTip(Resources.Localization.Resources.Tooltips_Select_a_value);
+            cmbByteOrder.SetComboboxText(DraraLix.Resources.Localization.Resources.Shared_Select);
+            cmbByteOrder.SetComboboxToolTip(DraraLix.Resources.Localization.Resources.Tooltips_Select_a_value);
 
             // Runs after every combo box is filled, so localization sees the finished control
             // tree.

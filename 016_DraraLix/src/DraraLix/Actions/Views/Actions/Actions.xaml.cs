@@ -182,6 +182,8 @@ namespace DraraLix.Actions.Views.Actions
 
                 if (_actionLineDetailsMessage != null)
                 {
+                    // The view model adds an accepted new line, or drops a rejected edit.
+                    _actionLineDetailsMessage.Callback(isOk);
                     if (_actionLineDetailsMessage.ActionLine != null)
                     {
                         // Called at most once per opening: the message is cleared afterwards.
@@ -353,7 +355,7 @@ namespace DraraLix.Actions.Views.Actions
                 UnselectRows(xgModbusRtuLines);
                 UnselectRows(xgSmartcontrolLines);
 
-                _vm.CurrentActionLine                           = null;
+                _vm.ActionLine                                  = null;
             }
             catch (System.Exception ex)
             {

@@ -1,0 +1,7 @@
+namespace App.Core
+{
+	/// <summary>
+	/// Handler type of the form's two result handlers; it receives the operation's result.
+	/// </summary>
+	internal delegate void ObjectEventHandler3(object sender, OperationEventArgs e);
+}

@@ -1,0 +1,15 @@
+// Stand-in for Infragistics WPF 13.2's Row (Infragistics.Controls.Grids): a grid row over one data item.
+namespace Infragistics.Controls.Grids
+{
+    public class Row
+    {
+        public Row(object data)
+        {
+            Data = data;
+        }
+
+        public object Data { get; private set; }
+
+        public bool IsSelected { get; set; }
+    }
+}
