@@ -4,7 +4,7 @@ using System.ServiceProcess;
 namespace DraraLix.Resources
 {
     /// <summary>
-    /// Names and texts of the services screen. The controller's endpoint names and the key that
+    /// Names and texts of the services screen. The controller's endpoint addresses and the key that
     /// encrypts the service names are settings (appSettings of the program's config), read by the
     /// client and by the controller alike; the status texts are the service manager's status names.
     /// </summary>
