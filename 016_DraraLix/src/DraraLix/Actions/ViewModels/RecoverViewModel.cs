@@ -592,7 +592,7 @@ namespace DraraLix.Actions.ViewModels
                                 var recovery =
                                     new Recovery
                                     {
-                                        ProcessTime = DateTime.Now,
+                                        Timestamp = DateTime.Now,
                                         ChannelId = channel.Id,
                                         SourceId = channel.SourceId,
                                         StartDate = holdTimestamp,
@@ -622,7 +622,7 @@ namespace DraraLix.Actions.ViewModels
                             var recovery =
                                 new Recovery
                                 {
-                                    ProcessTime = DateTime.Now,
+                                    Timestamp = DateTime.Now,
                                     ChannelId = channel.Id,
                                     SourceId = channel.SourceId,
                                     StartDate = holdTimestamp,
@@ -642,7 +642,7 @@ namespace DraraLix.Actions.ViewModels
                         var recovery =
                                 new Recovery
                                 {
-                                    ProcessTime = DateTime.Now,
+                                    Timestamp = DateTime.Now,
                                     ChannelId = channel.Id,
                                     SourceId = channel.SourceId,
                                     StartDate = startDate,
@@ -700,9 +700,9 @@ namespace DraraLix.Actions.ViewModels
                                 (r.StartDate >= recovery.StartDate && r.StartDate <= recovery.EndDate ||
                                  r.EndDate >= recovery.StartDate && r.StartDate <= recovery.EndDate)) == null)
                         {
-                            // ProcessTime is set just before the add. LoadRecoveries lists only
-                            // rows whose ProcessTime is null.
-                            recovery.ProcessTime = DateTime.Now;
+                            // The time it is planned is set just before the add; ProcessTime stays
+                            // null until the service has recovered it, so LoadRecoveries lists it.
+                            recovery.Timestamp = DateTime.Now;
                             Recovery entity = _dbContext.Recoveries.Add(recovery);
                         }
                         else exists = true;
