@@ -3,6 +3,17 @@ namespace Infragistics.Controls.Grids
 {
     public class Row
     {
+        public Row()
+        {
+        }
+
+        public Row(object data)
+        {
+            Data = data;
+        }
+
         public object Data { get; set; }
+
+        public bool IsSelected { get; set; }
     }
 }

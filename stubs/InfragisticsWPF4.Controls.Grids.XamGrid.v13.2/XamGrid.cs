@@ -1,6 +1,6 @@
 // Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain grid that holds its rows'
 // data (ItemsSource), its editing settings and the active row's item, raising ActiveCellChanged when that item
-// changes; it draws nothing.
+// changes, its columns, a row per item of its ItemsSource, the active cell and the cell events; it draws nothing.
 using System;
 using System.Collections;
 using System.Windows;
@@ -28,6 +28,7 @@ namespace Infragistics.Controls.Grids
 
         /// <summary>How the cells may be edited; none unless the XAML allows it.</summary>
         public EditingSettings EditingSettings { get; set; }
+        private readonly ColumnBaseCollection _columns = new ColumnBaseCollection();
 
         public IEnumerable ItemsSource
         {
@@ -59,5 +60,24 @@ namespace Infragistics.Controls.Grids
             var handler = SelectedRowsCollectionChanged;
             if (handler != null) handler(this, args);
         }
+
+        public ColumnBaseCollection Columns
+        {
+            get { return _columns; }
+        }
+
+        /// <summary>One row per item of <see cref="ItemsSource"/>.</summary>
+        public RowCollection Rows
+        {
+            get { return new RowCollection(ItemsSource); }
+        }
+
+        public Cell ActiveCell { get; set; }
+
+        public event EventHandler<CellValidationErrorEventArgs> CellEditingValidationFailed;
+
+        public event EventHandler<EditingCellEventArgs> CellEnteredEditMode;
+
+        public event EventHandler<CellClickedEventArgs> CellClicked;
     }
 }

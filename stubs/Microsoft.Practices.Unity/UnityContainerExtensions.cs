@@ -4,6 +4,11 @@ namespace Microsoft.Practices.Unity
 {
     public static class UnityContainerExtensions
     {
+        public static IUnityContainer RegisterType<TFrom, TTo>(this IUnityContainer container, params InjectionMember[] injectionMembers) where TTo : TFrom
+        {
+            return container.RegisterType(typeof(TFrom), typeof(TTo), null, null, injectionMembers);
+        }
+
         public static IUnityContainer RegisterType<TFrom, TTo>(this IUnityContainer container, LifetimeManager lifetimeManager, params InjectionMember[] injectionMembers) where TTo : TFrom
         {
             return container.RegisterType(typeof(TFrom), typeof(TTo), null, lifetimeManager, injectionMembers);
