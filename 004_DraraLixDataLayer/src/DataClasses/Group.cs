@@ -9,7 +9,7 @@ namespace DraraLix.DataLayer.DataClasses
     /// A site group that can nest under a parent group and hold sources; groups order by Id using
     /// ordinal comparison.
     /// </summary>
-    public class Group : BaseDataClass, IComparable
+    public partial class Group : BaseDataClass, IComparable
     {
         private string _id;
         private string _description;

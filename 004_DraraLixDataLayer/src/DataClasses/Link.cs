@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 
 namespace DraraLix.DataLayer.DataClasses
 {
-	public class Link : BaseDataClass
+	public partial class Link : BaseDataClass
 	{
 		#region [ Members ]
 

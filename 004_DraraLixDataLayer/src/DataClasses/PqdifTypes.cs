@@ -26,7 +26,9 @@ namespace DraraLix.DataLayer.DataClasses
         None = 0,
         Webservice = 1,
         Ftp = 2,
-        Http = 3
+        Http = 3,
+        /// <summary>Files put in place by hand (device files with the protocol "MAN").</summary>
+        Manual = 4
     }
 
     /// <summary>

@@ -1080,5 +1080,77 @@ namespace DraraLix.DataLayer.Helpers
         }
 
         #endregion
+
+        #region [ Members the sources module (008) names ]
+        // Views over the members above under the names the source wizard and the connection tests use;
+        // the values read from a device file (*.devicex) that have no member above are kept here.
+        public string AppDeviceName { get { return Brand; } set { Brand = value; } }
+        public string DeviceType { get { return Model; } set { Model = value; } }
+        public string IpAddress { get { return Hostname; } set { Hostname = value; } }
+        public int? TcpIpPort { get { return PortNumber; } set { PortNumber = value; } }
+        public int? UnitId { get { return DeviceAddress; } set { DeviceAddress = value; } }
+        public int? SlaveId { get { return DeviceAddress; } set { DeviceAddress = value; } }
+        public SerialPort Port { get { return SerialPort; } set { SerialPort = value; } }
+        public string OpcServer { get { return OpcServerName; } set { OpcServerName = value; } }
+        public bool SupportsModbusTcp { get { return ModbusTcpSupport; } set { ModbusTcpSupport = value; } }
+        public bool SupportsModbusRtu { get { return ModbusRtuSupport; } set { ModbusRtuSupport = value; } }
+        public bool SupportsOpc { get { return OpcSupport; } set { OpcSupport = value; } }
+        /// <summary>The device's web portal (SmartLogger).</summary>
+        public bool SupportsWeb { get { return SmartLoggerSupport; } set { SmartLoggerSupport = value; } }
+        /// <summary>The serial gateway (ECL).</summary>
+        public bool SupportsSerialGateway { get { return EclSupport; } set { EclSupport = value; } }
+        /// <summary>The controller API (SmartControl), reached at an end point.</summary>
+        public bool SupportsApi { get { return SmartcontrolSupport; } set { SmartcontrolSupport = value; } }
+        public bool UseModbusTcp { get { return ModbusTcpSelected; } set { ModbusTcpSelected = value; } }
+        public bool UseModbusRtu { get { return ModbusRtuSelected; } set { ModbusRtuSelected = value; } }
+        public bool UseOpc { get { return OpcSelected; } set { OpcSelected = value; } }
+        public bool UseWeb { get { return SmartLoggerSelected; } set { SmartLoggerSelected = value; } }
+        public bool UseSerialGateway { get { return EclSelected; } set { EclSelected = value; } }
+        public bool UseApi { get { return SmartcontrolSelected; } set { SmartcontrolSelected = value; } }
+        public bool HasMultipleProtocols { get { return MultipleProtocolSupport; } set { MultipleProtocolSupport = value; } }
+        /// <summary>A device whose values are entered by hand: it supports no protocol.</summary>
+        public bool IsManual { get { return IsExternalDevice; } }
+        public PqdifRetrieval UsePqdifFile { get { return PqdifRetrieval; } set { PqdifRetrieval = value; } }
+        public PqdifImportInterval PqdifImport { get { return PqdifImportInterval; } set { PqdifImportInterval = value; } }
+        public string PqdifLocalPath { get { return PqdifStoragePath; } set { PqdifStoragePath = value; } }
+        public string ImportPath { get { return PqdifPath; } set { PqdifPath = value; } }
+        public string ConnectionString { get { return SerialPort == null ? null : SerialPort.Name; } }
+        public SourceType Type { get { return SourceType; } }
+        /// <summary>The protocol of the device, named as its source type.</summary>
+        public string Protocol { get { return SourceType.ToString(); } }
+        public string Name { get { return Tag; } }
+        public string Description { get; set; }
+        /// <summary>The SmartControl central system group (the API end point).</summary>
+        public string Endpoint { get; set; }
+        public string CentralSystemGroup { get { return Endpoint; } }
+        public bool CanExport { get; set; }
+        public bool CanTestConnection { get; set; }
+        public string ExportApplication { get; set; }
+        public bool HasNote { get; set; }
+        public bool NoPrimaryRms { get; set; }
+        public bool NoPrimaryRxTx { get; set; }
+        public bool NoInitFile { get; set; }
+        public bool NoManufacturer { get; set; }
+        public bool NoRetrievalType { get; set; }
+        public bool PqdifImportSwitch { get; set; }
+        /// <summary>The group the wizard adds channels to; 0 for a new device.</summary>
+        public int SelectedGroupId { get; set; }
+        public string ConfigPath { get; set; }
+        public string Unit { get; set; }
+        public int Interval { get; set; }
+        public int Timeout { get; set; }
+        public int Retries { get; set; }
+        public int Cycle { get; set; }
+        public bool IsVisible { get; set; }
+        public bool IsDevice { get; set; }
+        public bool UsePhaseVoltageRatios { get; set; }
+        public bool BinaryFormat { get; set; }
+        public string Source { get; set; }
+        public Source Recorder { get; set; }
+        public bool Pqdif { get; set; }
+        public bool Hourlies { get; set; }
+        public bool Dailies { get; set; }
+        public bool Monthlies { get; set; }
+        #endregion
     }
 }

@@ -40,6 +40,25 @@ namespace DraraLix.DataLayer.Helpers
             }
         }
 
+
+        /// <summary>The image's bytes as a device file holds them; setting them loads the Image.</summary>
+        public byte[] Data
+        {
+            get { return _data; }
+            set
+            {
+                _data = value;
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.StreamSource = new System.IO.MemoryStream(value);
+                image.EndInit();
+                Image = image;
+            }
+        }
+
+        private byte[] _data;
+
     }
 
 

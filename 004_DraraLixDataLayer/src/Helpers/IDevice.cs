@@ -25,5 +25,12 @@ namespace DraraLix.DataLayer.Helpers
         string Username { get; set; }
         string Password { get; set; }
         string WebUrl { get; set; }
+        // Read by the sources module's connection tests (008).
+        string DeviceType { get; }
+        string IpAddress { get; }
+        int? TcpIpPort { get; }
+        int? UnitId { get; }
+        SerialPort Port { get; }
+        string CentralSystemGroup { get; }
     }
 }

@@ -143,5 +143,24 @@ namespace DraraLix.DataLayer.Helpers
                 return null;
             }
         }
+
+        // Members the source wizard (008) reads a device file's registers into: views over the members
+        // above, the rest kept here.
+        public int Address { get { return Number; } set { Number = value; } }
+        public RegisterTypes RegisterType { get { return Type; } set { Type = value; } }
+        public string Name { get { return Tag; } set { Tag = value; } }
+        public string UomCode { get { return Unit; } set { Unit = value; } }
+        public ModbusDataTypes ModbusDataType { get { return DataType; } set { DataType = value; } }
+        public int Length { get { return NumberOfWords; } set { NumberOfWords = value; } }
+        public double Factor { get { return UnitFactor; } set { UnitFactor = value; } }
+        public bool Active { get { return IsSelected; } set { IsSelected = value; } }
+        public int Multiplier { get; set; }
+        public string UnitId { get; set; }
+        public string ManufacturerId { get; set; }
+        public int DecimalPlaces { get; set; }
+        public int BitIndex { get; set; }
+        public bool IsContinueReg { get; set; }
+        public int Continue { get; set; }
+        public int Timeout { get; set; }
     }
 }

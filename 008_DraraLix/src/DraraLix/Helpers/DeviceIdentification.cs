@@ -21,6 +21,8 @@ using Enumerable = System.Linq.Enumerable;
 using SerialPort = System.IO.Ports.SerialPort;
 namespace DraraLix.Helpers
 {
+	using Resources = DraraLix.Resources.Global.Resources;
+
 	/// <summary>
 	/// Probes configured field devices and reports whether they answer and, where the protocol
 	/// allows, whether they report the configured type. Every test catches its own exceptions and
@@ -63,7 +65,7 @@ namespace DraraLix.Helpers
 					}
 					else
 					{
-						result = TestConnectionResult.Incorrect;
+						result = TestConnectionResult.IncorrectModel;
 					}
 				}
 				catch
@@ -116,7 +118,7 @@ namespace DraraLix.Helpers
 					}
 					else
 					{
-						result = TestConnectionResult.Incorrect;
+						result = TestConnectionResult.IncorrectModel;
 					}
 				}
 				catch (Exception ex)
@@ -455,9 +457,9 @@ namespace DraraLix.Helpers
 				// ignored.
 				json = ResourceAccesHelper.GetStreamFromUrl(Resources.SmartLoggerNiuList, string.Format("?take=1&index={0}", device.Id, device.TcpIpPort));
 				deviceList = JsonConvert.DeserializeObject<SmartLoggerDeviceList>(json);
-				// The device counts as present when its IpAddress equals a logger's esn, compared
-				// exactly and case-sensitively. A null niuList throws and ends as Failed.
-				match = Enumerable.FirstOrDefault(deviceList.niuList, (SmartLoggerDeviceListItem d) => string.Equals(d.esn, device.IpAddress));
+				// The device counts as present when its IpAddress equals a logger entry's value, compared
+				// exactly and case-sensitively. A null values list throws and ends as Failed.
+				match = Enumerable.FirstOrDefault(deviceList.values, (SmartLoggerDeviceListItem d) => string.Equals(d.value, device.IpAddress));
 				if (match != null)
 				{
 					result = TestConnectionResult.Ok;

@@ -425,7 +425,7 @@ namespace DraraLix.Sources.ViewModels
                     return false;
                 }
 
-                if (Device.SourceType == SourceType.Virtual)
+                if (Device.SourceType == SourceType.VirtualDevice)
                 {
                     return false;
                 }
@@ -476,7 +476,7 @@ namespace DraraLix.Sources.ViewModels
                     return false;
                 }
 
-                if (Device.SourceType == SourceType.Virtual)
+                if (Device.SourceType == SourceType.VirtualDevice)
                 {
                     return InputIsValid;
                 }
@@ -534,7 +534,7 @@ namespace DraraLix.Sources.ViewModels
             {
                 // A polling interval applies only to devices that are read automatically, so
                 // virtual and manual devices hide it.
-                if (Device != null && Device.SourceType != SourceType.Virtual)
+                if (Device != null && Device.SourceType != SourceType.VirtualDevice)
                 {
                     return !Device.IsManual;
                 }
@@ -596,7 +596,7 @@ namespace DraraLix.Sources.ViewModels
                         SupportsApi = properties.Element("Api") != null && (bool)properties.Element("Api"),
                         ExportApplication = properties.Element("Oustvehikkel") != null ? (string)properties.Element("Oustvehikkel") : "",
                         HasNote = properties.Element("Note") != null && (bool)properties.Element("Note"),
-                        PqdifStorage = PqdifStorage.Internal,
+                        PqdifStorage = PqdifStorage.Database,
                         NoPrimaryRms = true,
                         CanTestConnection = properties.Element("Cantestconnection") != null && (bool)properties.Element("Cantestconnection"),
                         Endpoint = properties.Element("Endpoint") != null ? (string)properties.Element("Endpoint") : ""
@@ -629,7 +629,7 @@ namespace DraraLix.Sources.ViewModels
                     switch (protocol.ToUpper())
                     {
                         case "PQD":
-                            device.UsePqdifFile = PqdifRetrieval.Protocol;
+                            device.UsePqdifFile = PqdifRetrieval.Webservice;
                             device.NoPrimaryRxTx = true;
                             break;
                         case "UDP":
@@ -702,10 +702,10 @@ namespace DraraLix.Sources.ViewModels
                                 availableRegister.RegisterType = RegisterTypes.Coil;
                                 break;
                             case "INPUTREGISTER":
-                                availableRegister.RegisterType = RegisterTypes.Input;
+                                availableRegister.RegisterType = RegisterTypes.InputRegister;
                                 break;
                             default:
-                                availableRegister.RegisterType = RegisterTypes.Holding;
+                                availableRegister.RegisterType = RegisterTypes.HoldingRegister;
                                 break;
                         }
 
@@ -713,7 +713,7 @@ namespace DraraLix.Sources.ViewModels
                         availableRegister.Address = (int)i.Element("Address");
                         availableRegister.Description = (string)i.Element("Description");
                         availableRegister.UomCode = (string)i.Element("Uom");
-                        availableRegister.DataType = (ChannelTypes)(int)i.Element("Datatype");
+                        availableRegister.ChannelType = (ChannelTypes)(int)i.Element("Datatype");
                         availableRegister.Multiplier = (int)i.Element("Multiplier");
                         availableRegister.Factor = Convert.ToDouble(i.Element("Variations").Value.Replace(_convSep1, _convSep2));
                         availableRegister.ModbusDataType = (ModbusDataTypes)(int)i.Element("ModbusDataType");
@@ -1613,7 +1613,7 @@ namespace DraraLix.Sources.ViewModels
             try
             {
                 // Check for local path existance
-                if (Device.PqdifStorage == PqdifStorage.Local && !Directory.Exists(Device.PqdifLocalPath))
+                if (Device.PqdifStorage == PqdifStorage.Disk && !Directory.Exists(Device.PqdifLocalPath))
                 {
                     return false;
                 }

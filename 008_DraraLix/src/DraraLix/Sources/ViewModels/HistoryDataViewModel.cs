@@ -791,27 +791,27 @@ namespace DraraLix.Sources.ViewModels
 
 		private void ColumnGraph()
 		{
-			ChangeGraphType(GraphType.ColumnGraph);
+			ChangeGraphType(GraphType.Column);
 		}
 
 		private void LineGraph()
 		{
-			ChangeGraphType(GraphType.LineGraph);
+			ChangeGraphType(GraphType.Line);
 		}
 
 		private void ScatterGraph()
 		{
-			ChangeGraphType(GraphType.ScatterGraph);
+			ChangeGraphType(GraphType.Scatter);
 		}
 
 		private void SplineGraph()
 		{
-			ChangeGraphType(GraphType.SplineGraph);
+			ChangeGraphType(GraphType.Spline);
 		}
 
 		private void StepLineGraph()
 		{
-			ChangeGraphType(GraphType.StepLineGraph);
+			ChangeGraphType(GraphType.StepLine);
 		}
 
 		/// <summary>
@@ -821,11 +821,11 @@ namespace DraraLix.Sources.ViewModels
 		{
 			try
 			{
-				ShowColumnGraph = type == GraphType.ColumnGraph;
-				ShowLineGraph = type == GraphType.LineGraph;
-				ShowScatterGraph = type == GraphType.ScatterGraph;
-				ShowSplineGraph = type == GraphType.SplineGraph;
-				ShowStepLineGraph = type == GraphType.StepLineGraph;
+				ShowColumnGraph = type == GraphType.Column;
+				ShowLineGraph = type == GraphType.Line;
+				ShowScatterGraph = type == GraphType.Scatter;
+				ShowSplineGraph = type == GraphType.Spline;
+				ShowStepLineGraph = type == GraphType.StepLine;
 			}
 			catch (Exception exc) { ExceptionLogger.GenericCatchHandler(exc, this, type); throw; }
 		}

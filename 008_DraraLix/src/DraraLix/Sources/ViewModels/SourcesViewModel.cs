@@ -516,14 +516,14 @@ namespace DraraLix.Sources.ViewModels
 		{
 			// The non-short-circuit '&' evaluates both comparisons; because they are plain enum
 			// tests the result is the same as with '&&'.
-			get { return Source != null && (Source.Type != SourceType.Historical & Source.Type != SourceType.Interval); }
+			get { return Source != null && (Source.Type != SourceType.VirtualDevice & Source.Type != SourceType.ExternalDevice); }
 		}
 
 		public bool ShowCalculation
 		{
 			// The calculation panel needs the Calculations license feature and applies only to
 			// Historical sources.
-			get { return Source != null && _license.Features.HasFlag(Features.Calculations) && Source.Type == SourceType.Historical; }
+			get { return Source != null && _license.Features.HasFlag(Features.Calculations) && Source.Type == SourceType.VirtualDevice; }
 		}
 
 
@@ -548,7 +548,7 @@ namespace DraraLix.Sources.ViewModels
 					return false;
 				}
 
-				return Source.Type != SourceType.Interval & Source.Type != SourceType.Historical;
+				return Source.Type != SourceType.ExternalDevice & Source.Type != SourceType.VirtualDevice;
 			}
 		}
 
@@ -1176,7 +1176,7 @@ namespace DraraLix.Sources.ViewModels
 				// protocol and a model, and whose protocol is not exactly the PROGIDPREFIX value.
 				if (Source.Protocol.ToLowerInvariant().Trim() != StringResources.PROGIDPREFIX)
 				{
-					return Source.Type == SourceType.Modbus || Source.Type == SourceType.Smartcontrol;
+					return Source.Type == SourceType.ModbusTcp || Source.Type == SourceType.ModbusRtu || Source.Type == SourceType.Smartcontrol;
 				}
 			}
 			return false;
@@ -1376,7 +1376,7 @@ namespace DraraLix.Sources.ViewModels
 				source.IsDevice = dev.IsDevice;
 				// BinaryFormat is kept only for Modbus devices; every other type is forced to
 				// false.
-				source.BinaryFormat = (dev.Type == SourceType.Modbus) ? dev.BinaryFormat : false;
+				source.BinaryFormat = (dev.Type == SourceType.ModbusTcp || dev.Type == SourceType.ModbusRtu) ? dev.BinaryFormat : false;
 				source.Source1 = dev.Source;
 				// These flags are checked in order and each one overwrites the last, so the last
 				// set flag wins. Monthlies beats Dailies, which beats Hourlies, which beats Pqdif.
@@ -1386,15 +1386,15 @@ namespace DraraLix.Sources.ViewModels
 				}
 				if (dev.Hourlies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.Hour;
+					source.PqdifImportInterval = PqdifImportInterval.OneHour;
 				}
 				if (dev.Dailies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.ThreeHours;
+					source.PqdifImportInterval = PqdifImportInterval.ThreeHour;
 				}
 				if (dev.Monthlies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.Day;
+					source.PqdifImportInterval = PqdifImportInterval.TwentyFourHour;
 				}
 				if (dev.Recorder != null)
 				{
@@ -1522,8 +1522,8 @@ namespace DraraLix.Sources.ViewModels
 					// bit-flag channel with bit index 3.
 					if ((int) reg.DataType > 100)
 					{
-						channel.DataType = ModbusDataTypes.UShort;
-						channel.RegisterType = RegisterTypes.BitFlagRegister;
+						channel.DataType = ModbusDataTypes.UInt16;
+						channel.RegisterType = RegisterTypes.HoldingRegisterSingleBit;
 						channel.RegisterBitIndex = (int) reg.DataType - 100;
 					}
 					else
@@ -1610,7 +1610,7 @@ namespace DraraLix.Sources.ViewModels
 				channelNew.Timeout = 5000;
 				channelNew.Gain = new Decimal?(0);
 				channelNew.Factor = 1d;
-				channelNew.RegisterType = RegisterTypes.HoldingRegisters;
+				channelNew.RegisterType = RegisterTypes.HoldingRegister;
 				channelNew.IsVisible = true;
 				// IsNew marks a channel the details dialog is creating. It stays out of
 				// Source.Channels until the dialog confirms.

@@ -51,13 +51,13 @@ namespace DraraLix.Sources.Views
 
             // ReSharper disable once SwitchStatementMissingSomeCases
             btnScItemPaths.IsEnabled = false;
-            // GMS sources reuse the Modbus panel. Types not listed keep all three panels hidden.
+            // Modbus RTU sources reuse the Modbus panel. Types not listed keep all three panels hidden.
             switch (_vm.SelectedDataSource.Type)
             {
-                case SourceType.Modbus:
+                case SourceType.ModbusTcp:
                     grdModbus.Visibility = Visibility.Visible;
                     break;
-                case SourceType.GMS:
+                case SourceType.ModbusRtu:
                     grdModbus.Visibility = Visibility.Visible;
                     break;
                 case SourceType.Opc:
@@ -242,12 +242,12 @@ namespace DraraLix.Sources.Views
         {
             switch (type)
             {
-                case RegisterTypes.Input:
+                case RegisterTypes.InputRegister:
                     lblNumberOfRegisters.Visibility = Visibility.Visible;
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
 
-                case RegisterTypes.Holding:
+                case RegisterTypes.HoldingRegister:
                     lblNumberOfRegisters.Visibility = Visibility.Visible;
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
@@ -257,14 +257,14 @@ namespace DraraLix.Sources.Views
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
 
-                case RegisterTypes.Discrete:
+                case RegisterTypes.HoldingRegisterSingleBit:
                     lblNumberOfRegisters.Visibility = Visibility.Hidden;
                     lblBitNumber.Visibility = Visibility.Visible;
                     break;
                 
                 // These types leave both labels as they are; any unknown value throws.
-                case RegisterTypes.InputNonstandard:
-                case RegisterTypes.InputBits:
+                case RegisterTypes.SingleHoldingRegister:
+                case RegisterTypes.SingleHoldingRegisterSingleBit:
                     return;
 
                 default:
