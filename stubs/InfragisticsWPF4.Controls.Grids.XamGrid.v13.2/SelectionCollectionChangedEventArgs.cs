@@ -5,14 +5,14 @@ namespace Infragistics.Controls.Grids
 {
     public class SelectionCollectionChangedEventArgs<T> : EventArgs
     {
-        public SelectionCollectionChangedEventArgs(T previousSelectedItems, T newSelectedItems)
+        public SelectionCollectionChangedEventArgs(T previousCollection, T newCollection)
         {
-            PreviouslySelectedItems = previousSelectedItems;
-            NewSelectedItems = newSelectedItems;
+            PreviousCollection = previousCollection;
+            NewCollection = newCollection;
         }
 
-        public T PreviouslySelectedItems { get; private set; }
+        public T PreviousCollection { get; private set; }
 
-        public T NewSelectedItems { get; private set; }
+        public T NewCollection { get; private set; }
     }
 }

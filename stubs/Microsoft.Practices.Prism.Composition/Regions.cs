@@ -41,6 +41,8 @@ namespace Microsoft.Practices.Prism.Regions
         void Add(object view);
 
         void Activate(object view);
+
+        void Remove(object view);
     }
 
     public interface INavigationAware
@@ -118,6 +120,18 @@ namespace Microsoft.Practices.Prism.Regions
             _activeView = view;
             if (_host != null)
                 _host.Content = view;
+        }
+
+        public void Remove(object view)
+        {
+            _views.Remove(view);
+            _viewNames.Remove(view);
+            if (_activeView == view)
+            {
+                _activeView = null;
+                if (_host != null)
+                    _host.Content = null;
+            }
         }
 
         internal bool HasName(object view, string viewName)

@@ -16,5 +16,11 @@ namespace DraraLix.DataLayer.Helpers
         {
             return !string.IsNullOrWhiteSpace(path) && Directory.Exists(path);
         }
+
+        /// <summary>The exception with its type, message, inner exceptions and stack, as one text.</summary>
+        public static string ExceptionString(System.Exception ex)
+        {
+            return ex == null ? string.Empty : ex.ToString();
+        }
     }
 }

@@ -38,5 +38,11 @@ namespace DraraLix.Common.Classes
         public bool CanEdit { get { return _canEdit; } set { SetProperty(ref _canEdit, value); } }
         public MeasurementInfo MeasurementInfo { get { return _measurementInfo; } set { SetProperty(ref _measurementInfo, value); } }
         public object Tag { get { return _tag; } set { SetProperty(ref _tag, value); } }
+
+        // The names the sources module (008) builds its tree with.
+        public string Name { get { return Text; } set { Text = value; } }
+        public object Icon { get { return Image; } set { Image = value; } }
+        public object DataItem { get { return Tag; } set { Tag = value; } }
+        public ObservableCollection<TreeItem> TreeItems { get { return Children; } }
     }
 }

@@ -493,5 +493,8 @@ namespace DraraLix.Licensing
             }
         }
         #endregion
+
+        /// <summary>What the licence allows the source wizard.</summary>
+        public ProductLicenseInfo Info { get { return new ProductLicenseInfo(this); } }
     }
 }

@@ -523,7 +523,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			// The calculation panel needs the Calculations license feature and applies only to
 			// Historical sources.
-			get { return Source != null && _license.Features.HasFlag(Features.Calculations) && Source.Type == SourceType.VirtualDevice; }
+			get { return Source != null && _license.AdvancedCalculations && Source.Type == SourceType.VirtualDevice; }
 		}
 
 
@@ -535,7 +535,7 @@ namespace DraraLix.Sources.ViewModels
 				{
 					return false;
 				}
-				return _license.Features.HasFlag(Features.Alarms);
+				return _license.Allows((int)Features.Actions);
 			}
 		}
 
@@ -831,7 +831,7 @@ namespace DraraLix.Sources.ViewModels
 					// references held to earlier Group or Source objects go stale. Unsaved changes
 					// are lost, which is what Cancel relies on.
 					_dbContext = null;
-					_dbContext = ContextFactory.Create();
+					_dbContext = DraraLixDbContextFactory.Create();
 					var culture = _uc.Resolve<CultureInfo>();
 					if (culture != null && !String.IsNullOrEmpty(culture.TwoLetterISOLanguageName))
 					{
@@ -897,7 +897,7 @@ namespace DraraLix.Sources.ViewModels
 						DraraLixCultureInfo.SetCurrentCulture(culture.TwoLetterISOLanguageName);
 					}
 
-					using (var dbContext = ContextFactory.Create())
+					using (var dbContext = DraraLixDbContextFactory.Create())
 					{
 						Actions = null;
 						Actions = new ObservableCollection<Action>(dbContext.Actions.ToList());
@@ -1190,7 +1190,7 @@ namespace DraraLix.Sources.ViewModels
 			}
 
 			// A MaxPoints of 10000 or more, or exactly 1, skips counting points altogether.
-			if (_license.MaxPoints >= 10000 || _license.MaxPoints == 1)
+			if (_license.NumberOfPoints >= 10000 || _license.NumberOfPoints == 1)
 			{
 				return true;
 			}
@@ -1199,7 +1199,7 @@ namespace DraraLix.Sources.ViewModels
 			// Counts the points already saved, then adds the channels created in this session but
 			// not yet saved. With MaxPoints 50, 48 saved and 2 unsaved, the total of 50 blocks the
 			// add.
-			int points = LicenseHelper.CountUsedPoints(ref message);
+			int points = LicenseValidator.CalculateNumberOfPoints(out message);
 			if (!String.IsNullOrEmpty(message))
 			{
 				// This runs inside a CanExecute check, so the warning can be shown whenever
@@ -1207,7 +1207,7 @@ namespace DraraLix.Sources.ViewModels
 				_ag.ShowWarningMessage(StringResources.LICENSETITLE, message);
 			}
 			points += _unsavedPoints;
-			return points < _license.MaxPoints;
+			return points < _license.NumberOfPoints;
 		}
 
 		private bool CanAddChannel()
@@ -1217,7 +1217,7 @@ namespace DraraLix.Sources.ViewModels
 				return false;
 			}
 
-			if (_license.MaxPoints >= 10000 || _license.MaxPoints == 1)
+			if (_license.NumberOfPoints >= 10000 || _license.NumberOfPoints == 1)
 			{
 				return true;
 			}
@@ -1235,13 +1235,13 @@ namespace DraraLix.Sources.ViewModels
 			}
 
 			string message = null;
-			int points = LicenseHelper.CountUsedPoints(ref message);
+			int points = LicenseValidator.CalculateNumberOfPoints(out message);
 			if (!String.IsNullOrEmpty(message))
 			{
 				_ag.ShowWarningMessage(StringResources.LICENSETITLE, message);
 			}
 			points += _unsavedPoints;
-			return points < _license.MaxPoints;
+			return points < _license.NumberOfPoints;
 		}
 
 		private void ShowWizard(Source source)
@@ -1987,19 +1987,19 @@ namespace DraraLix.Sources.ViewModels
 						string lowerProtocol = protocol.ToLowerInvariant();
 						if (lowerProtocol == StringResources.MODBUSTCPPROTOCOL)
 						{
-							result = ConnectionTester.TestModbusTcp(Source, _ag);
+							result = DeviceIdentification.TestModbusTcpConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.MODBUSRTUPROTOCOL)
 						{
-							result = ConnectionTester.TestModbusRtu(Source, _ag);
+							result = DeviceIdentification.TestModbusRtuConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.OPCPROTOCOL)
 						{
-							result = ConnectionTester.TestOpc(Source, _ag);
+							result = DeviceIdentification.TestOpcConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.SMARTCONTROLPROTOCOL)
 						{
-							result = ConnectionTester.TestSmartcontrol(Source, _ag);
+							result = DeviceIdentification.TestSmartcontrolConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.SQLPROTOCOL)
 						{
@@ -2378,7 +2378,7 @@ namespace DraraLix.Sources.ViewModels
 			// unsaved local edits are not counted. A clash clears the tag.
 			if (e.PropertyName == StringResources.TAG)
 			{
-				using (var db = ContextFactory.Create())
+				using (var db = DraraLixDbContextFactory.Create())
 				{
 					IQueryable<Channel> channels = db.Channels.Where(c => c.Tag == Channel.Tag);
 					if (channels.Any())

@@ -50,7 +50,7 @@ namespace DraraLix.Sources.Views
 			try
 			{
                 // A new request overwrites the pending message and dialog; an earlier unanswered
-                // token is not released here.
+                // callback is not called here.
                 _channelDetailMessage = message;
 				_channelDetails = channelDetailsWindow = new DraraLixDialogWindow
 				{
@@ -124,11 +124,11 @@ namespace DraraLix.Sources.Views
 					_channelDetails = null;
 					if (_channelDetailMessage != null)
 					{
-						if (_channelDetailMessage.Token != null)
+						if (_channelDetailMessage.Callback != null)
 						{
 							// Leaving the screen while the dialog is pending releases the request
 							// as confirmed (true), unlike Cancel in btnOk_Click.
-							_channelDetailMessage.Token.Unsubscribe(true);
+							_channelDetailMessage.Callback(true);
 							_channelDetailMessage = null;
 						}
 					}
@@ -177,11 +177,11 @@ namespace DraraLix.Sources.Views
 				_channelDetails = null;
 				if (_channelDetailMessage != null)
 				{
-					if (_channelDetailMessage.Token != null)
+					if (_channelDetailMessage.Callback != null)
 					{
-						// The result reaches the requester only through the token; with a null
-						// token the message stays held and nothing is reported.
-						_channelDetailMessage.Token.Unsubscribe(dialogResult);
+						// The result reaches the requester only through the callback; with a null
+						// callback the message stays held and nothing is reported.
+						_channelDetailMessage.Callback(dialogResult);
 						_channelDetailMessage = null;
 					}
 				}
