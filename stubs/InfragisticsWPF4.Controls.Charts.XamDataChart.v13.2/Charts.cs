@@ -25,12 +25,14 @@ namespace Infragistics.Controls.Charts
         public double SpanMargin { get; set; }
         public double Angle { get; set; }
         public VerticalAlignment VerticalAlignment { get; set; }
+        public Brush TextColor { get { return Foreground; } set { Foreground = value; } }
     }
 
     public class TitleSettings
     {
         public Brush Foreground { get; set; }
         public double Angle { get; set; }
+        public Brush TextColor { get { return Foreground; } set { Foreground = value; } }
     }
 
     public abstract class Axis : Control

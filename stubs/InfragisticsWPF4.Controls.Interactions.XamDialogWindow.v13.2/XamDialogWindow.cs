@@ -35,5 +35,20 @@ namespace Infragistics.Controls.Interactions
             get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
+
+        public Visibility WindowBorderVisibility { get; set; }
+
+        public Visibility TitleBarVisibility { get; set; }
+
+        public StartupPosition StartupPosition { get; set; }
+
+        public bool Modal { get; set; }
+
+        /// <summary>An open dialog is shown in its window state; a closed one is hidden.</summary>
+        public bool IsOpen
+        {
+            get { return WindowState != WindowState.Hidden; }
+            set { WindowState = value ? WindowState.Normal : WindowState.Hidden; }
+        }
     }
 }

@@ -25,6 +25,8 @@ namespace Infragistics.Controls.Menus
         public bool IsSelected { get; set; }
 
         public XamDataTreeNodesCollection ChildNodes { get { return _childNodes; } }
+
+        public bool IsExpanded { get; set; }
     }
 
     public class XamDataTreeNodesCollection : Collection<XamDataTreeNode>
@@ -93,6 +95,35 @@ namespace Infragistics.Controls.Menus
         {
             var handler = PropertyChanged;
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>The data shown: one root node per item.</summary>
+        public System.Collections.IEnumerable DataSource
+        {
+            get { return _dataSource; }
+            set
+            {
+                _dataSource = value;
+                _nodes.Clear();
+                if (value != null)
+                    foreach (var item in value)
+                        _nodes.Add(new XamDataTreeNode(item));
+                OnPropertyChanged("DataSource");
+            }
+        }
+
+        private System.Collections.IEnumerable _dataSource;
+
+        public void ExpandAll()
+        {
+            var pending = new Stack<XamDataTreeNode>(_nodes);
+            while (pending.Count > 0)
+            {
+                var node = pending.Pop();
+                node.IsExpanded = true;
+                foreach (var child in node.ChildNodes)
+                    pending.Push(child);
+            }
         }
     }
 }

@@ -89,5 +89,12 @@ namespace Microsoft.Practices.Prism.PubSubEvents
                 return target == null ? null : (Action<TPayload>)Delegate.CreateDelegate(typeof(Action<TPayload>), target, _method);
             }
         }
+
+        /// <summary>Removes the subscriptions of the given handler (same method on the same object).</summary>
+        public virtual void Unsubscribe(Action<TPayload> subscriber)
+        {
+            lock (_subscriptions)
+                _subscriptions.RemoveAll(s => subscriber.Equals(s.GetAction()));
+        }
     }
 }

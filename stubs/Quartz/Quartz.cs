@@ -3,5 +3,12 @@ namespace Quartz
 {
     public interface IJobDetail
     {
+        JobKey Key { get; }
+
+        System.Type JobType { get; }
+
+        bool Durable { get; }
+
+        JobDataMap JobDataMap { get; }
     }
 }

@@ -54,5 +54,13 @@ namespace DraraLix.Common.Classes
         }
 
         #endregion
+
+        //!< Channels shown in the graph (the sources module's history prints one channel and leaves it empty)
+        public System.Collections.Generic.List<Channel> Channels { get; set; }
+
+        //!< Width of the graph and of its legend on the printed page
+        public double ImageWidth { get; set; }
+
+        public double LegendImageWidth { get; set; }
     }
 }

@@ -44,5 +44,8 @@ namespace DraraLix.Common.Classes
             set { _comment = value; }
         }
         #endregion
+
+        /// <summary>The value as the sources module's history graph reads it.</summary>
+        public double? WorkingValue { get { return Value; } }
     }
 }

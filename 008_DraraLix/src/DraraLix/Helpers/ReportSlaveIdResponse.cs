@@ -321,13 +321,11 @@ namespace DraraLix.Helpers
                 if (frame.Length < 3 || frame.Length < (3 + frame[2]))
                     throw new ArgumentException("The frame is not the correct length.", "frame");
 
-                // Layout used here: frame[0] is the function code, frame[1] is the byte count, and
-                // the data starts at index 3.
-                this.FunctionCode = frame[0];
-                this.ByteCount = frame[1];
-                // The address is not read from the frame, so after Initialize MessageFrame starts
-                // with 2 unless SlaveAddress is set afterwards.
-                this.SlaveAddress = 2;
+                // The frame is the slave address, the function code, the byte count and the data,
+                // which starts at index 3.
+                this.SlaveAddress = frame[0];
+                this.FunctionCode = frame[1];
+                this.ByteCount = frame[2];
 
                 // Takes ByteCount bytes from index 3, so a count of 4 takes bytes 3 to 6. _data is
                 // created only here, so DeviceType and ProtocolDataUnit need Initialize to run

@@ -5,7 +5,7 @@ using Microsoft.Practices.Unity;
 
 using DraraLix.Sources.Interfaces;
 
-using DraraLix.Common.Extensions;
+using System.Windows;
 using DraraLix.Common.Messages;
 using DraraLix.Common.Events;
 using DraraLix.Sources.Views;
@@ -43,26 +43,26 @@ namespace DraraLix.Sources.Helpers
             {
                 var childViewModel = _uc.Resolve<IAddSourceWizardViewModel>();
                 var child = new AddSourceWizard(childViewModel, _ag);
-                child.Owner = message.MainView();
+                child.Owner = Application.Current.MainWindow;
                 // The handler is attached before ShowDialog because that call blocks until the
                 // window closes. Only a DialogResult of true counts as accepted; false or null
-                // (window closed) sets the content to null.
+                // (window closed) hands on null.
                 child.Closed += (s, e) =>
                 {
                     var option = child.DialogResult;
                     if (true == option)
                     {
-                        message.SetContent(child.Result());
+                        message.Callback(childViewModel.Device);
                     }
                     else
                     {
-                        message.SetContent(null);
+                        message.Callback(null);
                     }
                 };
                                 
-                // The view type has to be set before ShowDialog, since nothing after that line
+                // The source (none for a new device) has to be set before ShowDialog, since nothing after that line
                 // runs until the dialog has closed.
-                childViewModel.SetViewType(message.ViewType());
+                childViewModel.Source = message.Source;
                 child.ShowDialog();
             }
             catch (Exception ex)
@@ -77,14 +77,14 @@ namespace DraraLix.Sources.Helpers
         {
             try
             {
-                var child = new OpcServersList(_ag, message.Host());
+                var child = new OpcServersList(_ag, message.Hostname);
                 child.Closed += (s, e) =>
                 {
                     var option = child.DialogResult;
-                    // When the dialog is cancelled, SetResult is never called, unlike the wizard,
-                    // which sets null.
+                    // When the dialog is cancelled, the callback is never called, unlike the wizard,
+                    // which hands on null.
                     if (true == option)
-                        message.SetResult(child.OpcServerCurrentCell() as string);
+                        message.Callback(child.SelectedOpcServer == null ? null : child.SelectedOpcServer.StringValue);
                 };
                 var dialogResult = child.ShowDialog();
             }
@@ -106,7 +106,7 @@ namespace DraraLix.Sources.Helpers
                 {
                     var option = child.DialogResult;
                     if (true == option)
-                        message.SetResult(child.OpcItemCurrentCell() as string);
+                        message.Callback(child.SelectedOpcItem == null ? null : child.SelectedOpcItem.StringValue);
                 };
                 var dialogResult = child.ShowDialog();
             }
@@ -126,7 +126,7 @@ namespace DraraLix.Sources.Helpers
               {
                     var option = child.DialogResult;
                     if (true == option)
-                        message.SetResult(child.SelectedItems().GetEnumerator());
+                        message.Callback(child.SelectedScItem == null ? 0 : child.SelectedScItem.Id);
               };
               child.ShowDialog();
           }

@@ -55,5 +55,13 @@ namespace DraraLix.Sources.Interfaces
 		DelegateCommand ShowStepLineGraphCommand { get; }
 		DelegateCommand SaveScreenshotCommand { get; }
 		DelegateCommand PrintScreenshotCommand { get; }
+		// The commands of the sources toolbar (SourcesViewModel).
+		DelegateCommand ShowGraphCommand { get; }
+		DelegateCommand ShowGraphPropertiesCommand { get; }
+		DelegateCommand PrepareExportCommand { get; }
+		DelegateCommand ExportSymbolMapCommand { get; }
+		DelegateCommand ShowMapCommand { get; }
+		DelegateCommand ShowPqInterrupCommand { get; }
+		DelegateCommand ShowPqSwellCommand { get; }
 	}
 }

@@ -21,7 +21,7 @@ namespace DraraLix.Sources.Interfaces
 	public interface ISourcesViewModel
 	{
 		event PropertyChangedEventHandler PropertyChanged;
-		XamMenuItem MenuItem { get; }
+		XamMenuItem OverviewMenuItem { get; }
 		ObservableCollection<TreeItem> TreeItems { get; }
 		ObservableCollection<Group> Groups { get; set; }
 		ObservableCollection<Group> SelectableGroups { get; }
@@ -106,5 +106,6 @@ namespace DraraLix.Sources.Interfaces
 		/// construction.
 		/// </summary>
 		DelegateCommand<Group> ParentGroupChangedCommand { get; set; }
+		void Save();
     }
 }

@@ -1,5 +1,5 @@
-// Names the sources module uses: the regions it navigates in (the shell's), the property names it watches,
-// the protocol names of a source (its source type in lower case) and the model ProgIDs.
+// Names the sources module uses: the regions it navigates in (the shell's), the entity property names whose
+// changes it watches, the protocol names of a source (its source type in lower case) and the model ProgIDs.
 using DraraLix.Common.BaseClasses;
 
 namespace DraraLix.Sources
@@ -13,19 +13,19 @@ namespace DraraLix.Sources
         public const string COUNTRYPROPERTY = "Country";
         public const string DESCRIPTIONPROPERTY = "Description";
         public const string ERRORPROPERTY = "Error";
-        public const string GROUPPROPERTY = "Group";
+        public const string GROUPPROPERTY = "GroupId";
         public const string HASERRORSPROPERTY = "HasErrors";
         public const string IDPROPERTY = "Id";
-        public const string LATPROPERTY = "Lat";
+        public const string LATPROPERTY = "Latitude";
         public const string LOCKIDPROPERTY = "LockId";
-        public const string LONGPROPERTY = "Long";
-        public const string NAMEPROPERTY = "Name";
-        public const string PARENTIDPROPERTY = "ParentId";
+        public const string LONGPROPERTY = "Longtitude";
+        public const string NAMEPROPERTY = "Description";
+        public const string PARENTIDPROPERTY = "ParentGroupId";
         public const string SHOWINPQPROPERTY = "ShowInPowerQuality";
         public const string SOURCEPROPERTY = "Source";
-        public const string STREETPROPERTY = "Street";
-        public const string VISIBLEPROPERTY = "Visible";
-        public const string ZIPPROPERTY = "Zip";
+        public const string STREETPROPERTY = "Address";
+        public const string VISIBLEPROPERTY = "IsActive";
+        public const string ZIPPROPERTY = "Zipcode";
         public const string TAG = "Tag";
         public const string MODBUSTCPPROTOCOL = "modbustcp";
         public const string MODBUSRTUPROTOCOL = "modbusrtu";

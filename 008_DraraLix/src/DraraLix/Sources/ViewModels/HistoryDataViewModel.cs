@@ -9,11 +9,11 @@ using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
 using DraraLix.Common.Events;
 using DraraLix.Common.Messages;
+using DraraLix.Common.PublicClasses;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
-using DraraLix.Scheduling.Jobs;
 using DraraLix.Sources.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ using System.Diagnostics;
 
 namespace DraraLix.Sources.ViewModels
 {
-	public class HistoryDataViewModel : ValidatingViewModel, IHistoryDataViewModel
+	public partial class HistoryDataViewModel : ValidatingViewModel, IHistoryDataViewModel
 	{
 		#region PRIVATE_FIELDS
 
@@ -83,7 +83,7 @@ namespace DraraLix.Sources.ViewModels
 				_convSep2 = ",";
 			}
 
-			if (!this.IsInDesignMode())
+			if (!IsInDesignMode)
 			{
 				this.OkCommand = new DelegateCommand(Ok);
 				this.LoadHistoryCommand = new DelegateCommand(LoadHistory);
@@ -111,7 +111,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				try
 				{
-					return _sourcesVm != null && _sourcesVm.CurrentSource != null ? _sourcesVm.CurrentSource : null;
+					return _sourcesVm != null && _sourcesVm.Source != null ? _sourcesVm.Source : null;
 				}
 				catch (Exception exc) { ExceptionLogger.GenericCatchHandler(exc, this); throw; }
 			}
@@ -162,8 +162,8 @@ namespace DraraLix.Sources.ViewModels
 		{
 			get
 			{
-				if (_sourcesVm != null && _sourcesVm.CurrentSource != null && _sourcesVm.CurrentSource.Channels != null)
-					return _sourcesVm.CurrentSource.Channels.ToList();
+				if (_sourcesVm != null && _sourcesVm.Source != null && _sourcesVm.Source.Channels != null)
+					return _sourcesVm.Source.Channels.ToList();
 
 				return null;
 			}
@@ -608,9 +608,9 @@ namespace DraraLix.Sources.ViewModels
 				return;
 			}
 
-			// The query and the gap filling run through RunAsyncInUi; failures are published
+			// The query and the gap filling run through BeginInvokeOnUiThread; failures are published
 			// through the event aggregator rather than thrown back to the caller.
-			this.RunAsyncInUi(() =>
+			this.BeginInvokeOnUiThread(() =>
 			{
 				try
 				{
@@ -742,31 +742,31 @@ namespace DraraLix.Sources.ViewModels
 			_refreshListItems = new List<RefreshListItem>();
 			RefreshListItem val;
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_1_SECOND;
+			val.Text = REFRESH_LABEL_1_SECOND;
 			val.Value = 1;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_5_SECONDS;
+			val.Text = REFRESH_LABEL_5_SECONDS;
 			val.Value = 5;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_10_SECONDS;
+			val.Text = REFRESH_LABEL_10_SECONDS;
 			val.Value = 10;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_30_SECONDS;
+			val.Text = REFRESH_LABEL_30_SECONDS;
 			val.Value = 30;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_1_MINUTE;
+			val.Text = REFRESH_LABEL_1_MINUTE;
 			val.Value = 60;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_5_MINUTES;
+			val.Text = REFRESH_LABEL_5_MINUTES;
 			val.Value = 300;
 			_refreshListItems.Add(val);
 			val = new RefreshListItem();
-			val.Name = REFRESH_LABEL_10_MINUTES;
+			val.Text = REFRESH_LABEL_10_MINUTES;
 			val.Value = 600;
 			_refreshListItems.Add(val);
 		}
@@ -915,7 +915,7 @@ namespace DraraLix.Sources.ViewModels
 				}
 
 				//Conver Graph Image
-				Helpers.ConvertGraphImage(_ag);
+				Helpers.GraphPrint.ConvertGraphImage(_ag);
 
 				lst = new List<object> { GetPrintData(Graph, Legenda, Source) };
 				parameters = new Dictionary<string, object>();
@@ -925,7 +925,7 @@ namespace DraraLix.Sources.ViewModels
 				switch (action)
 				{
 					case Constants.REPORT_ACTION_PRINT:
-						_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportMessage(REPORT_SOURCE_GRAPH, lst,
+						_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage(REPORT_SOURCE_GRAPH, lst,
 							REPORT_FILE_NAME, parameters));
 						break;
 					case Constants.REPORT_ACTION_EXPORT:
@@ -954,22 +954,22 @@ namespace DraraLix.Sources.ViewModels
 				// in between leaves the chart inverted.
 				SwitchWhiteAndBlack(graph);
 
-				Helpers.ScaleGraphicElements(graph);
+				Helpers.GraphPrint.ScaleGraphicElements(graph);
 
 				foreach (Series ss in graph.Series.OfType<Series>())
 				{
 					s = ss;
 
-					Helpers.ScaleGraphicElements(s);
+					Helpers.GraphPrint.ScaleGraphicElements(s);
 				}
 
 				foreach (Axis a in graph.Axes.OfType<Axis>())
 				{
 					axis = a;
 
-					Helpers.SetReportMode(axis, true);
+					Helpers.GraphPrint.SetReportMode(axis, true);
 
-					Helpers.ScaleGraphicElements(axis);
+					Helpers.GraphPrint.ScaleGraphicElements(axis);
 				}
 
 				gpd = new GraphPrintData();
@@ -977,8 +977,8 @@ namespace DraraLix.Sources.ViewModels
 				gpd.Source = source;
 				gpd.Channels = null;
 
-				gpd.ImageWidth = Helpers.GetDimension(graph, 1);
-				gpd.LegendImageWidth = Helpers.GetDimension(legenda, 1);
+				gpd.ImageWidth = Helpers.GraphPrint.GetDimension(graph, 1);
+				gpd.LegendImageWidth = Helpers.GraphPrint.GetDimension(legenda, 1);
 
 				result = gpd;
 

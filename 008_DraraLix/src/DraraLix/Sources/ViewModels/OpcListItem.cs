@@ -6,7 +6,6 @@ using DraraLix.Common;
 using DraraLix.Common.Events;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.DataLayer.DataInterface;
 using DraraLix.Resources;
 using Infragistics;
 using Infragistics.Controls.Charts;

@@ -148,7 +148,7 @@ namespace DraraLix.Sources.ViewModels
 
 
 		#region Props
-		public XamMenuItem MenuItem
+		public XamMenuItem OverviewMenuItem
 		{
 			get { return _menuItem; }
 			private set { SetProperty(ref _menuItem, value); }
@@ -606,9 +606,9 @@ namespace DraraLix.Sources.ViewModels
 			// ParentId, to any depth.
 			BuildMenuItems(menuItem: xamMenuItem, groups: Groups.Where(g => g.Parent == null).OrderBy(g => g.Name));
 
-			MenuItem = xamMenuItem;
+			OverviewMenuItem = xamMenuItem;
 
-			// Published with a null payload, as a signal that MenuItem has been replaced.
+			// Published with a null payload, as a signal that OverviewMenuItem has been replaced.
 			_ag.GetEvent<OverviewMenuItemsUpdatedEvent>().Publish(null);
 		}
 
@@ -992,7 +992,7 @@ namespace DraraLix.Sources.ViewModels
 			}
 		}
 
-		private void Save()
+		public void Save()
 		{
 			bool changes = SaveChanges();
 		}
@@ -2133,7 +2133,7 @@ namespace DraraLix.Sources.ViewModels
 				}
 				else if (brElem.IsItem)
 				{
-					_opcItems.Add(new OpcListItem {ItemName = brElem.ItemName});
+					_opcItems.Add(new OpcListItem {StringValue = brElem.ItemName});
 				}
 			}
 		}
@@ -2175,7 +2175,7 @@ namespace DraraLix.Sources.ViewModels
 						for (int i = 0; i < (int) workingTables.Count; i++)
 						{
 							WorkingTableEntry workingTable = workingTables[i];
-							_scItems.Add(new SmartcontrolListItem {Nummer = (int) workingTable.Number, Name = workingTable.Name});
+							_scItems.Add(new SmartcontrolListItem {Id = (int) workingTable.Number, Name = workingTable.Name});
 						}
 					}
 					else
@@ -2201,7 +2201,7 @@ namespace DraraLix.Sources.ViewModels
 
 		private void ShowSmartcontrolItems_Callback(int scItem)
 		{
-			var item = _scItems.FirstOrDefault(i => i.Nummer == scItem);
+			var item = _scItems.FirstOrDefault(i => i.Id == scItem);
 
 			if (item != null)
 			{

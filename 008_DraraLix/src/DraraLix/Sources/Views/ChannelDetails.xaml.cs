@@ -52,7 +52,7 @@ namespace DraraLix.Sources.Views
             // ReSharper disable once SwitchStatementMissingSomeCases
             btnScItemPaths.IsEnabled = false;
             // Modbus RTU sources reuse the Modbus panel. Types not listed keep all three panels hidden.
-            switch (_vm.SelectedDataSource.Type)
+            switch (_vm.Source.Type)
             {
                 case SourceType.ModbusTcp:
                     grdModbus.Visibility = Visibility.Visible;
@@ -73,7 +73,7 @@ namespace DraraLix.Sources.Views
 
             // Throws ArgumentOutOfRangeException if the channel's register type is not one of the
             // cases in UpdateUi.
-            UpdateUi(_vm.SelectedChannel.RegisterType);
+            UpdateUi(_vm.Channel.RegisterType);
         }
 
         private void lbChannelTags_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -100,9 +100,9 @@ namespace DraraLix.Sources.Views
                     // loop still runs.
                     if (_vm == null)
                         break;
-                    if (_vm.SelectedChannel == null)
+                    if (_vm.Channel == null)
                         break;
-                    Common.Utils.CalculationPositionChange(_vm.SelectedChannel, Common.Utils.DisplayValue(tbCalculation));
+                    Common.Utils.CalculationPositionChange(_vm.Channel, Common.Utils.DisplayValue(tbCalculation));
                     break;
                 }
 

@@ -82,13 +82,13 @@ namespace DraraLix.Sources.Views
             double maxLatitude = 180.0;
             double minLatitude = 90.0;
 
-            if (this._vm.GPSData != null)
+            if (this._vm.Locations != null)
             {
                 // Only element 0 is read; further points do not affect the zoom.
-                if (this._vm.GPSData.Any())
+                if (this._vm.Locations.Any())
                 {
-                    minLongitude = this._vm.GPSData[0].Longitude - 0.01;
-                    maxLongitude = this._vm.GPSData[0].Latitude - 0.005;
+                    minLongitude = this._vm.Locations[0].Longitude - 0.01;
+                    maxLongitude = this._vm.Locations[0].Latitude - 0.005;
                     maxLatitude = 0.02;
                     minLatitude = 0.01;
                 }
@@ -141,11 +141,11 @@ namespace DraraLix.Sources.Views
         {
             if (this._isOpened == true)
             {
-                // Appending a space and trimming it again raises change notifications on Session
+                // Appending a space and trimming it again raises change notifications on the parent group
                 // without keeping a new value, but only for user picks made while the drop-down is
                 // open.
-                this._vm.UserData.Session = this._vm.UserData.Session + " ";
-                this._vm.UserData.Session = this._vm.UserData.Session.Trim();
+                this._vm.Group.ParentGroupId = this._vm.Group.ParentGroupId + " ";
+                this._vm.Group.ParentGroupId = this._vm.Group.ParentGroupId.Trim();
             }
         }
     }

@@ -1,4 +1,3 @@
-using DraraLix.Common.Infrastructure.Interfaces;
 using DraraLix.Sources.Interfaces;
 using Infragistics.Controls.Grids;
 using Jace;
@@ -19,7 +18,7 @@ namespace DraraLix.Sources.Views
             DataContext = vm;
             // Assigned before InitializeComponent so static resource lookups in the XAML resolve
             // against the shared dictionary.
-            Resources = App.SharedDictionary;
+            Resources = System.Windows.Application.Current.Resources;
             InitializeComponent();
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
-using DraraLix.Common.Infrastructure.Helpers;
-using DraraLix.Common.Properties;
 using DraraLix.Sources.ViewModels;
 using Microsoft.Practices.Prism.PubSubEvents;
 using DraraLix.Sources.Localization;
@@ -23,7 +21,7 @@ namespace DraraLix.Sources.Views
         {
             _ag = ag;
             _hostname = hostname;
-            Resources = App.SharedDictionary;
+            Resources = System.Windows.Application.Current.Resources;
             InitializeComponent();
         }
 
@@ -108,7 +106,7 @@ namespace DraraLix.Sources.Views
                             ? opcServer.ToString()
                             : opcServer.ToString().Substring(hostname.Length + 1);
 
-                        _opcServers.Add(serverName.Contains('/') ? new OpcListItem { Name = serverName.Substring(0, serverName.IndexOf('/')) } : new OpcListItem { Name = serverName });
+                        _opcServers.Add(serverName.Contains('/') ? new OpcListItem { StringValue = serverName.Substring(0, serverName.IndexOf('/')) } : new OpcListItem { StringValue = serverName });
                     }
                 }
                 else

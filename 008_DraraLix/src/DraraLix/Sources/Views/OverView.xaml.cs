@@ -38,8 +38,8 @@ namespace DraraLix.Sources.Views
 			InitializeComponent();
 			ag.GetEvent<ShowChannelDetailsEvent>().Subscribe(ShowChannelDetails);
 			// The tree must exist, so this follows InitializeComponent.
-			vm.Initialize(xamDataTree);
-			histVm.InitializeOverView(this);
+			vm.Tree = xamDataTree;
+			histVm.View = this;
 		}
 
 		private void ShowChannelDetails(ShowChannelDetailsMessage message)

@@ -121,8 +121,8 @@ namespace DraraLix.Sources.Views
             }
 
             // With no site address the browser keeps its current address and visibility.
-            if (string.IsNullOrEmpty(_vm.Site)) return;
-            webBrowser.Address = _vm.Site;
+            if (string.IsNullOrEmpty(_vm.WebUrl)) return;
+            webBrowser.Address = _vm.WebUrl;
             webBrowser.Visibility = Visibility.Visible;
         }
 
@@ -140,12 +140,12 @@ namespace DraraLix.Sources.Views
         {
             if (!_isCancelled)
             {
-                await _vm.SaveCommand.Execute();
+                await _vm.ApplyCommand.Execute();
             }
 
             _isCancelled = false;
 
-            _histVm.IsActive = false;
+            _histVm.AutomaticRefreshTimerEnabled = false;
 
             //Navigates to home page in order to fire off window.close event.
             webBrowser.Address = "http://portal.example/DraraLix/ErrorLog.aspx";
@@ -223,18 +223,18 @@ namespace DraraLix.Sources.Views
         private void cmbGroup_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!_isOpened) return;
-            _vm.Source.Group = _vm.Source.Group + " ";
-            _vm.Source.Group = _vm.Source.Group.Trim();
+            _vm.Source.GroupId = _vm.Source.GroupId + " ";
+            _vm.Source.GroupId = _vm.Source.GroupId.Trim();
         }
 
         private void tabList_GotFocus(object sender, RoutedEventArgs e)
         {
-            _histVm.IsList = true;
+            _histVm.ShowList = true;
         }
 
         private void tabGraph_GotFocus(object sender, RoutedEventArgs e)
         {
-            _histVm.IsList = false;
+            _histVm.ShowList = false;
         }
 
         private void btnSelectArchiveDir_Click(object sender, RoutedEventArgs e)
@@ -248,7 +248,7 @@ namespace DraraLix.Sources.Views
 
         private void MnuHome_OnClick(object sender, RoutedEventArgs e)
         {
-            webBrowser.Address = _vm.Site;
+            webBrowser.Address = _vm.WebUrl;
         }
 
         private void MnuTest_OnClick(object sender, RoutedEventArgs e)

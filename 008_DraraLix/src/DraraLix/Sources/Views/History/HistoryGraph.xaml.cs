@@ -30,14 +30,14 @@ namespace DraraLix.Sources.Views.History
 
             // Year 1 means BeginTime was never set (DateTime default); the range then starts 7
             // days ago and ends 1 day ahead.
-            if (vm.BeginTime.Year == 1)
+            if (vm.StartDate.Year == 1)
             {
-                vm.BeginTime = DateTime.Now.AddDays(-7);
-                vm.EndTime = DateTime.Now.AddDays(1);
+                vm.StartDate = DateTime.Now.AddDays(-7);
+                vm.EndDate = DateTime.Now.AddDays(1);
             }
             // The channel source is set after InitializeComponent, because cmbChannel does not
             // exist before then.
-            this._vm.SetChannelSource(this.cmbChannel);
+            this.cmbChannel.ItemsSource = this._vm.Channels;
 
             this.SetCurrentVisibleGraph();
         }
@@ -76,23 +76,23 @@ namespace DraraLix.Sources.Views.History
         {
             if (this.columnDataChart.Visibility == Visibility.Visible)
             {
-                this._vm.SetChartDataSource(this.columnDataChart);
+                this._vm.Graph = this.columnDataChart;
             }
             if (this.lineDataChart.Visibility == Visibility.Visible)
             {
-                this._vm.SetChartDataSource(this.lineDataChart);
+                this._vm.Graph = this.lineDataChart;
             }
             if (this.scatterDataChart.Visibility == Visibility.Visible)
             {
-                this._vm.SetChartDataSource(this.scatterDataChart);
+                this._vm.Graph = this.scatterDataChart;
             }
             if (this.splineDataChart.Visibility == Visibility.Visible)
             {
-                this._vm.SetChartDataSource(this.splineDataChart);
+                this._vm.Graph = this.splineDataChart;
             }
             if (this.stepDataChart.Visibility == Visibility.Visible)
             {
-                this._vm.SetChartDataSource(this.stepDataChart);
+                this._vm.Graph = this.stepDataChart;
             }
         }
         #endregion

@@ -29,10 +29,10 @@ namespace DraraLix.Sources.Views.History
 
             // Year 1 means BeginTime was never set (DateTime default); the range then starts 7
             // days ago and ends 1 day ahead.
-            if (vm.BeginTime.Year == 1)
+            if (vm.StartDate.Year == 1)
             {
-                vm.BeginTime = DateTime.Now.AddDays(-7);
-                vm.EndTime = DateTime.Now.AddDays(1);
+                vm.StartDate = DateTime.Now.AddDays(-7);
+                vm.EndDate = DateTime.Now.AddDays(1);
             }
         }
 

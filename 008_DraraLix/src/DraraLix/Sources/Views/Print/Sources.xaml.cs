@@ -5,11 +5,8 @@ using System.Windows.Controls;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Newtonsoft.Json;
 using Quartz;
-using Quartz.Impl;
-using Quartz.Impl.AdoJobStore;
-using Quartz.Impl.AdoJobStore.Common;
-using Quartz.Impl.Triggers;
 using DraraLix.Common.Events;
+using DraraLix.Common.Messages;
 using DraraLix.Common.PublicClasses;
 using DraraLix.Scheduling.Jobs.JobTypes;
 
@@ -44,7 +41,7 @@ namespace DraraLix.Sources.Views.Print
                 {"pTo", txtSourceTo.Text}
             };
             _ag.GetEvent<ShowReportPreviewEvent>()
-                .Publish(new PreviewReport(Constants.Report_Sources_Print, Constants.General_Title,
+                .Publish(new ShowReportPreviewMessage(Constants.Report_Sources_Print, null,
                     "", lstViewParam));
         }
 
@@ -78,7 +75,7 @@ namespace DraraLix.Sources.Views.Print
             // The report parameters are stored as a JSON string rather than a dictionary object in
             // the job data map.
             dataMap.Put("pars", JsonConvert.SerializeObject(lstViewParam));
-            _ag.GetEvent<ScheduleJobEvent>().Publish(new ScheduleJobRequest(detail));
+            _ag.GetEvent<ScheduleJobEvent>().Publish(new ScheduleJobMessage(detail));
         }
     }
 }
