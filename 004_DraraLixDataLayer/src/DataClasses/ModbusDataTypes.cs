@@ -58,7 +58,12 @@ namespace DraraLix.DataLayer.DataClasses
         SingleBit29 = 129,
         SingleBit30 = 130,
         SingleBit31 = 131,
-        SingleBit32 = 132
+        SingleBit32 = 132,
+        // Values the client shows as text only (the history graph plots 0 and labels the engineered text).
+        ENUM_MULT = 201,
+        BitMask = 202,
+        SwapWords = 203,
+        DivBy1000 = 204
     }
 
     #endregion

@@ -27,7 +27,7 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public string ArchivingPath { get { return PqdifStoragePath; } }
         /// <summary>The connection settings of the source: the source itself (ConnectionString = its serial port).</summary>
         [NotMapped] public Source Connection { get { return this; } }
-        [NotMapped] public string ConnectionString { get { return SerialPort == null ? null : SerialPort.Name; } }
+        [NotMapped] public string ConnectionString { get { return SerialPort == null ? ComPort : SerialPort.Name; } set { ComPort = value; } }
         [NotMapped] public string HostName { get { return Hostname; } }
         [NotMapped] public string UserName { get { return Username; } }
         /// <summary>The ECL summator address.</summary>
@@ -35,10 +35,10 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public string NetworkConnectionProtocol { get { return Password; } }
         [NotMapped] public string Progid { get { return OpcServerName; } }
         [NotMapped] public int? port { get { return PortNumber; } }
-        [NotMapped] public int? Port { get { return PortNumber; } }
+        [NotMapped] public int? Port { get { return PortNumber; } set { PortNumber = value; } }
         [NotMapped] public int? NetworkConnectionLocalid { get { return PortNumber; } }
         [NotMapped] public int? station { get { return DeviceAddress; } }
-        [NotMapped] public int? SlaveId { get { return DeviceAddress; } }
+        [NotMapped] public int? SlaveId { get { return DeviceAddress; } set { DeviceAddress = value; } }
         [NotMapped] public SourceType SourceType { get { return Type; } }
         [NotMapped] public int FilterChannelCount { get { return Channels == null ? 0 : Channels.Count; } }
         /// <summary>Minutes between two PQDIF retrievals (the interval is held in milliseconds).</summary>
@@ -159,7 +159,7 @@ namespace DraraLix.DataLayer.DataClasses
 
     public partial class Alarm
     {
-        [NotMapped] public bool Active { get { return IsActive; } }
+        [NotMapped] public bool Active { get { return IsActive; } set { IsActive = value; } }
         [NotMapped] public string Condition { get { return Operator; } }
         [NotMapped] public double Limit { get { return Value; } }
         /// <summary>The alarm is named by the action it triggers.</summary>

@@ -68,6 +68,20 @@ namespace DraraLix.DataLayer.DataClasses
         [NotMapped] public bool IsContinueIndex { get; set; }
         [NotMapped] public int Continue { get; set; }
         [NotMapped] public ModbusDataTypes ContinueDataType { get; set; }
+        /// <summary>Minutes between two readings.</summary>
+        [NotMapped] public int Frequency { get { return Interval; } }
+        public bool IsStateChannel() { return ChannelType == ChannelTypes.StatusValue; }
+    }
+
+    public partial class RecordedValue
+    {
+        [NotMapped] public DateTime Stamp { get { return Timestamp; } set { Timestamp = value; } }
+        [NotMapped] public string Scaled { get { return Value; } set { Value = value; } }
+        [NotMapped] public string Engeneered { get { return Value; } set { Value = value; } }
+        // in memory
+        [NotMapped] public DateTime Day { get; set; }
+        [NotMapped] public string Comment1 { get; set; }
+        [NotMapped] public string Comment2 { get; set; }
     }
 
     public partial class Group

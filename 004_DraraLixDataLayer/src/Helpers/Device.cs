@@ -1151,6 +1151,12 @@ namespace DraraLix.DataLayer.Helpers
         public bool Hourlies { get; set; }
         public bool Dailies { get; set; }
         public bool Monthlies { get; set; }
+
+        /// <summary>The wizard edits this device for the source with the given tag.</summary>
+        public void SetSelectedDevice(string tag)
+        {
+            Tag = tag;
+        }
         #endregion
     }
 }

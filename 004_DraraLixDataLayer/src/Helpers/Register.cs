@@ -162,5 +162,7 @@ namespace DraraLix.DataLayer.Helpers
         public bool IsContinueReg { get; set; }
         public int Continue { get; set; }
         public int Timeout { get; set; }
+        /// <summary>A register the source already reads (the wizard adding channels to it).</summary>
+        public bool IsEnabled { get; set; }
     }
 }

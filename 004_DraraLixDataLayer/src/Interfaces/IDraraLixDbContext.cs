@@ -11,7 +11,7 @@ namespace DraraLix.DataLayer.Interfaces
     /// The contract the data layer works through, so callers and tests can use a substitute without
     /// a real database connection.
     /// </summary>
-    public interface IDraraLixDbContext
+    public interface IDraraLixDbContext : System.IDisposable
     {
         DbSet<Group> Groups { get; set; }
 

@@ -46,6 +46,8 @@ namespace DraraLix.Common.Classes
         #endregion
 
         /// <summary>The value as the sources module's history graph reads it.</summary>
-        public double? WorkingValue { get { return Value; } }
+        public double? WorkingValue { get { return Value; } set { Value = value; } }
+
+        public string Label { get { return Comment; } set { Comment = value; } }
     }
 }

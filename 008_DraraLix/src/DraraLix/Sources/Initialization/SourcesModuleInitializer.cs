@@ -9,7 +9,9 @@ using DraraLix.Sources.Interfaces;
 using DraraLix.Sources.ViewModels;
 using DraraLix.Sources.Views;
 using DraraLix.Sources.Views.Wizard;
+#if SCHEDULING_JOBS
 using DraraLix.Sources.Views.Print;
+#endif
 using DraraLix.Sources.Views.History;
 
 namespace DraraLix.Sources.Initialization
@@ -46,7 +48,9 @@ namespace DraraLix.Sources.Initialization
                 this._container.RegisterType<object, OverView>("OverView");
                 this._container.RegisterType<object, GroupView>("GroupView");
                 this._container.RegisterType<object, SourceView>("SourceView");
+#if SCHEDULING_JOBS
                 this._container.RegisterType<object, Views.Print.Sources>("SourcesPrintView");
+#endif
                 
                 this._container.RegisterType<object, AddSourceWizard>("AddSourceWizard");
                 this._container.RegisterType<object, HistoryList>("HistoryList");

@@ -52,5 +52,6 @@ namespace DraraLix.Sources.Interfaces
 		/// </summary>
 		event PropertyChangedEventHandler PropertyChanged;
 		void LoadDevices();
+		bool IsEdit { get; set; }
 	}
 }

@@ -107,5 +107,6 @@ namespace DraraLix.Sources.Interfaces
 		/// </summary>
 		DelegateCommand<Group> ParentGroupChangedCommand { get; set; }
 		void Save();
+		void Initialize(XamDataTreeExtended tree);
     }
 }

@@ -20,6 +20,7 @@ namespace DraraLix.Sources.ViewModels
     using DataLayer.EfClasses;
     using DataLayer.Interfaces;
     using Common.Events;
+    using Common.Messages;
     using DataLayer.Helpers;
     using Licensing;
     using DraraLix.Helpers;
@@ -516,6 +517,9 @@ namespace DraraLix.Sources.ViewModels
             }
         }
 
+        /// <summary>Set by the wizard window when it opens; the wizard edits a new source or adds channels to one.</summary>
+        public bool IsEdit { get; set; }
+
         public bool InputIsValid
         {
             get
@@ -771,7 +775,7 @@ namespace DraraLix.Sources.ViewModels
 
             // The event may arrive off the UI thread. SerialPorts is bound to the view, so the
             // reload is moved onto the UI thread.
-            InvokeOnUiThread(new Action(DoLoadSerialPorts));
+            InvokeOnUIThread(new System.Action(DoLoadSerialPorts));
         }
 
         private void DoLoadSerialPorts()
@@ -1330,22 +1334,22 @@ namespace DraraLix.Sources.ViewModels
             switch (step)
             {
                 case "22":
-                    testResult = Device.TestModbusTcpConnection(_ag);
+                    testResult = DeviceIdentification.TestModbusTcpConnection(Device, _ag);
                     break;
                 case "23":
-                    testResult = Device.TestModbusRtuConnection(_ag);
+                    testResult = DeviceIdentification.TestModbusRtuConnection(Device, _ag);
                     break;
                 case "24":
-                    testResult = Device.TestOpcConnection(_ag);
+                    testResult = DeviceIdentification.TestOpcConnection(Device, _ag);
                     break;
                 case "25":
-                    testResult = Device.TestWebConnection(_ag);
+                    testResult = DeviceIdentification.TestSmartLoggerConnection(Device);
                     break;
                 case "26":
-                    testResult = Device.TestSerialGatewayConnection(_ag);
+                    testResult = DeviceIdentification.TestEclConnection(Device, _ag);
                     break;
                 case "27":
-                    testResult = Device.TestApiConnection();
+                    testResult = DeviceIdentification.TestSmartcontrolConnection(Device, _ag);
                     break;
             }
 
@@ -1393,7 +1397,7 @@ namespace DraraLix.Sources.ViewModels
             {
                 // The receiver gets the host and a callback that writes the chosen server name
                 // back onto the device.
-                _ag.GetEvent<ShowOpcServersEvent>().Publish(Tuple.Create(Device.Hostname, new Action<string>(ShowOpcServers_Callback)));
+                _ag.GetEvent<ShowOpcServersEvent>().Publish(new SelectOpcServerMessage(Device.Hostname, ShowOpcServers_Callback));
             }
         }
 

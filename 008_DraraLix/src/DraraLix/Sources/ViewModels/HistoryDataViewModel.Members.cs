@@ -16,6 +16,7 @@ namespace DraraLix.Sources.ViewModels
 			"WHERE Source_Id = @p0 AND Channel_Id = @p1 AND datetime2 >= @p2 AND datetime2 <= @p3 ORDER BY datetime2";
 
 		private const string ERROR_NO_DATA_AVAILABLE = "No recorded values in the database.";
+		private const string ERROR_LOADHISTORY = "The history could not be loaded.";
 		private const string ERROR_DATASAVE = "The history could not be saved.";
 		private const string ERROR_GRAPH_NOTFOUND = "There is no graph to print.";
 		private const string ERROR_ACTION_UNKNOWN = "Unknown report action {0}.";

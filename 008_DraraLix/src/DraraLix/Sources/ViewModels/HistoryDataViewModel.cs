@@ -594,7 +594,7 @@ namespace DraraLix.Sources.ViewModels
 
 		private void LoadHistory()
 		{
-			if (!_dbContext.DbHasAnyRecord())
+			if (!_dbContext.RecordedValues.Any())
 			{
 				if (_traceEnabled)
 					Trace.WriteLine(ERROR_NO_DATA_AVAILABLE);

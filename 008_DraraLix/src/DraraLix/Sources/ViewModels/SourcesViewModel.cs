@@ -318,7 +318,7 @@ namespace DraraLix.Sources.ViewModels
 					_source.PropertyChanged += _source_PropertyChanged;
 					// Other modules are told the current source id only when a source is selected.
 					// Clearing the selection publishes nothing.
-					_ag.GetEvent<CurrentSourceChangedEvent>().Publish(_source.Id);
+					_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(_source.Id));
 				}
 				DeleteDeviceCommand.RaiseCanExecuteChanged();
 				ShowWizardCommand.RaiseCanExecuteChanged();
@@ -418,12 +418,12 @@ namespace DraraLix.Sources.ViewModels
 			{
 				try
 				{
-					if (!_dbContext.ServerState.Any())
+					if (!_dbContext.ServerStateLogging.Any())
 					{
-						_dbContext.ServerState.Load();
+						_dbContext.ServerStateLogging.Load();
 					}
 
-					return !_dbContext.ServerState.Any() ? DateTime.Now : _dbContext.ServerState.Max(s => s.LogDate);
+					return !_dbContext.ServerStateLogging.Any() ? DateTime.Now : _dbContext.ServerStateLogging.Max(s => s.LogDate);
 				}
 				catch
 				{
@@ -456,7 +456,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			get
 			{
-				return EclHelper.GetEclFunctions();
+				return DraraLix.DataLayer.DataClasses.EclFunctions.Functions;
 			}
 		}
 
@@ -472,7 +472,7 @@ namespace DraraLix.Sources.ViewModels
 
 		public string WebUrl
 		{
-			get { return Source != null && Source.IsDevice && !String.IsNullOrEmpty(Source.ConfigUrl) ? String.Format("http://{0}:{1}", Source.ConfigUrl, Source.Port ?? String.Empty) : "about:blank"; }
+			get { return Source != null && Source.IsDevice && !String.IsNullOrEmpty(Source.ConfigUrl) ? String.Format("http://{0}:{1}", Source.ConfigUrl, Source.Port.ToString()) : "about:blank"; }
 		}
 
 		public XamDataTreeExtended Tree { get; set; }
@@ -1008,7 +1008,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				// The decision is taken from the EF change tracker, not from the local flags, so
 				// changes made outside the property handlers are saved too.
-				dirty = _dbContext.NeedsSaveChanges();
+				dirty = _dbContext.HasChanges;
 				if (_traceEnabled)
 				{
 					Trace.Source(Resources.ModelContainsChanges + dirty);
@@ -1060,7 +1060,7 @@ namespace DraraLix.Sources.ViewModels
 						if (Source != null)
 						{
 							// The second tuple value is always 1 in this class.
-							_ag.GetEvent<ChannelsChangedEvent>().Publish(new Tuple<Int32, Int32>(Source.Id, 1));
+							_ag.GetEvent<ChannelsChangedEvent>().Publish(new ChannelsChangedMessage(Source.Id, 1));
 						}
 						_channelsChanged = false;
 					}
@@ -1151,7 +1151,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteGroupRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteGroupFromTree
+				Title = Resources.Delete, Message = Resources.DeleteGroupFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1249,7 +1249,7 @@ namespace DraraLix.Sources.ViewModels
 			// IsWaiting is cleared in the callback's finally block. If the wizard never calls
 			// back, the busy state stays on.
 			IsWaiting = true;
-			_ag.GetEvent<ShowSourceWizardEvent>().Publish(new Tuple<Group, Source, System.Action<Device>>(Group, source, ShowWizard_Callback));
+			_ag.GetEvent<ShowSourceWizardEvent>().Publish(new ShowSourceWizardMessage(Group, source, ShowWizard_Callback));
 		}
 
 		private void ShowWizard_Callback(Device dev)
@@ -1298,8 +1298,8 @@ namespace DraraLix.Sources.ViewModels
 										Source = source;
 									}
 
-									_ag.GetEvent<SourcesChangedEvent>().Publish(Source.Id);
-									_ag.GetEvent<CurrentSourceChangedEvent>().Publish(Source.Id);
+									_ag.GetEvent<SourcesChangedEvent>().Publish(new SourcesChangedMessage(Source.Id));
+									_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(Source.Id));
 									SourceClicked(source);
 								}));
 							}
@@ -1327,7 +1327,7 @@ namespace DraraLix.Sources.ViewModels
 							#endregion
 
 							// Source must still be set here, otherwise this line throws.
-							_ag.GetEvent<ChannelsChangedEvent>().Publish(new Tuple<Int32, Int32>(Source.Id, 1));
+							_ag.GetEvent<ChannelsChangedEvent>().Publish(new ChannelsChangedMessage(Source.Id, 1));
 						}
 						ShowWizardCommand.RaiseCanExecuteChanged();
 						AddChannelCommand.RaiseCanExecuteChanged();
@@ -1357,7 +1357,7 @@ namespace DraraLix.Sources.ViewModels
 				source.Type = dev.Type;
 				source.DisplayName = dev.Description;
 				source.GroupId = dev.Group.Id;
-				source.Port = dev.Port;
+				source.SerialPort = dev.Port;
 				source.ConfigPath = dev.ConfigPath;
 				source.OpcServer = dev.OpcServer;
 				source.Protocol = dev.Protocol;
@@ -1429,7 +1429,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteDeviceRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteSourceFromTree
+				Title = Resources.Delete, Message = Resources.DeleteSourceFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1438,16 +1438,16 @@ namespace DraraLix.Sources.ViewModels
 		{
 			// Selection-group rows for the source are removed explicitly before the source itself
 			// is deleted.
-			var channelsToDelete = _dbContext.SelectionGroupChannel.Where(c => c.SourceId == sourceId).ToList();
+			var channelsToDelete = _dbContext.SelectionGroupChannels.Where(c => c.SourceId == sourceId).ToList();
 			foreach (var c in channelsToDelete)
 			{
-				_dbContext.SelectionGroupChannel.Remove(c);
+				_dbContext.SelectionGroupChannels.Remove(c);
 			}
 
-			var sourcesToDelete = _dbContext.SelectionGroupSource.Where(s => s.SourceId == sourceId).ToList();
+			var sourcesToDelete = _dbContext.SelectionGroupSources.Where(s => s.SourceId == sourceId).ToList();
 			foreach (var s in sourcesToDelete)
 			{
-				_dbContext.SelectionGroupSource.Remove(s);
+				_dbContext.SelectionGroupSources.Remove(s);
 			}
 		}
 
@@ -1624,7 +1624,7 @@ namespace DraraLix.Sources.ViewModels
 					Trace.Source(Resources.ShowDialogEquationBuilder);
 				}
 
-				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new System.Action<Boolean>(AddChannel_Callback));
+				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new ShowChannelDetailsMessage(AddChannel_Callback));
 			}
 			catch (Exception e)
 			{
@@ -1680,7 +1680,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			try
 			{
-				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new System.Action<Boolean>(EditChannel_Callback));
+				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new ShowChannelDetailsMessage(EditChannel_Callback));
 			}
 			catch (Exception e)
 			{
@@ -1728,7 +1728,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteChannelRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteChannelFromGroup
+				Title = Resources.Delete, Message = Resources.DeleteChannelFromGroup
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1759,7 +1759,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteLinkRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteLinkQuestion
+				Title = Resources.Delete, Message = Resources.DeleteLinkQuestion
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1770,7 +1770,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				// An alarm must belong to an alarm group, so adding one is refused while none
 				// exist.
-				if (AlarmGroups == null || AlarmGroups.Count == 0)
+				if (Actions == null || Actions.Count == 0)
 				{
 					_ag.ShowInfoMessage(Resources.Information, Resources.NoAlarmGroupSetting);
 					return;
@@ -1792,7 +1792,7 @@ namespace DraraLix.Sources.ViewModels
 				alarm.SourceId = Source.Id;
 				alarm.ChannelNumber = Channel.Number;
 				alarm.Priority = prio;
-				alarm.AlarmGroupId = AlarmGroups[0].Id;
+				alarm.AlarmGroupId = Actions[0].Id.ToString(CultureInfo.InvariantCulture);
 				alarm.Active = true;
 				if (Channel.Alarms == null)
 				{
@@ -1813,7 +1813,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteAlarmRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteAlarmFromTree
+				Title = Resources.Delete, Message = Resources.DeleteAlarmFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -2049,7 +2049,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			if (!String.IsNullOrEmpty(Source.ConfigUrl))
 			{
-				_ag.GetEvent<ShowOpcServersEvent>().Publish(new Tuple<String, System.Action<string>>(Source.ConfigUrl, ShowOpcServers_Callback));
+				_ag.GetEvent<ShowOpcServersEvent>().Publish(new SelectOpcServerMessage(Source.ConfigUrl, ShowOpcServers_Callback));
 			}
 		}
 
@@ -2070,7 +2070,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				if (_opcItems.Count > 0)
 				{
-					_ag.GetEvent<ShowOpcItemsEvent>().Publish(new System.Action<string>(ShowOpcItems_Callback));
+					_ag.GetEvent<ShowOpcItemsEvent>().Publish(new SelectOpcItemMessage(ShowOpcItems_Callback));
 				}
 			}
 		}
@@ -2152,7 +2152,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				if (_scItems.Count > 0)
 				{
-					_ag.GetEvent<ShowSmartcontrolItemsEvent>().Publish(new System.Action<int>(ShowSmartcontrolItems_Callback));
+					_ag.GetEvent<ShowSmartcontrolItemsEvent>().Publish(new SelectSmartcontrolItemMessage(ShowSmartcontrolItems_Callback));
 				}
 			}
 		}
@@ -2207,7 +2207,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				// Choosing a working table sets the channel number to the table number and the
 				// description to the table name.
-				Channel.Number = item.Nummer;
+				Channel.Number = item.Id;
 				Channel.Description = item.Name;
 			}
 		}
@@ -2338,7 +2338,7 @@ namespace DraraLix.Sources.ViewModels
 					{
 						var message = new ConfirmationMessage(DeleteRedGroupChanges_CallBack)
 						{
-							Title = Resources.Delete, Question = Resources.DeleteRedGroupQuestion
+							Title = Resources.Delete, Message = Resources.DeleteRedGroupQuestion
 						};
 						_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 					}
@@ -2499,7 +2499,7 @@ namespace DraraLix.Sources.ViewModels
 				ShowWizardCommand.RaiseCanExecuteChanged();
 				AddChannelCommand.RaiseCanExecuteChanged();
 				// -1 signals that a source was removed rather than giving a source id.
-				_ag.GetEvent<SourcesChangedEvent>().Publish(-1);
+				_ag.GetEvent<SourcesChangedEvent>().Publish(new SourcesChangedMessage(-1));
 			}
 		}
 
@@ -2509,10 +2509,10 @@ namespace DraraLix.Sources.ViewModels
 			if (result == DialogResult.Yes)
 			{
 				// Selection-group rows for the channel are removed before the channel itself.
-				var deleteChannelsToSelectionGroups = _dbContext.SelectionGroupChannel.Where(c => c.SourceId == Source.Id && c.ChannelId == Channel.Id).ToList();
+				var deleteChannelsToSelectionGroups = _dbContext.SelectionGroupChannels.Where(c => c.SourceId == Source.Id && c.ChannelId == Channel.Id).ToList();
 				foreach (var c in deleteChannelsToSelectionGroups)
 				{
-					_dbContext.SelectionGroupChannel.Remove(c);
+					_dbContext.SelectionGroupChannels.Remove(c);
 				}
 
 				bool removed = Source.Channels.Remove(Channel);
@@ -2564,8 +2564,8 @@ namespace DraraLix.Sources.ViewModels
 					Source = StringResources.LOGSOURCE,
 					Description = Resources.Question,
 					Function = Resources.DisableDeletingGroup,
-					Type = LogLevel.Alarm,
-					Category = LogCategory.Error
+					Type = LogLevel.Warning,
+					Category = LogCategory.System
 				};
 				LogItem added = _dbContext.Logging.Add(logItem);
 			}

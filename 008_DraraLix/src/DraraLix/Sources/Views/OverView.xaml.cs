@@ -38,7 +38,7 @@ namespace DraraLix.Sources.Views
 			InitializeComponent();
 			ag.GetEvent<ShowChannelDetailsEvent>().Subscribe(ShowChannelDetails);
 			// The tree must exist, so this follows InitializeComponent.
-			vm.Tree = xamDataTree;
+			vm.Initialize(xamDataTree);
 			histVm.View = this;
 		}
 

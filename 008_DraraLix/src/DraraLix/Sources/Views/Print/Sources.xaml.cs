@@ -41,7 +41,7 @@ namespace DraraLix.Sources.Views.Print
                 {"pTo", txtSourceTo.Text}
             };
             _ag.GetEvent<ShowReportPreviewEvent>()
-                .Publish(new ShowReportPreviewMessage(Constants.Report_Sources_Print, null,
+                .Publish(new ShowReportPreviewMessage(Constants.Report_Sources_Print, (System.Data.DataSet)null,
                     "", lstViewParam));
         }
 

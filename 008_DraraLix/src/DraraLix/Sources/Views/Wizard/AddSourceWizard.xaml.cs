@@ -31,7 +31,7 @@ namespace DraraLix.Sources.Views.Wizard
             DataContext = vm;
             _vm.Source = null;
             _vm.IsEdit = true;
-            _vm.Initialize();
+            _vm.LoadDevices();
             InitializeComponent();
             ag.GetEvent<CloseAddSourceWizard>().Subscribe(Finish);
         }
