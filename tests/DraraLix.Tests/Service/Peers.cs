@@ -12,9 +12,11 @@ namespace DraraLix.Tests.Service
     internal sealed class ModbusSlave : IDisposable
     {
         private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-        public readonly ushort[] Registers = new ushort[100];
+        public readonly ushort[] Registers = new ushort[3100];
         public readonly bool[] Coils = new bool[100];
         private readonly List<TcpClient> clients = new List<TcpClient>();
+        /// <summary>The data of the slave's Report Slave ID answer (function 17).</summary>
+        public byte[] SlaveId = new byte[0];
 
         public ModbusSlave()
         {
@@ -69,6 +71,13 @@ namespace DraraLix.Tests.Service
 
         private byte[] Reply(byte[] pdu)
         {
+            if (pdu[0] == 17)
+            {
+                // Report Slave ID: the request is the function code alone.
+                var id = new List<byte> { 17, (byte)SlaveId.Length };
+                id.AddRange(SlaveId);
+                return id.ToArray();
+            }
             int address = pdu[1] << 8 | pdu[2], count = pdu[3] << 8 | pdu[4];
             lock (Registers)
             {
