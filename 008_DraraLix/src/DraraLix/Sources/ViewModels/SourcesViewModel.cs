@@ -595,7 +595,7 @@ namespace DraraLix.Sources.ViewModels
 			var xamMenuItem = new XamMenuItem
 			{
 				DataContext = this,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/EditGroup.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/EditGroup.ico", UriKind.Absolute))},
 				Header = Resources.EditSettings,
 				Tag = StringResources.EDITSETTINGSTAG,
 				Command = GroupClickedCommand,
@@ -667,7 +667,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				var ti = new TreeItem
 				{
-					Icon = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Group.ico", UriKind.Absolute)),
+					Icon = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Group.ico", UriKind.Absolute)),
 					Name = group.Name,
 					DataItem = group,
 					IsExpanded = false,
@@ -691,7 +691,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				var ti = new TreeItem
 				{
-					Icon = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Group.ico", UriKind.Absolute)),
+					Icon = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Group.ico", UriKind.Absolute)),
 					Name = group1.Name,
 					Parent = parentItem,
 					DataItem = group1,
@@ -740,7 +740,7 @@ namespace DraraLix.Sources.ViewModels
 			_toolbarItems.Add(BuildGraphTypeItem(histVm));
 			var interruptionItem = new XamMenuItem
 			{
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/PqGraph.png", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/PqGraph.png", UriKind.Absolute))},
 				Header = Resources.ButtonInterruptionText,
 				Command = histVm.ShowPqInterrupCommand,
 				Tag = StringResources.EDITSETTINGSTAG
@@ -749,7 +749,7 @@ namespace DraraLix.Sources.ViewModels
 
 			var swellItem = new XamMenuItem
 			{
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/SwellChecked.png", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/SwellChecked.png", UriKind.Absolute))},
 				Header = Resources.ButtonSwellText,
 				Command = histVm.ShowPqSwellCommand,
 				Tag = StringResources.EDITSETTINGSTAG
@@ -762,7 +762,7 @@ namespace DraraLix.Sources.ViewModels
 			var mainItem = new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonGraphText,
 				Tag = StringResources.EDITSETTINGSTAG
 			};
@@ -771,7 +771,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonLineOrBar,
 				Command = histVm.ShowGraphCommand
 			});
@@ -781,7 +781,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonGraphPropertiesText,
 				Command = histVm.ShowGraphPropertiesCommand
 			});
@@ -791,7 +791,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/save.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/save.ico", UriKind.Absolute))},
 				Header = Resources.ButtonExportText,
 				Command = histVm.PrepareExportCommand
 			});
@@ -801,7 +801,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ExportSymbols,
 				Command = histVm.ExportSymbolMapCommand
 			});
@@ -811,7 +811,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Map.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Map.ico", UriKind.Absolute))},
 				Header = Resources.ButtonMapText,
 				Command = histVm.ShowMapCommand
 			});
