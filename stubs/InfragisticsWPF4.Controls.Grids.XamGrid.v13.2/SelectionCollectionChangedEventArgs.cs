@@ -13,5 +13,11 @@ namespace Infragistics.Controls.Grids
 
         public T PreviouslySelectedItems { get; private set; }
         public T NewSelectedItems { get; private set; }
+
+        /// <summary>The selection before the change (another name of <see cref="PreviouslySelectedItems"/>).</summary>
+        public T PreviousCollection { get { return PreviouslySelectedItems; } }
+
+        /// <summary>The selection after the change (another name of <see cref="NewSelectedItems"/>).</summary>
+        public T NewCollection { get { return NewSelectedItems; } }
     }
 }

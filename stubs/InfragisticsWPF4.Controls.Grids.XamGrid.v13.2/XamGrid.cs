@@ -1,6 +1,6 @@
 // Stand-in for Infragistics WPF 13.2's XamGrid (Infragistics.Controls.Grids): a plain grid that holds its rows'
 // data (ItemsSource), its editing settings and the active row's item, raising ActiveCellChanged when that item
-// changes, its columns, a row per item of its ItemsSource, the active cell and the cell events; it draws nothing.
+// changes, its columns, a row per item of its ItemsSource (one cell per column), the active cell and the cell events; it draws nothing.
 using System;
 using System.Collections;
 using System.Windows;
@@ -14,7 +14,8 @@ namespace Infragistics.Controls.Grids
     public class XamGrid : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamGrid), new PropertyMetadata(null));
+            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(XamGrid),
+                new PropertyMetadata(null, (d, e) => ((XamGrid)d).Rows.Fill((IEnumerable)e.NewValue, ((XamGrid)d).Columns)));
 
         public static readonly DependencyProperty ActiveItemProperty =
             DependencyProperty.Register("ActiveItem", typeof(object), typeof(XamGrid), new PropertyMetadata(null, OnActiveItemChanged));
@@ -23,12 +24,16 @@ namespace Infragistics.Controls.Grids
 
         public XamGrid()
         {
+            AutoGenerateColumns = true;
             EditingSettings = new EditingSettings();
         }
+
+        public bool AutoGenerateColumns { get; set; }
 
         /// <summary>How the cells may be edited; none unless the XAML allows it.</summary>
         public EditingSettings EditingSettings { get; set; }
         private readonly ColumnBaseCollection _columns = new ColumnBaseCollection();
+        private readonly RowCollection _rows = new RowCollection();
 
         public IEnumerable ItemsSource
         {
@@ -69,7 +74,7 @@ namespace Infragistics.Controls.Grids
         /// <summary>One row per item of <see cref="ItemsSource"/>.</summary>
         public RowCollection Rows
         {
-            get { return new RowCollection(ItemsSource); }
+            get { return _rows; }
         }
 
         public Cell ActiveCell { get; set; }
@@ -79,5 +84,7 @@ namespace Infragistics.Controls.Grids
         public event EventHandler<EditingCellEventArgs> CellEnteredEditMode;
 
         public event EventHandler<CellClickedEventArgs> CellClicked;
+
+        public event EventHandler<CellClickedEventArgs> CellDoubleClicked;
     }
 }

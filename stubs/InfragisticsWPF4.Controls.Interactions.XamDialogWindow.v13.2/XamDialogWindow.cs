@@ -45,5 +45,18 @@ namespace Infragistics.Controls.Interactions
         public bool CloseRequested { get; set; }
 
         public bool ShowUISounds { get; set; }
+
+        public Visibility WindowBorderVisibility { get; set; }
+
+        public Visibility TitleBarVisibility { get; set; }
+
+        public bool Modal { get; set; }
+
+        /// <summary>An open dialog is shown in its window state; a closed one is hidden.</summary>
+        public bool IsOpen
+        {
+            get { return WindowState != WindowState.Hidden; }
+            set { WindowState = value ? WindowState.Normal : WindowState.Hidden; }
+        }
     }
 }

@@ -27,6 +27,8 @@ namespace Infragistics.Controls.Menus
             set { SetValue(CommandProperty, value); }
         }
 
+        public object CommandParameter { get; set; }
+
         /// <summary>Whether the item is shown: Visible or Collapsed.</summary>
         public new bool IsVisible
         {

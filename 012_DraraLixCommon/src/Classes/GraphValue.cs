@@ -44,5 +44,10 @@ namespace DraraLix.Common.Classes
             set { _comment = value; }
         }
         #endregion
+
+        /// <summary>The value as the sources module's history graph reads it.</summary>
+        public double? WorkingValue { get { return Value; } set { Value = value; } }
+
+        public string Label { get { return Comment; } set { Comment = value; } }
     }
 }

@@ -536,5 +536,8 @@ namespace DraraLix.Licensing
             get { return new ApplicationInfo(ProductName); }
         }
         #endregion
+
+        /// <summary>What the licence allows the source wizard.</summary>
+        public ProductLicenseInfo Info { get { return new ProductLicenseInfo(this); } }
     }
 }

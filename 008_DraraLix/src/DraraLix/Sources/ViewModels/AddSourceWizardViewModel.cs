@@ -20,6 +20,7 @@ namespace DraraLix.Sources.ViewModels
     using DataLayer.EfClasses;
     using DataLayer.Interfaces;
     using Common.Events;
+    using Common.Messages;
     using DataLayer.Helpers;
     using Licensing;
     using DraraLix.Helpers;
@@ -425,7 +426,7 @@ namespace DraraLix.Sources.ViewModels
                     return false;
                 }
 
-                if (Device.SourceType == SourceType.Virtual)
+                if (Device.SourceType == SourceType.VirtualDevice)
                 {
                     return false;
                 }
@@ -476,7 +477,7 @@ namespace DraraLix.Sources.ViewModels
                     return false;
                 }
 
-                if (Device.SourceType == SourceType.Virtual)
+                if (Device.SourceType == SourceType.VirtualDevice)
                 {
                     return InputIsValid;
                 }
@@ -516,6 +517,9 @@ namespace DraraLix.Sources.ViewModels
             }
         }
 
+        /// <summary>Set by the wizard window when it opens; the wizard edits a new source or adds channels to one.</summary>
+        public bool IsEdit { get; set; }
+
         public bool InputIsValid
         {
             get
@@ -534,7 +538,7 @@ namespace DraraLix.Sources.ViewModels
             {
                 // A polling interval applies only to devices that are read automatically, so
                 // virtual and manual devices hide it.
-                if (Device != null && Device.SourceType != SourceType.Virtual)
+                if (Device != null && Device.SourceType != SourceType.VirtualDevice)
                 {
                     return !Device.IsManual;
                 }
@@ -596,7 +600,7 @@ namespace DraraLix.Sources.ViewModels
                         SupportsApi = properties.Element("Api") != null && (bool)properties.Element("Api"),
                         ExportApplication = properties.Element("Oustvehikkel") != null ? (string)properties.Element("Oustvehikkel") : "",
                         HasNote = properties.Element("Note") != null && (bool)properties.Element("Note"),
-                        PqdifStorage = PqdifStorage.Internal,
+                        PqdifStorage = PqdifStorage.Database,
                         NoPrimaryRms = true,
                         CanTestConnection = properties.Element("Cantestconnection") != null && (bool)properties.Element("Cantestconnection"),
                         Endpoint = properties.Element("Endpoint") != null ? (string)properties.Element("Endpoint") : ""
@@ -629,7 +633,7 @@ namespace DraraLix.Sources.ViewModels
                     switch (protocol.ToUpper())
                     {
                         case "PQD":
-                            device.UsePqdifFile = PqdifRetrieval.Protocol;
+                            device.UsePqdifFile = PqdifRetrieval.Webservice;
                             device.NoPrimaryRxTx = true;
                             break;
                         case "UDP":
@@ -702,10 +706,10 @@ namespace DraraLix.Sources.ViewModels
                                 availableRegister.RegisterType = RegisterTypes.Coil;
                                 break;
                             case "INPUTREGISTER":
-                                availableRegister.RegisterType = RegisterTypes.Input;
+                                availableRegister.RegisterType = RegisterTypes.InputRegister;
                                 break;
                             default:
-                                availableRegister.RegisterType = RegisterTypes.Holding;
+                                availableRegister.RegisterType = RegisterTypes.HoldingRegister;
                                 break;
                         }
 
@@ -713,7 +717,7 @@ namespace DraraLix.Sources.ViewModels
                         availableRegister.Address = (int)i.Element("Address");
                         availableRegister.Description = (string)i.Element("Description");
                         availableRegister.UomCode = (string)i.Element("Uom");
-                        availableRegister.DataType = (ChannelTypes)(int)i.Element("Datatype");
+                        availableRegister.ChannelType = (ChannelTypes)(int)i.Element("Datatype");
                         availableRegister.Multiplier = (int)i.Element("Multiplier");
                         availableRegister.Factor = Convert.ToDouble(i.Element("Variations").Value.Replace(_convSep1, _convSep2));
                         availableRegister.ModbusDataType = (ModbusDataTypes)(int)i.Element("ModbusDataType");
@@ -771,7 +775,7 @@ namespace DraraLix.Sources.ViewModels
 
             // The event may arrive off the UI thread. SerialPorts is bound to the view, so the
             // reload is moved onto the UI thread.
-            InvokeOnUiThread(new Action(DoLoadSerialPorts));
+            InvokeOnUIThread(new System.Action(DoLoadSerialPorts));
         }
 
         private void DoLoadSerialPorts()
@@ -1330,22 +1334,22 @@ namespace DraraLix.Sources.ViewModels
             switch (step)
             {
                 case "22":
-                    testResult = Device.TestModbusTcpConnection(_ag);
+                    testResult = DeviceIdentification.TestModbusTcpConnection(Device, _ag);
                     break;
                 case "23":
-                    testResult = Device.TestModbusRtuConnection(_ag);
+                    testResult = DeviceIdentification.TestModbusRtuConnection(Device, _ag);
                     break;
                 case "24":
-                    testResult = Device.TestOpcConnection(_ag);
+                    testResult = DeviceIdentification.TestOpcConnection(Device, _ag);
                     break;
                 case "25":
-                    testResult = Device.TestWebConnection(_ag);
+                    testResult = DeviceIdentification.TestSmartLoggerConnection(Device);
                     break;
                 case "26":
-                    testResult = Device.TestSerialGatewayConnection(_ag);
+                    testResult = DeviceIdentification.TestEclConnection(Device, _ag);
                     break;
                 case "27":
-                    testResult = Device.TestApiConnection();
+                    testResult = DeviceIdentification.TestSmartcontrolConnection(Device, _ag);
                     break;
             }
 
@@ -1393,7 +1397,7 @@ namespace DraraLix.Sources.ViewModels
             {
                 // The receiver gets the host and a callback that writes the chosen server name
                 // back onto the device.
-                _ag.GetEvent<ShowOpcServersEvent>().Publish(Tuple.Create(Device.Hostname, new Action<string>(ShowOpcServers_Callback)));
+                _ag.GetEvent<ShowOpcServersEvent>().Publish(new SelectOpcServerMessage(Device.Hostname, ShowOpcServers_Callback));
             }
         }
 
@@ -1613,7 +1617,7 @@ namespace DraraLix.Sources.ViewModels
             try
             {
                 // Check for local path existance
-                if (Device.PqdifStorage == PqdifStorage.Local && !Directory.Exists(Device.PqdifLocalPath))
+                if (Device.PqdifStorage == PqdifStorage.Disk && !Directory.Exists(Device.PqdifLocalPath))
                 {
                     return false;
                 }

@@ -148,7 +148,7 @@ namespace DraraLix.Sources.ViewModels
 
 
 		#region Props
-		public XamMenuItem MenuItem
+		public XamMenuItem OverviewMenuItem
 		{
 			get { return _menuItem; }
 			private set { SetProperty(ref _menuItem, value); }
@@ -318,7 +318,7 @@ namespace DraraLix.Sources.ViewModels
 					_source.PropertyChanged += _source_PropertyChanged;
 					// Other modules are told the current source id only when a source is selected.
 					// Clearing the selection publishes nothing.
-					_ag.GetEvent<CurrentSourceChangedEvent>().Publish(_source.Id);
+					_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(_source.Id));
 				}
 				DeleteDeviceCommand.RaiseCanExecuteChanged();
 				ShowWizardCommand.RaiseCanExecuteChanged();
@@ -418,12 +418,12 @@ namespace DraraLix.Sources.ViewModels
 			{
 				try
 				{
-					if (!_dbContext.ServerState.Any())
+					if (!_dbContext.ServerStateLogging.Any())
 					{
-						_dbContext.ServerState.Load();
+						_dbContext.ServerStateLogging.Load();
 					}
 
-					return !_dbContext.ServerState.Any() ? DateTime.Now : _dbContext.ServerState.Max(s => s.LogDate);
+					return !_dbContext.ServerStateLogging.Any() ? DateTime.Now : _dbContext.ServerStateLogging.Max(s => s.LogDate);
 				}
 				catch
 				{
@@ -456,7 +456,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			get
 			{
-				return EclHelper.GetEclFunctions();
+				return DraraLix.DataLayer.DataClasses.EclFunctions.Functions;
 			}
 		}
 
@@ -472,7 +472,7 @@ namespace DraraLix.Sources.ViewModels
 
 		public string WebUrl
 		{
-			get { return Source != null && Source.IsDevice && !String.IsNullOrEmpty(Source.ConfigUrl) ? String.Format("http://{0}:{1}", Source.ConfigUrl, Source.Port ?? String.Empty) : "about:blank"; }
+			get { return Source != null && Source.IsDevice && !String.IsNullOrEmpty(Source.ConfigUrl) ? String.Format("http://{0}:{1}", Source.ConfigUrl, Source.Port.ToString()) : "about:blank"; }
 		}
 
 		public XamDataTreeExtended Tree { get; set; }
@@ -516,14 +516,14 @@ namespace DraraLix.Sources.ViewModels
 		{
 			// The non-short-circuit '&' evaluates both comparisons; because they are plain enum
 			// tests the result is the same as with '&&'.
-			get { return Source != null && (Source.Type != SourceType.Historical & Source.Type != SourceType.Interval); }
+			get { return Source != null && (Source.Type != SourceType.VirtualDevice & Source.Type != SourceType.ExternalDevice); }
 		}
 
 		public bool ShowCalculation
 		{
 			// The calculation panel needs the Calculations license feature and applies only to
 			// Historical sources.
-			get { return Source != null && _license.Features.HasFlag(Features.Calculations) && Source.Type == SourceType.Historical; }
+			get { return Source != null && _license.AdvancedCalculations && Source.Type == SourceType.VirtualDevice; }
 		}
 
 
@@ -535,7 +535,7 @@ namespace DraraLix.Sources.ViewModels
 				{
 					return false;
 				}
-				return _license.Features.HasFlag(Features.Alarms);
+				return _license.Allows((int)Features.Actions);
 			}
 		}
 
@@ -548,7 +548,7 @@ namespace DraraLix.Sources.ViewModels
 					return false;
 				}
 
-				return Source.Type != SourceType.Interval & Source.Type != SourceType.Historical;
+				return Source.Type != SourceType.ExternalDevice & Source.Type != SourceType.VirtualDevice;
 			}
 		}
 
@@ -595,7 +595,7 @@ namespace DraraLix.Sources.ViewModels
 			var xamMenuItem = new XamMenuItem
 			{
 				DataContext = this,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/EditGroup.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/EditGroup.ico", UriKind.Absolute))},
 				Header = Resources.EditSettings,
 				Tag = StringResources.EDITSETTINGSTAG,
 				Command = GroupClickedCommand,
@@ -606,9 +606,9 @@ namespace DraraLix.Sources.ViewModels
 			// ParentId, to any depth.
 			BuildMenuItems(menuItem: xamMenuItem, groups: Groups.Where(g => g.Parent == null).OrderBy(g => g.Name));
 
-			MenuItem = xamMenuItem;
+			OverviewMenuItem = xamMenuItem;
 
-			// Published with a null payload, as a signal that MenuItem has been replaced.
+			// Published with a null payload, as a signal that OverviewMenuItem has been replaced.
 			_ag.GetEvent<OverviewMenuItemsUpdatedEvent>().Publish(null);
 		}
 
@@ -667,7 +667,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				var ti = new TreeItem
 				{
-					Icon = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Group.ico", UriKind.Absolute)),
+					Icon = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Group.ico", UriKind.Absolute)),
 					Name = group.Name,
 					DataItem = group,
 					IsExpanded = false,
@@ -691,7 +691,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				var ti = new TreeItem
 				{
-					Icon = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Group.ico", UriKind.Absolute)),
+					Icon = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Group.ico", UriKind.Absolute)),
 					Name = group1.Name,
 					Parent = parentItem,
 					DataItem = group1,
@@ -740,7 +740,7 @@ namespace DraraLix.Sources.ViewModels
 			_toolbarItems.Add(BuildGraphTypeItem(histVm));
 			var interruptionItem = new XamMenuItem
 			{
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/PqGraph.png", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/PqGraph.png", UriKind.Absolute))},
 				Header = Resources.ButtonInterruptionText,
 				Command = histVm.ShowPqInterrupCommand,
 				Tag = StringResources.EDITSETTINGSTAG
@@ -749,7 +749,7 @@ namespace DraraLix.Sources.ViewModels
 
 			var swellItem = new XamMenuItem
 			{
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/SwellChecked.png", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/SwellChecked.png", UriKind.Absolute))},
 				Header = Resources.ButtonSwellText,
 				Command = histVm.ShowPqSwellCommand,
 				Tag = StringResources.EDITSETTINGSTAG
@@ -762,7 +762,7 @@ namespace DraraLix.Sources.ViewModels
 			var mainItem = new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonGraphText,
 				Tag = StringResources.EDITSETTINGSTAG
 			};
@@ -771,7 +771,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonLineOrBar,
 				Command = histVm.ShowGraphCommand
 			});
@@ -781,7 +781,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ButtonGraphPropertiesText,
 				Command = histVm.ShowGraphPropertiesCommand
 			});
@@ -791,7 +791,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/save.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/save.ico", UriKind.Absolute))},
 				Header = Resources.ButtonExportText,
 				Command = histVm.PrepareExportCommand
 			});
@@ -801,7 +801,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/graph.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/graph.ico", UriKind.Absolute))},
 				Header = Resources.ExportSymbols,
 				Command = histVm.ExportSymbolMapCommand
 			});
@@ -811,7 +811,7 @@ namespace DraraLix.Sources.ViewModels
 			mainItem.Items.Add(new XamMenuItem
 			{
 				DataContext = histVm,
-				Icon = new Image {Source = new BitmapImage(new Uri(@"/DraraLix.Sources.InterfaceBuilder;component/Resources/Map.ico", UriKind.Absolute))},
+				Icon = new Image {Source = new BitmapImage(new Uri(@"pack://application:,,,/DraraLix.Sources;component/Resources/Map.ico", UriKind.Absolute))},
 				Header = Resources.ButtonMapText,
 				Command = histVm.ShowMapCommand
 			});
@@ -831,7 +831,7 @@ namespace DraraLix.Sources.ViewModels
 					// references held to earlier Group or Source objects go stale. Unsaved changes
 					// are lost, which is what Cancel relies on.
 					_dbContext = null;
-					_dbContext = ContextFactory.Create();
+					_dbContext = DraraLixDbContextFactory.Create();
 					var culture = _uc.Resolve<CultureInfo>();
 					if (culture != null && !String.IsNullOrEmpty(culture.TwoLetterISOLanguageName))
 					{
@@ -897,7 +897,7 @@ namespace DraraLix.Sources.ViewModels
 						DraraLixCultureInfo.SetCurrentCulture(culture.TwoLetterISOLanguageName);
 					}
 
-					using (var dbContext = ContextFactory.Create())
+					using (var dbContext = DraraLixDbContextFactory.Create())
 					{
 						Actions = null;
 						Actions = new ObservableCollection<Action>(dbContext.Actions.ToList());
@@ -992,7 +992,7 @@ namespace DraraLix.Sources.ViewModels
 			}
 		}
 
-		private void Save()
+		public void Save()
 		{
 			bool changes = SaveChanges();
 		}
@@ -1008,7 +1008,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				// The decision is taken from the EF change tracker, not from the local flags, so
 				// changes made outside the property handlers are saved too.
-				dirty = _dbContext.NeedsSaveChanges();
+				dirty = _dbContext.HasChanges;
 				if (_traceEnabled)
 				{
 					Trace.Source(Resources.ModelContainsChanges + dirty);
@@ -1060,7 +1060,7 @@ namespace DraraLix.Sources.ViewModels
 						if (Source != null)
 						{
 							// The second tuple value is always 1 in this class.
-							_ag.GetEvent<ChannelsChangedEvent>().Publish(new Tuple<Int32, Int32>(Source.Id, 1));
+							_ag.GetEvent<ChannelsChangedEvent>().Publish(new ChannelsChangedMessage(Source.Id, 1));
 						}
 						_channelsChanged = false;
 					}
@@ -1151,7 +1151,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteGroupRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteGroupFromTree
+				Title = Resources.Delete, Message = Resources.DeleteGroupFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1176,7 +1176,7 @@ namespace DraraLix.Sources.ViewModels
 				// protocol and a model, and whose protocol is not exactly the PROGIDPREFIX value.
 				if (Source.Protocol.ToLowerInvariant().Trim() != StringResources.PROGIDPREFIX)
 				{
-					return Source.Type == SourceType.Modbus || Source.Type == SourceType.Smartcontrol;
+					return Source.Type == SourceType.ModbusTcp || Source.Type == SourceType.ModbusRtu || Source.Type == SourceType.Smartcontrol;
 				}
 			}
 			return false;
@@ -1190,7 +1190,7 @@ namespace DraraLix.Sources.ViewModels
 			}
 
 			// A MaxPoints of 10000 or more, or exactly 1, skips counting points altogether.
-			if (_license.MaxPoints >= 10000 || _license.MaxPoints == 1)
+			if (_license.NumberOfPoints >= 10000 || _license.NumberOfPoints == 1)
 			{
 				return true;
 			}
@@ -1199,7 +1199,7 @@ namespace DraraLix.Sources.ViewModels
 			// Counts the points already saved, then adds the channels created in this session but
 			// not yet saved. With MaxPoints 50, 48 saved and 2 unsaved, the total of 50 blocks the
 			// add.
-			int points = LicenseHelper.CountUsedPoints(ref message);
+			int points = LicenseValidator.CalculateNumberOfPoints(out message);
 			if (!String.IsNullOrEmpty(message))
 			{
 				// This runs inside a CanExecute check, so the warning can be shown whenever
@@ -1207,7 +1207,7 @@ namespace DraraLix.Sources.ViewModels
 				_ag.ShowWarningMessage(StringResources.LICENSETITLE, message);
 			}
 			points += _unsavedPoints;
-			return points < _license.MaxPoints;
+			return points < _license.NumberOfPoints;
 		}
 
 		private bool CanAddChannel()
@@ -1217,7 +1217,7 @@ namespace DraraLix.Sources.ViewModels
 				return false;
 			}
 
-			if (_license.MaxPoints >= 10000 || _license.MaxPoints == 1)
+			if (_license.NumberOfPoints >= 10000 || _license.NumberOfPoints == 1)
 			{
 				return true;
 			}
@@ -1235,13 +1235,13 @@ namespace DraraLix.Sources.ViewModels
 			}
 
 			string message = null;
-			int points = LicenseHelper.CountUsedPoints(ref message);
+			int points = LicenseValidator.CalculateNumberOfPoints(out message);
 			if (!String.IsNullOrEmpty(message))
 			{
 				_ag.ShowWarningMessage(StringResources.LICENSETITLE, message);
 			}
 			points += _unsavedPoints;
-			return points < _license.MaxPoints;
+			return points < _license.NumberOfPoints;
 		}
 
 		private void ShowWizard(Source source)
@@ -1249,7 +1249,7 @@ namespace DraraLix.Sources.ViewModels
 			// IsWaiting is cleared in the callback's finally block. If the wizard never calls
 			// back, the busy state stays on.
 			IsWaiting = true;
-			_ag.GetEvent<ShowSourceWizardEvent>().Publish(new Tuple<Group, Source, System.Action<Device>>(Group, source, ShowWizard_Callback));
+			_ag.GetEvent<ShowSourceWizardEvent>().Publish(new ShowSourceWizardMessage(Group, source, ShowWizard_Callback));
 		}
 
 		private void ShowWizard_Callback(Device dev)
@@ -1298,8 +1298,8 @@ namespace DraraLix.Sources.ViewModels
 										Source = source;
 									}
 
-									_ag.GetEvent<SourcesChangedEvent>().Publish(Source.Id);
-									_ag.GetEvent<CurrentSourceChangedEvent>().Publish(Source.Id);
+									_ag.GetEvent<SourcesChangedEvent>().Publish(new SourcesChangedMessage(Source.Id));
+									_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(Source.Id));
 									SourceClicked(source);
 								}));
 							}
@@ -1327,7 +1327,7 @@ namespace DraraLix.Sources.ViewModels
 							#endregion
 
 							// Source must still be set here, otherwise this line throws.
-							_ag.GetEvent<ChannelsChangedEvent>().Publish(new Tuple<Int32, Int32>(Source.Id, 1));
+							_ag.GetEvent<ChannelsChangedEvent>().Publish(new ChannelsChangedMessage(Source.Id, 1));
 						}
 						ShowWizardCommand.RaiseCanExecuteChanged();
 						AddChannelCommand.RaiseCanExecuteChanged();
@@ -1357,7 +1357,7 @@ namespace DraraLix.Sources.ViewModels
 				source.Type = dev.Type;
 				source.DisplayName = dev.Description;
 				source.GroupId = dev.Group.Id;
-				source.Port = dev.Port;
+				source.SerialPort = dev.Port;
 				source.ConfigPath = dev.ConfigPath;
 				source.OpcServer = dev.OpcServer;
 				source.Protocol = dev.Protocol;
@@ -1376,7 +1376,7 @@ namespace DraraLix.Sources.ViewModels
 				source.IsDevice = dev.IsDevice;
 				// BinaryFormat is kept only for Modbus devices; every other type is forced to
 				// false.
-				source.BinaryFormat = (dev.Type == SourceType.Modbus) ? dev.BinaryFormat : false;
+				source.BinaryFormat = (dev.Type == SourceType.ModbusTcp || dev.Type == SourceType.ModbusRtu) ? dev.BinaryFormat : false;
 				source.Source1 = dev.Source;
 				// These flags are checked in order and each one overwrites the last, so the last
 				// set flag wins. Monthlies beats Dailies, which beats Hourlies, which beats Pqdif.
@@ -1386,15 +1386,15 @@ namespace DraraLix.Sources.ViewModels
 				}
 				if (dev.Hourlies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.Hour;
+					source.PqdifImportInterval = PqdifImportInterval.OneHour;
 				}
 				if (dev.Dailies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.ThreeHours;
+					source.PqdifImportInterval = PqdifImportInterval.ThreeHour;
 				}
 				if (dev.Monthlies)
 				{
-					source.PqdifImportInterval = PqdifImportInterval.Day;
+					source.PqdifImportInterval = PqdifImportInterval.TwentyFourHour;
 				}
 				if (dev.Recorder != null)
 				{
@@ -1429,7 +1429,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteDeviceRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteSourceFromTree
+				Title = Resources.Delete, Message = Resources.DeleteSourceFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1438,16 +1438,16 @@ namespace DraraLix.Sources.ViewModels
 		{
 			// Selection-group rows for the source are removed explicitly before the source itself
 			// is deleted.
-			var channelsToDelete = _dbContext.SelectionGroupChannel.Where(c => c.SourceId == sourceId).ToList();
+			var channelsToDelete = _dbContext.SelectionGroupChannels.Where(c => c.SourceId == sourceId).ToList();
 			foreach (var c in channelsToDelete)
 			{
-				_dbContext.SelectionGroupChannel.Remove(c);
+				_dbContext.SelectionGroupChannels.Remove(c);
 			}
 
-			var sourcesToDelete = _dbContext.SelectionGroupSource.Where(s => s.SourceId == sourceId).ToList();
+			var sourcesToDelete = _dbContext.SelectionGroupSources.Where(s => s.SourceId == sourceId).ToList();
 			foreach (var s in sourcesToDelete)
 			{
-				_dbContext.SelectionGroupSource.Remove(s);
+				_dbContext.SelectionGroupSources.Remove(s);
 			}
 		}
 
@@ -1522,8 +1522,8 @@ namespace DraraLix.Sources.ViewModels
 					// bit-flag channel with bit index 3.
 					if ((int) reg.DataType > 100)
 					{
-						channel.DataType = ModbusDataTypes.UShort;
-						channel.RegisterType = RegisterTypes.BitFlagRegister;
+						channel.DataType = ModbusDataTypes.UInt16;
+						channel.RegisterType = RegisterTypes.HoldingRegisterSingleBit;
 						channel.RegisterBitIndex = (int) reg.DataType - 100;
 					}
 					else
@@ -1610,7 +1610,7 @@ namespace DraraLix.Sources.ViewModels
 				channelNew.Timeout = 5000;
 				channelNew.Gain = new Decimal?(0);
 				channelNew.Factor = 1d;
-				channelNew.RegisterType = RegisterTypes.HoldingRegisters;
+				channelNew.RegisterType = RegisterTypes.HoldingRegister;
 				channelNew.IsVisible = true;
 				// IsNew marks a channel the details dialog is creating. It stays out of
 				// Source.Channels until the dialog confirms.
@@ -1624,7 +1624,7 @@ namespace DraraLix.Sources.ViewModels
 					Trace.Source(Resources.ShowDialogEquationBuilder);
 				}
 
-				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new System.Action<Boolean>(AddChannel_Callback));
+				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new ShowChannelDetailsMessage(AddChannel_Callback));
 			}
 			catch (Exception e)
 			{
@@ -1680,7 +1680,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			try
 			{
-				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new System.Action<Boolean>(EditChannel_Callback));
+				_ag.GetEvent<ShowChannelDetailsEvent>().Publish(new ShowChannelDetailsMessage(EditChannel_Callback));
 			}
 			catch (Exception e)
 			{
@@ -1728,7 +1728,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteChannelRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteChannelFromGroup
+				Title = Resources.Delete, Message = Resources.DeleteChannelFromGroup
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1759,7 +1759,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteLinkRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteLinkQuestion
+				Title = Resources.Delete, Message = Resources.DeleteLinkQuestion
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1770,7 +1770,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				// An alarm must belong to an alarm group, so adding one is refused while none
 				// exist.
-				if (AlarmGroups == null || AlarmGroups.Count == 0)
+				if (Actions == null || Actions.Count == 0)
 				{
 					_ag.ShowInfoMessage(Resources.Information, Resources.NoAlarmGroupSetting);
 					return;
@@ -1792,7 +1792,7 @@ namespace DraraLix.Sources.ViewModels
 				alarm.SourceId = Source.Id;
 				alarm.ChannelNumber = Channel.Number;
 				alarm.Priority = prio;
-				alarm.AlarmGroupId = AlarmGroups[0].Id;
+				alarm.AlarmGroupId = Actions[0].Id.ToString(CultureInfo.InvariantCulture);
 				alarm.Active = true;
 				if (Channel.Alarms == null)
 				{
@@ -1813,7 +1813,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			var message = new ConfirmationMessage(DeleteAlarmRequested_CallBack)
 			{
-				Title = Resources.Delete, Question = Resources.DeleteAlarmFromTree
+				Title = Resources.Delete, Message = Resources.DeleteAlarmFromTree
 			};
 			_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 		}
@@ -1987,19 +1987,19 @@ namespace DraraLix.Sources.ViewModels
 						string lowerProtocol = protocol.ToLowerInvariant();
 						if (lowerProtocol == StringResources.MODBUSTCPPROTOCOL)
 						{
-							result = ConnectionTester.TestModbusTcp(Source, _ag);
+							result = DeviceIdentification.TestModbusTcpConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.MODBUSRTUPROTOCOL)
 						{
-							result = ConnectionTester.TestModbusRtu(Source, _ag);
+							result = DeviceIdentification.TestModbusRtuConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.OPCPROTOCOL)
 						{
-							result = ConnectionTester.TestOpc(Source, _ag);
+							result = DeviceIdentification.TestOpcConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.SMARTCONTROLPROTOCOL)
 						{
-							result = ConnectionTester.TestSmartcontrol(Source, _ag);
+							result = DeviceIdentification.TestSmartcontrolConnection(Source, _ag);
 						}
 						else if (lowerProtocol == StringResources.SQLPROTOCOL)
 						{
@@ -2049,7 +2049,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			if (!String.IsNullOrEmpty(Source.ConfigUrl))
 			{
-				_ag.GetEvent<ShowOpcServersEvent>().Publish(new Tuple<String, System.Action<string>>(Source.ConfigUrl, ShowOpcServers_Callback));
+				_ag.GetEvent<ShowOpcServersEvent>().Publish(new SelectOpcServerMessage(Source.ConfigUrl, ShowOpcServers_Callback));
 			}
 		}
 
@@ -2070,7 +2070,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				if (_opcItems.Count > 0)
 				{
-					_ag.GetEvent<ShowOpcItemsEvent>().Publish(new System.Action<string>(ShowOpcItems_Callback));
+					_ag.GetEvent<ShowOpcItemsEvent>().Publish(new SelectOpcItemMessage(ShowOpcItems_Callback));
 				}
 			}
 		}
@@ -2133,7 +2133,7 @@ namespace DraraLix.Sources.ViewModels
 				}
 				else if (brElem.IsItem)
 				{
-					_opcItems.Add(new OpcListItem {ItemName = brElem.ItemName});
+					_opcItems.Add(new OpcListItem {StringValue = brElem.ItemName});
 				}
 			}
 		}
@@ -2152,7 +2152,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				if (_scItems.Count > 0)
 				{
-					_ag.GetEvent<ShowSmartcontrolItemsEvent>().Publish(new System.Action<int>(ShowSmartcontrolItems_Callback));
+					_ag.GetEvent<ShowSmartcontrolItemsEvent>().Publish(new SelectSmartcontrolItemMessage(ShowSmartcontrolItems_Callback));
 				}
 			}
 		}
@@ -2175,7 +2175,7 @@ namespace DraraLix.Sources.ViewModels
 						for (int i = 0; i < (int) workingTables.Count; i++)
 						{
 							WorkingTableEntry workingTable = workingTables[i];
-							_scItems.Add(new SmartcontrolListItem {Nummer = (int) workingTable.Number, Name = workingTable.Name});
+							_scItems.Add(new SmartcontrolListItem {Id = (int) workingTable.Number, Name = workingTable.Name});
 						}
 					}
 					else
@@ -2201,13 +2201,13 @@ namespace DraraLix.Sources.ViewModels
 
 		private void ShowSmartcontrolItems_Callback(int scItem)
 		{
-			var item = _scItems.FirstOrDefault(i => i.Nummer == scItem);
+			var item = _scItems.FirstOrDefault(i => i.Id == scItem);
 
 			if (item != null)
 			{
 				// Choosing a working table sets the channel number to the table number and the
 				// description to the table name.
-				Channel.Number = item.Nummer;
+				Channel.Number = item.Id;
 				Channel.Description = item.Name;
 			}
 		}
@@ -2338,7 +2338,7 @@ namespace DraraLix.Sources.ViewModels
 					{
 						var message = new ConfirmationMessage(DeleteRedGroupChanges_CallBack)
 						{
-							Title = Resources.Delete, Question = Resources.DeleteRedGroupQuestion
+							Title = Resources.Delete, Message = Resources.DeleteRedGroupQuestion
 						};
 						_ag.GetEvent<ConfirmationRequestEvent>().Publish(message);
 					}
@@ -2378,7 +2378,7 @@ namespace DraraLix.Sources.ViewModels
 			// unsaved local edits are not counted. A clash clears the tag.
 			if (e.PropertyName == StringResources.TAG)
 			{
-				using (var db = ContextFactory.Create())
+				using (var db = DraraLixDbContextFactory.Create())
 				{
 					IQueryable<Channel> channels = db.Channels.Where(c => c.Tag == Channel.Tag);
 					if (channels.Any())
@@ -2499,7 +2499,7 @@ namespace DraraLix.Sources.ViewModels
 				ShowWizardCommand.RaiseCanExecuteChanged();
 				AddChannelCommand.RaiseCanExecuteChanged();
 				// -1 signals that a source was removed rather than giving a source id.
-				_ag.GetEvent<SourcesChangedEvent>().Publish(-1);
+				_ag.GetEvent<SourcesChangedEvent>().Publish(new SourcesChangedMessage(-1));
 			}
 		}
 
@@ -2509,10 +2509,10 @@ namespace DraraLix.Sources.ViewModels
 			if (result == DialogResult.Yes)
 			{
 				// Selection-group rows for the channel are removed before the channel itself.
-				var deleteChannelsToSelectionGroups = _dbContext.SelectionGroupChannel.Where(c => c.SourceId == Source.Id && c.ChannelId == Channel.Id).ToList();
+				var deleteChannelsToSelectionGroups = _dbContext.SelectionGroupChannels.Where(c => c.SourceId == Source.Id && c.ChannelId == Channel.Id).ToList();
 				foreach (var c in deleteChannelsToSelectionGroups)
 				{
-					_dbContext.SelectionGroupChannel.Remove(c);
+					_dbContext.SelectionGroupChannels.Remove(c);
 				}
 
 				bool removed = Source.Channels.Remove(Channel);
@@ -2564,8 +2564,8 @@ namespace DraraLix.Sources.ViewModels
 					Source = StringResources.LOGSOURCE,
 					Description = Resources.Question,
 					Function = Resources.DisableDeletingGroup,
-					Type = LogLevel.Alarm,
-					Category = LogCategory.Error
+					Type = LogLevel.Warning,
+					Category = LogCategory.System
 				};
 				LogItem added = _dbContext.Logging.Add(logItem);
 			}

@@ -51,13 +51,13 @@ namespace DraraLix.Sources.Views
 
             // ReSharper disable once SwitchStatementMissingSomeCases
             btnScItemPaths.IsEnabled = false;
-            // GMS sources reuse the Modbus panel. Types not listed keep all three panels hidden.
-            switch (_vm.SelectedDataSource.Type)
+            // Modbus RTU sources reuse the Modbus panel. Types not listed keep all three panels hidden.
+            switch (_vm.Source.Type)
             {
-                case SourceType.Modbus:
+                case SourceType.ModbusTcp:
                     grdModbus.Visibility = Visibility.Visible;
                     break;
-                case SourceType.GMS:
+                case SourceType.ModbusRtu:
                     grdModbus.Visibility = Visibility.Visible;
                     break;
                 case SourceType.Opc:
@@ -73,7 +73,7 @@ namespace DraraLix.Sources.Views
 
             // Throws ArgumentOutOfRangeException if the channel's register type is not one of the
             // cases in UpdateUi.
-            UpdateUi(_vm.SelectedChannel.RegisterType);
+            UpdateUi(_vm.Channel.RegisterType);
         }
 
         private void lbChannelTags_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -100,9 +100,9 @@ namespace DraraLix.Sources.Views
                     // loop still runs.
                     if (_vm == null)
                         break;
-                    if (_vm.SelectedChannel == null)
+                    if (_vm.Channel == null)
                         break;
-                    Common.Utils.CalculationPositionChange(_vm.SelectedChannel, Common.Utils.DisplayValue(tbCalculation));
+                    Common.Utils.CalculationPositionChange(_vm.Channel, Common.Utils.DisplayValue(tbCalculation));
                     break;
                 }
 
@@ -242,12 +242,12 @@ namespace DraraLix.Sources.Views
         {
             switch (type)
             {
-                case RegisterTypes.Input:
+                case RegisterTypes.InputRegister:
                     lblNumberOfRegisters.Visibility = Visibility.Visible;
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
 
-                case RegisterTypes.Holding:
+                case RegisterTypes.HoldingRegister:
                     lblNumberOfRegisters.Visibility = Visibility.Visible;
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
@@ -257,14 +257,14 @@ namespace DraraLix.Sources.Views
                     lblBitNumber.Visibility = Visibility.Hidden;
                     break;
 
-                case RegisterTypes.Discrete:
+                case RegisterTypes.HoldingRegisterSingleBit:
                     lblNumberOfRegisters.Visibility = Visibility.Hidden;
                     lblBitNumber.Visibility = Visibility.Visible;
                     break;
                 
                 // These types leave both labels as they are; any unknown value throws.
-                case RegisterTypes.InputNonstandard:
-                case RegisterTypes.InputBits:
+                case RegisterTypes.SingleHoldingRegister:
+                case RegisterTypes.SingleHoldingRegisterSingleBit:
                     return;
 
                 default:
