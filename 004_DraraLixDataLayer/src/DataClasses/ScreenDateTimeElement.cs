@@ -48,5 +48,11 @@ namespace DraraLix.DataLayer.DataClasses
                 return ret;
             }
         }
+
+        /// <summary>
+        /// The shown time's offset from UTC in milliseconds; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public double TimeOffset { get; set; }
     }
 }

@@ -630,5 +630,115 @@ namespace DraraLix.DataLayer.DataClasses
         {
             System.Diagnostics.Debug.WriteLine(GetType().Name + message);
         }
+
+        /// <summary>
+        /// The designer's name for the horizontal position.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Left
+        {
+            get { return XPos; }
+            set { XPos = value; }
+        }
+
+        /// <summary>
+        /// The designer's name for the vertical position.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Top
+        {
+            get { return YPos; }
+            set { YPos = value; }
+        }
+
+        /// <summary>
+        /// The designer's name for the angle.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public double RotationAngle
+        {
+            get { return Angle; }
+            set { Angle = value; }
+        }
+
+        /// <summary>
+        /// The controls' name for the font.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string FontFamily
+        {
+            get { return FontName; }
+            set { FontName = value; }
+        }
+
+        /// <summary>
+        /// The controls' name for the font size.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int TextSize
+        {
+            get { return FontSize; }
+            set { FontSize = value; }
+        }
+
+        /// <summary>
+        /// The controls' name for the refresh interval.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int RefreshRate
+        {
+            get { return RefreshInterval; }
+            set { RefreshInterval = value; }
+        }
+
+        /// <summary>
+        /// The controls' name for the number of decimals.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Precision
+        {
+            get { return NumberOfDecimals; }
+            set { NumberOfDecimals = value; }
+        }
+
+        /// <summary>
+        /// The controls' name for the first channel.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int ChannelId
+        {
+            get { return ChannelId1; }
+            set { ChannelId1 = value; }
+        }
+
+        /// <summary>
+        /// The element's name in the designer; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The designer's data driver of the element; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string DriverInterface { get; set; }
+
+        /// <summary>
+        /// The designer's binding path of the element; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string BindingPath { get; set; }
+
+        /// <summary>
+        /// The designer's data interface of the element; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string DataInterface { get; set; }
+
+        /// <summary>
+        /// The designer's margin of the element; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Margin { get; set; }
     }
 }

@@ -43,5 +43,67 @@ namespace DraraLix.DataLayer.DataClasses
                 return ret;
             }
         }
+
+        /// <summary>
+        /// The designer's name for the graph period.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public DraraLix.DataLayer.Helpers.SelectionPeriod SelectionPeriod
+        {
+            get { return GraphPeriod; }
+            set { GraphPeriod = value; }
+        }
+
+        /// <summary>
+        /// The graph's description in the designer; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Description { get; set; }
+
+        /// <summary>
+        /// The x axis unit; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string UnitX { get; set; }
+
+        /// <summary>
+        /// The y axis unit; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string UnitY { get; set; }
+
+        // The graph control reads and writes its stored settings through these methods.
+        public int GetId() { return Id; }
+        public int GetScreenId() { return ScreenId; }
+        public double GetAngle() { return Angle; }
+        public string GetBackgroundRgbString() { return BackgroundColor; }
+        public string GetForegroundRgbString() { return DefaultColor; }
+        public string GetLimitRgbString() { return AlarmColor; }
+        public string GetLine1RgbString() { return Color1; }
+        public string GetLine2RgbString() { return Color2; }
+        public string GetLine3RgbString() { return Color3; }
+        public string GetFontName() { return FontName; }
+        public int GetTextSize() { return FontSize; }
+        public DraraLix.DataLayer.Helpers.SelectionPeriod GetGraphPeriod() { return GraphPeriod; }
+        public double GetLowerLimit() { return LowerLimit; }
+        public double GetUpperLimit() { return UpperLimit; }
+        public int? GetMinValue() { return MinValue; }
+        public int? GetMaxValue() { return MaxValue; }
+        public string GetTitle() { return Text; }
+        public void SetAngle(double value) { Angle = value; }
+        public void SetBackgroundColor(string value) { BackgroundColor = value; }
+        public void SetForegroundColor(string value) { DefaultColor = value; }
+        public void SetLimitColor(string value) { AlarmColor = value; }
+        public void SetLine1Color(string value) { Color1 = value; }
+        public void SetLine2Color(string value) { Color2 = value; }
+        public void SetLine3Color(string value) { Color3 = value; }
+        public void SetFontName(string value) { FontName = value; }
+        public void SetTextSize(int value) { FontSize = value; }
+        public void SetGraphPeriod(DraraLix.DataLayer.Helpers.SelectionPeriod value) { GraphPeriod = value; }
+        public void SetLowerLimit(double value) { LowerLimit = value; }
+        public void SetUpperLimit(double value) { UpperLimit = value; }
+        public void SetMinValue(int value) { MinValue = value; }
+        public void SetMaxValue(int value) { MaxValue = value; }
+        public void SetTitle(string value) { Text = value; }
     }
 }

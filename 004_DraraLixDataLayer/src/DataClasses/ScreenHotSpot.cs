@@ -44,5 +44,25 @@ namespace DraraLix.DataLayer.DataClasses
                 return ret;
             }
         }
+
+        /// <summary>
+        /// The screen the hot spot opens.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string NavigateToScreen
+        {
+            get { return Action1; }
+            set { Action1 = value; }
+        }
+
+        /// <summary>
+        /// The document the hot spot opens.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string NavigateToDocument
+        {
+            get { return Action2; }
+            set { Action2 = value; }
+        }
     }
 }

@@ -37,5 +37,67 @@ namespace DraraLix.DataLayer.DataClasses
             }
         }
         #endregion
+
+        /// <summary>
+        /// The display's decimals.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int DecimalDigits
+        {
+            get { return NumberOfDecimals; }
+            set { NumberOfDecimals = value; }
+        }
+
+        /// <summary>
+        /// The display's digits.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int IntegerDigits
+        {
+            get { return NumberOfDigits; }
+            set { NumberOfDigits = value; }
+        }
+
+        /// <summary>
+        /// The segments' colour.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string ForegroundColor
+        {
+            get { return DefaultColor; }
+            set { DefaultColor = value; }
+        }
+
+        /// <summary>
+        /// The display's width as the control sizes it.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int XOrigin
+        {
+            get { return Width; }
+            set { Width = value; }
+        }
+
+        /// <summary>
+        /// The display's height as the control sizes it.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int YOrigin
+        {
+            get { return Height; }
+            set { Height = value; }
+        }
+
+        /// <summary>
+        /// The digits shown in the designer; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int DigitsDesign { get; set; }
+
+        /// <summary>
+        /// The designer's display format; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Format { get; set; }
     }
 }

@@ -51,6 +51,32 @@ namespace DraraLix.DataLayer.DataClasses
         }
         #endregion
 
+        /// <summary>
+        /// The button's colour.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Color
+        {
+            get { return BackgroundColor; }
+            set { BackgroundColor = value; }
+        }
+
+        /// <summary>
+        /// The button's text colour.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string TextColor
+        {
+            get { return DefaultColor; }
+            set { DefaultColor = value; }
+        }
+
+        /// <summary>
+        /// The button's stacking order on the screen; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int ZIndex { get; set; }
+
 
     }
 }

@@ -49,5 +49,11 @@ namespace DraraLix.DataLayer.DataClasses
                 return msg;
             }
         }
+
+        /// <summary>
+        /// The gauge's trend interval; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Trend { get; set; }
     }
 }

@@ -92,5 +92,27 @@ namespace DraraLix.DataLayer.DataClasses {
 
 		#endregion
 
+        /// <summary>
+        /// Whether the switch is closed: the reverse of IsOpen.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsClosed
+        {
+            get { return !IsOpen; }
+            set { IsOpen = !value; }
+        }
+
+        /// <summary>
+        /// The switch's drawing angle in the designer; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int SwitchAlignment { get; set; }
+
+        /// <summary>
+        /// The switch's blink time; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int BlinkTime { get; set; }
+
 	}
 }

@@ -113,5 +113,95 @@ namespace DraraLix.DataLayer.DataClasses
         }
         #endregion
 
+        /// <summary>
+        /// The control's name for the text shown when on.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string CaptionOn
+        {
+            get { return TextOn; }
+            set { TextOn = value; }
+        }
+
+        /// <summary>
+        /// The control's name for the text shown when off.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string CaptionOff
+        {
+            get { return TextOff; }
+            set { TextOff = value; }
+        }
+
+        /// <summary>
+        /// The source of the switched channel.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Source
+        {
+            get { return SourceId1; }
+            set { SourceId1 = value; }
+        }
+
+        /// <summary>
+        /// The switched channel.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Channel
+        {
+            get { return ChannelId1; }
+            set { ChannelId1 = value; }
+        }
+
+        /// <summary>
+        /// The background colour when on.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string OnBackgroundColor
+        {
+            get { return Color1; }
+            set { Color1 = value; }
+        }
+
+        /// <summary>
+        /// The background colour when off.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string OffBackgroundColor
+        {
+            get { return Color2; }
+            set { Color2 = value; }
+        }
+
+        /// <summary>
+        /// Whether a switch reads its channel on demand; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool CollectOnDemand { get; set; }
+
+        /// <summary>
+        /// Whether the switch shows the reverse of the channel's state; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool ReverseState { get; set; }
+
+        /// <summary>
+        /// Whether a switch asks for confirmation; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool EnableConfirmation { get; set; }
+
+        /// <summary>
+        /// The confirmation question; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string ConfirmationMessage { get; set; }
+
+        /// <summary>
+        /// Whether the switch returns to off after switching on; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool ReturnToOff { get; set; }
+
     }
 }

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Scada.Classes;
-using DraraLix.Scada.Enums;
 
 namespace DraraLix.Scada.Controls
 {

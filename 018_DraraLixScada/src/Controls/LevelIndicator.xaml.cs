@@ -11,6 +11,7 @@ using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Timer = System.Timers.Timer;
 
 namespace DraraLix.Scada.Controls

@@ -9,10 +9,10 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using DraraLix.Common.Utils;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using DraraLix.Scada.Interfaces;
 using Canvas = System.Windows.Controls.Canvas;
 

@@ -10,6 +10,7 @@ using DraraLix.Common;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Channel = DraraLix.DataLayer.DataClasses.Channel;
 using Timer = System.Timers.Timer;
 using UserControl = System.Windows.Controls.UserControl;

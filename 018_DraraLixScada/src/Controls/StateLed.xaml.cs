@@ -12,6 +12,7 @@ using DraraLix.Common.ExtensionMethods;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using DraraLix.Scada.ViewModels;
 using Logger = DraraLix.Common.Log.Logger;
 using Timer = System.Timers.Timer;

@@ -12,6 +12,7 @@ using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Action = DraraLix.Scada.Classes.Action;
 using Timer = System.Timers.Timer;
 using UserControl = System.Windows.Controls.UserControl;

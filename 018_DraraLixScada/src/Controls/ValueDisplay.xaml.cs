@@ -13,6 +13,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Resources.Classes;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using SizeChangedEventArgs = System.Windows.SizeChangedEventArgs;
 using Timer = System.Timers.Timer;
 

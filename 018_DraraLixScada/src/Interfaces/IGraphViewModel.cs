@@ -1,15 +1,10 @@
 using System;
 using System.Xml.Serialization;
-using Infragistics.Windows.DataPresenter;
-using Infragistics.Windows.Licensing;
 using DataObjects = DraraLix.DataLayer.DataClasses;
 using Microsoft.Practices.Prism.Commands;
 using DraraLix.Common.ExtensionMethods;
-using DraraLix.Common.EventObservers;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Interfaces;
-using DraraLix.Common.Models;
-using DraraLix.Common.ViewModels;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Resources;
 using DraraLix.Scada.ViewModels;

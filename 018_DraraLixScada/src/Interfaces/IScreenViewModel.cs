@@ -4,25 +4,15 @@ using System.Windows.Media;
 using DataObjects = DraraLix.DataLayer.DataClasses;
 using Microsoft.Practices.Prism.Commands;
 using DraraLix.Common.ExtensionMethods;
-using DraraLix.Common.EventObservers;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Interfaces;
-using DraraLix.Common.Models;
-using DraraLix.Common.ViewModels;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Resources;
 using DraraLix.Scada.ViewModels;
 using Ch = DraraLix.DataLayer.DataClasses.Channel;
 using Infragistics.Controls.Menus;
 using Infragistics.Controls.Charts;
-using Infragistics.Windows.Controls;
-using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
-using Infragistics.Windows.Editors.Events;
-using Infragistics.Windows.Licensing;
-using Infragistics.Windows.Ribbon;
-using Infragistics.Windows.Ribbon.Events;
-using Infragistics.Windows.Ribbon.Microsoft;
 
 namespace DraraLix.Scada.Interfaces
 {

@@ -30,5 +30,16 @@ namespace DraraLix.Scada.Properties{
                 return ((bool)(this["ShowWarnings"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("pack://application:,,,/DraraLix.Scada;component/Images/Scada.png")]
+        public string MainMenuImage
+        {
+            get
+            {
+                return ((string)(this["MainMenuImage"]));
+            }
+        }
     }
 }

@@ -14,7 +14,6 @@ namespace DraraLix.Scada.ViewModels
     using System.Windows.Controls;
     using System.Windows.Media.Imaging;
     using System.Windows.Threading;
-    using Common.Behaviors;
     using Common.BaseClasses;
     using Common.Events;
     using Common.Helpers;
@@ -22,7 +21,6 @@ namespace DraraLix.Scada.ViewModels
     using DataLayer.DataClasses;
     using DataLayer.EfClasses;
     using Infragistics.Controls.Menus;
-    using Infragistics.Windows.Themes;
     using Interfaces;
     using Microsoft.Practices.Prism;
     using Microsoft.Practices.Prism.Commands;
@@ -150,7 +148,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // The image setting must hold an absolute URI, because a relative path throws
                 // UriFormatException here.
-                icon.Source = new BitmapImage(new Uri(Resources.Settings.Default.MainMenuImage, UriKind.Absolute));
+                icon.Source = new BitmapImage(new Uri(Properties.Settings.Default.MainMenuImage, UriKind.Absolute));
 
                 newMenu.Icon = icon;
 

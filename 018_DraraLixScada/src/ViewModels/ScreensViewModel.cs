@@ -4,7 +4,6 @@ namespace DraraLix.Scada.ViewModels
     using Interfaces;
     using Common.BaseClasses;
     using Common.Events;
-    using Common.Extensions;
     using Common.Messages;
     using System;
     using System.Data;
@@ -26,13 +25,10 @@ namespace DraraLix.Scada.ViewModels
     using DraraLix.DataLayer.EfClasses;
     using System.Collections.Generic;
     using Resources = DraraLix.Resources.Scada;
-    using DraraLix.Common.Attached;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using DraraLix.Scada.Controls;
     using DraraLix.Licensing;
-    using Common.DataValidations;
-    using Common.Services;
     using System.Xml.Serialization;
 
     public class ScreensViewModel : ValidatingViewModel, IScreensViewModel, INavigationAware
@@ -296,7 +292,7 @@ namespace DraraLix.Scada.ViewModels
                     }
                     catch (Exception newEx)
                     {
-                        _ag.ShowLogMessage(Common.Properties.Resources.CONST_MESSAGE_ERROR_OCCURRED, newEx);
+                        _ag.ShowLogMessage(Resources.CONST_MESSAGE_ERROR_OCCURRED, newEx);
 
                         this.Screen = null;
                     }
@@ -340,8 +336,8 @@ namespace DraraLix.Scada.ViewModels
             Screen screenCopy = null;
             screenCopy = new Screen
             {
-                Name = this.Screen.Name + Common.Properties.Resources.CONST_COPY_SUFFIX,
-                Description = this.Screen.Description + Common.Properties.Resources.CONST_COPY_SUFFIX,
+                Name = this.Screen.Name + Resources.CONST_COPY_SUFFIX,
+                Description = this.Screen.Description + Resources.CONST_COPY_SUFFIX,
                 LayoutDocument = this.Screen.LayoutDocument,
                 Controls = this.Screen.Controls
             };
@@ -364,7 +360,7 @@ namespace DraraLix.Scada.ViewModels
 
             this.Screen = new Screen
             {
-                Name = Resources.CONST_NAME + Environment.NewLine + Common.Properties.Resources.CONST_NAME_SUFFIX,
+                Name = Resources.CONST_NAME + Environment.NewLine + Resources.CONST_NAME_SUFFIX,
             };
             this.EditCommand.RaiseCanExecuteChanged();
 
@@ -413,7 +409,7 @@ namespace DraraLix.Scada.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.ShowLogMessage(Common.Properties.Resources.CONST_MESSAGE_ERROR_OCCURRED, ex);
+                _ag.ShowLogMessage(Resources.CONST_MESSAGE_ERROR_OCCURRED, ex);
             }
         }
 
@@ -463,7 +459,7 @@ namespace DraraLix.Scada.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.ShowLogMessage(Common.Resources.ACL.CONST_ERROR_READING_DATA, ex);
+                _ag.ShowLogMessage(Resources.CONST_ERROR_READING_DATA, ex);
             }
         }
 

@@ -1,9 +1,6 @@
 namespace DraraLix.Scada.Views.History
 {
-    using Common.Behaviors;
     using Infragistics.Controls.Charts;
-    using Infragistics.Controls.Charts.Util;
-    using Infragistics.Controls.Primitives;
     using Interfaces;
     using Microsoft.Practices.Prism.Regions;
     using System;

@@ -1,6 +1,5 @@
 namespace DraraLix.Scada.Views.History
 {
-    using Common.Behaviors;
     using Infragistics.Controls.Grids;
     using Interfaces;
     using System.Globalization;

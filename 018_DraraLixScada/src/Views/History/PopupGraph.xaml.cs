@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Xceed.Wpf.Toolkit.Primitives;
 using DraraLix.Scada.Interfaces;
 using DraraLix.Scada.ViewModels;
 

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.Scada.Services;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 using Control = System.Windows.Controls.Control;
 using DraraLix.Scada.Controls;

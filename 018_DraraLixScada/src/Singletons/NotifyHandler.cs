@@ -1,0 +1,7 @@
+namespace Singletons
+{
+    /// <summary>
+    /// The error-report form's notification callbacks.
+    /// </summary>
+    internal delegate void NotifyHandler(object sender, OperationEventArgs e);
+}

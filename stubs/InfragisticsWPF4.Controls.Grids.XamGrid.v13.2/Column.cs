@@ -1,0 +1,7 @@
+// Stand-in for Infragistics WPF 13.2's XamGrid Column.
+namespace Infragistics.Controls.Grids
+{
+    public abstract class Column : ColumnBase
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Infragistics' Excel ExcelDefaultableBoolean.
+namespace Infragistics.Documents.Excel
+{
+    public enum ExcelDefaultableBoolean
+    {
+        Default,
+        True,
+        False
+    }
+}
