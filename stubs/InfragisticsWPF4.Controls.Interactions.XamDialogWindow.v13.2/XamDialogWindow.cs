@@ -35,5 +35,12 @@ namespace Infragistics.Controls.Interactions
             get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
+
+        public Visibility MinimizeButtonVisibility { get; set; }
+        public Visibility MaximizeButtonVisibility { get; set; }
+        public StartupPosition StartupPosition { get; set; }
+        public bool IsModal { get; set; }
+        public bool IsResizable { get; set; }
+        public bool AllowMove { get; set; }
     }
 }

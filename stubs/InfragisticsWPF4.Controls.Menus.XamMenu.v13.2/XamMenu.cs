@@ -9,5 +9,26 @@ namespace Infragistics.Controls.Menus
 {
     public class XamMenuItem : HeaderedItemsControl
     {
+        public static readonly System.Windows.DependencyProperty CommandProperty =
+            System.Windows.DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(XamMenuItem));
+
+        public static readonly System.Windows.DependencyProperty CommandParameterProperty =
+            System.Windows.DependencyProperty.Register("CommandParameter", typeof(object), typeof(XamMenuItem));
+
+        public object Icon { get; set; }
+
+        public System.Windows.Input.ICommand Command
+        {
+            get { return (System.Windows.Input.ICommand)GetValue(CommandProperty); }
+            set { SetValue(CommandProperty, value); }
+        }
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
+
+        public MenuItemPosition SubmenuPreferredLocation { get; set; }
     }
 }

@@ -89,5 +89,16 @@ namespace Microsoft.Practices.Prism.PubSubEvents
                 return target == null ? null : (Action<TPayload>)Delegate.CreateDelegate(typeof(Action<TPayload>), target, _method);
             }
         }
+
+        /// <summary>Removes the subscription of that handler (same target and method).</summary>
+        public virtual void Unsubscribe(Action<TPayload> subscriber)
+        {
+            lock (_subscriptions)
+                _subscriptions.RemoveAll(s =>
+                {
+                    Action<TPayload> action = s.GetAction();
+                    return action != null && action.Target == subscriber.Target && action.Method == subscriber.Method;
+                });
+        }
     }
 }

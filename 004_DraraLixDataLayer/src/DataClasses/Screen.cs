@@ -109,5 +109,40 @@ namespace DraraLix.DataLayer.DataClasses
             }
         }
         #endregion
+
+        /// <summary>
+        /// The screen's elements, as the designer and the screen view name them.
+        /// </summary>
+        [NotMapped]
+        public List<ScreenElement> Controls
+        {
+            get { return ScreenElements; }
+            set { ScreenElements = value; }
+        }
+
+        /// <summary>
+        /// The screen's name, as the menu and the item lists name it.
+        /// </summary>
+        [NotMapped]
+        public string TagName { get { return Name; } }
+
+        [NotMapped]
+        public string ScreenName { get { return Name; } }
+
+        /// <summary>
+        /// The background image's bytes, as the designer names them.
+        /// </summary>
+        [NotMapped]
+        public byte[] Background
+        {
+            get { return BackgroundImageBytes; }
+            set { BackgroundImageBytes = value; }
+        }
+
+        /// <summary>
+        /// The designer's layout of the screen; not stored.
+        /// </summary>
+        [NotMapped]
+        public string LayoutDocument { get; set; }
     }
 }

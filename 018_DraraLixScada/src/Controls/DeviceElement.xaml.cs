@@ -106,7 +106,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                return this._imageElement.ImageData.Source;
+                return this._imageElement.Text;
             }
             set
             {
@@ -116,14 +116,14 @@ namespace DraraLix.Scada.Controls
                     try
                     {
                         image.Source = BitmapFrame.Create(new Uri(value));
-                        this._imageElement.ImageData.Source = value;
+                        this._imageElement.Text = value;
                     }
                     catch
                     {
                         // If the path cannot be loaded, a blank placeholder is shown and the
                         // stored path is cleared.
                         image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
-                        this._imageElement.ImageData.Source = "";
+                        this._imageElement.Text = "";
                     }
                 }
             }
@@ -189,13 +189,13 @@ namespace DraraLix.Scada.Controls
 
             try
             {
-                image.Source = BitmapFrame.Create(new Uri(this._imageElement.ImageData.Source));
-                this._imageElement.ImageData.Source = this._imageElement.ImageData.Source;
+                image.Source = BitmapFrame.Create(new Uri(this._imageElement.Text));
+                this._imageElement.Text = this._imageElement.Text;
             }
             catch
             {
                 image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
-                this._imageElement.ImageData.Source = string.Empty;
+                this._imageElement.Text = string.Empty;
             }
 
             // Going through the Angle setter applies the rotation transform and the full turn

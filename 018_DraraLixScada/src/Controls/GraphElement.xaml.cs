@@ -80,7 +80,7 @@ namespace DraraLix.Scada.Controls
 				// when no source is set or when the source or channel no longer exists.
 				if (this._dataSource1 == null && this._graphElement.SourceId1 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId1);
 						if (source != null)
@@ -122,7 +122,7 @@ namespace DraraLix.Scada.Controls
 			{
 				if (this._dataSource2 == null && this._graphElement.SourceId2 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId2);
 						if (source != null)
@@ -162,7 +162,7 @@ namespace DraraLix.Scada.Controls
 			{
 				if (this._dataSource3 == null && this._graphElement.SourceId3 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId3);
 						if (source != null)
@@ -625,7 +625,7 @@ namespace DraraLix.Scada.Controls
 			// for the whole refresh.
 			if (this._graphElement.SourceId1 > 0)
 			{
-				using (DraraLixDbContext context = DraraLixHandler.GetContext())
+				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
 					Channel channel = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
 					this._channel1 = channel;
@@ -758,7 +758,7 @@ namespace DraraLix.Scada.Controls
 			List<GraphValue> result;
 			try
 			{
-				using (DraraLixDbContext context = DraraLixHandler.GetContext())
+				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
 					// Loads every recorded value for this channel whose timestamp falls in [start,
 					// end], both ends included, sorted by time. The loop below depends on this

@@ -10,6 +10,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.Events;
+using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using System.ComponentModel;
@@ -404,14 +405,12 @@ namespace DraraLix.Scada.Controls
                     // If no screen has this name, the click has no effect. If names repeat, the
                     // first match is used.
                     screen =
-                      db.Screen.FirstOrDefault(i => i.Name == this.NavigateToScreen);
+                      db.Screens.FirstOrDefault(i => i.Name == this.NavigateToScreen);
                     if (screen != null)
                     {
-                      // The clone is published instead of the entity loaded by this context, which
-                      // is disposed when the using block ends. The screen change is published
-                      // before the region navigates.
-                      _ag.GetEvent<CurrentScreenChangedEvent>().Publish(screen.Clone());
-                      _rg.RequestNavigate("SECONDARY_CONTENT_REGION", "ScreenContainer");
+                      // The screen's id is published, then the region navigates.
+                      _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(screen.Id));
+                      _rg.RequestNavigate(Resources.ApplicationResources.MainRegion, Resources.ApplicationResources.ScadaViewName);
                     }
                 }
             }

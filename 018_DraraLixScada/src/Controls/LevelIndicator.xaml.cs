@@ -54,7 +54,7 @@ namespace DraraLix.Scada.Controls
                 // this returns null and queries again on every get.
                 if (_dataSource == null)
                 {
-                    using (DraraLixDbContext eContext = DataBase.GetEContext())
+                    using (DraraLixDbContext eContext = new DraraLixDbContext())
                     {
                         Source source = eContext.Sources.FirstOrDefault((Source s) => s.Id == _levelIndicator.SourceId1);
                         if (source != null)
@@ -247,7 +247,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
-            using (DraraLixDbContext eContext = DataBase.GetEContext())
+            using (DraraLixDbContext eContext = new DraraLixDbContext())
             {
                 try
                 {
@@ -343,7 +343,7 @@ namespace DraraLix.Scada.Controls
             // With no source chosen the timer is created but never started.
             if (_levelIndicator.SourceId1 > 0)
             {
-                using (DraraLixDbContext eContext = DataBase.GetEContext())
+                using (DraraLixDbContext eContext = new DraraLixDbContext())
                 {
                     Channel channel = eContext.Channels.FirstOrDefault((Channel c) => c.SourceId == _levelIndicator.SourceId1 && c.Id == _levelIndicator.ChannelId1);
                     Parameter parameter = eContext.Parameters.FirstOrDefault((Parameter p) => p.Name == "RefreshInterval");

@@ -62,7 +62,7 @@ namespace DraraLix.Scada.Controls
                 {
                     DataSource dataSource;
 
-                    using (var unitOfWork = UnitOfWork.GetNew())
+                    using (var unitOfWork = new DraraLixDbContext())
                     {
                         var source = unitOfWork.DataContext.Sources.FirstOrDefault(m => m.Id == _numericDisplay.SourceId1);
                         if (source != null)
@@ -280,7 +280,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void TimerOnElapsed(object sender, System.Timers.ElapsedEventArgs elapsedEventArgs)
         {
-            using (var unitOfWork = UnitOfWork.GetNew())
+            using (var unitOfWork = new DraraLixDbContext())
             {
                 try
                 {
@@ -419,7 +419,7 @@ namespace DraraLix.Scada.Controls
             // behind.
             if (_numericDisplay.SourceId1 > 0)
             {
-                using (var unitOfWork = UnitOfWork.GetNew())
+                using (var unitOfWork = new DraraLixDbContext())
                 {
                     int interval;
                     var channel =

@@ -78,7 +78,7 @@ namespace DraraLix.Scada.Controls
 					// The data source is looked up once and cached; when the source or channel is
 					// missing nothing is cached, and the lookup runs again on every read.
 					if (_dataSource != null) return _dataSource;
-					using (var db = Database.GetNewContext().Result)
+					using (var db = new DraraLixDbContext())
 					{
 						var source = db.Sources.FirstOrDefault(a => a.Id == _stateLed.SourceId1);
 						if (source != null)
@@ -414,7 +414,7 @@ namespace DraraLix.Scada.Controls
 			Database dbase = null;
 			try
 			{
-				dbase = Database.GetNewContext().Result;
+				dbase = new DraraLixDbContext();
 				try
 				{
 					// Only values newer than now minus _warningTime seconds count. With
@@ -588,7 +588,7 @@ namespace DraraLix.Scada.Controls
 				// timer created but not running.
 				if (_stateLed.LowerLimit > 0)
 				{
-					db = Database.GetNewContext().Result;
+					db = new DraraLixDbContext();
 					try
 					{
 						channel =

@@ -86,7 +86,7 @@ namespace DraraLix.Scada.Controls
                 if (_dataSource != null && _dataSource.Type == value.Type && _dataSource.ChannelId == value.ChannelId)
                     return;
                 _dataSource            = value;
-                _toggleSwitch.Source   = _dataSource.Type;
+                _toggleSwitch.Source   = _dataSource.SourceId;
                 _toggleSwitch.Channel = _dataSource.ChannelId;
             }
         }

@@ -67,7 +67,7 @@ namespace DraraLix.Scada.Controls
                 // next read.
                 if (_dataSource == null)
                 {
-                    using (DraraLixDbContext entities = DbContextFactory.NewContext())
+                    using (DraraLixDbContext entities = new DraraLixDbContext())
                     {
                         Source source = entities.Sources.FirstOrDefault(s => s.Id == _valueDisplay.SourceId1);
                         if (source != null)
@@ -293,7 +293,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
-            using (DraraLixDbContext entities = DbContextFactory.NewContext())
+            using (DraraLixDbContext entities = new DraraLixDbContext())
             {
                 try
                 {
@@ -425,7 +425,7 @@ namespace DraraLix.Scada.Controls
             {
                 int warningCycle;
 
-                using (DraraLixDbContext entities = DbContextFactory.NewContext())
+                using (DraraLixDbContext entities = new DraraLixDbContext())
                 {
                     Channel channel = entities.Channels.FirstOrDefault(c => c.SourceId == _valueDisplay.SourceId1 &&
                                                                             c.Id == _valueDisplay.ChannelId);

@@ -27,7 +27,7 @@ namespace DraraLix.Scada.Helpers
 			var child = new ScreenDetails(_uc.Resolve<IScreensViewModel>());
 			// The caller is told the outcome on close; a dialog closed without a result reports
 			// false.
-			child.Closed += (s, e) => message.OnComplete(child.DialogResult ?? false);
+			child.Closed += (s, e) => message.Callback(child.DialogResult ?? false);
 			child.ShowDialog();
 		}
 	}

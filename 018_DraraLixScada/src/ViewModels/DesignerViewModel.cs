@@ -290,7 +290,7 @@ namespace DraraLix.Scada.ViewModels
 
             var folder = String.Empty;
 
-            using (DraraLixDbContext dbContext = GlobalConfig.CreateDbContext())
+            using (DraraLixDbContext dbContext = new DraraLixDbContext())
             {
                 // The folder comes from the database parameter SCADADesigner_Images; a missing
                 // row, an empty value or a folder that does not exist leaves the menu with no
@@ -323,7 +323,7 @@ namespace DraraLix.Scada.ViewModels
 
                 var folder = String.Empty;
 
-                using (DraraLixDbContext dbContext = GlobalConfig.CreateDbContext())
+                using (DraraLixDbContext dbContext = new DraraLixDbContext())
                 {
                     Parameter param = dbContext.Parameters.FirstOrDefault(e => e.Name == "SCADADesigner_Images");
                     if (param != null)

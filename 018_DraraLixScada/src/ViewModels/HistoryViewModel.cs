@@ -1,4 +1,5 @@
 using System;
+using DraraLix.Common.ExtensionMethods;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;

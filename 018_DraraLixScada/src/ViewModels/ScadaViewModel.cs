@@ -3,6 +3,7 @@
 namespace DraraLix.Scada.ViewModels
 {
     using System;
+    using DraraLix.Common.ExtensionMethods;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
@@ -16,6 +17,7 @@ namespace DraraLix.Scada.ViewModels
     using System.Windows.Threading;
     using Common.BaseClasses;
     using Common.Events;
+    using Common.Messages;
     using Common.Helpers;
     using Common.Interfaces;
     using DataLayer.DataClasses;
@@ -487,7 +489,7 @@ namespace DraraLix.Scada.ViewModels
                 }
 
                 _ag.GetEvent<CurrentScreenChangedEvent>()
-                   .Publish(screenId.Value);
+                   .Publish(new CurrentScreenChangedMessage(screenId.Value));
 
                 _rg.RequestNavigate(MainRegion, ScadaViewName);
             }

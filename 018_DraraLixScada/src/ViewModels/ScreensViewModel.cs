@@ -6,6 +6,7 @@ namespace DraraLix.Scada.ViewModels
     using Common.Events;
     using Common.Messages;
     using System;
+    using DraraLix.Common.ExtensionMethods;
     using System.Data;
     using System.Data.Entity;
     using System.Data.SqlClient;
@@ -58,7 +59,7 @@ namespace DraraLix.Scada.ViewModels
 
             // In design mode the commands and the event subscription are skipped, so they stay
             // null in the designer.
-            if (this.IsInDesignMode()) return;
+            if (IsInDesignMode) return;
 
             this.SelectedScreenChanged = new DelegateCommand<SelectedRowsCollection>(this.RowSelectionChanged);
             // Copy and Delete need a selected screen.
@@ -256,7 +257,7 @@ namespace DraraLix.Scada.ViewModels
 
         protected void ReloadData()
         {
-            _dbContext = DraraLixDbContext.Instance;
+            _dbContext = new DraraLixDbContext();
             this.LoadData();
         }
 
@@ -274,7 +275,7 @@ namespace DraraLix.Scada.ViewModels
                     {
                         // The screen is read through its own context, which is disposed at the end
                         // of the block, so the selected entity is not tracked by _dbContext.
-                        using (var _ndbContext = DraraLixDbContext.Instance)
+                        using (var _ndbContext = new DraraLixDbContext())
                         {
                             this.Screen = _ndbContext.Screens.FirstOrDefault(s => s.Id == mesg.ScreenId);
                         }
@@ -444,7 +445,7 @@ namespace DraraLix.Scada.ViewModels
         {
             try
             {
-                _dbContext = DraraLixDbContext.Instance;
+                _dbContext = new DraraLixDbContext();
 
                 _dataIsDirty = false;
                 this.SaveCommand.RaiseCanExecuteChanged();

@@ -1,6 +1,7 @@
 using DraraLix.Scada.Interfaces;
 using DraraLix.Scada.ViewModels;
 using System;
+using DraraLix.Common.ExtensionMethods;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

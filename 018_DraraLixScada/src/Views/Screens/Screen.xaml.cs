@@ -178,37 +178,37 @@ namespace DraraLix.Scada.Views.Screens {
         void StartScreen() {
             foreach (var element in canvas.Children) {
                 if (element is DateTimeElement) 
-                    ((DateTimeElement)element).StartDateTimeScreen();
+                    ((DateTimeElement)element).Start();
                 
                 if (element is LevelIndicator) 
-                    ((LevelIndicator)element).StartLevelIndicatorScreen();
+                    ((LevelIndicator)element).Start();
                 
                 if (element is NumericDisplay) 
-                    ((NumericDisplay)element).StartNumericDisplayScreen();
+                    ((NumericDisplay)element).Start();
 
                 if (element is StateLed) 
-                    ((StateLed)element).StartStateLedScreen();
+                    ((StateLed)element).Start();
 
                 if (element is SwitchElectrical) 
-                    ((SwitchElectrical)element).StartSwitchElectricalScreen();
+                    ((SwitchElectrical)element).Start();
 
                 if (element is RadialGauge) 
-                    ((RadialGauge)element).StartRadialGaugeScreen();
+                    ((RadialGauge)element).Start();
 
                 if (element is ValueDisplay) 
-                    ((ValueDisplay)element).StartValueDisplayScreen();
+                    ((ValueDisplay)element).Start();
 
                 if (element is ToggleSwitch) 
-                    ((ToggleSwitch)element).StartToggleSwitchScreen();
+                    ((ToggleSwitch)element).Start();
 
                 if (element is PushButton) 
-                    ((PushButton)element).StartPushButtonScreen();
+                    ((PushButton)element).Start();
 
                 if (element is HotSpot)
-                    ((HotSpot)element).StartHotSpotScreen();
+                    ((HotSpot)element).Start();
 
                 if (element is GraphElement)
-                    ((GraphElement)element).StartHotSpotGraph();
+                    ((GraphElement)element).Start();
             }
         }
 
@@ -219,28 +219,28 @@ namespace DraraLix.Scada.Views.Screens {
         void StopScreen() {
             foreach (var element in canvas.Children) {
                 if (element is DateTimeElement) 
-                    ((DateTimeElement)element).StopDateTimeScreen();
+                    ((DateTimeElement)element).Stop();
                 
                 if (element is GraphElement) 
-                    ((GraphElement)element).StopHotSpotGraph();
+                    ((GraphElement)element).Stop();
 
                 if (element is LevelIndicator) 
-                    ((LevelIndicator)element).StopLevelIndicatorScreen();
+                    ((LevelIndicator)element).Stop();
 
                 if (element is NumericDisplay) 
-                    ((NumericDisplay)element).StopNumericDisplayScreen();
+                    ((NumericDisplay)element).Stop();
 
                 if (element is StateLed) 
-                    ((StateLed)element).StopStateLedScreen();
+                    ((StateLed)element).Stop();
 
                 if (element is SwitchElectrical) 
-                    ((SwitchElectrical)element).StopSwitchElectricalScreen();
+                    ((SwitchElectrical)element).Stop();
 
                 if (element is RadialGauge) 
-                    ((RadialGauge)element).StopRadialGaugeScreen();
+                    ((RadialGauge)element).Stop();
 
                 if (element is ValueDisplay) 
-                    ((ValueDisplay)element).StopValueDisplayScreen();
+                    ((ValueDisplay)element).Stop();
             }
         }
 
