@@ -42,6 +42,11 @@ namespace Infragistics.Controls.Charts
         public double StrokeThickness { get; set; }
         public double MinExtent { get; set; }
         public virtual bool IsYAxis { get { return false; } }
+
+        /// <summary>Redraws the axis; the stand-in draws nothing.</summary>
+        public void Refresh(bool animate)
+        {
+        }
     }
 
     public abstract class NumericAxisBase : Axis
@@ -85,6 +90,7 @@ namespace Infragistics.Controls.Charts
     {
         public MarkerType MarkerType { get; set; }
         public DataTemplate MarkerTemplate { get; set; }
+        public Brush MarkerBrush { get; set; }
     }
 
     public abstract class HorizontalAnchoredCategorySeries : MarkerSeries

@@ -15,5 +15,9 @@ namespace Infragistics.Controls.Charts
         }
 
         public double Value { get; set; }
+        public object Title { get; set; }
+        public double Thickness { get; set; }
+        public System.Windows.Media.DoubleCollection DashArray { get; set; }
+        public System.Windows.Media.PenLineCap StartCap { get; set; }
     }
 }

@@ -19,5 +19,10 @@ namespace Infragistics.Controls.Charts
         public void ResetZoom()
         {
         }
+
+        /// <summary>Returns the view to its first position; the stand-in has no view to move.</summary>
+        public void Rewind()
+        {
+        }
     }
 }

@@ -1337,5 +1337,20 @@ namespace DraraLix.DataLayer.DataClasses
                 }
             }
         }
+
+        /// <summary>
+        /// True when the channel's readings are multiplied by a unit factor.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsScaled
+        {
+            get { return UnitFactor != 0 && UnitFactor != 1; }
+        }
+
+        /// <summary>
+        /// The colour the SCADA history draws the channel in; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public System.Drawing.Color OutputColor { get; set; }
     }
 }

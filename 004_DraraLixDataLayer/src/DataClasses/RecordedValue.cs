@@ -214,5 +214,33 @@ namespace DraraLix.DataLayer.DataClasses
             }
         }
         #endregion
+
+        /// <summary>
+        /// The stored value, as the SCADA history names it (values are stored scaled).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string ScaledValue
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
+        /// <summary>
+        /// Row details the SCADA history copies into its gap rows and orders by; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int Quality { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Message { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string Event { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string MessageString { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string TimeStamp { get; set; }
     }
 }

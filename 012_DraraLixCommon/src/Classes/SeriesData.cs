@@ -59,5 +59,22 @@ namespace DraraLix.Common.Classes
 
         #endregion
 
+        /// <summary>
+        /// The SCADA history's names for the series name and values.
+        /// </summary>
+        public string Name
+        {
+            get { return ChannelName; }
+            set { ChannelName = value; }
+        }
+
+        public ObservableCollection<GraphValue> Values
+        {
+            get { return Data; }
+            set { Data = value; }
+        }
+
+        public string Title { get; set; }
+
     }
 }

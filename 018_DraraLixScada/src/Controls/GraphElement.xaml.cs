@@ -90,10 +90,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource1 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -132,10 +132,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource2 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -172,10 +172,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource3 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -774,7 +774,7 @@ namespace DraraLix.Scada.Controls
 							// A gap counts only when two neighbouring samples are more than three
 							// update periods apart. Example: UpdateSpeed 5 gives a gap at any step
 							// over 15 s. A step of exactly 15 s stays joined.
-							if (timeSpan.TotalSeconds > (double)(channel.UpdateSpeed * 3))
+							if (timeSpan.TotalSeconds > (double)(channel.Interval * 3))
 							{
 								// Inserts one blank point, one update period after the earlier
 								// sample. Its Value and Raw are empty, so it maps to a null value
@@ -782,7 +782,7 @@ namespace DraraLix.Scada.Controls
 								// straight across the gap.
 								valuesWithGaps.Add(new RecordedValue
 								{
-									Timestamp = previous.Timestamp.AddSeconds((double)channel.UpdateSpeed),
+									Timestamp = previous.Timestamp.AddSeconds((double)channel.Interval),
 									SourceId = previous.SourceId,
 									ChannelId = previous.ChannelId,
 									ChannelName = previous.ChannelName,

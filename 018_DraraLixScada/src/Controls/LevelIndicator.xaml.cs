@@ -65,9 +65,9 @@ namespace DraraLix.Scada.Controls
                                 LevelIndicator levelIndicator = this;
                                 DataSource dataSource = new DataSource();
                                 dataSource.SourceId = source.Id;
-                                dataSource.SourceGuid = source.Guid;
+                                dataSource.SourceDescription = source.Description;
                                 dataSource.ChannelId = channel.Id;
-                                dataSource.ChannelGuid = channel.Guid;
+                                dataSource.ChannelDescription = channel.Description;
                                 levelIndicator._dataSource = dataSource;
                             }
                         }
@@ -349,7 +349,7 @@ namespace DraraLix.Scada.Controls
                     Parameter parameter = eContext.Parameters.FirstOrDefault((Parameter p) => p.Name == "RefreshInterval");
                     if (channel != null && parameter != null)
                     {
-                        int interval = Generic.ForceNumeric(channel.Channel_Interval);
+                        int interval = Generic.ForceNumeric(channel.Interval);
                         // Integer arithmetic in seconds: a parameter of 3 and a channel interval
                         // of 5000 ms give 3 * 5000 / 1000 = 15 s, and any remainder is dropped.
                         _warningTime = Generic.ForceNumeric(parameter.Value) * interval / 1000;

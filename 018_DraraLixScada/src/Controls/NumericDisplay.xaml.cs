@@ -73,9 +73,9 @@ namespace DraraLix.Scada.Controls
                                 dataSource = new DataSource
                                 {
                                     SourceId = source.Id,
-                                    SourceName = source.Description,
+                                    SourceDescription = source.Description,
                                     ChannelId = channel.Id,
-                                    ChannelName = channel.Description
+                                    ChannelDescription = channel.Description
                                 };
 
                                 _dataSource = dataSource;

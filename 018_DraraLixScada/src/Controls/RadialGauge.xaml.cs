@@ -73,9 +73,9 @@ namespace DraraLix.Scada.Controls
                                 _dataSource = new DataSource
                                 {
                                     SourceId = source.Id,
-                                    Device = source.Device,
+                                    SourceDescription = source.Description,
                                     ChannelId = channel.Id,
-                                    Parameter = channel.Parameter
+                                    ChannelDescription = channel.Description
                                 };
                             }
                         }

@@ -80,7 +80,7 @@ namespace DraraLix.Scada.Controls
                 {
                     // The returned task is not awaited, so the key handler returns before deletion
                     // finishes.
-                    var task = viewModelBase.DeleteElements();
+                    var task = viewModelBase.DeleteScadaControlCommand.Execute(this);
                 }
 
                 e.Handled = true;
@@ -104,12 +104,12 @@ namespace DraraLix.Scada.Controls
                 // when the DataContext is not a designer.
                 var designerViewModel = this.DataContext as IDesignerViewModel;
                 if (designerViewModel != null)
-                    designerViewModel.SelectItemCommand(this);
+                    designerViewModel.SelectedDesignControl = this;
                 else
                 {
                     var screensViewModel = this.DataContext as IScreensViewModel;
                     if (screensViewModel != null)
-                        screensViewModel.SelectScreenCommand(this);
+                        screensViewModel.SelectedScreenControl = this;
                 }
             }
             catch { }

@@ -89,10 +89,10 @@ namespace DraraLix.Scada.Controls
 							if (channel != null)
 								_dataSource = new DataSource
 								{
-									SourceName = source.Name,
-									SourceType = source.TypeId,
-									ChannelName = channel.Name,
-									ChannelType = channel.ChannelTypeId
+									SourceId = source.Id,
+									SourceDescription = source.Description,
+									ChannelId = channel.Id,
+									ChannelDescription = channel.Description
 								};
 						}
 					}

@@ -397,10 +397,10 @@ namespace DraraLix.Scada.Controls
                             {
                                 _dataSource = new DataSource
                                 {
-                                    SourceName = source.Name,
-                                    SourceScreenName = source.ScreenName,
+                                    SourceId = source.Id,
+                                    SourceDescription = source.Description,
                                     ChannelId = channel.Id,
-                                    ChannelName = channel.Name,
+                                    ChannelDescription = channel.Description
                                 };
                             }
                         }

@@ -69,10 +69,10 @@ namespace DraraLix.Scada.Controls
                                 if (channel != null)
                                     _dataSource = new DataSource()
                                     {
-                                        SourceName = source.Name,
-                                        SourceId   = source.SourceId,
-                                        DataType   = channel.DataType,
-                                        ChannelId  = channel.ChannelId,
+                                        SourceId = source.Id,
+                                        SourceDescription = source.Description,
+                                        ChannelId = channel.Id,
+                                        ChannelDescription = channel.Description
                                     };
                             }
                         }
@@ -415,7 +415,7 @@ namespace DraraLix.Scada.Controls
                         // value cannot flip the switch back before the command has had time to
                         // act. The wait is five scan periods: with ScanFrequency 2000 it is (2000
                         // / 1000) * 5 = 10 seconds.
-                        if (timeSpan.TotalSeconds < (_contactChannel.ScanFrequency / 1000) * 5) return;
+                        if (timeSpan.TotalSeconds < (_contactChannel.Interval / 1000) * 5) return;
                     }
                     // Only values recorded within the last _warningTime seconds count. With
                     // _warningTime 300, a value from six minutes ago is ignored, as if there were
@@ -498,7 +498,7 @@ namespace DraraLix.Scada.Controls
                     var warningTimeParameter = context.Parameters.FirstOrDefault(x => x.Name == "Пречка напуштање затекнутог импулсног стања (у sec)");
                     if (_contactChannel != null && warningTimeParameter != null)
                     {
-                        int r          = MainWindow.ReadingType(_contactChannel.ScanFrequency);
+                        int r          = MainWindow.ReadingType(_contactChannel.Interval);
                         // The parameter value must parse as an integer, or int.Parse throws. With
                         // a parameter of 60 and r of 1000, _warningTime is 60 * 1000 / 1000 = 60
                         // seconds.

@@ -79,9 +79,9 @@ namespace DraraLix.Scada.Controls
                                 _dataSource = new DataSource
                                                     {
                                                         SourceId = source.Id,
-                                                        SourceName = source.Name,
+                                                        SourceDescription = source.Description,
                                                         ChannelId = channel.Id,
-                                                        ChannelName=channel.Name
+                                                        ChannelDescription = channel.Description
                                                     };
                             }
                         }
@@ -432,7 +432,7 @@ namespace DraraLix.Scada.Controls
                     Parameter readingCyclePameter = entities.Parameters.FirstOrDefault( p=>p.Name=="ValoriRead") ;
                     if (channel != null && readingCyclePameter!=null)
                     {
-                        warningCycle = channel.ReadingCycle;
+                        warningCycle = channel.Interval;
                         // The warning window in seconds is the "ValoriRead" parameter value times
                         // the channel's reading cycle, divided by 1000 with integer division. For
                         // example, 1000 × 5 / 1000 gives 5 s. If the parameter is not a valid

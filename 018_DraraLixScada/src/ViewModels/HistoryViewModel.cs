@@ -84,18 +84,18 @@ namespace DraraLix.Scada.ViewModels
             _dbContext = new DraraLixDbContext();
 
             // Only the separator of the user's current culture is compared here; whichever branch
-            // runs decides the argument order handed to ConversionHelper.Congerto when recorded
-            // values are parsed for the graph.
+            // runs decides the separator ReplaceFirst swaps when recorded values are parsed for
+            // the graph.
             string test = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
-            if (test == "0.0")
+            if (test == ",")
             {
                 _convSep1 = ".";
-                _convSep2 = "0.0";
+                _convSep2 = ",";
             }
             else
             {
-                _convSep1 = "0.0";
+                _convSep1 = ",";
                 _convSep2 = ".";
             }
 
@@ -211,7 +211,7 @@ namespace DraraLix.Scada.ViewModels
 
                         SelectedChannels = new ObservableCollection<SelectionGroupChannel>();
 
-                        if (SelectionGroup.Name != "Default")
+                        if (SelectionGroup.Id != "Default")
                         {
                             // This check runs on the collection that was just replaced, so it is
                             // always empty or null here and the stored channels are always copied.
@@ -229,13 +229,13 @@ namespace DraraLix.Scada.ViewModels
             {
                 // Sources load in the background, so the getter waits once for 200 ms in case
                 // Source is not set yet, then gives up and returns null.
-                if (Source == null)
+                if (Sources == null)
                     Thread.Sleep(200);
 
-                if (Source == null)
+                if (Sources == null)
                     return null;
 
-                var channels = new ObservableCollection<Channel>(Source.SelectMany(s => s.Channels));
+                var channels = new ObservableCollection<Channel>(Sources.SelectMany(s => s.Channels));
 
                 if (SelectedChannels != null)
                 {
@@ -249,9 +249,9 @@ namespace DraraLix.Scada.ViewModels
                                 sc => sc.SourceId == channel.SourceId && sc.ChannelId == channel.Id);
 
                             if (selectedChannel != null)
-                                channel.ChannelIsChecked = true;
+                                channel.IsSelected = true;
                             else
-                                channel.ChannelIsChecked = false;
+                                channel.IsSelected = false;
                         }
                     }
                 }
@@ -340,7 +340,7 @@ namespace DraraLix.Scada.ViewModels
                     {
                         _automaticRefreshTimer = new DispatcherTimer();
                         _automaticRefreshTimer.Tick += _automaticRefreshTimer_Tick;
-                        _automaticRefreshTimer.Interval = new TimeSpan(0, 0, 0, SelectedRefreshListItem.Interval);
+                        _automaticRefreshTimer.Interval = new TimeSpan(0, 0, 0, SelectedRefreshListItem.Value);
                     }
                 }
 
@@ -365,7 +365,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // The running timer is re-timed only if it already exists; otherwise the new
                 // interval is used when the timer is first created.
-                AutomaticRefreshTimer.Interval = new TimeSpan(0, 0, 0, _selectedRefreshListItem.Interval);
+                AutomaticRefreshTimer.Interval = new TimeSpan(0, 0, 0, _selectedRefreshListItem.Value);
             }
         }
 
@@ -760,7 +760,7 @@ namespace DraraLix.Scada.ViewModels
                     _dbContext = null;
                     _dbContext = new DraraLixDbContext();
 
-                    if (IsListHistory)
+                    if (ShowList)
                     {
                         // List history shows groups of TypeValue 2, graph history shows TypeValue
                         // 3; TypeValue 99 groups appear in both.
@@ -830,7 +830,7 @@ namespace DraraLix.Scada.ViewModels
 
                         foreach (var selectedChannel in SelectedChannels)
                         {
-                            if (IsListHistory)
+                            if (ShowList)
                             {
                                 history.AddRange(db.Database.SqlQuery<RecordedValue>("EXEC dbo.SelectHistory @p0, @p1, @p2, @p3",
                                     selectedChannel.SourceId, selectedChannel.ChannelId, StartDate, EndDate).ToList());
@@ -853,14 +853,14 @@ namespace DraraLix.Scada.ViewModels
                                     {
                                         if (temp != null)
                                         {
-                                            TimeSpan ts = r.DateTimeOfValue - temp.DateTimeOfValue;
+                                            TimeSpan ts = r.Timestamp - temp.Timestamp;
 
                                             // A gap longer than three scan intervals between two
                                             // stored samples counts as missing data. With a
                                             // ScanInterval of 1000 ms, samples at 10:00:00 and
                                             // 10:00:05 are 5000 ms apart, more than 3000, so a
                                             // filler row is inserted at 10:00:01.
-                                            if (ts.TotalMilliseconds > channel.ScanInterval * 3)
+                                            if (ts.TotalMilliseconds > channel.Interval * 3)
                                             {
                                                 // The filler row has empty Value and ScaledValue, so
                                                 // the conversion below turns it into a null point
@@ -868,7 +868,7 @@ namespace DraraLix.Scada.ViewModels
                                                 // across the gap.
                                                 result3.Add(new RecordedValue
                                                 {
-                                                    DateTimeOfValue = temp.DateTimeOfValue.AddMilliseconds(channel.ScanInterval),
+                                                    Timestamp = temp.Timestamp.AddMilliseconds(channel.Interval),
                                                     Quality = temp.Quality,
                                                     Message = temp.Message,
                                                     TimeStamp = temp.TimeStamp,
@@ -885,13 +885,11 @@ namespace DraraLix.Scada.ViewModels
                                         temp = r;
                                     }
 
-                                    // String and multi-register types are not parsed as numbers.
+                                    // Text and date-time types are not parsed as numbers.
                                     // Each of their samples is plotted at 0, and filler rows
                                     // become 0 as well, so no break appears for those channels.
-                                    if (channel.RegisterType != ModbusDataTypes.String
-                                        && channel.RegisterType != ModbusDataTypes.FloatLittleEndian
-                                        && channel.RegisterType != ModbusDataTypes.IntegerLowByteFirst
-                                        && channel.RegisterType != ModbusDataTypes.IntegerHighByteFirst)
+                                    if (channel.DataType != ModbusDataTypes.Char
+                                        && channel.DataType != ModbusDataTypes.DateTime)
                                     {
                                         // Scaled channels plot ScaledValue and unscaled channels
                                         // plot the raw Value. Only empty strings become null; any
@@ -901,18 +899,18 @@ namespace DraraLix.Scada.ViewModels
                                         {
                                             _graphList[channel] = result3.Select(p => new GraphValue
                                             {
-                                                DateTimeOfValue = p.DateTimeOfValue,
-                                                Value = string.IsNullOrEmpty(p.ScaledValue) ? null : (double?)Convert.ToDouble(ConversionHelper.Congerto(p.ScaledValue, _convSep1, _convSep2)),
-                                                TimeStamp = p.TimeStamp
+                                                Timestamp = p.Timestamp,
+                                                Value = string.IsNullOrEmpty(p.ScaledValue) ? null : (double?)Convert.ToDouble(p.ScaledValue.ReplaceFirst(_convSep1, _convSep2)),
+                                                Comment = p.TimeStamp
                                             }).ToList();
                                         }
                                         else
                                         {
                                             _graphList[channel] = result3.Select(p => new GraphValue
                                             {
-                                                DateTimeOfValue = p.DateTimeOfValue,
-                                                Value = string.IsNullOrEmpty(p.Value) ? null : (double?)Convert.ToDouble(ConversionHelper.Congerto(p.Value, _convSep1, _convSep2)),
-                                                TimeStamp = p.TimeStamp
+                                                Timestamp = p.Timestamp,
+                                                Value = string.IsNullOrEmpty(p.Value) ? null : (double?)Convert.ToDouble(p.Value.ReplaceFirst(_convSep1, _convSep2)),
+                                                Comment = p.TimeStamp
                                             }).ToList();
                                         }
                                     }
@@ -920,21 +918,21 @@ namespace DraraLix.Scada.ViewModels
                                     {
                                         _graphList[channel] = result3.Select(p => new GraphValue
                                         {
-                                            DateTimeOfValue = p.DateTimeOfValue,
+                                            Timestamp = p.Timestamp,
                                             Value = 0,
-                                            TimeStamp = p.TimeStamp
+                                            Comment = p.TimeStamp
                                         }).ToList();
                                     }
                                 }
                             }
                         }
 
-                        if (IsListHistory)
+                        if (ShowList)
                         {
                             // Rows from every selected channel are merged into one list, then
                             // ordered by time, then by Event, then by MessageString, so the table
                             // interleaves channels chronologically.
-                            HistoryList = history.OrderBy(r => r.DateTimeOfValue).ThenBy(r => r.Event).ThenBy(r => r.MessageString).ToList();
+                            HistoryList = history.OrderBy(r => r.Timestamp).ThenBy(r => r.Event).ThenBy(r => r.MessageString).ToList();
                             _selectionIsDirty = false;
                         }
                         else
@@ -968,13 +966,13 @@ namespace DraraLix.Scada.ViewModels
         {
             _refreshListItems = new List<RefreshListItem>
             {
-                new RefreshListItem { Description = Resource.RefreshInterval1, Interval = 1 },
-                new RefreshListItem { Description = Resource.RefreshInterval5, Interval = 5 },
-                new RefreshListItem { Description = Resource.RefreshInterval10, Interval = 10 },
-                new RefreshListItem { Description = Resource.RefreshInterval30, Interval = 30 },
-                new RefreshListItem { Description = Resource.RefreshInterval60, Interval = 60 },
-                new RefreshListItem { Description = Resource.RefreshInterval300, Interval = 300 },
-                new RefreshListItem { Description = Resource.RefreshInterval600, Interval = 600 }
+                new RefreshListItem { Text = Resource.RefreshInterval1, Value = 1 },
+                new RefreshListItem { Text = Resource.RefreshInterval5, Value = 5 },
+                new RefreshListItem { Text = Resource.RefreshInterval10, Value = 10 },
+                new RefreshListItem { Text = Resource.RefreshInterval30, Value = 30 },
+                new RefreshListItem { Text = Resource.RefreshInterval60, Value = 60 },
+                new RefreshListItem { Text = Resource.RefreshInterval300, Value = 300 },
+                new RefreshListItem { Text = Resource.RefreshInterval600, Value = 600 }
             };
         }
 
@@ -984,8 +982,8 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         private void _automaticRefreshTimer_Tick(object sender, EventArgs e)
         {
-            StartDate = StartDate.AddSeconds(SelectedRefreshListItem.Interval);
-            EndDate = EndDate.AddSeconds(SelectedRefreshListItem.Interval);
+            StartDate = StartDate.AddSeconds(SelectedRefreshListItem.Value);
+            EndDate = EndDate.AddSeconds(SelectedRefreshListItem.Value);
 
             // The dirty flag is cleared after the date setters have set it, so a timed refresh
             // only swaps data into the existing series and does not rebuild axes, legend, limit
@@ -1014,8 +1012,8 @@ namespace DraraLix.Scada.ViewModels
             SaveFileMessage sendfmsg = new SaveFileMessage(Export_Callback);
 
             sendfmsg.Title = "Export to Excel";
-            sendfmsg.DefaultExt = ".xls";
-            sendfmsg.FilterString = "Excel files (*.xls)|*.xls";
+            sendfmsg.DefaultExtension = ".xls";
+            sendfmsg.Filter = "Excel files (*.xls)|*.xls";
 
             saveFileDialogEvent.Publish(sendfmsg);            
         }
@@ -1122,11 +1120,11 @@ namespace DraraLix.Scada.ViewModels
                 // The selection is rebuilt from every checked channel of the current Source. Each
                 // entry is tagged with the current group's key, so SelectionGroup must not be null
                 // here.
-                foreach (var channel in Channels.Where(c => c.ChannelIsChecked))
+                foreach (var channel in Channels.Where(c => c.IsSelected))
                 {
                     SelectedChannels.Add(new SelectionGroupChannel
                     {
-                        SelectionGroupId = SelectionGroup.Name,
+                        SelectionGroupId = SelectionGroup.Id,
                         SourceId = channel.SourceId,
                         ChannelId = channel.Id,
                         Source = channel.Source,
@@ -1149,17 +1147,17 @@ namespace DraraLix.Scada.ViewModels
         {
             // Clearing switches back to the "Default" group before removing channels and
             // checkmarks.
-            if (SelectionGroup.Name != "Default")
+            if (SelectionGroup.Id != "Default")
             {
-                SelectionGroup = StoredSelections.FirstOrDefault(g => g.Name == "Default");
+                SelectionGroup = StoredSelections.FirstOrDefault(g => g.Id == "Default");
             }
 
             if (SelectedChannels != null)
                 SelectedChannels.Clear();
 
-            foreach (var channel in Channels.Where(c => c.ChannelIsChecked))
+            foreach (var channel in Channels.Where(c => c.IsSelected))
             {
-                channel.ChannelIsChecked = false;
+                channel.IsSelected = false;
 
                 _selectionIsDirty = true;
             }
@@ -1173,7 +1171,7 @@ namespace DraraLix.Scada.ViewModels
 
             message.Title = Resource.SelectionName;
             message.Message = Resource.SaveSelection;
-            message.Input = SelectionGroup.Description != "Default" ? SelectionGroup.Description : "";
+            message.DefaultText = SelectionGroup.Description != "Default" ? SelectionGroup.Description : "";
 
             showInputBox.Publish(message);
         }
@@ -1233,19 +1231,19 @@ namespace DraraLix.Scada.ViewModels
                 SelectionGroup.SelectedChannels.RemoveAt(0);
             }
 
-            while (SelectionGroup.Sources.Count > 0)
+            while (SelectionGroup.SelectedSources.Count > 0)
             {
-                SelectionGroup.Sources.RemoveAt(0);
+                SelectionGroup.SelectedSources.RemoveAt(0);
             }
 
             // One source row is added per distinct source, and one channel row per selected
             // channel.
             foreach (int s in SelectedChannels.Select(s => s.SourceId).Distinct())
             {
-                SelectionGroup.Sources.Add(new SelectionGroupSource
+                SelectionGroup.SelectedSources.Add(new SelectionGroupSource
                 {
                     SelectionGroup = SelectionGroup,
-                    SelectionGroupId = SelectionGroup.Name,
+                    SelectionGroupId = SelectionGroup.Id,
                     SourceId = s
                 });
             }
@@ -1255,7 +1253,7 @@ namespace DraraLix.Scada.ViewModels
                 SelectionGroup.SelectedChannels.Add(new SelectionGroupChannel
                 {
                     SelectionGroup = SelectionGroup,
-                    SelectionGroupId = SelectionGroup.Name,
+                    SelectionGroupId = SelectionGroup.Id,
                     SourceId = s.SourceId,
                     ChannelId = s.ChannelId
                 });
@@ -1263,7 +1261,7 @@ namespace DraraLix.Scada.ViewModels
 
             // The navigation properties are attached from _dbContext so that saving links to the
             // existing Source and Channel rows instead of adding new ones.
-            foreach (var s in SelectionGroup.Sources)
+            foreach (var s in SelectionGroup.SelectedSources)
             {
                 var check = _dbContext.Sources.FirstOrDefault(p => p.Id == s.SourceId);
 
@@ -1283,7 +1281,7 @@ namespace DraraLix.Scada.ViewModels
 
         private void CreateNewSelectionGroup(string userInput)
         {
-            string prefix = IsListHistory ? "SG{0}" : "FG{0}";
+            string prefix = ShowList ? "SG{0}" : "FG{0}";
 
             int maxindex = 1;
 
@@ -1294,30 +1292,30 @@ namespace DraraLix.Scada.ViewModels
                     // Generated keys are "SG<n>" for list groups and "FG<n>" for graph groups. The
                     // next number is one above the highest existing one, so with SG1 and SG4
                     // stored, the next key is SG5.
-                    List<SelectionGroup> temp = StoredSelections.Where(s => s.Name.StartsWith(prefix)).ToList();
+                    List<SelectionGroup> temp = StoredSelections.Where(s => s.Id.StartsWith(prefix)).ToList();
 
                     if (temp.Count() > 0)
                     {
                         // Substring(2) drops the two-letter prefix; a stored name whose remainder
                         // is not an integer makes Convert.ToInt32 throw.
-                        maxindex = temp.Max(s => Convert.ToInt32(s.Name.Substring(2))) + 1;
+                        maxindex = temp.Max(s => Convert.ToInt32(s.Id.Substring(2))) + 1;
                     }
                 }
             }
 
             SelectionGroup test = new SelectionGroup
             {
-                Name = string.Format(prefix, maxindex),
+                Id = string.Format(prefix, maxindex),
                 Description = userInput,
-                Type = IsListHistory ? SelectionGroupType.List : SelectionGroupType.Graph
+                Type = ShowList ? SelectionGroupType.ScadaList : SelectionGroupType.ScadaGraph
             };
 
             foreach (int s in SelectedChannels.Select(s => s.SourceId).Distinct())
             {
-                test.Sources.Add(new SelectionGroupSource
+                test.SelectedSources.Add(new SelectionGroupSource
                 {
                     SelectionGroup = test,
-                    SelectionGroupId = test.Name,
+                    SelectionGroupId = test.Id,
                     SourceId = s
                 });
             }
@@ -1327,7 +1325,7 @@ namespace DraraLix.Scada.ViewModels
                 test.SelectedChannels.Add(new SelectionGroupChannel
                 {
                     SelectionGroup = test,
-                    SelectionGroupId = test.Name,
+                    SelectionGroupId = test.Id,
                     SourceId = s.SourceId,
                     ChannelId = s.ChannelId
                 });
@@ -1340,7 +1338,7 @@ namespace DraraLix.Scada.ViewModels
 
             StoredSelections.Add(test);
 
-            foreach (var s in test.Sources)
+            foreach (var s in test.SelectedSources)
             {
                 var check = _dbContext.Sources.FirstOrDefault(p => p.Id == s.SourceId);
 
@@ -1363,7 +1361,7 @@ namespace DraraLix.Scada.ViewModels
         private void DeleteSelection()
         {
             // The "Default" group cannot be deleted.
-            if (SelectionGroup.Name == "Default")
+            if (SelectionGroup.Id == "Default")
                 return;
 
             ConfirmationMessage sendmsg;
@@ -1380,9 +1378,9 @@ namespace DraraLix.Scada.ViewModels
                         SelectionGroup.SelectedChannels.RemoveAt(0);
                     }
 
-                    while (SelectionGroup.Sources.Count > 0)
+                    while (SelectionGroup.SelectedSources.Count > 0)
                     {
-                        SelectionGroup.Sources.RemoveAt(0);
+                        SelectionGroup.SelectedSources.RemoveAt(0);
                     }
 
                     _dbContext.SelectionGroups.Remove(SelectionGroup);
@@ -1423,7 +1421,7 @@ namespace DraraLix.Scada.ViewModels
         {
             try
             {
-                _dbContext.Save();
+                _dbContext.SaveChanges();
             }
             catch (Exception ex)
             {
@@ -1504,8 +1502,8 @@ namespace DraraLix.Scada.ViewModels
                 {
                     // Both axis ranges come from the earliest and latest timestamps over all
                     // series together, so every channel shares one time span.
-                    DateTime min = seriesList.ToList().GetMinimumDate();
-                    DateTime max = seriesList.ToList().GetMaximumDate();
+                    DateTime min = GraphHelper.GetMinimumDateTime(seriesList);
+                    DateTime max = GraphHelper.GetMaximumDateTime(seriesList);
 
                     ObservableCollection<SeriesData> legenda = new ObservableCollection<SeriesData>();
                     // The empty "co" series is passed to CreateChartSeries as the comment carrier.
@@ -1515,19 +1513,19 @@ namespace DraraLix.Scada.ViewModels
                     {
                         Name = "co",
                         Values = new ObservableCollection<GraphValue>(),
-                        Color = string.Empty,
+                        Color = System.Drawing.Color.Empty,
                         Title = string.Empty
                     });
 
                     Graph.Axes.AddRange(
-                        ChartHelper.CreateChartAxes(CurrentTheme, false, XAxisLabelType.TimeOfDay, seriesList, min, max));
+                        GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.Time, seriesList, min, max));
 
                     PreviewGraph.Axes.AddRange(
-                        ChartHelper.CreatePreviewChartAxes(CurrentTheme, false, XAxisLabelType.TimeOfDay, seriesList, min, max));
+                        GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.Time, seriesList, min, max));
 
-                    Graph.Series.AddRange(ChartHelper.CreateChartSeries(GraphType, Graph.Axes, seriesList, legenda[0]));
+                    Graph.Series.AddRange(GraphHelper.GetGraphSeries(GraphType, Graph.Axes, seriesList, legenda[0]));
 
-                    PreviewGraph.Series.AddRange(ChartHelper.CreatePreviewChartSeries(GraphType, PreviewGraph.Axes, seriesList));
+                    PreviewGraph.Series.AddRange(GraphHelper.GetPreviewGraphSeries(GraphType, PreviewGraph.Axes, seriesList));
                 }
                 else
                 {
@@ -1546,7 +1544,7 @@ namespace DraraLix.Scada.ViewModels
 
                     foreach (var item in seriesList)
                     {
-                        spInner.Children.Add(ChartHelper.CreateLegendItem(Graph.Series, item, "co", checkBox_Click, cp_SelectedColorChanged));
+                        spInner.Children.Add(GraphHelper.CreateLegendItem(Graph.Series, item, "co", checkBox_Click, cp_SelectedColorChanged));
                     }
 
                     border.Child = spInner;
@@ -1588,7 +1586,7 @@ namespace DraraLix.Scada.ViewModels
                     {
                         // The maximum is taken over all series, so every refreshed axis ends at
                         // the same latest time. It does not depend on the loop variable.
-                        DateTime max = seriesList.ToList().GetMaximumDate();
+                        DateTime max = GraphHelper.GetMaximumDateTime(seriesList);
 
                         // Series are matched by the name "co" plus the SeriesData name, that is
                         // source name and channel description. A channel whose series was not
@@ -1654,7 +1652,7 @@ namespace DraraLix.Scada.ViewModels
             // The empty graph still gets a time axis over the selected range and a 0 to 100 value
             // axis built from two dummy points, so the chart shows a frame before any data is
             // loaded.
-            Graph.Axes.Add(ChartHelper.CreateDateTimeXAxis("da0", null, StartDate, EndDate, XAxisLabelType.TimeOfDay, true));
+            Graph.Axes.Add(GraphHelper.CreateDateTimeXAxis("da0", null, StartDate, EndDate, XAxisLabelType.Time, true));
 
             AxisCollection axes = Graph.Axes;
             // The second format argument is not used; the name is "do" followed by the axis count
@@ -1664,11 +1662,11 @@ namespace DraraLix.Scada.ViewModels
 
             List<GraphValue> values = new List<GraphValue>
             {
-                new GraphValue { DateTimeOfValue = StartDate, Value = 0 },
-                new GraphValue { DateTimeOfValue = EndDate, Value = 100 }
+                new GraphValue { Timestamp = StartDate, Value = 0 },
+                new GraphValue { Timestamp = EndDate, Value = 100 }
             };
 
-            axes.Add(ChartHelper.CreateNumericYAxis(name, title, values, false, true, true));
+            axes.Add(GraphHelper.CreateNumericYAxis(name, title, values, false, true, true));
         }
 
         private void ClearGraphs()
@@ -1723,7 +1721,7 @@ namespace DraraLix.Scada.ViewModels
                     seriesList.Add(new SeriesData
                     {
                         Name = c.Key.Source.Name + "." + c.Key.Description,
-                        Color = c.Key.OutputColor.ToString(),
+                        Color = c.Key.OutputColor,
                         Values = new ObservableCollection<GraphValue>(c.Value)
                     });
                 }
@@ -1788,7 +1786,7 @@ namespace DraraLix.Scada.ViewModels
             // CommandParameter. An existing line seeds the dialog with its axis, colour and value.
             ValueOverlay overlay = Graph.Series.FirstOrDefault(s => s.Name == string.Format("ov{0}", limitIndex)) as ValueOverlay;
 
-            IEnumerable<Axis> axes = Graph.Axes.Where(a => a.IsNumeric);
+            IEnumerable<Axis> axes = Graph.Axes.Where(a => a.IsYAxis);
 
             if (overlay != null)
             {
@@ -1813,13 +1811,13 @@ namespace DraraLix.Scada.ViewModels
             try
             {
                 ValueOverlay overlay =
-                    Graph.Series.FirstOrDefault(s => s.Name == string.Format("ov{0}", mesg.Index)) as ValueOverlay;
+                    Graph.Series.FirstOrDefault(s => s.Name == string.Format("ov{0}", mesg.SerieIndex)) as ValueOverlay;
 
                 bool overlayWasAdded = true;
 
                 // A limit value whose absolute size is below 0.0001 counts as zero and removes the
                 // line, so a limit of exactly 0 cannot be drawn.
-                if (Math.Abs(mesg.Value) < 0.0001)
+                if (Math.Abs(mesg.LimitValue) < 0.0001)
                 {
                     if (overlay != null)
                     {
@@ -1838,9 +1836,9 @@ namespace DraraLix.Scada.ViewModels
                     overlayWasAdded = false;
                 }
 
-                overlay.Name = string.Format("ov{0}", mesg.Index);
+                overlay.Name = string.Format("ov{0}", mesg.SerieIndex);
                 overlay.Title = mesg.Title;
-                overlay.Value = mesg.Value;
+                overlay.Value = mesg.LimitValue;
                 overlay.Brush = new SolidColorBrush(mesg.Color);
                 overlay.Thickness = 2;
                 DoubleCollection dc = new DoubleCollection();
@@ -1868,18 +1866,18 @@ namespace DraraLix.Scada.ViewModels
             
             // The first non-numeric axis is taken as the time axis; without a date-time category
             // axis no comment can be added.
-            var axis = Graph.Axes.FirstOrDefault(a => !a.IsNumeric) as CategoryDateTimeXAxis;
+            var axis = Graph.Axes.FirstOrDefault(a => !a.IsYAxis) as CategoryDateTimeXAxis;
 
             if (axis == null)
                 return;
             
-            IEnumerable<Axis> axes = Graph.Axes.Where(a => a.IsNumeric);
+            IEnumerable<Axis> axes = Graph.Axes.Where(a => a.IsYAxis);
 
             ShowAddCommentMessage sendmesg = new ShowAddCommentMessage(
                 axes,
                 null,
                 0d,
-                axis.FirstTick(),
+                axis.MinimumValue,
                 0,
                 "co",
                 "",
@@ -1898,7 +1896,7 @@ namespace DraraLix.Scada.ViewModels
             try
             {
                 // A comment becomes an extra point in the first series named "co…". Its text is
-                // stored in TimeStamp and its position is the chosen tick and Y value.
+                // stored in Comment and its position is the chosen tick and Y value.
                 Series test1 = Graph.Series.FirstOrDefault(s => s.Name.StartsWith("co"));
 
                 if (test1 == null)
@@ -1915,9 +1913,9 @@ namespace DraraLix.Scada.ViewModels
 
                 values.Add(new GraphValue
                 {
-                    DateTimeOfValue = mesg.Tick,
-                    Value = mesg.Y,
-                    TimeStamp = mesg.Comment
+                    Timestamp = mesg.XAxisDateTime,
+                    Value = mesg.YAxisValue,
+                    Comment = mesg.Comment
                 });
             }
             catch (Exception ex)
@@ -1941,8 +1939,8 @@ namespace DraraLix.Scada.ViewModels
             SaveFileMessage sendfmsg = new SaveFileMessage(SaveScreenshot_Callback);
 
             sendfmsg.Title = Resource.lbSavePicture;
-            sendfmsg.DefaultExt = ".png";
-            sendfmsg.FilterString = "PNG (*.png)|*.png";
+            sendfmsg.DefaultExtension = ".png";
+            sendfmsg.Filter = "PNG (*.png)|*.png";
 
             saveFileDialogEvent.Publish(sendfmsg);            
         }
@@ -1998,8 +1996,8 @@ namespace DraraLix.Scada.ViewModels
                 case "print":
                     {
                         _ag.GetEvent<ShowReportPreviewEvent>().Publish(
-                            new ReportMessage("AM.ACD_VIEW_N_DATASTROOM_BALK_ONLINE.rdlc",
-                            graphData, "AmDataset", parameters));
+                            new ShowReportPreviewMessage("AM.ACD_VIEW_N_DATASTROOM_BALK_ONLINE.rdlc",
+                            graphData, "AmDataset", null, null, parameters));
 
                         return;
                     }
@@ -2034,9 +2032,8 @@ namespace DraraLix.Scada.ViewModels
             result = new GraphPrintData
             {
                 Source = source,
-                Legenda = null,
-                Graph = graph.Print(1.0),
-                Legend = legenda.Print(1.0)
+                Graph = GraphHelper.GetBitmapFromUiElement(graph, 1.0),
+                Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1.0)
             };
 
             SwitchWhiteAndBlack(graph);
@@ -2109,10 +2106,10 @@ namespace DraraLix.Scada.ViewModels
 
                     // The CheckBox Tag holds the series key. The main and preview series are shown
                     // or hidden together, so both charts must contain that series.
-                    Series series = Graph.Series.FindByName("co" + key);
+                    Series series = Graph.Series["co" + key];
                     series.Visibility = check.IsChecked.Value ? Visibility.Visible : Visibility.Collapsed;
 
-                    Series seriesPreview = PreviewGraph.Series.FindByName("co" + key);
+                    Series seriesPreview = PreviewGraph.Series["co" + key];
                     seriesPreview.Visibility = check.IsChecked.Value ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
@@ -2133,7 +2130,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // The colour is applied to whichever category or scatter series carries the key,
                 // in both the main chart and the preview chart.
-                HorizontalAnchoredCategorySeries series = Graph.Series.FindByName("co" + key) as HorizontalAnchoredCategorySeries;
+                HorizontalAnchoredCategorySeries series = Graph.Series["co" + key] as HorizontalAnchoredCategorySeries;
 
                 if (series != null)
                 {
@@ -2145,7 +2142,7 @@ namespace DraraLix.Scada.ViewModels
                     }
                 }
 
-                HorizontalAnchoredCategorySeries seriesPreview = PreviewGraph.Series.FindByName("co" + key) as HorizontalAnchoredCategorySeries;
+                HorizontalAnchoredCategorySeries seriesPreview = PreviewGraph.Series["co" + key] as HorizontalAnchoredCategorySeries;
 
                 if (seriesPreview != null)
                 {
@@ -2157,7 +2154,7 @@ namespace DraraLix.Scada.ViewModels
                     }
                 }
 
-                ScatterSeries scatterSeries = Graph.Series.FindByName("co" + key) as ScatterSeries;
+                ScatterSeries scatterSeries = Graph.Series["co" + key] as ScatterSeries;
 
                 if (scatterSeries != null)
                 {
@@ -2169,7 +2166,7 @@ namespace DraraLix.Scada.ViewModels
                     }
                 }
 
-                ScatterSeries scatterSeriesPreview = PreviewGraph.Series.FindByName("co" + key) as ScatterSeries;
+                ScatterSeries scatterSeriesPreview = PreviewGraph.Series["co" + key] as ScatterSeries;
 
                 if (scatterSeriesPreview != null)
                 {
@@ -2190,13 +2187,13 @@ namespace DraraLix.Scada.ViewModels
             LoadSelectionGroups();
             LoadSources();
 
-            if (IsListHistory)
+            if (ShowList)
             {
                 BuildListToolbar();
 
                 _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(_listToolbarItems);
             }
-            if (IsGraphHistory)
+            if (ShowGraph)
             {
                 BuildGraphToolbar();
 
@@ -2247,8 +2244,8 @@ namespace DraraLix.Scada.ViewModels
 
         bool IHistoryViewModel.RefreshNeeded
         {
-            get { return GraphRefreshNeeded; }
-            set { GraphRefreshNeeded = value; }
+            get { return RefreshNeeded; }
+            set { RefreshNeeded = value; }
         }
 
         private bool CanLoadHistory()
@@ -2259,7 +2256,7 @@ namespace DraraLix.Scada.ViewModels
 
         private bool CanAddChannels()
         {
-            return Source != null && Source.Count() > 0;
+            return Sources != null && Sources.Count() > 0;
         }
 
         private bool CanShowGraph()

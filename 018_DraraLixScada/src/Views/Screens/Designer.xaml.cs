@@ -43,7 +43,7 @@ namespace DraraLix.Scada.Views.Screens
       InitializeComponent();
 
       DataContext = _vmDesigner;
-      vmDesigner.RegisterCanvas(canvas);
+      vmDesigner.DesignerCanvas = canvas;
 
       vmDesigner.PropertyChanged += _vmDesigner_PropertyChanged;
     }
@@ -89,7 +89,7 @@ namespace DraraLix.Scada.Views.Screens
           {
             // create a copy
             generator = (string)e.Data.GetData(DataFormats.StringFormat);
-            newControl = _vmDesigner.AddControl(source, generator, newPosX, newPosY);
+            newControl = _vmDesigner.CopyScadaControl(source, generator, newPosX, newPosY);
             newControl.Focus();
           }
           else
@@ -111,13 +111,13 @@ namespace DraraLix.Scada.Views.Screens
 
     private void _vmDesigner_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == "CurrentScreen")
-        propertyGrid.SelectedObject = _vmDesigner.CurrentScreen;
+      if (e.PropertyName == "DesignScreen")
+        propertyGrid.SelectedObject = _vmDesigner.DesignScreen;
     }
 
     private void Designer_OnMouseDown(object sender, MouseButtonEventArgs e)
     {
-      _vmDesigner.SetCurrentControlOnNull();
+      _vmDesigner.SelectedDesignControl = null;
     }
 
     private void Designer_OnMouseMove(object sender, MouseEventArgs e)
@@ -234,13 +234,13 @@ namespace DraraLix.Scada.Views.Screens
       int value = 0;
 
       // The generator is the control's type name, and the copy is always placed at 10,10.
-      generator = _vmDesigner.CurrentControl.GetType().Name;
-      _vmDesigner.AddControl(_vmDesigner.CurrentControl, generator, 10, 10);
+      generator = _vmDesigner.SelectedDesignControl.GetType().Name;
+      _vmDesigner.CopyScadaControl(_vmDesigner.SelectedDesignControl, generator, 10, 10);
       // Estúpido pero necesario, sino no se refresca el gauge.
 
       if (generator == "Gauge")
       {
-        gauge = _vmDesigner.CurrentControl as RadialGauge;
+        gauge = _vmDesigner.SelectedDesignControl as RadialGauge;
         if (gauge != null)
         {
           value = gauge.Value;

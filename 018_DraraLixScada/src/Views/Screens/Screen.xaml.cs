@@ -40,14 +40,14 @@ namespace DraraLix.Scada.Views.Screens {
         void BuildScreen() {
             var myImageCount = 0;
 
-            if (_vm?.ActiveConfiguration == null) return;
+            if (_vm?.Screen == null) return;
             // Elements already on the canvas must be stopped before Clear removes them, otherwise
             // their updates would keep running on controls that are no longer shown.
             StopScreen();
             canvas.Children.Clear();
 
             // An element that matches none of the type checks is skipped without an error.
-            foreach (var element in _vm.ActiveConfiguration.Screens) {
+            foreach (var element in _vm.Screen.Controls) {
 
                 //DateTimeElement
                 if (element is ScreenDateTimeElement) {
@@ -59,7 +59,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenNumericDisplay) {
                     var numericDisplay = new NumericDisplay((ScreenNumericDisplay)element);
                     numericDisplay.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(numericDisplay);
                 }
@@ -68,7 +68,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenStateLed) {
                     var stateLed = new StateLed((ScreenStateLed)element);
                     stateLed.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(stateLed);
                 }
@@ -77,7 +77,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenSwitch) {
                     var switchElectrical = new SwitchElectrical((ScreenSwitch)element);
                     switchElectrical.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(switchElectrical);
                 }
@@ -86,7 +86,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenValueDisplay) {
                     var valueDisplay = new ValueDisplay((ScreenValueDisplay)element);
                     valueDisplay.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(valueDisplay);
                 }
@@ -95,7 +95,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenRadialGauge) {
                     var radialGauge = new RadialGauge((ScreenRadialGauge)element);
                     radialGauge.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(radialGauge);
                 }
@@ -104,7 +104,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenLevelIndicator) {
                     var levelIndicator = new LevelIndicator((ScreenLevelIndicator)element);
                     levelIndicator.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(levelIndicator);
                 }
@@ -166,9 +166,9 @@ namespace DraraLix.Scada.Views.Screens {
         }
 
         void SetBackground() {
-            if (_vm?.ActiveConfiguration == null) return;
-            if (_vm.ActiveConfiguration.BackgroundImage != null) 
-                imgBackground.Source = _vm.ActiveConfiguration.BackgroundImage;
+            if (_vm?.Screen == null) return;
+            if (_vm.Screen.BackgroundImage != null) 
+                imgBackground.Source = _vm.Screen.BackgroundImage;
         }
 
         /// <summary>
