@@ -1,6 +1,8 @@
 // Stand-in for Prism 5's BindableBase (Microsoft.Practices.Prism.Mvvm): SetProperty stores a changed value
 // and raises PropertyChanged for it.
+using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -22,6 +24,11 @@ namespace Microsoft.Practices.Prism.Mvvm
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            OnPropertyChanged(PropertySupport.ExtractPropertyName(propertyExpression));
         }
     }
 }

@@ -17,5 +17,10 @@ namespace DraraLix.Resources
         public const string CONST_NAME_SUFFIX = "";
         public const string CONST_SCADA_CHANGE_SELECTION_ERROR = "The selection could not be changed.";
         public const string CONST_ERROR_READING_DATA = "Error reading data.";
+        public const string CONFIRM_MESSAGE_DIALOG = "Do you want to switch?";
+        public const string CONFIRM_MESSAGE_QUESTION = "Confirm";
+        public const string CONFIRM_MESSAGE_DELETE = "Do you want to delete the selected control?";
+        public const string noname = "(no name)";
+        public const string no_file_name = "(no file name)";
     }
 }

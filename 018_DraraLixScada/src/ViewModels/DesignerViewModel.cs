@@ -24,6 +24,10 @@ using DraraLix.DataLayer.Helpers;
 using System.Windows.Media.Imaging;
 using DraraLix.DataLayer.DataClasses;
 using DialogResult = System.Windows.Forms.DialogResult;
+using DraraLix.Common.ExtensionMethods;
+using DraraLix.Common.Helpers;
+using DraraLix.Licensing;
+using Resources = DraraLix.Resources.Scada;
 
 namespace DraraLix.Scada.ViewModels
 {
@@ -39,6 +43,7 @@ namespace DraraLix.Scada.ViewModels
         PropertyDefinitionCollection _propertyDefinitions;
 
         BitmapImage _designBackground;
+        ScadaControl _selectedDesignControl;
 
         #endregion
 
@@ -72,10 +77,10 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         public Screen DesignScreen
         {
-            get { return SelectedScreen; }
+            get { return Screen; }
             set
             {
-                SelectedScreen = value;
+                Screen = value;
 
                 // The canvas is rebuilt before the change notification, so listeners see the new
                 // screen already drawn; setting null leaves the canvas as it is.
@@ -249,7 +254,7 @@ namespace DraraLix.Scada.ViewModels
 
             // Each picked file becomes a menu item whose command parameter is its full path, which
             // AddScadaControl sends to its default branch and turns into an ImageElement.
-            AddImagesToMenuItem(menu, ConfigurationManager.DeviceIconsFolderPath, "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
+            AddImagesToMenuItem(menu, DraraLixDirectories.GetIconsDir(), "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
 
             return menu;
         }
@@ -268,7 +273,7 @@ namespace DraraLix.Scada.ViewModels
 
             menu = menuDeviceBackgrounds;
 
-            AddImagesToMenuItem(menu, ConfigurationManager.DeviceImagesFolderPath, "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
+            AddImagesToMenuItem(menu, DraraLixDirectories.GetImagesDir(), "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
 
             return menu;
         }
@@ -450,7 +455,7 @@ namespace DraraLix.Scada.ViewModels
                 // previous screen.
                 DesignerCanvas.Children.Clear();
 
-                this.DesignBackground = ImageProvider.GetImage(this.DesignScreen);
+                this.DesignBackground = this.DesignScreen.BackgroundImage;
 
 
                 foreach (var elem in this.DesignScreen.Controls)
@@ -622,7 +627,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 // Any failure while building stops the loop and reports a severe error; controls
                 // already placed stay on the canvas, so a screen can appear partly built.
-                base.OnError(ex.StackTrace, (int)ErrorLevel.Severe, ex.Message);
+                _ag.ShowException(ex.Message, ex);
             }
         }
 
@@ -1159,7 +1164,7 @@ namespace DraraLix.Scada.ViewModels
             entityGrElement.Precision = 100;
             entityGrElement.FontFamily = "Tahoma";
             entityGrElement.FontSize = 14;
-            entityGrElement.SelectionPeriod = SelectionPeriod.MonitoringSystemSettings;
+            entityGrElement.SelectionPeriod = SelectionPeriod.OneHour;
             entityGrElement.UnitX = "X";
             entityGrElement.UnitY = "Y";
             entityGrElement.Description = "Value12";
@@ -1596,8 +1601,8 @@ namespace DraraLix.Scada.ViewModels
                     SelectedDesignControl = null;
                 }
             }));
-            newMsg.Caption = Resources.CONFIRM_MESSAGE_QUESTION;
-            newMsg.MessageText = Resources.CONFIRM_MESSAGE_DELETE; 
+            newMsg.Title = Resources.CONFIRM_MESSAGE_QUESTION;
+            newMsg.Message = Resources.CONFIRM_MESSAGE_DELETE; 
             this._ag.GetEvent<ConfirmationRequestEvent>().Publish(newMsg);
         }
 
@@ -1747,7 +1752,7 @@ namespace DraraLix.Scada.ViewModels
             var fileName = String.Empty;
             Process windowsExplorer;
 
-            fileName = Path.Combine(ConfigurationManager.ComponentsFolderPath, @"ScadaBackground.jpg");
+            fileName = Path.Combine(DraraLixDirectories.GetApplicationDataDir(), @"ScadaBackground.jpg");
             // Overwrites any file of that name left in the components folder.
             File.WriteAllBytes(fileName, DesignScreen.Background);
             // Setting the attributes to Normal clears the Archive flag; Windows sets it again when
@@ -1759,7 +1764,7 @@ namespace DraraLix.Scada.ViewModels
             // folder.
             windowsExplorer.StartInfo.Arguments = "ScadaBackground.jpg";
             windowsExplorer.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
-            windowsExplorer.StartInfo.WorkingDirectory = ConfigurationManager.ComponentsFolderPath;
+            windowsExplorer.StartInfo.WorkingDirectory = DraraLixDirectories.GetApplicationDataDir();
             windowsExplorer.Start();
             windowsExplorer.WaitForExit();
 
@@ -1772,7 +1777,7 @@ namespace DraraLix.Scada.ViewModels
                 SaveCommand.RaiseCanExecuteChanged();
                 // The preview is rebuilt from the new bytes so the canvas shows the edited
                 // background at once.
-                DesignBackground = ImageProvider.GetImage(DesignScreen);
+                DesignBackground = DesignScreen.BackgroundImage;
             }
             // The temporary file is always deleted, whether it changed or not.
             File.Delete(fileName);
@@ -1788,8 +1793,8 @@ namespace DraraLix.Scada.ViewModels
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             BuildToolbar();
-            _ag.GetEvent<CurrentScreenChangedEvent>().Publish(CurrentScreen);
-            InitializeConfigurations();
+            _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(DesignScreen != null ? DesignScreen.Id : 0));
+            ReloadData();
             _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(_toolbarItems);
         }
 

@@ -487,7 +487,7 @@ namespace DraraLix.Scada.ViewModels
 
             });
 
-            deleteScreenRequest.Caption = Resources.CONST_CAPTION_DELETE_SCREEN;
+            deleteScreenRequest.Title = Resources.CONST_CAPTION_DELETE_SCREEN;
             deleteScreenRequest.Message = Resources.CONST_MESSAGE_ASK_DELETE_SCREEN;
 
             _ag.GetEvent<ConfirmationRequestEvent>().Publish(deleteScreenRequest);

@@ -492,6 +492,9 @@ namespace DraraLix.Licensing
                 return ("Error decrypting.\r\n - Method: Decrypt \r\n \r\n - .NET Message: " + exception.Message);
             }
         }
+
+        /// <summary>The licence level from the user data; a licence that is not valid reads as the lowest level.</summary>
+        public LicenseType LicenseType { get { return (LicenseType)UserDataNumber("LicenseType"); } }
         #endregion
     }
 }
