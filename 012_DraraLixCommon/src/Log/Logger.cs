@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 namespace DraraLix.Common.Log
 {
@@ -8,9 +9,10 @@ namespace DraraLix.Common.Log
     /// </summary>
     public static class Logger
     {
-        public static void LogError(Exception exception, object source)
+        public static void LogError(Exception exception, object source, params object[] values)
         {
-            Trace.TraceError("{0}: {1}", source == null ? "null" : source.GetType().FullName, exception);
+            Trace.TraceError("{0}: {1}{2}{3}", source == null ? "null" : source.GetType().FullName, exception, Environment.NewLine,
+                string.Join(", ", values.Select(value => value == null ? "null" : value.ToString())));
         }
     }
 }

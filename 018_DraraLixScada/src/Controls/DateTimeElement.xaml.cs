@@ -58,7 +58,7 @@ namespace DraraLix.Scada.Controls
             {
                 // An unreadable stored colour reads back as opaque black. The label background is
                 // then left unset.
-                var color = DataValidationCheck.HexToColor(_dateTimeElement.DefaultColor);
+                var color = _dateTimeElement.DefaultColor.TryParseWindowsMediaColor();
 
                 return color ?? Color.FromRgb(0, 0, 0);
             }
@@ -82,7 +82,7 @@ namespace DraraLix.Scada.Controls
                 {
                     _dateTimeElement.Angle = 0;
                 }
-                Rotate(this, RotationAngleConvertor.AngleToQuadrant(_dateTimeElement.Angle));
+                this.Rotate(_dateTimeElement.Angle.AngleToQuadrant());
             }
         }
         public string DateTimeFormat
@@ -92,7 +92,7 @@ namespace DraraLix.Scada.Controls
             {
                 _dateTimeElement.Text = value;
                 // The new format is stored before Time_Update runs, so it sees the new value.
-                Time_Update(this, null, null);
+                TimerOnElapsed(this, null);
             }
         }
         public int TimeOffset
@@ -102,7 +102,7 @@ namespace DraraLix.Scada.Controls
             {
                 _dateTimeElement.TimeOffset = value;
                 // The offset is stored before Time_Update runs, so it sees the new value.
-                Time_Update(this, null, null);
+                TimerOnElapsed(this, null);
             }
         }
 
@@ -111,14 +111,14 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                return DataValidationCheck.StringToFontFamily(_dateTimeElement.FontName);
+                return _dateTimeElement.FontName.ToFontFamily();
             }
             set
             {
                 // The font name is stored, then resolved again from the string, so the label shows
                 // what a reload of the saved name would give.
                 _dateTimeElement.FontName = value.Source;
-                lblDateTime.FontFamily = DataValidationCheck.StringToFontFamily(_dateTimeElement.FontName);
+                lblDateTime.FontFamily = _dateTimeElement.FontName.ToFontFamily();
             }
         }
         public int TextSize
@@ -208,7 +208,7 @@ namespace DraraLix.Scada.Controls
             }
             // The label is filled right away, rather than staying empty until the first one-second
             // tick.
-            Time_Update(this, null, null);
+            TimerOnElapsed(this, null);
             _timer.Elapsed += TimerOnElapsed;
             _timer.Start();
         }
@@ -231,9 +231,9 @@ namespace DraraLix.Scada.Controls
             Cursor = Cursors.Hand;
             Width = _dateTimeElement.Width;
             Height = _dateTimeElement.Height;
-            lblDateTime.FontFamily = DataValidationCheck.StringToFontFamily(_dateTimeElement.FontName);
+            lblDateTime.FontFamily = _dateTimeElement.FontName.ToFontFamily();
             lblDateTime.FontSize = _dateTimeElement.TextSize;
-            var color = DataValidationCheck.HexToColor(_dateTimeElement.DefaultColor);
+            var color = _dateTimeElement.DefaultColor.TryParseWindowsMediaColor();
 
             if (color != null)
             {
@@ -242,8 +242,8 @@ namespace DraraLix.Scada.Controls
             // Setting Angle goes through the property, so the ±360 normalisation and the rotation
             // are both applied on load.
             Angle = _dateTimeElement.Angle;
-            Initialize();
-            Time_Update(this, null, null);
+            SetCanvasLocation();
+            TimerOnElapsed(this, null);
         }
     }
 }

@@ -577,14 +577,14 @@ namespace DraraLix.Scada.Controls
 						this.series3.ItemsSource = result3;
 					}));
 				}
-				else if (ClientHandler.GetClientMode() == ClientModeEnum.Live)
+				else if (!AppState.IsDesigningScreen)
 				{
 					this.StartWarningBorder();
 				}
 			}
 			catch
 			{
-				if (ClientHandler.GetClientMode() == ClientModeEnum.Live)
+				if (!AppState.IsDesigningScreen)
 				{
 					this.StartWarningBorder();
 				}
@@ -749,7 +749,7 @@ namespace DraraLix.Scada.Controls
 			}
 			this.Dispatcher.Invoke(delegate()
 			{
-				this.selectionBorder.BorderBrush = new SolidColorBrush(Colours.PlotError);
+				this.selectionBorder.BorderBrush = new SolidColorBrush(Colors.Red);
 			});
 			this._warningTimer.Start();
 		}

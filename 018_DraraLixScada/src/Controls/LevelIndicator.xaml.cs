@@ -208,7 +208,7 @@ namespace DraraLix.Scada.Controls
 
         private void _levelIndicator_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(e.PropertyName);
+            OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -294,7 +294,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        if (EditMode.On)
+                        if (AppState.IsDesigningScreen)
                         {
                             StartWarningBorder();
                         }
@@ -302,7 +302,7 @@ namespace DraraLix.Scada.Controls
                 }
                 catch
                 {
-                    if (EditMode.On)
+                    if (AppState.IsDesigningScreen)
                     {
                         StartWarningBorder();
                     }
@@ -349,10 +349,10 @@ namespace DraraLix.Scada.Controls
                     Parameter parameter = eContext.Parameters.FirstOrDefault((Parameter p) => p.Name == "RefreshInterval");
                     if (channel != null && parameter != null)
                     {
-                        int interval = Generic.ForceNumeric(channel.Interval);
+                        int interval = ScadaExtensions.ForceNumeric(channel.Interval);
                         // Integer arithmetic in seconds: a parameter of 3 and a channel interval
                         // of 5000 ms give 3 * 5000 / 1000 = 15 s, and any remainder is dropped.
-                        _warningTime = Generic.ForceNumeric(parameter.Value) * interval / 1000;
+                        _warningTime = ScadaExtensions.ForceNumeric(parameter.Value) * interval / 1000;
                     }
                     else
                     {

@@ -64,7 +64,7 @@ namespace DraraLix.Scada.Controls
 
                     using (var unitOfWork = new DraraLixDbContext())
                     {
-                        var source = unitOfWork.DataContext.Sources.FirstOrDefault(m => m.Id == _numericDisplay.SourceId1);
+                        var source = unitOfWork.Sources.FirstOrDefault(m => m.Id == _numericDisplay.SourceId1);
                         if (source != null)
                         {
                             var channel = source.Channels.FirstOrDefault(c => c.Id == _numericDisplay.ChannelId1);
@@ -156,7 +156,7 @@ namespace DraraLix.Scada.Controls
             {
                 object foregroundColor;
 
-                foregroundColor = ColorUtil.FromHexString(_numericDisplay.ForegroundColor);
+                foregroundColor = _numericDisplay.ForegroundColor.TryParseWindowsMediaColor();
                 if (foregroundColor != null)
                 {
                     _defaultColor = (Color) foregroundColor;
@@ -168,7 +168,7 @@ namespace DraraLix.Scada.Controls
             {
                 _defaultColor = value;
                 _numericDisplay.ForegroundColor = _defaultColor.ToString();
-                xsdCounter.FillBrush = _defaultColor.GetBrush();
+                xsdCounter.FillBrush = _defaultColor.ToBrush();
             }
         }
 
@@ -178,7 +178,7 @@ namespace DraraLix.Scada.Controls
             {
                 object alarmColor;
 
-                alarmColor = ColorUtil.FromHexString(_numericDisplay.AlarmColor);
+                alarmColor = _numericDisplay.AlarmColor.TryParseWindowsMediaColor();
                 if (alarmColor != null)
                 {
                     _alarmColor = (Color) alarmColor;
@@ -226,7 +226,7 @@ namespace DraraLix.Scada.Controls
                     _numericDisplay.Angle = 0;
                 }
 
-                RenderTransform = Transformation.SetAngle(_numericDisplay.Angle);
+                RenderTransform = _numericDisplay.Angle.GetRotate();
             }
         }
 
@@ -236,7 +236,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void _numericDisplay_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            NotifyPropertyChanged(e.PropertyName);
+            OnPropertyChanged(e.PropertyName);
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace DraraLix.Scada.Controls
                     // channel has nothing newer, result is null and the counter keeps its last
                     // text.
                     _warningTreshold = DateTime.Now.AddSeconds(_warningTime * -1);
-                    var result = unitOfWork.DataContext.RecordedValues
+                    var result = unitOfWork.RecordedValues
                         .Where(
                             rv => rv.SourceId == _numericDisplay.SourceId1 && rv.ChannelId == _numericDisplay.ChannelId1 &&
                                   rv.Timestamp > _warningTreshold).OrderByDescending(rv => rv.Timestamp)
@@ -353,7 +353,7 @@ namespace DraraLix.Scada.Controls
                                 {
                                     if (!_isAlarmColor)
                                     {
-                                        xsdCounter.FillBrush = _alarmColor.GetBrush();
+                                        xsdCounter.FillBrush = _alarmColor.ToBrush();
                                         _isAlarmColor = true;
                                     }
                                 }
@@ -361,7 +361,7 @@ namespace DraraLix.Scada.Controls
                                 {
                                     if (_isAlarmColor)
                                     {
-                                        xsdCounter.FillBrush = _defaultColor.GetBrush();
+                                        xsdCounter.FillBrush = _defaultColor.ToBrush();
                                         _isAlarmColor = false;
                                     }
                                 }
@@ -371,7 +371,7 @@ namespace DraraLix.Scada.Controls
                     {
                         if (DesignerProperties.GetIsInDesignMode(this))
                         {
-                            DesignMode();
+                            StartWarningBorder();
                         }
                     }
                 }
@@ -379,7 +379,7 @@ namespace DraraLix.Scada.Controls
                 {
                     if (DesignerProperties.GetIsInDesignMode(this))
                     {
-                        DesignMode();
+                        StartWarningBorder();
                     }
                 }
             }
@@ -423,15 +423,15 @@ namespace DraraLix.Scada.Controls
                 {
                     int interval;
                     var channel =
-                        unitOfWork.DataContext.Channels.FirstOrDefault(
+                        unitOfWork.Channels.FirstOrDefault(
                             c => c.SourceId == _numericDisplay.SourceId1 &&
                                  c.Id == _numericDisplay.ChannelId1);
                     var warningParameter =
-                        unitOfWork.DataContext.Parameters.FirstOrDefault(p => p.Name == Parameters.WarningTime);
+                        unitOfWork.Parameters.FirstOrDefault(p => p.Name == "RecordedValueTimeout");
 
                     if (channel != null && warningParameter != null)
                     {
-                        interval = channel.SamplingInterval;
+                        interval = channel.Interval;
                         // The warning window in seconds is the parameter value times the channel's
                         // SamplingInterval in ms, divided by 1000 in integer arithmetic. For
                         // example, 5 × 2000 / 1000 gives 10 s. Int32.Parse throws if the parameter
@@ -494,17 +494,17 @@ namespace DraraLix.Scada.Controls
             xsdCounter.Digits = _numericDisplay.IntegerDigits;
             Canvas.SetTop(this, _numericDisplay.YPos);
             Canvas.SetLeft(this, _numericDisplay.XPos);
-            RenderTransform = Transformation.SetAngle(_numericDisplay.Angle);
+            RenderTransform = _numericDisplay.Angle.GetRotate();
 
-            color = ColorUtil.FromHexString(_numericDisplay.ForegroundColor);
+            color = _numericDisplay.ForegroundColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _defaultColor = (Color) color;
             }
 
-            xsdCounter.FillBrush = _defaultColor.GetBrush();
+            xsdCounter.FillBrush = _defaultColor.ToBrush();
 
-            color = ColorUtil.FromHexString(_numericDisplay.AlarmColor);
+            color = _numericDisplay.AlarmColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _alarmColor = (Color) color;
@@ -514,7 +514,7 @@ namespace DraraLix.Scada.Controls
             xsdCounter.Text = "99999";
             _isAlarmColor = false;
 
-            ResetDataSource();
+            _dataSource = null;
         }
 
         private void StartWarningBorder()
@@ -536,7 +536,7 @@ namespace DraraLix.Scada.Controls
                 _warningTimer.Elapsed += WarningTimerElapsed;
             }
 
-            Dispatcher.Invoke(() => selectionBorder.BorderBrush = Colors.BlanchedAlmond.GetBrush());
+            Dispatcher.Invoke(() => selectionBorder.BorderBrush = Colors.BlanchedAlmond.ToBrush());
 
             _warningTimer.Enabled = true;
         }
@@ -562,7 +562,7 @@ namespace DraraLix.Scada.Controls
 
                 switch (columnName)
                 {
-                    case Columns.XPos:
+                    case nameof(XPos):
                         // Zero counts as an error for positions and sizes. NumberOfDigits only
                         // rejects negatives.
                         if (XPos <= 0)
@@ -571,28 +571,28 @@ namespace DraraLix.Scada.Controls
                         }
                         break;
 
-                    case Columns.YPos:
+                    case nameof(YPos):
                         if (YPos <= 0)
                         {
                             result = Validation.YPosError;
                         }
                         break;
 
-                    case Columns.Height:
+                    case nameof(Height):
                         if (Height <= 0)
                         {
                             result = Validation.HeightError;
                         }
                         break;
 
-                    case Columns.Width:
+                    case nameof(Width):
                         if (Width <= 0)
                         {
                             result = Validation.WidthError;
                         }
                         break;
 
-                    case Columns.NumberOfDigits:
+                    case nameof(NumberOfDigits):
                         if (NumberOfDigits < 0)
                         {
                             result = Validation.DigitosEnteirosError;
@@ -605,8 +605,8 @@ namespace DraraLix.Scada.Controls
                     _errors.Add(columnName, result);
                 }
 
-                NotifyPropertyChanged(Columns.ErrorMessage);
-                NotifyPropertyChanged(Columns.HasErrors);
+                OnPropertyChanged(nameof(Error));
+                OnPropertyChanged(nameof(IsValid));
 
                 return result;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -311,14 +312,14 @@ namespace DraraLix.Scada.Controls
                     {
                         using (db = new DataLayer.EfClasses.DraraLixDbContext())
                         {
-                            action = db.Actions.FirstOrDefault(a => a.Id == _pushButton.Action1);
+                            action = db.Actions.FirstOrDefault(a => a.Id.ToString() == _pushButton.Action1);
                             if (action != null)
                             {
                                 PushButton vm = this;
                                 messageAction = new Classes.Action
                                 {
-                                    Id = action.Id,
-                                    Name = action.Name
+                                    Id = action.Id.ToString(CultureInfo.InvariantCulture),
+                                    Description = action.Name
                                 };
                                 vm._action = messageAction;
                             }
@@ -354,7 +355,7 @@ namespace DraraLix.Scada.Controls
         {
             try
             {
-                RaisePropertyChanged(e.PropertyName);
+                OnPropertyChanged(e.PropertyName);
             }
             catch (Exception ex)
             {
@@ -416,9 +417,9 @@ namespace DraraLix.Scada.Controls
                 {
                     command = new DataLayer.DataClasses.Command
                     {
-                        UserId = DraraLix.Users.UserControl.CurrentUser.Id,
-                        Date = DateTime.Now,
-                        Action = this.Action.Id
+                        Timestamp = DateTime.Now,
+                        ExecuteCommand = "EXECUTE-ACTION",
+                        Param1 = this.Action.Id
                     };
                     db.Commands.Add(command);
 
@@ -503,7 +504,7 @@ namespace DraraLix.Scada.Controls
                 }
                 this.Rotate(_pushButton.Angle);
 
-                SetShowName(true);
+                LabelVisible = true;
             }
             catch (Exception ex)
             {

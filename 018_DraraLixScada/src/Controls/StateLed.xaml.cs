@@ -108,18 +108,18 @@ namespace DraraLix.Scada.Controls
 			{
 				try
 				{
-					// Setting the same source and channel names again is ignored, so nothing is
+					// Setting the same source and channel again is ignored, so nothing is
 					// written back to the stored lamp.
 					if (_dataSource != null)
 					{
-						if (_dataSource.Name == value.Name &&
-											_dataSource.ChannelName == value.ChannelName)
+						if (_dataSource.SourceId == value.SourceId &&
+											_dataSource.ChannelId == value.ChannelId)
 							return;
 					}
 					_dataSource = value;
 
-					_stateLed.SourceId1 = _dataSource.Name;
-					_stateLed.ChannelId1 = _dataSource.ChannelName;
+					_stateLed.SourceId1 = _dataSource.SourceId;
+					_stateLed.ChannelId1 = _dataSource.ChannelId;
 				}
 				catch (Exception ex)
 				{
@@ -411,7 +411,7 @@ namespace DraraLix.Scada.Controls
 		/// </summary>
 		private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
 		{
-			Database dbase = null;
+			DraraLixDbContext dbase = null;
 			try
 			{
 				dbase = new DraraLixDbContext();
@@ -495,7 +495,7 @@ namespace DraraLix.Scada.Controls
 					}
 					else
 					{
-						if (ViewModelContext.IsEditMode)
+						if (AppState.IsDesigningScreen)
 						{
 							StartWarningBorder();
 						}
@@ -505,7 +505,7 @@ namespace DraraLix.Scada.Controls
 				{
 					// A failed query is handled like a missing value: in edit mode the border
 					// blinks, and the error is not logged or rethrown.
-					if (ViewModelContext.IsEditMode)
+					if (AppState.IsDesigningScreen)
 					{
 						StartWarningBorder();
 					}
@@ -572,7 +572,7 @@ namespace DraraLix.Scada.Controls
 		/// </summary>
 		public void Start()
 		{
-			Database db = null;
+			DraraLixDbContext db = null;
 			Channel channel = null;
 			Parameter timeoutSetting = null;
 			int delValue = 0;
@@ -598,7 +598,7 @@ namespace DraraLix.Scada.Controls
 
 						if (channel != null && timeoutSetting != null)
 						{
-							delValue = DataService.Instance.GetChannelDelValue(channel);
+							delValue = channel.Interval;
 							// Example: a timeout of 3 with a del value of 100000 gives 3 * 100000
 							// / 1000 = 300 seconds. Integer division truncates the result, and
 							// int.Parse throws if the parameter is not numeric.
@@ -611,7 +611,7 @@ namespace DraraLix.Scada.Controls
 						if (db != null) db.Dispose();
 					}
 
-					SetSource(null, null);
+					TimerOnElapsed(null, null);
 					// The handler is attached on every Start. Calling Start twice without Stop
 					// adds it twice and runs the query twice per tick, because the timer is
 					// reused.
@@ -678,7 +678,7 @@ namespace DraraLix.Scada.Controls
 				// with the colour shown.
 				_isAlarmColor = false;
 
-				Connect();
+				SetCanvasLocation();
 			}
 			catch (Exception ex)
 			{

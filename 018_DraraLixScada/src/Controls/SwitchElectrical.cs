@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DraraLix.Common;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -118,16 +119,16 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        // The stale data warning only blinks when SVG.IsChecked is set. No value
+                        // The stale data warning only blinks when AppState.IsDesigningScreen is set. No value
                         // in the window and a failed query both lead here.
-                        if (SVG.IsChecked)
+                        if (AppState.IsDesigningScreen)
                             StartWarningBorder();
                     }
                 }
             }
             catch
             {
-                if (SVG.IsChecked)
+                if (AppState.IsDesigningScreen)
                     StartWarningBorder();
             }
         }
@@ -173,12 +174,12 @@ namespace DraraLix.Scada.Controls
                     var parameter = databaseContext.Parameters.FirstOrDefault(p => p.Name == Constants.PARAMETER_NAME_POLL_RATE);
                     if (channel != null && parameter != null)
                     {
-                        var readingInterval = channel.GetAttributeValue("reading_interval_milli_sec");
+                        var readingInterval = channel.Interval;
                         // Warning window in seconds is the poll rate parameter times the channel
                         // reading interval in ms, divided by 1000. For example 3 × 2000 ms gives
                         // 6000 / 1000 = 6 seconds. The cast truncates before the division, so the
                         // result is whole seconds rounded down.
-                        _warningTime = (int)(parameter.GetValue() * readingInterval) / 1000;
+                        _warningTime = (int)(ScadaExtensions.ForceNumeric(parameter.Value) * readingInterval) / 1000;
                     }
                     else
                     {
@@ -186,7 +187,7 @@ namespace DraraLix.Scada.Controls
                         _warningTime = 300;
                     }
                 }
-                this.EnableDataSource();
+                var dataSource = this.DataSource;
                 // Start adds a handler on every call. Calling it twice without Stop subscribes
                 // TimerOnElapsed twice and doubles the database polling.
                 _timer.Elapsed += TimerOnElapsed;
@@ -245,7 +246,7 @@ namespace DraraLix.Scada.Controls
             // 100×100 canvas where ellipse1 sits, so the line pivots on the dot.
             canvas.RenderTransform = new RotateTransform(_switchElectrical.AngleClosed, 50, 50);
             _isAlarmColor = false;
-            EnableDataSource();
+            var dataSource = DataSource;
         }
 
         private void SetSwitchStateAndColor(double value)
@@ -389,7 +390,7 @@ namespace DraraLix.Scada.Controls
                 {
                     using (DraraLixDbContext databaseContext = new DraraLixDbContext())
                     {
-                        var source = databaseContext.DataSources.FirstOrDefault(s => s.Id == _switchElectrical.SourceId1);
+                        var source = databaseContext.Sources.FirstOrDefault(s => s.Id == _switchElectrical.SourceId1);
                         if (source != null)
                         {
                             var channel = source.Channels.FirstOrDefault(c => c.Id == _switchElectrical.ChannelId1);

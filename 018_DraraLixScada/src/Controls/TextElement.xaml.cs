@@ -58,7 +58,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                var color = DataValidationCheck.HexToColor(_textElement.DefaultColor);
+                var color = _textElement.DefaultColor.TryParseWindowsMediaColor();
 
                 // An unreadable stored colour reads back as opaque black. The label background is
                 // then left unset.
@@ -84,7 +84,7 @@ namespace DraraLix.Scada.Controls
                 {
                     _textElement.Angle = 0;
                 }
-                Rotate(this, RotationAngleConvertor.AngleToQuadrant(_textElement.Angle));
+                this.Rotate(_textElement.Angle.AngleToQuadrant());
             }
         }
         public string Text
@@ -102,14 +102,14 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                return DataValidationCheck.StringToFontFamily(_textElement.FontName);
+                return _textElement.FontName.ToFontFamily();
             }
             set
             {
                 // The font name is stored as a string and resolved again, so the label matches
                 // what a reload gives.
                 _textElement.FontName = value.Source;
-                textLabel.FontFamily = DataValidationCheck.StringToFontFamily(_textElement.FontName);
+                textLabel.FontFamily = _textElement.FontName.ToFontFamily();
             }
         }
         public int TextSize
@@ -178,10 +178,10 @@ namespace DraraLix.Scada.Controls
         {
             Width = _textElement.Width;
             Height = _textElement.Height;
-            textLabel.FontFamily = DataValidationCheck.StringToFontFamily(_textElement.FontName);
+            textLabel.FontFamily = _textElement.FontName.ToFontFamily();
             textLabel.FontSize = _textElement.TextSize;
             textLabel.Content = _textElement.Text;
-            var color = DataValidationCheck.HexToColor(_textElement.DefaultColor);
+            var color = _textElement.DefaultColor.TryParseWindowsMediaColor();
 
             if (color != null)
             {
@@ -191,7 +191,7 @@ namespace DraraLix.Scada.Controls
            // Setting Angle goes through the property, so normalisation and rotation are both
            // applied on load.
            Angle = _textElement.Angle;
-           Initialize();
+           SetCanvasLocation();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Timers;
 using System.Windows;
@@ -220,12 +221,12 @@ namespace DraraLix.Scada.Controls
                 {
                     using (var context     = new DraraLixDbContext())
                     {
-                        var action = context.Actions.FirstOrDefault(x => x.Id == _toggleSwitch.Action1);
+                        var action = context.Actions.FirstOrDefault(x => x.Id.ToString() == _toggleSwitch.Action1);
                         if (action != null)
                             _onAction     = new Action()
                             {
-                                Id        = action.ActionId,
-                                Name      = action.Name,
+                                Id        = action.Id.ToString(CultureInfo.InvariantCulture),
+                                Description = action.Name,
                             };
                     }
                    
@@ -251,12 +252,12 @@ namespace DraraLix.Scada.Controls
                 {
                     using (var context     = new DraraLixDbContext())
                     {
-                        var action = context.Actions.FirstOrDefault(x => x.Id == _toggleSwitch.Action2);
+                        var action = context.Actions.FirstOrDefault(x => x.Id.ToString() == _toggleSwitch.Action2);
                         if (action != null)
                             _offAction     = new Action()
                             {
-                                Id        = action.ActionId,
-                                Name      = action.Name,
+                                Id        = action.Id.ToString(CultureInfo.InvariantCulture),
+                                Description = action.Name,
                             };
                     }
                    
@@ -330,9 +331,9 @@ namespace DraraLix.Scada.Controls
                 {
                     context.Commands.Add(new Command()
                     {
-                        Date     = DateTime.Now,
-                        Name     = "Action",
-                        ActionId = OnAction.Id,
+                        Timestamp      = DateTime.Now,
+                        ExecuteCommand = "EXECUTE-ACTION",
+                        Param1         = OnAction.Id,
                     });
                     var res  = context.SaveChanges();
                 }
@@ -361,9 +362,9 @@ namespace DraraLix.Scada.Controls
                 {
                     context.Commands.Add(new Command()
                     {
-                        Date     = DateTime.Now,
-                        Name     = "Action",
-                        ActionId = OffAction.Id,
+                        Timestamp      = DateTime.Now,
+                        ExecuteCommand = "EXECUTE-ACTION",
+                        Param1         = OffAction.Id,
                     });
                     var res  = context.SaveChanges();
                 }
@@ -389,9 +390,9 @@ namespace DraraLix.Scada.Controls
                     {
                         context.Commands.Add(new Command()
                         {
-                            Date     = DateTime.Now,
-                            Name     = "Action",
-                            ActionId = tsMainSwitch.IsChecked == true ? OnAction.Id : OffAction.Id,
+                            Timestamp      = DateTime.Now,
+                            ExecuteCommand = "EXECUTE-ACTION",
+                            Param1         = tsMainSwitch.IsChecked == true ? OnAction.Id : OffAction.Id,
                         });
                         var res      = context.SaveChanges();
                     }
@@ -449,7 +450,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else if (_toggleSwitch.CollectOnDemand)
                     {
-                        OnDemand(this);
+                        StartWarningBorder();
                     }
                 }
                 catch
@@ -458,7 +459,7 @@ namespace DraraLix.Scada.Controls
                     // to an on-demand collection when the switch is configured for it.
                     if (_toggleSwitch.CollectOnDemand)
                     {
-                        OnDemand(this);
+                        StartWarningBorder();
                     }
                 }
             }
@@ -498,7 +499,7 @@ namespace DraraLix.Scada.Controls
                     var warningTimeParameter = context.Parameters.FirstOrDefault(x => x.Name == "Пречка напуштање затекнутог импулсног стања (у sec)");
                     if (_contactChannel != null && warningTimeParameter != null)
                     {
-                        int r          = MainWindow.ReadingType(_contactChannel.Interval);
+                        int r          = _contactChannel.Interval;
                         // The parameter value must parse as an integer, or int.Parse throws. With
                         // a parameter of 60 and r of 1000, _warningTime is 60 * 1000 / 1000 = 60
                         // seconds.

@@ -154,7 +154,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object defaultColor = ClassConverter.FromStringToColor(_valueDisplay.DefaultColor);
+                object defaultColor = _valueDisplay.DefaultColor.TryParseWindowsMediaColor();
 
                 // If the stored colour string cannot be converted, black is used.
                 return defaultColor == null ? Color.FromRgb(0, 0, 0) : (Color)defaultColor;
@@ -170,7 +170,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object backgroundColor = ClassConverter.FromStringToColor(_valueDisplay.BackgroundColor);
+                object backgroundColor = _valueDisplay.BackgroundColor.TryParseWindowsMediaColor();
                 if (backgroundColor != null)
                         return (Color)backgroundColor;
                 return Color.FromRgb(0, 0, 0);
@@ -185,7 +185,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object alarmColor = ClassConverter.FromStringToColor(_valueDisplay.AlarmColor);
+                object alarmColor = _valueDisplay.AlarmColor.TryParseWindowsMediaColor();
                 // If the stored alarm colour cannot be converted, the last cached alarm colour is
                 // returned instead.
                 if (alarmColor != null)
@@ -364,7 +364,7 @@ namespace DraraLix.Scada.Controls
                                                           }
                                                   }
                                               });
-                    else if (ApplicationSettings.Instance.EditMode.Value)
+                    else if (AppState.IsDesigningScreen)
                     {
                         ClearValue();
                     }
@@ -373,7 +373,7 @@ namespace DraraLix.Scada.Controls
                 {
                     // Any failure during the query or update is swallowed. In edit mode, the label
                     // is cleared rather than left showing a stale value.
-                    if (ApplicationSettings.Instance.EditMode.Value)
+                    if (AppState.IsDesigningScreen)
                     {
                         ClearValue();
                     }
@@ -495,17 +495,17 @@ namespace DraraLix.Scada.Controls
 
             // Colours that fail to convert keep the field's current value. On first build that is
             // the default Color, which is transparent black.
-            object defaultColor = ClassConverter.FromStringToColor(_valueDisplay.DefaultColor);
+            object defaultColor = _valueDisplay.DefaultColor.TryParseWindowsMediaColor();
             if (defaultColor!=null)
                 _defaultColor = (Color) defaultColor;
             valueLabel.Foreground = new SolidColorBrush(_defaultColor);
 
-            object backgroundColor = ClassConverter.FromStringToColor(_valueDisplay.BackgroundColor);
+            object backgroundColor = _valueDisplay.BackgroundColor.TryParseWindowsMediaColor();
             if (backgroundColor != null)
                 _backgroundColor = (Color) backgroundColor;
             valueLabel.Background = new SolidColorBrush(_backgroundColor);
 
-            object alarmColor = ClassConverter.FromStringToColor(_valueDisplay.AlarmColor);
+            object alarmColor = _valueDisplay.AlarmColor.TryParseWindowsMediaColor();
             if (alarmColor != null)
                 _alarmColor = (Color) alarmColor;
             valueLabel.Content = "Value";

@@ -87,5 +87,30 @@ namespace DraraLix.Scada
             Trace.TraceError("{0}{1}{2}", exception, Environment.NewLine,
                 string.Join(", ", values.Select(value => value == null ? "null" : value.ToString())));
         }
+
+        /// <summary>The number in the value, or 0 when it holds none.</summary>
+        public static int ForceNumeric(object value)
+        {
+            int result;
+            return int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0;
+        }
+
+        /// <summary>Turns the element by the transform, about its top left corner.</summary>
+        public static void Rotate(this System.Windows.UIElement element, RotateTransform rotation)
+        {
+            element.RenderTransform = rotation;
+        }
+
+        public static void Rotate(this System.Windows.UIElement element, double angle)
+        {
+            element.RenderTransform = new RotateTransform(angle);
+        }
+
+        /// <summary>The quarter turn (0, 90, 180 or 270 degrees) nearest to the angle.</summary>
+        public static double AngleToQuadrant(this double angle)
+        {
+            double normalized = ((angle % 360) + 360) % 360;
+            return (Math.Round(normalized / 90) * 90) % 360;
+        }
     }
 }

@@ -136,8 +136,8 @@ namespace DraraLix.Scada.Classes
                             dataAction = enumerator.Current;
 
                             action = new Action();
-                            action.Id = dataAction.Id;
-                            action.Description = dataAction.Description;
+                            action.Id = dataAction.Id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                            action.Description = dataAction.Name;
                             result.Add(action);
                         }
                     }
@@ -405,9 +405,9 @@ namespace DraraLix.Scada.Classes
                 try
                 {
                     // AddRange runs the query here, while the context is still open, and the
-                    // projection reads only Id and Description. A deferred query would fail after
+                    // projection reads only Id and Name. A deferred query would fail after
                     // the Dispose below.
-                    list.AddRange(dbContext.Set<DataAction>().Select(x => new Action { Id = x.Id, Description = x.Description }));
+                    list.AddRange(dbContext.Set<DataAction>().Select(x => new Action { Id = x.Id.ToString(), Description = x.Name }));
                 }
                 finally
                 {

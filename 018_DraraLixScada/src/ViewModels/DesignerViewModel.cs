@@ -27,10 +27,11 @@ using DialogResult = System.Windows.Forms.DialogResult;
 using DraraLix.Common.ExtensionMethods;
 using DraraLix.Common.Helpers;
 using DraraLix.Licensing;
-using Resources = DraraLix.Resources.Scada;
 
 namespace DraraLix.Scada.ViewModels
 {
+    using Resources = DraraLix.Resources.Scada;
+
     public class DesignerViewModel:ScreensViewModel, IDesignerViewModel, IScreensViewModel, INavigationAware
     {
         #region Private fields
@@ -1792,6 +1793,7 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
+            AppState.IsDesigningScreen = true;
             BuildToolbar();
             _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(DesignScreen != null ? DesignScreen.Id : 0));
             ReloadData();
@@ -1808,6 +1810,7 @@ namespace DraraLix.Scada.ViewModels
 
         public void OnNavigatedFrom(NavigationContext navigationContext)
         {
+            AppState.IsDesigningScreen = false;
             // Publishing null tells the shell to remove the designer's toolbar while another view
             // is shown.
             _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(null);

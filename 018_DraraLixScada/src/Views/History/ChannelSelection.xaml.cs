@@ -29,7 +29,7 @@ namespace DraraLix.Scada.Views.History
       item = xwgMain.ActiveItem as Channel;
       if (item != null)
       {
-        item.Selected = !item.Selected;
+        item.IsSelected = !item.IsSelected;
       }
     }
 
@@ -40,7 +40,7 @@ namespace DraraLix.Scada.Views.History
       item = xwgMain.ActiveItem as Channel;
       if (item != null)
       {
-        item.Selected = !item.Selected;
+        item.IsSelected = !item.IsSelected;
       }
     }
 
@@ -51,7 +51,7 @@ namespace DraraLix.Scada.Views.History
       item = e.Row.Data as Channel;
       if (item != null)
       {
-        item.Selected = !item.Selected;
+        item.IsSelected = !item.IsSelected;
       }
     }
   }

@@ -26,21 +26,21 @@ namespace DraraLix.Scada.Views.History
 
             InitializeComponent();
 
-            // Year 1 means To still holds default(DateTime). The range then defaults to yesterday
+            // Year 1 means EndDate still holds default(DateTime). The range then defaults to yesterday
             // through tomorrow, a two-day window around today. A range set by a previous view
             // stays as it is.
-            if (vm.To.Year == 1)
+            if (vm.EndDate.Year == 1)
             {
-                vm.From = DateTime.Today.AddDays(-1);
+                vm.StartDate = DateTime.Today.AddDays(-1);
 
-                vm.To = DateTime.Today.AddDays(1);
+                vm.EndDate = DateTime.Today.AddDays(1);
             }
 
             // The chart controls exist only after InitializeComponent, so these calls must stay
             // below it.
-            vm.InitializeChart(dataChart);
+            vm.Graph = dataChart;
 
-            vm.InitializePreviewChart(previewDataChart);
+            vm.PreviewGraph = previewDataChart;
         }
 
         private void MenuItem_Click(object sender, RoutedEventArgs e)

@@ -24,17 +24,17 @@ namespace DraraLix.Scada.Views.History
 
             InitializeComponent();
 
-            // Year 1 means To is still unset. The default range runs from yesterday to tomorrow,
+            // Year 1 means EndDate is still unset. The default range runs from yesterday to tomorrow,
             // and a range already chosen is kept.
-            if (vm.To.Year == 1)
+            if (vm.EndDate.Year == 1)
             {
-                vm.From = System.DateTime.Today.AddDays(-1);
+                vm.StartDate = System.DateTime.Today.AddDays(-1);
 
-                vm.To = System.DateTime.Today.AddDays(1);
+                vm.EndDate = System.DateTime.Today.AddDays(1);
             }
 
             // xwgMain exists only after InitializeComponent.
-            vm.SetUpGrid(xwgMain);
+            vm.Grid = xwgMain;
         }
 
         public void OnNavigatedTo(NavigationContext navigationContext)

@@ -34,8 +34,8 @@ namespace DraraLix.Scada.Views.History
       DataContext = vm;
       Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
       InitializeComponent();
-      vm.RegisterView(this);
-      vm.GetLegend(spLegenda);
+      vm.View = this;
+      vm.Legenda = spLegenda;
     }
 
     /// <summary>

@@ -19,17 +19,17 @@ namespace DraraLix.Scada.Views.History
       Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
       InitializeComponent();
 
-      // Year 1 means XaxisMin still holds DateTime's default, so a window from seven days ago to
+      // Year 1 means StartDate still holds DateTime's default, so a window from seven days ago to
       // tomorrow is set first.
-      if (vm.XaxisMin.Year == 1)
+      if (vm.StartDate.Year == 1)
       {
-        vm.XaxisMin = DateTime.Now.AddDays(-7);
-        vm.XaxisMax = DateTime.Now.AddDays(1);
+        vm.StartDate = DateTime.Now.AddDays(-7);
+        vm.EndDate = DateTime.Now.AddDays(1);
       }
 
       // Charts are built after the axis range is set, so they pick up the new range.
-      vm.GetAreaChart(dataChart);
-      vm.GetLineChart(previewDataChart);
+      vm.Graph = dataChart;
+      vm.PreviewGraph = previewDataChart;
 
     }
 
@@ -37,7 +37,7 @@ namespace DraraLix.Scada.Views.History
     {
       var vm = this.DataContext as IHistoryViewModel;
       if (vm != null)
-        vm.GraphPopup.IsOpen = false;
+        vm.Graph = null;
     }
 
     private void MenuItem_Click(object sender, RoutedEventArgs e)

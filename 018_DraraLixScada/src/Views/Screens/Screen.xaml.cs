@@ -250,21 +250,20 @@ namespace DraraLix.Scada.Views.Screens {
         /// channel.
         /// </summary>
         async void ShowPopupGraph(ShowPopupGraphMessage message) {
-            _histVm.ExecuteCommandOnSelectedDate = false;
-            _histVm.DeviceId = message.DeviceId;
-            _histVm.Caption = message.Caption;
-            _histVm.SelectionGroup.Clear();
+            _histVm.ShowList = false;
+            _histVm.Source = message.Source;
+            _histVm.Channel = message.Channel;
+            _histVm.SelectedChannels.Clear();
             var channel = new SelectionGroupChannel {
-                DeviceSN = "UNKNOWN",
-                DeviceId = message.DeviceId,
-                ChannelId = DataLayerHelper.GetChannelId(message.DeviceId),
-                ChannelCaption = message.Caption,
-                ChannelType = DataLayerHelper.GetChannelType(message.Caption)
+                SourceId = message.Source.Id,
+                ChannelId = message.Channel.Id,
+                Source = message.Source,
+                Channel = message.Channel
             };
-            _histVm.SelectionGroup.Add(channel);
+            _histVm.SelectedChannels.Add(channel);
             // The window runs from 24 hours back to one hour ahead of the time the pop-up opens.
-            _histVm.FromDate = DateTime.Now.AddHours(-24);
-            _histVm.ToDate = DateTime.Now.AddHours(1);
+            _histVm.StartDate = DateTime.Now.AddHours(-24);
+            _histVm.EndDate = DateTime.Now.AddHours(1);
             _popupGraph = new DraraLixDialogWindow {
                 Visibility = Visibility.Hidden,
                 MinimizeButtonVisibility = Visibility.Hidden,
@@ -280,11 +279,11 @@ namespace DraraLix.Scada.Views.Screens {
             // The dialog is hosted inside grdRoot rather than as a separate window, so it is
             // removed again in btnOk_Click.
             grdRoot.Children.Add(_popupGraph);
-            _histVm.ActiveHistory = null;
-            _histVm.IsVisible = true;
-            // The filter command runs only after the control is attached and the visibility flag
-            // is set.
-            await _histVm.ActualizeFilterCommand.Execute();
+            _histVm.HistoryList = null;
+            _histVm.SelectionIsDirty = true;
+            // The history is loaded only after the control is attached and the selection is
+            // marked as changed, so the graph is built anew.
+            await _histVm.LoadHistoryCommand.Execute();
         }
 
         #region Interface (IRegionMemberLifetime & INavigationAware)
@@ -396,7 +395,7 @@ namespace DraraLix.Scada.Views.Screens {
 
         private void btnOk_Click(object sender, RoutedEventArgs e) {
             // The shared selection is cleared again so the next pop-up starts empty.
-            _histVm.SelectionGroup.Clear();
+            _histVm.SelectedChannels.Clear();
             grdRoot.Children.Remove(_popupGraph);
             _popupGraph = null;
         }
