@@ -1352,5 +1352,14 @@ namespace DraraLix.DataLayer.DataClasses
         /// </summary>
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public System.Drawing.Color OutputColor { get; set; }
+
+        /// <summary>
+        /// True for bit channels (a coil or a single bit of a register).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsBool
+        {
+            get { return DataType == ModbusDataTypes.Bit || (DataType >= ModbusDataTypes.SingleBit1 && DataType <= ModbusDataTypes.SingleBit32); }
+        }
     }
 }

@@ -242,5 +242,11 @@ namespace DraraLix.DataLayer.DataClasses
 
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public string TimeStamp { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsHex { get; set; }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int ChannelTypeId { get; set; }
     }
 }

@@ -53,6 +53,6 @@ namespace DraraLix.DataLayer.DataClasses
         /// The shown time's offset from UTC in milliseconds; not stored.
         /// </summary>
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
-        public double TimeOffset { get; set; }
+        public int TimeOffset { get; set; }
     }
 }

@@ -60,7 +60,7 @@ namespace DraraLix.Scada.Controls
                 // then left unset.
                 var color = _dateTimeElement.DefaultColor.TryParseWindowsMediaColor();
 
-                return color ?? Color.FromRgb(0, 0, 0);
+                return color;
             }
             set
             {
@@ -190,8 +190,8 @@ namespace DraraLix.Scada.Controls
         public override void LocationChanged()
         {
             // The position is truncated to whole pixels, so Left 10.9 is saved as 10.
-            _dateTimeElement.XPos = (int)Left;
-            _dateTimeElement.YPos = (int)Top;
+            _dateTimeElement.XPos = (int)Canvas.GetLeft(this);
+            _dateTimeElement.YPos = (int)Canvas.GetTop(this);
         }
         public override void SetCanvasLocation()
         {

@@ -363,7 +363,7 @@ namespace DraraLix.Scada.Controls
                 {
                     this._graphElement.SetAngle(0);
                 }
-                this.ScadaControlLocationChanged(this, new GeneralEventArgs(this._graphElement.GetAngle()));
+                this.RenderTransform = this._graphElement.GetAngle().GetRotate();
             }
         }
 
@@ -491,12 +491,12 @@ namespace DraraLix.Scada.Controls
 
         private void _graphElement_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            this.OnChangePropertyHandler(this, e.PropertyName);
+            this.OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
 		{
-			this.OnMouseMoveHandler(this, e);
+			base.OnMouseMove(e);
 			DataObject dataObject;
 			if (e.LeftButton == MouseButtonState.Pressed)
 			{
@@ -554,7 +554,7 @@ namespace DraraLix.Scada.Controls
 				{
 					// This handler runs on a timer thread, so all changes to the chart and the
 					// border are marshalled onto the UI dispatcher.
-					this.Dispatcher.Invoke(new Action(() =>
+					this.Dispatcher.Invoke(new System.Action(() =>
 					{
 						if (this._warningTimer != null && this._warningTimer.Enabled)
 						{
@@ -726,10 +726,9 @@ namespace DraraLix.Scada.Controls
 			{
 				this.MaxValue = this._graphElement.GetMaxValue().Value;
 			}
-			// Setting Angle raises a location-changed notification, so the rotation is applied
-			// during Build.
+			// Setting Angle applies the rotation during Build.
 			this.Angle = this._graphElement.GetAngle();
-			base.CaptureElement();
+			this.UpdateLayout();
 		}
 		/// <summary>
 		/// Returns early while the border is already blinking, so repeated failures do not restart

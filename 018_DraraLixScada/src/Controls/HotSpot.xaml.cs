@@ -388,13 +388,12 @@ namespace DraraLix.Scada.Controls
                 if (_ag == null || _rg == null) return;
                 if (!NavigateToScreen.IsNullOrEmpty())
                 {
-                    // These three names are built-in views, not rows in the Screen table. They are
-                    // published as a plain string payload and no database lookup is made.
+                    // These three names are built-in views, not rows in the Screen table, and no
+                    // database lookup is made. The client has no such views, so the click ends here.
                     if (NavigateToScreen == "Review Alarms" ||
                         NavigateToScreen == "History" ||
                         NavigateToScreen == "Alarm State")
                     {
-                        _ag.Publish(NavigateToScreen);
                         return;
                     }
                 }
@@ -410,7 +409,7 @@ namespace DraraLix.Scada.Controls
                     {
                       // The screen's id is published, then the region navigates.
                       _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(screen.Id));
-                      _rg.RequestNavigate(Resources.ApplicationResources.MainRegion, Resources.ApplicationResources.ScadaViewName);
+                      _rg.RequestNavigate(DraraLix.Scada.Resources.ApplicationResources.MainRegion, DraraLix.Scada.Resources.ApplicationResources.ScadaViewName);
                     }
                 }
             }

@@ -133,7 +133,7 @@ namespace DraraLix.Scada.Controls
             {
                 // Re-read from the stored string on every get; when it cannot be converted the
                 // last cached colour is returned.
-                object color = Convert.FromArgb(_levelIndicator.DefaultColor);
+                object color = _levelIndicator.DefaultColor.TryParseWindowsMediaColor();
                 if (color != null)
                 {
                     _defaultColor = (Color)color;
@@ -152,7 +152,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object color = Convert.FromArgb(_levelIndicator.AlarmColor);
+                object color = _levelIndicator.AlarmColor.TryParseWindowsMediaColor();
                 if (color != null)
                 {
                     _alarmColor = (Color)color;
@@ -409,13 +409,13 @@ namespace DraraLix.Scada.Controls
             {
                 progressBar.Maximum = _levelIndicator.MaxValue.Value;
             }
-            color = Convert.FromArgb(_levelIndicator.DefaultColor);
+            color = _levelIndicator.DefaultColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _defaultColor = (Color)color;
             }
             progressBar.Foreground = new SolidColorBrush(_defaultColor);
-            color = Convert.FromArgb(_levelIndicator.AlarmColor);
+            color = _levelIndicator.AlarmColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _alarmColor = (Color)color;

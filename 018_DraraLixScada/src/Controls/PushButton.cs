@@ -441,8 +441,8 @@ namespace DraraLix.Scada.Controls
         {
             try
             {
-                _pushButton.XPos = (Int32)this.Left;
-                _pushButton.YPos = (Int32)this.Top;
+                _pushButton.XPos = (Int32)System.Windows.Controls.Canvas.GetLeft(this);
+                _pushButton.YPos = (Int32)System.Windows.Controls.Canvas.GetTop(this);
             }
             catch (Exception ex)
             {

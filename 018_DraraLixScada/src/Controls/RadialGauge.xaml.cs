@@ -389,8 +389,8 @@ namespace DraraLix.Scada.Controls
 
                     if (channel != null && parameter != null)
                     {
-                        var powerRatio = channel.Device.PowerConsumption;
-                        // Example: a parameter value of 600 and a PowerConsumption of 500 give 600
+                        var powerRatio = channel.Interval;
+                        // Example: a parameter value of 600 and a channel interval of 500 give 600
                         // * 500 / 1000 = 300 seconds. The division is integer, so fractions are
                         // dropped.
                         var recordingInterval = Convert.ToInt32(parameter.Value) * powerRatio / 1000;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using DraraLix.Common;
 using DraraLix.Scada.Classes;
-using DataSource = DraraLix.Scada.Classes.DataSource;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -14,6 +13,7 @@ using DraraLix.DataLayer.EfClasses;
 namespace DraraLix.Scada.Controls
 {
     using DraraLix.DataLayer.DataClasses;
+    using DataSource = DraraLix.Scada.Classes.DataSource;
     using System.ComponentModel;
     using System.Timers;
 

@@ -62,7 +62,7 @@ namespace DraraLix.Scada.Controls
 
                 // An unreadable stored colour reads back as opaque black. The label background is
                 // then left unset.
-                return color ?? Color.FromRgb(0, 0, 0);
+                return color;
             }
             set
             {
@@ -165,8 +165,8 @@ namespace DraraLix.Scada.Controls
         public override void LocationChanged()
         {
             // The position is truncated to whole pixels, so Top 4.8 is saved as 4.
-            _textElement.XPos = (int)Left;
-            _textElement.YPos = (int)Top;
+            _textElement.XPos = (int)Canvas.GetLeft(this);
+            _textElement.YPos = (int)Canvas.GetTop(this);
         }
         public override void SetCanvasLocation()
         {

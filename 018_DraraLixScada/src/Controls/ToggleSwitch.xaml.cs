@@ -83,8 +83,8 @@ namespace DraraLix.Scada.Controls
             }
             set
             {
-                // Assigning the same type and channel again leaves the entity untouched.
-                if (_dataSource != null && _dataSource.Type == value.Type && _dataSource.ChannelId == value.ChannelId)
+                // Assigning the same source and channel again leaves the entity untouched.
+                if (_dataSource != null && _dataSource.SourceId == value.SourceId && _dataSource.ChannelId == value.ChannelId)
                     return;
                 _dataSource            = value;
                 _toggleSwitch.Source   = _dataSource.SourceId;

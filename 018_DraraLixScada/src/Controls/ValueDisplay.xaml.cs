@@ -250,7 +250,7 @@ namespace DraraLix.Scada.Controls
         #endregion
         private void _valueDisplay_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            base.RaisePropertyChanged(e.PropertyName);
+            base.OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
