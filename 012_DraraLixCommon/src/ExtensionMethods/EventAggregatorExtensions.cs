@@ -30,16 +30,6 @@ namespace DraraLix.Common.ExtensionMethods
             MessageSender.SendErrorMessage(ag, title, message);
         }
 
-        public static void NotifyError(this IEventAggregator ag, object errorType, Exception ex)
-        {
-            MessageSender.SendException(ag, Convert.ToString(errorType), ex);
-        }
-
-        public static void RaiseErrorEvent(this IEventAggregator ag, object error, Exception ex)
-        {
-            MessageSender.SendException(ag, Convert.ToString(error), ex);
-        }
-
         /// <summary>
         /// Asks for the current chart appearances; no part of the client keeps appearances to
         /// send, so the graphs keep their own.

@@ -162,6 +162,12 @@ namespace DraraLix.Scada.Controls
     /// </summary>
     public partial class RadialGauge
     {
+        /// <summary>The needle's value.</summary>
+        public int Value
+        {
+            get { return (int)gauge.Scales[0].Needles[0].Value; }
+            set { gauge.Scales[0].Needles[0].Value = value; }
+        }
         public double AlarmHi { get; set; }
         public double AlarmLo { get; set; }
         public bool IsHiWarningEnabled { get; set; }

@@ -144,7 +144,7 @@ namespace DraraLix.Scada.Controls
                 DataObject dataObj = new DataObject();
                 // Carries the image data and the element itself so a drop target can copy or move
                 // this element.
-                dataObj.SetData(DataFormats.StringFormat, this._imageElement.ImageData);
+                dataObj.SetData(DataFormats.StringFormat, this._imageElement.Text);
                 dataObj.SetData("DragDropElement", this);
                 DragDrop.DoDragDrop(this, dataObj, DragDropEffects.Copy | DragDropEffects.Move);
             }

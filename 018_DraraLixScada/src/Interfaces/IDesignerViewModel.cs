@@ -40,6 +40,7 @@ namespace DraraLix.Scada.Interfaces
         /// PropertyDefinitions.
         /// </summary>
         ScadaControl SelectedDesignControl { get; set; }
+        Point coordenadas { get; set; }
         Xceed.Wpf.Toolkit.PropertyGrid.PropertyDefinitionCollection PropertyDefinitions { get; }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace DraraLix.Scada.Interfaces
         ObservableCollection<Screen> Screens { get; set; }
         Screen Screen { get; set; }
         ScadaControl SelectedScreenControl { get; set; }
+        DraraLix.Scada.ViewModels.LogicsViewModel LogicsViewModel { get; }
 
         bool HasErrors { get; }
         string ErrorMessage { get; }

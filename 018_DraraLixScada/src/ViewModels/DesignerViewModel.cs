@@ -120,6 +120,11 @@ namespace DraraLix.Scada.ViewModels
         }
 
         /// <summary>
+        /// Gets or sets the pointer position over the design canvas, as the designer view tracks it
+        /// </summary>
+        public Point coordenadas { get; set; }
+
+        /// <summary>
         /// Gets or sets the selected design control
         /// </summary>
         public ScadaControl SelectedDesignControl

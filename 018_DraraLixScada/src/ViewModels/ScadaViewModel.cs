@@ -352,7 +352,7 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         private void LoadData()
         {
-            RunTransaction(
+            RunInBackground(
                 ()
                 =>
                 {
@@ -398,13 +398,13 @@ namespace DraraLix.Scada.ViewModels
                         // below. Application.Current must exist here, or this throws.
                         DispatcherOperation dispatcherOperation = Application.Current
                                                                              .Dispatcher
-                                                                             .BeginInvoke(new Action(BuildMenu));
+                                                                             .BeginInvoke(new System.Action(BuildMenu));
                     }
                     catch (Exception e)
                     {
                         dataLoadError = e;
 
-                        _ag.RaiseErrorEvent(ErrorHandling.DataLoadError, dataLoadError);
+                        _ag.ShowException(ModuleStrings.messageTitleLoadingData, dataLoadError);
                     }
                 }
             );
@@ -436,7 +436,8 @@ namespace DraraLix.Scada.ViewModels
 
                 // FetchData gets true for the list view and false for the graph view. It runs
                 // before navigation so the view has data when it appears.
-                historyViewModel?.FetchData(true);
+                if (historyViewModel != null)
+                    historyViewModel.ShowList = true;
 
                 // The outer history view is shown first, so its inner region exists before the
                 // grid is navigated into it.
@@ -461,7 +462,8 @@ namespace DraraLix.Scada.ViewModels
             {
                 historyViewModel = _uc.Resolve<IHistoryViewModel>();
 
-                historyViewModel?.FetchData(false);
+                if (historyViewModel != null)
+                    historyViewModel.ShowList = false;
 
                 _rg.RequestNavigate(MainRegion, HistoryViewName);
 

@@ -88,10 +88,10 @@ namespace DraraLix.Scada.ViewModels
             {
                 // Command states are refreshed only when the collection reference actually
                 // changes.
-                if (!SetProperty(ref _screens, value, () => Screens))
+                if (!SetProperty(ref _screens, value, nameof(Screens)))
                     return;
 
-                this.EditCommand.RaiseCanExecuteChanged();
+                this.OkCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -123,7 +123,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // All command states depend on the selected screen, so they are re-evaluated after
                 // every change of selection, including a change to null.
-                this.EditCommand.RaiseCanExecuteChanged();
+                this.OkCommand.RaiseCanExecuteChanged();
                 this.SaveCommand.RaiseCanExecuteChanged();
                 this.CopyScreenCommand.RaiseCanExecuteChanged();
                 this.CancelCommand.RaiseCanExecuteChanged();
@@ -131,10 +131,15 @@ namespace DraraLix.Scada.ViewModels
             }
         }
 
+        /// <summary>
+        /// The logic files chosen in the screen configuration and details views.
+        /// </summary>
+        public LogicsViewModel LogicsViewModel { get; } = new LogicsViewModel();
+
         public ScadaControl SelectedScreenControl
         {
             get { return _selectedScreenControl; }
-            set { bool Changed = SetProperty(ref _selectedScreenControl, value, () => SelectedScreenControl); }
+            set { bool Changed = SetProperty(ref _selectedScreenControl, value, nameof(SelectedScreenControl)); }
         }
 
         #endregion
@@ -226,9 +231,9 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         private void LoadData()
         {
-            if (!ValidationService.CanConnectToDatabase(_dbContext)) return;
+            if (!_dbContext.Database.Exists()) return;
 
-            Dispatcher.CurrentDispatcher.Invoke((Action)(() =>
+            Dispatcher.CurrentDispatcher.Invoke((System.Action)(() =>
             {
                 try
                 {
@@ -345,27 +350,27 @@ namespace DraraLix.Scada.ViewModels
 
             // Pending edits are written before the selection is replaced. Otherwise they would
             // stay in the context and be saved together with the new screen later.
-            if (ValidationService.CanConnectToDatabase(_dbContext)) this.Save();
+            if (_dbContext.Database.Exists()) this.Save();
 
             this.Screen = screenCopy; 
-            this.EditCommand.RaiseCanExecuteChanged();
+            this.OkCommand.RaiseCanExecuteChanged();
 
             // The details dialog reports back through Add_Callback. Only a positive result adds
             // the copy to the list and to the context.
-            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(this.Add_Callback);
+            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(new ShowScreenDetailsMessage(this.Add_Callback));
         }
 
         private void AddScreen()
         {
-            if (ValidationService.CanConnectToDatabase(_dbContext)) this.Save();
+            if (_dbContext.Database.Exists()) this.Save();
 
             this.Screen = new Screen
             {
                 Name = Resources.CONST_NAME + Environment.NewLine + Resources.CONST_NAME_SUFFIX,
             };
-            this.EditCommand.RaiseCanExecuteChanged();
+            this.OkCommand.RaiseCanExecuteChanged();
 
-            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(this.Add_Callback);
+            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(new ShowScreenDetailsMessage(this.Add_Callback));
         }
 
         /// <summary>
@@ -406,7 +411,7 @@ namespace DraraLix.Scada.ViewModels
                 OnPropertyChanged((string)null);
                 this.Screen = null;
 
-                _rg.RequestNavigate(RegionNames.CONST_REGION_MAINVIEW, "ScadaView");
+                _rg.RequestNavigate(DraraLix.Scada.Resources.ApplicationResources.MainRegion, DraraLix.Scada.Resources.ApplicationResources.ScadaViewName);
             }
             catch (Exception ex)
             {
@@ -423,7 +428,7 @@ namespace DraraLix.Scada.ViewModels
         {
             try
             {
-                if (ValidationService.CanConnectToDatabase(_dbContext))
+                if (_dbContext.Database.Exists())
                 {
                     int i = _dbContext.SaveChanges();
                 }
@@ -456,7 +461,7 @@ namespace DraraLix.Scada.ViewModels
 
                 this.Screen = null;
 
-                _rg.RequestNavigate(RegionNames.CONST_REGION_MAINVIEW, "ScadaView");
+                _rg.RequestNavigate(DraraLix.Scada.Resources.ApplicationResources.MainRegion, DraraLix.Scada.Resources.ApplicationResources.ScadaViewName);
             }
             catch (Exception ex)
             {

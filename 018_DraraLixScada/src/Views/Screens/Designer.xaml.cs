@@ -76,8 +76,8 @@ namespace DraraLix.Scada.Views.Screens
           if (source == null) return;
           sourceLeft = Canvas.GetLeft(source);
           sourceTop = Canvas.GetTop(source);
-          offsetX = sourceLeft - source.DragStartPoint.X;
-          offsetY = sourceTop - source.DragStartPoint.Y;
+          offsetX = sourceLeft - source.ClickPoint.X;
+          offsetY = sourceTop - source.ClickPoint.Y;
           posX = e.GetPosition(canvas).X;
           posY = e.GetPosition(canvas).Y;
           newPosX = posX + offsetX;
@@ -105,7 +105,7 @@ namespace DraraLix.Scada.Views.Screens
       {
         // Any failure is reported through the event aggregator rather than thrown out of the drop
         // handler.
-        _ag.NotifyError(ErrorType.System, ex);
+        _ag.ShowException(ex.Message, ex);
       }
     }
 
