@@ -67,13 +67,18 @@ namespace DraraLix.Scada.Views.Screens
 
         /// <summary>
         /// ActiveCell and its Row can each be null here, so both are checked before the row is
-        /// used.
+        /// used. The active row is the selected screen; without one the selection is cleared.
         /// </summary>
         private void xwgMain_ActiveCellChanged(object sender, EventArgs e)
         {
+            var selectedRows = new SelectedRowsCollection();
             if (xwgMain.ActiveCell != null)
                 if (xwgMain.ActiveCell.Row != null)
+                {
                     HelperLib.GridHelper.ClickOnEdit(xwgMain.ActiveCell.Row, null);
+                    selectedRows.Add(xwgMain.ActiveCell.Row);
+                }
+            _vm.SelectedScreenChanged.Execute(selectedRows);
         }
 
         #endregion
