@@ -95,8 +95,25 @@ namespace Infragistics.Controls.Charts
 
     public abstract class HorizontalAnchoredCategorySeries : MarkerSeries
     {
-        public CategoryAxisBase XAxis { get; set; }
-        public NumericYAxis YAxis { get; set; }
+        // Dependency properties, as XAML binds the axes by element name.
+        public static readonly DependencyProperty XAxisProperty =
+            DependencyProperty.Register("XAxis", typeof(CategoryAxisBase), typeof(HorizontalAnchoredCategorySeries));
+
+        public static readonly DependencyProperty YAxisProperty =
+            DependencyProperty.Register("YAxis", typeof(NumericYAxis), typeof(HorizontalAnchoredCategorySeries));
+
+        public CategoryAxisBase XAxis
+        {
+            get { return (CategoryAxisBase)GetValue(XAxisProperty); }
+            set { SetValue(XAxisProperty, value); }
+        }
+
+        public NumericYAxis YAxis
+        {
+            get { return (NumericYAxis)GetValue(YAxisProperty); }
+            set { SetValue(YAxisProperty, value); }
+        }
+
         public string ValueMemberPath { get; set; }
     }
 

@@ -122,7 +122,7 @@ namespace DraraLix.Scada.Controls
                     {
                         // If the path cannot be loaded, a blank placeholder is shown and the
                         // stored path is cleared.
-                        image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
+                        image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/blank.png"));
                         this._imageElement.Text = "";
                     }
                 }
@@ -194,7 +194,7 @@ namespace DraraLix.Scada.Controls
             }
             catch
             {
-                image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
+                image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/blank.png"));
                 this._imageElement.Text = string.Empty;
             }
 

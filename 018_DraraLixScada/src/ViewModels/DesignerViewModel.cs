@@ -211,35 +211,35 @@ namespace DraraLix.Scada.ViewModels
             var designControlsMenu = new XamMenuItem();
             // The icon URIs are absolute and start with a slash, so they resolve against the
             // application's resource base rather than a folder on disk.
-            designControlsMenu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            designControlsMenu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             designControlsMenu.Header = "Design controls";
             designControlsMenu.Name = "DesignControls";
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/handle2.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "DateTimeElement", Header = "DateTimeElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/gauge10.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "GraphElement", Header = "GraphElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/Ledball.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "HotSpot", Header = "HotSpot" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/multimedia160.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ImageElement", Header = "ImageElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/multimedia206_96_24x24_72.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "LevelIndicator", Header = "LevelIndicator" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/number48.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "NumericDisplay", Header = "NumericDisplay" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/handle2.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "DateTimeElement", Header = "DateTimeElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/gauge10.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "GraphElement", Header = "GraphElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Ledball.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "HotSpot", Header = "HotSpot" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/multimedia160.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ImageElement", Header = "ImageElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/multimedia206_96_24x24_72.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "LevelIndicator", Header = "LevelIndicator" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/number48.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "NumericDisplay", Header = "NumericDisplay" });
 
             // PushButton and ToggleSwitch are offered only from EntryLevelLicense2 upward; the
             // comparison relies on the LicenseType enum values rising with the license level.
             if (_license.LicenseType >= LicenseType.EntryLevelLicense2)
             {
-                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/button7_green.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "PushButton", Header = "PushButton" });
+                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/button7_green.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "PushButton", Header = "PushButton" });
             }
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/Gauge5.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "RadialGauge", Header = "RadialGauge" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/LedCircleOff.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "StateLed", Header = "StateLed" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/switch32.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "SwitchElectrical", Header = "SwitchElectrical" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/user149.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "TextElement", Header = "TextElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Gauge5.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "RadialGauge", Header = "RadialGauge" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/LedCircleOff.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "StateLed", Header = "StateLed" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/switch32.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "SwitchElectrical", Header = "SwitchElectrical" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/user149.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "TextElement", Header = "TextElement" });
 
             if (_license.LicenseType >= LicenseType.EntryLevelLicense2)
             {
-                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/switch.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ToggleSwitch", Header = "ToggleSwitch" });
+                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/switch.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ToggleSwitch", Header = "ToggleSwitch" });
             }
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/user154.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ValueDisplay", Header = "ValueDisplay" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/user154.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ValueDisplay", Header = "ValueDisplay" });
 
             return designControlsMenu;
         }
@@ -252,7 +252,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menuDeviceIcons, menu;
 
             menuDeviceIcons = new XamMenuItem();
-            menuDeviceIcons.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menuDeviceIcons.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menuDeviceIcons.Header = "Device icons";
             menuDeviceIcons.Name = "DeviceIcons";
 
@@ -273,7 +273,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menuDeviceBackgrounds, menu;
 
             menuDeviceBackgrounds = new XamMenuItem();
-            menuDeviceBackgrounds.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menuDeviceBackgrounds.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menuDeviceBackgrounds.Header = "Device images";
             menuDeviceBackgrounds.Name = "DeviceImages";
 
@@ -292,7 +292,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menu;
 
             menu = new XamMenuItem();
-            menu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menu.Header = "Other images";
             menu.Name = "OtherImages";
             // Clicking the top-level item re-reads the image folder, so images added to the folder
@@ -386,7 +386,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem paintMenu;
 
             paintMenu = new XamMenuItem();
-            paintMenu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            paintMenu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             paintMenu.Header = "Paint Tools";
             paintMenu.Name = "PaintTools";
             // This item has no children; it just runs EditBackgroundCommand, which is disabled

@@ -523,7 +523,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/document_comment_below.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/document_comment_below.png", UriKind.Absolute))
                 },
                 Header = Resource.addCommentLabel,
                 Command = AddCommentCommand,
@@ -537,7 +537,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_zoom_extent.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_zoom_extent.png", UriKind.Absolute))
                 },
                 Header = Resource.GraphAxisLabel,
                 Command = AutoScaleCommand,
@@ -555,7 +555,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/picture_save.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/picture_save.png", UriKind.Absolute))
                 },
                 Header = Resource.saveScreenshotLabel,
                 Command = SaveScreenshotCommand,
@@ -570,7 +570,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/printer.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/printer.png", UriKind.Absolute))
                 },
                 Header = Resource.printScreenshotLabel,
                 Command = PrintScreenshotCommand,
@@ -615,7 +615,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/tachometer_2.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/tachometer_2.png", UriKind.Absolute))
                 },
                 Header = Resource.setLimitsLabel,
                 SubmenuPreferredLocation = MenuItemPosition.Right,
@@ -627,7 +627,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/tachometer_2.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/tachometer_2.png", UriKind.Absolute))
                 },
                 Header = Resource.setHighLimitLabel,
                 Command = SetLimitCommand,
@@ -641,7 +641,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/tachometer_alt_1.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/tachometer_alt_1.png", UriKind.Absolute))
                 },
                 Header = Resource.setLowLimitLabel,
                 Command = SetLimitCommand,
@@ -663,7 +663,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/column_chart_3.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/column_chart_3.png", UriKind.Absolute))
                 },
                 Header = Resource.GraphTypesLabel,
                 SubmenuPreferredLocation = MenuItemPosition.Right,
@@ -675,7 +675,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_line_2.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_line_2.png", UriKind.Absolute))
                 },
                 Header = Resource.LineGraphLabel,
                 Command = ShowLineGraphCommand
@@ -687,7 +687,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_bar.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_bar.png", UriKind.Absolute))
                 },
                 Header = Resource.ColumnGraphLabel,
                 Command = ShowColumnGraphCommand
@@ -699,7 +699,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_scatter.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_scatter.png", UriKind.Absolute))
                 },
                 Header = Resource.ScatterGraphLabel,
                 Command = ShowScatterGraphCommand
@@ -711,7 +711,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_bar.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_bar.png", UriKind.Absolute))
                 },
                 Header = Resource.SplineGraphLabel,
                 Command = ShowSplineGraphCommand
@@ -723,7 +723,7 @@ namespace DraraLix.Scada.ViewModels
                 DataContext = this,
                 Icon = new Image
                 {
-                    Source = new BitmapImage(new Uri("pack://application:,,,/AssetManager.Presentation;component/Images/Icons/16x16/chart_line_step.png", UriKind.Absolute))
+                    Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Icons/16x16/chart_line_step.png", UriKind.Absolute))
                 },
                 Header = Resource.StepLineGraphLabel,
                 Command = ShowStepLineGraphCommand
