@@ -113,6 +113,8 @@ namespace DraraLix.Scada.Views.Screens
     {
       if (e.PropertyName == "DesignScreen")
         propertyGrid.SelectedObject = _vmDesigner.DesignScreen;
+      if (e.PropertyName == "SelectedDesignControl")
+        propertyGrid.SelectedObject = _vmDesigner.SelectedDesignControl;
     }
 
     private void Designer_OnMouseDown(object sender, MouseButtonEventArgs e)
