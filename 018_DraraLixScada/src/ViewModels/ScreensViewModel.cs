@@ -282,7 +282,7 @@ namespace DraraLix.Scada.ViewModels
                         // of the block, so the selected entity is not tracked by _dbContext.
                         using (var _ndbContext = new DraraLixDbContext())
                         {
-                            this.Screen = _ndbContext.Screens.FirstOrDefault(s => s.Id == mesg.ScreenId);
+                            this.Screen = _ndbContext.Screens.Include(s => s.ScreenElements).FirstOrDefault(s => s.Id == mesg.ScreenId);
                         }
                     }
                     catch (System.Data.Entity.Core.EntityException ex)

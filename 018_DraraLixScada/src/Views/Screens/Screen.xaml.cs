@@ -59,6 +59,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenNumericDisplay) {
                     var numericDisplay = new NumericDisplay((ScreenNumericDisplay)element);
                     numericDisplay.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = numericDisplay;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(numericDisplay);
@@ -68,6 +69,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenStateLed) {
                     var stateLed = new StateLed((ScreenStateLed)element);
                     stateLed.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = stateLed;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(stateLed);
@@ -77,6 +79,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenSwitch) {
                     var switchElectrical = new SwitchElectrical((ScreenSwitch)element);
                     switchElectrical.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = switchElectrical;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(switchElectrical);
@@ -86,6 +89,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenValueDisplay) {
                     var valueDisplay = new ValueDisplay((ScreenValueDisplay)element);
                     valueDisplay.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = valueDisplay;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(valueDisplay);
@@ -95,6 +99,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenRadialGauge) {
                     var radialGauge = new RadialGauge((ScreenRadialGauge)element);
                     radialGauge.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = radialGauge;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(radialGauge);
@@ -104,6 +109,7 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenLevelIndicator) {
                     var levelIndicator = new LevelIndicator((ScreenLevelIndicator)element);
                     levelIndicator.PreviewMouseLeftButtonDown += delegate {
+                        _vm.SelectedScreenControl = levelIndicator;
                         _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(levelIndicator);
