@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Controls.Charts;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Classes.Events;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
