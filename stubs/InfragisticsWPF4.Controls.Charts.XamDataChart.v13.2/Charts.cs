@@ -44,6 +44,11 @@ namespace Infragistics.Controls.Charts
         public double StrokeThickness { get; set; }
         public double MinExtent { get; set; }
         public virtual bool IsYAxis { get { return false; } }
+
+        /// <summary>Redraws the axis; the stand-in draws nothing.</summary>
+        public void Refresh(bool animate)
+        {
+        }
     }
 
     public abstract class NumericAxisBase : Axis
@@ -87,12 +92,30 @@ namespace Infragistics.Controls.Charts
     {
         public MarkerType MarkerType { get; set; }
         public DataTemplate MarkerTemplate { get; set; }
+        public Brush MarkerBrush { get; set; }
     }
 
     public abstract class HorizontalAnchoredCategorySeries : MarkerSeries
     {
-        public CategoryAxisBase XAxis { get; set; }
-        public NumericYAxis YAxis { get; set; }
+        // Dependency properties, as XAML binds the axes by element name.
+        public static readonly DependencyProperty XAxisProperty =
+            DependencyProperty.Register("XAxis", typeof(CategoryAxisBase), typeof(HorizontalAnchoredCategorySeries));
+
+        public static readonly DependencyProperty YAxisProperty =
+            DependencyProperty.Register("YAxis", typeof(NumericYAxis), typeof(HorizontalAnchoredCategorySeries));
+
+        public CategoryAxisBase XAxis
+        {
+            get { return (CategoryAxisBase)GetValue(XAxisProperty); }
+            set { SetValue(XAxisProperty, value); }
+        }
+
+        public NumericYAxis YAxis
+        {
+            get { return (NumericYAxis)GetValue(YAxisProperty); }
+            set { SetValue(YAxisProperty, value); }
+        }
+
         public string ValueMemberPath { get; set; }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for Infragistics WPF 13.2's XamDataChart (Infragistics.Controls.Charts): a plain control holding its
-// axes and series; it draws nothing.
+// axes, series and title; it draws nothing.
 using System.Windows.Controls;
 
 namespace Infragistics.Controls.Charts
@@ -12,5 +12,16 @@ namespace Infragistics.Controls.Charts
         public AxisCollection Axes { get { return _axes; } }
 
         public SeriesCollection Series { get { return _series; } }
+
+        public object Title { get; set; }
+
+        public void ResetZoom()
+        {
+        }
+
+        /// <summary>Returns the view to its first position; the stand-in has no view to move.</summary>
+        public void Rewind()
+        {
+        }
     }
 }

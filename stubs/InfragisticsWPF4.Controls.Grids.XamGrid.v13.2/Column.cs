@@ -1,8 +1,7 @@
-// Stand-in for Infragistics WPF 13.2's XamGrid Column: a column with a header text.
+// Stand-in for Infragistics WPF 13.2's XamGrid Column: a column.
 namespace Infragistics.Controls.Grids
 {
     public abstract class Column : ColumnBase
     {
-        public string HeaderText { get; set; }
     }
 }

@@ -6,5 +6,7 @@ namespace Infragistics.Controls.Grids
     public abstract class ColumnBase : DependencyObject
     {
         public string Key { get; set; }
+
+        public string HeaderText { get; set; }
     }
 }

@@ -18,6 +18,8 @@ namespace Infragistics.Controls.Grids
 
         public object Data { get; private set; }
 
+        public object DataItem { get { return Data; } }
+
         public bool IsSelected { get; set; }
 
         public Style CellStyle { get; set; }

@@ -86,5 +86,9 @@ namespace Infragistics.Controls.Grids
         public event EventHandler<CellClickedEventArgs> CellClicked;
 
         public event EventHandler<CellClickedEventArgs> CellDoubleClicked;
+
+        public event EventHandler<RowSelectorClickedEventArgs> RowSelectorClicked;
+
+        public RowSelectorSettings RowSelectorSettings { get; set; } = new RowSelectorSettings();
     }
 }

@@ -52,6 +52,12 @@ namespace Infragistics.Controls.Interactions
 
         public bool Modal { get; set; }
 
+        public bool IsModal { get; set; }
+
+        public bool IsResizable { get; set; }
+
+        public bool AllowMove { get; set; }
+
         /// <summary>An open dialog is shown in its window state; a closed one is hidden.</summary>
         public bool IsOpen
         {

@@ -27,7 +27,16 @@ namespace Infragistics.Controls.Menus
             set { SetValue(CommandProperty, value); }
         }
 
-        public object CommandParameter { get; set; }
+        public static readonly System.Windows.DependencyProperty CommandParameterProperty =
+            System.Windows.DependencyProperty.Register("CommandParameter", typeof(object), typeof(XamMenuItem));
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
+
+        public MenuItemPosition SubmenuPreferredLocation { get; set; }
 
         /// <summary>Whether the item is shown: Visible or Collapsed.</summary>
         public new bool IsVisible

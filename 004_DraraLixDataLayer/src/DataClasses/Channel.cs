@@ -1337,5 +1337,29 @@ namespace DraraLix.DataLayer.DataClasses
                 }
             }
         }
+
+        /// <summary>
+        /// True when the channel's readings are multiplied by a unit factor.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsScaled
+        {
+            get { return UnitFactor != 0 && UnitFactor != 1; }
+        }
+
+        /// <summary>
+        /// The colour the SCADA history draws the channel in; not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public System.Drawing.Color OutputColor { get; set; }
+
+        /// <summary>
+        /// True for bit channels (a coil or a single bit of a register).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool IsBool
+        {
+            get { return DataType == ModbusDataTypes.Bit || (DataType >= ModbusDataTypes.SingleBit1 && DataType <= ModbusDataTypes.SingleBit32); }
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.DataLayer.DataInterface;
 using Microsoft.Practices.Unity;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -14,7 +13,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using Xceed.Wpf.Toolkit.PropertyGrid;
-using Xceed.Wpf.Toolkit.PropertyGrid.Converters;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 using DraraLix.DataLayer.EfClasses;
 
@@ -108,7 +106,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                return this._imageElement.ImageData.Source;
+                return this._imageElement.Text;
             }
             set
             {
@@ -118,14 +116,14 @@ namespace DraraLix.Scada.Controls
                     try
                     {
                         image.Source = BitmapFrame.Create(new Uri(value));
-                        this._imageElement.ImageData.Source = value;
+                        this._imageElement.Text = value;
                     }
                     catch
                     {
                         // If the path cannot be loaded, a blank placeholder is shown and the
                         // stored path is cleared.
-                        image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
-                        this._imageElement.ImageData.Source = "";
+                        image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/blank.png"));
+                        this._imageElement.Text = "";
                     }
                 }
             }
@@ -146,7 +144,7 @@ namespace DraraLix.Scada.Controls
                 DataObject dataObj = new DataObject();
                 // Carries the image data and the element itself so a drop target can copy or move
                 // this element.
-                dataObj.SetData(DataFormats.StringFormat, this._imageElement.ImageData);
+                dataObj.SetData(DataFormats.StringFormat, this._imageElement.Text);
                 dataObj.SetData("DragDropElement", this);
                 DragDrop.DoDragDrop(this, dataObj, DragDropEffects.Copy | DragDropEffects.Move);
             }
@@ -191,13 +189,13 @@ namespace DraraLix.Scada.Controls
 
             try
             {
-                image.Source = BitmapFrame.Create(new Uri(this._imageElement.ImageData.Source));
-                this._imageElement.ImageData.Source = this._imageElement.ImageData.Source;
+                image.Source = BitmapFrame.Create(new Uri(this._imageElement.Text));
+                this._imageElement.Text = this._imageElement.Text;
             }
             catch
             {
-                image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/Resources;component/resources/blank.jpg"));
-                this._imageElement.ImageData.Source = string.Empty;
+                image.Source = BitmapFrame.Create(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/blank.png"));
+                this._imageElement.Text = string.Empty;
             }
 
             // Going through the Angle setter applies the rotation transform and the full turn

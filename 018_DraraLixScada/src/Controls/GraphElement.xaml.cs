@@ -9,12 +9,12 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Infragistics.Controls.Charts;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Classes.Events;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.Resources;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using System.ComponentModel;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 using DraraLix.Scada.Interfaces;
@@ -79,7 +79,7 @@ namespace DraraLix.Scada.Controls
 				// when no source is set or when the source or channel no longer exists.
 				if (this._dataSource1 == null && this._graphElement.SourceId1 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId1);
 						if (source != null)
@@ -89,10 +89,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource1 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -121,7 +121,7 @@ namespace DraraLix.Scada.Controls
 			{
 				if (this._dataSource2 == null && this._graphElement.SourceId2 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId2);
 						if (source != null)
@@ -131,10 +131,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource2 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -161,7 +161,7 @@ namespace DraraLix.Scada.Controls
 			{
 				if (this._dataSource3 == null && this._graphElement.SourceId3 > 0)
 				{
-					using (DraraLixDbContext context = DraraLixHandler.GetContext())
+					using (DraraLixDbContext context = new DraraLixDbContext())
 					{
 						Source source = context.Sources.FirstOrDefault(p => p.Id == this._graphElement.SourceId3);
 						if (source != null)
@@ -171,10 +171,10 @@ namespace DraraLix.Scada.Controls
 							{
 								this._dataSource3 = new DataSource
 								{
-									ConnectionString = source.GetConnectionString(),
-									Name = source.Name,
+									SourceId = source.Id,
+									SourceDescription = source.Description,
 									ChannelId = channel.Id,
-									ChannelName = channel.Name
+									ChannelDescription = channel.Description
 								};
 							}
 						}
@@ -362,7 +362,7 @@ namespace DraraLix.Scada.Controls
                 {
                     this._graphElement.SetAngle(0);
                 }
-                this.ScadaControlLocationChanged(this, new GeneralEventArgs(this._graphElement.GetAngle()));
+                this.RenderTransform = this._graphElement.GetAngle().GetRotate();
             }
         }
 
@@ -490,12 +490,12 @@ namespace DraraLix.Scada.Controls
 
         private void _graphElement_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            this.OnChangePropertyHandler(this, e.PropertyName);
+            this.OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
 		{
-			this.OnMouseMoveHandler(this, e);
+			base.OnMouseMove(e);
 			DataObject dataObject;
 			if (e.LeftButton == MouseButtonState.Pressed)
 			{
@@ -553,7 +553,7 @@ namespace DraraLix.Scada.Controls
 				{
 					// This handler runs on a timer thread, so all changes to the chart and the
 					// border are marshalled onto the UI dispatcher.
-					this.Dispatcher.Invoke(new Action(() =>
+					this.Dispatcher.Invoke(new System.Action(() =>
 					{
 						if (this._warningTimer != null && this._warningTimer.Enabled)
 						{
@@ -576,14 +576,14 @@ namespace DraraLix.Scada.Controls
 						this.series3.ItemsSource = result3;
 					}));
 				}
-				else if (ClientHandler.GetClientMode() == ClientModeEnum.Live)
+				else if (!AppState.IsDesigningScreen)
 				{
 					this.StartWarningBorder();
 				}
 			}
 			catch
 			{
-				if (ClientHandler.GetClientMode() == ClientModeEnum.Live)
+				if (!AppState.IsDesigningScreen)
 				{
 					this.StartWarningBorder();
 				}
@@ -624,7 +624,7 @@ namespace DraraLix.Scada.Controls
 			// for the whole refresh.
 			if (this._graphElement.SourceId1 > 0)
 			{
-				using (DraraLixDbContext context = DraraLixHandler.GetContext())
+				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
 					Channel channel = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
 					this._channel1 = channel;
@@ -725,10 +725,9 @@ namespace DraraLix.Scada.Controls
 			{
 				this.MaxValue = this._graphElement.GetMaxValue().Value;
 			}
-			// Setting Angle raises a location-changed notification, so the rotation is applied
-			// during Build.
+			// Setting Angle applies the rotation during Build.
 			this.Angle = this._graphElement.GetAngle();
-			base.CaptureElement();
+			this.UpdateLayout();
 		}
 		/// <summary>
 		/// Returns early while the border is already blinking, so repeated failures do not restart
@@ -748,7 +747,7 @@ namespace DraraLix.Scada.Controls
 			}
 			this.Dispatcher.Invoke(delegate()
 			{
-				this.selectionBorder.BorderBrush = new SolidColorBrush(Colours.PlotError);
+				this.selectionBorder.BorderBrush = new SolidColorBrush(Colors.Red);
 			});
 			this._warningTimer.Start();
 		}
@@ -757,7 +756,7 @@ namespace DraraLix.Scada.Controls
 			List<GraphValue> result;
 			try
 			{
-				using (DraraLixDbContext context = DraraLixHandler.GetContext())
+				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
 					// Loads every recorded value for this channel whose timestamp falls in [start,
 					// end], both ends included, sorted by time. The loop below depends on this
@@ -773,7 +772,7 @@ namespace DraraLix.Scada.Controls
 							// A gap counts only when two neighbouring samples are more than three
 							// update periods apart. Example: UpdateSpeed 5 gives a gap at any step
 							// over 15 s. A step of exactly 15 s stays joined.
-							if (timeSpan.TotalSeconds > (double)(channel.UpdateSpeed * 3))
+							if (timeSpan.TotalSeconds > (double)(channel.Interval * 3))
 							{
 								// Inserts one blank point, one update period after the earlier
 								// sample. Its Value and Raw are empty, so it maps to a null value
@@ -781,7 +780,7 @@ namespace DraraLix.Scada.Controls
 								// straight across the gap.
 								valuesWithGaps.Add(new RecordedValue
 								{
-									Timestamp = previous.Timestamp.AddSeconds((double)channel.UpdateSpeed),
+									Timestamp = previous.Timestamp.AddSeconds((double)channel.Interval),
 									SourceId = previous.SourceId,
 									ChannelId = previous.ChannelId,
 									ChannelName = previous.ChannelName,

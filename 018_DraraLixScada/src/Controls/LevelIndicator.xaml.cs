@@ -11,6 +11,7 @@ using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Timer = System.Timers.Timer;
 
 namespace DraraLix.Scada.Controls
@@ -53,7 +54,7 @@ namespace DraraLix.Scada.Controls
                 // this returns null and queries again on every get.
                 if (_dataSource == null)
                 {
-                    using (DraraLixDbContext eContext = DataBase.GetEContext())
+                    using (DraraLixDbContext eContext = new DraraLixDbContext())
                     {
                         Source source = eContext.Sources.FirstOrDefault((Source s) => s.Id == _levelIndicator.SourceId1);
                         if (source != null)
@@ -64,9 +65,9 @@ namespace DraraLix.Scada.Controls
                                 LevelIndicator levelIndicator = this;
                                 DataSource dataSource = new DataSource();
                                 dataSource.SourceId = source.Id;
-                                dataSource.SourceGuid = source.Guid;
+                                dataSource.SourceDescription = source.Description;
                                 dataSource.ChannelId = channel.Id;
-                                dataSource.ChannelGuid = channel.Guid;
+                                dataSource.ChannelDescription = channel.Description;
                                 levelIndicator._dataSource = dataSource;
                             }
                         }
@@ -132,7 +133,7 @@ namespace DraraLix.Scada.Controls
             {
                 // Re-read from the stored string on every get; when it cannot be converted the
                 // last cached colour is returned.
-                object color = Convert.FromArgb(_levelIndicator.DefaultColor);
+                object color = _levelIndicator.DefaultColor.TryParseWindowsMediaColor();
                 if (color != null)
                 {
                     _defaultColor = (Color)color;
@@ -151,7 +152,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object color = Convert.FromArgb(_levelIndicator.AlarmColor);
+                object color = _levelIndicator.AlarmColor.TryParseWindowsMediaColor();
                 if (color != null)
                 {
                     _alarmColor = (Color)color;
@@ -207,7 +208,7 @@ namespace DraraLix.Scada.Controls
 
         private void _levelIndicator_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            RaisePropertyChanged(e.PropertyName);
+            OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -246,7 +247,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
-            using (DraraLixDbContext eContext = DataBase.GetEContext())
+            using (DraraLixDbContext eContext = new DraraLixDbContext())
             {
                 try
                 {
@@ -293,7 +294,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        if (EditMode.On)
+                        if (AppState.IsDesigningScreen)
                         {
                             StartWarningBorder();
                         }
@@ -301,7 +302,7 @@ namespace DraraLix.Scada.Controls
                 }
                 catch
                 {
-                    if (EditMode.On)
+                    if (AppState.IsDesigningScreen)
                     {
                         StartWarningBorder();
                     }
@@ -342,16 +343,16 @@ namespace DraraLix.Scada.Controls
             // With no source chosen the timer is created but never started.
             if (_levelIndicator.SourceId1 > 0)
             {
-                using (DraraLixDbContext eContext = DataBase.GetEContext())
+                using (DraraLixDbContext eContext = new DraraLixDbContext())
                 {
                     Channel channel = eContext.Channels.FirstOrDefault((Channel c) => c.SourceId == _levelIndicator.SourceId1 && c.Id == _levelIndicator.ChannelId1);
                     Parameter parameter = eContext.Parameters.FirstOrDefault((Parameter p) => p.Name == "RefreshInterval");
                     if (channel != null && parameter != null)
                     {
-                        int interval = Generic.ForceNumeric(channel.Channel_Interval);
+                        int interval = ScadaExtensions.ForceNumeric(channel.Interval);
                         // Integer arithmetic in seconds: a parameter of 3 and a channel interval
                         // of 5000 ms give 3 * 5000 / 1000 = 15 s, and any remainder is dropped.
-                        _warningTime = Generic.ForceNumeric(parameter.Value) * interval / 1000;
+                        _warningTime = ScadaExtensions.ForceNumeric(parameter.Value) * interval / 1000;
                     }
                     else
                     {
@@ -408,13 +409,13 @@ namespace DraraLix.Scada.Controls
             {
                 progressBar.Maximum = _levelIndicator.MaxValue.Value;
             }
-            color = Convert.FromArgb(_levelIndicator.DefaultColor);
+            color = _levelIndicator.DefaultColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _defaultColor = (Color)color;
             }
             progressBar.Foreground = new SolidColorBrush(_defaultColor);
-            color = Convert.FromArgb(_levelIndicator.AlarmColor);
+            color = _levelIndicator.AlarmColor.TryParseWindowsMediaColor();
             if (color != null)
             {
                 _alarmColor = (Color)color;

@@ -10,6 +10,7 @@ using DraraLix.Common;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Channel = DraraLix.DataLayer.DataClasses.Channel;
 using Timer = System.Timers.Timer;
 using UserControl = System.Windows.Controls.UserControl;
@@ -72,9 +73,9 @@ namespace DraraLix.Scada.Controls
                                 _dataSource = new DataSource
                                 {
                                     SourceId = source.Id,
-                                    Device = source.Device,
+                                    SourceDescription = source.Description,
                                     ChannelId = channel.Id,
-                                    Parameter = channel.Parameter
+                                    ChannelDescription = channel.Description
                                 };
                             }
                         }
@@ -388,8 +389,8 @@ namespace DraraLix.Scada.Controls
 
                     if (channel != null && parameter != null)
                     {
-                        var powerRatio = channel.Device.PowerConsumption;
-                        // Example: a parameter value of 600 and a PowerConsumption of 500 give 600
+                        var powerRatio = channel.Interval;
+                        // Example: a parameter value of 600 and a channel interval of 500 give 600
                         // * 500 / 1000 = 300 seconds. The division is integer, so fractions are
                         // dropped.
                         var recordingInterval = Convert.ToInt32(parameter.Value) * powerRatio / 1000;

@@ -12,6 +12,7 @@ using DraraLix.Common.ExtensionMethods;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using DraraLix.Scada.ViewModels;
 using Logger = DraraLix.Common.Log.Logger;
 using Timer = System.Timers.Timer;
@@ -77,7 +78,7 @@ namespace DraraLix.Scada.Controls
 					// The data source is looked up once and cached; when the source or channel is
 					// missing nothing is cached, and the lookup runs again on every read.
 					if (_dataSource != null) return _dataSource;
-					using (var db = Database.GetNewContext().Result)
+					using (var db = new DraraLixDbContext())
 					{
 						var source = db.Sources.FirstOrDefault(a => a.Id == _stateLed.SourceId1);
 						if (source != null)
@@ -88,10 +89,10 @@ namespace DraraLix.Scada.Controls
 							if (channel != null)
 								_dataSource = new DataSource
 								{
-									SourceName = source.Name,
-									SourceType = source.TypeId,
-									ChannelName = channel.Name,
-									ChannelType = channel.ChannelTypeId
+									SourceId = source.Id,
+									SourceDescription = source.Description,
+									ChannelId = channel.Id,
+									ChannelDescription = channel.Description
 								};
 						}
 					}
@@ -107,18 +108,18 @@ namespace DraraLix.Scada.Controls
 			{
 				try
 				{
-					// Setting the same source and channel names again is ignored, so nothing is
+					// Setting the same source and channel again is ignored, so nothing is
 					// written back to the stored lamp.
 					if (_dataSource != null)
 					{
-						if (_dataSource.Name == value.Name &&
-											_dataSource.ChannelName == value.ChannelName)
+						if (_dataSource.SourceId == value.SourceId &&
+											_dataSource.ChannelId == value.ChannelId)
 							return;
 					}
 					_dataSource = value;
 
-					_stateLed.SourceId1 = _dataSource.Name;
-					_stateLed.ChannelId1 = _dataSource.ChannelName;
+					_stateLed.SourceId1 = _dataSource.SourceId;
+					_stateLed.ChannelId1 = _dataSource.ChannelId;
 				}
 				catch (Exception ex)
 				{
@@ -410,10 +411,10 @@ namespace DraraLix.Scada.Controls
 		/// </summary>
 		private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
 		{
-			Database dbase = null;
+			DraraLixDbContext dbase = null;
 			try
 			{
-				dbase = Database.GetNewContext().Result;
+				dbase = new DraraLixDbContext();
 				try
 				{
 					// Only values newer than now minus _warningTime seconds count. With
@@ -494,7 +495,7 @@ namespace DraraLix.Scada.Controls
 					}
 					else
 					{
-						if (ViewModelContext.IsEditMode)
+						if (AppState.IsDesigningScreen)
 						{
 							StartWarningBorder();
 						}
@@ -504,7 +505,7 @@ namespace DraraLix.Scada.Controls
 				{
 					// A failed query is handled like a missing value: in edit mode the border
 					// blinks, and the error is not logged or rethrown.
-					if (ViewModelContext.IsEditMode)
+					if (AppState.IsDesigningScreen)
 					{
 						StartWarningBorder();
 					}
@@ -571,7 +572,7 @@ namespace DraraLix.Scada.Controls
 		/// </summary>
 		public void Start()
 		{
-			Database db = null;
+			DraraLixDbContext db = null;
 			Channel channel = null;
 			Parameter timeoutSetting = null;
 			int delValue = 0;
@@ -587,7 +588,7 @@ namespace DraraLix.Scada.Controls
 				// timer created but not running.
 				if (_stateLed.LowerLimit > 0)
 				{
-					db = Database.GetNewContext().Result;
+					db = new DraraLixDbContext();
 					try
 					{
 						channel =
@@ -597,7 +598,7 @@ namespace DraraLix.Scada.Controls
 
 						if (channel != null && timeoutSetting != null)
 						{
-							delValue = DataService.Instance.GetChannelDelValue(channel);
+							delValue = channel.Interval;
 							// Example: a timeout of 3 with a del value of 100000 gives 3 * 100000
 							// / 1000 = 300 seconds. Integer division truncates the result, and
 							// int.Parse throws if the parameter is not numeric.
@@ -610,7 +611,7 @@ namespace DraraLix.Scada.Controls
 						if (db != null) db.Dispose();
 					}
 
-					SetSource(null, null);
+					TimerOnElapsed(null, null);
 					// The handler is attached on every Start. Calling Start twice without Stop
 					// adds it twice and runs the query twice per tick, because the timer is
 					// reused.
@@ -677,7 +678,7 @@ namespace DraraLix.Scada.Controls
 				// with the colour shown.
 				_isAlarmColor = false;
 
-				Connect();
+				SetCanvasLocation();
 			}
 			catch (Exception ex)
 			{

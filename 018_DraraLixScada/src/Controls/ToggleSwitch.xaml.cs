@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Timers;
 using System.Windows;
@@ -12,6 +13,7 @@ using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using Action = DraraLix.Scada.Classes.Action;
 using Timer = System.Timers.Timer;
 using UserControl = System.Windows.Controls.UserControl;
@@ -68,10 +70,10 @@ namespace DraraLix.Scada.Controls
                                 if (channel != null)
                                     _dataSource = new DataSource()
                                     {
-                                        SourceName = source.Name,
-                                        SourceId   = source.SourceId,
-                                        DataType   = channel.DataType,
-                                        ChannelId  = channel.ChannelId,
+                                        SourceId = source.Id,
+                                        SourceDescription = source.Description,
+                                        ChannelId = channel.Id,
+                                        ChannelDescription = channel.Description
                                     };
                             }
                         }
@@ -81,11 +83,11 @@ namespace DraraLix.Scada.Controls
             }
             set
             {
-                // Assigning the same type and channel again leaves the entity untouched.
-                if (_dataSource != null && _dataSource.Type == value.Type && _dataSource.ChannelId == value.ChannelId)
+                // Assigning the same source and channel again leaves the entity untouched.
+                if (_dataSource != null && _dataSource.SourceId == value.SourceId && _dataSource.ChannelId == value.ChannelId)
                     return;
                 _dataSource            = value;
-                _toggleSwitch.Source   = _dataSource.Type;
+                _toggleSwitch.Source   = _dataSource.SourceId;
                 _toggleSwitch.Channel = _dataSource.ChannelId;
             }
         }
@@ -219,12 +221,12 @@ namespace DraraLix.Scada.Controls
                 {
                     using (var context     = new DraraLixDbContext())
                     {
-                        var action = context.Actions.FirstOrDefault(x => x.Id == _toggleSwitch.Action1);
+                        var action = context.Actions.FirstOrDefault(x => x.Id.ToString() == _toggleSwitch.Action1);
                         if (action != null)
                             _onAction     = new Action()
                             {
-                                Id        = action.ActionId,
-                                Name      = action.Name,
+                                Id        = action.Id.ToString(CultureInfo.InvariantCulture),
+                                Description = action.Name,
                             };
                     }
                    
@@ -250,12 +252,12 @@ namespace DraraLix.Scada.Controls
                 {
                     using (var context     = new DraraLixDbContext())
                     {
-                        var action = context.Actions.FirstOrDefault(x => x.Id == _toggleSwitch.Action2);
+                        var action = context.Actions.FirstOrDefault(x => x.Id.ToString() == _toggleSwitch.Action2);
                         if (action != null)
                             _offAction     = new Action()
                             {
-                                Id        = action.ActionId,
-                                Name      = action.Name,
+                                Id        = action.Id.ToString(CultureInfo.InvariantCulture),
+                                Description = action.Name,
                             };
                     }
                    
@@ -329,9 +331,9 @@ namespace DraraLix.Scada.Controls
                 {
                     context.Commands.Add(new Command()
                     {
-                        Date     = DateTime.Now,
-                        Name     = "Action",
-                        ActionId = OnAction.Id,
+                        Timestamp      = DateTime.Now,
+                        ExecuteCommand = "EXECUTE-ACTION",
+                        Param1         = OnAction.Id,
                     });
                     var res  = context.SaveChanges();
                 }
@@ -360,9 +362,9 @@ namespace DraraLix.Scada.Controls
                 {
                     context.Commands.Add(new Command()
                     {
-                        Date     = DateTime.Now,
-                        Name     = "Action",
-                        ActionId = OffAction.Id,
+                        Timestamp      = DateTime.Now,
+                        ExecuteCommand = "EXECUTE-ACTION",
+                        Param1         = OffAction.Id,
                     });
                     var res  = context.SaveChanges();
                 }
@@ -388,9 +390,9 @@ namespace DraraLix.Scada.Controls
                     {
                         context.Commands.Add(new Command()
                         {
-                            Date     = DateTime.Now,
-                            Name     = "Action",
-                            ActionId = tsMainSwitch.IsChecked == true ? OnAction.Id : OffAction.Id,
+                            Timestamp      = DateTime.Now,
+                            ExecuteCommand = "EXECUTE-ACTION",
+                            Param1         = tsMainSwitch.IsChecked == true ? OnAction.Id : OffAction.Id,
                         });
                         var res      = context.SaveChanges();
                     }
@@ -414,7 +416,7 @@ namespace DraraLix.Scada.Controls
                         // value cannot flip the switch back before the command has had time to
                         // act. The wait is five scan periods: with ScanFrequency 2000 it is (2000
                         // / 1000) * 5 = 10 seconds.
-                        if (timeSpan.TotalSeconds < (_contactChannel.ScanFrequency / 1000) * 5) return;
+                        if (timeSpan.TotalSeconds < (_contactChannel.Interval / 1000) * 5) return;
                     }
                     // Only values recorded within the last _warningTime seconds count. With
                     // _warningTime 300, a value from six minutes ago is ignored, as if there were
@@ -448,7 +450,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else if (_toggleSwitch.CollectOnDemand)
                     {
-                        OnDemand(this);
+                        StartWarningBorder();
                     }
                 }
                 catch
@@ -457,7 +459,7 @@ namespace DraraLix.Scada.Controls
                     // to an on-demand collection when the switch is configured for it.
                     if (_toggleSwitch.CollectOnDemand)
                     {
-                        OnDemand(this);
+                        StartWarningBorder();
                     }
                 }
             }
@@ -497,7 +499,7 @@ namespace DraraLix.Scada.Controls
                     var warningTimeParameter = context.Parameters.FirstOrDefault(x => x.Name == "Пречка напуштање затекнутог импулсног стања (у sec)");
                     if (_contactChannel != null && warningTimeParameter != null)
                     {
-                        int r          = MainWindow.ReadingType(_contactChannel.ScanFrequency);
+                        int r          = _contactChannel.Interval;
                         // The parameter value must parse as an integer, or int.Parse throws. With
                         // a parameter of 60 and r of 1000, _warningTime is 60 * 1000 / 1000 = 60
                         // seconds.

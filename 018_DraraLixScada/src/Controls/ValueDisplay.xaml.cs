@@ -13,6 +13,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.Resources.Classes;
 using DraraLix.Scada.Classes;
+using DataSource = DraraLix.Scada.Classes.DataSource;
 using SizeChangedEventArgs = System.Windows.SizeChangedEventArgs;
 using Timer = System.Timers.Timer;
 
@@ -66,7 +67,7 @@ namespace DraraLix.Scada.Controls
                 // next read.
                 if (_dataSource == null)
                 {
-                    using (DraraLixDbContext entities = DbContextFactory.NewContext())
+                    using (DraraLixDbContext entities = new DraraLixDbContext())
                     {
                         Source source = entities.Sources.FirstOrDefault(s => s.Id == _valueDisplay.SourceId1);
                         if (source != null)
@@ -78,9 +79,9 @@ namespace DraraLix.Scada.Controls
                                 _dataSource = new DataSource
                                                     {
                                                         SourceId = source.Id,
-                                                        SourceName = source.Name,
+                                                        SourceDescription = source.Description,
                                                         ChannelId = channel.Id,
-                                                        ChannelName=channel.Name
+                                                        ChannelDescription = channel.Description
                                                     };
                             }
                         }
@@ -153,7 +154,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object defaultColor = ClassConverter.FromStringToColor(_valueDisplay.DefaultColor);
+                object defaultColor = _valueDisplay.DefaultColor.TryParseWindowsMediaColor();
 
                 // If the stored colour string cannot be converted, black is used.
                 return defaultColor == null ? Color.FromRgb(0, 0, 0) : (Color)defaultColor;
@@ -169,7 +170,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object backgroundColor = ClassConverter.FromStringToColor(_valueDisplay.BackgroundColor);
+                object backgroundColor = _valueDisplay.BackgroundColor.TryParseWindowsMediaColor();
                 if (backgroundColor != null)
                         return (Color)backgroundColor;
                 return Color.FromRgb(0, 0, 0);
@@ -184,7 +185,7 @@ namespace DraraLix.Scada.Controls
         {
             get
             {
-                object alarmColor = ClassConverter.FromStringToColor(_valueDisplay.AlarmColor);
+                object alarmColor = _valueDisplay.AlarmColor.TryParseWindowsMediaColor();
                 // If the stored alarm colour cannot be converted, the last cached alarm colour is
                 // returned instead.
                 if (alarmColor != null)
@@ -249,7 +250,7 @@ namespace DraraLix.Scada.Controls
         #endregion
         private void _valueDisplay_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            base.RaisePropertyChanged(e.PropertyName);
+            base.OnPropertyChanged(e.PropertyName);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -292,7 +293,7 @@ namespace DraraLix.Scada.Controls
         /// </summary>
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
         {
-            using (DraraLixDbContext entities = DbContextFactory.NewContext())
+            using (DraraLixDbContext entities = new DraraLixDbContext())
             {
                 try
                 {
@@ -363,7 +364,7 @@ namespace DraraLix.Scada.Controls
                                                           }
                                                   }
                                               });
-                    else if (ApplicationSettings.Instance.EditMode.Value)
+                    else if (AppState.IsDesigningScreen)
                     {
                         ClearValue();
                     }
@@ -372,7 +373,7 @@ namespace DraraLix.Scada.Controls
                 {
                     // Any failure during the query or update is swallowed. In edit mode, the label
                     // is cleared rather than left showing a stale value.
-                    if (ApplicationSettings.Instance.EditMode.Value)
+                    if (AppState.IsDesigningScreen)
                     {
                         ClearValue();
                     }
@@ -424,14 +425,14 @@ namespace DraraLix.Scada.Controls
             {
                 int warningCycle;
 
-                using (DraraLixDbContext entities = DbContextFactory.NewContext())
+                using (DraraLixDbContext entities = new DraraLixDbContext())
                 {
                     Channel channel = entities.Channels.FirstOrDefault(c => c.SourceId == _valueDisplay.SourceId1 &&
                                                                             c.Id == _valueDisplay.ChannelId);
                     Parameter readingCyclePameter = entities.Parameters.FirstOrDefault( p=>p.Name=="ValoriRead") ;
                     if (channel != null && readingCyclePameter!=null)
                     {
-                        warningCycle = channel.ReadingCycle;
+                        warningCycle = channel.Interval;
                         // The warning window in seconds is the "ValoriRead" parameter value times
                         // the channel's reading cycle, divided by 1000 with integer division. For
                         // example, 1000 × 5 / 1000 gives 5 s. If the parameter is not a valid
@@ -494,17 +495,17 @@ namespace DraraLix.Scada.Controls
 
             // Colours that fail to convert keep the field's current value. On first build that is
             // the default Color, which is transparent black.
-            object defaultColor = ClassConverter.FromStringToColor(_valueDisplay.DefaultColor);
+            object defaultColor = _valueDisplay.DefaultColor.TryParseWindowsMediaColor();
             if (defaultColor!=null)
                 _defaultColor = (Color) defaultColor;
             valueLabel.Foreground = new SolidColorBrush(_defaultColor);
 
-            object backgroundColor = ClassConverter.FromStringToColor(_valueDisplay.BackgroundColor);
+            object backgroundColor = _valueDisplay.BackgroundColor.TryParseWindowsMediaColor();
             if (backgroundColor != null)
                 _backgroundColor = (Color) backgroundColor;
             valueLabel.Background = new SolidColorBrush(_backgroundColor);
 
-            object alarmColor = ClassConverter.FromStringToColor(_valueDisplay.AlarmColor);
+            object alarmColor = _valueDisplay.AlarmColor.TryParseWindowsMediaColor();
             if (alarmColor != null)
                 _alarmColor = (Color) alarmColor;
             valueLabel.Content = "Value";

@@ -5,24 +5,11 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Infragistics.Controls.Menus;
 using Infragistics.Controls.Charts;
-using Infragistics.Windows.Controls;
-using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
-using Infragistics.Windows.Editors.Events;
-using Infragistics.Windows.Licensing;
-using Infragistics.Windows.Ribbon;
-using Infragistics.Windows.Ribbon.Events;
-using Infragistics.Windows.Ribbon.Microsoft;
-using Infragistics.Windows.Themes;
-using Infragistics.Windows.Tiles;
-using Infragistics.Windows.Tree;
-using Infragistics.Windows.Tree.Events;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.ExtensionMethods;
 using DraraLix.Common.Interfaces;
-using DraraLix.Common.Models;
-using DraraLix.Common.ViewModels;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Resources;
 using DraraLix.Scada.Controls;
@@ -53,6 +40,7 @@ namespace DraraLix.Scada.Interfaces
         /// PropertyDefinitions.
         /// </summary>
         ScadaControl SelectedDesignControl { get; set; }
+        Point coordenadas { get; set; }
         Xceed.Wpf.Toolkit.PropertyGrid.PropertyDefinitionCollection PropertyDefinitions { get; }
 
         /// <summary>

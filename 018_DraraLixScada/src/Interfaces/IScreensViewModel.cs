@@ -5,24 +5,11 @@ using System.Data.Entity;
 using System.Windows;
 using System.Windows.Controls;
 using Infragistics.Controls.Menus;
-using Infragistics.Windows.Controls;
-using Infragistics.Windows.DataPresenter;
 using Infragistics.Windows.Editors;
-using Infragistics.Windows.Editors.Events;
-using Infragistics.Windows.Licensing;
-using Infragistics.Windows.Ribbon;
-using Infragistics.Windows.Ribbon.Events;
-using Infragistics.Windows.Ribbon.Microsoft;
-using Infragistics.Windows.Themes;
-using Infragistics.Windows.Tiles;
-using Infragistics.Windows.Tree;
-using Infragistics.Windows.Tree.Events;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.ExtensionMethods;
 using DraraLix.Common.Interfaces;
-using DraraLix.Common.Models;
-using DraraLix.Common.ViewModels;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Resources;
 using DraraLix.Scada.Controls;
@@ -37,6 +24,7 @@ namespace DraraLix.Scada.Interfaces
         ObservableCollection<Screen> Screens { get; set; }
         Screen Screen { get; set; }
         ScadaControl SelectedScreenControl { get; set; }
+        DraraLix.Scada.ViewModels.LogicsViewModel LogicsViewModel { get; }
 
         bool HasErrors { get; }
         string ErrorMessage { get; }

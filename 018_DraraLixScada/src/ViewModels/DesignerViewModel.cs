@@ -24,9 +24,14 @@ using DraraLix.DataLayer.Helpers;
 using System.Windows.Media.Imaging;
 using DraraLix.DataLayer.DataClasses;
 using DialogResult = System.Windows.Forms.DialogResult;
+using DraraLix.Common.ExtensionMethods;
+using DraraLix.Common.Helpers;
+using DraraLix.Licensing;
 
 namespace DraraLix.Scada.ViewModels
 {
+    using Resources = DraraLix.Resources.Scada;
+
     public class DesignerViewModel:ScreensViewModel, IDesignerViewModel, IScreensViewModel, INavigationAware
     {
         #region Private fields
@@ -39,6 +44,7 @@ namespace DraraLix.Scada.ViewModels
         PropertyDefinitionCollection _propertyDefinitions;
 
         BitmapImage _designBackground;
+        ScadaControl _selectedDesignControl;
 
         #endregion
 
@@ -72,10 +78,10 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         public Screen DesignScreen
         {
-            get { return SelectedScreen; }
+            get { return Screen; }
             set
             {
-                SelectedScreen = value;
+                Screen = value;
 
                 // The canvas is rebuilt before the change notification, so listeners see the new
                 // screen already drawn; setting null leaves the canvas as it is.
@@ -112,6 +118,11 @@ namespace DraraLix.Scada.ViewModels
                 SetProperty(ref _designBackground, value, "DesignBackground");
             }
         }
+
+        /// <summary>
+        /// Gets or sets the pointer position over the design canvas, as the designer view tracks it
+        /// </summary>
+        public Point coordenadas { get; set; }
 
         /// <summary>
         /// Gets or sets the selected design control
@@ -200,35 +211,35 @@ namespace DraraLix.Scada.ViewModels
             var designControlsMenu = new XamMenuItem();
             // The icon URIs are absolute and start with a slash, so they resolve against the
             // application's resource base rather than a folder on disk.
-            designControlsMenu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            designControlsMenu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             designControlsMenu.Header = "Design controls";
             designControlsMenu.Name = "DesignControls";
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/handle2.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "DateTimeElement", Header = "DateTimeElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/gauge10.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "GraphElement", Header = "GraphElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/Ledball.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "HotSpot", Header = "HotSpot" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/multimedia160.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ImageElement", Header = "ImageElement" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/multimedia206_96_24x24_72.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "LevelIndicator", Header = "LevelIndicator" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/number48.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "NumericDisplay", Header = "NumericDisplay" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/handle2.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "DateTimeElement", Header = "DateTimeElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/gauge10.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "GraphElement", Header = "GraphElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Ledball.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "HotSpot", Header = "HotSpot" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/multimedia160.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ImageElement", Header = "ImageElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/multimedia206_96_24x24_72.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "LevelIndicator", Header = "LevelIndicator" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/number48.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "NumericDisplay", Header = "NumericDisplay" });
 
             // PushButton and ToggleSwitch are offered only from EntryLevelLicense2 upward; the
             // comparison relies on the LicenseType enum values rising with the license level.
             if (_license.LicenseType >= LicenseType.EntryLevelLicense2)
             {
-                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/button7_green.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "PushButton", Header = "PushButton" });
+                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/button7_green.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "PushButton", Header = "PushButton" });
             }
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/Gauge5.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "RadialGauge", Header = "RadialGauge" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/LedCircleOff.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "StateLed", Header = "StateLed" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/switch32.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "SwitchElectrical", Header = "SwitchElectrical" });
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/user149.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "TextElement", Header = "TextElement" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/Gauge5.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "RadialGauge", Header = "RadialGauge" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/LedCircleOff.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "StateLed", Header = "StateLed" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/switch32.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "SwitchElectrical", Header = "SwitchElectrical" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/user149.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "TextElement", Header = "TextElement" });
 
             if (_license.LicenseType >= LicenseType.EntryLevelLicense2)
             {
-                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/switch.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ToggleSwitch", Header = "ToggleSwitch" });
+                designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/switch.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ToggleSwitch", Header = "ToggleSwitch" });
             }
 
-            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("/Images/user154.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ValueDisplay", Header = "ValueDisplay" });
+            designControlsMenu.Items.Add(new XamMenuItem() { Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/user154.png", UriKind.Absolute)) }, Command = AddScadaControlCommand, CommandParameter = "ValueDisplay", Header = "ValueDisplay" });
 
             return designControlsMenu;
         }
@@ -241,7 +252,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menuDeviceIcons, menu;
 
             menuDeviceIcons = new XamMenuItem();
-            menuDeviceIcons.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menuDeviceIcons.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menuDeviceIcons.Header = "Device icons";
             menuDeviceIcons.Name = "DeviceIcons";
 
@@ -249,7 +260,7 @@ namespace DraraLix.Scada.ViewModels
 
             // Each picked file becomes a menu item whose command parameter is its full path, which
             // AddScadaControl sends to its default branch and turns into an ImageElement.
-            AddImagesToMenuItem(menu, ConfigurationManager.DeviceIconsFolderPath, "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
+            AddImagesToMenuItem(menu, DraraLixDirectories.GetIconsDir(), "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
 
             return menu;
         }
@@ -262,13 +273,13 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menuDeviceBackgrounds, menu;
 
             menuDeviceBackgrounds = new XamMenuItem();
-            menuDeviceBackgrounds.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menuDeviceBackgrounds.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menuDeviceBackgrounds.Header = "Device images";
             menuDeviceBackgrounds.Name = "DeviceImages";
 
             menu = menuDeviceBackgrounds;
 
-            AddImagesToMenuItem(menu, ConfigurationManager.DeviceImagesFolderPath, "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
+            AddImagesToMenuItem(menu, DraraLixDirectories.GetImagesDir(), "*.png|*.jpg|*.gif|*.bmp|*.ico|*.jpeg");
 
             return menu;
         }
@@ -281,7 +292,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem menu;
 
             menu = new XamMenuItem();
-            menu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            menu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             menu.Header = "Other images";
             menu.Name = "OtherImages";
             // Clicking the top-level item re-reads the image folder, so images added to the folder
@@ -290,7 +301,7 @@ namespace DraraLix.Scada.ViewModels
 
             var folder = String.Empty;
 
-            using (DraraLixDbContext dbContext = GlobalConfig.CreateDbContext())
+            using (DraraLixDbContext dbContext = new DraraLixDbContext())
             {
                 // The folder comes from the database parameter SCADADesigner_Images; a missing
                 // row, an empty value or a folder that does not exist leaves the menu with no
@@ -323,7 +334,7 @@ namespace DraraLix.Scada.ViewModels
 
                 var folder = String.Empty;
 
-                using (DraraLixDbContext dbContext = GlobalConfig.CreateDbContext())
+                using (DraraLixDbContext dbContext = new DraraLixDbContext())
                 {
                     Parameter param = dbContext.Parameters.FirstOrDefault(e => e.Name == "SCADADesigner_Images");
                     if (param != null)
@@ -375,7 +386,7 @@ namespace DraraLix.Scada.ViewModels
             XamMenuItem paintMenu;
 
             paintMenu = new XamMenuItem();
-            paintMenu.Icon = new Image() { Source = new BitmapImage(new Uri("/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
+            paintMenu.Icon = new Image() { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Scada;component/Images/10200913251wrench_alt_x24.png", UriKind.Absolute)) };
             paintMenu.Header = "Paint Tools";
             paintMenu.Name = "PaintTools";
             // This item has no children; it just runs EditBackgroundCommand, which is disabled
@@ -450,7 +461,7 @@ namespace DraraLix.Scada.ViewModels
                 // previous screen.
                 DesignerCanvas.Children.Clear();
 
-                this.DesignBackground = ImageProvider.GetImage(this.DesignScreen);
+                this.DesignBackground = this.DesignScreen.BackgroundImage;
 
 
                 foreach (var elem in this.DesignScreen.Controls)
@@ -622,7 +633,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 // Any failure while building stops the loop and reports a severe error; controls
                 // already placed stay on the canvas, so a screen can appear partly built.
-                base.OnError(ex.StackTrace, (int)ErrorLevel.Severe, ex.Message);
+                _ag.ShowException(ex.Message, ex);
             }
         }
 
@@ -1159,7 +1170,7 @@ namespace DraraLix.Scada.ViewModels
             entityGrElement.Precision = 100;
             entityGrElement.FontFamily = "Tahoma";
             entityGrElement.FontSize = 14;
-            entityGrElement.SelectionPeriod = SelectionPeriod.MonitoringSystemSettings;
+            entityGrElement.SelectionPeriod = SelectionPeriod.OneHour;
             entityGrElement.UnitX = "X";
             entityGrElement.UnitY = "Y";
             entityGrElement.Description = "Value12";
@@ -1596,8 +1607,8 @@ namespace DraraLix.Scada.ViewModels
                     SelectedDesignControl = null;
                 }
             }));
-            newMsg.Caption = Resources.CONFIRM_MESSAGE_QUESTION;
-            newMsg.MessageText = Resources.CONFIRM_MESSAGE_DELETE; 
+            newMsg.Title = Resources.CONFIRM_MESSAGE_QUESTION;
+            newMsg.Message = Resources.CONFIRM_MESSAGE_DELETE; 
             this._ag.GetEvent<ConfirmationRequestEvent>().Publish(newMsg);
         }
 
@@ -1747,7 +1758,7 @@ namespace DraraLix.Scada.ViewModels
             var fileName = String.Empty;
             Process windowsExplorer;
 
-            fileName = Path.Combine(ConfigurationManager.ComponentsFolderPath, @"ScadaBackground.jpg");
+            fileName = Path.Combine(DraraLixDirectories.GetApplicationDataDir(), @"ScadaBackground.jpg");
             // Overwrites any file of that name left in the components folder.
             File.WriteAllBytes(fileName, DesignScreen.Background);
             // Setting the attributes to Normal clears the Archive flag; Windows sets it again when
@@ -1759,7 +1770,7 @@ namespace DraraLix.Scada.ViewModels
             // folder.
             windowsExplorer.StartInfo.Arguments = "ScadaBackground.jpg";
             windowsExplorer.StartInfo.WindowStyle = ProcessWindowStyle.Maximized;
-            windowsExplorer.StartInfo.WorkingDirectory = ConfigurationManager.ComponentsFolderPath;
+            windowsExplorer.StartInfo.WorkingDirectory = DraraLixDirectories.GetApplicationDataDir();
             windowsExplorer.Start();
             windowsExplorer.WaitForExit();
 
@@ -1772,7 +1783,7 @@ namespace DraraLix.Scada.ViewModels
                 SaveCommand.RaiseCanExecuteChanged();
                 // The preview is rebuilt from the new bytes so the canvas shows the edited
                 // background at once.
-                DesignBackground = ImageProvider.GetImage(DesignScreen);
+                DesignBackground = DesignScreen.BackgroundImage;
             }
             // The temporary file is always deleted, whether it changed or not.
             File.Delete(fileName);
@@ -1787,9 +1798,10 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
+            AppState.IsDesigningScreen = true;
             BuildToolbar();
-            _ag.GetEvent<CurrentScreenChangedEvent>().Publish(CurrentScreen);
-            InitializeConfigurations();
+            _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(DesignScreen != null ? DesignScreen.Id : 0));
+            ReloadData();
             _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(_toolbarItems);
         }
 
@@ -1803,6 +1815,7 @@ namespace DraraLix.Scada.ViewModels
 
         public void OnNavigatedFrom(NavigationContext navigationContext)
         {
+            AppState.IsDesigningScreen = false;
             // Publishing null tells the shell to remove the designer's toolbar while another view
             // is shown.
             _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(null);

@@ -3,6 +3,7 @@
 namespace DraraLix.Scada.ViewModels
 {
     using System;
+    using DraraLix.Common.ExtensionMethods;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.ComponentModel;
@@ -14,15 +15,14 @@ namespace DraraLix.Scada.ViewModels
     using System.Windows.Controls;
     using System.Windows.Media.Imaging;
     using System.Windows.Threading;
-    using Common.Behaviors;
     using Common.BaseClasses;
     using Common.Events;
+    using Common.Messages;
     using Common.Helpers;
     using Common.Interfaces;
     using DataLayer.DataClasses;
     using DataLayer.EfClasses;
     using Infragistics.Controls.Menus;
-    using Infragistics.Windows.Themes;
     using Interfaces;
     using Microsoft.Practices.Prism;
     using Microsoft.Practices.Prism.Commands;
@@ -150,7 +150,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // The image setting must hold an absolute URI, because a relative path throws
                 // UriFormatException here.
-                icon.Source = new BitmapImage(new Uri(Resources.Settings.Default.MainMenuImage, UriKind.Absolute));
+                icon.Source = new BitmapImage(new Uri(Properties.Settings.Default.MainMenuImage, UriKind.Absolute));
 
                 newMenu.Icon = icon;
 
@@ -352,7 +352,7 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         private void LoadData()
         {
-            RunTransaction(
+            RunInBackground(
                 ()
                 =>
                 {
@@ -398,13 +398,13 @@ namespace DraraLix.Scada.ViewModels
                         // below. Application.Current must exist here, or this throws.
                         DispatcherOperation dispatcherOperation = Application.Current
                                                                              .Dispatcher
-                                                                             .BeginInvoke(new Action(BuildMenu));
+                                                                             .BeginInvoke(new System.Action(BuildMenu));
                     }
                     catch (Exception e)
                     {
                         dataLoadError = e;
 
-                        _ag.RaiseErrorEvent(ErrorHandling.DataLoadError, dataLoadError);
+                        _ag.ShowException(ModuleStrings.messageTitleLoadingData, dataLoadError);
                     }
                 }
             );
@@ -436,7 +436,8 @@ namespace DraraLix.Scada.ViewModels
 
                 // FetchData gets true for the list view and false for the graph view. It runs
                 // before navigation so the view has data when it appears.
-                historyViewModel?.FetchData(true);
+                if (historyViewModel != null)
+                    historyViewModel.ShowList = true;
 
                 // The outer history view is shown first, so its inner region exists before the
                 // grid is navigated into it.
@@ -461,7 +462,8 @@ namespace DraraLix.Scada.ViewModels
             {
                 historyViewModel = _uc.Resolve<IHistoryViewModel>();
 
-                historyViewModel?.FetchData(false);
+                if (historyViewModel != null)
+                    historyViewModel.ShowList = false;
 
                 _rg.RequestNavigate(MainRegion, HistoryViewName);
 
@@ -489,7 +491,7 @@ namespace DraraLix.Scada.ViewModels
                 }
 
                 _ag.GetEvent<CurrentScreenChangedEvent>()
-                   .Publish(screenId.Value);
+                   .Publish(new CurrentScreenChangedMessage(screenId.Value));
 
                 _rg.RequestNavigate(MainRegion, ScadaViewName);
             }

@@ -4,9 +4,9 @@ namespace DraraLix.Scada.ViewModels
     using Interfaces;
     using Common.BaseClasses;
     using Common.Events;
-    using Common.Extensions;
     using Common.Messages;
     using System;
+    using DraraLix.Common.ExtensionMethods;
     using System.Data;
     using System.Data.Entity;
     using System.Data.SqlClient;
@@ -26,13 +26,10 @@ namespace DraraLix.Scada.ViewModels
     using DraraLix.DataLayer.EfClasses;
     using System.Collections.Generic;
     using Resources = DraraLix.Resources.Scada;
-    using DraraLix.Common.Attached;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using DraraLix.Scada.Controls;
     using DraraLix.Licensing;
-    using Common.DataValidations;
-    using Common.Services;
     using System.Xml.Serialization;
 
     public class ScreensViewModel : ValidatingViewModel, IScreensViewModel, INavigationAware
@@ -62,7 +59,7 @@ namespace DraraLix.Scada.ViewModels
 
             // In design mode the commands and the event subscription are skipped, so they stay
             // null in the designer.
-            if (this.IsInDesignMode()) return;
+            if (IsInDesignMode) return;
 
             this.SelectedScreenChanged = new DelegateCommand<SelectedRowsCollection>(this.RowSelectionChanged);
             // Copy and Delete need a selected screen.
@@ -91,10 +88,10 @@ namespace DraraLix.Scada.ViewModels
             {
                 // Command states are refreshed only when the collection reference actually
                 // changes.
-                if (!SetProperty(ref _screens, value, () => Screens))
+                if (!SetProperty(ref _screens, value, nameof(Screens)))
                     return;
 
-                this.EditCommand.RaiseCanExecuteChanged();
+                this.OkCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -126,7 +123,7 @@ namespace DraraLix.Scada.ViewModels
 
                 // All command states depend on the selected screen, so they are re-evaluated after
                 // every change of selection, including a change to null.
-                this.EditCommand.RaiseCanExecuteChanged();
+                this.OkCommand.RaiseCanExecuteChanged();
                 this.SaveCommand.RaiseCanExecuteChanged();
                 this.CopyScreenCommand.RaiseCanExecuteChanged();
                 this.CancelCommand.RaiseCanExecuteChanged();
@@ -134,10 +131,15 @@ namespace DraraLix.Scada.ViewModels
             }
         }
 
+        /// <summary>
+        /// The logic files chosen in the screen configuration and details views.
+        /// </summary>
+        public LogicsViewModel LogicsViewModel { get; } = new LogicsViewModel();
+
         public ScadaControl SelectedScreenControl
         {
             get { return _selectedScreenControl; }
-            set { bool Changed = SetProperty(ref _selectedScreenControl, value, () => SelectedScreenControl); }
+            set { bool Changed = SetProperty(ref _selectedScreenControl, value, nameof(SelectedScreenControl)); }
         }
 
         #endregion
@@ -229,9 +231,9 @@ namespace DraraLix.Scada.ViewModels
         /// </summary>
         private void LoadData()
         {
-            if (!ValidationService.CanConnectToDatabase(_dbContext)) return;
+            if (!_dbContext.Database.Exists()) return;
 
-            Dispatcher.CurrentDispatcher.Invoke((Action)(() =>
+            Dispatcher.CurrentDispatcher.Invoke((System.Action)(() =>
             {
                 try
                 {
@@ -260,7 +262,7 @@ namespace DraraLix.Scada.ViewModels
 
         protected void ReloadData()
         {
-            _dbContext = DraraLixDbContext.Instance;
+            _dbContext = new DraraLixDbContext();
             this.LoadData();
         }
 
@@ -278,9 +280,9 @@ namespace DraraLix.Scada.ViewModels
                     {
                         // The screen is read through its own context, which is disposed at the end
                         // of the block, so the selected entity is not tracked by _dbContext.
-                        using (var _ndbContext = DraraLixDbContext.Instance)
+                        using (var _ndbContext = new DraraLixDbContext())
                         {
-                            this.Screen = _ndbContext.Screens.FirstOrDefault(s => s.Id == mesg.ScreenId);
+                            this.Screen = _ndbContext.Screens.Include(s => s.ScreenElements).FirstOrDefault(s => s.Id == mesg.ScreenId);
                         }
                     }
                     catch (System.Data.Entity.Core.EntityException ex)
@@ -296,7 +298,7 @@ namespace DraraLix.Scada.ViewModels
                     }
                     catch (Exception newEx)
                     {
-                        _ag.ShowLogMessage(Common.Properties.Resources.CONST_MESSAGE_ERROR_OCCURRED, newEx);
+                        _ag.ShowLogMessage(Resources.CONST_MESSAGE_ERROR_OCCURRED, newEx);
 
                         this.Screen = null;
                     }
@@ -340,35 +342,35 @@ namespace DraraLix.Scada.ViewModels
             Screen screenCopy = null;
             screenCopy = new Screen
             {
-                Name = this.Screen.Name + Common.Properties.Resources.CONST_COPY_SUFFIX,
-                Description = this.Screen.Description + Common.Properties.Resources.CONST_COPY_SUFFIX,
+                Name = this.Screen.Name + Resources.CONST_COPY_SUFFIX,
+                Description = this.Screen.Description + Resources.CONST_COPY_SUFFIX,
                 LayoutDocument = this.Screen.LayoutDocument,
                 Controls = this.Screen.Controls
             };
 
             // Pending edits are written before the selection is replaced. Otherwise they would
             // stay in the context and be saved together with the new screen later.
-            if (ValidationService.CanConnectToDatabase(_dbContext)) this.Save();
+            if (_dbContext.Database.Exists()) this.Save();
 
             this.Screen = screenCopy; 
-            this.EditCommand.RaiseCanExecuteChanged();
+            this.OkCommand.RaiseCanExecuteChanged();
 
             // The details dialog reports back through Add_Callback. Only a positive result adds
             // the copy to the list and to the context.
-            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(this.Add_Callback);
+            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(new ShowScreenDetailsMessage(this.Add_Callback));
         }
 
         private void AddScreen()
         {
-            if (ValidationService.CanConnectToDatabase(_dbContext)) this.Save();
+            if (_dbContext.Database.Exists()) this.Save();
 
             this.Screen = new Screen
             {
-                Name = Resources.CONST_NAME + Environment.NewLine + Common.Properties.Resources.CONST_NAME_SUFFIX,
+                Name = Resources.CONST_NAME + Environment.NewLine + Resources.CONST_NAME_SUFFIX,
             };
-            this.EditCommand.RaiseCanExecuteChanged();
+            this.OkCommand.RaiseCanExecuteChanged();
 
-            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(this.Add_Callback);
+            _ag.GetEvent<ShowScreenDetailsEvent>().Publish(new ShowScreenDetailsMessage(this.Add_Callback));
         }
 
         /// <summary>
@@ -409,11 +411,11 @@ namespace DraraLix.Scada.ViewModels
                 OnPropertyChanged((string)null);
                 this.Screen = null;
 
-                _rg.RequestNavigate(RegionNames.CONST_REGION_MAINVIEW, "ScadaView");
+                _rg.RequestNavigate(DraraLix.Scada.Resources.ApplicationResources.MainRegion, DraraLix.Scada.Resources.ApplicationResources.ScadaViewName);
             }
             catch (Exception ex)
             {
-                _ag.ShowLogMessage(Common.Properties.Resources.CONST_MESSAGE_ERROR_OCCURRED, ex);
+                _ag.ShowLogMessage(Resources.CONST_MESSAGE_ERROR_OCCURRED, ex);
             }
         }
 
@@ -426,7 +428,7 @@ namespace DraraLix.Scada.ViewModels
         {
             try
             {
-                if (ValidationService.CanConnectToDatabase(_dbContext))
+                if (_dbContext.Database.Exists())
                 {
                     int i = _dbContext.SaveChanges();
                 }
@@ -448,7 +450,7 @@ namespace DraraLix.Scada.ViewModels
         {
             try
             {
-                _dbContext = DraraLixDbContext.Instance;
+                _dbContext = new DraraLixDbContext();
 
                 _dataIsDirty = false;
                 this.SaveCommand.RaiseCanExecuteChanged();
@@ -459,11 +461,11 @@ namespace DraraLix.Scada.ViewModels
 
                 this.Screen = null;
 
-                _rg.RequestNavigate(RegionNames.CONST_REGION_MAINVIEW, "ScadaView");
+                _rg.RequestNavigate(DraraLix.Scada.Resources.ApplicationResources.MainRegion, DraraLix.Scada.Resources.ApplicationResources.ScadaViewName);
             }
             catch (Exception ex)
             {
-                _ag.ShowLogMessage(Common.Resources.ACL.CONST_ERROR_READING_DATA, ex);
+                _ag.ShowLogMessage(Resources.CONST_ERROR_READING_DATA, ex);
             }
         }
 
@@ -490,7 +492,7 @@ namespace DraraLix.Scada.ViewModels
 
             });
 
-            deleteScreenRequest.Caption = Resources.CONST_CAPTION_DELETE_SCREEN;
+            deleteScreenRequest.Title = Resources.CONST_CAPTION_DELETE_SCREEN;
             deleteScreenRequest.Message = Resources.CONST_MESSAGE_ASK_DELETE_SCREEN;
 
             _ag.GetEvent<ConfirmationRequestEvent>().Publish(deleteScreenRequest);

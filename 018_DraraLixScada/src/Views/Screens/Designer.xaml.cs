@@ -1,6 +1,7 @@
 using DraraLix.Scada.Interfaces;
 using DraraLix.Scada.ViewModels;
 using System;
+using DraraLix.Common.ExtensionMethods;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,7 +9,6 @@ using System.Windows.Input;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.Scada.Services;
 using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
 using Control = System.Windows.Controls.Control;
 using DraraLix.Scada.Controls;
@@ -43,7 +43,7 @@ namespace DraraLix.Scada.Views.Screens
       InitializeComponent();
 
       DataContext = _vmDesigner;
-      vmDesigner.RegisterCanvas(canvas);
+      vmDesigner.DesignerCanvas = canvas;
 
       vmDesigner.PropertyChanged += _vmDesigner_PropertyChanged;
     }
@@ -76,8 +76,8 @@ namespace DraraLix.Scada.Views.Screens
           if (source == null) return;
           sourceLeft = Canvas.GetLeft(source);
           sourceTop = Canvas.GetTop(source);
-          offsetX = sourceLeft - source.DragStartPoint.X;
-          offsetY = sourceTop - source.DragStartPoint.Y;
+          offsetX = sourceLeft - source.ClickPoint.X;
+          offsetY = sourceTop - source.ClickPoint.Y;
           posX = e.GetPosition(canvas).X;
           posY = e.GetPosition(canvas).Y;
           newPosX = posX + offsetX;
@@ -89,7 +89,7 @@ namespace DraraLix.Scada.Views.Screens
           {
             // create a copy
             generator = (string)e.Data.GetData(DataFormats.StringFormat);
-            newControl = _vmDesigner.AddControl(source, generator, newPosX, newPosY);
+            newControl = _vmDesigner.CopyScadaControl(source, generator, newPosX, newPosY);
             newControl.Focus();
           }
           else
@@ -105,19 +105,21 @@ namespace DraraLix.Scada.Views.Screens
       {
         // Any failure is reported through the event aggregator rather than thrown out of the drop
         // handler.
-        _ag.NotifyError(ErrorType.System, ex);
+        _ag.ShowException(ex.Message, ex);
       }
     }
 
     private void _vmDesigner_PropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == "CurrentScreen")
-        propertyGrid.SelectedObject = _vmDesigner.CurrentScreen;
+      if (e.PropertyName == "DesignScreen")
+        propertyGrid.SelectedObject = _vmDesigner.DesignScreen;
+      if (e.PropertyName == "SelectedDesignControl")
+        propertyGrid.SelectedObject = _vmDesigner.SelectedDesignControl;
     }
 
     private void Designer_OnMouseDown(object sender, MouseButtonEventArgs e)
     {
-      _vmDesigner.SetCurrentControlOnNull();
+      _vmDesigner.SelectedDesignControl = null;
     }
 
     private void Designer_OnMouseMove(object sender, MouseEventArgs e)
@@ -234,13 +236,13 @@ namespace DraraLix.Scada.Views.Screens
       int value = 0;
 
       // The generator is the control's type name, and the copy is always placed at 10,10.
-      generator = _vmDesigner.CurrentControl.GetType().Name;
-      _vmDesigner.AddControl(_vmDesigner.CurrentControl, generator, 10, 10);
+      generator = _vmDesigner.SelectedDesignControl.GetType().Name;
+      _vmDesigner.CopyScadaControl(_vmDesigner.SelectedDesignControl, generator, 10, 10);
       // Estúpido pero necesario, sino no se refresca el gauge.
 
       if (generator == "Gauge")
       {
-        gauge = _vmDesigner.CurrentControl as RadialGauge;
+        gauge = _vmDesigner.SelectedDesignControl as RadialGauge;
         if (gauge != null)
         {
           value = gauge.Value;

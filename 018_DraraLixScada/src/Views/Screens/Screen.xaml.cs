@@ -40,14 +40,14 @@ namespace DraraLix.Scada.Views.Screens {
         void BuildScreen() {
             var myImageCount = 0;
 
-            if (_vm?.ActiveConfiguration == null) return;
+            if (_vm?.Screen == null) return;
             // Elements already on the canvas must be stopped before Clear removes them, otherwise
             // their updates would keep running on controls that are no longer shown.
             StopScreen();
             canvas.Children.Clear();
 
             // An element that matches none of the type checks is skipped without an error.
-            foreach (var element in _vm.ActiveConfiguration.Screens) {
+            foreach (var element in _vm.Screen.Controls) {
 
                 //DateTimeElement
                 if (element is ScreenDateTimeElement) {
@@ -59,7 +59,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenNumericDisplay) {
                     var numericDisplay = new NumericDisplay((ScreenNumericDisplay)element);
                     numericDisplay.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = numericDisplay;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(numericDisplay);
                 }
@@ -68,7 +69,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenStateLed) {
                     var stateLed = new StateLed((ScreenStateLed)element);
                     stateLed.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = stateLed;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(stateLed);
                 }
@@ -77,7 +79,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenSwitch) {
                     var switchElectrical = new SwitchElectrical((ScreenSwitch)element);
                     switchElectrical.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = switchElectrical;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(switchElectrical);
                 }
@@ -86,7 +89,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenValueDisplay) {
                     var valueDisplay = new ValueDisplay((ScreenValueDisplay)element);
                     valueDisplay.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = valueDisplay;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(valueDisplay);
                 }
@@ -95,7 +99,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenRadialGauge) {
                     var radialGauge = new RadialGauge((ScreenRadialGauge)element);
                     radialGauge.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = radialGauge;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(radialGauge);
                 }
@@ -104,7 +109,8 @@ namespace DraraLix.Scada.Views.Screens {
                 if (element is ScreenLevelIndicator) {
                     var levelIndicator = new LevelIndicator((ScreenLevelIndicator)element);
                     levelIndicator.PreviewMouseLeftButtonDown += delegate {
-                        _vm.ElementClickCommand.Execute();
+                        _vm.SelectedScreenControl = levelIndicator;
+                        _vm.ShowPopupGraphCommand.Execute();
                     };
                     canvas.Children.Add(levelIndicator);
                 }
@@ -166,9 +172,9 @@ namespace DraraLix.Scada.Views.Screens {
         }
 
         void SetBackground() {
-            if (_vm?.ActiveConfiguration == null) return;
-            if (_vm.ActiveConfiguration.BackgroundImage != null) 
-                imgBackground.Source = _vm.ActiveConfiguration.BackgroundImage;
+            if (_vm?.Screen == null) return;
+            if (_vm.Screen.BackgroundImage != null) 
+                imgBackground.Source = _vm.Screen.BackgroundImage;
         }
 
         /// <summary>
@@ -178,37 +184,37 @@ namespace DraraLix.Scada.Views.Screens {
         void StartScreen() {
             foreach (var element in canvas.Children) {
                 if (element is DateTimeElement) 
-                    ((DateTimeElement)element).StartDateTimeScreen();
+                    ((DateTimeElement)element).Start();
                 
                 if (element is LevelIndicator) 
-                    ((LevelIndicator)element).StartLevelIndicatorScreen();
+                    ((LevelIndicator)element).Start();
                 
                 if (element is NumericDisplay) 
-                    ((NumericDisplay)element).StartNumericDisplayScreen();
+                    ((NumericDisplay)element).Start();
 
                 if (element is StateLed) 
-                    ((StateLed)element).StartStateLedScreen();
+                    ((StateLed)element).Start();
 
                 if (element is SwitchElectrical) 
-                    ((SwitchElectrical)element).StartSwitchElectricalScreen();
+                    ((SwitchElectrical)element).Start();
 
                 if (element is RadialGauge) 
-                    ((RadialGauge)element).StartRadialGaugeScreen();
+                    ((RadialGauge)element).Start();
 
                 if (element is ValueDisplay) 
-                    ((ValueDisplay)element).StartValueDisplayScreen();
+                    ((ValueDisplay)element).Start();
 
                 if (element is ToggleSwitch) 
-                    ((ToggleSwitch)element).StartToggleSwitchScreen();
+                    ((ToggleSwitch)element).Start();
 
                 if (element is PushButton) 
-                    ((PushButton)element).StartPushButtonScreen();
+                    ((PushButton)element).Start();
 
                 if (element is HotSpot)
-                    ((HotSpot)element).StartHotSpotScreen();
+                    ((HotSpot)element).Start();
 
                 if (element is GraphElement)
-                    ((GraphElement)element).StartHotSpotGraph();
+                    ((GraphElement)element).Start();
             }
         }
 
@@ -219,28 +225,28 @@ namespace DraraLix.Scada.Views.Screens {
         void StopScreen() {
             foreach (var element in canvas.Children) {
                 if (element is DateTimeElement) 
-                    ((DateTimeElement)element).StopDateTimeScreen();
+                    ((DateTimeElement)element).Stop();
                 
                 if (element is GraphElement) 
-                    ((GraphElement)element).StopHotSpotGraph();
+                    ((GraphElement)element).Stop();
 
                 if (element is LevelIndicator) 
-                    ((LevelIndicator)element).StopLevelIndicatorScreen();
+                    ((LevelIndicator)element).Stop();
 
                 if (element is NumericDisplay) 
-                    ((NumericDisplay)element).StopNumericDisplayScreen();
+                    ((NumericDisplay)element).Stop();
 
                 if (element is StateLed) 
-                    ((StateLed)element).StopStateLedScreen();
+                    ((StateLed)element).Stop();
 
                 if (element is SwitchElectrical) 
-                    ((SwitchElectrical)element).StopSwitchElectricalScreen();
+                    ((SwitchElectrical)element).Stop();
 
                 if (element is RadialGauge) 
-                    ((RadialGauge)element).StopRadialGaugeScreen();
+                    ((RadialGauge)element).Stop();
 
                 if (element is ValueDisplay) 
-                    ((ValueDisplay)element).StopValueDisplayScreen();
+                    ((ValueDisplay)element).Stop();
             }
         }
 
@@ -250,21 +256,20 @@ namespace DraraLix.Scada.Views.Screens {
         /// channel.
         /// </summary>
         async void ShowPopupGraph(ShowPopupGraphMessage message) {
-            _histVm.ExecuteCommandOnSelectedDate = false;
-            _histVm.DeviceId = message.DeviceId;
-            _histVm.Caption = message.Caption;
-            _histVm.SelectionGroup.Clear();
+            _histVm.ShowList = false;
+            _histVm.Source = message.Source;
+            _histVm.Channel = message.Channel;
+            _histVm.SelectedChannels.Clear();
             var channel = new SelectionGroupChannel {
-                DeviceSN = "UNKNOWN",
-                DeviceId = message.DeviceId,
-                ChannelId = DataLayerHelper.GetChannelId(message.DeviceId),
-                ChannelCaption = message.Caption,
-                ChannelType = DataLayerHelper.GetChannelType(message.Caption)
+                SourceId = message.Source.Id,
+                ChannelId = message.Channel.Id,
+                Source = message.Source,
+                Channel = message.Channel
             };
-            _histVm.SelectionGroup.Add(channel);
+            _histVm.SelectedChannels.Add(channel);
             // The window runs from 24 hours back to one hour ahead of the time the pop-up opens.
-            _histVm.FromDate = DateTime.Now.AddHours(-24);
-            _histVm.ToDate = DateTime.Now.AddHours(1);
+            _histVm.StartDate = DateTime.Now.AddHours(-24);
+            _histVm.EndDate = DateTime.Now.AddHours(1);
             _popupGraph = new DraraLixDialogWindow {
                 Visibility = Visibility.Hidden,
                 MinimizeButtonVisibility = Visibility.Hidden,
@@ -280,11 +285,11 @@ namespace DraraLix.Scada.Views.Screens {
             // The dialog is hosted inside grdRoot rather than as a separate window, so it is
             // removed again in btnOk_Click.
             grdRoot.Children.Add(_popupGraph);
-            _histVm.ActiveHistory = null;
-            _histVm.IsVisible = true;
-            // The filter command runs only after the control is attached and the visibility flag
-            // is set.
-            await _histVm.ActualizeFilterCommand.Execute();
+            _histVm.HistoryList = null;
+            _histVm.SelectionIsDirty = true;
+            // The history is loaded only after the control is attached and the selection is
+            // marked as changed, so the graph is built anew.
+            await _histVm.LoadHistoryCommand.Execute();
         }
 
         #region Interface (IRegionMemberLifetime & INavigationAware)
@@ -396,7 +401,7 @@ namespace DraraLix.Scada.Views.Screens {
 
         private void btnOk_Click(object sender, RoutedEventArgs e) {
             // The shared selection is cleared again so the next pop-up starts empty.
-            _histVm.SelectionGroup.Clear();
+            _histVm.SelectedChannels.Clear();
             grdRoot.Children.Remove(_popupGraph);
             _popupGraph = null;
         }
