@@ -9,6 +9,7 @@ using System.Windows.Markup;
 using DraraLix.Common.Events;
 using DraraLix.Common.Messages;
 using DraraLix.Runtime.Interfaces;
+using DraraLix.Runtime.Events;
 using System.Windows.Input;
 using DraraLix.Resources.Converters;
 using DraraLix.DataLayer.EfClasses;
@@ -44,7 +45,7 @@ namespace DraraLix.Runtime
             this.Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
             InitializeComponent();
             RuntimeViewModelConverter.SetViewModel(this, vm);
-            this.Title = vm.Title;
+            this.Title = vm.ShellTitle;
 
             // Only the connection, login and receipt view models keep the framed layout with menu
             // and toolbar columns; every other view model opens maximized with both columns at
@@ -71,6 +72,7 @@ namespace DraraLix.Runtime
             SubscriptionToken notifyToken = ag.GetEvent<RaiseNotifyEvent>().Subscribe(RaiseNotifyMessage);
             SubscriptionToken errorToken = ag.GetEvent<RaiseErrorMessage>().Subscribe(RaiseErrorMessage);
             SubscriptionToken exceptionToken = ag.GetEvent<RaiseErrorException>().Subscribe(RaiseErrorException);
+            SubscriptionToken runtimeErrorToken = ag.GetEvent<RuntimeErrorEvent>().Subscribe(RaiseRuntimeError);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -153,11 +155,12 @@ namespace DraraLix.Runtime
         {
             try
             {
-                dialogWindow.Type = DraraLix.Resources.Classes.DialogType.confirmation;
+                dialogWindow.SetDialogType(DraraLix.Resources.Classes.DialogType.Question);
                 dialogWindow.Header = DraraLix.Resources.Converters.MessageConverter.GetHeader(message);
-                dialogWindow.Message = DraraLix.Resources.Converters.MessageConverter.GetBody(message);
-                dialogWindow.Detail1 = MessageConverter.GetDetails(message);
-                dialogWindow.MessageWidth = 700;
+                dialogWindow.SetPlainText(DraraLix.Resources.Converters.MessageConverter.GetBody(message));
+                dialogWindow.SetDetailsText(MessageConverter.GetDetails(message));
+                dialogWindow.CallBack = message.Callback;
+                dialogWindow.Width = 700;
                 dialogWindow.ShowDialog();
             }
             catch
@@ -214,10 +217,10 @@ namespace DraraLix.Runtime
         {
             try
             {
-                dialogWindow.Type = DraraLix.Resources.Classes.DialogType.information;
+                dialogWindow.SetDialogType(DraraLix.Resources.Classes.DialogType.Warning);
                 dialogWindow.Header = MessageConverter.GetHeader(message);
-                dialogWindow.Message = MessageConverter.GetBody(message);
-                dialogWindow.MessageWidth = 700;
+                dialogWindow.SetPlainText(MessageConverter.GetBody(message));
+                dialogWindow.Width = 700;
                 dialogWindow.ShowDialog();
             }
             catch
@@ -254,10 +257,10 @@ namespace DraraLix.Runtime
                 {
                     detailed = "";
                 }
-                dialogWindow.Type = DraraLix.Resources.Classes.DialogType.error;
+                dialogWindow.SetDialogType(DraraLix.Resources.Classes.DialogType.Error);
                 dialogWindow.Header = Cultures.arabic.ERROR_MESSAGE;
-                dialogWindow.Message = MessageConverter.GetMessage(exception) + Environment.NewLine + detailed;
-                dialogWindow.MessageWidth = 700;
+                dialogWindow.SetPlainText(MessageConverter.GetMessage(exception) + Environment.NewLine + detailed);
+                dialogWindow.Width = 700;
                 dialogWindow.ShowDialog();
             }
             catch
@@ -270,11 +273,11 @@ namespace DraraLix.Runtime
         {
             try
             {
-                dialogWindow.Type = DraraLix.Resources.Classes.DialogType.error;
+                dialogWindow.SetDialogType(DraraLix.Resources.Classes.DialogType.Error);
                 // An empty or whitespace header falls back to the generic error caption.
-                dialogWindow.Header = (String.IsNullOrWhiteSpace(Messages.Converter.MessageConverter.GetHeader(error))) ? Cultures.arabic.ERROR_MESSAGE : Messages.Converter.MessageConverter.GetHeader(error);
-                dialogWindow.Message = Messages.Converter.MessageConverter.GetBody(error);
-                dialogWindow.MessageWidth = 700;
+                dialogWindow.Header = (String.IsNullOrWhiteSpace(MessageConverter.GetHeader(error))) ? Cultures.arabic.ERROR_MESSAGE : MessageConverter.GetHeader(error);
+                dialogWindow.SetPlainText(MessageConverter.GetBody(error));
+                dialogWindow.Width = 700;
                 dialogWindow.ShowDialog();
             }
             catch
@@ -304,6 +307,15 @@ namespace DraraLix.Runtime
             {
                 throw;
             }
+        }
+
+        /// <summary>
+        /// An error the view model reports as text (a module menu it cannot place) is shown as an
+        /// error message.
+        /// </summary>
+        private void RaiseRuntimeError(string message)
+        {
+            RaiseErrorMessage(new ErrorMessage { Message = message });
         }
     }
 }

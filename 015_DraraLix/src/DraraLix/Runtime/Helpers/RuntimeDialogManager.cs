@@ -4,12 +4,10 @@ using System.Windows;
 using Microsoft.Win32;
 using DraraLix.Common.Messages;
 using DraraLix.Common.Events;
-using DraraLix.Common.ViewModels;
 using DraraLix.Runtime.Views;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Views;
 using Microsoft.Practices.Unity;
-using DraraLix.Common.DownloadService;
 
 namespace DraraLix.Runtime.Helpers
 {
@@ -52,7 +50,7 @@ namespace DraraLix.Runtime.Helpers
                     bool? result = view.DialogResult;
                     if (result != null && (bool)result)
                     {
-                        DialogHelper.CreateSetLimitMessage(message.SetLimitObject, message);
+                        message.Callback(message);
                     }
                 };
 
@@ -71,7 +69,7 @@ namespace DraraLix.Runtime.Helpers
                 bool? result = view.DialogResult;
                 if (result != null && (bool)result)
                 {
-                    DialogHelper.CreateReportComment(message.Row, message);
+                    message.Callback(message);
                 }
             };
 
@@ -90,24 +88,23 @@ namespace DraraLix.Runtime.Helpers
             // A null result from the dialog counts as cancel via ?? false.
             if ((bool)(testFehler = dlg.ShowDialog() ?? false))
             {                
-                // The reply carries the requester's FileID so it can match the chosen path to its
-                // request.
-                DialogHelper.CreateOkCancelMessage(mesg.FileID, dlg.FileName);
+                // The chosen path goes back through the requester's callback.
+                mesg.Callback(dlg.FileName);
             }
         }
 
         private void ShowInputBox(ShowInputBoxMessage mesg)
         {
-           // The entered value is read from child.ENTVal after the dialog closes and returned with
-           // MesgID.
-           GeneralInputBox child = new GeneralInputBox(mesg.W1Text, mesg.W2Text, mesg.ENTVal);
+           // The entered value is read from the box after the dialog closes and handed to the
+           // requester's callback.
+           GeneralInputBox child = new GeneralInputBox(mesg.Title, mesg.Title, mesg.Message);
            
            child.Closed += (s, e) =>
            {
                bool? result = child.DialogResult;
                if (result != null && (bool)result)
                {
-                   DialogHelper.CreateOkCancelMessage(mesg.MesgID, child.ENTVal); 
+                   mesg.Callback(child.GetResult()); 
                }
            };
 

@@ -8,22 +8,17 @@ namespace DraraLix.Runtime.ViewModels
     using Microsoft.Practices.Prism.Regions;
     using Microsoft.Practices.Unity;
     using DraraLix.Common;
-    using DraraLix.Common.AttachedProperties;
     using DraraLix.Common.BaseClasses;
     using DraraLix.Common.Classes;
     using DraraLix.Common.Constants;
     using DraraLix.Common.Events;
-    using DraraLix.Common.Extensions;
+    using DraraLix.Common.Helpers;
+    using DraraLix.Common.Messages;
     using DraraLix.Common.Interfaces;
     using DraraLix.DataLayer.DataClasses;
     using DraraLix.DataLayer.EfClasses;
     using DraraLix.DataLayer.Interfaces;
     using DraraLix.Licensing;
-    using DraraLix.Modules.Constants;
-    using DraraLix.Modules.Extensions;
-    using DraraLix.Modules.Interfaces;
-    using DraraLix.Resources.Images;
-    using DraraLix.Runtime.Classes;
     using DraraLix.Runtime.Constants;
     using DraraLix.Runtime.Events;
     using DraraLix.Runtime.Interfaces;
@@ -43,6 +38,7 @@ namespace DraraLix.Runtime.ViewModels
     #endregion
 
     using Timer = System.Timers.Timer;
+    using Action = System.Action;
 
     /// <summary>
     /// Shell view model: builds the main menu, picks the title and logo from the licence, swaps in
@@ -62,7 +58,7 @@ namespace DraraLix.Runtime.ViewModels
             : base(uc, ag, rg)
         {
             // The licence may resolve to null; ShellTitle and DraraLixLogo check for that, but
-            // UpdateScadaMenuItem reads _license.Edition without a check.
+            // UpdateScadaMenuItem reads the licence without a check.
             _license = _uc.Resolve<ProductLicense>();
             // One context lives as long as the view model, so Save, Ok and Cancel all act on the
             // same pending changes.
@@ -85,11 +81,11 @@ namespace DraraLix.Runtime.ViewModels
 
             // A non-empty RunScreens switches the shell into kiosk mode: top bar, menu and toolbar
             // are hidden and the named screens are shown instead of InfoView.
-            if (!String.IsNullOrEmpty(ConfigurationManager.GetLicenseConfiguration().RunScreens))
+            if (!String.IsNullOrEmpty(Properties.Settings.Default.ScadaScreens))
             {
                 // Split keeps empty entries, so "A;;B" gives three names; an empty name matches no
                 // screen and LoadScreen then does nothing.
-                _screens = ConfigurationManager.GetLicenseConfiguration().RunScreens.Split(';').ToList();
+                _screens = Properties.Settings.Default.ScadaScreens.Split(';').ToList();
 
                 TopbarVisibility = false;
                 MenuVisibility = false;
@@ -100,13 +96,13 @@ namespace DraraLix.Runtime.ViewModels
                 // single screen stays shown and is never reloaded.
                 if (_screens.Count > 1)
                 {
-                    if (ConfigurationManager.GetLicenseConfiguration().RunScreensTimer > 0)
+                    if (Properties.Settings.Default.ScreenInterval > 0)
                     {
                         AutoMode = true;
                         // RunScreensTimer is in seconds; for example 30 gives a 30000 ms interval.
                         // The timer is held only by this local, and its Elapsed handler runs on a
                         // thread-pool thread.
-                        Timer screenTimer = new Timer(ConfigurationManager.GetLicenseConfiguration().RunScreensTimer * 1000);
+                        Timer screenTimer = new Timer(Properties.Settings.Default.ScreenInterval * 1000);
                         screenTimer.Elapsed += _screenTimer_Elapsed;
                         screenTimer.Start();
                     }
@@ -133,7 +129,7 @@ namespace DraraLix.Runtime.ViewModels
             }
             else
             {
-                RegionManagerExtensions.NavigateToView(_rg, RegionNames.BodyRegion, ViewNames.InfoView);
+                _rg.RequestNavigate(RegionNames.BodyRegion, ViewNames.InfoView);
             }
         }
 
@@ -306,8 +302,8 @@ namespace DraraLix.Runtime.ViewModels
         }
 
         /// <summary>
-        /// A demo licence shows its demo message in brackets, any other licence shows its
-        /// configuration, and with no licence only the plain product name is shown.
+        /// A trial licence shows its expiry date in brackets, any other licence shows its premium
+        /// features, and with no licence only the plain product name is shown.
         /// </summary>
         public string ShellTitle
         {
@@ -317,7 +313,7 @@ namespace DraraLix.Runtime.ViewModels
                 {
                     if (_license != null)
                     {
-                        return _license.Type == (byte)LicenseType.Demo ? $"{Constants.SmartLabUserGuide} {_license.Version} ({_license.DemoMessage})" : $"{Constants.SmartLabUserGuide} {_license.Version} ({_license.Configuration})";
+                        return _license.IsTrial() ? $"{Constants.SmartLabUserGuide} {_license.GetProductVersion()} ({_license.GetExpirationDate()})" : $"{Constants.SmartLabUserGuide} {_license.GetProductVersion()} ({_license.GetPremiumFeaturesString()})";
                     }
                     else
                     {
@@ -355,17 +351,17 @@ namespace DraraLix.Runtime.ViewModels
                         
                     logo = new BitmapImage();
                     logo.BeginInit();
-                    // LabEnterprise and LabScada share one logo, LabLite has its own, and every
-                    // other edition falls back to the basic logo.
-                    if (_license.Edition == (int)LicenseEdition.LabEnterprise)
+                    // Load control and SCADA licences share one logo, power quality has its own, and
+                    // every other licence falls back to the basic logo.
+                    if (_license.HasPremiumFeature(Features.LoadControl))
                     {
                         logo.UriSource = new Uri(StringObjects.LabEntLicenseLogo);
                     }
-                    else if (_license.Edition == (int)LicenseEdition.LabScada)
+                    else if (_license.HasPremiumFeature(Features.Scada))
                     {
                         logo.UriSource = new Uri(StringObjects.LabEntLicenseLogo);
                     }
-                    else if (_license.Edition == (int)LicenseEdition.LabLite)
+                    else if (_license.HasPremiumFeature(Features.PowerQuality))
                     {
                         logo.UriSource = new Uri(StringObjects.LabMgtLicenseLogo);
                     }
@@ -669,8 +665,8 @@ namespace DraraLix.Runtime.ViewModels
                 screen = _dbContext.Screens.FirstOrDefault(s => s.Name == screenName);
                 if (screen != null)
                 {
-                    _ag.GetEvent<CurrentScreenChangedEvent>().Publish(screen.Parameters);
-                    RegionManagerExtensions.NavigateToView(_rg, RegionNames.BodyRegion, ViewNames.SmartView);
+                    _ag.GetEvent<CurrentScreenChangedEvent>().Publish(new CurrentScreenChangedMessage(screen.Id));
+                    _rg.RequestNavigate(RegionNames.BodyRegion, ViewNames.SmartView);
                 }
             }
             catch (Exception ex)
@@ -680,16 +676,16 @@ namespace DraraLix.Runtime.ViewModels
             }
         }
         /// <summary>
-        /// With no SystemConfigurations rows, the culture is not loaded and Loaded stays false.
+        /// With no Parameters rows, the culture is not loaded and Loaded stays false.
         /// </summary>
         void LoadData()
         {
             try
             {
-                bool isdbExists = _dbContext.SystemConfigurations.Any();
+                bool isdbExists = _dbContext.Parameters.Any();
                 if (!isdbExists)
                     return;
-                this.RunAsync(LoadCulture);
+                RunInBackground(LoadCulture);
             }
             catch (Exception ex)
             {
@@ -724,7 +720,7 @@ namespace DraraLix.Runtime.ViewModels
                 catch (Exception exception)
                 {
                     ex = exception;
-                    SelfDescribedMessageHelper.ShowError(_ag, Constants.ErrorLoading, ex);
+                    MessageSender.SendException(_ag, Constants.ErrorLoading, ex);
                 }
             }
             catch (Exception exception)
@@ -867,14 +863,14 @@ namespace DraraLix.Runtime.ViewModels
         }
 
         /// <summary>
-        /// Only the LabScada edition takes module menus; other editions keep the disabled
-        /// placeholders. The event payload is not used.
+        /// Only a licence with the SCADA feature takes module menus; other licences keep the
+        /// disabled placeholders. The event payload is not used.
         /// </summary>
         void UpdateScadaMenuItem(object ignore)
         {
             try
             {
-                if (_license.Edition != (int)LicenseEdition.LabScada)
+                if (!_license.HasPremiumFeature(Features.Scada))
                     return;
 
                 if (_scadaVm == null)
@@ -883,13 +879,13 @@ namespace DraraLix.Runtime.ViewModels
                 }
                 if (_scadaVm != null)
                 {
-                    if (_scadaVm.SelectedModule != null)
+                    if (_scadaVm.MenuItem != null)
                     {
-                        if (_scadaVm.SelectedModule.Items != null)
+                        if (_scadaVm.MenuItem.Items != null)
                         {
-                            if (_scadaVm.SelectedModule.Items.Count > 0)
+                            if (_scadaVm.MenuItem.Items.Count > 0)
                             {
-                                UpdateMenu(_scadaVm.SelectedModule.Items);
+                                UpdateMenu(_scadaVm.MenuItem.Items);
                             }
                         }
                     }
@@ -1061,14 +1057,14 @@ namespace DraraLix.Runtime.ViewModels
             {
                 try
                 {
-                    int c = _dbContext.SaveChangesWithValidation();
+                    int c = _dbContext.SaveChanges();
 
-                    _rg.NavigateToView(RegionNames.BodyRegion, ViewNames.InfoView);
+                    _rg.RequestNavigate(RegionNames.BodyRegion, ViewNames.InfoView);
                 }
                 catch (Exception exception)
                 {
                     ex = exception;
-                    SelfDescribedMessageHelper.ShowError(_ag, ExceptionMessages.ErrorOccurredWhileSaving, ex);
+                    MessageSender.SendException(_ag, ExceptionMessages.ErrorOccurredWhileSaving, ex);
                 }
             }
             catch (Exception exception)
@@ -1084,12 +1080,12 @@ namespace DraraLix.Runtime.ViewModels
             {
                 try
                 {
-                    int c = _dbContext.SaveChangesWithValidation();
+                    int c = _dbContext.SaveChanges();
                 }
                 catch (Exception exception)
                 {
                     ex = exception;
-                    SelfDescribedMessageHelper.ShowError(_ag, ExceptionMessages.ErrorOccurredWhileSaving, ex);
+                    MessageSender.SendException(_ag, ExceptionMessages.ErrorOccurredWhileSaving, ex);
                 }
             }
             catch (Exception exception)
@@ -1109,12 +1105,12 @@ namespace DraraLix.Runtime.ViewModels
             {
                 try
                 {
-                    _dbContext.RejectChanges();
+                    _dbContext.UndoChanges();
                 }
                 catch (Exception exception)
                 {
                     ex = exception;
-                    SelfDescribedMessageHelper.ShowError(_ag, ExceptionMessages.ErrorRejecting, ex);
+                    MessageSender.SendException(_ag, ExceptionMessages.ErrorRejecting, ex);
                 }
             }
             catch (Exception exception)
@@ -1131,8 +1127,8 @@ namespace DraraLix.Runtime.ViewModels
         {
             try
             {
-                _rg.NavigateToView(RegionNames.BodyRegion, ViewNames.InfoView);
-                _rg.NavigateToView(RegionNames.MenuRegion, ViewNames.EmptyView);
+                _rg.RequestNavigate(RegionNames.BodyRegion, ViewNames.InfoView);
+                _rg.RequestNavigate(RegionNames.MenuRegion, ViewNames.EmptyView);
             }
             catch (Exception ex)
             {
@@ -1144,8 +1140,8 @@ namespace DraraLix.Runtime.ViewModels
         {
             try
             {
-                _rg.NavigateToView(RegionNames.BodyRegion, ViewNames.LicenseView);
-                _rg.NavigateToView(RegionNames.MenuRegion, ViewNames.EmptyView);
+                _rg.RequestNavigate(RegionNames.BodyRegion, ViewNames.LicenseView);
+                _rg.RequestNavigate(RegionNames.MenuRegion, ViewNames.EmptyView);
             }
             catch (Exception ex)
             {
@@ -1187,5 +1183,31 @@ namespace DraraLix.Runtime.ViewModels
         DelegateCommand<string> _loadScreenCommand;
 
         #endregion
+
+        /// <summary>
+        /// Lets the views shown (a running screen polls its values) finish before the window closes.
+        /// </summary>
+        public System.Threading.Tasks.Task closeApp()
+        {
+            try
+            {
+                NavigationContext context = new NavigationContext(new Uri(string.Empty, UriKind.Relative));
+                foreach (IRegion region in _rg.Regions)
+                {
+                    foreach (object view in region.ActiveViews.ToList())
+                    {
+                        INavigationAware aware = view as INavigationAware ?? (view as FrameworkElement)?.DataContext as INavigationAware;
+                        if (aware != null)
+                            aware.OnNavigatedFrom(context);
+                    }
+                }
+                return System.Threading.Tasks.Task.FromResult(true);
+            }
+            catch (Exception ex)
+            {
+                LoggingManager.LogException(ex, this);
+                throw;
+            }
+        }
     }
 }
