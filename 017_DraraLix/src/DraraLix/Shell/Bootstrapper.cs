@@ -29,14 +29,14 @@ namespace DraraLix.Shell
         /// </summary>
         private static readonly Type[] ModuleInitializers =
         {
-            // typeof(DraraLix.Sources.Initialization.SourcesModuleInitializer),            // 008 Sources
-            // typeof(DraraLix.BaseData.Initialization.BaseDataModuleInitializer),          // 007 BaseData
-            // typeof(DraraLix.Scheduling.Jobs.Initialization.SchedulerModuleInitializer),  // 009 Scheduling
-            // typeof(DraraLix.Reports.Initialization.ReportsModuleInitializer),            // 014 Reports
-            // typeof(DraraLix.Actions.Initialization.ActionsModuleInitializer),            // 016 Actions
+            typeof(DraraLix.Sources.Initialization.SourcesModuleInitializer),               // 008 Sources
+            typeof(DraraLix.BaseData.Initialization.BaseDataModuleInitializer),             // 007 BaseData
+            typeof(DraraLix.Scheduling.Jobs.Initialization.SchedulerModuleInitializer),     // 009 Scheduling
+            typeof(DraraLix.Reports.Initialization.ReportsModuleInitializer),               // 014 Reports
+            typeof(DraraLix.Actions.Initialization.ActionsModuleInitializer),               // 016 Actions
             // typeof(DraraLix.Energy.Initialization.EnergyModuleInitializer),              // 002 Energy
             // typeof(DraraLix.PowerQuality.Initialization.PowerQualityModuleInitializer),  // 011 PowerQuality
-            // typeof(DraraLix.Scada.Initialization.ScadaModuleInitializer),                // 018 Scada
+            typeof(DraraLix.Scada.Initialization.ScadaModuleInitializer),                   // 018 Scada
         };
 
         private readonly IUnityContainer _container = new UnityContainer();

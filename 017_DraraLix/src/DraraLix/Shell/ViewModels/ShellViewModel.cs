@@ -503,11 +503,11 @@ namespace DraraLix.Shell.ViewModels
 
          if (_sourcesVm != null)
          {
-            _overviewMenu = _sourcesVm.MenuItem;
+            _overviewMenu = _sourcesVm.OverviewMenuItem;
 
             LoadOverviewCommand.RaiseCanExecuteChanged();
 
-            UpdateMenuItem(Resources.MenuOverview, _sourcesVm.MenuItem);
+            UpdateMenuItem(Resources.MenuOverview, _sourcesVm.OverviewMenuItem);
          }
       }
 
