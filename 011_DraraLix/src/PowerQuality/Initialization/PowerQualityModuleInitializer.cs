@@ -3,7 +3,6 @@ namespace DraraLix.PowerQuality.Initialization
     using Microsoft.Practices.Prism.Modularity;
     using Microsoft.Practices.Unity;
     using DraraLix.Common.Interfaces;
-    using DraraLix.Common.Resources;
     using DraraLix.Licensing;
     using DraraLix.PowerQuality.Helpers;
     using DraraLix.PowerQuality.Interfaces;

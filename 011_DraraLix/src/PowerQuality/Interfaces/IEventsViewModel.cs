@@ -7,7 +7,7 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.Common.Global;
+using DraraLix.PowerQuality.Classes;
 using DraraLix.PowerQuality.ViewModels;
 
 namespace DraraLix.PowerQuality.Interfaces

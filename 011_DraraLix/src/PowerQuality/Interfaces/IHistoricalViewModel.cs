@@ -5,7 +5,6 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Global;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Global;
 
 namespace DraraLix.PowerQuality.Interfaces
 {

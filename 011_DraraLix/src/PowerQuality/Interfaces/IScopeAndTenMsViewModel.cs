@@ -3,7 +3,6 @@ using Infragistics.Controls.Charts;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Global;
 using DraraLix.DataLayer.DataClasses;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -14,7 +14,6 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Components.TimePeriod;
 using DraraLix.Common.Events;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
@@ -22,6 +21,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
+using DraraLix.PowerQuality.Classes;
 using DraraLix.PowerQuality.Interfaces;
 using MessageBox = System.Windows.MessageBox;
 

@@ -12,7 +12,6 @@ using Microsoft.Practices.Prism.Regions;
 using Quartz;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Constants;
 using DraraLix.Common.Events;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
@@ -20,8 +19,6 @@ using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.Licensing;
 using DraraLix.PowerQuality.Interfaces;
-using DraraLix.Resources.Languages;
-using DraraLix.Scheduling.Jobs.Export;
 
 namespace DraraLix.PowerQuality.ViewModels
 {

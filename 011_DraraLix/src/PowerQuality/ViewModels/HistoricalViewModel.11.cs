@@ -14,7 +14,6 @@ using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;

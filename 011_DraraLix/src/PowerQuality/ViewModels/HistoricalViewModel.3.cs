@@ -5,20 +5,15 @@ using DraraLix.PowerQuality.Interfaces;
 using DraraLix.Common.BaseClasses;
 using System.Windows;
 using DraraLix.Common.Classes;
-using DraraLix.Common.BaseInterfaces;
 using DraraLix.DataLayer;
-using DraraLix.PowerQuality.Models;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Media.Imaging;
-using DraraLix.DataLayer.DataObjectRepository;
 using LogicNP.CryptoLicensing;
 using System.Windows.Forms;
 using System.Data.Entity.Validation;
 using System.Reflection;
 using DraraLix.Common.Helpers;
-using DraraLix.Common.Wait;
-using DraraLix.Common.DateTimePickers;
 
 namespace DraraLix.PowerQuality.ViewModels
 {

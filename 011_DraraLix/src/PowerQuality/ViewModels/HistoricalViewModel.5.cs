@@ -5,13 +5,8 @@ using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common;
 using DraraLix.Common.BaseClasses;
 using System.Reflection;
-using Microsoft.Practices.ObjectBuilder2;
-using DraraLix.DataLayer.BusinessObjects;
 using DraraLix.PowerQuality.Interfaces;
-using DraraLix.PowerQuality.Models;
 using DraraLix.PowerQuality.Views;
-using DraraLix.DataLayer.BusinessObjects.PowerQuality;
-using DraraLix.PowerQuality.Constants;
 using System.Windows;
 using System.Windows.Media.Imaging;
 

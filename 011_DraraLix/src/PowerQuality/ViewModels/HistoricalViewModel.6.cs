@@ -1,16 +1,11 @@
 using System;
 using System.Linq;
 using DraraLix.Common.BaseClasses;
-using DraraLix.Common.CommonEnums;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Constants;
 using DraraLix.Common.Helpers;
-using DraraLix.Common.Services;
-using DraraLix.Common.ServicesWrappers;
 using DraraLix.DataLayer.Helpers;
 using Infragistics.Controls.Charts;
 using DraraLix.PowerQuality.Interfaces;
-using DraraLix.PowerQuality.Models;
 using Infragistics.Controls.Menus;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -22,13 +17,11 @@ using DraraLix.Common;
 using Infragistics.Controls.Grids;
 using Quartz;
 using DraraLix.PowerQuality.Helpers;
-using DraraLix.Resources.Properties;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
-    using Resources = DraraLix.Resources.Properties.Resources;
 
     public partial class HistoricalViewModel : ValidatingViewModel, IHistoricalViewModel, INavigationAware
     {

@@ -4,27 +4,16 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Enums;
-using DraraLix.Common.EventAggregation;
-using DraraLix.Common.EventAggregation.Events;
-using DraraLix.Common.Utility;
-using DraraLix.DataLayer.Domain;
-using DraraLix.Language.Tooltips;
 using DraraLix.PowerQuality.Interfaces;
 using DraraLix.Resources;
 using Infragistics.Windows.Editors;
 using Microsoft.Practices.Prism.Regions;
-using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
-using DraraLix.Common.Constants;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.Licensing;
-using DraraLix.Scheduling.Jobs;
-using DraraLix.Common.Classes.Preview;
 using DraraLix.Common.Controls;
 using Support;
 
-using ApplicationContext = DraraLix.DataLayer.ApplicationContext;
 
 namespace DraraLix.PowerQuality.ViewModels
 {

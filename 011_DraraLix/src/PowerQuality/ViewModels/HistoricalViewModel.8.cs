@@ -5,17 +5,9 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Dialogs;
-using DraraLix.Common.Enums;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
-using DraraLix.Common.Images;
 using DraraLix.Common.Interfaces;
-using DraraLix.Common.ReportInformation;
-using DraraLix.DataLayer.Classes;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.Instrumentation.Interfaces;
-using DraraLix.Instrumentation.Models;
 using DraraLix.PowerQuality.Interfaces;
 using DraraLix.Resources;
 

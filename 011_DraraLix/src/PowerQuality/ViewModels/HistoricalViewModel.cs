@@ -12,18 +12,14 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using DraraLix.Common.Base;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.CustomConverters;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
-using DraraLix.Licensing.Helpers;
 using DraraLix.PowerQuality.Interfaces;
 using DraraLix.Resources;
 

@@ -7,7 +7,6 @@ using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Events;
 using DraraLix.Common.Interfaces;
 using DraraLix.Common.Messages;
-using DraraLix.DataLayer.Data;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;

@@ -1,9 +1,7 @@
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
-using DraraLix.Common.Resources;
 using DraraLix.Common.Classes;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
@@ -12,7 +10,9 @@ using DraraLix.Licensing;
 using DraraLix.PowerQuality.Interfaces;
 using DraraLix.PowerQuality.Properties;
 using DraraLix.Resources;
+#if SCHEDULING_JOBS
 using DraraLix.Scheduling.Jobs.JobTypes;
+#endif
 
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -413,10 +413,14 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     // A new GUID in the job name keeps each queued report unique. A non-durable
                     // job is dropped by Quartz once no trigger refers to it.
+#if SCHEDULING_JOBS
                     job = JobBuilder.Create<ReportJob>()
                                     .WithIdentity(string.Format(Constants.ReportJobName, Guid.NewGuid()), Constants.ReportJobGroupName)
                                     .StoreDurably(false)
                                     .Build();
+#else
+                    throw new InvalidOperationException("DraraLix.Scheduling.Jobs (009) is not in the build");
+#endif
 
                     jobData = job.JobDataMap;
                     jobData.Put(Constants.KeyReportName, reportName);

@@ -17,14 +17,12 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Constants;
 using DraraLix.Common.Events;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.DataLayer.Managers;
 using DraraLix.PowerQuality.Interfaces;
 
 namespace DraraLix.PowerQuality.ViewModels

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Infragistics.Controls.Interactions;
-using Infragistics.Windows.Helpers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Unity;
 using DraraLix.Common;
