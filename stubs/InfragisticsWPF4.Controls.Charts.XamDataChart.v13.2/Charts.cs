@@ -79,12 +79,14 @@ namespace Infragistics.Controls.Charts
         public IEnumerable ItemsSource { get; set; }
         public object Legend { get; set; }
         public Brush Brush { get; set; }
+        public Brush Outline { get; set; }
     }
 
     public abstract class MarkerSeries : Series
     {
         public MarkerType MarkerType { get; set; }
         public DataTemplate MarkerTemplate { get; set; }
+        public Brush MarkerBrush { get; set; }
     }
 
     public abstract class HorizontalAnchoredCategorySeries : MarkerSeries

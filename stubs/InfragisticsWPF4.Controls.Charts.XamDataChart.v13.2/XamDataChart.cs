@@ -16,5 +16,10 @@ namespace Infragistics.Controls.Charts
         public object Title { get; set; }
 
         public Brush FrameFill { get; set; }
+
+        /// <summary>Shows the whole data range again; the stand-in keeps no zoom, so there is nothing to reset.</summary>
+        public void ResetZoom()
+        {
+        }
     }
 }

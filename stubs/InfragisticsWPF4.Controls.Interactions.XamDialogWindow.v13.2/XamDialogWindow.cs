@@ -35,5 +35,13 @@ namespace Infragistics.Controls.Interactions
             get { return GetValue(HeaderProperty); }
             set { SetValue(HeaderProperty, value); }
         }
+
+        public StartupPosition StartupPosition { get; set; }
+
+        public bool IsMoveable { get; set; }
+
+        public double Left { get; set; }
+
+        public double Top { get; set; }
     }
 }

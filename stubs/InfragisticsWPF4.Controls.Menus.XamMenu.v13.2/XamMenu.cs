@@ -9,5 +9,14 @@ namespace Infragistics.Controls.Menus
 {
     public class XamMenuItem : HeaderedItemsControl
     {
+        public object Icon { get; set; }
+
+        public System.Windows.Input.ICommand Command { get; set; }
+
+        public object CommandParameter { get; set; }
+
+        public bool IsDefault { get; set; }
+
+        public string InputGestureText { get; set; }
     }
 }

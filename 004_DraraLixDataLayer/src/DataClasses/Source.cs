@@ -941,5 +941,12 @@ namespace DraraLix.DataLayer.DataClasses
         }
 
         #endregion
+
+        /// <summary>
+        /// Set for a power quality device installed in a substation: its power quality menu comes
+        /// first and opens on its events. It is not stored in the database, so it reads false until set.
+        /// </summary>
+        [NotMapped]
+        public bool SubstationInstalled { get; set; }
     }
 }

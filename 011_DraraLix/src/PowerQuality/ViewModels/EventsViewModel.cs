@@ -23,6 +23,7 @@ using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.PowerQuality.Classes;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
 using MessageBox = System.Windows.MessageBox;
 
 namespace DraraLix.PowerQuality.ViewModels
@@ -55,7 +56,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
             // At design time no commands or subscriptions are set up, so the designer never
             // touches the database or the event aggregator.
-            if (DesignTimeHelpers.IsInDesignMode())
+            if (IsInDesignMode)
             {
                 return;
             }
@@ -129,7 +130,7 @@ namespace DraraLix.PowerQuality.ViewModels
                             ds.FileId == _event.FileId && ds.ContainerId == _event.ContainerId &&
                             ds.Id == _event.DataSourceId);
 
-                        @event.Component = component;
+                        @event.DataSource = component;
                         // The notifications are raised again because the component was attached
                         // after SetProperty had already reported the change.
                         OnPropertyChanged(() => Event);
@@ -205,22 +206,22 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 StringBuilder sb = null;
                 ChannelDefinition channel = null;
-                if (_event == null || _event.TriggerChannels == null || _event.Component == null ||
-                    _event.Component.ChannelDefinitions == null)
+                if (_event == null || _event.ChannelTriggerIndex == null || _event.DataSource == null ||
+                    _event.DataSource.ChannelDefinitions == null)
                 {
                     return "";
                 }
                 sb = new StringBuilder();
-                foreach (long channelId in _event.TriggerChannels)
+                foreach (long channelId in _event.ChannelTriggerIndex)
                 {
                     channel =
-                        _event.Component.ChannelDefinitions.FirstOrDefault(
+                        _event.DataSource.ChannelDefinitions.FirstOrDefault(
                             c => c.Id == channelId);
                     if (channel != null)
                     {
                         if (sb.Length > 0)
                             sb.Append(", ");
-                        sb.Append(channel.Name);
+                        sb.Append(channel.ChannelName);
                     }
                 }
                 return sb.ToString();
@@ -268,13 +269,13 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.LogError(ErrorMessages.ErrorApply, ex);
+                MessageSender.SendException(_ag, ModuleStrings.messageCannotSetCurrentSource, ex);
             }
         }
 
         private void LoadSources()
         {
-            LoadData(() =>
+            RunInBackground(() =>
                 {
                     try
                     {
@@ -290,14 +291,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        _ag.LogError(ErrorMessages.ErrorLoadingData, ex);
+                        MessageSender.SendException(_ag, ModuleStrings.messageCannotLoadEvents, ex);
                     }
                 });
         }
 
         private void LoadEvents()
         {
-            LoadData(() =>
+            RunInBackground(() =>
                 {
                     try
                     {
@@ -330,7 +331,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        _ag.LogError(ErrorMessages.ErrorLoadingData, ex);
+                        MessageSender.SendException(_ag, ModuleStrings.messageCannotLoadEvents, ex);
                     }
                 });
         }
@@ -343,8 +344,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     // Only the first selected row is used. The scope and 10 ms lists are refreshed
                     // for it, and both commands re-evaluate whether they can run.
-                    Event = (Observation)events[0].DataItem;
-                    _ag.GetEvent<CurrentObservationChangedEvent>().Publish(Event.Id);
+                    Event = (Observation)events[0].Data;
+                    _ag.GetEvent<CurrentObservationChangedEvent>().Publish(new CurrentObservationChangedMessage(Event));
                     _availableScopes = GetAvailableData(true);
                     _availablePhasors = GetAvailableData(false);
                 }
@@ -359,7 +360,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.LogError(ErrorMessages.ErrorOpenEvent, ex);
+                MessageSender.SendException(_ag, ModuleStrings.messageCannotSetEvent, ex);
             }
         }
 
@@ -392,7 +393,7 @@ namespace DraraLix.PowerQuality.ViewModels
 								where mds.TYPE = 0 and mds.STATE_TYPE <> 0 and ms.FILE_ID = @eventId and ms.SOURCE_ID = @sourceId and
 								c.RUN_SEQUENCE = @run and ds.DATASET_SEQUENCE = @dataset
 								order by fm.SortOrder",
-                            _event.FileId, _event.ContainerId, _event.DataSourceId, _event.RunSequence).ToList();
+                            _event.FileId, _event.ContainerId, _event.DataSourceId, _event.ObservationSerial).ToList();
                 }
 
                 return
@@ -408,7 +409,7 @@ namespace DraraLix.PowerQuality.ViewModels
 								where mds.TYPE = 1 and mds.STATE_TYPE <> 0 and ms.FILE_ID = @eventId and ms.SOURCE_ID = @sourceId and
 								c.RUN_SEQUENCE = @run and ds.DATASET_SEQUENCE = @dataset
 								order by fm.SortOrder",
-                                    _event.FileId, _event.ContainerId, _event.DataSourceId, _event.RunSequence).ToList();
+                                    _event.FileId, _event.ContainerId, _event.DataSourceId, _event.ObservationSerial).ToList();
             }
             finally
             {
@@ -423,11 +424,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                _rg.RequestNavigate(RegionNames.MainContentRegion, ViewNames.StartView);
+                _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
             }
             catch (Exception ex)
             {
-                _ag.LogError(ErrorMessages.ErrorNavigating, ex);
+                MessageSender.SendException(_ag, ModuleStrings.messageTitleError, ex);
             }
         }
 
@@ -440,8 +441,8 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             if (_timePeriodSelection != DraraLix.Common.Helpers.TimePeriodSelection.Custom)
             {
-                bool tmp = CalendarSelectedTimePeriod.GetStartAndEndTime(_timePeriodSelection, ref _startDateTime,
-                                                                         ref _endDateTime);
+                bool tmp = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime,
+                                                                         out _endDateTime);
                 OnPropertyChanged(() => StartDateTime);
                 OnPropertyChanged(() => EndDateTime);
             }
@@ -452,19 +453,19 @@ namespace DraraLix.PowerQuality.ViewModels
         private void ShowScopeGraph()
         {
             IScopeAndTenMsViewModel viewModel = null;
-            _ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Publish(ShowScopeAndTenMsGraphMessage.Action.ShowScopeGraph);
+            _ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Publish(ModuleStrings.screenScopeGraphTitle);
             viewModel = _uc.Resolve<IScopeAndTenMsViewModel>();
             if (viewModel != null)
-                viewModel.IsShowingScope = true;
+                viewModel.Prepare(true);
         }
 
         private void ShowTenMsGraph()
         {
             IScopeAndTenMsViewModel viewModel = null;
-            _ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Publish(ShowScopeAndTenMsGraphMessage.Action.ShowTenMsGraph);
+            _ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Publish(ModuleStrings.screenTenMsGraphTitle);
             viewModel = _uc.Resolve<IScopeAndTenMsViewModel>();
             if (viewModel != null)
-                viewModel.IsShowingScope = false;
+                viewModel.Prepare(false);
         }
 
         /// <summary>
@@ -488,12 +489,12 @@ namespace DraraLix.PowerQuality.ViewModels
                 events =
                     Events.Where(
                         o =>
-                        o.DisturbanceCategory == DisturbanceCategory.SagsAndInterruptions ||
-                        o.DisturbanceCategory == DisturbanceCategory.VoltageSag ||
-                        o.DisturbanceCategory == DisturbanceCategory.RapidVoltageChange ||
-                        o.DisturbanceCategory == DisturbanceCategory.OtherReviewRequired ||
-                        o.DisturbanceCategory == DisturbanceCategory.SwellsAndTransients ||
-                        o.DisturbanceCategory == DisturbanceCategory.VoltageSwell).ToList();
+                        o.DisturbanceCategory == DisturbanceCategory.ShortDuration ||
+                        o.DisturbanceCategory == DisturbanceCategory.ShortDurationInstantSag ||
+                        o.DisturbanceCategory == DisturbanceCategory.VoltageFluctuation ||
+                        o.DisturbanceCategory == DisturbanceCategory.None ||
+                        o.DisturbanceCategory == DisturbanceCategory.Transient ||
+                        o.DisturbanceCategory == DisturbanceCategory.ShortDurationInstantSwell).ToList();
                 // This early return skips the change notifications at the end, even though the
                 // table and list were already replaced with empty ones.
                 if (events.Count == 0) return;
@@ -515,16 +516,16 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     // Events with both minimum and maximum effectively zero carry no magnitude and
                     // are left out of both the table and the curve.
-                    if (Math.Abs(@event.Pst) < 0.001 && Math.Abs(@event.Pwf) < 0.001) continue;
+                    if (Math.Abs(@event.VoltageMin) < 0.001 && Math.Abs(@event.VoltageMax) < 0.001) continue;
 
-                    sag = @event.Pst * axisFactor;
+                    sag = @event.VoltageMin * axisFactor;
 
-                    swell = @event.Pwf * axisFactor;
+                    swell = @event.VoltageMax * axisFactor;
 
                     duration = @event.Duration.TotalMilliseconds;
 
                     // The side with the larger deviation from 100 % decides the class. Example:
-                    // 230 V nominal, Pst 115 V and Pwf 240 V give sag 50 and swell about 104.3;
+                    // 230 V nominal, VoltageMin 115 V and VoltageMax 240 V give sag 50 and swell about 104.3;
                     // 100 - 50 = 50 exceeds 4.3, so the event is counted as a sag in row T3.
                     if (100 - sag > swell - 100)
                     {
@@ -667,7 +668,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             get
             {
-                return Error;
+                return ErrorMessage;
             }
         }
 

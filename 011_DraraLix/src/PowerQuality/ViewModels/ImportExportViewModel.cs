@@ -12,6 +12,9 @@ using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.Licensing;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.Common.Helpers;
 using DraraLix.Resources;
 using System;
 using System.Collections.Generic;
@@ -93,7 +96,7 @@ namespace DraraLix.PowerQuality.ViewModels
             //In order to be able to open the ImportExportView in the DraraLix designer,
             //we need to make sure that we are not in design mode before calling these static
             //methods on the EventAggregator (they don't work in designer mode).
-            if (!DesignMode.DesignModeEnabled)
+            if (!IsInDesignMode)
             {
                 OkCommand = new DelegateCommand(Ok);
                 ImportCommand = new DelegateCommand(Import);
@@ -431,7 +434,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     {
                         _dbContext = null;
 
-                        _dbContext = MarconiDbContextFactory.GetDbContext();
+                        _dbContext = new DraraLixDbContext();
 
                         if (_traceEnabled)
                         {
@@ -462,10 +465,10 @@ namespace DraraLix.PowerQuality.ViewModels
                     {
                         if (_traceEnabled)
                         {
-                            Debug.WriteLine("##### LoadData, Exception = " + PowerQualityUtils.GetFullExceptionMessage(ex));
+                            Debug.WriteLine("##### LoadData, Exception = " + ex.ToString());
                         }
 
-                        Logger.ExceptionTrap(this._ag, vError.SourcesGridLoading, ex);
+                        Logger.ExceptionTrap(this._ag, ModuleStrings.messageCannotLoadSource, ex);
                     }
                 });
             }
@@ -491,7 +494,7 @@ namespace DraraLix.PowerQuality.ViewModels
             catch (Exception ex)
             {
                 prevEx = ex;
-                Logger.ExceptionTrap(_ag, vError.GeneralError, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
             }
         }
 
@@ -503,14 +506,14 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                if(Validate())
+                if(!HasErrors)
                 {
-                    NavigationHelper.RequestNavigate(_rg, Regions.SourceView, Regions.ToolbarRegion);
+                    _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
                 }
             }
             catch (Exception ex)
             {
-                Logger.ExceptionTrap(_ag, eAction.Importing, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageErrorDuringImport, ex);
             }
         }
 
@@ -525,7 +528,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
             try
             {
-                saveNeeded = _dbContext.HasChanges();
+                saveNeeded = _dbContext.HasChanges;
 
                 if (saveNeeded)
                 {
@@ -535,7 +538,7 @@ namespace DraraLix.PowerQuality.ViewModels
             catch (Exception ex)
             {
                 prevEx = ex;
-                Logger.ExceptionTrap(_ag, eAction.Saving, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 
                 return false;
             }
@@ -592,22 +595,22 @@ namespace DraraLix.PowerQuality.ViewModels
                         // The import itself runs on a worker thread so the UI stays responsive.
                         // The out values are copied back once the task completes, and errorMsg is
                         // published either as the completion text or as the failure text.
-                        bool bSuccess = await Task.Run(() => handler.ImportPqdif(file, Source.Id, StorePqdifFile, out pqdifFileGuid, out errorMsg));
+                        bool bSuccess = await Task.Run(() => handler.ImportPqdifIntoDatabase(file, Source.Id, StorePqdifFile, out pqdifFileGuid, out errorMsg));
 
                         if (bSuccess)
                         {
-                            _ag.GetEvent<ImportFileCompleteEvent>().Publish(errorMsg);
+                            MessageSender.SendSuccess(_ag, ModuleStrings.messageImportSucceeded, errorMsg);
                         }
                         else
                         {
-                            _ag.GetEvent<EventLogMessageEvent>().Publish(errorMsg);
+                            MessageSender.SendErrorMessage(_ag, ModuleStrings.messageImportFailed, errorMsg);
                         }
                     }
                     else
                     {
                         // The first missing path stops the whole batch, so files listed after it
                         // are not imported. Files imported before it stay in the database.
-                        _ag.GetEvent<EventLogMessageEvent>().Publish(eError.FileNotFound1);
+                        MessageSender.SendErrorMessage(_ag, ModuleStrings.messageImportFailed, ModuleStrings.messageNotExistingImportFile);
                         return;
                     }
                 }
@@ -616,10 +619,10 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 if (_traceEnabled)
                 {
-                    Debug.WriteLine("##### Import, Exception = " + PowerQualityUtils.GetFullExceptionMessage(ex));
+                    Debug.WriteLine("##### Import, Exception = " + ex.ToString());
                 }
 
-                Logger.ExceptionTrap(this._ag, eAction.Importing, ex);
+                Logger.ExceptionTrap(this._ag, ModuleStrings.messageErrorDuringImport, ex);
             }
             finally
             {
@@ -676,7 +679,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                     catch (Exception ex)
                                     {
                                         prevEx = ex;
-                                        Logger.ExceptionTrap(_ag, eAction.Deleting, ex);
+                                        Logger.ExceptionTrap(_ag, ModuleStrings.messageErrorDeleteFiles, ex);
                                     }
                                 }
 
@@ -685,15 +688,15 @@ namespace DraraLix.PowerQuality.ViewModels
                                 LoadData(Source.Id);
                             }
                         });
-                        msg.Message = eAction.Delete;
-                        msg.Title = vCaption.Delete;
+                        msg.Message = ModuleStrings.questionMessagePqdifDelete;
+                        msg.Title = ModuleStrings.questionTitleContinue;
 
                         _ag.GetEvent<ConfirmationRequestEvent>().Publish(msg);
                     }
                     catch (Exception ex)
                     {
                         prevEx = ex;
-                        Logger.ExceptionTrap(_ag, eAction.Deleting, ex);
+                        Logger.ExceptionTrap(_ag, ModuleStrings.messageErrorDeleteFiles, ex);
                         LoadData(Source.Id);
                     }
                 }
@@ -750,9 +753,9 @@ namespace DraraLix.PowerQuality.ViewModels
                             }
 
                             //Write the file
-                            if (file.TortarelFile != null)
+                            if (file.FileBytes != null)
                             {
-                                File.WriteAllBytes(Path.Combine(ExportPath, expFilename), file.TortarelFile);
+                                File.WriteAllBytes(Path.Combine(ExportPath, expFilename), file.FileBytes);
                             }
                             else if(File.Exists(file.Filename))
                             {
@@ -763,7 +766,7 @@ namespace DraraLix.PowerQuality.ViewModels
                             }
                             else
                             {
-                                sb.AppendFormat(vError.FileExportProblem, expFilename);
+                                sb.AppendFormat(ModuleStrings.messageExportPqdifFiles, expFilename);
                                 sb.AppendLine();
                             }
                         }
@@ -773,8 +776,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 // The completion line is published even when some files failed. It then follows
                 // the list of problem files.
                 sb.AppendLine();
-                sb.AppendLine(ErrorMessages.FileExportComplete);
-                _ag.GetEvent<EventLogMessageEvent>().Publish(sb.ToString());
+                sb.AppendLine(ModuleStrings.messageDone);
+                MessageSender.SendNotification(_ag, ModuleStrings.messageExportPqdifFiles, sb.ToString());
             }
             catch (Exception ex)
             {

@@ -19,6 +19,8 @@ using DraraLix.Common.Interfaces;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.PowerQuality.Helpers;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.Resources;
 
@@ -190,7 +192,7 @@ namespace DraraLix.PowerQuality.ViewModels
 					return;
 				// Keeps the end no earlier than the start by moving EndDate forward; EndDate then
 				// rounds it to the end of that day.
-				if (StartDate.IsAfter(EndDate))
+				if (StartDate > EndDate)
 				{
 					EndDate = StartDate;
 				}
@@ -230,7 +232,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				OnPropertyChanged(() => EndDate);
 
 				// Keeps the start no later than the end after the end date moves back.
-				if (StartDate.IsAfter(EndDate))
+				if (StartDate > EndDate)
 				{
 					StartDate = EndDate.AddHours(-23).AddMinutes(-59).AddSeconds(-59).AddMilliseconds(-999);	// End date will be 23 hours past start date.
 				}
@@ -301,7 +303,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			if (sources == null || !sources.Any())
 				return;
 			// Sources with a substation installed come first, then alphabetical by name.
-			foreach (Source s in sources.OrderByDescending(s => s.SubstationInstalled).ThenBy(c => c.Name))
+			foreach (Source s in sources.OrderByDescending(s => s.SubstationInstalled).ThenBy(c => c.Tag))
 			{
 				// A failure while building one source's entries is logged and skips only that
 				// source.
@@ -309,7 +311,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					XamMenuItem source = new XamMenuItem();
 					TextBlock sourceHeader = new TextBlock();
-					sourceHeader.Text = s.Name;
+					sourceHeader.Text = s.Tag;
 					source.Header = sourceHeader;
 					source.Name = "Source";
 					source.Command = SourceClickedCommand;
@@ -359,7 +361,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				}
 				catch (Exception ex)
 				{
-					AppEventLog.Log(_ag, "Power Quality PowerQualityViewModel.BuildMenuItems()", ex.Message);
+					MessageSender.SendErrorMessage(_ag, "Power Quality PowerQualityViewModel.BuildMenuItems()", ex.Message);
 				}
 			}
 		}
@@ -391,7 +393,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				AppEventLog.Log(_ag, Constants.OkFailed, ex);
+				MessageSender.SendException(_ag, Constants.OkFailed, ex);
 			}
 		}
 
@@ -405,7 +407,7 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			try
 			{
-				bool saved = _dbContext.SaveChanges();
+				bool saved = _dbContext.SaveChanges() >= 0;
 				if (saved)
 				{
 					// Handlers are detached while the context reports the measurement change, so
@@ -433,7 +435,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				AppEventLog.Log(_ag, Constants.SaveFailed, ex);
+				MessageSender.SendException(_ag, Constants.SaveFailed, ex);
 				return false;
 			}
 		}
@@ -444,7 +446,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				// Discards pending edits by replacing the context and reloading from the database.
 				_dbContext = null;
-				_dbContext = SmartDbContext.GetDraraLixDbContext();
+				_dbContext = new DraraLixDbContext();
 				LoadData(null);
 				SelectedReport = null;
 				Channel = null;
@@ -452,7 +454,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				AppEventLog.Log(_ag, Constants.CancelFailed, ex);
+				MessageSender.SendException(_ag, Constants.CancelFailed, ex);
 			}
 		}
 
@@ -464,26 +466,26 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			// Navigation happens before the source is published, so the target view is already
 			// active when the source id arrives.
-			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, "HistoricalView");
-			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(source.SourceId);
+			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, ViewType.Historical.ToString());
+			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(source.Id));
 		}
 
 		void LoadReports(Source source)
 		{
-			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, "ReportsView");
-			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(source.SourceId);
+			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, ViewType.Reports.ToString());
+			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(source.Id));
 		}
 
 		void LoadEvents(Source source)
 		{
-			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, "SubstationView");
-			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(source.SourceId);
+			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, ViewType.Events.ToString());
+			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(source.Id));
 		}
 
 		void LoadImportExport(Source source)
 		{
-			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, "PowerQualityImportExportView");
-			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(source.SourceId);
+			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, ViewType.ImportExport.ToString());
+			_ag.GetEvent<CurrentSourceChangedEvent>().Publish(new CurrentSourceChangedMessage(source.Id));
 		}
 
 		void FakeClicked(Source source)
@@ -491,13 +493,13 @@ namespace DraraLix.PowerQuality.ViewModels
 			Source = source;
 			// Logs the none found message with an empty exception to report that the clicked
 			// source has nothing to show.
-			AppEventLog.Log(_ag, Constants.NoneFound, new Exception());
+			MessageSender.SendException(_ag, Constants.NoneFound, new Exception());
 		}
 
 		void LoadPrintPowerQualityReports(SelectionGroup selectionGroup)
 		{
 			SelectedReport = null;
-			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, "ReportsView");
+			_rg.RequestNavigate(Constants.PowerQualityNavigationRegion, ViewType.Reports.ToString());
 		}
 
 		private void RecalculateSelectedTimePeriod()
@@ -509,12 +511,12 @@ namespace DraraLix.PowerQuality.ViewModels
 				// With AdjustTime set, the preset range uses the chosen start and end times of day
 				// instead of the whole days.
 				if (AdjustTime)
-					_timePeriodSelection.DateRangeFromCalendarTicks(StartTime, EndTime, ref _startDateTime, ref _endDateTime);
+					TimePeriodHelper.TimePeriodSelectionToDateTimeRange(_timePeriodSelection, StartTime, EndTime, out _startDateTime, out _endDateTime);
 				else
-					_timePeriodSelection.DateRangeFromSelection(ref _startDateTime, ref _endDateTime);
+					TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime, out _endDateTime);
 				// Keeps the calendar dates in step with the preset, so switching to Custom starts
 				// from the range last shown.
-				bool result1 = _timePeriodSelection.DateRangeFromSelection(ref _startDate, ref _endDate);
+				bool result1 = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDate, out _endDate);
 				OnPropertyChanged(() => StartDate);
 				OnPropertyChanged(() => EndDate);
 			}
@@ -581,7 +583,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
 		string IPowerQualityViewModel.ErrorMessage
 		{
-			get { return Error; }
+			get { return ErrorMessage; }
 		}
 
 		bool IPowerQualityViewModel.IsBusy
@@ -607,7 +609,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				// A fresh context is created on each load, so entities from an earlier load are no
 				// longer tracked by it.
 				_dbContext = null;
-				_dbContext = SmartDbContext.GetDraraLixDbContext();
+				_dbContext = new DraraLixDbContext();
 				// Setting null first raises a change for Sources twice, so bindings refresh even
 				// when the new collection holds the same items.
 				Sources = null;
@@ -622,7 +624,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				AppEventLog.Log(_ag, Constants.LoadDataFailed, ex);
+				MessageSender.SendException(_ag, Constants.LoadDataFailed, ex);
 			}
 		}
 

@@ -107,7 +107,7 @@ namespace DraraLix.PowerQuality.Views
         /// </summary>
         private void CmbYAxis_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            SetCommentPopupYAxis(DataContext, cmbYAxis.SelectedItem as NumericYAxis);
+            Message.SelectedYAxis = cmbYAxis.SelectedItem as NumericYAxis;
         }
 
         #endregion

@@ -49,10 +49,10 @@ namespace DraraLix.PowerQuality.Views
             IScopeAndTenMsViewModel vm = _container.Resolve<IScopeAndTenMsViewModel>();
             _scopeAndTenMsGraphWindow = new DraraLixDialogWindow
             {
-                WindowState = WindowState.Normal,
+                WindowState = Infragistics.Controls.Interactions.WindowState.Normal,
                 Visibility = Visibility.Hidden,
                 StartupPosition = StartupPosition.Manual,
-                IsWindowDraggable = true
+                IsMoveable = true
             };
 
             _scopeAndTenMsGraphWindow.SetResourceReference(StyleProperty, "NoHeaderWindow");

@@ -22,7 +22,7 @@ namespace DraraLix.PowerQuality.Views
         {
             InitializeComponent();
             // This is set after InitializeComponent, and the bindings resolve against it.
-            DataContext = UnityConfig.Locator.SetLimitViewModel;
+            DataContext = this;
             Utilities.VisualExtensions.ForceChangeTheme(this);
         }
 
@@ -105,7 +105,7 @@ namespace DraraLix.PowerQuality.Views
             // Setting SelectedIndex in the Loaded handler raises this event, so Message must be
             // set before the window is shown. A selected item that is not a NumericYAxis is passed
             // on as null.
-            Message.Refresh(cmbYAxis.SelectedItem as NumericYAxis);
+            Message.SelectedYAxis = cmbYAxis.SelectedItem as NumericYAxis;
         }
     }
 }
