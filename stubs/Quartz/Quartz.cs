@@ -3,5 +3,6 @@ namespace Quartz
 {
     public interface IJobDetail
     {
+        JobDataMap JobDataMap { get; }
     }
 }

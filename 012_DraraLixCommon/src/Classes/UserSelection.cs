@@ -79,5 +79,19 @@ namespace DraraLix.Common.Classes
         public bool EventsDetails { get { return _eventsAll; } set { _eventsAll = value; } }
         #endregion
 
+        /// <summary>
+        /// The nine report choices of the power quality reports (kept in the user settings and handed
+        /// to a scheduled report job): filter, 10-minute trend, 15-minute trend, events, voltage,
+        /// current, power, waveform and harmonics.
+        /// </summary>
+        public bool ReportSelection_1 { get; set; }
+        public bool ReportSelection_2 { get; set; }
+        public bool ReportSelection_3 { get; set; }
+        public bool ReportSelection_4 { get; set; }
+        public bool ReportSelection_5 { get; set; }
+        public bool ReportSelection_6 { get; set; }
+        public bool ReportSelection_7 { get; set; }
+        public bool ReportSelection_8 { get; set; }
+        public bool ReportSelection_9 { get; set; }
     }
 }

@@ -10,7 +10,6 @@ namespace DraraLix.PowerQuality
     public static class Constants
     {
         public const string PowerQualityNavigationRegion = StringConst.MAINREGION;
-        public const string RegionNamesShell = StringConst.MAINREGION;
 
         public static string PowerQuality { get { return ModuleStrings.menuPowerQuality; } }
         public static string Historical { get { return ModuleStrings.menuCyclicData; } }

@@ -7,7 +7,9 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.Licensing;
+using DraraLix.PowerQuality.Helpers;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
 using DraraLix.PowerQuality.Properties;
 using DraraLix.Resources;
 #if SCHEDULING_JOBS
@@ -19,6 +21,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 
+using Newtonsoft.Json;
 using Quartz;
 
 using System;
@@ -57,7 +60,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // replaces them unless the period is a custom range.
                 _startDate = DateTime.Now.AddDays(-7);
                 _endDate = DateTime.Now;
-                if (LicenseCached.Reports_View) return;
+                if (!_uc.Resolve<ProductLicense>().Allows((int)Features.PowerQuality)) return;
                 ErrorMessage = null;
                 OkCommand = new DelegateCommand(Ok);
                 HandleReportCommand = new DelegateCommand<string>(HandleReport);
@@ -127,7 +130,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 get
                 {
                     // The view binds an index: 0 for a preset period and 1 for a custom range.
-                    if (_timePeriodSelection != Common.Helpers.TimePeriodSelection.CustomRange)
+                    if (_timePeriodSelection != Common.Helpers.TimePeriodSelection.Custom)
                         return 0;
                     else
                         return 1;
@@ -135,10 +138,10 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 set
                 {
-                    // Any nonzero index selects a custom range and zero selects the previous 24
-                    // hours. The dates and calendar state are recalculated only when the value
+                    // Any nonzero index selects a custom range and zero selects the last week.
+                    // The dates and calendar state are recalculated only when the value
                     // really changes.
-                    if (SetProperty(ref _timePeriodSelection, value != 0 ? Common.Helpers.TimePeriodSelection.CustomRange : Common.Helpers.TimePeriodSelection.Previous24Hours))
+                    if (SetProperty(ref _timePeriodSelection, value != 0 ? Common.Helpers.TimePeriodSelection.Custom : Common.Helpers.TimePeriodSelection.LastWeek))
                     {
                         RecalculateSelectedTimePeriod();
                         OnPropertyChanged(() => CalendarsEnabled);
@@ -180,7 +183,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             public bool CalendarsEnabled
             {
-                get { return _timePeriodSelection == Common.Helpers.TimePeriodSelection.CustomRange; }
+                get { return _timePeriodSelection == Common.Helpers.TimePeriodSelection.Custom; }
             }
             public UserSelection UserSelection
             {
@@ -215,7 +218,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The source list is reloaded on a background worker whenever the sources change,
                 // so the UI thread is not blocked.
-                BackgroundWorkerHelper.RunBackgroundTask(this, LoadSources);
+                RunInBackground(LoadSources);
             }
         #endregion // Event Subscriptions
         #region Event Handlers
@@ -224,16 +227,16 @@ namespace DraraLix.PowerQuality.ViewModels
                 Exception exception = null;
                 try
                 {
-                    if (IsValid)
+                    if (!HasErrors)
                     {
                         Source = null;
-                        _rg.RequestNavigateBack(Constants.RegionNamesShell, Common.Constants.PowerQualityModuleName);
+                        _rg.RequestNavigate(StringConst.MAINREGION, StringConst.SHELLHOMEVIEW);
                     }
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(Resources.Common.DataAccessErrorDescription, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.messageTitleError, ex);
                 }
             }
         #endregion // Event Handlers
@@ -250,13 +253,13 @@ namespace DraraLix.PowerQuality.ViewModels
                     _dbContext = new DraraLixDbContext();
                     Sources = null;
                     // Only sources flagged as power-quality devices can be picked.
-                    Sources = _dbContext.Sources.Where(s => s.PowerQualityDevice).ToObservableCollection();
+                    Sources = new ObservableCollection<Source>(_dbContext.Sources.Where(s => s.PowerQualityDevice));
                     RefreshNeeded = false;
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(General.UserSelectionInitialErrorDescription, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.messageCannotLoadSource, ex);
                 }
             }
             private bool SaveChanges()
@@ -270,7 +273,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(Common.Resources.Common.DatabaseError, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.messageTitleError, ex);
                     return false;
                 }
             }
@@ -293,16 +296,16 @@ namespace DraraLix.PowerQuality.ViewModels
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(Common.Resources.Common.DatabaseError, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.messageTitleError, ex);
                 }
             }
             private void RecalculateSelectedTimePeriod()
             {
-                if (_timePeriodSelection == Common.Helpers.TimePeriodSelection.CustomRange)
+                if (_timePeriodSelection == Common.Helpers.TimePeriodSelection.Custom)
                     return;
                 // The period writes the backing fields directly, which skips the EndDate setter's
                 // end-of-day stretching. Change notifications are therefore raised by hand.
-                _timePeriodSelection.GetDateRangeForSelectedTimePeriod(out _startDate, out _endDate);
+                TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDate, out _endDate);
                 OnPropertyChanged(() => StartDate);
                 OnPropertyChanged(() => EndDate);
             }
@@ -350,7 +353,7 @@ namespace DraraLix.PowerQuality.ViewModels
                             // builder is created.
                             if (observations.Count == 0)
                             {
-                                _ag.LogInformation(Resources.Common.ObservationNav, Common.Resources.Common.NoObservationDataInPeriod);
+                                MessageSender.SendNotification(_ag, ModuleStrings.screenReportViewTitle, ModuleStrings.messageNoDataFoundInSelection);
                                 return;
                             }
 
@@ -391,12 +394,12 @@ namespace DraraLix.PowerQuality.ViewModels
                         }
                     }
                     else
-                        Schedule(Reports_Documents_VoltageDipSag.ReportName, Resources.Reports.ObservationDataFileName, Reports_Documents_VoltageDipSag.ObjectName, Reports_Documents_VoltageDipSag.DataSetName, selection, parameters);
+                        Schedule(Reports_Documents_VoltageDipSag.ReportName, Reports_Documents_Observations.ReportName, Reports_Documents_VoltageDipSag.ObjectName, Reports_Documents_VoltageDipSag.DataSetName, selection, parameters);
                 }
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(Common.Resources.Common.GeneralErrorDescription, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.screenReportViewBuildError, ex);
                 }
                 finally
                 {
@@ -454,7 +457,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     jobData.Put(Constants.KeyStartingTime, (object)new TimeSpan(0, 0, 0));
                     jobData.Put(Constants.KeyEndingTime, (object)new TimeSpan(23, 59, 59));
                     jobData.Put(Constants.KeyCurrentTime, (object)DateTime.Now);
-                    jobData.Put(Constants.KeyReportParameters, parameters.AsString());
+                    jobData.Put(Constants.KeyReportParameters, JsonConvert.SerializeObject(parameters));
                     jobData.Put(Constants.KeyReportFilter, "");
                     // Source must be set here. A null Source throws and is logged by the catch
                     // below.
@@ -474,7 +477,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 catch (Exception ex)
                 {
                     exception = ex;
-                    _ag.LogException(Resources.Common.ProcessingReportScheduleDescription, ex);
+                    MessageSender.SendException(_ag, ModuleStrings.messageTitleError, ex);
                 }
             }
             private void OnBuilderPropertyChanged(object sender, PropertyChangedEventArgs args)
@@ -493,24 +496,24 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // Publishing is posted to the UI dispatcher because this code runs after an await
                 // and the preview handler creates windows.
-                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
-                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportPreviewMessage(reportName, objectData, objectName, dataTables, tablesName, parameters));
+                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage(reportName, objectData, objectName, dataTables, tablesName, parameters));
                 }));
             }
             private void ScheduleReport(IJobDetail job)
             {
                 // The job is published on the UI thread, the same way as preview and design.
-                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
                     _ag.GetEvent<ScheduleJobEvent>().Publish(new ScheduleJobMessage(job));
                 }));
             }
             private void DesignReport(string reportName, string reportVersion, List<object> objectData, string objectName, DataSet dataTables, string tablesName, Dictionary<string, object> parameters)
             {
-                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                System.Windows.Threading.DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
-                    _ag.GetEvent<ShowReportDesignEvent>().Publish(new ReportDesignMessage(reportName, reportVersion, objectData, objectName, dataTables, tablesName, parameters));
+                    _ag.GetEvent<ShowReportDesignEvent>().Publish(new ShowReportDesignMessage(reportName, reportVersion, objectData, objectName, dataTables, tablesName, parameters));
                 }));
             }
             private UserSelection HandleSelection()
