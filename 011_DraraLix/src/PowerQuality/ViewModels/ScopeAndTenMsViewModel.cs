@@ -24,6 +24,7 @@ using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -357,7 +358,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
@@ -371,31 +372,31 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
 		private void Ok()
 		{
-			_rg.RequestDeactivateView("ScopeAndTenMsView", DynamicResources.ScopeAndTenMsViewHeader);
+			CleanUp();
 		}
 
 		private void GenerateGraph(bool? refreshData = true)
 		{
 			try
 			{
-				_ag.PublishBusyStatus();
+				_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 				// Clearing happens before the source and observation checks, so an early return
 				// leaves an empty chart instead of stale series.
 				ClearGraphs();
 				if (Source == null)
 				{
-					_ag.PublishErrorNotification(DynamicResources.Target, DynamicResources.NoTarget);
+					MessageSender.SendErrorMessage(_ag, DynamicResources.Target, DynamicResources.NoTarget);
 					return;
 				}
 				if (Observation == null)
 				{
-					_ag.PublishErrorNotification(DynamicResources.Observation, DynamicResources.NoObservation);
+					MessageSender.SendErrorMessage(_ag, DynamicResources.Observation, DynamicResources.NoObservation);
 					return;
 				}
 
@@ -405,37 +406,35 @@ namespace DraraLix.PowerQuality.ViewModels
 
 				if (_seriesData.Count > 0)
 				{
-					DateTime startTime = GraphManager.GetBeginTime(_seriesData.ToList());
-					DateTime endTime = GraphManager.GetEndTime(_seriesData.ToList());
+					DateTime startTime = GraphHelper.GetMinimumDateTime(_seriesData.ToList());
+					DateTime endTime = GraphHelper.GetMaximumDateTime(_seriesData.ToList());
 					if (_commentData == null)
 						_commentData = new ObservableCollection<SeriesData>();
 					if (_commentData.Count <= 0)
 						_commentData.Add(new SeriesData
 						                 {
-							                 Name = "Comments",
-							                 Values = new ObservableCollection<GraphValue>(),
-							                 Color = string.Empty,
-							                 Interval = string.Empty
+							                 ChannelName = "Comments",
+							                 Data = new ObservableCollection<GraphValue>()
 						                 });
 
 					// Comment points are cleared on every regeneration, so switching the graph
 					// type discards comments that were already added.
-					_commentData[0].Values.Clear();
+					_commentData[0].Data.Clear();
 					// The preview axes and series are built from the same data and time range as
 					// the main graph. The comment series is attached only to the main graph.
-					GraphAxes = GraphManager.CreateGraphAxes(GraphType, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
-					PreviewGraphAxes = GraphManager.CreatePreviewGraphAxes(GraphType, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
-					GraphSeries = GraphManager.CreateGraphSeries(GraphType, GraphAxes, SeriesData, CommentData[0]);
-					PreviewGraphSeries = GraphManager.CreatePreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData);
+					GraphAxes = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
+					PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
+					GraphSeries = GraphHelper.GetGraphSeries(GraphType, GraphAxes, SeriesData, CommentData[0]);
+					PreviewGraphSeries = GraphHelper.GetPreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData);
 				}
 				else
 				{
 					// With no data, placeholder axes still span the observation's begin and end
 					// dates, so the period remains visible on the chart.
-					GraphAxes = ClassManager.GenerateDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
-					PreviewGraphAxes = GraphManager.GenerateDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
-					GraphSeries = GraphManager.GenerateDummyGraphSeries();
-					PreviewGraphSeries = GraphManager.GenerateDummyGraphSeries();
+					GraphAxes = GraphHelper.GetDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
+					PreviewGraphAxes = GraphHelper.GetDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
+					GraphSeries = new SeriesCollection();
+					PreviewGraphSeries = new SeriesCollection();
 				}
 				// Every command's CanExecute depends on SeriesData being non-empty, so all of them
 				// are re-queried after the data is replaced.
@@ -453,7 +452,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
@@ -470,7 +469,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			if (GraphSeries != null)
 				GraphSeries.Clear();
 			else
-				GraphSeries = GraphManager.GenerateDummyGraphSeries();
+				GraphSeries = new SeriesCollection();
 			if (SeriesData != null)
 			{
 				SeriesData.Clear();
@@ -493,7 +492,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			foreach (DataInfo info in dataInfosList)
 			{
 				SeriesData seriesData = GetGraphData(info);
-				if (seriesData != null && seriesData.Values != null && seriesData.Values.Count > 0)
+				if (seriesData != null && seriesData.Data != null && seriesData.Data.Count > 0)
 					result.Add(seriesData);
 			}
 			return result;
@@ -555,14 +554,14 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 			return result;
 		}
 
 		private void AddMarker(int? obj)
 		{
-			ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, new NotImplementedException());
+			Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, new NotImplementedException());
 		}
 
 		private void SetLimit(int? obj)
@@ -617,9 +616,9 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				setLimitMessage = new ShowSetLimitMessage(string.Format(DynamicResources.GraphLimit, limitIndex),
 				                                          axesCollection,
-				                                          (NumericYAxis) vo.AxisY,
-				                                          ((SolidColorBrush) vo.Fill).Color,
-				                                          vo.StrokeThickness,
+				                                          (NumericYAxis) vo.Axis,
+				                                          ((SolidColorBrush) vo.Brush).Color,
+				                                          vo.Value,
 				                                          limitType,
 				                                          SetLimit_Callback);
 			}
@@ -645,10 +644,10 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					// The overlay is looked up by LimitType, which SetLimit produces from the
 					// index chosen in the menu.
-					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.LimitType.ToString()) as ValueOverlay;
+					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.SerieIndex.ToString()) as ValueOverlay;
 					// A value within 0.0001 of zero counts as "no limit", so the matching overlay
 					// is removed rather than drawn at zero.
-					if (Math.Abs(mesg.YAxisValue) < 0.0001)
+					if (Math.Abs(mesg.LimitValue) < 0.0001)
 					{
 						if (vo != null)
 							GraphSeries.Remove(vo);
@@ -661,11 +660,11 @@ namespace DraraLix.PowerQuality.ViewModels
 					}
 					// The name set here is the key that both SetLimit and this callback use to
 					// find the overlay again.
-					vo.Name = "GraphOverlay_" + mesg.LimitType.ToString();
-					vo.AxisY = mesg.Axis;
-					vo.Value = mesg.YAxisValue;
-					vo.Fill = new SolidColorBrush(mesg.LimitBarColor);
-					vo.StrokeThickness = 2;
+					vo.Name = "GraphOverlay_" + mesg.SerieIndex.ToString();
+					vo.Axis = mesg.SelectedYAxis;
+					vo.Value = mesg.LimitValue;
+					vo.Brush = new SolidColorBrush(mesg.Color);
+					vo.Thickness = 2;
 					// A dash pattern of 3 on and 1 off keeps limit lines distinct from the solid
 					// data series.
 					vo.StrokeDashArray = new DoubleCollection {3, 1};
@@ -676,7 +675,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				}
 				catch (Exception ex)
 				{
-					ExceptionManager.TraceException(_ag, EventId.CategoryCode.FunctionalControl, ex);
+					Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 				}
 				finally
 				{
@@ -720,12 +719,12 @@ namespace DraraLix.PowerQuality.ViewModels
 					break;
 			}
 			IEnumerable<Axis> axesCollection = GraphAxes.Where(a => a is NumericYAxis);
-			_ag.PublishBusyStatus();
+			_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 			// The dialog's initial X value is the earliest time across the current series.
 			ShowAddCommentMessage addCommentMessage = new ShowAddCommentMessage(axesCollection,
 			                                                                    null,
 			                                                                    0,
-			                                                                    GraphManager.GetBeginTime(SeriesData),
+			                                                                    GraphHelper.GetMinimumDateTime(SeriesData),
 			                                                                    limitType,
 			                                                                    DynamicResources.Comment,
 			                                                                    string.Empty,
@@ -741,14 +740,14 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					// mesg.Id indexes CommentData, and GenerateGraph creates only entry 0. Any
 					// other Id throws, and the catch below traces it.
-					ObservableCollection<GraphValue> graphValues = CommentData[mesg.Id].Values;
-					GraphValue gv = new GraphValue {XValue = mesg.XValue, YValue = mesg.YValue, Info = mesg.Reason};
+					ObservableCollection<GraphValue> graphValues = CommentData[mesg.SerieIndex].Data;
+					GraphValue gv = new GraphValue {Timestamp = mesg.XAxisDateTime, Value = mesg.YAxisValue, Comment = mesg.Comment};
 					graphValues.Add(gv);
 					OnPropertyChanged(() => CommentData);
 				}
 				catch (Exception ex)
 				{
-					ExceptionManager.TraceException(_ag, EventId.CategoryCode.FunctionalControl, ex);
+					Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 				}
 				finally
 				{
@@ -761,7 +760,7 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			if (Graph != null)
 			{
-				GraphManager.AutoScaleGraph(Graph);
+				Graph.ResetZoom();
 			}
 		}
 
@@ -770,7 +769,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			SaveFileMessage saveFileMessage = new SaveFileMessage(SaveScreenshot_Callback)
 			                                  {
 				                                  Filter = DynamicResources.SaveFilterPicture,
-				                                  DefaultExt = ApplicationConstants.FileExtensions.Png,
+				                                  DefaultExtension = ApplicationConstants.FileExtensions.Png,
 				                                  FileName = "Screenshot"
 			                                  };
 			_ag.GetEvent<ShowSaveFileDialogEvent>().Publish(saveFileMessage);
@@ -836,7 +835,7 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			if (Graph == null)
 				return;
-			_ag.PublishBusyStatus();
+			_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 			List<object> graphData = new List<object>();
 			graphData.Add(GetPrintData(Graph, Legenda, Source, 0));
 			Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -845,7 +844,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			switch (action)
 			{
 				case "Preview":
-					_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportParams(DynamicResources.ReportTitleScope, graphData, "Graph", parameters));
+					_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage(DynamicResources.ReportTitleScope, graphData, "Graph", parameters));
 					break;
 				case "Print":
 					break;

@@ -1,6 +1,7 @@
 using Infragistics.Controls.Charts;
 using DraraLix.Common;
 using DraraLix.Common.Classes;
+using DraraLix.Common.Helpers;
 using DraraLix.PowerQuality.Interfaces;
 using System;
 using System.ComponentModel;
@@ -38,9 +39,9 @@ namespace DraraLix.PowerQuality.Views
             DataContext = vm;
             Language = XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
             this.InitializeComponent();
-            _vm.View = this;
-            _vm.DataChart = dataChart1;
-            _vm.LegendPanel = spLegenda;
+            _vm.UIElement = this;
+            _vm.Graph = dataChart1;
+            _vm.Legenda = spLegenda;
             _vm.PropertyChanged += _vm_PropertyChanged;
 
             Utilities.Win10LooksForSomeControls(this, "Grid");
@@ -59,7 +60,7 @@ namespace DraraLix.PowerQuality.Views
         }
         void _vm_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName.Equals("SeriesNames"))
+            if (e.PropertyName.Equals("SeriesData"))
             {
                 this.RefreshGraphs();
             }
@@ -157,25 +158,25 @@ namespace DraraLix.PowerQuality.Views
         private void RefreshGraphs()
         {
             this.ClearGraphs();
-            foreach (Axis axis in _vm.Axes)
+            foreach (Axis axis in _vm.GraphAxes)
             {
                 dataChart1.Axes.Add(axis);
             }
 
             // With axes but no series data, only the axes are kept; the series, preview chart and
             // legend are left empty.
-            if (_vm.SeriesList.Count == 0 && _vm.Axes.Count > 0)
+            if (_vm.SeriesData.Count == 0 && _vm.GraphAxes.Count > 0)
                 return;
 
-            foreach (Series series in _vm.ChartSeries)
+            foreach (Series series in _vm.GraphSeries)
             {
                 dataChart1.Series.Add(series);
             }
-            foreach (Axis axis in _vm.StepsAxes)
+            foreach (Axis axis in _vm.PreviewGraphAxes)
             {
                 previewDataChart.Axes.Add(axis);
             }
-            foreach (Series series in _vm.StepsChartSeries)
+            foreach (Series series in _vm.PreviewGraphSeries)
             {
                 previewDataChart.Series.Add(series);
             }
@@ -188,7 +189,7 @@ namespace DraraLix.PowerQuality.Views
                 if (spLegenda.Children != null)
                 {
                     #region Generate control to check
-                    Border bd = GraphHelper.GetSurroundingBorder();
+                    Border bd = GraphHelper.CreateLegendBorder();
 
                     StackPanel mainStackPanel = new StackPanel { Orientation = Orientation.Vertical };
 
@@ -196,9 +197,9 @@ namespace DraraLix.PowerQuality.Views
                     
                     // One checkbox and colour picker row per series in SeriesList, all inside one
                     // bordered panel added to the legend.
-                    foreach (SeriesData series in _vm.SeriesList)
+                    foreach (SeriesData series in _vm.SeriesData)
                     {
-                        sp.Children.Add(GraphHelper.GenerateControlsForGraphAlike(_vm.ChartSeries, series, string.Empty, checkBox_Click, cp_SelectedColorChanged));
+                        sp.Children.Add(GraphHelper.CreateLegendItem(_vm.GraphSeries, series, string.Empty, checkBox_Click, cp_SelectedColorChanged));
                     }
 
                     bd.Child = mainStackPanel;

@@ -1,0 +1,43 @@
+namespace DraraLix.PowerQuality
+{
+    /// <summary>
+    /// Paths and statements of the power quality charts.
+    /// </summary>
+    public static class ApplicationConstants
+    {
+        /// <summary>
+        /// The toolbar images, in the resources assembly's Images folder (as the module's menu image).
+        /// </summary>
+        public static class BitmapPaths
+        {
+            private const string Images = "pack://application:,,,/DraraLix.Resources;component/Images/";
+            public const string Comment = Images + "Comment.png";
+            public const string AutoScale = Images + "AutoScale.png";
+            public const string Screenshot = Images + "Screenshot.png";
+            public const string Print = Images + "Print.png";
+            public const string WhiteRedLine = Images + "WhiteRedLine.png";
+            public const string RedLine = Images + "RedLine.png";
+            public const string Graph = Images + "Graph.png";
+            public const string GraphColumn = Images + "GraphColumn.png";
+            public const string GraphLine = Images + "GraphLine.png";
+            public const string GraphScatter = Images + "GraphScatter.png";
+            public const string GraphStepLine = Images + "GraphStepLine.png";
+        }
+
+        /// <summary>
+        /// The scope and 10 ms data statements are not part of the source; they read empty, so the
+        /// scope and 10 ms charts find no data.
+        /// </summary>
+        public static class SqlStatements
+        {
+            public const string GET_AVAILABLE_SCOPE_DATA_STATEMENT = "";
+            public const string GET_AVAILABLE_10MS_DATA_STATEMENT = "";
+            public const string GET_CHANNEL_DATA = "";
+        }
+
+        public static class FileExtensions
+        {
+            public const string Png = ".png";
+        }
+    }
+}
