@@ -142,35 +142,35 @@ namespace DraraLix.PowerQuality.ViewModels
                 // not finished.
                 GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, i => !Commands.AreCommandsExecuting(this));
 
-                TreeItemCheckedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
+                TreeItemCheckChangedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
 
                 // The marker command accepts only indices 0 to 5 inclusive. A null or out-of-range
                 // parameter disables the bound control instead of reaching AddMarker.
-                SetMarkerCommand = new DelegateCommand<int?>(AddMarker, i => i != null && i >= 0 && i <= 5);
+                AddMarkerCommand = new DelegateCommand<int?>(AddMarker, i => i != null && i >= 0 && i <= 5);
 
                 // The limit command accepts only indices 0 to 3 inclusive.
                 SetLimitCommand = new DelegateCommand<int?>(SetLimit, i => i != null && i >= 0 && i <= 3);
 
                 // The comment command accepts only indices 0 to 6 inclusive.
-                SetCommentCommand = new DelegateCommand<int?>(AddComment, i => i != null && i >= 0 && i <= 6);
+                AddCommentCommand = new DelegateCommand<int?>(AddComment, i => i != null && i >= 0 && i <= 6);
 
                 // Auto-scaling needs a selected tree item. CanExecute is evaluated only when the
                 // command is asked to re-query, so a change of SelectedTreeItem must raise
                 // CanExecuteChanged for the button state to follow.
-                ShowAutoScaleLimitsCommand = new DelegateCommand(AutoScale, () => SelectedTreeItem != null);
+                AutoScaleCommand = new DelegateCommand(AutoScale, () => SelectedTreeItem != null);
 
                 // Screenshots and chart-type switches are disabled while IsPreview is true.
                 SaveScreenshotCommand = new DelegateCommand(SaveScreenshot, () => !IsPreview);
                 
                 PrintScreenshotCommand = new DelegateCommand(PrintScreenshot, () => !IsPreview);
 
-                ColumnGraphCommand  = new DelegateCommand(ColumnGraph, () => !IsPreview);
-                LineGraphCommand    = new DelegateCommand(LineGraph, () => !IsPreview);
-                ScatterGraphCommand = new DelegateCommand(ScatterGraph, () => !IsPreview);
-                SplineGraphCommand  = new DelegateCommand(SplineGraph, () => !IsPreview);
-                StepLineGraphCommand= new DelegateCommand(StepLineGraph, () => !IsPreview);
+                ShowColumnGraphCommand  = new DelegateCommand(ColumnGraph, () => !IsPreview);
+                ShowLineGraphCommand    = new DelegateCommand(LineGraph, () => !IsPreview);
+                ShowScatterGraphCommand = new DelegateCommand(ScatterGraph, () => !IsPreview);
+                ShowSplineGraphCommand  = new DelegateCommand(SplineGraph, () => !IsPreview);
+                ShowStepLineGraphCommand= new DelegateCommand(StepLineGraph, () => !IsPreview);
 
-                UnselectTreeItemsCommand = new DelegateCommand(UnselectTreeItems);
+                ClearSelectionCommand = new DelegateCommand(UnselectTreeItems);
                 
                 #endregion
 

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using Infragistics.Controls.Charts;
 using Infragistics.Controls.Menus;
 using Xceed.Wpf.Toolkit;
+using DraraLix.Common.Helpers;
 using DraraLix.PowerQuality.Interfaces;
 
 namespace DraraLix.PowerQuality.Views
@@ -46,11 +47,11 @@ namespace DraraLix.PowerQuality.Views
             // Give the view to the model
             _vm.View = this;
             // Give the legend to the model
-            _vm.LegendPanel = spLegenda;
+            _vm.Legenda = spLegenda;
             // Give the graph grid to the model
-            _vm.GraphsGrid = grdGraphs;
+            _vm.Grid = grdGraphs;
             // Give the first graph to the model
-            _vm.DataChart1 = dataChart1;
+            _vm.Graph1 = dataChart1;
             // Refresh graphs on PropertyChanged
             _vm.PropertyChanged += _vm_PropertyChanged;
         }
@@ -63,7 +64,7 @@ namespace DraraLix.PowerQuality.Views
         {
             // Charts are rebuilt only when the data selection changes, not on other property
             // changes.
-            if (e.PropertyName == "SelectedDataRadioButton")
+            if (e.PropertyName == "SeriesData")
                 RefreshGraphs();
         }
 
@@ -93,11 +94,11 @@ namespace DraraLix.PowerQuality.Views
             ClearGraphs();
 
             // Only axes, no data
-            if (_vm.ListSeriesData.Count == 0 && _vm.ListAxes.Count > 0)
+            if (_vm.SeriesData.Count == 0 && _vm.GraphAxes.Count > 0)
             {
                 // With no series data, the first axis set is still shown on the first chart so the
                 // screen is not blank.
-                foreach (var axis in _vm.ListAxes[0])
+                foreach (var axis in _vm.GraphAxes[0])
                     dataChart1.Axes.Add(axis);
 
                 return;
@@ -106,7 +107,7 @@ namespace DraraLix.PowerQuality.Views
             // Up to three data sets are drawn; index 0 goes to dataChart1 and index 1 to
             // dataChart2, and every index from 2 on lands in dataChart3. ListAxes and ListSeries
             // must have at least as many entries as ListSeriesData.
-            for (int i = 0; i < _vm.ListSeriesData.Count; i++)
+            for (int i = 0; i < _vm.SeriesData.Count; i++)
             {
                 XamDataChart chart;
                 if (i == 0)
@@ -121,20 +122,20 @@ namespace DraraLix.PowerQuality.Views
                     graphRow2.Height = graphRow1.Height;
                     // The view model holds references only to charts that currently show data;
                     // ClearGraphs sets these back to null.
-                    _vm.DataChart2 = dataChart2;
+                    _vm.Graph2 = dataChart2;
                 }
                 else
                 {
                     chart = dataChart3;
                     graphRow3.Height = graphRow1.Height;
-                    _vm.DataChart3 = dataChart3;
+                    _vm.Graph3 = dataChart3;
                 }
 
                 // Create axis
-                foreach (var axis in _vm.ListAxes[i])
+                foreach (var axis in _vm.GraphAxes[i])
                     chart.Axes.Add(axis);
 
-                foreach (var series in _vm.ListSeries[i])
+                foreach (var series in _vm.GraphSeries[i])
                     chart.Series.Add(series);
 
                 // Create axis for previewDatachart
@@ -142,10 +143,10 @@ namespace DraraLix.PowerQuality.Views
                 {
                     // The overview chart under the horizontal zoom bar is filled once, from the
                     // first data set only.
-                    foreach (var s in _vm.ListAxesPreviewDataChart)
+                    foreach (var s in _vm.PreviewGraphAxes)
                         previewDataChart.Axes.Add(s);
 
-                    foreach (var s in _vm.ListSeriesPreviewDataChart)
+                    foreach (var s in _vm.PreviewGraphSeries)
                         previewDataChart.Series.Add(s);
                 }
 
@@ -156,26 +157,26 @@ namespace DraraLix.PowerQuality.Views
                 var stackPanel = new StackPanel { Orientation = Orientation.Vertical };
                 
                 if (i == 0)
-                    stackPanel.Children.Add(new Label { Content = _vm.Dpdu1GraphTitle });
+                    stackPanel.Children.Add(new Label { Content = _vm.Source1 != null ? _vm.Source1.Tag : null });
                 if (i == 1)
-                    stackPanel.Children.Add(new Label { Content = _vm.Dpdu2GraphTitle });
+                    stackPanel.Children.Add(new Label { Content = _vm.Source2 != null ? _vm.Source2.Tag : null });
                 if (i == 2)
-                    stackPanel.Children.Add(new Label { Content = _vm.IcsGraphTitle });
+                    stackPanel.Children.Add(new Label { Content = _vm.Source3 != null ? _vm.Source3.Tag : null });
 
-                foreach (var seriesData in _vm.ListSeriesData[i])
+                foreach (var seriesData in _vm.SeriesData[i])
                 {
                     // The index is passed as a string so each legend control can be tied back to
                     // its chart.
                     stackPanel.Children.Add(
-                        CheckBoxes.CreateLegend(_vm.ListSeries[i], seriesData, i.ToString(), checkBox_Click, cp_SelectedColorChanged));
+                        GraphHelper.CreateLegendItem(_vm.GraphSeries[i], seriesData, i.ToString(), checkBox_Click, cp_SelectedColorChanged));
                 }
                 border.Child = stackPanel;
 
                 // The view model keeps each chart's legend block in its own property, so it can
                 // reach that chart's legend directly.
-                if (i == 0) _vm.Dpdu1AdvancedLegendComplement = border;
-                else if (i == 1) _vm.Dpdu2AdvancedLegendComplement = border;
-                else if (i == 2) _vm.IcsAdvancedLegendComplement = border;
+                if (i == 0) _vm.Legenda1 = border;
+                else if (i == 1) _vm.Legenda2 = border;
+                else if (i == 2) _vm.Legenda3 = border;
 
                 spLegenda.Children.Add(border);
             }
@@ -214,8 +215,8 @@ namespace DraraLix.PowerQuality.Views
             graphRow2.Height = new GridLength(0);
             graphRow3.Height = new GridLength(0);
 
-            _vm.DataChart2 = null;
-            _vm.DataChart3 = null;
+            _vm.Graph2 = null;
+            _vm.Graph3 = null;
         }
 
         /// <summary>
