@@ -17,6 +17,8 @@ namespace Infragistics.Controls.Charts
 
         public Brush FrameFill { get; set; }
 
+        public Brush PlotAreaBackground { get; set; }
+
         /// <summary>Shows the whole data range again; the stand-in keeps no zoom, so there is nothing to reset.</summary>
         public void ResetZoom()
         {

@@ -13,7 +13,14 @@ namespace Infragistics.Controls.Menus
 
         public System.Windows.Input.ICommand Command { get; set; }
 
-        public object CommandParameter { get; set; }
+        public static readonly System.Windows.DependencyProperty CommandParameterProperty =
+            System.Windows.DependencyProperty.Register("CommandParameter", typeof(object), typeof(XamMenuItem));
+
+        public object CommandParameter
+        {
+            get { return GetValue(CommandParameterProperty); }
+            set { SetValue(CommandParameterProperty, value); }
+        }
 
         public bool IsDefault { get; set; }
 

@@ -179,6 +179,9 @@ namespace DraraLix.Common.Messages
         /// Set only in the constructor; it receives the chosen file path as a string.
         /// </summary>
         public Action<string> Callback { get; private set; }
+
+        /// <summary>The file name the dialog proposes.</summary>
+        public string FileName { get; set; }
     }
     public class ShowInputBoxMessage
     {

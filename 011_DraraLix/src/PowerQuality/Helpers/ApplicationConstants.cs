@@ -24,17 +24,6 @@ namespace DraraLix.PowerQuality
             public const string GraphStepLine = Images + "GraphStepLine.png";
         }
 
-        /// <summary>
-        /// The scope and 10 ms data statements are not part of the source; they read empty, so the
-        /// scope and 10 ms charts find no data.
-        /// </summary>
-        public static class SqlStatements
-        {
-            public const string GET_AVAILABLE_SCOPE_DATA_STATEMENT = "";
-            public const string GET_AVAILABLE_10MS_DATA_STATEMENT = "";
-            public const string GET_CHANNEL_DATA = "";
-        }
-
         public static class FileExtensions
         {
             public const string Png = ".png";

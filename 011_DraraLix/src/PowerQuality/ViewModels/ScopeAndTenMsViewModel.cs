@@ -351,7 +351,7 @@ namespace DraraLix.PowerQuality.ViewModels
 						// previous Source unchanged.
 						Source source = draraLixDbContext.Sources.FirstOrDefault(q => q.Id == mesg.SourceId);
 						if (source != null)
-							if (source.IsScope())
+							if (source.PowerQualityDevice)
 								Source = source;
 					}
 				}
@@ -431,8 +431,8 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					// With no data, placeholder axes still span the observation's begin and end
 					// dates, so the period remains visible on the chart.
-					GraphAxes = GraphHelper.GetDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
-					PreviewGraphAxes = GraphHelper.GetDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
+					GraphAxes = GraphHelper.GetDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.TimeStart, Observation.TimeEnd);
+					PreviewGraphAxes = GraphHelper.GetDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.TimeStart, Observation.TimeEnd);
 					GraphSeries = new SeriesCollection();
 					PreviewGraphSeries = new SeriesCollection();
 				}
@@ -505,15 +505,15 @@ namespace DraraLix.PowerQuality.ViewModels
 
 			using (DraraLixDbContext dbContext = new DraraLixDbContext())
 			{
-				if (_isScope)
-				{
-					// The scope and 10 ms queries take the same parameters in the same order; only
-					// the statement differs.
-					var dataInfosList = dbContext.Database.SqlQuery<DataInfo>(ApplicationConstants.SqlStatements.GET_AVAILABLE_SCOPE_DATA_STATEMENT, Observation.GetChannelId(), Observation.BeginDate, Observation.EndDate, Observation.UserId).ToList();
-					return dataInfosList;
-				}
-				var dataInfosList1 = dbContext.Database.SqlQuery<DataInfo>(ApplicationConstants.SqlStatements.GET_AVAILABLE_10MS_DATA_STATEMENT, Observation.GetChannelId(), Observation.BeginDate, Observation.EndDate, Observation.UserId).ToList();
-				return dataInfosList1;
+				// The scope shows the event's waveform channels and the 10 ms graph its value logs,
+				// as the PQDIF import stored them for the observation.
+				QuantityType quantityType = _isScope ? QuantityType.WaveForm : QuantityType.ValueLog;
+				Guid fileId = Observation.FileId;
+				long observationId = Observation.Id;
+				return dbContext.ChannelInstances
+				                .Where(c => c.FileId == fileId && c.ObservationId == observationId && c.ChannelDefinition.QuantityType == quantityType)
+				                .Select(c => new DataInfo { FileId = c.FileId, ContainerId = c.ContainerId, DataSourceId = c.DataSourceId, ObservationId = c.ObservationId, ChannelName = c.ChannelName })
+				                .ToList();
 			}
 		}
 
@@ -524,30 +524,24 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				using (DraraLixDbContext dbContext = new DraraLixDbContext())
 				{
-					List<SeriesInstance> resultSet = dbContext.Database
-					                                          .SqlQuery<SeriesInstance>(ApplicationConstants.SqlStatements.GET_CHANNEL_DATA,
-					                                                                    info.ChannelId, info.SourceNodeValueId,
-					                                                                    info.CreationTimestamp, info.CreationOffset,
-					                                                                    (int) info.DataType, (int) info.DataFormat,
-					                                                                    (int) info.Interval, (int) info.IntervalType,
-					                                                                    (int) info.YAxisType).ToList();
+					List<SeriesInstance> resultSet = dbContext.ChannelInstances
+					                                          .Where(c => c.FileId == info.FileId && c.ObservationId == info.ObservationId && c.ChannelName == info.ChannelName)
+					                                          .SelectMany(c => c.SeriesInstances).ToList();
 					// Each result row can expand into several points. SelectMany flattens them
 					// into one list of timestamped values.
-					List<GraphValue> graphValues = resultSet.SelectMany(s => s.ToArray())
+					List<GraphValue> graphValues = resultSet.SelectMany(s => s.SeriesValues)
 					                                        .Select(p => new GraphValue
 					                                                     {
-						                                                     XValue = p.ToDateTimeWithOffset(),
-						                                                     YValue = Convert.ToDouble(p.YValue.Replace(_convSep1, _convSep2))
+						                                                     Timestamp = p.Timestamp,
+						                                                     Value = Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2))
 					                                                     }).ToList();
 					// A channel with zero points yields null so that the caller drops it.
 					if (graphValues.Count > 0)
 					{
 						result = new SeriesData
 						         {
-							         Name = info.ChannelName,
-							         Interval = info.Interval.ToString(),
-							         Color = info.Color.ToString(),
-							         Values = new ObservableCollection<GraphValue>(graphValues)
+							         ChannelName = info.ChannelName,
+							         Data = new ObservableCollection<GraphValue>(graphValues)
 						         };
 					}
 				}
@@ -839,8 +833,8 @@ namespace DraraLix.PowerQuality.ViewModels
 			List<object> graphData = new List<object>();
 			graphData.Add(GetPrintData(Graph, Legenda, Source, 0));
 			Dictionary<string, object> parameters = new Dictionary<string, object>();
-			parameters.Add("FromDate", Observation.BeginDate);
-			parameters.Add("ToDate", Observation.EndDate);
+			parameters.Add("FromDate", Observation.TimeStart);
+			parameters.Add("ToDate", Observation.TimeEnd);
 			switch (action)
 			{
 				case "Preview":
@@ -857,23 +851,22 @@ namespace DraraLix.PowerQuality.ViewModels
 			// the end switches them back. Only brushes that are exactly white or black return to
 			// their starting colour; any other solid colour ends up white.
 			SwitchWhiteAndBlack(graph);
-			GraphManager.ResetTimeDimöensionWidthInReport(graph);
+			GraphManager.ResetTimeDimensionWidthInReport(graph);
 			foreach (Series s in graph.Series)
 			{
-				GraphManager.ResetTimeDimöensionWidthInReport(s);
+				GraphManager.ResetTimeDimensionWidthInReport(s);
 			}
 			foreach (Axis a in graph.Axes)
 			{
 				// Tick intervals and time widths are adjusted on the chart itself, and those
 				// changes are not undone after the report data is built.
 				bool cnt = GraphManager.ResetTickInterval(a, true);
-				GraphManager.ResetTimeDimöensionWidthInReport(a);
+				GraphManager.ResetTimeDimensionWidthInReport(a);
 			}
 			GraphPrintData graphPrintData = new GraphPrintData();
 			graphPrintData.Source = source;
-			graphPrintData.GraphImage = null;
-			graphPrintData.GraphImageWidth = BitmapConversion.GetScaledX(graph, 1);
-			graphPrintData.GraphImageHeight = BitmapConversion.GetScaledX(legenda, 1);
+			graphPrintData.Graph = GraphHelper.GetBitmapFromUiElement(graph, 1);
+			graphPrintData.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1);
 			SwitchWhiteAndBlack(graph);
 			return graphPrintData;
 		}
@@ -885,13 +878,13 @@ namespace DraraLix.PowerQuality.ViewModels
 		/// </summary>
 		private void SwitchWhiteAndBlack(UIElement element)
 		{
-			// Change white to black in ContrastBackground
+			// Change white to black in PlotAreaBackground
 			XamDataChart xamDataChart = element as XamDataChart;
 			if (xamDataChart != null)
 			{
-				var cb = xamDataChart.ContrastBackground as SolidColorBrush;
+				var cb = xamDataChart.PlotAreaBackground as SolidColorBrush;
 				if (cb != null)
-					xamDataChart.ContrastBackground = cb.Color == Colors.White ? new SolidColorBrush(Colors.Black) : new SolidColorBrush(Colors.White);
+					xamDataChart.PlotAreaBackground = cb.Color == Colors.White ? new SolidColorBrush(Colors.Black) : new SolidColorBrush(Colors.White);
 				// Change white to black in the axis labels and titles
 				foreach (Axis a in xamDataChart.Axes)
 				{
