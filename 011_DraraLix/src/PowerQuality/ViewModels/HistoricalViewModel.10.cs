@@ -19,6 +19,7 @@ using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.Licensing;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -144,7 +145,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Logger.Current.ErrorException(ExceptionMessages.HistoricalViewModel_GetDeviceGraphDataException, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
             }
 
             return seriesData;
@@ -167,7 +168,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Logger.Current.ErrorException(ExceptionMessages.HistoricalViewModel_UnselectTreeItemsException, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
             }
         }
 
@@ -196,7 +197,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Logger.Current.ErrorException(ExceptionMessages.HistoricalViewModel_GetSelectedTreeItemsException, ex);
+                Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
             }
 
             return results;
@@ -405,7 +406,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Logger.Current.ErrorException(ExceptionMessages.IPopupView_SetLimitException, ex);
+                    Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
                 }
                 finally
                 {

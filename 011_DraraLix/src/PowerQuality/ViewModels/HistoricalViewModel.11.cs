@@ -55,7 +55,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, mesg, value);
+                Logger.ExceptionTrap(ex, this, mesg, value);
                 throw;
             }
         }
@@ -80,7 +80,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -101,7 +101,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, message);
+                Logger.ExceptionTrap(ex, this, message);
                 throw;
             }
         }
@@ -131,7 +131,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, filename, bitmap, encoder, fstream);
+                Logger.ExceptionTrap(ex, this, filename, bitmap, encoder, fstream);
                 throw;
             }
         }
@@ -144,7 +144,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -205,7 +205,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, action, lstGraphs, dicResources, lstResults, dicReportInfo);
+                Logger.ExceptionTrap(ex, this, action, lstGraphs, dicResources, lstResults, dicReportInfo);
                 throw;
             }
         }
@@ -227,7 +227,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, grid, legenda, source, pd, rt);
+                Logger.ExceptionTrap(ex, this, grid, legenda, source, pd, rt);
                 throw;
             }
         }
@@ -275,7 +275,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, element, chart, frame_b, axis, label_b, title_b);
+                Logger.ExceptionTrap(ex, this, element, chart, frame_b, axis, label_b, title_b);
                 throw;
             }
         }
@@ -288,7 +288,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -301,7 +301,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -314,7 +314,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -327,7 +327,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -340,7 +340,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -356,7 +356,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, type);
+                Logger.ExceptionTrap(ex, this, type);
                 throw;
             }
         }
@@ -375,7 +375,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -388,7 +388,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -401,7 +401,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -422,7 +422,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -434,7 +434,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this, value);
+                    Logger.ExceptionTrap(ex, this, value);
                     throw;
                 }
             }
@@ -454,7 +454,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -474,7 +474,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -494,7 +494,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -506,7 +506,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this, value);
+                    Logger.ExceptionTrap(ex, this, value);
                     throw;
                 }
             }
@@ -526,7 +526,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -535,11 +535,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -548,11 +548,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -561,11 +561,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -578,7 +578,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -587,11 +587,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -600,11 +600,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -613,11 +613,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -626,11 +626,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -639,11 +639,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -652,11 +652,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -665,11 +665,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -682,7 +682,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, s);
+                Logger.ExceptionTrap(ex, s);
                 throw;
             }
         }
@@ -698,7 +698,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -711,7 +711,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, val);
+                Logger.ExceptionTrap(ex, this, val);
                 throw;
             }
         }
@@ -732,7 +732,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, p, rt);
+                Logger.ExceptionTrap(ex, this, p, rt);
                 throw;
             }
         }
@@ -745,7 +745,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -758,7 +758,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -771,7 +771,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -784,7 +784,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, a);
+                Logger.ExceptionTrap(ex, a);
                 throw;
             }
         }

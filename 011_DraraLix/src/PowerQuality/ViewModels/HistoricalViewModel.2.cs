@@ -137,7 +137,7 @@ namespace DraraLix.PowerQuality.ViewModels {
                 // later BuildTree calls.
                 VMsInDB = tree;
             } catch (Exception ex) {
-                _logger.Error("Unable to build the source tree.", ex);
+                Logger.ExceptionTrap(_ag, "Unable to build the source tree.", ex);
             }
         }
     }

@@ -238,7 +238,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				// Logging and returning null here means a failure partway through discards the
 				// partially built tree instead of returning it.
-				_logger.Log(MethodBase.GetCurrentMethod(), ex);
+				Logger.ExceptionTrap(ex, this);
 				return null;
 			}
 		}

@@ -297,7 +297,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // Logs the failure with the HistoricalTreeError message and the exception, then
                 // returns null instead of rethrowing.
-                _logger.Error(Resources.HistoricalTreeError, ex);
+                Logger.ExceptionTrap(_ag, Resources.HistoricalTreeError, ex);
                 return null;
             }
         }

@@ -1291,7 +1291,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // A failure in any group ends up here. The exception is logged under the
                 // Instrumentation category and is not rethrown.
-                this.logger.AddLogs(CategoryNames.Instrumentation, exception);
+                Logger.ExceptionTrap(exception, this);
                 // The whole tree is discarded, not just the groups built before the failure, so a
                 // caller never sees some groups without the rest.
                 fifteenMinuteEnergyTreeItem = null;

@@ -53,7 +53,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				_logger.Error(Localization.ErrorBuildingDeviceTree, ex);
+				Logger.ExceptionTrap(_ag, Localization.ErrorBuildingDeviceTree, ex);
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				_logger.Error(Localization.ErrorConnectingToDatabase, ex);
+				Logger.ExceptionTrap(_ag, Localization.ErrorConnectingToDatabase, ex);
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				_logger.Error(Localization.ErrorChangingSource, ex);
+				Logger.ExceptionTrap(_ag, Localization.ErrorChangingSource, ex);
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				_logger.Error(Localization.ErrorGeneratingGraph, ex);
+				Logger.ExceptionTrap(_ag, Localization.ErrorGeneratingGraph, ex);
 			}
 			finally
 			{

@@ -137,10 +137,9 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 OkCommand = new DelegateCommand(Ok);
 
-                // GenerateGraph is refused while any command registered for this view model is
-                // still running. This keeps a second query from being started over one that has
-                // not finished.
-                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, i => !Commands.AreCommandsExecuting(this));
+                // GenerateGraph is refused while the view model is busy. This keeps a second query
+                // from being started over one that has not finished.
+                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, i => !IsBusy);
 
                 TreeItemCheckChangedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
 
