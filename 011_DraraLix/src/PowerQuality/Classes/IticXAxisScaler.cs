@@ -84,29 +84,29 @@ namespace DraraLix.PowerQuality.Classes
                     return scaledValue;
                 }
 
-                halfWidth = SingletonHolder188.GetRect(p).Width / 7.0;
+                halfWidth = SingletonHolder188.GetRect(p).Width / 6.0;
 
-                if (Math.Abs(scaledValue - (halfWidth * 2.0)) < 0.01)
+                if (Math.Abs(scaledValue - halfWidth) < 0.01)
                 {
                     return (0.01);
                 }
-                if (Math.Abs(scaledValue - (halfWidth * 3.0)) < 0.01)
+                if (Math.Abs(scaledValue - (halfWidth * 2.0)) < 0.01)
                 {
                     return 0.1;
                 }
-                if (Math.Abs(scaledValue - (halfWidth * 4.0)) < 0.01)
+                if (Math.Abs(scaledValue - (halfWidth * 3.0)) < 0.01)
                 {
                     return 1.0;
                 }
-                if (Math.Abs(scaledValue - (halfWidth * 5.0)) < 0.01)
+                if (Math.Abs(scaledValue - (halfWidth * 4.0)) < 0.01)
                 {
                     return 10.0;
                 }
-                if (Math.Abs(scaledValue - (halfWidth * 6.0)) < 0.01)
+                if (Math.Abs(scaledValue - (halfWidth * 5.0)) < 0.01)
                 {
                     return 100.0;
                 }
-                if (Math.Abs(scaledValue - (halfWidth * 7.0)) < 0.01)
+                if (Math.Abs(scaledValue - (halfWidth * 6.0)) < 0.01)
                 {
                     return 1000.0;
                 }
