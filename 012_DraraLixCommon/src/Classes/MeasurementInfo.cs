@@ -44,6 +44,18 @@ namespace DraraLix.Common.Classes
         /// </summary>
         [DefaultValueAttribute(false)]
         public bool FifteenMinuteValues { get { return _fifteenMinuteValues; } set { _fifteenMinuteValues = value; } }
+
+        /// <summary>Whether the series can be charted (a tree item without data is shown but not charted).</summary>
+        public bool IsSeriesEnabled { get; set; }
+
+        /// <summary>The table the series is read from: 0 for the recorded trend values, otherwise the harmonic or interharmonic table.</summary>
+        public int DataTargetTable { get; set; }
+
+        /// <summary>How many tree levels up the chart takes its title from (0: the item itself).</summary>
+        public int GoUpHierarchyLevel { get; set; }
+
+        /// <summary>Whether the related series of the same group are charted with this one.</summary>
+        public bool GetRelatedCharts { get; set; }
     }
 
 }

@@ -38,5 +38,11 @@ namespace DraraLix.Common.Classes
         public bool CanEdit { get { return _canEdit; } set { SetProperty(ref _canEdit, value); } }
         public MeasurementInfo MeasurementInfo { get { return _measurementInfo; } set { SetProperty(ref _measurementInfo, value); } }
         public object Tag { get { return _tag; } set { SetProperty(ref _tag, value); } }
+
+        /// <summary>Shown highlighted (bold) in the tree.</summary>
+        public bool IsHighlighted { get; set; }
+
+        /// <summary>Whether the tree sorts the item's children; when false they keep the order they were added in.</summary>
+        public bool IsSortEnabled { get; set; }
     }
 }

@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using System.Data.Entity.Validation;
 using System.Reflection;
 using DraraLix.Common.Helpers;
+using DraraLix.DataLayer.Helpers;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -60,7 +61,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 };
 
                 // In this method, channel n always pairs with the nth phase letter: V1_N with
-                // Phase.A, V2_N with B, and so on up to V7_N with G. A leaf whose text and PhaseId
+                // Phase.AN, V2_N with B, and so on up to V7_N with G. A leaf whose text and PhaseId
                 // break that pairing would chart one channel under another channel's label.
                 // DataTargetTable is 0 for every leaf outside the harmonic and interharmonic
                 // loops.
@@ -73,14 +74,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -98,14 +99,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -120,14 +121,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -142,14 +143,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -164,14 +165,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -186,14 +187,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -208,14 +209,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageMagnitude,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Magnitude
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -248,14 +249,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -270,14 +271,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -292,14 +293,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -314,14 +315,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -336,14 +337,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -358,14 +359,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -380,14 +381,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltagePhase,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -417,14 +418,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -439,14 +440,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -461,14 +462,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -483,14 +484,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -505,14 +506,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -527,14 +528,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -549,14 +550,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageAngularDifference,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -585,14 +586,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -607,14 +608,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -629,14 +630,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -651,14 +652,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -673,14 +674,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -695,14 +696,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -717,14 +718,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageSymmetricalRatio,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -752,14 +753,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -774,14 +775,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -796,14 +797,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -818,14 +819,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -840,14 +841,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -862,14 +863,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -884,14 +885,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupThd,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -909,8 +910,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 };
 
                 // Distortion leaves share the Thd characteristic and Average series with the THD
-                // group but use QuantityUnit.Volt. The unit is the only field that separates the
-                // two groups. This group has four channels only, V1 to V4 (Phase.A to Phase.D).
+                // group but use QuantityUnit.Volts. The unit is the only field that separates the
+                // two groups. This group has four channels only, V1 to V4 (Phase.AN to Phase.General_1).
                 TreeItem groupDistortionV1 = new TreeItem()
                 {
                     Text = Strings.V1_N,
@@ -920,19 +921,19 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupDistortion,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 // Distortion grows one channel at a time in order, so channel 2 is added next with
-                // Phase.B.
+                // Phase.BN.
                 groupDistortion.Children.Add(groupDistortionV1);
 
                 TreeItem groupDistortionV2 = new TreeItem()
@@ -944,14 +945,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupDistortion,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -966,14 +967,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupDistortion,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -988,14 +989,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupDistortion,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.D,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Thd,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_1,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.TotalThd,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1016,7 +1017,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // Unbalance leaves keep the Volt unit and the Value characteristic and set
                 // SeriesValueId to Unbalance. The group holds channels 1, 2, 3, 5, 6 and 7. No
-                // leaf uses Phase.D, so V5 follows V3 directly in the list.
+                // leaf uses Phase.General_1, so V5 follows V3 directly in the list.
                 TreeItem voltageUnbalanceV1 = new TreeItem()
                 {
                     Text = Strings.V1_N,
@@ -1026,14 +1027,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -1048,14 +1049,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -1070,20 +1071,20 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
                 voltageUnbalance.Children.Add(voltageUnbalanceV3);
 
-                // The variable is named for channel 5 and pairs V5_N with Phase.E, keeping the
+                // The variable is named for channel 5 and pairs V5_N with Phase.General_2, keeping the
                 // channel-to-letter mapping used throughout.
                 TreeItem voltageUnbalanceV5 = new TreeItem()
                 {
@@ -1094,14 +1095,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -1116,14 +1117,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -1138,14 +1139,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalance,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Value,
-                        SeriesValueId = Helpers.SeriesValueType.Unbalance
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.RMS,
+                        ValueType = SeriesValueType.Value
                     }
                 };
 
@@ -1199,14 +1200,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.A,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.AN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1223,14 +1224,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.B,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.BN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1245,14 +1246,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.C,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.CN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1267,14 +1268,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.D,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_1,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1289,14 +1290,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.E,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_2,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1311,14 +1312,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.F,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_3,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1333,14 +1334,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicEven,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.G,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_4,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1388,7 +1389,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     // Percentage, Harmonic, Average. The slot numbers never overlap, so a lookup
                     // keyed on the full descriptor cannot confuse an even and an odd order. Order
                     // 1 gets DataTargetTable 0, the same slot as the non-harmonic leaves. Only
-                    // QuantityCharacteristic.Harmonic tells it apart from those.
+                    // QuantityCharacteristic.HRMS tells it apart from those.
                     TreeItem harmonicOddV1 = new TreeItem()
                     {
                         Text = string.Format(Strings.HarmonicV1_N, order),
@@ -1398,14 +1399,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.A,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.AN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1420,14 +1421,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.B,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.BN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1442,14 +1443,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.C,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.CN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1464,14 +1465,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.D,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_1,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1486,14 +1487,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.E,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_2,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1508,14 +1509,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.F,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_3,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1530,14 +1531,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = harmonicOdd,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.G,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Harmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_4,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.HRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1552,7 +1553,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 voltage.Children.Add(groupOddThd);
 
                 // This group's children are interharmonic order nodes, whose leaves carry
-                // QuantityCharacteristic.Interharmonic.
+                // QuantityCharacteristic.InterharmonicRMS.
                 TreeItem groupHarmonics = new TreeItem()
                 {
                     Text = Strings.Harmonics,
@@ -1565,7 +1566,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // Interharmonic orders run 1 to 49 in steps of one, because the bound "< 50"
                 // leaves out 50. That gives 49 order nodes with DataTargetTable 0 to 48 (order n
                 // to slot n - 1). Unlike the even and odd groups, each order here has only four
-                // leaves, channels 1 to 4 (Phase.A to Phase.D). A 50th interharmonic would need
+                // leaves, channels 1 to 4 (Phase.AN to Phase.General_1). A 50th interharmonic would need
                 // the bound raised to 51.
                 for (int order = 1; order < 50; order++)
                 {
@@ -1580,7 +1581,7 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = groupHarmonics
                     };
 
-                    // Interharmonic leaves use QuantityCharacteristic.Interharmonic with
+                    // Interharmonic leaves use QuantityCharacteristic.InterharmonicRMS with
                     // Percentage and Average. Their slot numbers overlap those of the harmonic
                     // leaves (interharmonic order 1 and harmonic order 1 both use slot 0). The
                     // characteristic is the only field that separates the two series, so it must
@@ -1594,14 +1595,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = interharmonic,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.A,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Interharmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.AN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.InterharmonicRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1616,14 +1617,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = interharmonic,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.B,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Interharmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.BN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.InterharmonicRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1638,14 +1639,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = interharmonic,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.C,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Interharmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.CN,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.InterharmonicRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1660,14 +1661,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         Parent = interharmonic,
                         MeasurementInfo = new MeasurementInfo()
                         {
-                            CollectorId = sourceId,
+                            SourceId = sourceId,
                             DataTargetTable = order - 1,
-                            PhaseId = Helpers.Phase.D,
-                            QuantityTypeId = Helpers.QuantityType.Fundamental,
-                            QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                            QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                            QuantityCharacteristicId = Helpers.QuantityCharacteristic.Interharmonic,
-                            SeriesValueId = Helpers.SeriesValueType.Average
+                            Phase = Phase.General_1,
+                            QuantityType = QuantityType.ValueLog,
+                            QuantityUnit = QuantityUnit.Percent,
+                            QuantityMeasured = QuantityMeasured.Voltage,
+                            QuantityCharacteristic = QuantityCharacteristic.InterharmonicRMS,
+                            ValueType = SeriesValueType.Average
                         }
                     };
 
@@ -1682,9 +1683,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 // leaves each, 196 leaves in all.
                 voltage.Children.Add(groupHarmonics);
 
-                // Short-term flicker leaves use QuantityUnit.Null, because flicker severity is a
+                // Short-term flicker leaves use QuantityUnit.None, because flicker severity is a
                 // unitless index. Their characteristic is ShortTerm and their series is Average.
-                // Like Unbalance, this group holds channels 1, 2, 3, 5, 6 and 7, with no Phase.D
+                // Like Unbalance, this group holds channels 1, 2, 3, 5, 6 and 7, with no Phase.General_1
                 // leaf.
                 TreeItem groupFlickerShort = new TreeItem()
                 {
@@ -1704,14 +1705,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1726,14 +1727,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1748,20 +1749,20 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 groupFlickerShort.Children.Add(groupFlickerShortV3);
 
-                // Channel 5 follows channel 3 directly in this group, pairing V5_N with Phase.E.
+                // Channel 5 follows channel 3 directly in this group, pairing V5_N with Phase.General_2.
                 TreeItem groupFlickerShortV5 = new TreeItem()
                 {
                     Text = Strings.V5_N,
@@ -1771,14 +1772,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1793,14 +1794,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1815,14 +1816,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerShort,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ShortTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPST,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1831,7 +1832,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 voltage.Children.Add(groupFlickerShort);
 
                 // Long-term flicker mirrors the short-term group channel for channel. The only
-                // difference is QuantityCharacteristic.LongTerm, so the two groups separate only
+                // difference is QuantityCharacteristic.FlickerPLT, so the two groups separate only
                 // on that field.
                 TreeItem groupFlickerLong = new TreeItem()
                 {
@@ -1851,14 +1852,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.A,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.AN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1873,14 +1874,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.B,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.BN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1895,20 +1896,20 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.C,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.CN,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 groupFlickerLong.Children.Add(groupFlickerLongV3);
 
-                // As in the short-term group, channel 4 is absent and V5_N with Phase.E comes
+                // As in the short-term group, channel 4 is absent and V5_N with Phase.General_2 comes
                 // straight after V3_N.
                 TreeItem groupFlickerLongV5 = new TreeItem()
                 {
@@ -1919,14 +1920,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.E,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_2,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1941,14 +1942,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.F,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_3,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1963,14 +1964,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = groupFlickerLong,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.G,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Null,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.LongTerm,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.General_4,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.None,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.FlickerPLT,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -1981,7 +1982,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 voltage.Children.Add(groupFlickerLong);
 
                 // Each sequence component is a single leaf hung directly under the root, with no
-                // group node between them. Its PhaseId is Phase.Null because a sequence component
+                // group node between them. Its PhaseId is Phase.None because a sequence component
                 // describes the set of phases together, not one channel. Here a node that is
                 // checkable also carries MeasurementInfo itself.
                 TreeItem voltageDirectSequence = new TreeItem()
@@ -1993,21 +1994,21 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltage,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.DirectSequence,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SPos,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 voltage.Children.Add(voltageDirectSequence);
 
                 // This descriptor matches the direct-sequence one apart from
-                // QuantityCharacteristic.ReverseSequence. That field alone separates the two
+                // QuantityCharacteristic.SNeg. That field alone separates the two
                 // series.
                 TreeItem voltageReverseSequence = new TreeItem()
                 {
@@ -2018,21 +2019,21 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltage,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ReverseSequence,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SNeg,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 voltage.Children.Add(voltageReverseSequence);
 
-                // The zero-sequence leaf follows the same pattern: Volt, Average, Phase.Null. Only
-                // QuantityCharacteristic.ZeroSequence distinguishes it from the other two sequence
+                // The zero-sequence leaf follows the same pattern: Volt, Average, Phase.None. Only
+                // QuantityCharacteristic.SZero distinguishes it from the other two sequence
                 // leaves.
                 TreeItem voltageZeroSequence = new TreeItem()
                 {
@@ -2043,22 +2044,22 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltage,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Volt,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Direct,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.ZeroSequence,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Volts,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SZero,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
                 voltage.Children.Add(voltageZeroSequence);
 
                 // This group holds three statistic leaves, Minimum, Maximum and Average, not
-                // per-channel leaves. Its descriptors use Phase.Null, Percentage and
-                // QuantityMeasured.Derived, where every other group in this method uses Direct.
+                // per-channel leaves. Its descriptors use Phase.None, Percentage and
+                // QuantityMeasured.Voltage, where every other group in this method uses Direct.
                 TreeItem voltageUnbalanceZero = new TreeItem()
                 {
                     Text = Strings.Zero,
@@ -2079,14 +2080,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceZero,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Positive,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SPos,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -2102,14 +2103,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceZero,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Positive,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SPos,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -2126,14 +2127,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceZero,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Positive,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SPos,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 
@@ -2142,8 +2143,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 voltage.Children.Add(voltageUnbalanceZero);
 
                 // Negative repeats the shape of the group above: three Derived, Percentage,
-                // Phase.Null leaves for Minimum, Maximum and Average. Only
-                // QuantityCharacteristic.Negative separates each leaf from its counterpart there.
+                // Phase.None leaves for Minimum, Maximum and Average. Only
+                // QuantityCharacteristic.SNeg separates each leaf from its counterpart there.
                 TreeItem voltageUnbalanceNegative = new TreeItem()
                 {
                     Text = Strings.Negative,
@@ -2164,14 +2165,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceNegative,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Negative,
-                        SeriesValueId = Helpers.SeriesValueType.Minimum
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SNeg,
+                        ValueType = SeriesValueType.Minimum
                     }
                 };
 
@@ -2186,14 +2187,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceNegative,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Negative,
-                        SeriesValueId = Helpers.SeriesValueType.Maximum
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SNeg,
+                        ValueType = SeriesValueType.Maximum
                     }
                 };
 
@@ -2208,14 +2209,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Parent = voltageUnbalanceNegative,
                     MeasurementInfo = new MeasurementInfo()
                     {
-                        CollectorId = sourceId,
+                        SourceId = sourceId,
                         DataTargetTable = 0,
-                        PhaseId = Helpers.Phase.Null,
-                        QuantityTypeId = Helpers.QuantityType.Fundamental,
-                        QuantityUnitId = Helpers.QuantityUnit.Percentage,
-                        QuantityMeasuredId = Helpers.QuantityMeasured.Derived,
-                        QuantityCharacteristicId = Helpers.QuantityCharacteristic.Negative,
-                        SeriesValueId = Helpers.SeriesValueType.Average
+                        Phase = Phase.None,
+                        QuantityType = QuantityType.ValueLog,
+                        QuantityUnit = QuantityUnit.Percent,
+                        QuantityMeasured = QuantityMeasured.Voltage,
+                        QuantityCharacteristic = QuantityCharacteristic.SNeg,
+                        ValueType = SeriesValueType.Average
                     }
                 };
 

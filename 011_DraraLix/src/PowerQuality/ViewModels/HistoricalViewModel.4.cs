@@ -69,79 +69,79 @@ namespace DraraLix.PowerQuality.ViewModels
 				// Each RMS group holds one leaf per phase conductor, L1, L2, L3 and N, in that
 				// order. They differ only in phase and, per group, in the series value type.
 				rmsActualGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18630), rootAnalysisGroup);
-				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18633), sourceId, 0, Phase.L1, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Actual);
-				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18638), sourceId, 0, Phase.L2, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Actual);
-				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18643), sourceId, 0, Phase.L3, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Actual);
-				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18648), sourceId, 0, Phase.N, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Actual);
+				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18633), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
+				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18638), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
+				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18643), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
+				AddCurrentMeasurementItem(rmsActualGroup, ResourceStrings2.Get(18648), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
 				rootAnalysisGroup.Children.Add(rmsActualGroup);
 
 				rmsMinimumGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18653), rootAnalysisGroup);
-				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18664), sourceId, 0, Phase.L1, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18677), sourceId, 0, Phase.L2, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(17369), sourceId, 0, Phase.L3, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18690), sourceId, 0, Phase.N, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Actual);
+				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18664), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
+				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18677), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
+				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(17369), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
+				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18690), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
 				rootAnalysisGroup.Children.Add(rmsMinimumGroup);
 
 				rmsMaximumGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18703), rootAnalysisGroup);
-				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18714), sourceId, 0, Phase.L1, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Maximum);
-				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18727), sourceId, 0, Phase.L2, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Maximum);
-				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18740), sourceId, 0, Phase.L3, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Maximum);
-				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18753), sourceId, 0, Phase.N, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18714), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18727), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18740), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(rmsMaximumGroup, ResourceStrings2.Get(18753), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Maximum);
 				rootAnalysisGroup.Children.Add(rmsMaximumGroup);
 
 				rmsAverageGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18766), rootAnalysisGroup);
-				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18777), sourceId, 0, Phase.L1, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Average);
-				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18790), sourceId, 0, Phase.L2, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Average);
-				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18803), sourceId, 0, Phase.L3, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Average);
-				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18816), sourceId, 0, Phase.N, QuantityUnit.Ampere, QuantityCharacteristic.Rms, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18777), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18790), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18803), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rmsAverageGroup, ResourceStrings2.Get(18816), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(rmsAverageGroup);
 
 				// Same characteristic as the next group; only the unit differs. Percent gives the
 				// relative distortion, while Ampere gives the distortion current.
 				distortionPercentGroup = CreateCurrentTreeItem(ResourceStrings2.Get(17656), rootAnalysisGroup);
-				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18829), sourceId, 0, Phase.L1, QuantityUnit.Percent, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18842), sourceId, 0, Phase.L2, QuantityUnit.Percent, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18855), sourceId, 0, Phase.L3, QuantityUnit.Percent, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18868), sourceId, 0, Phase.N, QuantityUnit.Percent, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18829), sourceId, 0, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18842), sourceId, 0, Phase.BN, QuantityUnit.Percent, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18855), sourceId, 0, Phase.CN, QuantityUnit.Percent, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionPercentGroup, ResourceStrings2.Get(18868), sourceId, 0, Phase.NG, QuantityUnit.Percent, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(distortionPercentGroup);
 
 				distortionCurrentGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18881), rootAnalysisGroup);
-				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18896), sourceId, 0, Phase.L1, QuantityUnit.Ampere, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18917), sourceId, 0, Phase.L2, QuantityUnit.Ampere, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18938), sourceId, 0, Phase.L3, QuantityUnit.Ampere, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
-				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18959), sourceId, 0, Phase.N, QuantityUnit.Ampere, QuantityCharacteristic.TotalHarmonicDistortion, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18896), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18917), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18938), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
+				AddCurrentMeasurementItem(distortionCurrentGroup, ResourceStrings2.Get(18959), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.TotalThd, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(distortionCurrentGroup);
 
 				crestFactorGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18980), rootAnalysisGroup);
 				// Crest factor is a ratio, so it is stored with QuantityUnit.None.
-				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(18997), sourceId, 0, Phase.L1, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
-				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19020), sourceId, 0, Phase.L2, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
-				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19043), sourceId, 0, Phase.L3, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
-				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19066), sourceId, 0, Phase.N, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
+				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(18997), sourceId, 0, Phase.AN, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
+				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19020), sourceId, 0, Phase.BN, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
+				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19043), sourceId, 0, Phase.CN, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
+				AddCurrentMeasurementItem(crestFactorGroup, ResourceStrings2.Get(19066), sourceId, 0, Phase.NG, QuantityUnit.None, QuantityCharacteristic.CrestFactor, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(crestFactorGroup);
 
 				//Sequence components
-				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18310), sourceId, 0, Phase.None, QuantityUnit.Ampere, QuantityCharacteristic.PositiveSequence, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18310), sourceId, 0, Phase.None, QuantityUnit.Amps, QuantityCharacteristic.SPos, SeriesValueType.Average);
 				// Sequence components are added directly under the root with Phase.None, since
 				// they describe the three-phase system rather than a single conductor.
-				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18365), sourceId, 0, Phase.None, QuantityUnit.Ampere, QuantityCharacteristic.NegativeSequence, SeriesValueType.Average);
-				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18420), sourceId, 0, Phase.None, QuantityUnit.Ampere, QuantityCharacteristic.ZeroSequence, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18365), sourceId, 0, Phase.None, QuantityUnit.Amps, QuantityCharacteristic.SNeg, SeriesValueType.Average);
+				AddCurrentMeasurementItem(rootAnalysisGroup, ResourceStrings2.Get(18420), sourceId, 0, Phase.None, QuantityUnit.Amps, QuantityCharacteristic.SZero, SeriesValueType.Average);
 
 				//Unbalance
 				negativeUnbalanceGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18467), rootAnalysisGroup);
 				// Unbalance is a single value for the whole system (Phase.Total), offered as
 				// minimum, maximum and average.
-				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18534), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.NegativeSequenceUnbalance, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18541), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.NegativeSequenceUnbalance, SeriesValueType.Maximum);
-				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18548), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.NegativeSequenceUnbalance, SeriesValueType.Average);
+				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18534), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S2S1, SeriesValueType.Minimum);
+				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18541), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S2S1, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(negativeUnbalanceGroup, ResourceStrings2.Get(18548), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S2S1, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(negativeUnbalanceGroup);
 
 				zeroUnbalanceGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18555), rootAnalysisGroup);
 				// The labels 18534, 18541 and 18548 are shared with the negative-sequence group.
 				// The two groups are told apart only by their characteristic.
-				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18534), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.ZeroSequenceUnbalance, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18541), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.ZeroSequenceUnbalance, SeriesValueType.Maximum);
-				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18548), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.ZeroSequenceUnbalance, SeriesValueType.Average);
+				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18534), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S0S1, SeriesValueType.Minimum);
+				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18541), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S0S1, SeriesValueType.Maximum);
+				AddCurrentMeasurementItem(zeroUnbalanceGroup, ResourceStrings2.Get(18548), sourceId, 0, Phase.Total, QuantityUnit.Percent, QuantityCharacteristic.S0S1, SeriesValueType.Average);
 				rootAnalysisGroup.Children.Add(zeroUnbalanceGroup);
 
 				// The four children below are label-only nodes without measurement info.
@@ -162,10 +162,10 @@ namespace DraraLix.PowerQuality.ViewModels
 					// Resource 17983 is a format string that takes the harmonic order as its
 					// argument. The same format is reused for the odd-harmonic and subgroup nodes.
 					TreeItem harmonicGroup = CreateCurrentTreeItem(string.Format(ResourceStrings2.Get(17983), evenHarmonic), evenHarmonicsGroup);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19162), evenHarmonic), sourceId, evenHarmonic - 1, Phase.L1, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19177), evenHarmonic), sourceId, evenHarmonic - 1, Phase.L2, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19192), evenHarmonic), sourceId, evenHarmonic - 1, Phase.L3, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19207), evenHarmonic), sourceId, evenHarmonic - 1, Phase.N, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19162), evenHarmonic), sourceId, evenHarmonic - 1, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19177), evenHarmonic), sourceId, evenHarmonic - 1, Phase.BN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19192), evenHarmonic), sourceId, evenHarmonic - 1, Phase.CN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19207), evenHarmonic), sourceId, evenHarmonic - 1, Phase.NG, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
 					evenHarmonicsGroup.Children.Add(harmonicGroup);
 				}
 				rootAnalysisGroup.Children.Add(evenHarmonicsGroup);
@@ -178,10 +178,10 @@ namespace DraraLix.PowerQuality.ViewModels
 				for (int oddHarmonic = 1; oddHarmonic < 51; oddHarmonic += 2)
 				{
 					TreeItem harmonicGroup = CreateCurrentTreeItem(string.Format(ResourceStrings2.Get(17983), oddHarmonic), oddHarmonicsGroup);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19162), oddHarmonic), sourceId, oddHarmonic - 1, Phase.L1, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19177), oddHarmonic), sourceId, oddHarmonic - 1, Phase.L2, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19192), oddHarmonic), sourceId, oddHarmonic - 1, Phase.L3, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19207), oddHarmonic), sourceId, oddHarmonic - 1, Phase.N, QuantityUnit.Percent, QuantityCharacteristic.Harmonic, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19162), oddHarmonic), sourceId, oddHarmonic - 1, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19177), oddHarmonic), sourceId, oddHarmonic - 1, Phase.BN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19192), oddHarmonic), sourceId, oddHarmonic - 1, Phase.CN, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19207), oddHarmonic), sourceId, oddHarmonic - 1, Phase.NG, QuantityUnit.Percent, QuantityCharacteristic.HRMS, SeriesValueType.Average);
 					oddHarmonicsGroup.Children.Add(harmonicGroup);
 				}
 				rootAnalysisGroup.Children.Add(oddHarmonicsGroup);
@@ -192,10 +192,10 @@ namespace DraraLix.PowerQuality.ViewModels
 				for (int interharmonic = 0; interharmonic < 50; interharmonic++)
 				{
 					TreeItem harmonicGroup = CreateCurrentTreeItem(string.Format(ResourceStrings2.Get(18159), interharmonic), interharmonicsGroup);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19222), interharmonic), sourceId, interharmonic - 1, Phase.L1, QuantityUnit.Percent, QuantityCharacteristic.Interharmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19239), interharmonic), sourceId, interharmonic - 1, Phase.L2, QuantityUnit.Percent, QuantityCharacteristic.Interharmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19256), interharmonic), sourceId, interharmonic - 1, Phase.L3, QuantityUnit.Percent, QuantityCharacteristic.Interharmonic, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19273), interharmonic), sourceId, interharmonic - 1, Phase.N, QuantityUnit.Percent, QuantityCharacteristic.Interharmonic, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19222), interharmonic), sourceId, interharmonic - 1, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.InterharmonicRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19239), interharmonic), sourceId, interharmonic - 1, Phase.BN, QuantityUnit.Percent, QuantityCharacteristic.InterharmonicRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19256), interharmonic), sourceId, interharmonic - 1, Phase.CN, QuantityUnit.Percent, QuantityCharacteristic.InterharmonicRMS, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19273), interharmonic), sourceId, interharmonic - 1, Phase.NG, QuantityUnit.Percent, QuantityCharacteristic.InterharmonicRMS, SeriesValueType.Average);
 					interharmonicsGroup.Children.Add(harmonicGroup);
 				}
 				rootAnalysisGroup.Children.Add(interharmonicsGroup);
@@ -207,9 +207,9 @@ namespace DraraLix.PowerQuality.ViewModels
 				for (int harmonic = 2; harmonic < 41; harmonic++)
 				{
 					TreeItem harmonicGroup = CreateCurrentTreeItem(string.Format(ResourceStrings2.Get(17983), harmonic), harmonicSubgroupsGroup);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19345), harmonic), sourceId, harmonic - 1, Phase.L1, QuantityUnit.Percent, QuantityCharacteristic.HarmonicSubgroup, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19360), harmonic), sourceId, harmonic - 1, Phase.L2, QuantityUnit.Percent, QuantityCharacteristic.HarmonicSubgroup, SeriesValueType.Average);
-					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19375), harmonic), sourceId, harmonic - 1, Phase.L3, QuantityUnit.Percent, QuantityCharacteristic.HarmonicSubgroup, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19345), harmonic), sourceId, harmonic - 1, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.SpectraHGroup, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19360), harmonic), sourceId, harmonic - 1, Phase.BN, QuantityUnit.Percent, QuantityCharacteristic.SpectraHGroup, SeriesValueType.Average);
+					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19375), harmonic), sourceId, harmonic - 1, Phase.CN, QuantityUnit.Percent, QuantityCharacteristic.SpectraHGroup, SeriesValueType.Average);
 					harmonicSubgroupsGroup.Children.Add(harmonicGroup);
 				}
 				rootAnalysisGroup.Children.Add(harmonicSubgroupsGroup);
@@ -285,7 +285,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			measurementInfo.Phase = phase;
 			// Fixed for every leaf built by this method, which is what ties all items in this
 			// branch to current rather than voltage.
-			measurementInfo.QuantityType = QuantityType.Electrical;
+			measurementInfo.QuantityType = QuantityType.ValueLog;
 			measurementInfo.QuantityMeasured = QuantityMeasured.Current;
 			measurementInfo.QuantityUnit = unit;
 			measurementInfo.QuantityCharacteristic = characteristic;

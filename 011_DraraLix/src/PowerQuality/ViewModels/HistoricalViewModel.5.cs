@@ -44,9 +44,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 // dropped on a chart.
                 var source = new TreeItem
                     {
-                        IconImage = groupImage,
+                        Image = groupImage,
                         Text = Strings.Frequency,
-                        Expanded = false,
+                        IsExpanded = false,
                         IsDraggable = false,
                         IsReadOnly = false
                     };
@@ -59,7 +59,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyTreeItem = new TreeItem
                     {
                         Text = Strings.Frequency,
-                        Expanded = false,
+                        IsExpanded = false,
                         IsDraggable = true,
                         IsReadOnly = false,
                         Parent = source
@@ -74,11 +74,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMeasurement.SourceId = sourceId;
                 frequencyMeasurement.Depth = 0;
                 // No phase is set for frequency, unlike phase-based quantities.
-                frequencyMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMeasurement.QuantityType = QuantityType.Current;
-                frequencyMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMeasurement.Phase = Phase.None;
+                frequencyMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Average is the only field that sets this measurement apart from its minimum and
                 // maximum siblings.
                 frequencyMeasurement.SeriesValueType = SeriesValueType.Average;
@@ -96,7 +96,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMinTreeItem = new TreeItem
                     {
                         Text = Strings.FrequencyMin,
-                        Expanded = false,
+                        IsExpanded = false,
                         IsDraggable = true,
                         IsReadOnly = false,
                         Parent = source
@@ -107,11 +107,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMinMeasurement = new MeasurementInfo();
                 frequencyMinMeasurement.SourceId = sourceId;
                 frequencyMinMeasurement.Depth = 0;
-                frequencyMinMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMinMeasurement.QuantityType = QuantityType.Current;
-                frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMinMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMinMeasurement.Phase = Phase.None;
+                frequencyMinMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMinMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Minimum is the only field that sets this one apart from the average and maximum
                 // entries.
                 frequencyMinMeasurement.SeriesValueType = SeriesValueType.Minimum;
@@ -126,7 +126,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMaxTreeItem = new TreeItem
                     {
                         Text = Strings.FrequencyMax,
-                        Expanded = false,
+                        IsExpanded = false,
                         IsDraggable = true,
                         IsReadOnly = false,
                         Parent = source
@@ -137,11 +137,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMaxMeasurement = new MeasurementInfo();
                 frequencyMaxMeasurement.SourceId = sourceId;
                 frequencyMaxMeasurement.Depth = 0;
-                frequencyMaxMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMaxMeasurement.QuantityType = QuantityType.Current;
-                frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMaxMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMaxMeasurement.Phase = Phase.None;
+                frequencyMaxMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMaxMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Maximum is the only field that sets this one apart from the average and minimum
                 // entries.
                 frequencyMaxMeasurement.SeriesValueType = SeriesValueType.Maximum;

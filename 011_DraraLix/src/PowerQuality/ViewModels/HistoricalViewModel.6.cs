@@ -56,24 +56,24 @@ namespace DraraLix.PowerQuality.ViewModels
                 // reused under every group, including the current, voltage and distortion groups,
                 // so changing one of these strings changes the label in every group.
                 var activePowerA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = activePowerGroup };
-                // Active energy leaves pair QuantityUnit.Wh with DeliveredReceived and the
+                // Active energy leaves pair QuantityUnit.WattHours with DeliveredReceived and the
                 // Fundamental series. The reactive and apparent groups below keep MeasuredQuantity
                 // Active and tell themselves apart only through Unit and Characteristic, so those
                 // two fields are what separate the three energy groups.
-                activePowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.DeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                activePowerGroup.Nodes.Add(activePowerA);
+                activePowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                activePowerGroup.Children.Add(activePowerA);
                 var activePowerB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = activePowerGroup };
-                activePowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.DeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                activePowerGroup.Nodes.Add(activePowerB);
+                activePowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                activePowerGroup.Children.Add(activePowerB);
                 var activePowerC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = activePowerGroup };
-                activePowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.DeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                activePowerGroup.Nodes.Add(activePowerC);
+                activePowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                activePowerGroup.Children.Add(activePowerC);
                 // The energy groups list phases A, B, C and Positive with no Average entry. Only
                 // the cos phi, power factor, control, virtual and loss groups add an Average node.
                 var activePowerPositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = activePowerGroup };
-                activePowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.DeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                activePowerGroup.Nodes.Add(activePowerPositive);
-                totalConsumptionGroup.Nodes.Add(activePowerGroup);
+                activePowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                activePowerGroup.Children.Add(activePowerPositive);
+                totalConsumptionGroup.Children.Add(activePowerGroup);
 
                 // Reactive leaves differ from the active ones only in Unit VARh and Characteristic
                 // ReactiveDeliveredReceived. Phase, series type and MeasuredQuantity are kept
@@ -81,213 +81,213 @@ namespace DraraLix.PowerQuality.ViewModels
                 // from active.
                 var reactivePowerGroup = new TreeItem { Header = Resources.ReactivePower, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var reactivePowerA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = reactivePowerGroup };
-                reactivePowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VARh, Characteristic = QuantityCharacteristic.ReactiveDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                reactivePowerGroup.Nodes.Add(reactivePowerA);
+                reactivePowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VarHours, QuantityCharacteristic = QuantityCharacteristic.ReactivePowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                reactivePowerGroup.Children.Add(reactivePowerA);
                 var reactivePowerB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = reactivePowerGroup };
-                reactivePowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VARh, Characteristic = QuantityCharacteristic.ReactiveDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                reactivePowerGroup.Nodes.Add(reactivePowerB);
+                reactivePowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VarHours, QuantityCharacteristic = QuantityCharacteristic.ReactivePowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                reactivePowerGroup.Children.Add(reactivePowerB);
                 var reactivePowerC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = reactivePowerGroup };
-                reactivePowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VARh, Characteristic = QuantityCharacteristic.ReactiveDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                reactivePowerGroup.Nodes.Add(reactivePowerC);
+                reactivePowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VarHours, QuantityCharacteristic = QuantityCharacteristic.ReactivePowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                reactivePowerGroup.Children.Add(reactivePowerC);
                 var reactivePowerPositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = reactivePowerGroup };
-                reactivePowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VARh, Characteristic = QuantityCharacteristic.ReactiveDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                reactivePowerGroup.Nodes.Add(reactivePowerPositive);
-                totalConsumptionGroup.Nodes.Add(reactivePowerGroup);
+                reactivePowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VarHours, QuantityCharacteristic = QuantityCharacteristic.ReactivePowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                reactivePowerGroup.Children.Add(reactivePowerPositive);
+                totalConsumptionGroup.Children.Add(reactivePowerGroup);
 
                 // Apparent leaves use Unit VAh with ApparentDeliveredReceived. Otherwise they
                 // match the active and reactive leaves field for field.
                 var apparentPowerGroup = new TreeItem { Header = Resources.ApparentPower, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var apparentPowerA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = apparentPowerGroup };
-                apparentPowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VAh, Characteristic = QuantityCharacteristic.ApparentDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                apparentPowerGroup.Nodes.Add(apparentPowerA);
+                apparentPowerA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VAHours, QuantityCharacteristic = QuantityCharacteristic.ApparentPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                apparentPowerGroup.Children.Add(apparentPowerA);
                 var apparentPowerB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = apparentPowerGroup };
-                apparentPowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VAh, Characteristic = QuantityCharacteristic.ApparentDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                apparentPowerGroup.Nodes.Add(apparentPowerB);
+                apparentPowerB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VAHours, QuantityCharacteristic = QuantityCharacteristic.ApparentPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                apparentPowerGroup.Children.Add(apparentPowerB);
                 var apparentPowerC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = apparentPowerGroup };
-                apparentPowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VAh, Characteristic = QuantityCharacteristic.ApparentDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                apparentPowerGroup.Nodes.Add(apparentPowerC);
+                apparentPowerC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VAHours, QuantityCharacteristic = QuantityCharacteristic.ApparentPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                apparentPowerGroup.Children.Add(apparentPowerC);
                 var apparentPowerPositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = apparentPowerGroup };
-                apparentPowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.VAh, Characteristic = QuantityCharacteristic.ApparentDeliveredReceived, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                apparentPowerGroup.Nodes.Add(apparentPowerPositive);
-                totalConsumptionGroup.Nodes.Add(apparentPowerGroup);
+                apparentPowerPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.VAHours, QuantityCharacteristic = QuantityCharacteristic.ApparentPowerIntegrated, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                apparentPowerGroup.Children.Add(apparentPowerPositive);
+                totalConsumptionGroup.Children.Add(apparentPowerGroup);
 
                 // Current leaves switch the series type to RMS with Unit A and Characteristic
                 // Current. This group swaps the Positive entry for a Neutral one, which uses
-                // Phase.Neutro under the ActivePowerPhaseNeutral header.
+                // Phase.NG under the ActivePowerPhaseNeutral header.
                 var currentGroups = new TreeItem { Header = Resources.Currents, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var CurrentPhaseAGroup = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = currentGroups };
-                CurrentPhaseAGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.A, Characteristic = QuantityCharacteristic.Current, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                currentGroups.Nodes.Add(CurrentPhaseAGroup);
+                CurrentPhaseAGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.Amps, QuantityCharacteristic = QuantityCharacteristic.RMS, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                currentGroups.Children.Add(CurrentPhaseAGroup);
                 var CurrentPhaseBGroup = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = currentGroups };
-                CurrentPhaseBGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.A, Characteristic = QuantityCharacteristic.Current, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                currentGroups.Nodes.Add(CurrentPhaseBGroup);
+                CurrentPhaseBGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.Amps, QuantityCharacteristic = QuantityCharacteristic.RMS, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                currentGroups.Children.Add(CurrentPhaseBGroup);
                 var CurrentPhaseCGroup = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = currentGroups };
-                CurrentPhaseCGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.A, Characteristic = QuantityCharacteristic.Current, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                currentGroups.Nodes.Add(CurrentPhaseCGroup);
+                CurrentPhaseCGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.Amps, QuantityCharacteristic = QuantityCharacteristic.RMS, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                currentGroups.Children.Add(CurrentPhaseCGroup);
                 var CurrentNeutralGroup = new TreeItem { Header = Resources.ActivePowerPhaseNeutral, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = currentGroups };
-                CurrentNeutralGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Neutro, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.A, Characteristic = QuantityCharacteristic.Current, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                currentGroups.Nodes.Add(CurrentNeutralGroup);
-                totalConsumptionGroup.Nodes.Add(currentGroups);
+                CurrentNeutralGroup.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.NG, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.Amps, QuantityCharacteristic = QuantityCharacteristic.RMS, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                currentGroups.Children.Add(CurrentNeutralGroup);
+                totalConsumptionGroup.Children.Add(currentGroups);
 
                 // Cos phi leaves use DisplacementPowerFactor10Min with Unit None. The group holds
                 // five entries in the order A, B, C, Average, Positive.
                 var totalCosPhi = new TreeItem { Header = Resources.CosPhi, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var cosPhiA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalCosPhi };
-                cosPhiA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.DisplacementPowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                totalCosPhi.Nodes.Add(cosPhiA);
+                cosPhiA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.DisplacementFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                totalCosPhi.Children.Add(cosPhiA);
                 var cosPhiB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalCosPhi };
-                cosPhiB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.DisplacementPowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                totalCosPhi.Nodes.Add(cosPhiB);
+                cosPhiB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.DisplacementFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                totalCosPhi.Children.Add(cosPhiB);
                 var cosPhiC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalCosPhi };
-                cosPhiC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.DisplacementPowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                totalCosPhi.Nodes.Add(cosPhiC);
+                cosPhiC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.DisplacementFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                totalCosPhi.Children.Add(cosPhiC);
                 var cosPhiAverage = new TreeItem { Header = Resources.Average, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalCosPhi };
-                cosPhiAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Average, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.DisplacementPowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                totalCosPhi.Nodes.Add(cosPhiAverage);
+                cosPhiAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.LN_AVE, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.DisplacementFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                totalCosPhi.Children.Add(cosPhiAverage);
                 var cosPhiPositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalCosPhi };
-                cosPhiPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.DisplacementPowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                totalCosPhi.Nodes.Add(cosPhiPositive);
-                totalConsumptionGroup.Nodes.Add(totalCosPhi);
+                cosPhiPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.DisplacementFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                totalCosPhi.Children.Add(cosPhiPositive);
+                totalConsumptionGroup.Children.Add(totalCosPhi);
 
                 // Power factor mirrors the cos phi group node for node, except that its
                 // Characteristic is PowerFactor10Min. The two groups differ only in that one
                 // field, so edits to one usually need the same change in the other.
                 var powerFactorGroup = new TreeItem { Header = Resources.PowerFactor, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var powerFactorA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = powerFactorGroup };
-                powerFactorA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.PowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                powerFactorGroup.Nodes.Add(powerFactorA);
+                powerFactorA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.TruePowerFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                powerFactorGroup.Children.Add(powerFactorA);
                 var powerFactorB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = powerFactorGroup };
-                powerFactorB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.PowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                powerFactorGroup.Nodes.Add(powerFactorB);
+                powerFactorB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.TruePowerFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                powerFactorGroup.Children.Add(powerFactorB);
                 var powerFactorC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = powerFactorGroup };
-                powerFactorC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.PowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                powerFactorGroup.Nodes.Add(powerFactorC);
+                powerFactorC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.TruePowerFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                powerFactorGroup.Children.Add(powerFactorC);
                 var powerFactorAverage = new TreeItem { Header = Resources.Average, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = powerFactorGroup };
-                powerFactorAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Average, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.PowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                powerFactorGroup.Nodes.Add(powerFactorAverage);
+                powerFactorAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.LN_AVE, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.TruePowerFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                powerFactorGroup.Children.Add(powerFactorAverage);
                 var powerFactorPositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = powerFactorGroup };
-                powerFactorPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.None, Characteristic = QuantityCharacteristic.PowerFactor10Min, SeriesValueType = SeriesValueType.Fundamental, GetRelatedCharts = true };
-                powerFactorGroup.Nodes.Add(powerFactorPositive);
-                totalConsumptionGroup.Nodes.Add(powerFactorGroup);
+                powerFactorPositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.None, QuantityCharacteristic = QuantityCharacteristic.TruePowerFactor, ValueType = SeriesValueType.Value, GetRelatedCharts = true };
+                powerFactorGroup.Children.Add(powerFactorPositive);
+                totalConsumptionGroup.Children.Add(powerFactorGroup);
 
                 // Unlike the groups above, the voltage phase nodes get no MeasurementInfo, so they
                 // carry no measurement binding of their own. The THD, phasor and frequency groups
                 // that follow are built the same way.
                 var voltagesGroup = new TreeItem { Header = Resources.Voltages, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var PhaseAGroup = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = voltagesGroup };
-                voltagesGroup.Nodes.Add(PhaseAGroup);
+                voltagesGroup.Children.Add(PhaseAGroup);
                 var PhaseBGroup = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = voltagesGroup };
-                voltagesGroup.Nodes.Add(PhaseBGroup);
+                voltagesGroup.Children.Add(PhaseBGroup);
                 var PhaseCGroup = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = voltagesGroup };
-                voltagesGroup.Nodes.Add(PhaseCGroup);
+                voltagesGroup.Children.Add(PhaseCGroup);
                 var NeutralGroup = new TreeItem { Header = Resources.ActivePowerPhaseNeutral, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = voltagesGroup };
-                voltagesGroup.Nodes.Add(NeutralGroup);
-                totalConsumptionGroup.Nodes.Add(voltagesGroup);
+                voltagesGroup.Children.Add(NeutralGroup);
+                totalConsumptionGroup.Children.Add(voltagesGroup);
 
                 // The THD group reuses the A, B, C and Neutral headers from the current group and,
                 // like voltages, sets no MeasurementInfo on its children.
                 var THDGroups = new TreeItem { Header = Resources.Thd, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var THDPhaseAGroup = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = THDGroups };
-                THDGroups.Nodes.Add(THDPhaseAGroup);
+                THDGroups.Children.Add(THDPhaseAGroup);
                 var THDCurrentPhaseBGroup = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = THDGroups };
-                THDGroups.Nodes.Add(THDCurrentPhaseBGroup);
+                THDGroups.Children.Add(THDCurrentPhaseBGroup);
                 var THDCurrentPhaseCGroup = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = THDGroups };
-                THDGroups.Nodes.Add(THDCurrentPhaseCGroup);
+                THDGroups.Children.Add(THDCurrentPhaseCGroup);
                 var THDNeutralGroup = new TreeItem { Header = Resources.ActivePowerPhaseNeutral, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = THDGroups };
-                THDGroups.Nodes.Add(THDNeutralGroup);
-                totalConsumptionGroup.Nodes.Add(THDGroups);
+                THDGroups.Children.Add(THDNeutralGroup);
+                totalConsumptionGroup.Children.Add(THDGroups);
 
                 // The phasor group has the same four-node layout with no MeasurementInfo on any
                 // child.
                 var PhasorsGroup = new TreeItem { Header = Resources.Phasors, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var PhasorsPhaseAGroup = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = PhasorsGroup };
-                PhasorsGroup.Nodes.Add(PhasorsPhaseAGroup);
+                PhasorsGroup.Children.Add(PhasorsPhaseAGroup);
                 var PhasorsPhaseBGroup = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = PhasorsGroup };
-                PhasorsGroup.Nodes.Add(PhasorsPhaseBGroup);
+                PhasorsGroup.Children.Add(PhasorsPhaseBGroup);
                 var PhasorsPhaseCGroup = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = PhasorsGroup };
-                PhasorsGroup.Nodes.Add(PhasorsPhaseCGroup);
+                PhasorsGroup.Children.Add(PhasorsPhaseCGroup);
                 var PhasorsNeutralGroup = new TreeItem { Header = Resources.ActivePowerPhaseNeutral, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = PhasorsGroup };
-                PhasorsGroup.Nodes.Add(PhasorsNeutralGroup);
-                totalConsumptionGroup.Nodes.Add(PhasorsGroup);
+                PhasorsGroup.Children.Add(PhasorsNeutralGroup);
+                totalConsumptionGroup.Children.Add(PhasorsGroup);
 
                 // The frequency group has the same four-node layout with no MeasurementInfo on any
                 // child.
                 var frequencyGroup = new TreeItem { Header = Resources.Frequency, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var frequencyPhaseAGroup = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = frequencyGroup };
-                frequencyGroup.Nodes.Add(frequencyPhaseAGroup);
+                frequencyGroup.Children.Add(frequencyPhaseAGroup);
                 var frequencyPhaseBGroup = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = frequencyGroup };
-                frequencyGroup.Nodes.Add(frequencyPhaseBGroup);
+                frequencyGroup.Children.Add(frequencyPhaseBGroup);
                 var frequencyPhaseCGroup = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = frequencyGroup };
-                frequencyGroup.Nodes.Add(frequencyPhaseCGroup);
+                frequencyGroup.Children.Add(frequencyPhaseCGroup);
                 var frequencyNeutralPhaseGroup = new TreeItem { Header = Resources.ActivePowerPhaseNeutral, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = frequencyGroup };
-                frequencyGroup.Nodes.Add(frequencyNeutralPhaseGroup);
-                totalConsumptionGroup.Nodes.Add(frequencyGroup);
+                frequencyGroup.Children.Add(frequencyNeutralPhaseGroup);
+                totalConsumptionGroup.Children.Add(frequencyGroup);
 
                 // Control leaves use Unit Wh with the RMS series and Characteristic Control. Like
                 // the virtual and loss groups below, this group has A, B, C, Average and Positive
                 // nodes.
                 var controlForDownloadGroup = new TreeItem { Header = Resources.ControlForDownload, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var phaseApulses = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = controlForDownloadGroup };
-                phaseApulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Control, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                controlForDownloadGroup.Nodes.Add(phaseApulses);
+                phaseApulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.Status, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                controlForDownloadGroup.Children.Add(phaseApulses);
                 var phaseBpulses = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = controlForDownloadGroup };
-                phaseBpulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Control, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                controlForDownloadGroup.Nodes.Add(phaseBpulses);
+                phaseBpulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.Status, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                controlForDownloadGroup.Children.Add(phaseBpulses);
                 var phaseCpulses = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = controlForDownloadGroup };
-                phaseCpulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Control, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                controlForDownloadGroup.Nodes.Add(phaseCpulses);
+                phaseCpulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.Status, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                controlForDownloadGroup.Children.Add(phaseCpulses);
                 var averagePulses = new TreeItem { Header = Resources.Average, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = controlForDownloadGroup };
-                averagePulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Average, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Control, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                controlForDownloadGroup.Nodes.Add(averagePulses);
+                averagePulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.LN_AVE, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.Status, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                controlForDownloadGroup.Children.Add(averagePulses);
                 var pospulses = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = controlForDownloadGroup };
-                pospulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Control, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                controlForDownloadGroup.Nodes.Add(pospulses);
-                totalConsumptionGroup.Nodes.Add(controlForDownloadGroup);
+                pospulses.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.Status, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                controlForDownloadGroup.Children.Add(pospulses);
+                totalConsumptionGroup.Children.Add(controlForDownloadGroup);
 
                 // Virtual meter leaves differ from the control leaves only in Characteristic
                 // Virtual.
                 var VirtualGroup = new TreeItem { Header = Resources.VirtualMeters, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var virtualActiveA = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = VirtualGroup };
-                virtualActiveA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Virtual, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                VirtualGroup.Nodes.Add(virtualActiveA);
+                virtualActiveA.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.ArithmeticSum, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                VirtualGroup.Children.Add(virtualActiveA);
                 var virtualActiveB = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = VirtualGroup };
-                virtualActiveB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Virtual, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                VirtualGroup.Nodes.Add(virtualActiveB);
+                virtualActiveB.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.ArithmeticSum, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                VirtualGroup.Children.Add(virtualActiveB);
                 var virtualActiveC = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = VirtualGroup };
-                virtualActiveC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Virtual, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                VirtualGroup.Nodes.Add(virtualActiveC);
+                virtualActiveC.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.ArithmeticSum, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                VirtualGroup.Children.Add(virtualActiveC);
                 var virtualActiveAverage = new TreeItem { Header = Resources.Average, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = VirtualGroup };
-                virtualActiveAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Average, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Virtual, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                VirtualGroup.Nodes.Add(virtualActiveAverage);
+                virtualActiveAverage.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.LN_AVE, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.ArithmeticSum, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                VirtualGroup.Children.Add(virtualActiveAverage);
                 var virtualActivePositive = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = VirtualGroup };
-                virtualActivePositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Virtual, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                VirtualGroup.Nodes.Add(virtualActivePositive);
-                totalConsumptionGroup.Nodes.Add(VirtualGroup);
+                virtualActivePositive.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.ArithmeticSum, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                VirtualGroup.Children.Add(virtualActivePositive);
+                totalConsumptionGroup.Children.Add(VirtualGroup);
 
                 // Loss leaves differ from the control and virtual leaves only in Characteristic
                 // Losses. These three groups share Unit, series type and phase layout, so
                 // Characteristic alone tells them apart.
                 var totalLossGroup = new TreeItem { Header = Resources.TotalLoss, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
                 var phaseAloss = new TreeItem { Header = Resources.Ach1, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalLossGroup };
-                phaseAloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.A, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Losses, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                totalLossGroup.Nodes.Add(phaseAloss);
+                phaseAloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.AN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerNetHarmonic, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                totalLossGroup.Children.Add(phaseAloss);
                 var phaseBloss = new TreeItem { Header = Resources.ActivePowerPhaseB, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalLossGroup };
-                phaseBloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.B, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Losses, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                totalLossGroup.Nodes.Add(phaseBloss);
+                phaseBloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.BN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerNetHarmonic, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                totalLossGroup.Children.Add(phaseBloss);
                 var phaseCloss = new TreeItem { Header = Resources.ActivePowerPhaseC, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalLossGroup };
-                phaseCloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.C, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Losses, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                totalLossGroup.Nodes.Add(phaseCloss);
+                phaseCloss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.CN, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerNetHarmonic, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                totalLossGroup.Children.Add(phaseCloss);
                 var averageLoss = new TreeItem { Header = Resources.Average, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalLossGroup };
-                averageLoss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Average, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Losses, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                totalLossGroup.Nodes.Add(averageLoss);
+                averageLoss.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.LN_AVE, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerNetHarmonic, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                totalLossGroup.Children.Add(averageLoss);
                 var positivelossphase = new TreeItem { Header = Resources.PositivePhase, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalLossGroup };
-                positivelossphase.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Positive, QuantityType = QuantityType.Electrical, MeasuredQuantity = QuantityMeasured.Active, Unit = QuantityUnit.Wh, Characteristic = QuantityCharacteristic.Losses, SeriesValueType = SeriesValueType.RMS, GetRelatedCharts = true };
-                totalLossGroup.Nodes.Add(positivelossphase);
-                totalConsumptionGroup.Nodes.Add(totalLossGroup);
+                positivelossphase.MeasurementInfo = new MeasurementInfo { SourceId = sourceId, GoUpHierarchyLevel = 0, Phase = Phase.Plus, QuantityType = QuantityType.ValueLog, QuantityMeasured = QuantityMeasured.Power, QuantityUnit = QuantityUnit.WattHours, QuantityCharacteristic = QuantityCharacteristic.RealPowerNetHarmonic, ValueType = SeriesValueType.RMS, GetRelatedCharts = true };
+                totalLossGroup.Children.Add(positivelossphase);
+                totalConsumptionGroup.Children.Add(totalLossGroup);
 
                 // The events group is added with no children and no MeasurementInfo.
                 var EventsGroup = new TreeItem { Header = Resources.Events, IsExpanded = false, IsChecked = false, IsHidden = true, Parent = totalConsumptionGroup };
-                totalConsumptionGroup.Nodes.Add(EventsGroup);
+                totalConsumptionGroup.Children.Add(EventsGroup);
 
                 // The root goes back with its child groups in the order they were added above, so
                 // moving a block changes where that group appears in the tree.

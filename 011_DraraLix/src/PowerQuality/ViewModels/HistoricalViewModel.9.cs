@@ -34,9 +34,9 @@ namespace DraraLix.PowerQuality.ViewModels
 					var groupLocal = group;
 					var item = new TreeItem
 					{
-						TreeImage = groupImage,
+						Image = groupImage,
 						Name = groupLocal,
-						ShowCheckBox = false,
+						IsCheckable = false,
 						IsChecked = false,
 						IsRootItem = false
 					};
