@@ -24,7 +24,6 @@ namespace DraraLix.PowerQuality
         public const string SaveFilterPicture = "Save filter picture";
         public const string SaveScreenshot = "Save screenshot";
         public const string Scatter = "Scatter";
-        public const string ScopeAndTenMsViewHeader = "Scope and ten ms view header";
         public const string StepLine = "Step line";
         public const string Target = "Target";
     }

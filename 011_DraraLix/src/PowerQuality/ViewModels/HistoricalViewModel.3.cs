@@ -2234,7 +2234,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The exception is recorded under this method's own name, taken from reflection,
                 // so renaming the method changes the key it is filed under.
-                _debugInformation.Add(MethodInfo.GetCurrentMethod().Name, ex);
+                Logger.ExceptionTrap(ex, this);
                 // Null is the only failure signal. No partial subtree and no exception reaches the
                 // caller.
                 return null;

@@ -59,8 +59,8 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				rootAnalysisGroup = new TreeItem();
 				rootAnalysisGroup.Image = groupImage;
-				rootAnalysisGroup.Name = Strings.Current;
-				rootAnalysisGroup.IsEditable = false;
+				rootAnalysisGroup.Text = Strings.Current;
+				rootAnalysisGroup.CanEdit = false;
 				rootAnalysisGroup.IsChecked = false;
 				// Unlike the nodes from CreateCurrentTreeItem, the root cannot be checked. This
 				// stops the whole Current branch from being selected in one click.
@@ -250,8 +250,8 @@ namespace DraraLix.PowerQuality.ViewModels
 		TreeItem CreateCurrentTreeItem(string name, TreeItem parent)
 		{
 			TreeItem item = new TreeItem();
-			item.Name = name;
-			item.IsEditable = false;
+			item.Text = name;
+			item.CanEdit = false;
 			item.IsChecked = false;
 			item.IsCheckable = true;
 			// Parent is only recorded here, not attached. The caller must add the item to
@@ -281,7 +281,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
 			MeasurementInfo measurementInfo = new MeasurementInfo();
 			measurementInfo.SourceId = sourceId;
-			measurementInfo.HarmonicIndex = harmonicIndex;
+			measurementInfo.ChannelGroupId = harmonicIndex;
 			measurementInfo.Phase = phase;
 			// Fixed for every leaf built by this method, which is what ties all items in this
 			// branch to current rather than voltage.
@@ -289,7 +289,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			measurementInfo.QuantityMeasured = QuantityMeasured.Current;
 			measurementInfo.QuantityUnit = unit;
 			measurementInfo.QuantityCharacteristic = characteristic;
-			measurementInfo.SeriesValueType = seriesValueType;
+			measurementInfo.ValueType = seriesValueType;
 
 			item.MeasurementInfo = measurementInfo;
 			parent.Children.Add(item);

@@ -47,8 +47,8 @@ namespace DraraLix.PowerQuality.ViewModels
                         Image = groupImage,
                         Text = Strings.Frequency,
                         IsExpanded = false,
-                        IsDraggable = false,
-                        IsReadOnly = false
+                        IsCheckable = false,
+                        CanEdit = true
                     };
                 
                 // The group and the source are the same object, so children added to the group are
@@ -60,8 +60,8 @@ namespace DraraLix.PowerQuality.ViewModels
                     {
                         Text = Strings.Frequency,
                         IsExpanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -72,7 +72,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // and maximum curves will no longer match the average curve.
                 frequencyMeasurement = new MeasurementInfo();
                 frequencyMeasurement.SourceId = sourceId;
-                frequencyMeasurement.Depth = 0;
+                frequencyMeasurement.GoUpHierarchyLevel = 0;
                 // No phase is set for frequency, unlike phase-based quantities.
                 frequencyMeasurement.Phase = Phase.None;
                 frequencyMeasurement.QuantityType = QuantityType.ValueLog;
@@ -81,11 +81,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Average is the only field that sets this measurement apart from its minimum and
                 // maximum siblings.
-                frequencyMeasurement.SeriesValueType = SeriesValueType.Average;
+                frequencyMeasurement.ValueType = SeriesValueType.Average;
 
                 // The measurement is attached as Source, and that is the object a dragged item
                 // carries to the chart.
-                frequencyTreeItem.Source = frequencyMeasurement;
+                frequencyTreeItem.MeasurementInfo = frequencyMeasurement;
 
                 frequencyCurve = frequencyTreeItem;
                 // The order of the Add calls sets the order shown in the tree: average first.
@@ -97,8 +97,8 @@ namespace DraraLix.PowerQuality.ViewModels
                     {
                         Text = Strings.FrequencyMin,
                         IsExpanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -106,7 +106,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 frequencyMinMeasurement = new MeasurementInfo();
                 frequencyMinMeasurement.SourceId = sourceId;
-                frequencyMinMeasurement.Depth = 0;
+                frequencyMinMeasurement.GoUpHierarchyLevel = 0;
                 frequencyMinMeasurement.Phase = Phase.None;
                 frequencyMinMeasurement.QuantityType = QuantityType.ValueLog;
                 frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
@@ -114,9 +114,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Minimum is the only field that sets this one apart from the average and maximum
                 // entries.
-                frequencyMinMeasurement.SeriesValueType = SeriesValueType.Minimum;
+                frequencyMinMeasurement.ValueType = SeriesValueType.Minimum;
 
-                frequencyMinTreeItem.Source = frequencyMinMeasurement;
+                frequencyMinTreeItem.MeasurementInfo = frequencyMinMeasurement;
 
                 frequencyMinCurve = frequencyMinTreeItem;
                 frequencyGroup.Children.Add(frequencyMinCurve);
@@ -127,8 +127,8 @@ namespace DraraLix.PowerQuality.ViewModels
                     {
                         Text = Strings.FrequencyMax,
                         IsExpanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -136,7 +136,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 frequencyMaxMeasurement = new MeasurementInfo();
                 frequencyMaxMeasurement.SourceId = sourceId;
-                frequencyMaxMeasurement.Depth = 0;
+                frequencyMaxMeasurement.GoUpHierarchyLevel = 0;
                 frequencyMaxMeasurement.Phase = Phase.None;
                 frequencyMaxMeasurement.QuantityType = QuantityType.ValueLog;
                 frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
@@ -144,9 +144,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Maximum is the only field that sets this one apart from the average and minimum
                 // entries.
-                frequencyMaxMeasurement.SeriesValueType = SeriesValueType.Maximum;
+                frequencyMaxMeasurement.ValueType = SeriesValueType.Maximum;
 
-                frequencyMaxTreeItem.Source = frequencyMaxMeasurement;
+                frequencyMaxTreeItem.MeasurementInfo = frequencyMaxMeasurement;
 
                 frequencyMaxCurve = frequencyMaxTreeItem;
                 frequencyGroup.Children.Add(frequencyMaxCurve);
@@ -158,7 +158,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The error is logged and not rethrown, so a failure here leaves the tree without
                 // a frequency branch instead of stopping the whole tree build.
-                _coreServices.AddLogEntry(MethodBase.GetCurrentMethod(), _Ex);
+                Logger.ExceptionTrap(_Ex, this);
                 return null;
             }
 

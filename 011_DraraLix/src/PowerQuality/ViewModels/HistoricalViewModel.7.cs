@@ -47,10 +47,10 @@ namespace DraraLix.PowerQuality.ViewModels
         energyTreeItem = new TreeItem();
         // Only the root receives groupImage. Group nodes and leaves are given no image in this
         // method, and the image is passed on as received, without a null check.
-        energyTreeItem.SetImage(groupImage);
-        // The root caption comes from T.tip_027199_EnergyTreeBaseText. Group and leaf captions all
+        energyTreeItem.Image = groupImage;
+        // The root caption comes from Strings.EnergyTreeBaseText. Group and leaf captions all
         // come from ResourceStrings2.axo instead.
-        energyTreeItem.Text = T.tip_027199_EnergyTreeBaseText;
+        energyTreeItem.Text = Strings.EnergyTreeBaseText;
         // Every node in this tree starts unselected and collapsed. The root is the only node
         // marked as not a leaf.
         energyTreeItem.IsSelected = false;
@@ -1105,7 +1105,7 @@ namespace DraraLix.PowerQuality.ViewModels
       {
         // The failure is logged with IdLocal and the name of this method, so the log entry can be
         // traced to this builder.
-        Log.Error(IdLocal, LanguageHelper.GetMethodName(), ex);
+        Logger.ExceptionTrap(ex, this);
 
         // The exception is not rethrown. Whatever part of the tree was built before the failure is
         // dropped, and the caller receives null rather than a partial tree, so it has to check for

@@ -44,9 +44,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 // built collapsed; every group and leaf below it is created expanded.
                 tempTreeItem = new TreeItem();
                 tempTreeItem.Image = groupImage;
-                // The root title comes from FontManager.TreeItemText, while every group and leaf
+                // The root title comes from Strings.TreeItemText, while every group and leaf
                 // title is a literal string.
-                tempTreeItem.Text = FontManager.TreeItemText;
+                tempTreeItem.Text = Strings.TreeItemText;
                 tempTreeItem.IsHighlighted = false;
                 // Sorting is switched off on every node here, so the order of the Add calls is the
                 // order the sub-item lists keep. Moving a block moves its entry.

@@ -93,7 +93,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (this._commentData[i].Count() == 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.Name = Common.Properties.Resources.TextComment;
+                                    sd.Name = Strings.TextComment;
                                     sd.GraphValues = new ObservableCollection<GraphValue>();
                                     // New GUIDs give the comment series its own y-axis and marker
                                     // key, so they cannot clash with a measurement's unit-based
@@ -157,7 +157,7 @@ namespace DraraLix.PowerQuality.ViewModels
             // zone, used when no series exist.
             Axes[0].Add(
                 XamTypesHelper.DateTimeXAxis(
-                    Common.Properties.Resources.TextDate + Platform.NL + Platform.GetCurrentTimeZone(),
+                    Strings.TextDate + Platform.NL + Platform.GetCurrentTimeZone(),
                     null,
                     StartDate,
                     EndDate,
@@ -167,7 +167,7 @@ namespace DraraLix.PowerQuality.ViewModels
             axes = Axes[0];
             // The placeholder series name is formatted with the number of axes already in the
             // collection.
-            name = string.Format(Common.Properties.Resources.TextEmpty, Axes[0].Count, 1);
+            name = string.Format(Strings.TextEmpty, Axes[0].Count, 1);
             id = Platform.CreateGuid();
 
             // Create 0 values to display a grid on screen.
@@ -242,12 +242,12 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // All six tables are read with the same key, so every property receives the same
                 // table.
-                this.HarmonicsDataLastWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.HarmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.InterharmonicsDataLastWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.InterharmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.CommonEventsMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.VoltageEventsMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
+                this.HarmonicsDataLastWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.HarmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsDataLastWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.CommonEventsMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.VoltageEventsMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
             }
             else
             {
