@@ -33,7 +33,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 ClearGraphs();
 
                 /* Check source selection */
-                selectedItems = GetSelectedData();
+                selectedItems = GetSelectedTreeItems();
                 // This calls Count directly on the result of GetSelectedData, so that method must
                 // return a list, possibly empty, and not null.
                 if (selectedItems.Count == 0)
@@ -48,7 +48,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // distinct source, not per selected item.
                 sources = selectedItems.Select(s => ((MeasurementInfo)s.Tag).SourceId).Distinct().ToList();
 
-                // At most three sources are allowed, one for each chart slot and NormSource1..3.
+                // At most three sources are allowed, one for each chart slot and Source1..3.
                 if ((!sources.Any()) || sources.Count() > 3)
                 {
                     DisplayGraphError(ActivityNameGraph, ErrorMessageTitle, ErrorMessageSourceSelectionExceeded);
@@ -93,35 +93,35 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (this._commentData[i].Count() == 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.Name = Strings.TextComment;
-                                    sd.GraphValues = new ObservableCollection<GraphValue>();
+                                    sd.ChannelName = Strings.TextComment;
+                                    sd.Data = new ObservableCollection<GraphValue>();
                                     // New GUIDs give the comment series its own y-axis and marker
                                     // key, so they cannot clash with a measurement's unit-based
                                     // axis.
-                                    sd.YAxis = Platform.CreateGuid();
-                                    sd.AdditionalData = Platform.CreateGuid();
+                                    sd.YAxis = Guid.NewGuid().ToString();
+                                    sd.AdditionalData = Guid.NewGuid().ToString();
 
                                     this._commentData[i].Add(sd);
                                 }
-                                this._commentData[i][0].GraphValues.Clear();
+                                this._commentData[i][0].Data.Clear();
 
                                 // Each source chart is built from its own series but with the
                                 // shared time range.
-                                Axes[i] = XamTypesHelper.CreateAxes(AxisOptions, false, XAxisLabelType.None, SeriesData[i], test, test2);
+                                GraphAxes[i] = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
 
                                 // The first source also fills the navigation chart axes
                                 if (i == 0)
                                 {
-                                    NavigationAxes = XamTypesHelper.CreateNavigationAxes(AxisOptions, false, XAxisLabelType.None, SeriesData[i], test, test2);
+                                    PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
                                 }
 
                                 // Set the series data on the graph
-                                Series[i] = XamTypesHelper.CreateSeries(SeriesType, Axes[i], SeriesData[i], CommentData[i][0]);
+                                GraphSeries[i] = GraphHelper.GetGraphSeries(GraphType, GraphAxes[i], SeriesData[i], CommentData[i][0]);
 
                                 // The navigation chart only ever shows the first slot's series.
                                 if (i == 0)
                                 {
-                                    NavigationSeries = XamTypesHelper.CreateNavigationSeries(SeriesType, NavigationAxes, SeriesData[i]);
+                                    PreviewGraphSeries = GraphHelper.GetPreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData[i]);
                                 }
                             }
                         }
@@ -134,7 +134,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // This is queued on the dispatcher so the pending date selection runs after the
                 // new axes and series have been bound.
-                this.DispatchAsync(ApplyPendingDateSelection);
+                BeginInvokeOnUiThread(ApplyPendingDateSelection);
 
                 return true;
             }
@@ -152,23 +152,23 @@ namespace DraraLix.PowerQuality.ViewModels
             string id = null;
 
             /* Default x-axis when no series available */
-            Axes.Add(new AxisCollection());
-            // This gives a date x-axis over StartDate..EndDate labelled with the current time
+            GraphAxes.Add(new AxisCollection());
+            // This gives a date x-axis over StartDateTime..EndDate labelled with the current time
             // zone, used when no series exist.
-            Axes[0].Add(
-                XamTypesHelper.DateTimeXAxis(
-                    Strings.TextDate + Platform.NL + Platform.GetCurrentTimeZone(),
+            GraphAxes[0].Add(
+                GraphHelper.CreateDateTimeXAxis(
+                    Strings.TextDate + Environment.NewLine + TimeZoneInfo.Local.DisplayName,
                     null,
-                    StartDate,
-                    EndDate,
-                    XAxisLabelType.None,
+                    StartDateTime,
+                    EndDateTime,
+                    XAxisLabelType.DateTime,
                     true));
 
-            axes = Axes[0];
+            axes = GraphAxes[0];
             // The placeholder series name is formatted with the number of axes already in the
             // collection.
-            name = string.Format(Strings.TextEmpty, Axes[0].Count, 1);
-            id = Platform.CreateGuid();
+            name = string.Format(Strings.TextEmpty, GraphAxes[0].Count, 1);
+            id = Guid.NewGuid().ToString();
 
             // Create 0 values to display a grid on screen.
             graphValues = new List<GraphValue>();
@@ -176,12 +176,12 @@ namespace DraraLix.PowerQuality.ViewModels
             // The two points at 0 (start) and 100 (end) span the whole period and a 0..100 value
             // range. This makes the chart draw its grid with no real data.
             gv = new GraphValue();
-            gv.Time = StartDate;
+            gv.Timestamp = StartDateTime;
             gv.Value = 0;
             graphValues.Add(gv);
 
             gv2 = new GraphValue();
-            gv2.Time = EndDate;
+            gv2.Timestamp = EndDateTime;
             gv2.Value = 100;
             graphValues.Add(gv2);
 
@@ -214,7 +214,7 @@ namespace DraraLix.PowerQuality.ViewModels
             observationList.Add(obs);
 
             observations = observationList;
-            builder = new En50160Builder(ActivityNameGraph, NormSource1, this.StartDate, this.EndDate, observations);
+            builder = new En50160Builder(ActivityNameGraph, Source1, this.StartDateTime, this.EndDateTime, observations);
 
             /* Create user selection */
             userSelection = new UserSelection();
@@ -242,21 +242,21 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // All six tables are read with the same key, so every property receives the same
                 // table.
-                this.HarmonicsDataLastWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.HarmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.InterharmonicsDataLastWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.InterharmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.CommonEventsMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.VoltageEventsMeas = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU1 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU2 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU1 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU2 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU3 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU3 = builder.ReportData.Tables[Strings.TextDashCharacter];
             }
             else
             {
-                this.HarmonicsDataLastWeekMeas = null;
-                this.HarmonicsDataPreviousWeekMeas = null;
-                this.InterharmonicsDataLastWeekMeas = null;
-                this.InterharmonicsDataPreviousWeekMeas = null;
-                this.CommonEventsMeas = null;
-                this.VoltageEventsMeas = null;
+                this.HarmonicsU1 = null;
+                this.HarmonicsU2 = null;
+                this.InterharmonicsU1 = null;
+                this.InterharmonicsU2 = null;
+                this.HarmonicsU3 = null;
+                this.InterharmonicsU3 = null;
             }
 
             // The date selection is marked as handled whether or not the report was built.
@@ -266,113 +266,113 @@ namespace DraraLix.PowerQuality.ViewModels
         private void ClearGraphs()
         {
             // Source chart axes.
-            if (Axes != null)
+            if (GraphAxes != null)
             {
-                if (Axes.Count > 0)
+                if (GraphAxes.Count > 0)
                 {
                     // Inner axis collections are emptied before the outer list is cleared, so
                     // charts still bound to them receive the clear. Only the first three slots are
                     // handled, which matches the three-source limit.
-                    if (Axes[0] != null)
+                    if (GraphAxes[0] != null)
                     {
-                        Axes[0].Clear();
+                        GraphAxes[0].Clear();
                     }
 
-                    if (Axes.Count > 1)
+                    if (GraphAxes.Count > 1)
                     {
-                        if (Axes[1] != null)
+                        if (GraphAxes[1] != null)
                         {
-                            Axes[1].Clear();
+                            GraphAxes[1].Clear();
                         }
                     }
 
-                    if (Axes.Count > 2)
+                    if (GraphAxes.Count > 2)
                     {
-                        if (Axes[2] != null)
+                        if (GraphAxes[2] != null)
                         {
-                            Axes[2].Clear();
+                            GraphAxes[2].Clear();
                         }
                     }
 
                     // The list instance is kept and emptied rather than replaced.
-                    Axes.Clear();
+                    GraphAxes.Clear();
                 }
                 else
                 {
-                    Axes = new List<AxisCollection>();
+                    GraphAxes = new List<AxisCollection>();
                 }
             }
             else
             {
-                Axes = new List<AxisCollection>();
+                GraphAxes = new List<AxisCollection>();
             }
 
             // Navigation chart axes.
-            if (NavigationAxes != null)
+            if (PreviewGraphAxes != null)
             {
-                // This block tests NavigationAxes, but every branch acts on Axes.
-                if (NavigationAxes.Count > 0)
+                // This block tests PreviewGraphAxes, but every branch acts on Axes.
+                if (PreviewGraphAxes.Count > 0)
                 {
-                    Axes.Clear();
+                    GraphAxes.Clear();
                 }
                 else
                 {
-                    Axes = new List<AxisCollection>();
+                    GraphAxes = new List<AxisCollection>();
                 }
             }
             else
             {
-                Axes = new List<AxisCollection>();
+                GraphAxes = new List<AxisCollection>();
             }
 
             // Source chart series.
-            if (Series != null)
+            if (GraphSeries != null)
             {
-                if (Series.Count > 0)
+                if (GraphSeries.Count > 0)
                 {
-                    if (Series[0] != null)
+                    if (GraphSeries[0] != null)
                     {
-                        Series[0].Clear();
+                        GraphSeries[0].Clear();
                     }
 
-                    if (Series.Count > 1)
+                    if (GraphSeries.Count > 1)
                     {
-                        if (Series[1] != null)
+                        if (GraphSeries[1] != null)
                         {
-                            Series[1].Clear();
+                            GraphSeries[1].Clear();
                         }
                     }
 
-                    if (Series.Count > 2)
+                    if (GraphSeries.Count > 2)
                     {
-                        if (Series[2] != null)
+                        if (GraphSeries[2] != null)
                         {
-                            Series[2].Clear();
+                            GraphSeries[2].Clear();
                         }
                     }
 
-                    Series.Clear();
+                    GraphSeries.Clear();
                 }
                 else
                 {
-                    Series = new List<SeriesCollection>();
+                    GraphSeries = new List<SeriesCollection>();
                 }
             }
             else
             {
-                Series = new List<SeriesCollection>();
+                GraphSeries = new List<SeriesCollection>();
             }
 
             // Navigation chart series.
-            if (NavigationSeries != null && NavigationSeries.Count > 0)
+            if (PreviewGraphSeries != null && PreviewGraphSeries.Count > 0)
             {
-                NavigationSeries.Clear();
+                PreviewGraphSeries.Clear();
             }
             else
             {
                 // When the navigation series are null or empty, the source series list is replaced
                 // with a new one.
-                Series = new List<SeriesCollection>();
+                GraphSeries = new List<SeriesCollection>();
             }
 
             if (this.SeriesData != null)
@@ -439,37 +439,37 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     /* Source 1 */
                     case 0:
-                        this.NormSource1 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource1 == null)
+                        this.Source1 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source1 == null)
                         {
                             // A source missing from Sources is skipped before any data is read,
                             // and the slot index does not move.
                             continue;
                         }
 
-                        hasChanged = NormSource1.HasChanged;
+                        hasChanged = Source1.HasChanged;
                         break;
 
                     /* Source 2 */
                     case 1:
-                        this.NormSource2 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource2 == null)
+                        this.Source2 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source2 == null)
                         {
                             continue;
                         }
 
-                        hasChanged = NormSource2.HasChanged;
+                        hasChanged = Source2.HasChanged;
                         break;
 
                     /* Source 3 */
                     case 2:
-                        this.NormSource3 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource3 == null)
+                        this.Source3 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source3 == null)
                         {
                             continue;
                         }
 
-                        hasChanged = NormSource3.HasChanged;
+                        hasChanged = Source3.HasChanged;
                         break;
 
                     default:
@@ -519,7 +519,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // Every selected item is scanned once per source, and only items of this source
                 // are queried.
-                treeItems = GetSelectedData();
+                treeItems = GetSelectedTreeItems();
                 foreach (TreeItem item in treeItems)
                 {
                     /* Only take the items for a specific source */
@@ -543,8 +543,8 @@ namespace DraraLix.PowerQuality.ViewModels
                                     (int)mi.UnitTransformationType,
                                     (int)mi.Aggregation,
                                     mi.PercentileValue,
-                                    StartDate,
-                                    EndDate).ToList();
+                                    StartDateTime,
+                                    EndDateTime).ToList();
 
                                 foreach (SeriesInstance instance in seriesInstances)
                                 {
@@ -580,10 +580,10 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (gvl.Count() > 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.Name = ti.Name;
+                                    sd.ChannelName = ti.Name;
                                     sd.YAxis = mi.Unit.ToString();
                                     sd.AdditionalData = mi.Aggregation.ToString();
-                                    sd.GraphValues = new ObservableCollection<GraphValue>(gvl);
+                                    sd.Data = new ObservableCollection<GraphValue>(gvl);
 
                                     if (result == null)
                                     {
