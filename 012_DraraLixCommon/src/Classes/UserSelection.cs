@@ -93,5 +93,26 @@ namespace DraraLix.Common.Classes
         public bool ReportSelection_7 { get; set; }
         public bool ReportSelection_8 { get; set; }
         public bool ReportSelection_9 { get; set; }
+
+        /// <summary>
+        /// Options of the sections as the historical view sets them (95 % statistics, flicker values, dips and
+        /// swells, unbalance and summation choices).
+        /// </summary>
+        public bool FlickerOnlyFirstValue { get; set; }
+        public bool HarmonicStats95Enabled { get; set; }
+        public bool UseUmax { get; set; }
+        public bool VoltageUnbalanceAuto1800 { get; set; }
+        public bool VoltageUnbalanceAvgStatsEnabled { get; set; }
+        public bool DipSwellIecRating { get; set; }
+        public bool FlickerDeltaUg { get; set; }
+        public bool InterharmonicStats95Enabled { get; set; }
+        public bool FrequencyAvgStatsEnabled { get; set; }
+        public bool RapidVoltageChangeEnabled { get; set; }
+        public bool FlickerEnablePst { get; set; }
+        public bool FlickerPLtEnabled { get; set; }
+        public bool VdipEnabled { get; set; }
+        public bool VswellEnabled { get; set; }
+        public bool SummationSupraRegularEnabled { get; set; }
+        public bool SummationMedRegularEnabled { get; set; }
     }
 }

@@ -12,6 +12,8 @@ using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.PowerQuality.Helpers;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
+using DraraLix.Common.Events;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -29,7 +31,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The blocker is shown here and is not hidden anywhere in this method, on any
                 // return path.
-                Blocker.Show(ActivityNameGraph);
+                _ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
                 ClearGraphs();
 
                 /* Check source selection */
@@ -38,7 +40,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // return a list, possibly empty, and not null.
                 if (selectedItems.Count == 0)
                 {
-                    ResetGraphPane();
+                    BuildEmptyGraph();
                     // An empty selection is a valid state. The pane is reset and success is
                     // reported.
                     return true;
@@ -51,7 +53,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 // At most three sources are allowed, one for each chart slot and Source1..3.
                 if ((!sources.Any()) || sources.Count() > 3)
                 {
-                    DisplayGraphError(ActivityNameGraph, ErrorMessageTitle, ErrorMessageSourceSelectionExceeded);
+                    MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleError, ModuleStrings.messageNullOrMoreThenThreeSelectedSources);
                     return false;
                 }
 
@@ -62,8 +64,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 if (_seriesData.Count > 0)
                 {
                     /* Select the first time and last time from the data */
-                    test = _seriesData.SelectMany(d => d).Select(d => d.Start).Min();
-                    test2 = _seriesData.SelectMany(d => d).Select(d => d.End).Max();
+                    test = GraphHelper.GetMinimumDateTime(_seriesData.SelectMany(d => d).ToList());
+                    test2 = GraphHelper.GetMaximumDateTime(_seriesData.SelectMany(d => d).ToList());
 
                     // This loops over the selected sources, but only slots that received data get
                     // axes and series. Because GetGraphData compacts its result, slot i need not
@@ -98,8 +100,8 @@ namespace DraraLix.PowerQuality.ViewModels
                                     // New GUIDs give the comment series its own y-axis and marker
                                     // key, so they cannot clash with a measurement's unit-based
                                     // axis.
-                                    sd.YAxis = Guid.NewGuid().ToString();
-                                    sd.AdditionalData = Guid.NewGuid().ToString();
+                                    sd.Unit = Guid.NewGuid().ToString();
+                                    sd.UnitType = Guid.NewGuid().ToString();
 
                                     this._commentData[i].Add(sd);
                                 }
@@ -129,7 +131,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 else
                 {
-                    ResetGraphPane();
+                    BuildEmptyGraph();
                 }
 
                 // This is queued on the dispatcher so the pending date selection runs after the
@@ -185,7 +187,7 @@ namespace DraraLix.PowerQuality.ViewModels
             gv2.Value = 100;
             graphValues.Add(gv2);
 
-            axes.Add(XamTypesHelper.LineSeries(
+            axes.Add(GraphHelper.CreateNumericYAxis(
                 name,
                 id,
                 graphValues,
@@ -209,12 +211,12 @@ namespace DraraLix.PowerQuality.ViewModels
             obs = new Observation();
             // The builder receives a single observation whose monitor setting only sets a
             // tetraphase physical connection.
-            setting = new MonitorSetting() { PhysicalConnection = SettingPhysicalConnection.Tetraphase };
+            setting = new MonitorSetting() { SettingPhysicalConnection = SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents };
             obs.MonitorSetting = setting;
             observationList.Add(obs);
 
             observations = observationList;
-            builder = new En50160Builder(ActivityNameGraph, Source1, this.StartDateTime, this.EndDateTime, observations);
+            builder = new En50160Builder(_ag, Source1, this.StartDateTime, this.EndDateTime, observations);
 
             /* Create user selection */
             userSelection = new UserSelection();
@@ -237,17 +239,17 @@ namespace DraraLix.PowerQuality.ViewModels
             userSelection.SummationMedRegularEnabled = false;
             us = userSelection;
 
-            generatingSuccess = builder.CreateUserSelectionReport(us);
+            generatingSuccess = builder.Build(us);
             if (generatingSuccess)
             {
                 // All six tables are read with the same key, so every property receives the same
                 // table.
-                this.HarmonicsU1 = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.HarmonicsU2 = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.InterharmonicsU1 = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.InterharmonicsU2 = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.HarmonicsU3 = builder.ReportData.Tables[Strings.TextDashCharacter];
-                this.InterharmonicsU3 = builder.ReportData.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU1 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU2 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU1 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU2 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU3 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU3 = builder.DataTables.Tables[Strings.TextDashCharacter];
             }
             else
             {
@@ -446,8 +448,6 @@ namespace DraraLix.PowerQuality.ViewModels
                             // and the slot index does not move.
                             continue;
                         }
-
-                        hasChanged = Source1.HasChanged;
                         break;
 
                     /* Source 2 */
@@ -457,8 +457,6 @@ namespace DraraLix.PowerQuality.ViewModels
                         {
                             continue;
                         }
-
-                        hasChanged = Source2.HasChanged;
                         break;
 
                     /* Source 3 */
@@ -468,8 +466,6 @@ namespace DraraLix.PowerQuality.ViewModels
                         {
                             continue;
                         }
-
-                        hasChanged = Source3.HasChanged;
                         break;
 
                     default:
@@ -481,7 +477,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 if (refreshData != null && refreshData == true)
                 {
                     /* Get series instances for the source selected */
-                    data = hasChanged ? GetPowerQualityGraphData(source) : GetStoredGraphData(source);
+                    data = GetPowerQualityGraphData(source);
                     if (data != null)
                     {
                         if (data.Count() > 0)
@@ -534,17 +530,15 @@ namespace DraraLix.PowerQuality.ViewModels
                             using (dbContext = new DraraLixDbContext())
                             {
                                 /* Determine the data for each measurement */
-                                seriesInstances = dbContext.Database.SqlQuery<SeriesInstance>(
-                                    Dapper.PqHistorical.GetHistoricalSeriesInstances,
-                                    (int)mi.MeasurementTypeDb,
-                                    mi.InverterNumber,
-                                    sourceId,
-                                    (int)mi.UOM,
-                                    (int)mi.UnitTransformationType,
-                                    (int)mi.Aggregation,
-                                    mi.PercentileValue,
-                                    StartDateTime,
-                                    EndDateTime).ToList();
+                                seriesInstances = dbContext.SeriesInstances
+                                    .Where(si => si.ChannelInstance.ChannelDefinition.DataSource.Container.PqdifFile.SourceId == sourceId &&
+                                                 si.ChannelInstance.ChannelDefinition.Phase == mi.Phase &&
+                                                 si.ChannelInstance.ChannelDefinition.QuantityMeasured == mi.QuantityMeasured &&
+                                                 si.SeriesDefinition.QuantityCharacteristic == mi.QuantityCharacteristic &&
+                                                 si.SeriesDefinition.ValueType == mi.ValueType &&
+                                                 si.ChannelInstance.Observation.TimeStart >= StartDateTime &&
+                                                 si.ChannelInstance.Observation.TimeStart <= EndDateTime)
+                                    .ToList();
 
                                 foreach (SeriesInstance instance in seriesInstances)
                                 {
@@ -555,7 +549,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                     instance.SeriesValues.Add(
                                         new SeriesValue
                                         {
-                                            Time = instance.SeriesValues[instance.SeriesValues.Count - 1].Time.AddTicks(1),
+                                            Timestamp = instance.SeriesValues[instance.SeriesValues.Count - 1].Timestamp.AddTicks(1),
                                             Value = string.Empty
                                         });
                                 }
@@ -565,14 +559,14 @@ namespace DraraLix.PowerQuality.ViewModels
                                 // by time puts each marker right after its own instance's data.
                                 values = from p in seriesInstances.SelectMany(s => s.SeriesValues)
                                          where IsSeriesValueSelected(p)
-                                         orderby p.Time
+                                         orderby p.Timestamp
                                          select p;
 
                                 gvl = values.Select(
                                         v => new GraphValue
                                         {
-                                            Time = v.Time,
-                                            Value = v.Value.IsNull() ? (double?)null : v.Value.Replace(_convSep1, _convSep2).ToDouble(),
+                                            Timestamp = v.Timestamp,
+                                            Value = string.IsNullOrEmpty(v.Value) ? (double?)null : Convert.ToDouble(v.Value.Replace(_convSep1, _convSep2)),
                                         }).ToList();
 
                                 // Measurements with no values in the period add no series. If none
@@ -580,9 +574,9 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (gvl.Count() > 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.ChannelName = ti.Name;
-                                    sd.YAxis = mi.Unit.ToString();
-                                    sd.AdditionalData = mi.Aggregation.ToString();
+                                    sd.ChannelName = ti.Text;
+                                    sd.Unit = mi.QuantityUnit.ToString();
+                                    sd.UnitType = mi.ValueType.ToString();
                                     sd.Data = new ObservableCollection<GraphValue>(gvl);
 
                                     if (result == null)
@@ -598,7 +592,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
             }
 
-            catch (Exception ex) { exception = ex; LogError(ActivityNameGraph, ErrorReadingDataFromDb, exception); }
+            catch (Exception ex) { exception = ex; Logger.ExceptionTrap(_ag, ModuleStrings.messageErrorWhileGettingGraphData, exception); }
 
             return result;
         }
