@@ -42,6 +42,7 @@ namespace Infragistics.Controls.Charts
         public double StrokeThickness { get; set; }
         public double MinExtent { get; set; }
         public virtual bool IsYAxis { get { return false; } }
+        public bool IsXAxis { get { return !IsYAxis; } }
     }
 
     public abstract class NumericAxisBase : Axis

@@ -244,5 +244,8 @@ namespace DraraLix.Common.Messages
         /// sent.
         /// </summary>
         public Action<ShowSetLimitMessage> Callback { get; private set; }
+
+        /// <summary>The limit line the message is about (1 or 2), kept as the line's tag.</summary>
+        public int Id { get; set; }
     }
 }

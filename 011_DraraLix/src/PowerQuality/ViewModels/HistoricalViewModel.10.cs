@@ -1,4 +1,6 @@
 using System;
+using DraraLix.Common.Helpers;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
@@ -51,10 +53,10 @@ namespace DraraLix.PowerQuality.ViewModels
                             if (channel != null)
                             {
                                 // Don't display raw data
-                                if (channel.ChannelDataType != ModbusDataTypes.RawData &&
-                                    channel.ChannelDataType != ModbusDataTypes.Booleanold &&
-                                    channel.ChannelDataType != ModbusDataTypes.Waveform && 
-                                    channel.ChannelDataType != ModbusDataTypes.Boolean)
+                                if (channel.DataType != ModbusDataTypes.Char &&
+                                    channel.DataType != ModbusDataTypes.SingleBit1 &&
+                                    channel.DataType != ModbusDataTypes.DateTime && 
+                                    channel.DataType != ModbusDataTypes.Bit)
                                 {
                                     // Sorting by timestamp is required because the gap filling
                                     // below compares each reading only with the one before it.
@@ -78,7 +80,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                             // A gap counts as missing data once it is longer than
                                             // three refresh periods. For example, a refresh rate
                                             // of 10 gives a 30 second threshold.
-                                            var refreshRateInSeconds = channel.RefreshRate * 3;
+                                            var refreshRateInSeconds = channel.Interval * 3;
 
                                             // When data stops and later resumes, a copy of the
                                             // last value is inserted so the chart holds that value
@@ -88,19 +90,17 @@ namespace DraraLix.PowerQuality.ViewModels
                                             {
                                                 // The copied point is placed one second before the
                                                 // threshold, for example 29 seconds after the last
-                                                // reading when the threshold is 30. It is flagged
-                                                // not significant to mark it as filler.
+                                                // reading when the threshold is 30.
                                                 var recordedValue = new RecordedValue
                                                 {
                                                     Timestamp = last.Timestamp.AddSeconds(refreshRateInSeconds - 1),
                                                     SourceId = last.SourceId,
-                                                    IpAddress = last.IpAddress,
+                                                    SourceTag = last.SourceTag,
                                                     ChannelId = last.ChannelId,
-                                                    ChannelName = last.ChannelName,
+                                                    ChannelTag = last.ChannelTag,
                                                     Value = last.Value,
-                                                    ValueString = last.ValueString,
-                                                    MeasurementTypeId = last.MeasurementTypeId,
-                                                    Significant = false
+                                                    Unit = last.Unit,
+                                                    DeltaValue = last.DeltaValue
                                                 };
 
                                                 newList.Add(recordedValue);
@@ -116,8 +116,8 @@ namespace DraraLix.PowerQuality.ViewModels
 
                                     var graphValues = newList.Select(value => new GraphValue
                                     {
-                                        DateTime = value.Timestamp,
-                                        Value = value.Value
+                                        Timestamp = value.Timestamp,
+                                        Value = string.IsNullOrEmpty(value.Value) ? (double?)null : Convert.ToDouble(value.Value, CultureInfo.InvariantCulture)
                                     }).ToList();
 
                                     // A channel with no readings in the range gets no series at
@@ -125,10 +125,9 @@ namespace DraraLix.PowerQuality.ViewModels
                                     if (graphValues.Count > 0)
                                     {
                                         var data = new SeriesData();
-                                        data.Name = treeItem.Text;
-                                        data.ChannelId = info.ChannelId;
-                                        data.ValueFormat = string.IsNullOrEmpty(channel.ValueFormat) ? DeviceConstants.DefaultValueFormat : channel.ValueFormat;
-                                        data.GraphValues = graphValues;
+                                        data.ChannelName = treeItem.Text;
+                                        data.Unit = channel.UnitStr;
+                                        data.Data = new ObservableCollection<GraphValue>(graphValues);
 
                                         if (seriesData == null)
                                         {
@@ -159,7 +158,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // Flattening the tree clears parents as well as leaves, so no node is left in the
                 // indeterminate state.
-                items = TreeItems.Flatten(t => t.ChildItems).ToList();
+                items = TreeItems.Flatten(t => t.Children).ToList();
 
                 foreach (var c in items)
                 {
@@ -187,12 +186,12 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     // IsChecked is nullable; a null value means a partly ticked parent and counts
                     // as not checked here.
-                    results = TreeItems.Flatten(t => t.ChildItems)
-                                       .Where(c => c.IsChecked.HasValue && c.IsChecked.Value && c.ChildItems.Count == 0).ToList();
+                    results = TreeItems.Flatten(t => t.Children)
+                                       .Where(c => c.IsChecked.HasValue && c.IsChecked.Value && c.Children.Count == 0).ToList();
                 }
                 else
                 {
-                    results = TreeItems.Flatten(t => t.ChildItems).Where(c => c.ID == id).ToList();
+                    results = TreeItems.Flatten(t => t.Children).Where(c => c.MeasurementInfo != null && c.MeasurementInfo.ChannelId == id).ToList();
                 }
             }
             catch (Exception ex)
@@ -226,11 +225,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             if (treeItem != null)
             {
-                if (treeItem.ChildItems.All(i => i.IsChecked.HasValue && i.IsChecked.Value))
+                if (treeItem.Children.All(i => i.IsChecked.HasValue && i.IsChecked.Value))
                 {
                     treeItem.IsChecked = true;
                 }
-                else if (treeItem.ChildItems.All(i => (!i.IsChecked.HasValue) || (i.IsChecked.HasValue && (!i.IsChecked.Value))))
+                else if (treeItem.Children.All(i => (!i.IsChecked.HasValue) || (i.IsChecked.HasValue && (!i.IsChecked.Value))))
                 {
                     treeItem.IsChecked = false;
                 }
@@ -248,14 +247,14 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             TreeItem childItem = null;
 
-            if (treeItem.ChildItems != null && treeItem.ChildItems.Count > 0)
+            if (treeItem.Children != null && treeItem.Children.Count > 0)
             {
-                foreach (var item in treeItem.ChildItems)
+                foreach (var item in treeItem.Children)
                 {
                     childItem = item;
                     childItem.IsChecked = treeItem.IsChecked;
 
-                    if (childItem.ChildItems != null && childItem.ChildItems.Count > 0)
+                    if (childItem.Children != null && childItem.Children.Count > 0)
                     {
                         TreeItemCheckChildren(childItem);
                     }
@@ -265,7 +264,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
         private void AddMarker(int? obj)
         {
-            _ag.GetEvent<ShowNoLicenseDialogEvent>().Publish(Strings.NoLicenseForFunctionMessage);
+            MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleError, Strings.NoLicenseForFunctionMessage);
         }
 
         /// <summary>
@@ -329,9 +328,9 @@ namespace DraraLix.PowerQuality.ViewModels
             // Limit lines are found by their integer Tag, which holds the limit index. Every
             // series with a non-null Tag on this chart must therefore hold an int, or the cast
             // throws.
-            valueOverlay = SmartChart.Series[chartIndex].FirstOrDefault(c => c.Tag != null && ((int)c.Tag) == limitIndex) as ValueOverlay;
+            valueOverlay = GraphSeries[chartIndex].FirstOrDefault(c => c.Tag != null && ((int)c.Tag) == limitIndex) as ValueOverlay;
 
-            var axisCollection = SmartChart.Axes[chartIndex];
+            var axisCollection = GraphAxes[chartIndex];
 
             // Only axes with a Tag are passed on for the user to pick from.
             axes = axisCollection.Where(a => (a.IsXAxis || a.IsYAxis) && a.Tag != null);
@@ -342,13 +341,13 @@ namespace DraraLix.PowerQuality.ViewModels
                 var brush = (SolidColorBrush)valueOverlay.Brush;
                 double value = valueOverlay.Value;
 
-                mesg = new ShowSetLimitMessage(Strings.Limit + limitIndex, axes, yAxis, brush.Color, value, chartIndex, SetLimit_Callback);
+                mesg = new ShowSetLimitMessage(Strings.Limit + limitIndex, axes, yAxis, brush.Color, value, chartIndex, SetLimit_Callback) { Id = limitIndex };
             }
             else
             {
                 // When no line exists yet, the dialog starts at 0 with a default colour: red for
                 // limit 1 and green for the other.
-                mesg = new ShowSetLimitMessage(Strings.Limit + limitIndex, axes, null, limitIndex == 1 ? Colors.Red : Colors.Green, 0, chartIndex, SetLimit_Callback);
+                mesg = new ShowSetLimitMessage(Strings.Limit + limitIndex, axes, null, limitIndex == 1 ? Colors.Red : Colors.Green, 0, chartIndex, SetLimit_Callback) { Id = limitIndex };
             }
 
             _ag.GetEvent<ShowSetLimitEvent>().Publish(mesg);
@@ -363,7 +362,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 try
                 {
-                    var valueOverlays = SmartChart.Series[mesg.ChartId];
+                    var valueOverlays = GraphSeries[mesg.SerieIndex];
                     valueOverlay = valueOverlays.FirstOrDefault(c => c.Tag != null && ((int)c.Tag) == mesg.Id) as ValueOverlay;
                     // This flag is reset to false further down when no matching line is found, so
                     // only existing lines skip the Add below.
@@ -371,11 +370,11 @@ namespace DraraLix.PowerQuality.ViewModels
 
                     // A value below 0.0001, including zero and negatives, means remove the line.
                     // Because of this, a limit can never be placed at or below zero.
-                    if (mesg.Value < 0.0001)
+                    if (mesg.LimitValue < 0.0001)
                     {
                         if (valueOverlay != null)
                         {
-                            SmartChart.Series[mesg.ChartId].Remove(valueOverlay);
+                            GraphSeries[mesg.SerieIndex].Remove(valueOverlay);
                         }
                         return;
                     }
@@ -386,11 +385,11 @@ namespace DraraLix.PowerQuality.ViewModels
                         isExistingValueOverlay = false;
                     }
 
-                    valueOverlay.Name = Strings.Limit + @" " + mesg.Text;
+                    valueOverlay.Name = Strings.Limit + @" " + mesg.Title;
                     // The Tag must stay the limit index so that SetLimit and this callback can
                     // find the same line again.
                     valueOverlay.Tag = mesg.Id;
-                    valueOverlay.Value = mesg.Value;
+                    valueOverlay.Value = mesg.LimitValue;
                     valueOverlay.Brush = new SolidColorBrush(mesg.Color);
                     valueOverlay.Thickness = 2;
                     valueOverlay.StrokeDashArray = new DoubleCollection { 3, 1 };
@@ -401,7 +400,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     // duplicate.
                     if (!isExistingValueOverlay)
                     {
-                        SmartChart.Series[mesg.ChartId].Add(valueOverlay);
+                        GraphSeries[mesg.SerieIndex].Add(valueOverlay);
                     }
                 }
                 catch (Exception ex)
@@ -464,11 +463,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
             }
 
-            var axisCollection = SmartChart.Axes[chartIndex];
+            var axisCollection = GraphAxes[chartIndex];
             // Comments are placed by time, so only X axes are offered.
             axes = axisCollection.Where(a => a.IsXAxis);
 
-            mesg = new ShowAddCommentMessage(axes, null, 0, _visiblePoints[chartIndex], chartIndex, Strings.Comment, "", AddComment_Callback);
+            mesg = new ShowAddCommentMessage(axes, null, 0, GraphHelper.GetMinimumDateTime(SeriesData[chartIndex]), chartIndex, Strings.Comment, "", AddComment_Callback);
 
             _ag.GetEvent<ShowAddCommentEvent>().Publish(mesg);
         }
