@@ -1,6 +1,7 @@
 #region Usings
 
 using System;
+using DraraLix.Common.Helpers;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -38,12 +39,12 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 if (mesg != null)
                 {
-                    ObservableCollection<GraphValue> comments = SeriesData[0].First().CommentData;
+                    ObservableCollection<GraphValue> comments = CommentData[mesg.SerieIndex][0].Data;
 
                     value = new GraphValue()
                     {
-                        XValue = mesg.XValue,
-                        YValue = mesg.YValue,
+                        Timestamp = mesg.XAxisDateTime,
+                        Value = mesg.YAxisValue,
                         Comment = mesg.Comment
                     };
 
@@ -64,18 +65,18 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                if (ScatterChart != null)
+                if (Graph1 != null)
                 {
-                    ScatterChart.AutoScaleChart();
+                    Graph1.ResetZoom();
                 }
 
-                if (SplineChart != null)
+                if (Graph2 != null)
                 {
-                    SplineChart.AutoScaleChart();
+                    Graph2.ResetZoom();
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SplineAreaChart.AutoScaleChart();
+                    Graph3.ResetZoom();
                 }
             }
             catch (Exception ex)
@@ -95,7 +96,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 message = new SaveFileMessage(SaveScreenshot_Callback);
 
                 message.Filter =  ResourceStrings2.GetString(16348);
-                message.DefaultExt =  ResourceStrings2.GetString(16379);
+                message.DefaultExtension =  ResourceStrings2.GetString(16379);
                 message.FileName =  ResourceStrings2.GetString(16410);
                 e.Publish(message);
             }
@@ -114,14 +115,14 @@ namespace DraraLix.PowerQuality.ViewModels
 
             try
             {
-                if (_grid == null)
+                if (Grid == null)
                 {
                     return;
                 }
 
-                Size size = _grid.RenderSize;
+                Size size = Grid.RenderSize;
                 bitmap = new RenderTargetBitmap((int)size.Width, (int)size.Height, 96d, 96d, PixelFormats.Pbgra32);
-                bitmap.Render(_grid);
+                bitmap.Render(Grid);
 
                 encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(bitmap));
@@ -158,39 +159,38 @@ namespace DraraLix.PowerQuality.ViewModels
 
             try
             {
-                if (ScatterChart == null)
+                if (Graph1 == null)
                 {
                     return;
                 }
 
-                HookReportEvents(_ag);
+                
+                SwitchWhiteAndBlack(Graph1);
+                ReleaseBrush(Graph1);
 
-                SwitchWhiteAndBlack(ScatterChart);
-                ReleaseBrush(ScatterChart);
-
-                if (SplineChart != null)
+                if (Graph2 != null)
                 {
-                    SwitchWhiteAndBlack(SplineChart);
-                    ReleaseBrush(SplineChart);
+                    SwitchWhiteAndBlack(Graph2);
+                    ReleaseBrush(Graph2);
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SwitchWhiteAndBlack(SplineAreaChart);
-                    ReleaseBrush(SplineAreaChart);
+                    SwitchWhiteAndBlack(Graph3);
+                    ReleaseBrush(Graph3);
                 }
 
                 lstResults = new List<object>();
-                lstResults.Add(GetPrintData(_grid, _legenda, SelectedSource));
+                lstResults.Add(GetPrintData(Grid, Legenda, Source1));
                 lstGraphs = lstResults;
 
-                SwitchWhiteAndBlack(ScatterChart);
-                if (SplineChart != null)
+                SwitchWhiteAndBlack(Graph1);
+                if (Graph2 != null)
                 {
-                    SwitchWhiteAndBlack(SplineChart);
+                    SwitchWhiteAndBlack(Graph2);
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SwitchWhiteAndBlack(SplineAreaChart);
+                    SwitchWhiteAndBlack(Graph3);
                 }
 
                 dicReportInfo = new Dictionary<string, object>();
@@ -200,7 +200,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 if (action == ResourceStrings2.GetString(16417))
                 {
-                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportEventPayload( ResourceStrings2.GetString(16499), lstGraphs,  ResourceStrings2.GetString(16536), dicResources));
+                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage( ResourceStrings2.GetString(16499), lstGraphs,  ResourceStrings2.GetString(16536), dicResources));
                 }
             }
             catch (Exception ex)
@@ -218,9 +218,8 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 rt = new GraphPrintData();
                 rt.Source = source;
-                rt.Drawn = null;
-                rt.Grid = grid.ToImage(1d);
-                rt.Legenda = legenda.ToImage(1d);
+                                rt.Graph = GraphHelper.GetBitmapFromUiElement(grid, 1d);
+                rt.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1d);
                 pd = rt;
 
                 return pd;
@@ -367,9 +366,9 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                SetUiData();
-                CheckForSiblingSources();
-                FindServerSource();
+                LoadData();
+                BuildTree();
+                BuildToolbar();
 
                 _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(_toolbarItems);
             }
@@ -574,7 +573,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (ScatterChart != null);
+                return (Graph1 != null);
             }
             catch (Exception ex)
             {
@@ -678,7 +677,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return s.IsServer() || s.HasDetectors();
+                return s.PowerQualityDevice;
             }
             catch (Exception ex)
             {
@@ -691,9 +690,9 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                if (SelectedSource.IsServer() && _dateSelectionDirty)
+                if (Source1 != null && _dateSelectionDirty)
                 {
-                    SelectServerSource();
+                    GenerateHarmonicData();
                 }
             }
             catch (Exception ex)
@@ -707,7 +706,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (val.ServerId == ServerId) && (val.Period == ChosenPeriod);
+                return (val.Timestamp >= StartDateTime) && (val.Timestamp <= EndDateTime);
             }
             catch (Exception ex)
             {
@@ -723,11 +722,11 @@ namespace DraraLix.PowerQuality.ViewModels
             try
             {
                 rt = new GraphValue();
-                rt.Time = p.LocalTime();
+                rt.Timestamp = p.Timestamp.ToLocalTime();
 
                 GraphValue gv = rt;
 
-                gv.YValue = (p.Value1.IsEmptyOrWhitespace()) ? null : (double?)p.Value1.ToDouble(_convSep1, _convSep2);
+                gv.Value = (string.IsNullOrWhiteSpace(p.Value)) ? null : (double?)Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2));
                 return rt;
             }
             catch (Exception ex)
@@ -754,7 +753,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (t.Checked.HasValue) ? (bool)t.Checked : false;
+                return (t.IsChecked.HasValue) ? (bool)t.IsChecked : false;
             }
             catch (Exception ex)
             {
@@ -767,7 +766,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (t.Checked.HasValue) ? !((bool)t.Checked) : false;
+                return (t.IsChecked.HasValue) ? !((bool)t.IsChecked) : false;
             }
             catch (Exception ex)
             {
@@ -780,7 +779,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return a.IsTimeAxis();
+                return a is CategoryDateTimeXAxis;
             }
             catch (Exception ex)
             {

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Windows.Media;
+using Infragistics.Controls.Charts;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
 using DraraLix.PowerQuality.Interfaces;
@@ -20,6 +22,19 @@ namespace DraraLix.PowerQuality.ViewModels
                 new ObservableCollection<SeriesData>(),
                 new ObservableCollection<SeriesData>()
             };
+        }
+
+        /// <summary>
+        /// Freezes the chart's series brushes before the chart is drawn into the report's bitmap, so
+        /// the report can use them outside the chart.
+        /// </summary>
+        private static void ReleaseBrush(XamDataChart chart)
+        {
+            foreach (Series series in chart.Series)
+            {
+                if (series.Brush != null && series.Brush.CanFreeze && !series.Brush.IsFrozen)
+                    series.Brush = (Brush)series.Brush.GetCurrentValueAsFrozen();
+            }
         }
     }
 }
