@@ -25,5 +25,7 @@ namespace Infragistics.Controls.Menus
         public bool IsDefault { get; set; }
 
         public string InputGestureText { get; set; }
+
+        public MenuItemPosition SubmenuPreferredLocation { get; set; }
     }
 }

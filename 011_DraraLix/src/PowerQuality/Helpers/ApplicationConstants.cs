@@ -22,6 +22,7 @@ namespace DraraLix.PowerQuality
             public const string GraphLine = Images + "GraphLine.png";
             public const string GraphScatter = Images + "GraphScatter.png";
             public const string GraphStepLine = Images + "GraphStepLine.png";
+            public const string TreeItems = Images + "TreeItems.png";
         }
 
         public static class FileExtensions

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Media.Imaging;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 using Infragistics.Controls.Charts;
@@ -35,6 +37,51 @@ namespace DraraLix.PowerQuality.ViewModels
                 if (series.Brush != null && series.Brush.CanFreeze && !series.Brush.IsFrozen)
                     series.Brush = (Brush)series.Brush.GetCurrentValueAsFrozen();
             }
+        }
+
+        /// <summary>
+        /// Fills a power quality device's node with its measurement trees: voltage, current,
+        /// frequency, 15-minute power, energy and 15-minute energy, then its channels by group.
+        /// A tree that fails to build (null) is left out.
+        /// </summary>
+        private static void AddPmPqInfo(HistoricalViewModel vm, TreeItem node, BitmapImage image, int sourceId)
+        {
+            var trees = new[]
+            {
+                vm.BuildVoltageTreeItems(image, sourceId),
+                vm.BuildCurrentTreeItems(image, sourceId),
+                vm.BuildFrequencyTreeItems(image, sourceId),
+                vm.BuildFifteenMinutePowerTreeItems(image, sourceId),
+                vm.BuildEnergyTreeItems(image, sourceId),
+                vm.BuildFifteenMinuteEnergyTreeItems(image, sourceId)
+            };
+            foreach (var tree in trees.Where(t => t != null))
+            {
+                tree.Parent = node;
+                node.Children.Add(tree);
+            }
+            vm.BuildOverviewDeviceTreeItems(node, image, sourceId);
+        }
+
+        // A virtual meter's parameter groups: the virtual device's channels of the channel group of
+        // that name.
+        private static TreeItem AddVmVmsChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("Vms", image, sourceId); }
+        private static TreeItem AddVmHarmonicsChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("Harmonics", image, sourceId); }
+        private static TreeItem AddVmMinMaxChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("MinMax", image, sourceId); }
+        private static TreeItem AddVmMinMaxMvChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("MinMaxMv", image, sourceId); }
+        private static TreeItem AddVmLimitViolationsChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("LimitViolations", image, sourceId); }
+        private static TreeItem AddVmEnvelopeChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("Envelope", image, sourceId); }
+        private static TreeItem AddVmEventCaptureChParams(HistoricalViewModel vm, BitmapImage image, int sourceId) { return vm.BuildVirtualChannelGroup("EventCapture", image, sourceId); }
+
+        private TreeItem BuildVirtualChannelGroup(string group, BitmapImage image, int sourceId)
+        {
+            var groupItem = new TreeItem { Image = image, Text = group, IsCheckable = false, IsChecked = false };
+            foreach (var channel in _dbContext.Channels.Where(c => c.SourceId == sourceId && c.Group == group).ToList())
+            {
+                groupItem.Children.Add(new TreeItem { Text = channel.ChannelName, IsCheckable = true, IsChecked = false, IsLeaf = true, Parent = groupItem,
+                                                      MeasurementInfo = new MeasurementInfo { SourceId = sourceId, ChannelId = channel.Id } });
+            }
+            return groupItem;
         }
     }
 }

@@ -80,23 +80,23 @@ namespace DraraLix.PowerQuality.ViewModels {
         #endregion
 
         /// <summary>
-        /// Handles a rebuild request. The selection is cleared first, then VMsInDB is reset to
-        /// null, because BuildTree returns at once while VMsInDB is non-null. Without the reset,
+        /// Handles a rebuild request. The selection is cleared first, then TreeItems is reset to
+        /// null, because BuildTree returns at once while TreeItems is non-null. Without the reset,
         /// the request would leave the old tree in place.
         /// </summary>
         private void RebuildTree(object mesg) {
-            ClearSelection();
-            VMsInDB = null;
+            UnselectTreeItems();
+            TreeItems = null;
             BuildTree();
         }
 
         /// <summary>
-        /// Builds the source tree once and caches it in VMsInDB. Further calls do nothing until
-        /// VMsInDB is null again. If an exception is thrown, it is logged and VMsInDB keeps its
+        /// Builds the source tree once and caches it in TreeItems. Further calls do nothing until
+        /// TreeItems is null again. If an exception is thrown, it is logged and TreeItems keeps its
         /// previous value, so a failed build never publishes a partial tree.
         /// </summary>
         private void BuildTree() {
-            if (VMsInDB != null) return;
+            if (TreeItems != null) return;
 
             try {
                 // The nodes are collected in a local collection and assigned only after every
@@ -104,38 +104,38 @@ namespace DraraLix.PowerQuality.ViewModels {
                 ObservableCollection<TreeItem> tree = new ObservableCollection<TreeItem>();
                 // All nodes share one image instance, which is loaded once per build rather than
                 // once per source.
-                BitmapImage homeImage = new BitmapImage(new Uri(Messages.ImagesTreeItems, UriKind.Absolute));
-                // Sources whose Type equals SystemAlarmsSourceId are left out of the tree.
-                foreach (Source vm in AllSources.Where(vm => vm.Type != SystemAlarmsSourceId)) 
+                BitmapImage homeImage = new BitmapImage(new Uri(ApplicationConstants.BitmapPaths.TreeItems, UriKind.Absolute));
+                // One node per power quality source.
+                foreach (Source vm in Sources) 
                 {
-                    TreeItem node = new TreeItem { ItemImage = homeImage, ItemText = vm.Name };
+                    TreeItem node = new TreeItem { Image = homeImage, Text = vm.Tag };
 
-                    // Only the source matching CurrentRoot starts checked. When CurrentRoot is
+                    // Only the source matching Source1 starts checked. When Source1 is
                     // null, every node starts unchecked.
-                    node.IsItemChecked = CurrentRoot != null && CurrentRoot.SourceId == vm.SourceId;
+                    node.IsChecked = Source1 != null && Source1.Id == vm.Id;
 
-                    node.IsBold = false;
+                    node.IsHighlighted = false;
                     node.IsExpanded = false;
                     TreeItem item = node;
                     // A virtual meter gets seven fixed parameter-group children in this order. Any
                     // other source fills its node through AddPmPqInfo, which receives the node
                     // itself instead of returning children.
-                    if (vm.IsVirtualMeter) {
-                        item.Items.Add(AddVmVmsChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmHarmonicsChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmMinMaxChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmMinMaxMvChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmLimitViolationsChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmEnvelopeChParams(this, homeImage, vm.SourceId));
-                        item.Items.Add(AddVmEventCaptureChParams(this, homeImage, vm.SourceId));
+                    if (vm.Type == SourceType.VirtualDevice) {
+                        item.Children.Add(AddVmVmsChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmHarmonicsChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmMinMaxChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmMinMaxMvChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmLimitViolationsChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmEnvelopeChParams(this, homeImage, vm.Id));
+                        item.Children.Add(AddVmEventCaptureChParams(this, homeImage, vm.Id));
                     } else {
-                        AddPmPqInfo(this, item, homeImage, vm.SourceId);
+                        AddPmPqInfo(this, item, homeImage, vm.Id);
                     }
                     tree.Add(item);
                 }
                 // Assigned only after the loop completes, and this non-null value is what stops
                 // later BuildTree calls.
-                VMsInDB = tree;
+                TreeItems = tree;
             } catch (Exception ex) {
                 Logger.ExceptionTrap(_ag, "Unable to build the source tree.", ex);
             }

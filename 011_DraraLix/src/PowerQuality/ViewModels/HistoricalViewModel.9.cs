@@ -13,6 +13,9 @@ using DraraLix.Common.Messages;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.Interfaces;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.DataLayer.DataClasses;
+using DraraLix.DataLayer.EfClasses;
+using DraraLix.Common.Helpers;
 using DraraLix.Resources;
 
 namespace DraraLix.PowerQuality.ViewModels
@@ -35,20 +38,20 @@ namespace DraraLix.PowerQuality.ViewModels
 					var item = new TreeItem
 					{
 						Image = groupImage,
-						Name = groupLocal,
+						Text = groupLocal,
 						IsCheckable = false,
 						IsChecked = false,
-						IsRootItem = false
+						IsLeaf = false
 					};
 					// One query per group, so a source with N groups costs N + 1 round trips.
 					var channels = _dbContext.Channels.Where(c => c.SourceId == sourceIdLocal && c.Group == groupLocal).ToList();
 					foreach (var channel in channels)
 					{
-						var channelItem = new TreeItem {Name = channel.ChannelName, ShowCheckBox = false, IsChecked = false, IsRootItem = true, Parent = item, MeasurementInfo = new MeasurementInfo { SourceId = sourceIdLocal, Id = channel.MeasurementId() } };
-						item.TreeItems.Add(channelItem);
+						var channelItem = new TreeItem {Text = channel.ChannelName, IsCheckable = false, IsChecked = false, IsLeaf = true, Parent = item, MeasurementInfo = new MeasurementInfo { SourceId = sourceIdLocal, ChannelId = channel.Id } };
+						item.Children.Add(channelItem);
 					}
 
-					sourceItem.TreeItems.Add(item);
+					sourceItem.Children.Add(item);
 				}
 			}
 			catch (Exception ex)
@@ -65,27 +68,13 @@ namespace DraraLix.PowerQuality.ViewModels
 			if (this._toolbarItems != null && this._toolbarItems.Count > 0)
 				return;
 
-			// Order here is the toolbar order: graph type, limits, previous and next page, then
-			// previous and next graph.
+			// Order here is the toolbar order: graph type, then limits.
 			this._toolbarItems = new ObservableCollection<XamMenuItem>
 			{
 				BuildGraphTypeItem(),
-				BuildLimitsItem(),
-				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousPage, Command = PreviousPageCommand, CommandParameter = 0, InputGestureText = Localization.GraphType1 },
-				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextPage, Command = NextPageCommand, InputGestureText = Localization.GraphType1 }
+				BuildLimitsItem()
 			};
-			// One binding is shared by both graph navigation buttons, so each passes the element
-			// named DataChart as its command parameter.
-			var graphTypeParameterBinding = new Binding();
-			graphTypeParameterBinding.ElementName = "DataChart";
 
-			var prevGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousGraph, Command = PreviousGraphCommand, InputGestureText = Localization.GraphType1 };
-			BindingOperations.SetBinding(prevGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
-			this._toolbarItems.Add(prevGraphToolbarButton);
-
-			var nextGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextGraph, Command = NextGraphCommand, InputGestureText = Localization.GraphType1 };
-			BindingOperations.SetBinding(nextGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
-			this._toolbarItems.Add(nextGraphToolbarButton);
 		}
 
 		private XamMenuItem BuildLimitsItem()
@@ -93,8 +82,8 @@ namespace DraraLix.PowerQuality.ViewModels
 			var limitsAndFilters = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Limits, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
 			// The command parameter tells ShowLimitsDialogCommand which limit set to open: 1 for
 			// major, 2 for minor.
-			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Major, Command = ShowLimitsDialogCommand, CommandParameter = 1 });
-			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Minor, Command = ShowLimitsDialogCommand, CommandParameter = 2 });
+			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Major, Command = SetLimitCommand, CommandParameter = 1 });
+			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Minor, Command = SetLimitCommand, CommandParameter = 2 });
 			return limitsAndFilters;
 		}
 
@@ -102,12 +91,12 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			var graphTypes = new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/graph.png", UriKind.Absolute)) }, Header = Localization.GraphType, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
 
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Line, Command = LineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Line, Command = ShowLineGraphCommand });
 
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/step2.png", UriKind.Absolute)) }, Header = Localization.Step, Command = StepGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Column, Command = ColumnGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Scatter, Command = ScatterGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Spline, Command = SplineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/step2.png", UriKind.Absolute)) }, Header = Localization.Step, Command = ShowStepLineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Column, Command = ShowColumnGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Scatter, Command = ShowScatterGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Spline, Command = ShowSplineGraphCommand });
 
 			return graphTypes;
 		}
@@ -121,18 +110,15 @@ namespace DraraLix.PowerQuality.ViewModels
 			try
 			{
 				_dbContext = null;
-				_dbContext = DbHelpers.CreateDbContext();
+				_dbContext = new DraraLixDbContext();
 
 				// Set to null first so the new list is always seen as a change by bindings, even
 				// when the result is equal.
-				SourceTreeDataSource = null;
-				SourceTreeDataSource = _dbContext.Sources
+				Sources = null;
+				Sources = new ObservableCollection<Source>(_dbContext.Sources
 					.Where(s => s.PowerQualityDevice && s.ShowInPowerQuality)
 					.OrderByDescending(s => s.PowerQualityDevice)
-					.ThenBy(s => s.Tag)
-					.ToList();
-
-				ActivateSourceTree = false;
+					.ThenBy(s => s.Tag));
 			}
 			catch (Exception ex)
 			{
@@ -146,38 +132,31 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				// Negative ids and repeats of the current source are ignored, so re-sending the
 				// same selection does not wipe the view.
-				if (mesg.SourceId >= 0 && (CurrentSource == null || mesg.SourceId != CurrentSource.Id))
+				if (mesg.SourceId >= 0 && (Source1 == null || mesg.SourceId != Source1.Id))
 				{
 					// View state is cleared only when switching away from an existing source; on
 					// the first selection there is nothing to reset.
-					if (CurrentSource != null)
+					if (Source1 != null)
 					{
-						ClearValues();
+						ClearGraphs();
 
 						_dateSelectionDirty = false;
-						LeftAxisMax = null;
-						LeftAxisMin = null;
-						SelectedGraphStartDate = null;
-						SelectedGraphEndDate = null;
-						PowerTableControl = null;
-						PowerTableData = null;
 					}
 
 					// The source is read through a short-lived context that is disposed right
 					// away, separate from the long-lived _dbContext used for the trees.
-					using (var dbContext = DbHelpers.CreateDbContext())
-						CurrentSource = dbContext.Sources.FirstOrDefault(s => s.Id == mesg.SourceId);
+					using (var dbContext = new DraraLixDbContext())
+						Source1 = dbContext.Sources.FirstOrDefault(s => s.Id == mesg.SourceId);
 
-					MeasurementTreeControl = null;
-					MeasurementTreeDataSource = null;
-					TreeBuildStarted = true;
+					TreeItems = null;
+					BuildTree();
 
 					// Only the tree item whose DataId matches the new source shows its check box;
 					// all others are hidden.
-					if (CurrentSource != null && SourceTreeItems != null && SourceTreeItems.Count > 0)
+					if (Source1 != null && TreeItems != null && TreeItems.Count > 0)
 					{
-						foreach (var treeItem in SourceTreeItems)
-							treeItem.ShowCheckBox = treeItem.DataId == CurrentSource.DataId;
+						foreach (var treeItem in TreeItems)
+							treeItem.IsChecked = treeItem.Text == Source1.Tag;
 					}
 				}
 			}
@@ -189,7 +168,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
 		private void Ok()
 		{
-			_dialogService.ShowMessage(Localization.InvalidData, Localization.PleaseSelectAValidDateRange);
+			MessageSender.SendErrorMessage(_ag, Localization.InvalidData, Localization.PleaseSelectAValidDateRange);
 		}
 
 		/// <summary>
@@ -203,9 +182,8 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				IsBusy = true;
 				GenerateGraphCommand.RaiseCanExecuteChanged();
-				DataCollectionMaxSize = 10;
 
-				var dataLoaded = LoadTreeDataFromDb(refreshData ?? true);
+				var dataLoaded = BuildUpGraph(refreshData ?? true);
 				if (dataLoaded)
 				{
 					// Command availability and the series binding are refreshed only when data was
@@ -213,17 +191,12 @@ namespace DraraLix.PowerQuality.ViewModels
 					// enabled state.
 					OnPropertyChanged(() => SeriesData);
 
-					LineGraphCommand.RaiseCanExecuteChanged();
-					StepGraphCommand.RaiseCanExecuteChanged();
-					ColumnGraphCommand.RaiseCanExecuteChanged();
-					ScatterGraphCommand.RaiseCanExecuteChanged();
-					SplineGraphCommand.RaiseCanExecuteChanged();
-					ViewPowerTableCommand.RaiseCanExecuteChanged();
-					ShowLimitsDialogCommand.RaiseCanExecuteChanged();
-					PreviousPageCommand.RaiseCanExecuteChanged();
-					NextPageCommand.RaiseCanExecuteChanged();
-					PreviousGraphCommand.RaiseCanExecuteChanged();
-					NextGraphCommand.RaiseCanExecuteChanged();
+					ShowLineGraphCommand.RaiseCanExecuteChanged();
+					ShowStepLineGraphCommand.RaiseCanExecuteChanged();
+					ShowColumnGraphCommand.RaiseCanExecuteChanged();
+					ShowScatterGraphCommand.RaiseCanExecuteChanged();
+					ShowSplineGraphCommand.RaiseCanExecuteChanged();
+					SetLimitCommand.RaiseCanExecuteChanged();
 				}
 			}
 			catch (Exception ex)

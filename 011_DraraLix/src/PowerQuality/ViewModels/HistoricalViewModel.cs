@@ -139,7 +139,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // GenerateGraph is refused while the view model is busy. This keeps a second query
                 // from being started over one that has not finished.
-                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, i => !IsBusy);
+                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, IsNotBusy);
 
                 TreeItemCheckChangedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
 
@@ -153,21 +153,21 @@ namespace DraraLix.PowerQuality.ViewModels
                 // The comment command accepts only indices 0 to 6 inclusive.
                 AddCommentCommand = new DelegateCommand<int?>(AddComment, i => i != null && i >= 0 && i <= 6);
 
-                // Auto-scaling needs a selected tree item. CanExecute is evaluated only when the
-                // command is asked to re-query, so a change of SelectedTreeItem must raise
+                // Auto-scaling needs the first chart. CanExecute is evaluated only when the
+                // command is asked to re-query, so a change of the chart must raise
                 // CanExecuteChanged for the button state to follow.
-                AutoScaleCommand = new DelegateCommand(AutoScale, () => SelectedTreeItem != null);
+                AutoScaleCommand = new DelegateCommand(AutoScale, HasPrimaryChart);
 
-                // Screenshots and chart-type switches are disabled while IsPreview is true.
-                SaveScreenshotCommand = new DelegateCommand(SaveScreenshot, () => !IsPreview);
+                // Screenshots and chart-type switches are disabled while there is no chart data.
+                SaveScreenshotCommand = new DelegateCommand(SaveScreenshot, HasSeriesData);
                 
-                PrintScreenshotCommand = new DelegateCommand(PrintScreenshot, () => !IsPreview);
+                PrintScreenshotCommand = new DelegateCommand(PrintScreenshot, HasSeriesData);
 
-                ShowColumnGraphCommand  = new DelegateCommand(ColumnGraph, () => !IsPreview);
-                ShowLineGraphCommand    = new DelegateCommand(LineGraph, () => !IsPreview);
-                ShowScatterGraphCommand = new DelegateCommand(ScatterGraph, () => !IsPreview);
-                ShowSplineGraphCommand  = new DelegateCommand(SplineGraph, () => !IsPreview);
-                ShowStepLineGraphCommand= new DelegateCommand(StepLineGraph, () => !IsPreview);
+                ShowColumnGraphCommand  = new DelegateCommand(ColumnGraph, HasSeriesData);
+                ShowLineGraphCommand    = new DelegateCommand(LineGraph, HasSeriesData);
+                ShowScatterGraphCommand = new DelegateCommand(ScatterGraph, HasSeriesData);
+                ShowSplineGraphCommand  = new DelegateCommand(SplineGraph, HasSeriesData);
+                ShowStepLineGraphCommand= new DelegateCommand(StepLineGraph, HasSeriesData);
 
                 ClearSelectionCommand = new DelegateCommand(UnselectTreeItems);
                 
