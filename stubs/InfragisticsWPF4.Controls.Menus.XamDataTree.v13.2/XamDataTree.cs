@@ -94,5 +94,6 @@ namespace Infragistics.Controls.Menus
             var handler = PropertyChanged;
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
         }
+        public System.Collections.IEnumerable ItemsSource { get; set; }
     }
 }
