@@ -42,7 +42,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 foreach (var treeItem in treeItems)
                 {
-                    var info = treeItem.Tag as MeasurementInfo;
+                    var info = treeItem.MeasurementInfo;
 
                     if (info != null && info.SourceId == sourceId)
                     {

@@ -48,7 +48,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // Measurements from the same source share one chart, so charts are counted per
                 // distinct source, not per selected item.
-                sources = selectedItems.Select(s => ((MeasurementInfo)s.Tag).SourceId).Distinct().ToList();
+                sources = selectedItems.Select(s => s.MeasurementInfo.SourceId).Distinct().ToList();
 
                 // At most three sources are allowed, one for each chart slot and Source1..3.
                 if ((!sources.Any()) || sources.Count() > 3)
@@ -476,8 +476,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 // advances. The result is then the list from GetSeriesData unchanged.
                 if (refreshData != null && refreshData == true)
                 {
-                    /* Get series instances for the source selected */
-                    data = GetPowerQualityGraphData(source);
+                    /* Get series instances for the source selected, else its channels' recorded values */
+                    data = GetPowerQualityGraphData(source) ?? GetNormalDeviceGraphData(source);
                     if (data != null)
                     {
                         if (data.Count() > 0)
@@ -520,7 +520,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     /* Only take the items for a specific source */
                     ti = item;
-                    mi = ti.Tag as MeasurementInfo;
+                    mi = ti.MeasurementInfo;
                     if (mi != null)
                     {
                         if (mi.SourceId == sourceId)
