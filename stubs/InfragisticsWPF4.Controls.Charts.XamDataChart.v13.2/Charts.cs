@@ -49,6 +49,8 @@ namespace Infragistics.Controls.Charts
     {
         public double MinimumValue { get; set; }
         public double MaximumValue { get; set; }
+        public NumericScaler Scaler { get; set; }
+        public TickmarkValues TickmarkValues { get; set; }
     }
 
     public class NumericXAxis : NumericAxisBase { }
@@ -81,6 +83,11 @@ namespace Infragistics.Controls.Charts
         public object Legend { get; set; }
         public Brush Brush { get; set; }
         public Brush Outline { get; set; }
+
+        // Lets XAML bind the series' items; a bound value is kept in ItemsSource.
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            "ItemsSource", typeof(IEnumerable), typeof(Series),
+            new PropertyMetadata(null, (d, e) => ((Series)d).ItemsSource = (IEnumerable)e.NewValue));
     }
 
     public abstract class MarkerSeries : Series
