@@ -44,6 +44,7 @@ namespace Infragistics.Controls.Charts
         public double StrokeThickness { get; set; }
         public double MinExtent { get; set; }
         public virtual bool IsYAxis { get { return false; } }
+        public bool IsXAxis { get { return !IsYAxis; } }
 
         /// <summary>Redraws the axis; the stand-in draws nothing.</summary>
         public void Refresh(bool animate)
@@ -55,6 +56,8 @@ namespace Infragistics.Controls.Charts
     {
         public double MinimumValue { get; set; }
         public double MaximumValue { get; set; }
+        public NumericScaler Scaler { get; set; }
+        public TickmarkValues TickmarkValues { get; set; }
     }
 
     public class NumericXAxis : NumericAxisBase { }
@@ -86,6 +89,12 @@ namespace Infragistics.Controls.Charts
         public IEnumerable ItemsSource { get; set; }
         public object Legend { get; set; }
         public Brush Brush { get; set; }
+        public Brush Outline { get; set; }
+
+        // Lets XAML bind the series' items; a bound value is kept in ItemsSource.
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(
+            "ItemsSource", typeof(IEnumerable), typeof(Series),
+            new PropertyMetadata(null, (d, e) => ((Series)d).ItemsSource = (IEnumerable)e.NewValue));
     }
 
     public abstract class MarkerSeries : Series

@@ -19,5 +19,7 @@ namespace Infragistics.Controls.Charts
         public double Thickness { get; set; }
         public System.Windows.Media.DoubleCollection DashArray { get; set; }
         public System.Windows.Media.PenLineCap StartCap { get; set; }
+        public System.Windows.Media.DoubleCollection StrokeDashArray { get; set; }
+        public System.Windows.Media.PenLineCap StrokeDashCap { get; set; }
     }
 }

@@ -15,6 +15,10 @@ namespace Infragistics.Controls.Charts
 
         public object Title { get; set; }
 
+        public System.Windows.Media.Brush FrameFill { get; set; }
+
+        public System.Windows.Media.Brush PlotAreaBackground { get; set; }
+
         public void ResetZoom()
         {
         }

@@ -58,6 +58,12 @@ namespace Infragistics.Controls.Interactions
 
         public bool AllowMove { get; set; }
 
+        public bool IsMoveable { get; set; }
+
+        public double Left { get; set; }
+
+        public double Top { get; set; }
+
         /// <summary>An open dialog is shown in its window state; a closed one is hidden.</summary>
         public bool IsOpen
         {

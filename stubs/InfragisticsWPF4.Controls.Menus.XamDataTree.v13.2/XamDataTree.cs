@@ -114,6 +114,8 @@ namespace Infragistics.Controls.Menus
 
         private System.Collections.IEnumerable _dataSource;
 
+        public System.Collections.IEnumerable ItemsSource { get; set; }
+
         public void ExpandAll()
         {
             var pending = new Stack<XamDataTreeNode>(_nodes);

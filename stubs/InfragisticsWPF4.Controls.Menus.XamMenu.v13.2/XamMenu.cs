@@ -38,6 +38,10 @@ namespace Infragistics.Controls.Menus
 
         public MenuItemPosition SubmenuPreferredLocation { get; set; }
 
+        public bool IsDefault { get; set; }
+
+        public string InputGestureText { get; set; }
+
         /// <summary>Whether the item is shown: Visible or Collapsed.</summary>
         public new bool IsVisible
         {

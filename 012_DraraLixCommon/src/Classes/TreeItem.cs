@@ -44,5 +44,11 @@ namespace DraraLix.Common.Classes
         public object Icon { get { return Image; } set { Image = value; } }
         public object DataItem { get { return Tag; } set { Tag = value; } }
         public ObservableCollection<TreeItem> TreeItems { get { return Children; } }
+
+        /// <summary>Shown highlighted (bold) in the tree.</summary>
+        public bool IsHighlighted { get; set; }
+
+        /// <summary>Whether the tree sorts the item's children; when false they keep the order they were added in.</summary>
+        public bool IsSortEnabled { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 #region Usings
 
 using System;
+using DraraLix.Common.Helpers;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -14,7 +15,6 @@ using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
@@ -39,12 +39,12 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 if (mesg != null)
                 {
-                    ObservableCollection<GraphValue> comments = SeriesData[0].First().CommentData;
+                    ObservableCollection<GraphValue> comments = CommentData[mesg.SerieIndex][0].Data;
 
                     value = new GraphValue()
                     {
-                        XValue = mesg.XValue,
-                        YValue = mesg.YValue,
+                        Timestamp = mesg.XAxisDateTime,
+                        Value = mesg.YAxisValue,
                         Comment = mesg.Comment
                     };
 
@@ -56,7 +56,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, mesg, value);
+                Logger.ExceptionTrap(ex, this, mesg, value);
                 throw;
             }
         }
@@ -65,23 +65,23 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                if (ScatterChart != null)
+                if (Graph1 != null)
                 {
-                    ScatterChart.AutoScaleChart();
+                    Graph1.ResetZoom();
                 }
 
-                if (SplineChart != null)
+                if (Graph2 != null)
                 {
-                    SplineChart.AutoScaleChart();
+                    Graph2.ResetZoom();
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SplineAreaChart.AutoScaleChart();
+                    Graph3.ResetZoom();
                 }
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -96,13 +96,13 @@ namespace DraraLix.PowerQuality.ViewModels
                 message = new SaveFileMessage(SaveScreenshot_Callback);
 
                 message.Filter =  ResourceStrings2.GetString(16348);
-                message.DefaultExt =  ResourceStrings2.GetString(16379);
+                message.DefaultExtension =  ResourceStrings2.GetString(16379);
                 message.FileName =  ResourceStrings2.GetString(16410);
                 e.Publish(message);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, message);
+                Logger.ExceptionTrap(ex, this, message);
                 throw;
             }
         }
@@ -115,14 +115,14 @@ namespace DraraLix.PowerQuality.ViewModels
 
             try
             {
-                if (_grid == null)
+                if (Grid == null)
                 {
                     return;
                 }
 
-                Size size = _grid.RenderSize;
+                Size size = Grid.RenderSize;
                 bitmap = new RenderTargetBitmap((int)size.Width, (int)size.Height, 96d, 96d, PixelFormats.Pbgra32);
-                bitmap.Render(_grid);
+                bitmap.Render(Grid);
 
                 encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(bitmap));
@@ -132,7 +132,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, filename, bitmap, encoder, fstream);
+                Logger.ExceptionTrap(ex, this, filename, bitmap, encoder, fstream);
                 throw;
             }
         }
@@ -145,7 +145,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -159,39 +159,38 @@ namespace DraraLix.PowerQuality.ViewModels
 
             try
             {
-                if (ScatterChart == null)
+                if (Graph1 == null)
                 {
                     return;
                 }
 
-                HookReportEvents(_ag);
+                
+                SwitchWhiteAndBlack(Graph1);
+                ReleaseBrush(Graph1);
 
-                SwitchWhiteAndBlack(ScatterChart);
-                ReleaseBrush(ScatterChart);
-
-                if (SplineChart != null)
+                if (Graph2 != null)
                 {
-                    SwitchWhiteAndBlack(SplineChart);
-                    ReleaseBrush(SplineChart);
+                    SwitchWhiteAndBlack(Graph2);
+                    ReleaseBrush(Graph2);
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SwitchWhiteAndBlack(SplineAreaChart);
-                    ReleaseBrush(SplineAreaChart);
+                    SwitchWhiteAndBlack(Graph3);
+                    ReleaseBrush(Graph3);
                 }
 
                 lstResults = new List<object>();
-                lstResults.Add(GetPrintData(_grid, _legenda, SelectedSource));
+                lstResults.Add(GetPrintData(Grid, Legenda, Source1));
                 lstGraphs = lstResults;
 
-                SwitchWhiteAndBlack(ScatterChart);
-                if (SplineChart != null)
+                SwitchWhiteAndBlack(Graph1);
+                if (Graph2 != null)
                 {
-                    SwitchWhiteAndBlack(SplineChart);
+                    SwitchWhiteAndBlack(Graph2);
                 }
-                if (SplineAreaChart != null)
+                if (Graph3 != null)
                 {
-                    SwitchWhiteAndBlack(SplineAreaChart);
+                    SwitchWhiteAndBlack(Graph3);
                 }
 
                 dicReportInfo = new Dictionary<string, object>();
@@ -201,12 +200,12 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 if (action == ResourceStrings2.GetString(16417))
                 {
-                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportEventPayload( ResourceStrings2.GetString(16499), lstGraphs,  ResourceStrings2.GetString(16536), dicResources));
+                    _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage( ResourceStrings2.GetString(16499), lstGraphs,  ResourceStrings2.GetString(16536), dicResources));
                 }
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, action, lstGraphs, dicResources, lstResults, dicReportInfo);
+                Logger.ExceptionTrap(ex, this, action, lstGraphs, dicResources, lstResults, dicReportInfo);
                 throw;
             }
         }
@@ -219,16 +218,15 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 rt = new GraphPrintData();
                 rt.Source = source;
-                rt.Drawn = null;
-                rt.Grid = grid.ToImage(1d);
-                rt.Legenda = legenda.ToImage(1d);
+                                rt.Graph = GraphHelper.GetBitmapFromUiElement(grid, 1d);
+                rt.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1d);
                 pd = rt;
 
                 return pd;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, grid, legenda, source, pd, rt);
+                Logger.ExceptionTrap(ex, this, grid, legenda, source, pd, rt);
                 throw;
             }
         }
@@ -276,7 +274,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, element, chart, frame_b, axis, label_b, title_b);
+                Logger.ExceptionTrap(ex, this, element, chart, frame_b, axis, label_b, title_b);
                 throw;
             }
         }
@@ -289,7 +287,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -302,7 +300,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -315,7 +313,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -328,7 +326,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -341,7 +339,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -357,7 +355,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, type);
+                Logger.ExceptionTrap(ex, this, type);
                 throw;
             }
         }
@@ -368,15 +366,15 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                SetUiData();
-                CheckForSiblingSources();
-                FindServerSource();
+                LoadData();
+                BuildTree();
+                BuildToolbar();
 
                 _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Publish(_toolbarItems);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -389,7 +387,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -402,7 +400,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, navigationContext);
+                Logger.ExceptionTrap(ex, this, navigationContext);
                 throw;
             }
         }
@@ -423,7 +421,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -435,7 +433,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this, value);
+                    Logger.ExceptionTrap(ex, this, value);
                     throw;
                 }
             }
@@ -455,7 +453,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -475,7 +473,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -495,7 +493,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this);
+                    Logger.ExceptionTrap(ex, this);
                     throw;
                 }
             }
@@ -507,7 +505,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(ex, this, value);
+                    Logger.ExceptionTrap(ex, this, value);
                     throw;
                 }
             }
@@ -527,7 +525,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -536,11 +534,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -549,11 +547,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -562,11 +560,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, i);
+                Logger.ExceptionTrap(ex, this, i);
                 throw;
             }
         }
@@ -575,11 +573,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (ScatterChart != null);
+                return (Graph1 != null);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -588,11 +586,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -601,11 +599,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -614,11 +612,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -627,11 +625,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -640,11 +638,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -653,11 +651,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -666,11 +664,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return ((AvailableSources != null) && (AvailableSources.Count > 0) && (AvailableSources[0].Count > 0));
+                return ((SeriesData != null) && (SeriesData.Count > 0) && (SeriesData[0].Count > 0));
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -679,11 +677,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return s.IsServer() || s.HasDetectors();
+                return s.PowerQualityDevice;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, s);
+                Logger.ExceptionTrap(ex, s);
                 throw;
             }
         }
@@ -692,14 +690,14 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                if (SelectedSource.IsServer() && _dateSelectionDirty)
+                if (Source1 != null && _dateSelectionDirty)
                 {
-                    SelectServerSource();
+                    GenerateHarmonicData();
                 }
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this);
+                Logger.ExceptionTrap(ex, this);
                 throw;
             }
         }
@@ -708,11 +706,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (val.ServerId == ServerId) && (val.Period == ChosenPeriod);
+                return (val.Timestamp >= StartDateTime) && (val.Timestamp <= EndDateTime);
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, val);
+                Logger.ExceptionTrap(ex, this, val);
                 throw;
             }
         }
@@ -724,16 +722,16 @@ namespace DraraLix.PowerQuality.ViewModels
             try
             {
                 rt = new GraphValue();
-                rt.Time = p.LocalTime();
+                rt.Timestamp = p.Timestamp.ToLocalTime();
 
                 GraphValue gv = rt;
 
-                gv.YValue = (p.Value1.IsEmptyOrWhitespace()) ? null : (double?)p.Value1.ToDouble(_convSep1, _convSep2);
+                gv.Value = (string.IsNullOrWhiteSpace(p.Value)) ? null : (double?)Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2));
                 return rt;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, this, p, rt);
+                Logger.ExceptionTrap(ex, this, p, rt);
                 throw;
             }
         }
@@ -746,7 +744,7 @@ namespace DraraLix.PowerQuality.ViewModels
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -755,11 +753,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (t.Checked.HasValue) ? (bool)t.Checked : false;
+                return (t.IsChecked.HasValue) ? (bool)t.IsChecked : false;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -768,11 +766,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return (t.Checked.HasValue) ? !((bool)t.Checked) : false;
+                return (t.IsChecked.HasValue) ? !((bool)t.IsChecked) : false;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, t);
+                Logger.ExceptionTrap(ex, t);
                 throw;
             }
         }
@@ -781,11 +779,11 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             try
             {
-                return a.IsTimeAxis();
+                return a is CategoryDateTimeXAxis;
             }
             catch (Exception ex)
             {
-                Log.Error(ex, a);
+                Logger.ExceptionTrap(ex, a);
                 throw;
             }
         }

@@ -5,13 +5,8 @@ using Microsoft.Practices.Prism.Regions;
 using DraraLix.Common;
 using DraraLix.Common.BaseClasses;
 using System.Reflection;
-using Microsoft.Practices.ObjectBuilder2;
-using DraraLix.DataLayer.BusinessObjects;
 using DraraLix.PowerQuality.Interfaces;
-using DraraLix.PowerQuality.Models;
 using DraraLix.PowerQuality.Views;
-using DraraLix.DataLayer.BusinessObjects.PowerQuality;
-using DraraLix.PowerQuality.Constants;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
@@ -49,11 +44,11 @@ namespace DraraLix.PowerQuality.ViewModels
                 // dropped on a chart.
                 var source = new TreeItem
                     {
-                        IconImage = groupImage,
+                        Image = groupImage,
                         Text = Strings.Frequency,
-                        Expanded = false,
-                        IsDraggable = false,
-                        IsReadOnly = false
+                        IsExpanded = false,
+                        IsCheckable = false,
+                        CanEdit = true
                     };
                 
                 // The group and the source are the same object, so children added to the group are
@@ -64,9 +59,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyTreeItem = new TreeItem
                     {
                         Text = Strings.Frequency,
-                        Expanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsExpanded = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -77,20 +72,20 @@ namespace DraraLix.PowerQuality.ViewModels
                 // and maximum curves will no longer match the average curve.
                 frequencyMeasurement = new MeasurementInfo();
                 frequencyMeasurement.SourceId = sourceId;
-                frequencyMeasurement.Depth = 0;
+                frequencyMeasurement.GoUpHierarchyLevel = 0;
                 // No phase is set for frequency, unlike phase-based quantities.
-                frequencyMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMeasurement.QuantityType = QuantityType.Current;
-                frequencyMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMeasurement.Phase = Phase.None;
+                frequencyMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Average is the only field that sets this measurement apart from its minimum and
                 // maximum siblings.
-                frequencyMeasurement.SeriesValueType = SeriesValueType.Average;
+                frequencyMeasurement.ValueType = SeriesValueType.Average;
 
                 // The measurement is attached as Source, and that is the object a dragged item
                 // carries to the chart.
-                frequencyTreeItem.Source = frequencyMeasurement;
+                frequencyTreeItem.MeasurementInfo = frequencyMeasurement;
 
                 frequencyCurve = frequencyTreeItem;
                 // The order of the Add calls sets the order shown in the tree: average first.
@@ -101,9 +96,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMinTreeItem = new TreeItem
                     {
                         Text = Strings.FrequencyMin,
-                        Expanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsExpanded = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -111,17 +106,17 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 frequencyMinMeasurement = new MeasurementInfo();
                 frequencyMinMeasurement.SourceId = sourceId;
-                frequencyMinMeasurement.Depth = 0;
-                frequencyMinMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMinMeasurement.QuantityType = QuantityType.Current;
-                frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMinMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMinMeasurement.GoUpHierarchyLevel = 0;
+                frequencyMinMeasurement.Phase = Phase.None;
+                frequencyMinMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMinMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMinMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMinMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Minimum is the only field that sets this one apart from the average and maximum
                 // entries.
-                frequencyMinMeasurement.SeriesValueType = SeriesValueType.Minimum;
+                frequencyMinMeasurement.ValueType = SeriesValueType.Minimum;
 
-                frequencyMinTreeItem.Source = frequencyMinMeasurement;
+                frequencyMinTreeItem.MeasurementInfo = frequencyMinMeasurement;
 
                 frequencyMinCurve = frequencyMinTreeItem;
                 frequencyGroup.Children.Add(frequencyMinCurve);
@@ -131,9 +126,9 @@ namespace DraraLix.PowerQuality.ViewModels
                 frequencyMaxTreeItem = new TreeItem
                     {
                         Text = Strings.FrequencyMax,
-                        Expanded = false,
-                        IsDraggable = true,
-                        IsReadOnly = false,
+                        IsExpanded = false,
+                        IsCheckable = true,
+                        CanEdit = true,
                         Parent = source
                     };
 
@@ -141,17 +136,17 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 frequencyMaxMeasurement = new MeasurementInfo();
                 frequencyMaxMeasurement.SourceId = sourceId;
-                frequencyMaxMeasurement.Depth = 0;
-                frequencyMaxMeasurement.Phase = Phase.PhaseNoPhase;
-                frequencyMaxMeasurement.QuantityType = QuantityType.Current;
-                frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Line;
-                frequencyMaxMeasurement.QuantityUnit = QuantityUnit.Hz;
-                frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.PowerFrequency;
+                frequencyMaxMeasurement.GoUpHierarchyLevel = 0;
+                frequencyMaxMeasurement.Phase = Phase.None;
+                frequencyMaxMeasurement.QuantityType = QuantityType.ValueLog;
+                frequencyMaxMeasurement.QuantityMeasured = QuantityMeasured.Voltage;
+                frequencyMaxMeasurement.QuantityUnit = QuantityUnit.Hertz;
+                frequencyMaxMeasurement.QuantityCharacteristic = QuantityCharacteristic.Frequency;
                 // Maximum is the only field that sets this one apart from the average and minimum
                 // entries.
-                frequencyMaxMeasurement.SeriesValueType = SeriesValueType.Maximum;
+                frequencyMaxMeasurement.ValueType = SeriesValueType.Maximum;
 
-                frequencyMaxTreeItem.Source = frequencyMaxMeasurement;
+                frequencyMaxTreeItem.MeasurementInfo = frequencyMaxMeasurement;
 
                 frequencyMaxCurve = frequencyMaxTreeItem;
                 frequencyGroup.Children.Add(frequencyMaxCurve);
@@ -163,7 +158,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The error is logged and not rethrown, so a failure here leaves the tree without
                 // a frequency branch instead of stopping the whole tree build.
-                _coreServices.AddLogEntry(MethodBase.GetCurrentMethod(), _Ex);
+                Logger.ExceptionTrap(_Ex, this);
                 return null;
             }
 

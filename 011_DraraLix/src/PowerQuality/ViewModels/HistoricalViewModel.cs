@@ -12,18 +12,14 @@ using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
-using DraraLix.Common.Base;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.CustomConverters;
 using DraraLix.Common.Events;
-using DraraLix.Common.Extensions;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.DataLayer.Interfaces;
-using DraraLix.Licensing.Helpers;
 using DraraLix.PowerQuality.Interfaces;
 using DraraLix.Resources;
 
@@ -141,40 +137,39 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 OkCommand = new DelegateCommand(Ok);
 
-                // GenerateGraph is refused while any command registered for this view model is
-                // still running. This keeps a second query from being started over one that has
-                // not finished.
-                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, i => !Commands.AreCommandsExecuting(this));
+                // GenerateGraph is refused while the view model is busy. This keeps a second query
+                // from being started over one that has not finished.
+                GenerateGraphCommand = new DelegateCommand<bool?>(GenerateGraph, IsNotBusy);
 
-                TreeItemCheckedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
+                TreeItemCheckChangedCommand = new DelegateCommand<TreeItem>(TreeItemCheckChanged);
 
                 // The marker command accepts only indices 0 to 5 inclusive. A null or out-of-range
                 // parameter disables the bound control instead of reaching AddMarker.
-                SetMarkerCommand = new DelegateCommand<int?>(AddMarker, i => i != null && i >= 0 && i <= 5);
+                AddMarkerCommand = new DelegateCommand<int?>(AddMarker, i => i != null && i >= 0 && i <= 5);
 
                 // The limit command accepts only indices 0 to 3 inclusive.
                 SetLimitCommand = new DelegateCommand<int?>(SetLimit, i => i != null && i >= 0 && i <= 3);
 
                 // The comment command accepts only indices 0 to 6 inclusive.
-                SetCommentCommand = new DelegateCommand<int?>(AddComment, i => i != null && i >= 0 && i <= 6);
+                AddCommentCommand = new DelegateCommand<int?>(AddComment, i => i != null && i >= 0 && i <= 6);
 
-                // Auto-scaling needs a selected tree item. CanExecute is evaluated only when the
-                // command is asked to re-query, so a change of SelectedTreeItem must raise
+                // Auto-scaling needs the first chart. CanExecute is evaluated only when the
+                // command is asked to re-query, so a change of the chart must raise
                 // CanExecuteChanged for the button state to follow.
-                ShowAutoScaleLimitsCommand = new DelegateCommand(AutoScale, () => SelectedTreeItem != null);
+                AutoScaleCommand = new DelegateCommand(AutoScale, HasPrimaryChart);
 
-                // Screenshots and chart-type switches are disabled while IsPreview is true.
-                SaveScreenshotCommand = new DelegateCommand(SaveScreenshot, () => !IsPreview);
+                // Screenshots and chart-type switches are disabled while there is no chart data.
+                SaveScreenshotCommand = new DelegateCommand(SaveScreenshot, HasSeriesData);
                 
-                PrintScreenshotCommand = new DelegateCommand(PrintScreenshot, () => !IsPreview);
+                PrintScreenshotCommand = new DelegateCommand(PrintScreenshot, HasSeriesData);
 
-                ColumnGraphCommand  = new DelegateCommand(ColumnGraph, () => !IsPreview);
-                LineGraphCommand    = new DelegateCommand(LineGraph, () => !IsPreview);
-                ScatterGraphCommand = new DelegateCommand(ScatterGraph, () => !IsPreview);
-                SplineGraphCommand  = new DelegateCommand(SplineGraph, () => !IsPreview);
-                StepLineGraphCommand= new DelegateCommand(StepLineGraph, () => !IsPreview);
+                ShowColumnGraphCommand  = new DelegateCommand(ColumnGraph, HasSeriesData);
+                ShowLineGraphCommand    = new DelegateCommand(LineGraph, HasSeriesData);
+                ShowScatterGraphCommand = new DelegateCommand(ScatterGraph, HasSeriesData);
+                ShowSplineGraphCommand  = new DelegateCommand(SplineGraph, HasSeriesData);
+                ShowStepLineGraphCommand= new DelegateCommand(StepLineGraph, HasSeriesData);
 
-                UnselectTreeItemsCommand = new DelegateCommand(UnselectTreeItems);
+                ClearSelectionCommand = new DelegateCommand(UnselectTreeItems);
                 
                 #endregion
 

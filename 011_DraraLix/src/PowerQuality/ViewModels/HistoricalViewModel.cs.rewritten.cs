@@ -12,6 +12,8 @@ using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
 using DraraLix.PowerQuality.Helpers;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
+using DraraLix.Common.Events;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -29,16 +31,16 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // The blocker is shown here and is not hidden anywhere in this method, on any
                 // return path.
-                Blocker.Show(ActivityNameGraph);
+                _ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
                 ClearGraphs();
 
                 /* Check source selection */
-                selectedItems = GetSelectedData();
+                selectedItems = GetSelectedTreeItems();
                 // This calls Count directly on the result of GetSelectedData, so that method must
                 // return a list, possibly empty, and not null.
                 if (selectedItems.Count == 0)
                 {
-                    ResetGraphPane();
+                    BuildEmptyGraph();
                     // An empty selection is a valid state. The pane is reset and success is
                     // reported.
                     return true;
@@ -46,12 +48,12 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // Measurements from the same source share one chart, so charts are counted per
                 // distinct source, not per selected item.
-                sources = selectedItems.Select(s => ((MeasurementInfo)s.Tag).SourceId).Distinct().ToList();
+                sources = selectedItems.Select(s => s.MeasurementInfo.SourceId).Distinct().ToList();
 
-                // At most three sources are allowed, one for each chart slot and NormSource1..3.
+                // At most three sources are allowed, one for each chart slot and Source1..3.
                 if ((!sources.Any()) || sources.Count() > 3)
                 {
-                    DisplayGraphError(ActivityNameGraph, ErrorMessageTitle, ErrorMessageSourceSelectionExceeded);
+                    MessageSender.SendErrorMessage(_ag, ModuleStrings.messageTitleError, ModuleStrings.messageNullOrMoreThenThreeSelectedSources);
                     return false;
                 }
 
@@ -62,8 +64,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 if (_seriesData.Count > 0)
                 {
                     /* Select the first time and last time from the data */
-                    test = _seriesData.SelectMany(d => d).Select(d => d.Start).Min();
-                    test2 = _seriesData.SelectMany(d => d).Select(d => d.End).Max();
+                    test = GraphHelper.GetMinimumDateTime(_seriesData.SelectMany(d => d).ToList());
+                    test2 = GraphHelper.GetMaximumDateTime(_seriesData.SelectMany(d => d).ToList());
 
                     // This loops over the selected sources, but only slots that received data get
                     // axes and series. Because GetGraphData compacts its result, slot i need not
@@ -93,35 +95,35 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (this._commentData[i].Count() == 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.Name = Common.Properties.Resources.TextComment;
-                                    sd.GraphValues = new ObservableCollection<GraphValue>();
+                                    sd.ChannelName = Strings.TextComment;
+                                    sd.Data = new ObservableCollection<GraphValue>();
                                     // New GUIDs give the comment series its own y-axis and marker
                                     // key, so they cannot clash with a measurement's unit-based
                                     // axis.
-                                    sd.YAxis = Platform.CreateGuid();
-                                    sd.AdditionalData = Platform.CreateGuid();
+                                    sd.Unit = Guid.NewGuid().ToString();
+                                    sd.UnitType = Guid.NewGuid().ToString();
 
                                     this._commentData[i].Add(sd);
                                 }
-                                this._commentData[i][0].GraphValues.Clear();
+                                this._commentData[i][0].Data.Clear();
 
                                 // Each source chart is built from its own series but with the
                                 // shared time range.
-                                Axes[i] = XamTypesHelper.CreateAxes(AxisOptions, false, XAxisLabelType.None, SeriesData[i], test, test2);
+                                GraphAxes[i] = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
 
                                 // The first source also fills the navigation chart axes
                                 if (i == 0)
                                 {
-                                    NavigationAxes = XamTypesHelper.CreateNavigationAxes(AxisOptions, false, XAxisLabelType.None, SeriesData[i], test, test2);
+                                    PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
                                 }
 
                                 // Set the series data on the graph
-                                Series[i] = XamTypesHelper.CreateSeries(SeriesType, Axes[i], SeriesData[i], CommentData[i][0]);
+                                GraphSeries[i] = GraphHelper.GetGraphSeries(GraphType, GraphAxes[i], SeriesData[i], CommentData[i][0]);
 
                                 // The navigation chart only ever shows the first slot's series.
                                 if (i == 0)
                                 {
-                                    NavigationSeries = XamTypesHelper.CreateNavigationSeries(SeriesType, NavigationAxes, SeriesData[i]);
+                                    PreviewGraphSeries = GraphHelper.GetPreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData[i]);
                                 }
                             }
                         }
@@ -129,12 +131,12 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
                 else
                 {
-                    ResetGraphPane();
+                    BuildEmptyGraph();
                 }
 
                 // This is queued on the dispatcher so the pending date selection runs after the
                 // new axes and series have been bound.
-                this.DispatchAsync(ApplyPendingDateSelection);
+                BeginInvokeOnUiThread(ApplyPendingDateSelection);
 
                 return true;
             }
@@ -152,23 +154,23 @@ namespace DraraLix.PowerQuality.ViewModels
             string id = null;
 
             /* Default x-axis when no series available */
-            Axes.Add(new AxisCollection());
-            // This gives a date x-axis over StartDate..EndDate labelled with the current time
+            GraphAxes.Add(new AxisCollection());
+            // This gives a date x-axis over StartDateTime..EndDate labelled with the current time
             // zone, used when no series exist.
-            Axes[0].Add(
-                XamTypesHelper.DateTimeXAxis(
-                    Common.Properties.Resources.TextDate + Platform.NL + Platform.GetCurrentTimeZone(),
+            GraphAxes[0].Add(
+                GraphHelper.CreateDateTimeXAxis(
+                    Strings.TextDate + Environment.NewLine + TimeZoneInfo.Local.DisplayName,
                     null,
-                    StartDate,
-                    EndDate,
-                    XAxisLabelType.None,
+                    StartDateTime,
+                    EndDateTime,
+                    XAxisLabelType.DateTime,
                     true));
 
-            axes = Axes[0];
+            axes = GraphAxes[0];
             // The placeholder series name is formatted with the number of axes already in the
             // collection.
-            name = string.Format(Common.Properties.Resources.TextEmpty, Axes[0].Count, 1);
-            id = Platform.CreateGuid();
+            name = string.Format(Strings.TextEmpty, GraphAxes[0].Count, 1);
+            id = Guid.NewGuid().ToString();
 
             // Create 0 values to display a grid on screen.
             graphValues = new List<GraphValue>();
@@ -176,16 +178,16 @@ namespace DraraLix.PowerQuality.ViewModels
             // The two points at 0 (start) and 100 (end) span the whole period and a 0..100 value
             // range. This makes the chart draw its grid with no real data.
             gv = new GraphValue();
-            gv.Time = StartDate;
+            gv.Timestamp = StartDateTime;
             gv.Value = 0;
             graphValues.Add(gv);
 
             gv2 = new GraphValue();
-            gv2.Time = EndDate;
+            gv2.Timestamp = EndDateTime;
             gv2.Value = 100;
             graphValues.Add(gv2);
 
-            axes.Add(XamTypesHelper.LineSeries(
+            axes.Add(GraphHelper.CreateNumericYAxis(
                 name,
                 id,
                 graphValues,
@@ -209,12 +211,12 @@ namespace DraraLix.PowerQuality.ViewModels
             obs = new Observation();
             // The builder receives a single observation whose monitor setting only sets a
             // tetraphase physical connection.
-            setting = new MonitorSetting() { PhysicalConnection = SettingPhysicalConnection.Tetraphase };
+            setting = new MonitorSetting() { SettingPhysicalConnection = SettingPhysicalConnection.WyeThreeVoltagesThreeCurrents };
             obs.MonitorSetting = setting;
             observationList.Add(obs);
 
             observations = observationList;
-            builder = new En50160Builder(ActivityNameGraph, NormSource1, this.StartDate, this.EndDate, observations);
+            builder = new En50160Builder(_ag, Source1, this.StartDateTime, this.EndDateTime, observations);
 
             /* Create user selection */
             userSelection = new UserSelection();
@@ -237,26 +239,26 @@ namespace DraraLix.PowerQuality.ViewModels
             userSelection.SummationMedRegularEnabled = false;
             us = userSelection;
 
-            generatingSuccess = builder.CreateUserSelectionReport(us);
+            generatingSuccess = builder.Build(us);
             if (generatingSuccess)
             {
                 // All six tables are read with the same key, so every property receives the same
                 // table.
-                this.HarmonicsDataLastWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.HarmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.InterharmonicsDataLastWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.InterharmonicsDataPreviousWeekMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.CommonEventsMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
-                this.VoltageEventsMeas = builder.ReportData.Tables[Common.Properties.Resources.TextDashCharacter];
+                this.HarmonicsU1 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU2 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU1 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU2 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.HarmonicsU3 = builder.DataTables.Tables[Strings.TextDashCharacter];
+                this.InterharmonicsU3 = builder.DataTables.Tables[Strings.TextDashCharacter];
             }
             else
             {
-                this.HarmonicsDataLastWeekMeas = null;
-                this.HarmonicsDataPreviousWeekMeas = null;
-                this.InterharmonicsDataLastWeekMeas = null;
-                this.InterharmonicsDataPreviousWeekMeas = null;
-                this.CommonEventsMeas = null;
-                this.VoltageEventsMeas = null;
+                this.HarmonicsU1 = null;
+                this.HarmonicsU2 = null;
+                this.InterharmonicsU1 = null;
+                this.InterharmonicsU2 = null;
+                this.HarmonicsU3 = null;
+                this.InterharmonicsU3 = null;
             }
 
             // The date selection is marked as handled whether or not the report was built.
@@ -266,113 +268,113 @@ namespace DraraLix.PowerQuality.ViewModels
         private void ClearGraphs()
         {
             // Source chart axes.
-            if (Axes != null)
+            if (GraphAxes != null)
             {
-                if (Axes.Count > 0)
+                if (GraphAxes.Count > 0)
                 {
                     // Inner axis collections are emptied before the outer list is cleared, so
                     // charts still bound to them receive the clear. Only the first three slots are
                     // handled, which matches the three-source limit.
-                    if (Axes[0] != null)
+                    if (GraphAxes[0] != null)
                     {
-                        Axes[0].Clear();
+                        GraphAxes[0].Clear();
                     }
 
-                    if (Axes.Count > 1)
+                    if (GraphAxes.Count > 1)
                     {
-                        if (Axes[1] != null)
+                        if (GraphAxes[1] != null)
                         {
-                            Axes[1].Clear();
+                            GraphAxes[1].Clear();
                         }
                     }
 
-                    if (Axes.Count > 2)
+                    if (GraphAxes.Count > 2)
                     {
-                        if (Axes[2] != null)
+                        if (GraphAxes[2] != null)
                         {
-                            Axes[2].Clear();
+                            GraphAxes[2].Clear();
                         }
                     }
 
                     // The list instance is kept and emptied rather than replaced.
-                    Axes.Clear();
+                    GraphAxes.Clear();
                 }
                 else
                 {
-                    Axes = new List<AxisCollection>();
+                    GraphAxes = new List<AxisCollection>();
                 }
             }
             else
             {
-                Axes = new List<AxisCollection>();
+                GraphAxes = new List<AxisCollection>();
             }
 
             // Navigation chart axes.
-            if (NavigationAxes != null)
+            if (PreviewGraphAxes != null)
             {
-                // This block tests NavigationAxes, but every branch acts on Axes.
-                if (NavigationAxes.Count > 0)
+                // This block tests PreviewGraphAxes, but every branch acts on Axes.
+                if (PreviewGraphAxes.Count > 0)
                 {
-                    Axes.Clear();
+                    GraphAxes.Clear();
                 }
                 else
                 {
-                    Axes = new List<AxisCollection>();
+                    GraphAxes = new List<AxisCollection>();
                 }
             }
             else
             {
-                Axes = new List<AxisCollection>();
+                GraphAxes = new List<AxisCollection>();
             }
 
             // Source chart series.
-            if (Series != null)
+            if (GraphSeries != null)
             {
-                if (Series.Count > 0)
+                if (GraphSeries.Count > 0)
                 {
-                    if (Series[0] != null)
+                    if (GraphSeries[0] != null)
                     {
-                        Series[0].Clear();
+                        GraphSeries[0].Clear();
                     }
 
-                    if (Series.Count > 1)
+                    if (GraphSeries.Count > 1)
                     {
-                        if (Series[1] != null)
+                        if (GraphSeries[1] != null)
                         {
-                            Series[1].Clear();
+                            GraphSeries[1].Clear();
                         }
                     }
 
-                    if (Series.Count > 2)
+                    if (GraphSeries.Count > 2)
                     {
-                        if (Series[2] != null)
+                        if (GraphSeries[2] != null)
                         {
-                            Series[2].Clear();
+                            GraphSeries[2].Clear();
                         }
                     }
 
-                    Series.Clear();
+                    GraphSeries.Clear();
                 }
                 else
                 {
-                    Series = new List<SeriesCollection>();
+                    GraphSeries = new List<SeriesCollection>();
                 }
             }
             else
             {
-                Series = new List<SeriesCollection>();
+                GraphSeries = new List<SeriesCollection>();
             }
 
             // Navigation chart series.
-            if (NavigationSeries != null && NavigationSeries.Count > 0)
+            if (PreviewGraphSeries != null && PreviewGraphSeries.Count > 0)
             {
-                NavigationSeries.Clear();
+                PreviewGraphSeries.Clear();
             }
             else
             {
                 // When the navigation series are null or empty, the source series list is replaced
                 // with a new one.
-                Series = new List<SeriesCollection>();
+                GraphSeries = new List<SeriesCollection>();
             }
 
             if (this.SeriesData != null)
@@ -439,37 +441,31 @@ namespace DraraLix.PowerQuality.ViewModels
                 {
                     /* Source 1 */
                     case 0:
-                        this.NormSource1 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource1 == null)
+                        this.Source1 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source1 == null)
                         {
                             // A source missing from Sources is skipped before any data is read,
                             // and the slot index does not move.
                             continue;
                         }
-
-                        hasChanged = NormSource1.HasChanged;
                         break;
 
                     /* Source 2 */
                     case 1:
-                        this.NormSource2 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource2 == null)
+                        this.Source2 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source2 == null)
                         {
                             continue;
                         }
-
-                        hasChanged = NormSource2.HasChanged;
                         break;
 
                     /* Source 3 */
                     case 2:
-                        this.NormSource3 = Sources.FirstOrDefault(s => s.SourceId == source);
-                        if (NormSource3 == null)
+                        this.Source3 = Sources.FirstOrDefault(s => s.Id == source);
+                        if (Source3 == null)
                         {
                             continue;
                         }
-
-                        hasChanged = NormSource3.HasChanged;
                         break;
 
                     default:
@@ -480,8 +476,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 // advances. The result is then the list from GetSeriesData unchanged.
                 if (refreshData != null && refreshData == true)
                 {
-                    /* Get series instances for the source selected */
-                    data = hasChanged ? GetPowerQualityGraphData(source) : GetStoredGraphData(source);
+                    /* Get series instances for the source selected, else its channels' recorded values */
+                    data = GetPowerQualityGraphData(source) ?? GetNormalDeviceGraphData(source);
                     if (data != null)
                     {
                         if (data.Count() > 0)
@@ -519,12 +515,12 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 // Every selected item is scanned once per source, and only items of this source
                 // are queried.
-                treeItems = GetSelectedData();
+                treeItems = GetSelectedTreeItems();
                 foreach (TreeItem item in treeItems)
                 {
                     /* Only take the items for a specific source */
                     ti = item;
-                    mi = ti.Tag as MeasurementInfo;
+                    mi = ti.MeasurementInfo;
                     if (mi != null)
                     {
                         if (mi.SourceId == sourceId)
@@ -534,17 +530,15 @@ namespace DraraLix.PowerQuality.ViewModels
                             using (dbContext = new DraraLixDbContext())
                             {
                                 /* Determine the data for each measurement */
-                                seriesInstances = dbContext.Database.SqlQuery<SeriesInstance>(
-                                    Dapper.PqHistorical.GetHistoricalSeriesInstances,
-                                    (int)mi.MeasurementTypeDb,
-                                    mi.InverterNumber,
-                                    sourceId,
-                                    (int)mi.UOM,
-                                    (int)mi.UnitTransformationType,
-                                    (int)mi.Aggregation,
-                                    mi.PercentileValue,
-                                    StartDate,
-                                    EndDate).ToList();
+                                seriesInstances = dbContext.SeriesInstances
+                                    .Where(si => si.ChannelInstance.ChannelDefinition.DataSource.Container.PqdifFile.SourceId == sourceId &&
+                                                 si.ChannelInstance.ChannelDefinition.Phase == mi.Phase &&
+                                                 si.ChannelInstance.ChannelDefinition.QuantityMeasured == mi.QuantityMeasured &&
+                                                 si.SeriesDefinition.QuantityCharacteristic == mi.QuantityCharacteristic &&
+                                                 si.SeriesDefinition.ValueType == mi.ValueType &&
+                                                 si.ChannelInstance.Observation.TimeStart >= StartDateTime &&
+                                                 si.ChannelInstance.Observation.TimeStart <= EndDateTime)
+                                    .ToList();
 
                                 foreach (SeriesInstance instance in seriesInstances)
                                 {
@@ -555,7 +549,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                     instance.SeriesValues.Add(
                                         new SeriesValue
                                         {
-                                            Time = instance.SeriesValues[instance.SeriesValues.Count - 1].Time.AddTicks(1),
+                                            Timestamp = instance.SeriesValues[instance.SeriesValues.Count - 1].Timestamp.AddTicks(1),
                                             Value = string.Empty
                                         });
                                 }
@@ -565,14 +559,14 @@ namespace DraraLix.PowerQuality.ViewModels
                                 // by time puts each marker right after its own instance's data.
                                 values = from p in seriesInstances.SelectMany(s => s.SeriesValues)
                                          where IsSeriesValueSelected(p)
-                                         orderby p.Time
+                                         orderby p.Timestamp
                                          select p;
 
                                 gvl = values.Select(
                                         v => new GraphValue
                                         {
-                                            Time = v.Time,
-                                            Value = v.Value.IsNull() ? (double?)null : v.Value.Replace(_convSep1, _convSep2).ToDouble(),
+                                            Timestamp = v.Timestamp,
+                                            Value = string.IsNullOrEmpty(v.Value) ? (double?)null : Convert.ToDouble(v.Value.Replace(_convSep1, _convSep2)),
                                         }).ToList();
 
                                 // Measurements with no values in the period add no series. If none
@@ -580,10 +574,10 @@ namespace DraraLix.PowerQuality.ViewModels
                                 if (gvl.Count() > 0)
                                 {
                                     sd = new SeriesData();
-                                    sd.Name = ti.Name;
-                                    sd.YAxis = mi.Unit.ToString();
-                                    sd.AdditionalData = mi.Aggregation.ToString();
-                                    sd.GraphValues = new ObservableCollection<GraphValue>(gvl);
+                                    sd.ChannelName = ti.Text;
+                                    sd.Unit = mi.QuantityUnit.ToString();
+                                    sd.UnitType = mi.ValueType.ToString();
+                                    sd.Data = new ObservableCollection<GraphValue>(gvl);
 
                                     if (result == null)
                                     {
@@ -598,7 +592,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 }
             }
 
-            catch (Exception ex) { exception = ex; LogError(ActivityNameGraph, ErrorReadingDataFromDb, exception); }
+            catch (Exception ex) { exception = ex; Logger.ExceptionTrap(_ag, ModuleStrings.messageErrorWhileGettingGraphData, exception); }
 
             return result;
         }

@@ -17,15 +17,14 @@ using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Unity;
 using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
-using DraraLix.Common.Constants;
 using DraraLix.Common.Events;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Messages;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
-using DraraLix.DataLayer.Managers;
 using DraraLix.PowerQuality.Interfaces;
+using DraraLix.PowerQuality.Resources;
 
 namespace DraraLix.PowerQuality.ViewModels
 {
@@ -352,14 +351,14 @@ namespace DraraLix.PowerQuality.ViewModels
 						// previous Source unchanged.
 						Source source = draraLixDbContext.Sources.FirstOrDefault(q => q.Id == mesg.SourceId);
 						if (source != null)
-							if (source.IsScope())
+							if (source.PowerQualityDevice)
 								Source = source;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
@@ -373,31 +372,31 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
 		private void Ok()
 		{
-			_rg.RequestDeactivateView("ScopeAndTenMsView", DynamicResources.ScopeAndTenMsViewHeader);
+			CleanUp();
 		}
 
 		private void GenerateGraph(bool? refreshData = true)
 		{
 			try
 			{
-				_ag.PublishBusyStatus();
+				_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 				// Clearing happens before the source and observation checks, so an early return
 				// leaves an empty chart instead of stale series.
 				ClearGraphs();
 				if (Source == null)
 				{
-					_ag.PublishErrorNotification(DynamicResources.Target, DynamicResources.NoTarget);
+					MessageSender.SendErrorMessage(_ag, DynamicResources.Target, DynamicResources.NoTarget);
 					return;
 				}
 				if (Observation == null)
 				{
-					_ag.PublishErrorNotification(DynamicResources.Observation, DynamicResources.NoObservation);
+					MessageSender.SendErrorMessage(_ag, DynamicResources.Observation, DynamicResources.NoObservation);
 					return;
 				}
 
@@ -407,37 +406,35 @@ namespace DraraLix.PowerQuality.ViewModels
 
 				if (_seriesData.Count > 0)
 				{
-					DateTime startTime = GraphManager.GetBeginTime(_seriesData.ToList());
-					DateTime endTime = GraphManager.GetEndTime(_seriesData.ToList());
+					DateTime startTime = GraphHelper.GetMinimumDateTime(_seriesData.ToList());
+					DateTime endTime = GraphHelper.GetMaximumDateTime(_seriesData.ToList());
 					if (_commentData == null)
 						_commentData = new ObservableCollection<SeriesData>();
 					if (_commentData.Count <= 0)
 						_commentData.Add(new SeriesData
 						                 {
-							                 Name = "Comments",
-							                 Values = new ObservableCollection<GraphValue>(),
-							                 Color = string.Empty,
-							                 Interval = string.Empty
+							                 ChannelName = "Comments",
+							                 Data = new ObservableCollection<GraphValue>()
 						                 });
 
 					// Comment points are cleared on every regeneration, so switching the graph
 					// type discards comments that were already added.
-					_commentData[0].Values.Clear();
+					_commentData[0].Data.Clear();
 					// The preview axes and series are built from the same data and time range as
 					// the main graph. The comment series is attached only to the main graph.
-					GraphAxes = GraphManager.CreateGraphAxes(GraphType, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
-					PreviewGraphAxes = GraphManager.CreatePreviewGraphAxes(GraphType, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
-					GraphSeries = GraphManager.CreateGraphSeries(GraphType, GraphAxes, SeriesData, CommentData[0]);
-					PreviewGraphSeries = GraphManager.CreatePreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData);
+					GraphAxes = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
+					PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, _isScope, XAxisLabelType.Date, SeriesData, startTime, endTime);
+					GraphSeries = GraphHelper.GetGraphSeries(GraphType, GraphAxes, SeriesData, CommentData[0]);
+					PreviewGraphSeries = GraphHelper.GetPreviewGraphSeries(GraphType, PreviewGraphAxes, SeriesData);
 				}
 				else
 				{
 					// With no data, placeholder axes still span the observation's begin and end
 					// dates, so the period remains visible on the chart.
-					GraphAxes = ClassManager.GenerateDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
-					PreviewGraphAxes = GraphManager.GenerateDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.BeginDate, Observation.EndDate);
-					GraphSeries = GraphManager.GenerateDummyGraphSeries();
-					PreviewGraphSeries = GraphManager.GenerateDummyGraphSeries();
+					GraphAxes = GraphHelper.GetDummyGraphAxes(XAxisLabelType.Date, _isScope, Observation.TimeStart, Observation.TimeEnd);
+					PreviewGraphAxes = GraphHelper.GetDummyPreviewGraphAxes(XAxisLabelType.Date, _isScope, Observation.TimeStart, Observation.TimeEnd);
+					GraphSeries = new SeriesCollection();
+					PreviewGraphSeries = new SeriesCollection();
 				}
 				// Every command's CanExecute depends on SeriesData being non-empty, so all of them
 				// are re-queried after the data is replaced.
@@ -455,7 +452,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 		}
 
@@ -472,7 +469,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			if (GraphSeries != null)
 				GraphSeries.Clear();
 			else
-				GraphSeries = GraphManager.GenerateDummyGraphSeries();
+				GraphSeries = new SeriesCollection();
 			if (SeriesData != null)
 			{
 				SeriesData.Clear();
@@ -495,7 +492,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			foreach (DataInfo info in dataInfosList)
 			{
 				SeriesData seriesData = GetGraphData(info);
-				if (seriesData != null && seriesData.Values != null && seriesData.Values.Count > 0)
+				if (seriesData != null && seriesData.Data != null && seriesData.Data.Count > 0)
 					result.Add(seriesData);
 			}
 			return result;
@@ -508,15 +505,15 @@ namespace DraraLix.PowerQuality.ViewModels
 
 			using (DraraLixDbContext dbContext = new DraraLixDbContext())
 			{
-				if (_isScope)
-				{
-					// The scope and 10 ms queries take the same parameters in the same order; only
-					// the statement differs.
-					var dataInfosList = dbContext.Database.SqlQuery<DataInfo>(ApplicationConstants.SqlStatements.GET_AVAILABLE_SCOPE_DATA_STATEMENT, Observation.GetChannelId(), Observation.BeginDate, Observation.EndDate, Observation.UserId).ToList();
-					return dataInfosList;
-				}
-				var dataInfosList1 = dbContext.Database.SqlQuery<DataInfo>(ApplicationConstants.SqlStatements.GET_AVAILABLE_10MS_DATA_STATEMENT, Observation.GetChannelId(), Observation.BeginDate, Observation.EndDate, Observation.UserId).ToList();
-				return dataInfosList1;
+				// The scope shows the event's waveform channels and the 10 ms graph its value logs,
+				// as the PQDIF import stored them for the observation.
+				QuantityType quantityType = _isScope ? QuantityType.WaveForm : QuantityType.ValueLog;
+				Guid fileId = Observation.FileId;
+				long observationId = Observation.Id;
+				return dbContext.ChannelInstances
+				                .Where(c => c.FileId == fileId && c.ObservationId == observationId && c.ChannelDefinition.QuantityType == quantityType)
+				                .Select(c => new DataInfo { FileId = c.FileId, ContainerId = c.ContainerId, DataSourceId = c.DataSourceId, ObservationId = c.ObservationId, ChannelName = c.ChannelName })
+				                .ToList();
 			}
 		}
 
@@ -527,44 +524,38 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				using (DraraLixDbContext dbContext = new DraraLixDbContext())
 				{
-					List<SeriesInstance> resultSet = dbContext.Database
-					                                          .SqlQuery<SeriesInstance>(ApplicationConstants.SqlStatements.GET_CHANNEL_DATA,
-					                                                                    info.ChannelId, info.SourceNodeValueId,
-					                                                                    info.CreationTimestamp, info.CreationOffset,
-					                                                                    (int) info.DataType, (int) info.DataFormat,
-					                                                                    (int) info.Interval, (int) info.IntervalType,
-					                                                                    (int) info.YAxisType).ToList();
+					List<SeriesInstance> resultSet = dbContext.ChannelInstances
+					                                          .Where(c => c.FileId == info.FileId && c.ObservationId == info.ObservationId && c.ChannelName == info.ChannelName)
+					                                          .SelectMany(c => c.SeriesInstances).ToList();
 					// Each result row can expand into several points. SelectMany flattens them
 					// into one list of timestamped values.
-					List<GraphValue> graphValues = resultSet.SelectMany(s => s.ToArray())
+					List<GraphValue> graphValues = resultSet.SelectMany(s => s.SeriesValues)
 					                                        .Select(p => new GraphValue
 					                                                     {
-						                                                     XValue = p.ToDateTimeWithOffset(),
-						                                                     YValue = Convert.ToDouble(p.YValue.Replace(_convSep1, _convSep2))
+						                                                     Timestamp = p.Timestamp,
+						                                                     Value = Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2))
 					                                                     }).ToList();
 					// A channel with zero points yields null so that the caller drops it.
 					if (graphValues.Count > 0)
 					{
 						result = new SeriesData
 						         {
-							         Name = info.ChannelName,
-							         Interval = info.Interval.ToString(),
-							         Color = info.Color.ToString(),
-							         Values = new ObservableCollection<GraphValue>(graphValues)
+							         ChannelName = info.ChannelName,
+							         Data = new ObservableCollection<GraphValue>(graphValues)
 						         };
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, ex);
+				Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 			}
 			return result;
 		}
 
 		private void AddMarker(int? obj)
 		{
-			ExceptionManager.TraceException(_ag, EventId.CategoryCode.PowerQualityControl, new NotImplementedException());
+			Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, new NotImplementedException());
 		}
 
 		private void SetLimit(int? obj)
@@ -619,9 +610,9 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				setLimitMessage = new ShowSetLimitMessage(string.Format(DynamicResources.GraphLimit, limitIndex),
 				                                          axesCollection,
-				                                          (NumericYAxis) vo.AxisY,
-				                                          ((SolidColorBrush) vo.Fill).Color,
-				                                          vo.StrokeThickness,
+				                                          (NumericYAxis) vo.Axis,
+				                                          ((SolidColorBrush) vo.Brush).Color,
+				                                          vo.Value,
 				                                          limitType,
 				                                          SetLimit_Callback);
 			}
@@ -647,10 +638,10 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					// The overlay is looked up by LimitType, which SetLimit produces from the
 					// index chosen in the menu.
-					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.LimitType.ToString()) as ValueOverlay;
+					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.SerieIndex.ToString()) as ValueOverlay;
 					// A value within 0.0001 of zero counts as "no limit", so the matching overlay
 					// is removed rather than drawn at zero.
-					if (Math.Abs(mesg.YAxisValue) < 0.0001)
+					if (Math.Abs(mesg.LimitValue) < 0.0001)
 					{
 						if (vo != null)
 							GraphSeries.Remove(vo);
@@ -663,11 +654,11 @@ namespace DraraLix.PowerQuality.ViewModels
 					}
 					// The name set here is the key that both SetLimit and this callback use to
 					// find the overlay again.
-					vo.Name = "GraphOverlay_" + mesg.LimitType.ToString();
-					vo.AxisY = mesg.Axis;
-					vo.Value = mesg.YAxisValue;
-					vo.Fill = new SolidColorBrush(mesg.LimitBarColor);
-					vo.StrokeThickness = 2;
+					vo.Name = "GraphOverlay_" + mesg.SerieIndex.ToString();
+					vo.Axis = mesg.SelectedYAxis;
+					vo.Value = mesg.LimitValue;
+					vo.Brush = new SolidColorBrush(mesg.Color);
+					vo.Thickness = 2;
 					// A dash pattern of 3 on and 1 off keeps limit lines distinct from the solid
 					// data series.
 					vo.StrokeDashArray = new DoubleCollection {3, 1};
@@ -678,7 +669,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				}
 				catch (Exception ex)
 				{
-					ExceptionManager.TraceException(_ag, EventId.CategoryCode.FunctionalControl, ex);
+					Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 				}
 				finally
 				{
@@ -722,12 +713,12 @@ namespace DraraLix.PowerQuality.ViewModels
 					break;
 			}
 			IEnumerable<Axis> axesCollection = GraphAxes.Where(a => a is NumericYAxis);
-			_ag.PublishBusyStatus();
+			_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 			// The dialog's initial X value is the earliest time across the current series.
 			ShowAddCommentMessage addCommentMessage = new ShowAddCommentMessage(axesCollection,
 			                                                                    null,
 			                                                                    0,
-			                                                                    GraphManager.GetBeginTime(SeriesData),
+			                                                                    GraphHelper.GetMinimumDateTime(SeriesData),
 			                                                                    limitType,
 			                                                                    DynamicResources.Comment,
 			                                                                    string.Empty,
@@ -743,14 +734,14 @@ namespace DraraLix.PowerQuality.ViewModels
 				{
 					// mesg.Id indexes CommentData, and GenerateGraph creates only entry 0. Any
 					// other Id throws, and the catch below traces it.
-					ObservableCollection<GraphValue> graphValues = CommentData[mesg.Id].Values;
-					GraphValue gv = new GraphValue {XValue = mesg.XValue, YValue = mesg.YValue, Info = mesg.Reason};
+					ObservableCollection<GraphValue> graphValues = CommentData[mesg.SerieIndex].Data;
+					GraphValue gv = new GraphValue {Timestamp = mesg.XAxisDateTime, Value = mesg.YAxisValue, Comment = mesg.Comment};
 					graphValues.Add(gv);
 					OnPropertyChanged(() => CommentData);
 				}
 				catch (Exception ex)
 				{
-					ExceptionManager.TraceException(_ag, EventId.CategoryCode.FunctionalControl, ex);
+					Logger.ExceptionTrap(_ag, ModuleStrings.messageTitleError, ex);
 				}
 				finally
 				{
@@ -763,7 +754,7 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			if (Graph != null)
 			{
-				GraphManager.AutoScaleGraph(Graph);
+				Graph.ResetZoom();
 			}
 		}
 
@@ -772,7 +763,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			SaveFileMessage saveFileMessage = new SaveFileMessage(SaveScreenshot_Callback)
 			                                  {
 				                                  Filter = DynamicResources.SaveFilterPicture,
-				                                  DefaultExt = ApplicationConstants.FileExtensions.Png,
+				                                  DefaultExtension = ApplicationConstants.FileExtensions.Png,
 				                                  FileName = "Screenshot"
 			                                  };
 			_ag.GetEvent<ShowSaveFileDialogEvent>().Publish(saveFileMessage);
@@ -838,16 +829,16 @@ namespace DraraLix.PowerQuality.ViewModels
 		{
 			if (Graph == null)
 				return;
-			_ag.PublishBusyStatus();
+			_ag.GetEvent<ShowWaitCursorEvent>().Publish(null);
 			List<object> graphData = new List<object>();
 			graphData.Add(GetPrintData(Graph, Legenda, Source, 0));
 			Dictionary<string, object> parameters = new Dictionary<string, object>();
-			parameters.Add("FromDate", Observation.BeginDate);
-			parameters.Add("ToDate", Observation.EndDate);
+			parameters.Add("FromDate", Observation.TimeStart);
+			parameters.Add("ToDate", Observation.TimeEnd);
 			switch (action)
 			{
 				case "Preview":
-					_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportParams(DynamicResources.ReportTitleScope, graphData, "Graph", parameters));
+					_ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage(DynamicResources.ReportTitleScope, graphData, "Graph", parameters));
 					break;
 				case "Print":
 					break;
@@ -860,23 +851,22 @@ namespace DraraLix.PowerQuality.ViewModels
 			// the end switches them back. Only brushes that are exactly white or black return to
 			// their starting colour; any other solid colour ends up white.
 			SwitchWhiteAndBlack(graph);
-			GraphManager.ResetTimeDimöensionWidthInReport(graph);
+			GraphManager.ResetTimeDimensionWidthInReport(graph);
 			foreach (Series s in graph.Series)
 			{
-				GraphManager.ResetTimeDimöensionWidthInReport(s);
+				GraphManager.ResetTimeDimensionWidthInReport(s);
 			}
 			foreach (Axis a in graph.Axes)
 			{
 				// Tick intervals and time widths are adjusted on the chart itself, and those
 				// changes are not undone after the report data is built.
 				bool cnt = GraphManager.ResetTickInterval(a, true);
-				GraphManager.ResetTimeDimöensionWidthInReport(a);
+				GraphManager.ResetTimeDimensionWidthInReport(a);
 			}
 			GraphPrintData graphPrintData = new GraphPrintData();
 			graphPrintData.Source = source;
-			graphPrintData.GraphImage = null;
-			graphPrintData.GraphImageWidth = BitmapConversion.GetScaledX(graph, 1);
-			graphPrintData.GraphImageHeight = BitmapConversion.GetScaledX(legenda, 1);
+			graphPrintData.Graph = GraphHelper.GetBitmapFromUiElement(graph, 1);
+			graphPrintData.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1);
 			SwitchWhiteAndBlack(graph);
 			return graphPrintData;
 		}
@@ -888,13 +878,13 @@ namespace DraraLix.PowerQuality.ViewModels
 		/// </summary>
 		private void SwitchWhiteAndBlack(UIElement element)
 		{
-			// Change white to black in ContrastBackground
+			// Change white to black in PlotAreaBackground
 			XamDataChart xamDataChart = element as XamDataChart;
 			if (xamDataChart != null)
 			{
-				var cb = xamDataChart.ContrastBackground as SolidColorBrush;
+				var cb = xamDataChart.PlotAreaBackground as SolidColorBrush;
 				if (cb != null)
-					xamDataChart.ContrastBackground = cb.Color == Colors.White ? new SolidColorBrush(Colors.Black) : new SolidColorBrush(Colors.White);
+					xamDataChart.PlotAreaBackground = cb.Color == Colors.White ? new SolidColorBrush(Colors.Black) : new SolidColorBrush(Colors.White);
 				// Change white to black in the axis labels and titles
 				foreach (Axis a in xamDataChart.Axes)
 				{

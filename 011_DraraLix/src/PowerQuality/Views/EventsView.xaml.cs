@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Infragistics.Controls.Interactions;
-using Infragistics.Windows.Helpers;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Unity;
 using DraraLix.Common;
@@ -50,10 +49,10 @@ namespace DraraLix.PowerQuality.Views
             IScopeAndTenMsViewModel vm = _container.Resolve<IScopeAndTenMsViewModel>();
             _scopeAndTenMsGraphWindow = new DraraLixDialogWindow
             {
-                WindowState = WindowState.Normal,
+                WindowState = Infragistics.Controls.Interactions.WindowState.Normal,
                 Visibility = Visibility.Hidden,
                 StartupPosition = StartupPosition.Manual,
-                IsWindowDraggable = true
+                IsMoveable = true
             };
 
             _scopeAndTenMsGraphWindow.SetResourceReference(StyleProperty, "NoHeaderWindow");
