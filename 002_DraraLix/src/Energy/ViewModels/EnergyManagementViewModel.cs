@@ -21,7 +21,6 @@ using DraraLix.Common.BaseClasses;
 using DraraLix.Common.Classes;
 using DraraLix.Common.Controls;
 using DraraLix.Common.Converters;
-using DraraLix.Common.Enumerations;
 using DraraLix.Common.Events;
 using DraraLix.Common.Helpers;
 using DraraLix.Common.Interfaces;
@@ -30,11 +29,14 @@ using DraraLix.Energy.Properties;
 using DraraLix.Scheduling.Jobs.JobTypes;
 using DraraLix.DataLayer;
 using DraraLix.DataLayer.DataClasses;
-using DraraLix.DataLayer.Extensions;
+using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Interfaces;
 
 namespace DraraLix.Energy.ViewModels
 {
+    using Resources = DraraLix.Energy.Properties.Resources;
+    using Action = System.Action;
+
     public class EnergyManagementViewModel : ValidatingViewModel, IEnergyManagementViewModel, INavigationAware
     {
         private IDraraLixDbContext _dbContext;
@@ -171,10 +173,10 @@ namespace DraraLix.Energy.ViewModels
                     // Sources already in the group are left out and the rest are sorted by name. A
                     // cost centre further keeps only sources that have at least one cost-centre
                     // meter channel.
-                    sources = _sources.Where(s => SelectionGroup.Sources.All(cs => cs.SourceID != s.SourceID)).OrderBy(s => s.SourceName);
+                    sources = _sources.Where(s => SelectionGroup.SelectedSources.All(cs => cs.SourceId != s.Id)).OrderBy(s => s.Name);
 
                     return SelectionGroup.TypeValue == (int) SelectionGroupType.CostCenter
-                        ? sources.Where(s => s.Channels.Any(c => c.MeterType != null && c.MeterType.IsCostCenterMeter))
+                        ? sources.Where(s => s.Channels.Any(c => c.IsCostCenterMeter))
                         : sources;
                 }
 
@@ -189,14 +191,14 @@ namespace DraraLix.Energy.ViewModels
                 IEnumerable<Channel> channels = null;
                 if (SelectionGroup != null && _source != null)
                 {
-                    // A channel is matched by its SourceID and ChannelID pair, because ChannelID
+                    // A channel is matched by its SourceId and ChannelId pair, because ChannelId
                     // alone is not used as a unique key here.
-                    channels = _source.Channels.Where(c => !SelectionGroup.Channels.Any(cc => cc.SourceID == c.SourceID && cc.ChannelID == c.ChannelID));
+                    channels = _source.Channels.Where(c => !SelectionGroup.SelectedChannels.Any(cc => cc.SourceId == c.SourceId && cc.ChannelId == c.ChannelId));
 
                     // For a cost centre, channels with no meter type or a non-cost-centre meter
                     // are hidden.
                     return SelectionGroup.TypeValue == (int) SelectionGroupType.CostCenter
-                        ? channels.Where(c => c.MeterType != null && c.MeterType.IsCostCenterMeter)
+                        ? channels.Where(c => c.IsCostCenterMeter)
                         : channels;
                 }
 
@@ -213,7 +215,7 @@ namespace DraraLix.Energy.ViewModels
                 {
                     // This is the complement of AvailableChannels for the current source. It
                     // returns null when no group or source is selected.
-                    channels = _source.Channels.Where(c => SelectionGroup.Channels.Any(cc => cc.SourceID == c.SourceID && cc.ChannelID == c.ChannelID));
+                    channels = _source.Channels.Where(c => SelectionGroup.SelectedChannels.Any(cc => cc.SourceId == c.SourceId && cc.ChannelId == c.ChannelId));
                 }
 
                 return channels;
@@ -244,11 +246,11 @@ namespace DraraLix.Energy.ViewModels
 
                 // Coordinates close to zero are treated as "not geocoded", and no map pin is shown
                 // for them. The latitude threshold is 0.0001 and the longitude threshold is 0.001.
-                if (_selectionGroup != null && Math.Abs(_selectionGroup.Latitude) > .0001 && Math.Abs(_selectionGroup.Longitude) > .001)
+                if (_selectionGroup != null && Math.Abs(_selectionGroup.Latitude) > .0001 && Math.Abs(_selectionGroup.Longtitude) > .001)
                 {
                     Locations = new ObservableCollection<Location>
                     {
-                        new Location(_selectionGroup.Latitude, _selectionGroup.Longitude)
+                        new Location(_selectionGroup.Latitude, _selectionGroup.Longtitude)
                     };
                 }
                 else Locations = new ObservableCollection<Location>();
@@ -325,7 +327,7 @@ namespace DraraLix.Energy.ViewModels
                         reports.Add(Resources.ReportLoadProfileGraphs);
                     }
                     
-                    if (SelectionGroup.TypeValue == (int)SelectionGroupType.LogicalElectricalTopology)
+                    if (SelectionGroup.TypeValue == (int)SelectionGroupType.Standard)
                     {
                         reports.Add(Resources.ReportRecordedValuesGraphs);
                     }
@@ -384,7 +386,7 @@ namespace DraraLix.Energy.ViewModels
             set
             {
                 if (!SetProperty(ref _startDate, value)) return;
-                if (_endDate.IsEarlier(_startDate)) EndDate = _startDate;
+                if (_endDate < _startDate) EndDate = _startDate;
 
                 RecalculateSelectedTimePeriod();
             }
@@ -421,7 +423,7 @@ namespace DraraLix.Energy.ViewModels
 
                 // This reverses the end-of-day shift, so a start later than the end is pulled back
                 // to midnight of the end day. That makes the range exactly one whole day.
-                if (_startDate.IsLater(_endDate)) StartDate = _endDate.AddHours(-23).AddMinutes(-59).AddSeconds(-59).AddMilliseconds(-999);
+                if (_startDate > _endDate) StartDate = _endDate.AddHours(-23).AddMinutes(-59).AddSeconds(-59).AddMilliseconds(-999);
                 RecalculateSelectedTimePeriod();
             }
         }
@@ -470,16 +472,16 @@ namespace DraraLix.Energy.ViewModels
                     if (_selectedNode == null || _selectedNode.Data == null) return;
                     TreeItem treeItem = _selectedNode.Data as TreeItem;
 
-                    if (treeItem == null || treeItem.Data == null) return;
+                    if (treeItem == null || treeItem.Tag == null) return;
                     
-                    SelectionGroup selGroup = treeItem.Data as SelectionGroup;
+                    SelectionGroup selGroup = treeItem.Tag as SelectionGroup;
                     if (selGroup != null)
                     {
                         SelectionGroupClicked(selGroup);
                         return;
                     }
 
-                    SelectionGroupSource selSource = treeItem.Data as SelectionGroupSource;
+                    SelectionGroupSource selSource = treeItem.Tag as SelectionGroupSource;
                     if (selSource != null) SourceClicked(selSource);
                 }
             }
@@ -633,7 +635,7 @@ namespace DraraLix.Energy.ViewModels
             if (selectionGroups == null || !selectionGroups.Any()) return;
 
             // populate menu items for energy management selection groups
-            foreach (SelectionGroup c in selectionGroups.OrderBy(c => c.SelectionGroupName))
+            foreach (SelectionGroup c in selectionGroups.OrderBy(c => c.Id))
             {
                 // A failure in one group or sub-entry is reported and the loop carries on, so one
                 // broken group does not empty the menu.
@@ -641,7 +643,7 @@ namespace DraraLix.Energy.ViewModels
                 {
                     energycMgtMenu = new XamMenuItem();
                     TextBlock energycMgtMenuHeader = new TextBlock();
-                    energycMgtMenuHeader.Text = c.SelectionGroupName;
+                    energycMgtMenuHeader.Text = c.Id;
                     energycMgtMenu.Header = energycMgtMenuHeader;
                     energycMgtMenu.Tag = "SelectionGroup";
                     energycMgtMenu.Command = SelectionGroupClickedCommand;
@@ -660,16 +662,16 @@ namespace DraraLix.Energy.ViewModels
                         energyMgtSourceSGMenu.CommandParameter = c;
                         selGroupFolder.Items.Add(energyMgtSourceSGMenu);
                     }
-                    catch (Exception ex) { printReportMenuException = ex; _ag.PublishMessage("print report menu", printReportMenuException.Message); }
+                    catch (Exception ex) { printReportMenuException = ex; MessageSender.SendNotification(_ag, "print report menu", printReportMenuException.Message); }
 
                     // populate menu items under energy management selection group
                     try
                     {
-                        foreach (SelectionGroupSource s in c.Sources.OrderBy(sgs => sgs.Source.SourceName))
+                        foreach (SelectionGroupSource s in c.SelectedSources.OrderBy(sgs => sgs.Source.Name))
                         {
                             energyMgtSourceMenu = new XamMenuItem();
                             energyMgtSourceMenuHeader = new TextBlock();
-                            energyMgtSourceMenuHeader.Text = String.Concat(s.Source.SourceName, " (", s.Source.SourceNumber, ")");
+                            energyMgtSourceMenuHeader.Text = String.Concat(s.Source.Name, " (", s.Source.Tag, ")");
                             energyMgtSourceMenu.Header = energyMgtSourceMenuHeader;
                             energyMgtSourceMenu.Tag = "Source";
                             energyMgtSourceMenu.Command = SourceClickedCommand;
@@ -677,11 +679,11 @@ namespace DraraLix.Energy.ViewModels
                             int energyMgtSourceMenuIndex = selGroupFolder.Items.Add(energyMgtSourceMenu);
                         }
                     }
-                    catch (Exception ex) { sourceMenuException = ex; _ag.PublishMessage("source menu", sourceMenuException.Message); }
+                    catch (Exception ex) { sourceMenuException = ex; MessageSender.SendNotification(_ag, "source menu", sourceMenuException.Message); }
 
                     int i = menuItem.Items.Add(selGroupFolder);
                 }
-                catch (Exception ex) { selGroupFolderException = ex; _ag.PublishMessage("selection group menu", selGroupFolderException.Message); }
+                catch (Exception ex) { selGroupFolderException = ex; MessageSender.SendNotification(_ag, "selection group menu", selGroupFolderException.Message); }
             }
         }
 
@@ -700,7 +702,7 @@ namespace DraraLix.Energy.ViewModels
 
                 if (SelectionGroups != null && SelectionGroups.Any())
                 {
-                    foreach (SelectionGroup selectionGroup in SelectionGroups.OrderBy(sg => sg.SelectionGroupName))
+                    foreach (SelectionGroup selectionGroup in SelectionGroups.OrderBy(sg => sg.Id))
                     {
                         c = selectionGroup;
 
@@ -712,9 +714,9 @@ namespace DraraLix.Energy.ViewModels
                         // add selection group node
                         treeFolder = new TreeItem
                         {
-                            LargeIcon = iconPath,
-                            Name = c.SelectionGroupName,
-                            Data = c,
+                            Image = iconPath,
+                            Text = c.Id,
+                            Tag = c,
                             IsExpanded = false,
                             IsSelected = false
                         };
@@ -728,7 +730,7 @@ namespace DraraLix.Energy.ViewModels
                 this.TreeItems = items;
                 _treeViewIsDirty = false;
             }
-            catch (Exception ex) { searchException = ex; _ag.LogException("Search", searchException); }
+            catch (Exception ex) { searchException = ex; MessageSender.SendException(_ag, "Search", searchException); }
         }
 
         /// <summary>
@@ -740,17 +742,17 @@ namespace DraraLix.Energy.ViewModels
             TreeItem productTag;
             TreeItem child = null;
 
-            foreach (SelectionGroupSource s in selectionGroup.Sources)
+            foreach (SelectionGroupSource s in selectionGroup.SelectedSources)
             {
                 productTag = new TreeItem();
-                productTag.LargeIcon = ChannelIcon.GetIcon(s.Source);
-                productTag.Name = String.Concat(s.Source.SourceName, " (", s.Source.SourceNumber, ")");
+                productTag.Image = s.Source.Icon;
+                productTag.Text = String.Concat(s.Source.Name, " (", s.Source.Tag, ")");
                 productTag.Parent = treeItem;
-                productTag.Data = s;
+                productTag.Tag = s;
                 productTag.IsExpanded = false;
                 productTag.IsSelected = false;
                 child = productTag;
-                treeItem.Items.Add(child);
+                treeItem.Children.Add(child);
             }
         }
 
@@ -791,7 +793,7 @@ namespace DraraLix.Energy.ViewModels
             }
             catch (Exception ex)
             {
-                _ag.LogException(Resources.LoadDataFailed, ex);
+                MessageSender.SendException(_ag, Resources.LoadDataFailed, ex);
             }
         }
 
@@ -818,13 +820,13 @@ namespace DraraLix.Energy.ViewModels
 
                 foreach(SelectionGroupChannel selectionGroupChannel in selectionGroupChannels)
                 {
-                    channel = allChannels.FirstOrDefault(c => c.SourceID == selectionGroupChannel.SourceID && c.ChannelID == selectionGroupChannel.ChannelID);
+                    channel = allChannels.FirstOrDefault(c => c.SourceId == selectionGroupChannel.SourceId && c.ChannelId == selectionGroupChannel.ChannelId);
                     
                     if (channel == null)
                     {
                         SelectionGroupChannel deleteSelectionGroupChannel = _dbContext.SelectionGroupChannels.Remove(selectionGroupChannel);
                     }
-                    else if (!selectionGroupChannel.Channel.MeterType.IsCostCenterMeter)
+                    else if (!selectionGroupChannel.Channel.IsCostCenterMeter)
                     {
                         // remove stray channel from cost center
                         if (selectionGroupChannel.SelectionGroup.TypeValue == (int)SelectionGroupType.CostCenter)
@@ -840,7 +842,7 @@ namespace DraraLix.Energy.ViewModels
             catch (Exception ex)
             {
                 getChannelException = ex;
-                _ag.LogException(Resources.CheckSelectionGroupChannelsFailed, getChannelException);
+                MessageSender.SendException(_ag, Resources.CheckSelectionGroupChannelsFailed, getChannelException);
             }
         }
         
@@ -860,7 +862,7 @@ namespace DraraLix.Energy.ViewModels
                     _rg.RequestNavigate("MainRegion", "HomeView");
                 }
             }
-            catch (Exception exc) { ex = exc; _ag.LogException(Resources.OkFailed, ex); }
+            catch (Exception exc) { ex = exc; MessageSender.SendException(_ag, Resources.OkFailed, ex); }
         }
 
         private void Save()
@@ -875,7 +877,7 @@ namespace DraraLix.Energy.ViewModels
 
             try
             {
-                changed = _dbContext.HasChanges();
+                changed = _dbContext.HasChanges;
 
                 if (changed)
                 {
@@ -902,16 +904,16 @@ namespace DraraLix.Energy.ViewModels
 
                         if (this.Source == null)
                         {
-                            if (this.SelectionGroup != null) ExpandAndSelectTreeItems(this.SelectionGroup.SelectionGroupName, "");
+                            if (this.SelectionGroup != null) ExpandAndSelectTreeItems(this.SelectionGroup.Id, "");
                         }
-                        else ExpandAndSelectTreeItems(String.Concat(this.Source.SourceName, " (", this.Source.SourceNumber, ")"), this.SelectionGroup.SelectionGroupName);
+                        else ExpandAndSelectTreeItems(String.Concat(this.Source.Name, " (", this.Source.Tag, ")"), this.SelectionGroup.Id);
                     }
                 }
             }
             catch(Exception ex)
             {
                 saveException = ex;
-                _ag.LogException(Resources.SaveFailed, saveException);
+                MessageSender.SendException(_ag, Resources.SaveFailed, saveException);
                 return false;
             }
 
@@ -936,7 +938,7 @@ namespace DraraLix.Energy.ViewModels
 
                 _rg.RequestNavigate("MainRegion", "HomeView");
             }
-            catch (Exception exc) { ex = exc; _ag.LogException(Resources.CancelFailed, ex); }
+            catch (Exception exc) { ex = exc; MessageSender.SendException(_ag, Resources.CancelFailed, ex); }
         }
 
         private void AddAllDevices()
@@ -952,11 +954,11 @@ namespace DraraLix.Energy.ViewModels
 
                 selSource = new SelectionGroupSource
                 {
-                    SelectionGroupID = this.SelectionGroup.SelectionGroupID,
-                    SourceID = source.SourceID,
+                    SelectionGroupId = this.SelectionGroup.Id,
+                    SourceId = source.Id,
                     Source = source
                 };
-                this.SelectionGroup.Sources.Add(selSource);
+                this.SelectionGroup.SelectedSources.Add(selSource);
             }
 
             _treeViewIsDirty = true;
@@ -984,11 +986,11 @@ namespace DraraLix.Energy.ViewModels
                     {
                         selSource = new SelectionGroupSource
                         {
-                            SelectionGroupID = this.SelectionGroup.SelectionGroupID,
-                            SourceID = source.SourceID,
+                            SelectionGroupId = this.SelectionGroup.Id,
+                            SourceId = source.Id,
                             Source = source
                         };
-                        this.SelectionGroup.Sources.Add(selSource);
+                        this.SelectionGroup.SelectedSources.Add(selSource);
                     }
                 }
             }
@@ -1015,14 +1017,14 @@ namespace DraraLix.Energy.ViewModels
                     {
                         // A source's channels are removed before the source itself, so no group
                         // channel is left pointing at a source that is not in the group.
-                        channelsToRemove = SelectionGroup.Channels.Where(c => c.SourceID == selSource.SourceID).ToList();
+                        channelsToRemove = SelectionGroup.SelectedChannels.Where(c => c.SourceId == selSource.SourceId).ToList();
 
                         foreach (SelectionGroupChannel channel in channelsToRemove)
                         {
-                            bool success = SelectionGroup.Channels.Remove(channel);
+                            bool success = SelectionGroup.SelectedChannels.Remove(channel);
                         }
 
-                        this.SelectionGroup.Sources.Remove(selSource);
+                        this.SelectionGroup.SelectedSources.Remove(selSource);
                     }
                 }
             }
@@ -1037,8 +1039,8 @@ namespace DraraLix.Energy.ViewModels
             _treeViewIsDirty = true;
 
             // Channels are cleared before sources, for the same reason as in DeleteDevices.
-            SelectionGroup.Channels.Clear();
-            SelectionGroup.Sources.Clear();
+            SelectionGroup.SelectedChannels.Clear();
+            SelectionGroup.SelectedSources.Clear();
 
             OnPropertyChanged(() => AvailableSources);
             _dataIsDirty = true;
@@ -1049,11 +1051,11 @@ namespace DraraLix.Energy.ViewModels
         {
             foreach (Channel c in AvailableChannels)
             {
-                this.SelectionGroup.Channels.Add(new SelectionGroupChannel
+                this.SelectionGroup.SelectedChannels.Add(new SelectionGroupChannel
                 {
-                    SelectionGroupID = this.SelectionGroup.SelectionGroupID,
-                    SourceID = c.SourceID,
-                    ChannelID = c.ChannelID,
+                    SelectionGroupId = this.SelectionGroup.Id,
+                    SourceId = c.SourceId,
+                    ChannelId = c.ChannelId,
                     Channel = c
                 });
             }
@@ -1072,11 +1074,11 @@ namespace DraraLix.Energy.ViewModels
                 {
                     foreach (Channel c in channels.Cast<Channel>().Where(c => c != null))
                     {
-                        this.SelectionGroup.Channels.Add(new SelectionGroupChannel
+                        this.SelectionGroup.SelectedChannels.Add(new SelectionGroupChannel
                         {
-                            SelectionGroupID = this.SelectionGroup.SelectionGroupID,
-                            SourceID = c.SourceID,
-                            ChannelID = c.ChannelID,
+                            SelectionGroupId = this.SelectionGroup.Id,
+                            SourceId = c.SourceId,
+                            ChannelId = c.ChannelId,
                             Channel = c
                         });
                     }
@@ -1100,12 +1102,12 @@ namespace DraraLix.Energy.ViewModels
                     {
                         for (int i = 0; i < channels.Count; i++)
                         {
-                            // Each item is matched by its SourceID and ChannelID pair, and an item
+                            // Each item is matched by its SourceId and ChannelId pair, and an item
                             // not in the group is ignored.
-                            SelectionGroupChannel selectionGroupChannel = SelectionGroup.Channels.FirstOrDefault(c => c.SourceID == ((Channel)channels[i]).SourceID && c.ChannelID == ((Channel)channels[i]).ChannelID);
+                            SelectionGroupChannel selectionGroupChannel = SelectionGroup.SelectedChannels.FirstOrDefault(c => c.SourceId == ((Channel)channels[i]).SourceId && c.ChannelId == ((Channel)channels[i]).ChannelId);
                             if (selectionGroupChannel != null)
                             {
-                                bool success = SelectionGroup.Channels.Remove(selectionGroupChannel);
+                                bool success = SelectionGroup.SelectedChannels.Remove(selectionGroupChannel);
                             }
                         }
                     }
@@ -1116,7 +1118,7 @@ namespace DraraLix.Energy.ViewModels
                 _dataIsDirty = true;
                 ApplyCommand.RaiseCanExecuteChanged();
             }
-            catch (Exception exc) { ex = exc; _ag.LogException(Resources.EnergyManagement, ex); }
+            catch (Exception exc) { ex = exc; MessageSender.SendException(_ag, Resources.EnergyManagement, ex); }
         }
 
         private void DeleteAllChannels()
@@ -1128,15 +1130,15 @@ namespace DraraLix.Energy.ViewModels
                 if (this.SelectedChannels.Any())
                 {
                     // Only channels of the current Source are removed, and this reads
-                    // Source.SourceID, so a source must be selected.
-                    channelsToRemove = this.SelectedChannels.Where(c => c.SourceID == Source.SourceID).ToList();
+                    // Source.SourceId, so a source must be selected.
+                    channelsToRemove = this.SelectedChannels.Where(c => c.SourceId == Source.Id).ToList();
 
                     foreach (Channel channel in channelsToRemove)
                     {
-                        SelectionGroupChannel selectionGroupChannel = SelectionGroup.Channels.FirstOrDefault(c => c.SourceID == channel.SourceID && c.ChannelID == channel.ChannelID);
+                        SelectionGroupChannel selectionGroupChannel = SelectionGroup.SelectedChannels.FirstOrDefault(c => c.SourceId == channel.SourceId && c.ChannelId == channel.ChannelId);
                         if (selectionGroupChannel != null)
                         {
-                            bool success = SelectionGroup.Channels.Remove(selectionGroupChannel);
+                            bool success = SelectionGroup.SelectedChannels.Remove(selectionGroupChannel);
                         }
                     }
                 }
@@ -1164,10 +1166,10 @@ namespace DraraLix.Energy.ViewModels
                 group = new SelectionGroup();
                 // The number is the group count plus one, so after a deletion the new name can
                 // repeat an existing one.
-                group.SelectionGroupName = type == SelectionGroupType.LogicalElectricalTopology
+                group.Id = type == SelectionGroupType.Standard
                     ? string.Format("New topology {0}", SelectionGroups.Count + 1)
                     : string.Format("New cost center {0}", SelectionGroups.Count + 1);
-                group.Description = type == SelectionGroupType.LogicalElectricalTopology
+                group.Description = type == SelectionGroupType.Standard
                     ? Resources.NewTopologyDescription
                     : Resources.NewCostCenterDescription;
                 group.Type = type.Value;
@@ -1184,7 +1186,7 @@ namespace DraraLix.Energy.ViewModels
 
                 _treeViewIsDirty = true;
             }
-            catch (Exception ex) { addExc = ex; _ag.LogException(Resources.AddSelectionGroupFailed, addExc); }
+            catch (Exception ex) { addExc = ex; MessageSender.SendException(_ag, Resources.AddSelectionGroupFailed, addExc); }
         }
 
         private void DeleteSelectionGroup()
@@ -1192,8 +1194,8 @@ namespace DraraLix.Energy.ViewModels
             ConfirmationMessage msg = null;
 
             msg = new ConfirmationMessage(ConfirmationMessageResult);
-            msg.Text = Resources.ConfirmDeleteSelectionGroup;
-            msg.Caption = Resources.ConfirmDeleteSelectionGroupCaption;
+            msg.Message = Resources.ConfirmDeleteSelectionGroup;
+            msg.Title = Resources.ConfirmDeleteSelectionGroupCaption;
             _ag.GetEvent<ConfirmationRequestEvent>().Publish(msg);
         }
 
@@ -1231,7 +1233,7 @@ namespace DraraLix.Energy.ViewModels
             _rg.RequestNavigate("MainRegion", "EnergyManagementView");
             _rg.RequestNavigate("EnergyManagementDetailRegion", "SelectionGroupView");
 
-            if (selectionGroup != null) ExpandAndSelectTreeItems(selectionGroup.SelectionGroupName, "");
+            if (selectionGroup != null) ExpandAndSelectTreeItems(selectionGroup.Id, "");
         }
 
         /// <summary>
@@ -1242,9 +1244,9 @@ namespace DraraLix.Energy.ViewModels
             SelectionGroup = selSource.SelectionGroup;
             Source = selSource.Source;
             _rg.RequestNavigate("MainRegion", "EnergyManagementView");
-            _rg.RequestNavigate("EnergyManagementDetailRegion", "SourceView");
+            _rg.RequestNavigate("EnergyManagementDetailRegion", "SelectionGroupSourceView");
 
-            ExpandAndSelectTreeItems(String.Concat(selSource.Source.SourceName, " (", selSource.Source.SourceNumber, ")"), SelectionGroup.SelectionGroupName);
+            ExpandAndSelectTreeItems(String.Concat(selSource.Source.Name, " (", selSource.Source.Tag, ")"), SelectionGroup.Id);
         }
 
         /// <summary>
@@ -1264,7 +1266,7 @@ namespace DraraLix.Energy.ViewModels
 
                 treeItemFound.IsSelected = true;
 
-                selectionGroup = treeItemFound.Data as SelectionGroup;
+                selectionGroup = treeItemFound.Tag as SelectionGroup;
                 if (selectionGroup != null) treeItemFound.IsExpanded = true;
 
                 if (treeItemFound.Parent != null) treeItemFound.Parent.IsExpanded = true;
@@ -1286,15 +1288,15 @@ namespace DraraLix.Energy.ViewModels
 
             foreach (TreeItem t in treeItems)
             {
-                if (string.Equals(t.Name, searchString))
+                if (string.Equals(t.Text, searchString))
                 {
-                    if (t.Parent == null || string.Equals(t.Parent.Name, parentString))
+                    if (t.Parent == null || string.Equals(t.Parent.Text, parentString))
                     {
                         return t;
                     }
                 }
 
-                treeItemFound = FindTreeItem(t.Items, searchString, parentString);
+                treeItemFound = FindTreeItem(t.Children, searchString, parentString);
                 if (treeItemFound != null) return treeItemFound;
             }
 
@@ -1308,7 +1310,7 @@ namespace DraraLix.Energy.ViewModels
                 t.IsSelected = false;
                 t.IsExpanded = false;
 
-                CollapseAndUnselectTree(t.Items);
+                CollapseAndUnselectTree(t.Children);
             }
         }
 
@@ -1326,26 +1328,26 @@ namespace DraraLix.Energy.ViewModels
 
             if (this.SelectionGroup == null)
             {
-                _ag.PublishMessage(Resources.EnergyManagement, Resources.NoSelectionGroupSelected);
+                MessageSender.SendNotification(_ag, Resources.EnergyManagement, Resources.NoSelectionGroupSelected);
                 return;
             }
 
-            if (this.SelectionGroup.Channels.Count == 0)
+            if (this.SelectionGroup.SelectedChannels.Count == 0)
             {
-                _ag.PublishMessage(Resources.EnergyManagement, Resources.NoChannelsSelected);
+                MessageSender.SendNotification(_ag, Resources.EnergyManagement, Resources.NoChannelsSelected);
                 return;
             }
 
             taglist = new StringBuilder();
 
             // Tag names are taken from the channel list of the group channel's source, matched by
-            // ChannelID only. Channels not found there are skipped silently.
-            foreach (SelectionGroupChannel selChannel in this.SelectionGroup.Channels)
+            // ChannelId only. Channels not found there are skipped silently.
+            foreach (SelectionGroupChannel selChannel in this.SelectionGroup.SelectedChannels)
             {
-                ch = selChannel.Source.Channels.FirstOrDefault(c => c.ChannelID == selChannel.ChannelID);
+                ch = selChannel.Source.Channels.FirstOrDefault(c => c.ChannelId == selChannel.ChannelId);
                 if (ch != null)
                 {
-                    taglist.Append(string.Format("{0}, ", ch.TagName));
+                    taglist.Append(string.Format("{0}, ", ch.Tag));
                 }
             }
 
@@ -1395,7 +1397,7 @@ namespace DraraLix.Energy.ViewModels
             switch (action)
             {
                 case "PrintPreview":
-                    DataSet dataSetEnergyConsumption = ReportsHandler.PrintEnergyConsumptionReport(this.SelectionGroup.SelectionGroupID, this.StartDateTime, this.EndDateTime, taglist, ref errorMesg);
+                    DataSet dataSetEnergyConsumption = ReportsHandler.PrintEnergyConsumptionReport(this.SelectionGroup.Id, this.StartDateTime, this.EndDateTime, taglist, ref errorMesg);
                     if (string.IsNullOrEmpty(errorMesg)) PrintReport("ReportNameEnergyUsage", dataSetEnergyConsumption, "_TableListEnergyUsage", parameters);
                     break;
 
@@ -1409,17 +1411,18 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameEnergyUsage");
+                    ddm.Put("JobType", "ReportNameEnergyUsage");
+                    ddm.Put("BuildDataFunction", "buildPSBCReportDataSet");
                     ddm.Put("FileName", "EnergyConsumption");
-                    ddm.Put("TableNames", "_TableListEnergyUsage");
+                    ddm.Put("DataSetName", "_TableListEnergyUsage");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
-                    ddm.Put("SelectionGroupId", this.SelectionGroup.SelectionGroupID);
+                    ddm.Put("SelectionGroupId", this.SelectionGroup.Id);
 
                     // TimeSpan.Days truncates toward zero. A start seven days back at the current
                     // time of day gives -7.
                     TimeSpan offsetstart = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart.Days);
+                    ddm.Put("StartDate", offsetstart.Days);
                     TimeSpan offsetend = this.EndDate - DateTime.Now;
                     // An end in the past is moved one day further back, because truncation toward
                     // zero would otherwise round it up. For example, at 10:00 an end of yesterday
@@ -1427,22 +1430,22 @@ namespace DraraLix.Energy.ViewModels
                     // end later today gives 0.
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend.Days);
+                        ddm.Put("EndDate", offsetend.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend.Days - 1);
+                        ddm.Put("EndDate", offsetend.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
                     // The scheduled job stores day offsets from now instead of absolute dates, so
                     // every run reports a window relative to its own run time. The StartDateTime
                     // and EndDateTime parameters are still fixed at the values they had when
                     // scheduled.
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
@@ -1452,7 +1455,7 @@ namespace DraraLix.Energy.ViewModels
             // dispatcher.
             if (!string.IsNullOrEmpty(errorMesg))
             {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() => _ag.PublishError(Resources.EnergyManagement, errorMesg)));
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => MessageSender.SendErrorMessage(_ag, Resources.EnergyManagement, errorMesg)));
             }
         }
 
@@ -1472,7 +1475,7 @@ namespace DraraLix.Energy.ViewModels
             switch (action)
             {
                 case "PrintPreview":
-                    DataSet dataSetEnergyCounters = ReportsHandler.PrintEnergyCountersReport(this.SelectionGroup.SelectionGroupID, this.StartDateTime, this.EndDateTime, taglist, ref errorMesg);
+                    DataSet dataSetEnergyCounters = ReportsHandler.PrintEnergyCountersReport(this.SelectionGroup.Id, this.StartDateTime, this.EndDateTime, taglist, ref errorMesg);
                     if (string.IsNullOrEmpty(errorMesg)) PrintReport("ReportNameEnergyCounters", dataSetEnergyCounters, "_TableListEnergyUsage", parameters);
                     break;
 
@@ -1483,30 +1486,31 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
                     
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameEnergyCounters");
+                    ddm.Put("JobType", "ReportNameEnergyCounters");
+                    ddm.Put("BuildDataFunction", "buildPSBC2ReportDataSet");
                     ddm.Put("FileName", "EnergyCounters");
-                    ddm.Put("TableNames", "_TableListEnergyUsage");
+                    ddm.Put("DataSetName", "_TableListEnergyUsage");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
-                    ddm.Put("SelectionGroupId", this.SelectionGroup.SelectionGroupID);
+                    ddm.Put("SelectionGroupId", this.SelectionGroup.Id);
                     
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
@@ -1514,7 +1518,7 @@ namespace DraraLix.Energy.ViewModels
 
             if (!string.IsNullOrEmpty(errorMesg))
             {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() => _ag.PublishError(Resources.EnergyManagement, errorMesg)));
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => MessageSender.SendErrorMessage(_ag, Resources.EnergyManagement, errorMesg)));
             }
         }
 
@@ -1552,37 +1556,38 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameRecordedValuesGraphs");
+                    ddm.Put("JobType", "ReportNameRecordedValuesGraphs");
+                    ddm.Put("BuildDataFunction", "buildVoltageImbReportDataSet");
                     ddm.Put("FileName", "RecordedValuesGraphs");
-                    ddm.Put("TableNames", "DATATABLE");
+                    ddm.Put("DataSetName", "DATATABLE");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
 
                     // The same day-offset rule as the consumption report is applied here. This
                     // report type stores no SelectionGroupId.
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
             }
 
-            if (!string.IsNullOrEmpty(errorMesg)) _ag.PublishError(Resources.EnergyManagement, errorMesg);
+            if (!string.IsNullOrEmpty(errorMesg)) MessageSender.SendErrorMessage(_ag, Resources.EnergyManagement, errorMesg);
         }
 
         private void HandleLoadProfileGraphsReport(string action, string taglist)
@@ -1615,35 +1620,36 @@ namespace DraraLix.Energy.ViewModels
                         .Build();
 
                     JobDataMap ddm = job.JobDataMap;
-                    ddm.Put("ReportName", "ReportNameLoadProfileGraphs");
+                    ddm.Put("JobType", "ReportNameLoadProfileGraphs");
+                    ddm.Put("BuildDataFunction", "buildFrequencyReportDataSet");
                     ddm.Put("FileName", "LoadProfileGraphs");
-                    ddm.Put("TableNames", "DATATABLE");
+                    ddm.Put("DataSetName", "DATATABLE");
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
 
                     TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("OffsetStart", offsetstart1.Days);
+                    ddm.Put("StartDate", offsetstart1.Days);
                     TimeSpan offsetend1 = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend1.Days);
                     }
                     else
                     {
-                        ddm.Put("OffsetEnd", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend1.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
                     ddm.Put("EndTime", this.EndTime);
-                    ddm.Put("CreationDate", DateTime.Now);
-                    ddm.Put("Taglist", taglist);
-                    ddm.Put("JobParameters", StringHelper.Collection2Base64(parameters));
+                    ddm.Put("ScheduleDate", DateTime.Now);
+                    ddm.Put("TagList", taglist);
+                    ddm.Put("Parameters", ReportJob.SerializeReportParameters(parameters));
 
                     ScheduleReport(job);
                     break;
             }
 
-            if (!string.IsNullOrEmpty(errorMesg)) _ag.PublishError(Resources.EnergyManagement, errorMesg);
+            if (!string.IsNullOrEmpty(errorMesg)) MessageSender.SendErrorMessage(_ag, Resources.EnergyManagement, errorMesg);
         }
         
         /// <summary>
@@ -1653,7 +1659,7 @@ namespace DraraLix.Energy.ViewModels
         {
             Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
             {
-                _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ReportMessage(reportName, dataSet, tableNames, parameters));
+                _ag.GetEvent<ShowReportPreviewEvent>().Publish(new ShowReportPreviewMessage(reportName, dataSet, tableNames, parameters));
             }
             ));
         }
@@ -1662,7 +1668,7 @@ namespace DraraLix.Energy.ViewModels
         {
             Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
             {
-                _ag.GetEvent<ScheduleJobEvent>().Publish(new JobSchedulingMessage(job));
+                _ag.GetEvent<ScheduleJobEvent>().Publish(new ScheduleJobMessage(job));
             }
             ));
         }
@@ -1671,7 +1677,7 @@ namespace DraraLix.Energy.ViewModels
         {
             Application.Current.Dispatcher.BeginInvoke(new Action(delegate()
             {
-                _ag.GetEvent<ShowReportDesignEvent>().Publish(new ReportMessage(reportName, reportVersion, dataSet, tableNames, parameters));
+                _ag.GetEvent<ShowReportDesignEvent>().Publish(new ShowReportDesignMessage(reportName, reportVersion, dataSet, tableNames, parameters));
             }
             ));
         }
@@ -1688,13 +1694,13 @@ namespace DraraLix.Energy.ViewModels
                 bool success;
                 if (this.AdjustTime)
                 {
-                    success = DateTimeCalculations.CalculateTimePeriodSelection(_timePeriodSelection, this.StartTime, this.EndTime, ref _startDateTime, ref _endDateTime);
+                    success = TimePeriodHelper.TimePeriodSelectionToDateTimeRange(_timePeriodSelection, this.StartTime, this.EndTime, out _startDateTime, out _endDateTime);
                 }
                 else
                 {
-                    success = DateTimeCalculations.CalculateTimePeriodSelection(_timePeriodSelection, ref _startDateTime, ref _endDateTime);
+                    success = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime, out _endDateTime);
                 }
-                success = DateTimeCalculations.CalculateTimePeriodSelection(_timePeriodSelection, ref _startDate, ref _endDate);
+                success = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDate, out _endDate);
 
                 OnPropertyChanged(() => StartDate);
                 OnPropertyChanged(() => EndDate);
@@ -1722,7 +1728,7 @@ namespace DraraLix.Energy.ViewModels
             if (SelectionGroup == null) return;
             // Coordinate changes are ignored, so the geocoder writing Latitude and Longitude below
             // does not re-enter this handler or mark the data dirty.
-            if (string.Equals(e.PropertyName, "Latitude") || string.Equals(e.PropertyName, "Longitude")) return;
+            if (string.Equals(e.PropertyName, "Latitude") || string.Equals(e.PropertyName, "Longtitude")) return;
 
             _dataIsDirty = true;
             ApplyCommand.RaiseCanExecuteChanged();
@@ -1732,22 +1738,22 @@ namespace DraraLix.Energy.ViewModels
                 // TypeValue changes are checked for another entry with the same SelectionGroupID.
                 // An unsaved group can share the id of another unsaved group, and in that case the
                 // name is cleared.
-                selectionGroups = SelectionGroups.Where(g => g.SelectionGroupID == SelectionGroup.SelectionGroupID);
+                selectionGroups = SelectionGroups.Where(g => g.Id == SelectionGroup.Id);
                 if (selectionGroups.Count() > 1)
                 {
-                    _ag.PublishMessage(Resources.EnergyManagement, Resources.OnlyOneCostCenterAllowed);
-                    SelectionGroup.SelectionGroupName = "";
+                    MessageSender.SendNotification(_ag, Resources.EnergyManagement, Resources.OnlyOneCostCenterAllowed);
+                    SelectionGroup.Id = "";
                     return;
                 }
             }
 
             //adres veranderd? -> GPS coordinaten ophalen
-            if (string.Equals(e.PropertyName, "County") || string.Equals(e.PropertyName, "Town") || string.Equals(e.PropertyName, "StreetName") || string.Equals(e.PropertyName, "StreetNumber"))
+            if (string.Equals(e.PropertyName, "Country") || string.Equals(e.PropertyName, "City") || string.Equals(e.PropertyName, "Address") || string.Equals(e.PropertyName, "Zipcode"))
             {
                 geoCoder = new GoogleGeoCoder();
-                // The query is "street number, town, county" and is built from the group's current
+                // The query is "address zipcode, city, country" and is built from the group's current
                 // values. It runs on every change to any one of these four fields.
-                IEnumerable<GoogleAddress> googleAddresses = geoCoder.Geocode(string.Format("{0} {1}, {2}, {3}", this.SelectionGroup.StreetName, this.SelectionGroup.StreetNumber, this.SelectionGroup.Town, this.SelectionGroup.County));
+                IEnumerable<GoogleAddress> googleAddresses = geoCoder.Geocode(string.Format("{0} {1}, {2}, {3}", this.SelectionGroup.Address, this.SelectionGroup.Zipcode, this.SelectionGroup.City, this.SelectionGroup.Country));
                 adresses = googleAddresses.ToList();
 
                 // When no match is found, both coordinates are set to 0.0, which the
@@ -1755,7 +1761,7 @@ namespace DraraLix.Energy.ViewModels
                 if (!adresses.Any())
                 {
                     this.SelectionGroup.Latitude = 0.0;
-                    this.SelectionGroup.Longitude = 0.0;
+                    this.SelectionGroup.Longtitude = 0.0;
                     Locations = new ObservableCollection<Location>();
                     return;
                 }
@@ -1765,11 +1771,11 @@ namespace DraraLix.Energy.ViewModels
                 {
                     address = googleAddress;
                     this.SelectionGroup.Latitude = address.Coordinates.Latitude;
-                    this.SelectionGroup.Longitude = address.Coordinates.Longitude;
+                    this.SelectionGroup.Longtitude = address.Coordinates.Longitude;
 
                     loc = new ObservableCollection<Location>
                     {
-                        new Location(this.SelectionGroup.Latitude, this.SelectionGroup.Longitude)
+                        new Location(this.SelectionGroup.Latitude, this.SelectionGroup.Longtitude)
                     };
 
                     this.Locations = loc;
