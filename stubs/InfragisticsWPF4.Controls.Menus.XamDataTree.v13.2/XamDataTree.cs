@@ -94,25 +94,5 @@ namespace Infragistics.Controls.Menus
             var handler = PropertyChanged;
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
         }
-
-        public static readonly System.Windows.DependencyProperty ItemsSourceProperty =
-            System.Windows.DependencyProperty.Register("ItemsSource", typeof(System.Collections.IEnumerable), typeof(XamDataTree),
-                new System.Windows.PropertyMetadata(null, OnItemsSourceChanged));
-
-        /// <summary>The tree's data: one root node per item.</summary>
-        public System.Collections.IEnumerable ItemsSource
-        {
-            get { return (System.Collections.IEnumerable)GetValue(ItemsSourceProperty); }
-            set { SetValue(ItemsSourceProperty, value); }
-        }
-
-        private static void OnItemsSourceChanged(System.Windows.DependencyObject d, System.Windows.DependencyPropertyChangedEventArgs e)
-        {
-            XamDataTree tree = (XamDataTree)d;
-            tree._nodes.Clear();
-            if (e.NewValue != null)
-                foreach (object item in (System.Collections.IEnumerable)e.NewValue)
-                    tree._nodes.Add(new XamDataTreeNode(item));
-        }
     }
 }

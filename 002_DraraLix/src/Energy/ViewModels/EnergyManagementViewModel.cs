@@ -1753,7 +1753,7 @@ namespace DraraLix.Energy.ViewModels
                 geoCoder = new GoogleGeoCoder();
                 // The query is "address zipcode, city, country" and is built from the group's current
                 // values. It runs on every change to any one of these four fields.
-                IEnumerable<GoogleAddress> googleAddresses = geoCoder.Geocode(string.Format("{0} {1}, {2}, {3}", this.SelectionGroup.Address, this.SelectionGroup.Zipcode, this.SelectionGroup.City, this.SelectionGroup.Country));
+                IEnumerable<GoogleAddress> googleAddresses = geoCoder.GeoCode(string.Format("{0} {1}, {2}, {3}", this.SelectionGroup.Address, this.SelectionGroup.Zipcode, this.SelectionGroup.City, this.SelectionGroup.Country));
                 adresses = googleAddresses.ToList();
 
                 // When no match is found, both coordinates are set to 0.0, which the

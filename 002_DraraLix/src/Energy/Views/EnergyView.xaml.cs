@@ -19,6 +19,12 @@ namespace DraraLix.Energy.Views
             InitializeComponent();
             // The view model selects and focuses the tree's items itself.
             _vm.Tree = xdtSelectionGroups;
+            // The tree shows the items the view model builds, again each time it rebuilds them.
+            xdtSelectionGroups.DataSource = _vm.TreeItems;
+            _vm.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "TreeItems") xdtSelectionGroups.DataSource = _vm.TreeItems;
+            };
         }
 
         /// <summary>
