@@ -34,7 +34,7 @@ namespace DraraLix.Shell
             typeof(DraraLix.Scheduling.Jobs.Initialization.SchedulerModuleInitializer),     // 009 Scheduling
             typeof(DraraLix.Reports.Initialization.ReportsModuleInitializer),               // 014 Reports
             typeof(DraraLix.Actions.Initialization.ActionsModuleInitializer),               // 016 Actions
-            // typeof(DraraLix.Energy.Initialization.EnergyModuleInitializer),              // 002 Energy
+            typeof(DraraLix.Energy.Initialization.EnergyModuleInitializer),                 // 002 Energy
             typeof(DraraLix.PowerQuality.Initialization.PowerQualityModuleInitializer),     // 011 PowerQuality
             typeof(DraraLix.Scada.Initialization.ScadaModuleInitializer),                   // 018 Scada
         };
