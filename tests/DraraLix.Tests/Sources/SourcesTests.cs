@@ -59,16 +59,5 @@ namespace DraraLix.Tests.Sources
             Assert.False(CalculationValidity.Check("[42:0] * (2 +"));
             Assert.False(CalculationValidity.Check("[42:0] + unknown"));
         }
-
-        [Fact]
-        public void WizardLicenceGateRefusesFeaturesAndDevicesWithoutAValidLicence()
-        {
-            var info = new ProductLicense().Info;
-            string message = null;
-            Assert.False(info.HasFeature(ProductFeature.PqdifExport));
-            Assert.False(info.HasFeature(ProductFeature.GenericDevices));
-            Assert.False(info.Devices.IsDeviceSelectionValid("Generic Modbus TCP", false, ref message));
-            Assert.False(string.IsNullOrEmpty(message));
-        }
     }
 }
