@@ -27,5 +27,8 @@ namespace Infragistics.Controls.Charts
         public void Rewind()
         {
         }
+
+        /// <summary>The part of the chart shown, as fractions of the whole (0..1 each way); all of it at first.</summary>
+        public System.Windows.Rect WindowRect { get; set; } = new System.Windows.Rect(0, 0, 1, 1);
     }
 }

@@ -248,5 +248,18 @@ namespace DraraLix.DataLayer.DataClasses
 
         [System.ComponentModel.DataAnnotations.Schema.NotMapped]
         public int ChannelTypeId { get; set; }
+
+        /// <summary>
+        /// The historical power quality graph's names for the value as text and the channel type; a reading
+        /// as recorded is significant, a gap filler the graph inserts is not. Not stored.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string ValueString { get { return Value; } set { Value = value; } }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int MeasurementTypeId { get { return ChannelTypeId; } set { ChannelTypeId = value; } }
+
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool Significant { get; set; } = true;
     }
 }

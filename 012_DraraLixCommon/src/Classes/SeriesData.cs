@@ -76,5 +76,7 @@ namespace DraraLix.Common.Classes
 
         public string Title { get; set; }
 
+        //!< Channel whose recorded values the series shows (none for a PQDIF series)
+        public int ChannelId { get; set; }
     }
 }

@@ -90,7 +90,8 @@ namespace DraraLix.PowerQuality.ViewModels
                                             {
                                                 // The copied point is placed one second before the
                                                 // threshold, for example 29 seconds after the last
-                                                // reading when the threshold is 30.
+                                                // reading when the threshold is 30. It is flagged
+                                                // not significant to mark it as filler.
                                                 var recordedValue = new RecordedValue
                                                 {
                                                     Timestamp = last.Timestamp.AddSeconds(refreshRateInSeconds - 1),
@@ -99,8 +100,11 @@ namespace DraraLix.PowerQuality.ViewModels
                                                     ChannelId = last.ChannelId,
                                                     ChannelTag = last.ChannelTag,
                                                     Value = last.Value,
+                                                    ValueString = last.ValueString,
+                                                    MeasurementTypeId = last.MeasurementTypeId,
                                                     Unit = last.Unit,
-                                                    DeltaValue = last.DeltaValue
+                                                    DeltaValue = last.DeltaValue,
+                                                    Significant = false
                                                 };
 
                                                 newList.Add(recordedValue);
@@ -126,6 +130,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                     {
                                         var data = new SeriesData();
                                         data.ChannelName = treeItem.Text;
+                                        data.ChannelId = info.ChannelId;
                                         data.Unit = channel.UnitStr;
                                         data.Data = new ObservableCollection<GraphValue>(graphValues);
 

@@ -218,6 +218,7 @@ namespace DraraLix.PowerQuality.ViewModels
             {
                 rt = new GraphPrintData();
                 rt.Source = source;
+                rt.Channels = null;
                                 rt.Graph = GraphHelper.GetBitmapFromUiElement(grid, 1d);
                 rt.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1d);
                 pd = rt;

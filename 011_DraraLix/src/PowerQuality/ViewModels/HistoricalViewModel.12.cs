@@ -1,4 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Windows;
+using Microsoft.Practices.Prism.Commands;
 using System.Linq;
 using System.Windows.Media.Imaging;
 using System.Collections.ObjectModel;
@@ -82,6 +86,68 @@ namespace DraraLix.PowerQuality.ViewModels
                                                       MeasurementInfo = new MeasurementInfo { SourceId = sourceId, ChannelId = channel.Id } });
             }
             return groupItem;
+        }
+
+        public DelegateCommand ViewPowerTableCommand { get; private set; }
+        public DelegateCommand PreviousPageCommand { get; private set; }
+        public DelegateCommand NextPageCommand { get; private set; }
+        public DelegateCommand<XamDataChart> PreviousGraphCommand { get; private set; }
+        public DelegateCommand<XamDataChart> NextGraphCommand { get; private set; }
+
+        // View state the source change resets and the loads set.
+        public bool ActivateSourceTree { get; set; }
+        public int DataCollectionMaxSize { get; set; }
+        public double? LeftAxisMax { get; set; }
+        public double? LeftAxisMin { get; set; }
+        public DateTime? SelectedGraphStartDate { get; set; }
+        public DateTime? SelectedGraphEndDate { get; set; }
+        public FrameworkElement PowerTableControl { get; set; }
+        public FrameworkElement MeasurementTreeControl { get; set; }
+        public DataTable PowerTableData { get; set; }
+
+        /// <summary>
+        /// A page is the chosen period: the previous or next page moves the period back or forward by
+        /// its own length and charts the selection again.
+        /// </summary>
+        private void PreviousPage() { MovePeriod(-1); }
+        private void NextPage() { MovePeriod(1); }
+
+        private void MovePeriod(int pages)
+        {
+            try
+            {
+                TimeSpan length = EndDateTime - StartDateTime;
+                StartDateTime = StartDateTime.AddTicks(length.Ticks * pages);
+                EndDateTime = EndDateTime.AddTicks(length.Ticks * pages);
+                GenerateGraph(true);
+            }
+            catch (Exception ex)
+            {
+                Logger.ExceptionTrap(ex, this, pages);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// The previous or next graph is the part of the graph one chart window before or after the
+        /// part the (zoomed) chart shows, kept within the whole graph.
+        /// </summary>
+        private void PreviousGraph(XamDataChart chart) { MoveChartWindow(chart, -1); }
+        private void NextGraph(XamDataChart chart) { MoveChartWindow(chart, 1); }
+
+        private void MoveChartWindow(XamDataChart chart, int windows)
+        {
+            try
+            {
+                Rect window = chart.WindowRect;
+                window.X = Math.Max(0, Math.Min(1 - window.Width, window.X + windows * window.Width));
+                chart.WindowRect = window;
+            }
+            catch (Exception ex)
+            {
+                Logger.ExceptionTrap(ex, this, chart, windows);
+                throw;
+            }
         }
     }
 }

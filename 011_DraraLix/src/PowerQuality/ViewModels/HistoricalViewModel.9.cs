@@ -68,13 +68,27 @@ namespace DraraLix.PowerQuality.ViewModels
 			if (this._toolbarItems != null && this._toolbarItems.Count > 0)
 				return;
 
-			// Order here is the toolbar order: graph type, then limits.
+			// Order here is the toolbar order: graph type, limits, previous and next page, then
+			// previous and next graph.
 			this._toolbarItems = new ObservableCollection<XamMenuItem>
 			{
 				BuildGraphTypeItem(),
-				BuildLimitsItem()
+				BuildLimitsItem(),
+				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousPage, Command = PreviousPageCommand, CommandParameter = 0, InputGestureText = Localization.GraphType1 },
+				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextPage, Command = NextPageCommand, InputGestureText = Localization.GraphType1 }
 			};
+			// One binding is shared by both graph navigation buttons, so each passes the element
+			// named DataChart as its command parameter.
+			var graphTypeParameterBinding = new Binding();
+			graphTypeParameterBinding.ElementName = "DataChart";
 
+			var prevGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousGraph, Command = PreviousGraphCommand, InputGestureText = Localization.GraphType1 };
+			BindingOperations.SetBinding(prevGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
+			this._toolbarItems.Add(prevGraphToolbarButton);
+
+			var nextGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextGraph, Command = NextGraphCommand, InputGestureText = Localization.GraphType1 };
+			BindingOperations.SetBinding(nextGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
+			this._toolbarItems.Add(nextGraphToolbarButton);
 		}
 
 		private XamMenuItem BuildLimitsItem()
@@ -119,6 +133,8 @@ namespace DraraLix.PowerQuality.ViewModels
 					.Where(s => s.PowerQualityDevice && s.ShowInPowerQuality)
 					.OrderByDescending(s => s.PowerQualityDevice)
 					.ThenBy(s => s.Tag));
+
+				ActivateSourceTree = false;
 			}
 			catch (Exception ex)
 			{
@@ -141,6 +157,12 @@ namespace DraraLix.PowerQuality.ViewModels
 						ClearGraphs();
 
 						_dateSelectionDirty = false;
+						LeftAxisMax = null;
+						LeftAxisMin = null;
+						SelectedGraphStartDate = null;
+						SelectedGraphEndDate = null;
+						PowerTableControl = null;
+						PowerTableData = null;
 					}
 
 					// The source is read through a short-lived context that is disposed right
@@ -148,6 +170,7 @@ namespace DraraLix.PowerQuality.ViewModels
 					using (var dbContext = new DraraLixDbContext())
 						Source1 = dbContext.Sources.FirstOrDefault(s => s.Id == mesg.SourceId);
 
+					MeasurementTreeControl = null;
 					TreeItems = null;
 					BuildTree();
 
@@ -156,7 +179,7 @@ namespace DraraLix.PowerQuality.ViewModels
 					if (Source1 != null && TreeItems != null && TreeItems.Count > 0)
 					{
 						foreach (var treeItem in TreeItems)
-							treeItem.IsChecked = treeItem.Text == Source1.Tag;
+							treeItem.IsCheckable = treeItem.Text == Source1.Tag;
 					}
 				}
 			}
@@ -182,6 +205,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				IsBusy = true;
 				GenerateGraphCommand.RaiseCanExecuteChanged();
+				DataCollectionMaxSize = 10;
 
 				var dataLoaded = BuildUpGraph(refreshData ?? true);
 				if (dataLoaded)
@@ -196,7 +220,12 @@ namespace DraraLix.PowerQuality.ViewModels
 					ShowColumnGraphCommand.RaiseCanExecuteChanged();
 					ShowScatterGraphCommand.RaiseCanExecuteChanged();
 					ShowSplineGraphCommand.RaiseCanExecuteChanged();
+					ViewPowerTableCommand.RaiseCanExecuteChanged();
 					SetLimitCommand.RaiseCanExecuteChanged();
+					PreviousPageCommand.RaiseCanExecuteChanged();
+					NextPageCommand.RaiseCanExecuteChanged();
+					PreviousGraphCommand.RaiseCanExecuteChanged();
+					NextGraphCommand.RaiseCanExecuteChanged();
 				}
 			}
 			catch (Exception ex)

@@ -170,6 +170,13 @@ namespace DraraLix.PowerQuality.ViewModels
                 ShowStepLineGraphCommand= new DelegateCommand(StepLineGraph, HasSeriesData);
 
                 ClearSelectionCommand = new DelegateCommand(UnselectTreeItems);
+
+                // Paging moves the period; the graph buttons move the window of the chart they are given.
+                ViewPowerTableCommand = new DelegateCommand(GenerateHarmonicData, () => Source1 != null);
+                PreviousPageCommand = new DelegateCommand(PreviousPage, HasSeriesData);
+                NextPageCommand = new DelegateCommand(NextPage, HasSeriesData);
+                PreviousGraphCommand = new DelegateCommand<XamDataChart>(PreviousGraph, chart => chart != null);
+                NextGraphCommand = new DelegateCommand<XamDataChart>(NextGraph, chart => chart != null);
                 
                 #endregion
 
