@@ -94,7 +94,7 @@ namespace DraraLix.PowerQuality.ViewModels
         public DelegateCommand<XamDataChart> PreviousGraphCommand { get; private set; }
         public DelegateCommand<XamDataChart> NextGraphCommand { get; private set; }
 
-        // View state the source change resets and the loads set.
+        // View state set on loading and reset on a source change; nothing reads it yet.
         public bool ActivateSourceTree { get; set; }
         public int DataCollectionMaxSize { get; set; }
         public double? LeftAxisMax { get; set; }

@@ -866,6 +866,8 @@ namespace DraraLix.PowerQuality.ViewModels
 			GraphPrintData graphPrintData = new GraphPrintData();
 			graphPrintData.Source = source;
 			graphPrintData.Graph = GraphHelper.GetBitmapFromUiElement(graph, 1);
+			graphPrintData.ImageWidth = BitmapConversion.GetScaledX(graph, 1);
+			graphPrintData.LegendImageWidth = BitmapConversion.GetScaledX(legenda, 1);
 			graphPrintData.Legenda = GraphHelper.GetBitmapFromUiElement(legenda, 1);
 			SwitchWhiteAndBlack(graph);
 			return graphPrintData;
