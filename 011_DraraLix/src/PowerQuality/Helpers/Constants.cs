@@ -52,5 +52,7 @@ namespace DraraLix.PowerQuality
         public const string KeyReportSelection7 = "ReportSelection7";
         public const string KeyReportSelection8 = "ReportSelection8";
         public const string KeyReportSelection9 = "ReportSelection9";
+        // ReportJob (009) reads the whole selection as JSON under this key.
+        public const string KeyUserSelection = "UserSelection";
     }
 }

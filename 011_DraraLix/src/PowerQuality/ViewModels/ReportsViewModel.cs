@@ -465,6 +465,7 @@ namespace DraraLix.PowerQuality.ViewModels
                     jobData.Put(Constants.KeyReportSelection7, selection.ReportSelection_7);
                     jobData.Put(Constants.KeyReportSelection8, selection.ReportSelection_8);
                     jobData.Put(Constants.KeyReportSelection9, selection.ReportSelection_9);
+                    jobData.Put(Constants.KeyUserSelection, JsonConvert.SerializeObject(selection));
 
                     ScheduleReport(job);
                 }
