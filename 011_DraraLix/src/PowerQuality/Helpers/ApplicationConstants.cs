@@ -6,11 +6,11 @@ namespace DraraLix.PowerQuality
     public static class ApplicationConstants
     {
         /// <summary>
-        /// The toolbar images, in the resources assembly's Images folder (as the module's menu image).
+        /// The toolbar images, blank placeholders in this assembly's Images folder.
         /// </summary>
         public static class BitmapPaths
         {
-            private const string Images = "pack://application:,,,/DraraLix.Resources;component/Images/";
+            private const string Images = "pack://application:,,,/DraraLix.PowerQuality;component/Images/";
             public const string Comment = Images + "Comment.png";
             public const string AutoScale = Images + "AutoScale.png";
             public const string Screenshot = Images + "Screenshot.png";

@@ -74,43 +74,43 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				BuildGraphTypeItem(),
 				BuildLimitsItem(),
-				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousPage, Command = PreviousPageCommand, CommandParameter = 0, InputGestureText = Localization.GraphType1 },
-				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextPage, Command = NextPageCommand, InputGestureText = Localization.GraphType1 }
+				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousPage, Command = PreviousPageCommand, CommandParameter = 0, InputGestureText = Localization.GraphType1 },
+				new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextPage, Command = NextPageCommand, InputGestureText = Localization.GraphType1 }
 			};
 			// One binding is shared by both graph navigation buttons, so each passes the element
 			// named DataChart as its command parameter.
 			var graphTypeParameterBinding = new Binding();
 			graphTypeParameterBinding.ElementName = "DataChart";
 
-			var prevGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousGraph, Command = PreviousGraphCommand, InputGestureText = Localization.GraphType1 };
+			var prevGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/PrevGraph.png", UriKind.Absolute)) }, Header = Localization.PreviousGraph, Command = PreviousGraphCommand, InputGestureText = Localization.GraphType1 };
 			BindingOperations.SetBinding(prevGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
 			this._toolbarItems.Add(prevGraphToolbarButton);
 
-			var nextGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextGraph, Command = NextGraphCommand, InputGestureText = Localization.GraphType1 };
+			var nextGraphToolbarButton = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/NextGraph.png", UriKind.Absolute)) }, Header = Localization.NextGraph, Command = NextGraphCommand, InputGestureText = Localization.GraphType1 };
 			BindingOperations.SetBinding(nextGraphToolbarButton, XamMenuItem.CommandParameterProperty, graphTypeParameterBinding);
 			this._toolbarItems.Add(nextGraphToolbarButton);
 		}
 
 		private XamMenuItem BuildLimitsItem()
 		{
-			var limitsAndFilters = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Limits, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
+			var limitsAndFilters = new XamMenuItem { Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Limits, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
 			// The command parameter tells ShowLimitsDialogCommand which limit set to open: 1 for
 			// major, 2 for minor.
-			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Major, Command = SetLimitCommand, CommandParameter = 1 });
-			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Minor, Command = SetLimitCommand, CommandParameter = 2 });
+			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Major, Command = SetLimitCommand, CommandParameter = 1 });
+			limitsAndFilters.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/Configure.png", UriKind.Absolute)) }, Header = Localization.Minor, Command = SetLimitCommand, CommandParameter = 2 });
 			return limitsAndFilters;
 		}
 
 		private XamMenuItem BuildGraphTypeItem()
 		{
-			var graphTypes = new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/graph.png", UriKind.Absolute)) }, Header = Localization.GraphType, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
+			var graphTypes = new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/graph.png", UriKind.Absolute)) }, Header = Localization.GraphType, SubmenuPreferredLocation = MenuItemPosition.Bottom, InputGestureText = Localization.GraphType1 };
 
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Line, Command = ShowLineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Line, Command = ShowLineGraphCommand });
 
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/step2.png", UriKind.Absolute)) }, Header = Localization.Step, Command = ShowStepLineGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Column, Command = ShowColumnGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Scatter, Command = ShowScatterGraphCommand });
-			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Spline, Command = ShowSplineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/step2.png", UriKind.Absolute)) }, Header = Localization.Step, Command = ShowStepLineGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Column, Command = ShowColumnGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/GraphLine.png", UriKind.Absolute)) }, Header = Localization.Scatter, Command = ShowScatterGraphCommand });
+			graphTypes.Items.Add(new XamMenuItem { DataContext = this, Icon = new Image { Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.PowerQuality;component/Images/column.png", UriKind.Absolute)) }, Header = Localization.Spline, Command = ShowSplineGraphCommand });
 
 			return graphTypes;
 		}

@@ -289,7 +289,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			XamMenuItem powerQualityItem = new XamMenuItem();
 			powerQualityItem.DataContext = this;
 			System.Windows.Controls.Image normalImage = new System.Windows.Controls.Image();
-			normalImage.Source = new BitmapImage(new Uri("/DraraLix.Resources;component/Images/Queries.png", UriKind.Absolute));
+			normalImage.Source = new BitmapImage(new Uri("pack://application:,,,/DraraLix.Resources;component/Images/Queries.png", UriKind.Absolute));
 			powerQualityItem.Icon = normalImage;
 			powerQualityItem.Header = Constants.PowerQuality;
 			powerQualityItem.Name = "PowerQuality";
