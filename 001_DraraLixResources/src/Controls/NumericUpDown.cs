@@ -24,7 +24,7 @@ namespace DraraLix.Resources.Controls
         /// </summary>
         public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(NumericUpDown), new PropertyMetadata(999999.0));
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(NumericUpDown), new PropertyMetadata(1.0));
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(NumericUpDown), new FrameworkPropertyMetadata(1.0)); 
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(double), typeof(NumericUpDown), new FrameworkPropertyMetadata(1.0, OnValueChanged)); 
         /// <summary>
         /// Registered as "Step" while the wrapper is named StepValue, so bindings must use the name
         /// Step.
@@ -60,8 +60,8 @@ namespace DraraLix.Resources.Controls
             {
                 return (double)GetValue(ValueProperty);
             }
-            // Only this wrapper updates the text box; setting ValueProperty directly or through a
-            // binding leaves the text as it was.
+            // The text box follows every change of ValueProperty, whether made through this
+            // wrapper, a binding or SetValue.
             set
             {
                 this.SetValue(ValueProperty, value);
@@ -87,6 +87,13 @@ namespace DraraLix.Resources.Controls
         System.Windows.Controls.Button _UpButton;
         System.Windows.Controls.Button _DownButton;
         System.Windows.Controls.TextBox _textBox;
+
+        private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (NumericUpDown)d;
+            if (control._textBox != null)
+                control._textBox.Text = ((double)e.NewValue).ToString(CultureInfo.CurrentCulture);
+        }
         #region OnApplyTemplate
         public override void OnApplyTemplate()
         {
