@@ -150,7 +150,7 @@ namespace DraraLix.DataLayer.DataClasses
 					// Each read parses the string again, so every read returns a new array.
 					// Changing that array's elements does not change the stored value; assign a
 					// whole new array instead.
-					string[] _split = CoordinatesString.Split(';');
+					string[] _split = CoordinatesString.Length == 0 ? new string[0] : CoordinatesString.Split(';');
 					// If the string is null, or any part is not a whole number in long range, the
 					// read throws. That exception is logged and rethrown.
 					return Array.ConvertAll<string, long>(_split, long.Parse);
