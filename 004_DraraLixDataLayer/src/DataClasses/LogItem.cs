@@ -109,11 +109,11 @@ namespace DraraLix.DataLayer.DataClasses
             set
             {
                 // This comparison comes first, so assigning null when the message is already null
-                // returns early. A null that differs from the current value reaches value.Length.
+                // returns early. A null that differs from the current value is stored as is.
                 if (_message == value)
                     return;
 
-                if (value.Length > 250)
+                if (value != null && value.Length > 250)
                     _message = value.Substring(0, 250);
                 else
                     _message = value;
