@@ -26,11 +26,11 @@ namespace DraraLix.DataLayer.DataClasses.Mapping
                 .HasColumnName("Name");
             this.Property(t => t.Title)
                 .HasColumnName("Title");
-            // EF validation rejects a Description longer than 6 characters on SaveChanges, and any
-            // schema EF generates uses this length.
+            // Description is mapped as maximum length, so EF validation sets no limit and any
+            // schema EF generates uses the maximum length.
             this.Property(t => t.Description)
                 .HasColumnName("Description")
-                .HasMaxLength(6);
+                .IsMaxLength();
             this.Property(t => t.BackgroundImageFile)
                 .HasColumnName("BackgroundImageFile");
             // No length limit is set, so the column's own type decides how large a stored image
