@@ -263,7 +263,7 @@ namespace DraraLix.DataLayer.DataClasses
                     _channelTriggerIndex = value;
                     // Example: { 3, 7 } is stored as "3;7". An empty array is stored as "", which
                     // the getter reads back as null.
-                    ChannelTriggerIndexString = string.Join(";", _channelTriggerIndex.Select(p => p.ToString()).ToArray());
+                    ChannelTriggerIndexString = _channelTriggerIndex == null ? null : string.Join(";", _channelTriggerIndex.Select(p => p.ToString()).ToArray());
                     // Both names are announced because the string setter raises nothing itself,
                     // and views bound to either form need refreshing.
                     RaisePropertyChanged(() => ChannelTriggerIndex);
