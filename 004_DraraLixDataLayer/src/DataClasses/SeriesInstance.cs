@@ -6,6 +6,9 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization;
+using System.Collections.Generic;
+using System.Reflection;
 using System.IO;
 
 namespace DraraLix.DataLayer.DataClasses
@@ -244,6 +247,7 @@ namespace DraraLix.DataLayer.DataClasses
                     {
                         deserializationStream = new MemoryStream(_seriesValuesBytes);
                         BinaryFormatter binaryFormatter = new BinaryFormatter();
+                        binaryFormatter.Binder = new SeriesValuesBinder();
 
                         if (_seriesValues != null)
                             _seriesValues.CollectionChanged -= SeriesValues_CollectionChanged;
@@ -310,6 +314,40 @@ namespace DraraLix.DataLayer.DataClasses
         private void SeriesValues_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             _collectionIsDirty = true;
+        }
+
+        /// <summary>
+        /// Restricts the types that may be read back from the stored series values.
+        /// </summary>
+        private sealed class SeriesValuesBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false)
+                    ?? Type.GetType(typeName + ", " + new AssemblyName(assemblyName).Name, false);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException("Unexpected type in series values: " + typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid))
+                    return true;
+                if (type.Assembly == typeof(SeriesValue).Assembly)
+                    return true;
+                if (!type.IsGenericType)
+                    return false;
+                Type definition = type.GetGenericTypeDefinition();
+                if (definition.DeclaringType == typeof(ObservableCollection<>))
+                    definition = typeof(ObservableCollection<>);
+                return (definition == typeof(ObservableCollection<>) || definition == typeof(Collection<>)
+                    || definition == typeof(List<>) || definition == typeof(Nullable<>))
+                    && type.GetGenericArguments().All(IsAllowed);
+            }
         }
 
         #endregion
