@@ -3,6 +3,8 @@ using System.Data.Entity.Migrations.Model;
 using System.Data.Entity.Migrations.Sql;
 using DraraLix.Utilities.Utilities;
 using System;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace DraraLix.DataLayer.EfClasses
 {
@@ -22,6 +24,14 @@ namespace DraraLix.DataLayer.EfClasses
         /// </summary>
         public MySqlGenerator() { }
 
+        private static string StableSuffix(string name)
+        {
+            using (MD5 md5 = MD5.Create())
+            {
+                return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(name))).ToString();
+            }
+        }
+
         /// <summary>
         /// Generating the CreateIndexOperation statement to truncate to maximum length
         /// of MySql identifiers (64) if the index name is greater.
@@ -37,10 +47,11 @@ namespace DraraLix.DataLayer.EfClasses
                 // are passed through unchanged.
                 if (createIndexOperation.Name.Length > 64)
                 {
-                    // A new Guid is appended to keep the shortened name unique. If "IX_" plus the
+                    // A Guid derived from the original name is appended so every run gives the same
+                    // shortened name. If "IX_" plus the
                     // table name plus the Guid goes past 64 characters, the cut below may drop
                     // some or all of the Guid, so uniqueness is not guaranteed.
-                    indexName = $"IX_{createIndexOperation.Table}_{Guid.NewGuid()}";
+                    indexName = $"IX_{createIndexOperation.Table}_{StableSuffix(createIndexOperation.Name)}";
                     // Substring(0, 64) keeps the first 64 characters. A 90-character candidate is
                     // cut to 64.
                     createIndexOperation.Name = (indexName.Length > 64) ? indexName.Substring(0, 64) : indexName;
@@ -52,6 +63,21 @@ namespace DraraLix.DataLayer.EfClasses
                 ex.AddMemberInformation(this, createIndexOperation, indexName);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Generating the DropIndexOperation statement with the same shortened name used on creation.
+        /// </summary>
+        /// <param name="dropIndexOperation"><see cref="DropIndexOperation"/> to truncate.</param>
+        /// <returns><see cref="MigrationStatement"/> to execute.</returns>
+        protected override MigrationStatement Generate(DropIndexOperation dropIndexOperation)
+        {
+            if (dropIndexOperation.Name.Length > 64)
+            {
+                string indexName = $"IX_{dropIndexOperation.Table}_{StableSuffix(dropIndexOperation.Name)}";
+                dropIndexOperation.Name = (indexName.Length > 64) ? indexName.Substring(0, 64) : indexName;
+            }
+            return base.Generate(dropIndexOperation);
         }
 
         /// <summary>
@@ -69,10 +95,10 @@ namespace DraraLix.DataLayer.EfClasses
                 // base generator unchanged.
                 if (addForeignKeyOperation.Name.Length > 64)
                 {
-                    // The name is built from the dependent table, the principal table and a new
-                    // Guid. Long table names push the Guid past the cut, and any later run
-                    // produces a different name for the same key.
-                    string temp = $"FK_{addForeignKeyOperation.DependentTable}_{addForeignKeyOperation.PrincipalTable}_{Guid.NewGuid()}";
+                    // The name is built from the dependent table, the principal table and a Guid
+                    // derived from the original name. Long table names push the Guid past the cut;
+                    // every run produces the same name for the same key.
+                    string temp = $"FK_{addForeignKeyOperation.DependentTable}_{addForeignKeyOperation.PrincipalTable}_{StableSuffix(addForeignKeyOperation.Name)}";
                     keyName = temp;
                     addForeignKeyOperation.Name = (keyName.Length > 64) ? keyName.Substring(0, 64) : keyName;
 
@@ -84,6 +110,21 @@ namespace DraraLix.DataLayer.EfClasses
                 ex.AddMemberInformation(this, addForeignKeyOperation, keyName);
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Generating the DropForeignKeyOperation statement with the same shortened name used on creation.
+        /// </summary>
+        /// <param name="dropForeignKeyOperation"><see cref="DropForeignKeyOperation"/> to truncate.</param>
+        /// <returns><see cref="MigrationStatement"/> to execute.</returns>
+        protected override MigrationStatement Generate(DropForeignKeyOperation dropForeignKeyOperation)
+        {
+            if (dropForeignKeyOperation.Name.Length > 64)
+            {
+                string keyName = $"FK_{dropForeignKeyOperation.DependentTable}_{dropForeignKeyOperation.PrincipalTable}_{StableSuffix(dropForeignKeyOperation.Name)}";
+                dropForeignKeyOperation.Name = (keyName.Length > 64) ? keyName.Substring(0, 64) : keyName;
+            }
+            return base.Generate(dropForeignKeyOperation);
         }
     }
 }
