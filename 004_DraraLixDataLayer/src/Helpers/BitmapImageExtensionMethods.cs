@@ -125,9 +125,10 @@ namespace DraraLix.DataLayer.Helpers
                     // Image type throws InvalidCastException.
                     return (System.Drawing.Bitmap)System.Drawing.Image.FromStream(stream);
                 }
-                finally
+                catch
                 {
                     stream?.Dispose();
+                    throw;
                 }
             }
             catch (Exception ex)
@@ -301,9 +302,10 @@ namespace DraraLix.DataLayer.Helpers
                     {
                         return System.Drawing.Image.FromStream(stream);
                     }
-                    finally
+                    catch
                     {
                         stream?.Dispose();
+                        throw;
                     }
                 }
                 catch
