@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Text;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 
@@ -108,6 +109,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetEnergyMetersCommand(SqlConnection connection, DateTime start, DateTime end, string tagList)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -140,6 +143,8 @@ namespace DraraLix.DataLayer.Helpers
             parameter = new SqlParameter("@reportEnd", SqlDbType.DateTime2);
             parameter.Value = end;
             command.Parameters.Add(parameter);
+
+            command.Parameters.AddRange(tagParameters.ToArray());
 
             //Set command timeout
             command.CommandTimeout = Properties.Settings.Default.CommandTimeout;
@@ -218,6 +223,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetCountersCommand(SqlConnection connection, DateTime start, DateTime end, string tagList)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -250,6 +257,8 @@ namespace DraraLix.DataLayer.Helpers
             parameter = new SqlParameter("@reportEnd", SqlDbType.DateTime2);
             parameter.Value = end;
             command.Parameters.Add(parameter);
+
+            command.Parameters.AddRange(tagParameters.ToArray());
 
             //Set command timeout
             command.CommandTimeout = Properties.Settings.Default.CommandTimeout;
@@ -338,6 +347,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetSelectedChannelsDataCommand(SqlConnection connection, DateTime start, DateTime end, string tagList)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -359,6 +370,7 @@ namespace DraraLix.DataLayer.Helpers
             parameter = new SqlParameter("@reportStart", SqlDbType.DateTime2);
             parameter.Value = start;
             parameter = command.Parameters.Add(parameter);
+            command.Parameters.AddRange(tagParameters.ToArray());
 
             parameter = new SqlParameter("@reportEnd", SqlDbType.DateTime2);
             parameter.Value = end;
@@ -371,6 +383,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetGraphDataCommand(SqlConnection connection, DateTime start, DateTime end, string tagList, int interval)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -396,6 +410,8 @@ namespace DraraLix.DataLayer.Helpers
 
             //Add parameters
             SqlParameter parameter;
+
+            command.Parameters.AddRange(tagParameters.ToArray());
 
             parameter = new SqlParameter("@interval", SqlDbType.Int);
             parameter.Value = interval;
@@ -485,6 +501,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetLoadProfileChannelsCommand(SqlConnection connection, string tagList)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -497,6 +515,8 @@ namespace DraraLix.DataLayer.Helpers
             //Set command type to text
             command.CommandType = CommandType.Text;
 
+            command.Parameters.AddRange(tagParameters.ToArray());
+
             //Set command timeout
             command.CommandTimeout = Properties.Settings.Default.CommandTimeout;
             return command;
@@ -504,6 +524,8 @@ namespace DraraLix.DataLayer.Helpers
         }
         private static SqlCommand GetLoadProfileDataCommand(SqlConnection connection, DateTime start, DateTime end, string tagList)
         {
+            List<SqlParameter> tagParameters;
+            tagList = BuildTagListParameters(tagList, out tagParameters);
 
             SqlCommand command;
 
@@ -527,6 +549,8 @@ namespace DraraLix.DataLayer.Helpers
             parameter = new SqlParameter("@reportEnd", SqlDbType.DateTime2);
             parameter.Value = end;
             command.Parameters.Add(parameter);
+
+            command.Parameters.AddRange(tagParameters.ToArray());
 
             //Set command timeout
             command.CommandTimeout = Properties.Settings.Default.CommandTimeout;
@@ -628,7 +652,7 @@ namespace DraraLix.DataLayer.Helpers
                             DataRow[] results = dataTable.Select($@"Timestamp = #{newDate.ToString("yyyy-MM-dd HH:mm:ss.fffffff")}# 
                         AND SourceTag = '{sourceTag}' 
                         AND ChannelTag = '{channelTag}' 
-                        AND ChannelType = {channelType}");
+                        AND HoldType = {channelType}");
 
                             if (results.Any())
                             {
@@ -712,7 +736,7 @@ namespace DraraLix.DataLayer.Helpers
                             string query = $@"Timestamp = #{newDate:yyyy-MM-dd HH:mm:ss.fffffff}# 
                         AND SourceTag = '{sourceTag}' 
                         AND ChannelTag = '{channelTag}' 
-                        AND ChannelType = {channelType}";
+                        AND HoldType = {channelType}";
 
                             DataRow[] results = dataTable.Select(query);
                             if (results.Any())
@@ -891,6 +915,10 @@ namespace DraraLix.DataLayer.Helpers
 
             primaryKeyColumns[0] = graphDataStructure.Columns["ChannelTag"];
             primaryKeyColumns[1] = graphDataStructure.Columns["Timestamp"];
+            if (loadProfileStructure)
+            {
+                primaryKeyColumns = new DataColumn[] { primaryKeyColumns[0], primaryKeyColumns[1], graphDataStructure.Columns["SourceTag"], graphDataStructure.Columns["HoldType"] };
+            }
             graphDataStructure.PrimaryKey = primaryKeyColumns;
 
             return result;
@@ -909,6 +937,48 @@ namespace DraraLix.DataLayer.Helpers
             targetRow["UnitOfMeasure"] = sourceRow.Field<string>("UnitOfMeasure");
             targetRow["IsDemand"] = sourceRow.Field<bool>("IsDemand");
             targetRow["DeltaValue"] = value;
+        }
+
+        private static string BuildTagListParameters(string tagList, out List<SqlParameter> tagParameters)
+        {
+            List<string> tags = new List<string>();
+            StringBuilder current = new StringBuilder();
+            bool inQuotes = false;
+            string text = tagList ?? string.Empty;
+
+            for (int i = 0; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (inQuotes)
+                {
+                    if (c != '\'')
+                        current.Append(c);
+                    else if (i + 1 < text.Length && text[i + 1] == '\'')
+                        current.Append(text[++i]);
+                    else
+                        inQuotes = false;
+                }
+                else if (c == '\'')
+                    inQuotes = true;
+                else if (c == ',')
+                {
+                    tags.Add(current.ToString());
+                    current.Clear();
+                }
+                else if (!char.IsWhiteSpace(c) && !(char.ToUpperInvariant(c) == 'N' && i + 1 < text.Length && text[i + 1] == '\''))
+                    current.Append(c);
+            }
+            if (text.Trim().Length > 0)
+                tags.Add(current.ToString());
+
+            tagParameters = new List<SqlParameter>();
+            for (int i = 0; i < tags.Count; i++)
+            {
+                SqlParameter parameter = new SqlParameter("@tag" + i, SqlDbType.NVarChar);
+                parameter.Value = tags[i];
+                tagParameters.Add(parameter);
+            }
+            return string.Join(", ", tagParameters.Select(p => p.ParameterName));
         }
 
         private static int DetermineInterval(DateTime startDate, DateTime endDate)
