@@ -651,9 +651,9 @@ namespace DraraLix.DataLayer.Helpers
             }
             set
             {
-                // Unlike the retrieval and storage flags, there is no check on the new value, so
-                // clearing this flag also sets the interval to FiveMinutes.
-                if (SetProperty(ref m_fiveMinutesSelected, value))
+                // Like the retrieval and storage flags, only turning this flag on sets the
+                // interval to FiveMinutes.
+                if (SetProperty(ref m_fiveMinutesSelected, value) && value)
                     PqdifImportInterval = PqdifImportInterval.FiveMinutes;
             }
         }
@@ -666,8 +666,8 @@ namespace DraraLix.DataLayer.Helpers
             }
             set
             {
-                // Any change, including false, sets the interval to OneHour.
-                if (SetProperty(ref m_oneHourSelected, value))
+                // Only turning this flag on sets the interval to OneHour.
+                if (SetProperty(ref m_oneHourSelected, value) && value)
                     PqdifImportInterval = PqdifImportInterval.OneHour;
             }
         }
@@ -680,8 +680,8 @@ namespace DraraLix.DataLayer.Helpers
             }
             set
             {
-                // Any change, including false, sets the interval to ThreeHour.
-                if (SetProperty(ref m_threeHourSelected, value))
+                // Only turning this flag on sets the interval to ThreeHour.
+                if (SetProperty(ref m_threeHourSelected, value) && value)
                     PqdifImportInterval = PqdifImportInterval.ThreeHour;
             }
         }
@@ -694,8 +694,8 @@ namespace DraraLix.DataLayer.Helpers
             }
             set
             {
-                // Any change, including false, sets the interval to TwentyFourHour.
-                if (SetProperty(ref m_twentyfourHourSelected, value))
+                // Only turning this flag on sets the interval to TwentyFourHour.
+                if (SetProperty(ref m_twentyfourHourSelected, value) && value)
                     PqdifImportInterval = PqdifImportInterval.TwentyFourHour;
             }
         }
@@ -990,9 +990,9 @@ namespace DraraLix.DataLayer.Helpers
                     return SourceType.SmartLogger;
 
                 // Checked only after every support flag is false, so a device supporting any
-                // protocol is never reported as virtual even if its tag carries the marker. Throws
-                // if Tag is null and no protocol flag is set.
-                if (Tag.Contains("_VIRTUAL_DEVICE_FOR_SPECIAL_OPERATIONS_"))
+                // protocol is never reported as virtual even if its tag carries the marker. A null
+                // Tag is reported as ExternalDevice.
+                if (Tag != null && Tag.Contains("_VIRTUAL_DEVICE_FOR_SPECIAL_OPERATIONS_"))
                     return SourceType.VirtualDevice;
 
                 return SourceType.ExternalDevice;
