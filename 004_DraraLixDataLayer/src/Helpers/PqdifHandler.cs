@@ -148,6 +148,7 @@ namespace DraraLix.DataLayer.Helpers {
             try {
                 // 1. Create database connection.
                 _connection = new OleDbConnection(_connectionString);
+                ResetCommands();
                 _connection.Open();
 
                 if (_connection.State == ConnectionState.Connecting || _connection.State == ConnectionState.Open) {
@@ -330,6 +331,9 @@ namespace DraraLix.DataLayer.Helpers {
                     _errorBuilder.AppendLine();
                     parser.Close();
                     parser.Dispose();
+                    _connection.Close();
+                    _connection.Dispose();
+                    _connection = null;
                 }
 
                 errorMsg = _errorBuilder.ToString();
@@ -351,7 +355,14 @@ namespace DraraLix.DataLayer.Helpers {
 
                 // When the failure happens before the file row exists, pqdifFileId is still
                 // Guid.Empty and this update matches no row.
-                bool u = UpdatePqdifFile(pqdifFileId, default(DateTime), default(DateTime), ex.ToMessageAndStackTrace());
+                bool u = false;
+                try {
+                    u = UpdatePqdifFile(pqdifFileId, default(DateTime), default(DateTime), ex.ToMessageAndStackTrace());
+                } catch (Exception updateEx) {
+                    if (_traceEnabled) {
+                        Debug.WriteLine("PqdifHandler.ImportPqdifIntoDatabase: Exception: " + updateEx.ToMessageAndStackTrace());
+                    }
+                }
                 _errorBuilder.Append(ex.ToMessageAndStackTrace());
                 errorMsg = _errorBuilder.ToString();
 
@@ -421,7 +432,7 @@ namespace DraraLix.DataLayer.Helpers {
             _fileCommand.Parameters["SourceId"].Value = sourceId;
             _fileCommand.Parameters["OriginalFileCreatedDate"].Value = DateTime.UtcNow;
             _fileCommand.Parameters["OriginalFileName"].Value = filename;
-            _fileCommand.Parameters["DataContent"].Value = pqdifBytes;
+            _fileCommand.Parameters["DataContent"].Value = (object)pqdifBytes ?? DBNull.Value;
             _fileCommand.Parameters["ParserInfo"].Value = "";
             _fileCommand.Parameters["StartTime"].Value = DateTime.SpecifyKind(startTime, DateTimeKind.Utc).ToUniversalTime();
             _fileCommand.Parameters["EndTime"].Value = DateTime.SpecifyKind(endTime, DateTimeKind.Utc).ToUniversalTime();
@@ -1977,6 +1988,23 @@ namespace DraraLix.DataLayer.Helpers {
         #endregion
 
         #region [ Helpers ]
+
+        // The cached commands are bound to one connection, so they are rebuilt for each new one.
+        private void ResetCommands() {
+            _fileCommand = null;
+            _fileUpdateCommand = null;
+            _containerCommand = null;
+            _dataSourceCommand = null;
+            _channelDefinitioncommand = null;
+            _seriesDefinitionCommand = null;
+            _monitorSettingsCommand = null;
+            _monitorSettingsUpdateCommand = null;
+            _channelSettingCommand = null;
+            _observationCommand = null;
+            _observationUpdateCommand = null;
+            _channelInstanceCommand = null;
+            _seriesInstancecommand = null;
+        }
 
         /// <summary>
         /// This is a case-insensitive replace, because String.Replace in this framework has no
