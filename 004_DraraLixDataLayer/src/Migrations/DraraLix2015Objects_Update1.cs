@@ -80,8 +80,8 @@ namespace DraraLix.DataLayer.Migrations
             Down_FillComInSourcesTable();
             Down_FillUnitStrInChannelTable();
             RenameColumn(ManifestResourceLoader.GetString2(133683), ManifestResourceLoader.GetString2(1037), ManifestResourceLoader.GetString2(6144));
-            DropIndex(ManifestResourceLoader.GetString2(133683), new string[] { ManifestResourceLoader.GetString2(1186) });
             DropForeignKey(ManifestResourceLoader.GetString2(133683), ManifestResourceLoader.GetString2(1186), ManifestResourceLoader.GetString2(145947));
+            DropIndex(ManifestResourceLoader.GetString2(133683), new string[] { ManifestResourceLoader.GetString2(1186) });
 		}
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             string connString = null;
             DraraLix.DataLayer.EfClasses.DatabaseType dbType;
-            IDbConnection con = null;
+            IDbConnection con = null, conTest = null;
             IDbCommand srcCmd = null;
             MySqlCommand mysrccmd = null;
             SqlCommand sqlsrccmd = null;
@@ -341,7 +341,9 @@ namespace DraraLix.DataLayer.Migrations
                     con = new global::System.Data.SqlClient.SqlConnection(connString);
                 else
                     con = new global::System.Data.SqlClient.SqlConnection(connString);
+                conTest = (IDbConnection)((ICloneable)con).Clone();
                 con.Open();
+                conTest.Open();
                 if ((con.State == ConnectionState.Connecting) || (con.State == ConnectionState.Open))
                 {
                     if (dbType == DraraLix.DataLayer.EfClasses.DatabaseType.MySql)
@@ -371,19 +373,19 @@ namespace DraraLix.DataLayer.Migrations
                             // The Guid read from the row is formatted into the lookup text. The
                             // second argument comes from the same key as in
                             // Down_FillComInSourcesTable.
-                            mycmdTest = new global::MySql.Data.MySqlClient.MySqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::MySql.Data.MySqlClient.MySqlConnection)con);
+                            mycmdTest = new global::MySql.Data.MySqlClient.MySqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::MySql.Data.MySqlClient.MySqlConnection)conTest);
                             mycmdTest.CommandType = CommandType.Text;
                             cmdTest = mycmdTest;
                         } //if
                         else if (dbType == DraraLix.DataLayer.EfClasses.DatabaseType.Oracle)
                         {
-                            sqlcmdTest = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)con);
+                            sqlcmdTest = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)conTest);
                             sqlcmdTest.CommandType = CommandType.Text;
                             cmdTest = sqlcmdTest;
                         } //if
                         else
                         {
-                            ordcmdTest = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)con);
+                            ordcmdTest = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195351), rdr.GetGuid(3), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)conTest);
                             ordcmdTest.CommandType = CommandType.Text;
                             cmdTest = ordcmdTest;
                         } //if
@@ -394,6 +396,7 @@ namespace DraraLix.DataLayer.Migrations
                             Sql(string.Format(ManifestResourceLoader.GetString2(195441), unitStr, rdr[0], rdr[1]));
                     } //while
                     rdr.Close();
+                    conTest.Close();
                 } //if
                 con.Close();
             } //try
@@ -414,7 +417,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             string connString = null;
             DraraLix.DataLayer.EfClasses.DatabaseType dbType;
-            IDbConnection con = null;
+            IDbConnection con = null, conTest = null;
             IDbCommand srcCmd = null, dstCmd = null;
             MySqlCommand mysrccmd = null, mydstcmd = null;
             SqlCommand sqlsrccmd = null, sqldstcmd = null;
@@ -431,7 +434,9 @@ namespace DraraLix.DataLayer.Migrations
                     con = new global::System.Data.SqlClient.SqlConnection(connString);
                 else
                     con = new global::System.Data.SqlClient.SqlConnection(connString);
+                conTest = (IDbConnection)((ICloneable)con).Clone();
                 con.Open();
+                conTest.Open();
                 if ((con.State == ConnectionState.Connecting) || (con.State == ConnectionState.Open))
                 {
                     if (dbType == DraraLix.DataLayer.EfClasses.DatabaseType.MySql)
@@ -458,19 +463,19 @@ namespace DraraLix.DataLayer.Migrations
                         Console.WriteLine(rdr.GetString(1));
                         if (dbType == DraraLix.DataLayer.EfClasses.DatabaseType.MySql)
                         {
-                            mydstcmd = new global::MySql.Data.MySqlClient.MySqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::MySql.Data.MySqlClient.MySqlConnection)con);
+                            mydstcmd = new global::MySql.Data.MySqlClient.MySqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::MySql.Data.MySqlClient.MySqlConnection)conTest);
                             mydstcmd.CommandType = CommandType.Text;
                             dstCmd = mydstcmd;
                         } //if
                         else if (dbType == DraraLix.DataLayer.EfClasses.DatabaseType.Oracle)
                         {
-                            sqldstcmd = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)con);
+                            sqldstcmd = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)conTest);
                             sqldstcmd.CommandType = CommandType.Text;
                             dstCmd = sqldstcmd;
                         } //if
                         else
                         {
-                            orddstcmd = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)con);
+                            orddstcmd = new global::System.Data.SqlClient.SqlCommand(string.Format(ManifestResourceLoader.GetString2(195727), rdr.GetGuid(2), ManifestResourceLoader.GetString2(195438)), (global::System.Data.SqlClient.SqlConnection)conTest);
                             orddstcmd.CommandType = CommandType.Text;
                             dstCmd = orddstcmd;
                         } //if
@@ -485,6 +490,7 @@ namespace DraraLix.DataLayer.Migrations
                         rdrTest.Close();
                     } //while
                     rdr.Close();
+                    conTest.Close();
                 } //if
                 con.Close();
             } //try
