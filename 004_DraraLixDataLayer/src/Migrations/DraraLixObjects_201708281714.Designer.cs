@@ -27,27 +27,15 @@ namespace DraraLix.DataLayer.Migrations
             }
 
             Sql("ALTER TABLE Logs ADD CreatedOn DATETIME NULL DEFAULT " + defaultValue, false, null);
-            Sql("ALTER TABLE Logs ADD ModifiedOn DATETIME NULL ON UPDATE CURRENT_TIMESTAMP", false, null);
+            Sql("ALTER TABLE Logs ADD ModifiedOn DATETIME NULL" + (Setup.DatabaseType == DatabaseType.MySql ? " ON UPDATE CURRENT_TIMESTAMP" : ""), false, null);
             Sql("ALTER TABLE ModbusIpMaps ADD CreatedOn DATETIME NULL", false, null);
         }
         
         public override void Down()
         {
-            string defaultValue = "";
-            defaultValue = "GETUTCDATE()";
-
-            if (Setup.DatabaseType == DatabaseType.MySql)
-            {
-                defaultValue = "UTC_TIMESTAMP()";
-            }
-            else if (Setup.DatabaseType == DatabaseType.Oracle)
-            {
-                defaultValue = "SYS_EXTRACT_UTC(SYSTIMESTAMP)";
-            }
-
-            Sql("ALTER TABLE ModbusIpMaps ADD CreatedOn DATETIME NULL DEFAULT " + defaultValue, false, null);
-            Sql("ALTER TABLE Logs ADD ModifiedOn DATETIME NULL DEFAULT " + defaultValue, false, null);
-            Sql("ALTER TABLE Logs ADD CreatedOn DATETIME NULL", false, null);
+            DropColumn("ModbusIpMaps", "CreatedOn");
+            DropColumn("Logs", "ModifiedOn");
+            DropColumn("Logs", "CreatedOn");
         }
         
         string IMigrationMetadata.Id
