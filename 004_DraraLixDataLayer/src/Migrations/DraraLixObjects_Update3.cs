@@ -64,7 +64,21 @@ namespace DraraLix.DataLayer.Migrations
             try
             {
                 SQLiteDrop.ModifyTables(this);
-                DropIndex("dbo.DraraLixCommand", new string[] { "SourceDeviceID", "LineID" });
+                if (DataContext.DatabaseType == DatabaseType.MsSql)
+                {
+                    Sql("DROP INDEX [IDX_SourceDevice_IPAddress_Port] ON [dbo].[SourceDevice]"); //microsoft sql server
+                    Sql("DROP INDEX [IDX_SourceDevice_IPAddress_Port_MonitorType] ON [dbo].[SourceDevice]"); //microsoft sql server
+                }
+                else if (DataContext.DatabaseType == DatabaseType.MySql)
+                {
+                    Sql("DROP INDEX IDX_SourceDevice_IPAddress_Port ON SourceDevice"); //MySQL
+                    Sql("DROP INDEX IDX_SourceDevice_IPAddress_Port_MonitorType ON SourceDevice"); //MySQL
+                }
+                else if (DataContext.DatabaseType == DatabaseType.Oracle)
+                {
+                    Sql("DROP INDEX IDX_SourceDevice_IPAddress_Port"); //Oracle
+                    Sql("DROP INDEX IDX_SourceDevice_IPAddress_Port_MonitorType"); //Oracle
+                }
                 DropColumn("dbo.TwigComCommand", "RecieveDate");
                 DropColumn("dbo.TwigComCommand", "SendDate");
                 DropColumn("dbo.DraraLixCommand", "RecieveDate");
