@@ -43,6 +43,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             try
             {
+                Sql("ALTER TABLE RecordedEvent DROP COLUMN IsValid");
                 // The column is dropped before the renames, while the table is still named
                 // DigitalFaultReport.
                 DropColumn("dbo.DigitalFaultReport", "AgentID");
