@@ -28,13 +28,11 @@ namespace DraraLix.DataLayer.Migrations
                 // other columns.
                 DropIndex("FaultReport", "IX_SourceDeviceID");
                 AddForeignKey("FaultReport", "TimeQuality", "AlarmDescription", "ID");
-                DropIndex("FaultReport", "IX_SourceDeviceID");
                 AddForeignKey("FaultReport", "SourceDeviceID", "dbo.SourceDevice", "ID");
                 DropPrimaryKey("DigitalFaultReport", "PK_dbo.DigitalFaultReport");
                 AddPrimaryKey("DigitalFaultReport", new[] { "TimeQuality", "SourceDeviceID", "LineID" });
                 DropIndex("DigitalFaultReport", "IX_SourceDeviceID_LineID");
                 AddForeignKey("DigitalFaultReport", new[] { "SourceDeviceID", "LineID" }, "dbo.Line", new[] { "SourceDeviceID", "ID" });
-                DropIndex("DigitalFaultReport", "IX_SourceDeviceID_LineID");
                 AddForeignKey("DigitalFaultReport", "TimeQuality", "AlarmDescription", "ID");
                 DropIndex("DigitalFaultReport", "IX_TimeQuality");
                 AddForeignKey("DigitalFaultReport", "SourceDeviceID", "dbo.SourceDevice", "ID");
