@@ -32,15 +32,15 @@ namespace DraraLix.DataLayer.Migrations
         }
 
         /// <summary>
-        /// Down adds back a single key, and it points from MeterPowerSystemResourceLists to
-        /// SystemConfigurations. This is the reverse direction of the key that Up drops. The
-        /// BaselinePeriodDurations key is not restored.
+        /// Down adds back the two keys that Up drops, each pointing from SystemConfigurations
+        /// to the primary key of its principal table.
         /// </summary>
         public override void Down()
         {
             try
             {
-                this.AddForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations", "MeterPowerSystemResourceListID", cascadeDelete: true);
+                this.AddForeignKey("SystemConfigurations", "MeterPowerSystemResourceListID", "MeterPowerSystemResourceLists", cascadeDelete: true);
+                this.AddForeignKey("SystemConfigurations", "BaselinePeriodDurationID", "BaselinePeriodDurations", cascadeDelete: true);
             }
             catch (System.Exception ex)
             {
