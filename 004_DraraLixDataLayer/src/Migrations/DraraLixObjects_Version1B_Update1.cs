@@ -24,11 +24,6 @@ namespace DraraLix.DataLayer.Migrations
                 this.AddForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations", "MeterPowerSystemResourceListID", cascadeDelete: true);
                 this.AddForeignKey("BaselinePeriodDurations", "ID", "SystemConfigurations", "BaselinePeriodDurationID", cascadeDelete: true);
                 this.AddForeignKey("GeneralExclusionCalendars", "ID", "SystemConfigurations", "GeneralExclusionCalendarID", cascadeDelete: true);
-                // Repeats the key added three lines above, with the same table, column and
-                // principal.
-                this.AddForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations", "MeterPowerSystemResourceListID", cascadeDelete: true);
-                // Repeats the BaselinePeriodDurations key added on the second line of this block.
-                this.AddForeignKey("BaselinePeriodDurations", "ID", "SystemConfigurations", "BaselinePeriodDurationID", cascadeDelete: true);
             }
             catch (System.Exception ex)
             {
@@ -39,16 +34,15 @@ namespace DraraLix.DataLayer.Migrations
         }
 
         /// <summary>
-        /// Down drops the same ExternalDataPointCollectionErrors key three times. It removes none
-        /// of the keys that Up added.
+        /// Down drops the three keys that Up added, in reverse order.
         /// </summary>
         public override void Down()
         {
             try
             {
-                this.DropForeignKey("ExternalDataPointCollectionErrors", "ImportConfigurationID", "SystemConfigurations");
-                this.DropForeignKey("ExternalDataPointCollectionErrors", "ImportConfigurationID", "SystemConfigurations");
-                this.DropForeignKey("ExternalDataPointCollectionErrors", "ImportConfigurationID", "SystemConfigurations");
+                this.DropForeignKey("GeneralExclusionCalendars", "ID", "SystemConfigurations");
+                this.DropForeignKey("BaselinePeriodDurations", "ID", "SystemConfigurations");
+                this.DropForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations");
             }
             catch (System.Exception ex)
             {

@@ -24,6 +24,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.DropForeignKey("ExternalDataPointCollectionErrors", "ImportConfigurationID", "SystemConfigurations");
                 // With cascadeDelete false, a SystemConfigurations row that is still referenced
                 // cannot be deleted.
+                this.DropForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations");
                 this.AddForeignKey("MeterPowerSystemResourceLists", "PowerSystemResourceListID", "SystemConfigurations", "MeterPowerSystemResourceListID", cascadeDelete: false);
             }
             catch (System.Exception ex)
