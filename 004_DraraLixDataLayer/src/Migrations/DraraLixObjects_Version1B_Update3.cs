@@ -35,14 +35,14 @@ namespace DraraLix.DataLayer.Migrations
         }
 
         /// <summary>
-        /// Down drops the SystemConfigurations-to-BaselinePeriodDurations key. Neither key that Up
-        /// added is removed.
+        /// Down drops the two keys that Up added, in reverse order.
         /// </summary>
         public override void Down()
         {
             try
             {
-                this.DropForeignKey("SystemConfigurations", "BaselinePeriodDurationID", "BaselinePeriodDurations");
+                this.DropForeignKey("SystemConfigurations", "TemplateName", "ExternalDataPointCollectionErrors");
+                this.DropForeignKey("ExternalDataPointCollectionErrors", "ImportConfigurationID", "SystemConfigurations");
             }
             catch (System.Exception ex)
             {
