@@ -49,15 +49,15 @@ namespace DraraLix.DataLayer.Migrations
         }
 
         /// <summary>
-        /// Down drops the resource-named column, then adds the group key again instead of dropping
-        /// the keys that Up added.
+        /// Down drops the resource-named column, then drops the group and list keys that Up added.
         /// </summary>
         public override void Down()
         {
             try
             {
                 this.DropColumn(Resources.GetString("DraraLixCompanyName"), Resources.GetString("DraraLixName"));
-                this.AddForeignKey("PowerSystemResourceGroupPowerSystemResourceLists", "PowerSystemResourceGroupID", "PowerSystemResourceGroups", "ID", cascadeDelete: true);
+                this.DropForeignKey("PowerSystemResourceGroupPowerSystemResourceLists", "PowerSystemResourceGroupID", "PowerSystemResourceGroups");
+                this.DropForeignKey("PowerSystemResourceGroupPowerSystemResourceLists", "PowerSystemResourceListID", "PowerSystemResourceLists");
             }
             catch (System.Exception ex)
             {
