@@ -39,8 +39,11 @@ namespace DraraLix.DataLayer.Migrations
         public override void Down()
         {
             DropColumn("tblDataViewObjects", "AutoCompute");
-            // This drop runs on every engine, including Oracle, where Up created no index.
-            Sql("DROP INDEX IX_ClassID_Code ON tblUnitDefinition");
+            // This drop runs on every engine except Oracle, where Up created no index.
+            if (Holder443.GetDatabaseType() != DatabaseType.Oracle)
+            {
+                Sql("DROP INDEX IX_ClassID_Code ON tblUnitDefinition");
+            }
         }
 
         string IMigrationMetadata.Id
