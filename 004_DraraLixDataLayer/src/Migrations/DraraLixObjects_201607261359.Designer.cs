@@ -29,7 +29,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201607261359_DraraLixObjects";
+                return "201607261359000_DraraLixObjects";
             }
         }
         

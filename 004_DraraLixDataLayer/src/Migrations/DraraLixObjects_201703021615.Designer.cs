@@ -37,7 +37,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201703021615_DraraLixObjects";
+                return "201703021615000_DraraLixObjects";
             }
         }
         

@@ -25,7 +25,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201707131630_DraraLixObjects";
+                return "201707131630000_DraraLixObjects";
             }
         }
         

@@ -25,7 +25,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201707271343_DraraLixObjects";
+                return "201707271343000_DraraLixObjects";
             }
         }
         

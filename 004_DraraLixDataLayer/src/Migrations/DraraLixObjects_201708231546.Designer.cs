@@ -25,7 +25,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201708231546_DraraLixObjects";
+                return "201708231546000_DraraLixObjects";
             }
         }
         

@@ -42,7 +42,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             get
             {
-                return "201708281714_DraraLixObjects";
+                return "201708281714000_DraraLixObjects";
             }
         }
         

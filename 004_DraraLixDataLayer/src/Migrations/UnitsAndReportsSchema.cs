@@ -121,7 +121,7 @@ namespace DraraLix.DataLayer.Migrations
 
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Id
         {
-            get { return "201604251044_DraraLixObjects"; }
+            get { return "201604251044000_DraraLixObjects"; }
         }
         
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Source
