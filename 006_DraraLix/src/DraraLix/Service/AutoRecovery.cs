@@ -181,6 +181,10 @@ namespace DraraLix.Service
                 WorkingTableSet pszWorkingTableSet;
                 Boolean workingTableSetIsOpened = ServiceManager.GetWorkingTableSet(channel.Source.Address,
                     out pszWorkingTableSet);
+                if (workingTableSetIsOpened == false)
+                {
+                    return false;
+                }
                 // The first window starts one sample period early so the sample at startDate falls
                 // inside it. For example, with SampleRate 60000 it starts one minute before
                 // startDate. The end of the first window is still measured from startDate, not
@@ -227,8 +231,7 @@ namespace DraraLix.Service
                             + "RecordOutDateTime: " + eDate.ToShortDateString() + "->" + eDate.ToLongTimeString() + " "
                             + "RecordCount: " + elapsedTime);
                     }
-                    // When the data set is null, latestKTimestamp keeps its last value. The next
-                    // window then starts one second after it.
+                    // When the data set is null, recovery of this channel stops and returns false.
                     if (dataSet != null)
                     {
                         // The next window follows the timestamp of the last record returned. An
@@ -425,6 +428,10 @@ namespace DraraLix.Service
                         // not held across the whole range.
                         Marshal.ReleaseComObject(dataSet);
                         dataSet = null;
+                    }
+                    else
+                    {
+                        return false;
                     }
                     // The next window starts one second after the last timestamp seen and spans
                     // five minutes.
