@@ -396,7 +396,7 @@ namespace DraraLix.Service
 		{
             try {
                 // initialize datastore first.. 
-                if (!Database.TestConnection(ConfigurationManager.GetConfigurationItem(ConfigurationItemKey.DatabaseConnectionString))) {
+                if (Database.TestConnection(ConfigurationManager.GetConfigurationItem(ConfigurationItemKey.DatabaseConnectionString))) {
                     Database.SetConnectionString(ConfigurationManager.GetConfigurationItem(ConfigurationItemKey.DatabaseConnectionString));
                 }
 
