@@ -44,7 +44,7 @@ namespace DraraLix.Service
             this.ServiceName = ModuleStrings.messageServiceDescription;
             this.EventLog.Source = this.ServiceName;
             this.CanPauseAndContinue = false;
-            this.CanShutdown = false;
+            this.CanShutdown = true;
             this.CanHandleSessionChangeEvent = false;
             this.AutoLog = true;
             this.CanStop = true;
