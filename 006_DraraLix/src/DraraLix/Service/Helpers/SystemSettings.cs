@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using DraraLix.DataLayer.DataClasses;
 using DraraLix.DataLayer.EfClasses;
 using DraraLix.DataLayer.Helpers;
@@ -201,7 +202,7 @@ namespace DraraLix.Service.Helpers
 							// The default is cached only when the command reports affected rows;
 							// with zero rows the key stays absent, so every later read runs the
 							// command again.
-							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEveryInterval @Param0, '00', '300'");
+							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEveryInterval @Param0, '00', '300'", new SqlParameter("@Param0", "ControllerInterval"));
 
 							if (rowsAffected > 0)
 							{
@@ -274,7 +275,7 @@ namespace DraraLix.Service.Helpers
 				{
 					// Trim lets stored values with surrounding whitespace still parse as "True" or
 					// "False"; any other text throws FormatException.
-					return Convert.ToBoolean(sysParams.GetValueOrDefault("DoAutoRecovery").Trim());
+					return Convert.ToBoolean(sysParams.GetValueOrDefault("DoAutoRecovery")?.Trim());
 				}
 				catch (Exception e)
 				{
@@ -334,7 +335,7 @@ namespace DraraLix.Service.Helpers
 						{
 							// Same lazy seeding as ControllerInterval, with 150 as the value added
 							// on success.
-							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEveryInterval @Param0, '00', '150'");
+							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEveryInterval @Param0, '00', '150'", new SqlParameter("@Param0", "MaxPending"));
 
 							if (rowsAffected > 0)
 							{
@@ -370,7 +371,7 @@ namespace DraraLix.Service.Helpers
 						{
 							// The value cached below is 5, which is not the argument passed to the
 							// command.
-							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEachDay @Param0, '00:15:00'");
+							rowsAffected = dataContext.Database.ExecuteSqlCommand("ExecuteEachDay @Param0, '00:15:00'", new SqlParameter("@Param0", "VirtualChannelValuesNotOlderThanMinutes"));
 
 							if (rowsAffected > 0)
 							{
