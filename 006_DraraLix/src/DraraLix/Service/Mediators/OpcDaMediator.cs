@@ -164,7 +164,8 @@ namespace DraraLix.Service.Mediators
 
                     // The converted value replaces the raw value in the result; a null result
                     // suppresses recording for this channel.
-                    result![channel].Value = Convert(ToVariant(result[channel].Value), channelsToCollect[channel], _convSep1, _convSep2, fragment2, out string convertedValue);
+                    var rawText = ToVariant(result![channel].Value);
+                    result[channel].Value = Convert(rawText, channelsToCollect[channel], _convSep1, _convSep2, fragment2, out string convertedValue);
 
                     if (result[channel].Value != null)
                     {
@@ -178,7 +179,7 @@ namespace DraraLix.Service.Mediators
                         recordedValue.SourceId = channelsToCollect[channel].SourceId;
                         // Raw stores the unconverted text with _convSep1 replaced by _convSep2,
                         // e.g. "1.5" becomes "1,5" when these are "." and ",".
-                        recordedValue.Raw = ToVariant(result[channel].Value).Replace(_convSep1, _convSep2);
+                        recordedValue.Raw = rawText.Replace(_convSep1, _convSep2);
                         recordedValue.Value = convertedValue;
 
                         DraraLixSource.AddToRecordedValues(channelsToCollect[channel], recordedValue);
