@@ -164,10 +164,9 @@ namespace DraraLix.Service.Mediators
                                     if (_source.PqdifStorage == PqdifStorage.Disk)
                                     {
                                         // The copy goes back into _source.Path, and File.Copy
-                                        // throws if a file of that name already exists there,
-                                        // which ends the whole run.
+                                        // replaces a file of that name already there.
                                         if (Directory.Exists(_source.Path))
-                                            File.Copy(srcFile, System.IO.Path.Combine(_source.Path, Path.GetFileName(srcFile)));
+                                            File.Copy(srcFile, System.IO.Path.Combine(_source.Path, Path.GetFileName(srcFile)), true);
                                     }
 
                                     // The remote original is deleted only after reading and the
