@@ -184,15 +184,15 @@ namespace DraraLix.Service.Mediators
         // "../" is skipped so the walk does not climb back to the parent listing and loop forever.
         if (match.Groups[1].Value.ToLower() != "../")
         {
-          // Any link containing "/" is followed as a subfolder, so absolute links are appended to
-          // path as well.
-          if (match.Groups[1].Value.ToLower().Contains("/"))
+          // Only relative links ending in "/" are followed as subfolders; absolute links are not
+          // appended to path.
+          if (match.Groups[1].Value.EndsWith("/") && !match.Groups[1].Value.StartsWith("/") &&
+              !match.Groups[1].Value.Contains("://"))
             GetPqdifFileListing(host, path + match.Groups[1].Value.ToLower(), files);
 
-          // files.Add throws on a duplicate key, so a .pqd name linked twice aborts the whole
-          // receive.
+          // A .pqd name linked twice is kept once.
           if (match.Groups[1].Value.ToLower().Contains(".pqd"))
-            files.Add(match.Groups[1].Value.ToLower(), path + match.Groups[1].Value.ToLower());
+            files[match.Groups[1].Value.ToLower()] = path + match.Groups[1].Value.ToLower();
         }
       }
     }
