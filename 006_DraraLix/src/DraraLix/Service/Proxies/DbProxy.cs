@@ -436,8 +436,8 @@ namespace DraraLix.Service.Proxies
                             }
                             // Each value is added and saved on its own, so one failing row (e.g. a
                             // duplicate key) is logged and skipped without losing the others. A
-                            // failed entity stays attached to tempdb, so later SaveChanges calls
-                            // on the same context can retry it.
+                            // failed entity is detached from tempdb, so later SaveChanges calls
+                            // on the same context do not resend it.
                             foreach (var item in pendingRecordings)
                             {
                                 record = item;
@@ -448,6 +448,7 @@ namespace DraraLix.Service.Proxies
                                 }
                                 catch (Exception ex)
                                 {
+                                    tempdb.Entry(record).State = EntityState.Detached;
                                     innerException = ex;
                                     while (innerException.InnerException != null) { innerException = innerException.InnerException; }
                                     // Rows rejected with "2601" in the innermost message are
