@@ -49,6 +49,8 @@ namespace DraraLix.Service.Proxies
             {
                 // A port that is already open is reused only when all settings match. A mismatch
                 // returns false and leaves the existing port unchanged.
+                lock (ports)
+                {
                 if (ports.ContainsKey(key))
                 {
                     if ((ports[key].BaudRate == speed) && (ports[key].Parity == parity) && (ports[key].DataBits == bits) && (ports[key].StopBits == stopbits))
@@ -67,6 +69,7 @@ namespace DraraLix.Service.Proxies
                 ports.Add(key, res);
                 m = new System.Threading.Mutex();
                 mutex.Add(key, m);
+                }
             }
             catch (Exception exc)
             {
@@ -194,6 +197,8 @@ namespace DraraLix.Service.Proxies
                 if (mutex.ContainsKey(key))
                 {
                     Lock(key);
+                    lock (ports)
+                    {
                     if (mutex.ContainsKey(key))
                     {
                         // The lock is released and then the Mutex is disposed and removed from the
@@ -207,6 +212,7 @@ namespace DraraLix.Service.Proxies
                         ports[key].Close();
                         ports[key].Dispose();
                         ports.Remove(key);
+                    }
                     }
                 }
             }

@@ -62,6 +62,8 @@ namespace DraraLix.Service.Proxies
 
 			try
 			{
+				lock (ports)
+				{
 				if (ports.ContainsKey(key))
 				{
 					if (ports[key].BaudRate == speed)
@@ -102,6 +104,7 @@ namespace DraraLix.Service.Proxies
 					m = new Mutex(false);
 					mutex.Add(key, m);
 					return true;
+				}
 				}
 			}
 			catch (Exception ex)
@@ -514,6 +517,8 @@ namespace DraraLix.Service.Proxies
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					lock (ports)
+					{
 					if (masters.ContainsKey(key))
 					{
 						masters[key].Dispose();
@@ -534,6 +539,7 @@ namespace DraraLix.Service.Proxies
 
 						m.ReleaseMutex();
 						m.Dispose();
+					}
 					}
 				}
 				return true;
