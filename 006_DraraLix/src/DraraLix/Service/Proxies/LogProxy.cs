@@ -120,6 +120,8 @@ namespace DraraLix.Service.Proxies
                     // The lock covers the database write, the file write and the follow-up notice,
                     // so entries from concurrent threads are not interleaved.
                     Lock();
+                    try
+                    {
                     bool Success = LogBroker.AddLogging(LogItem, out ValidationError);
                     if(!Success)
                     {
@@ -162,9 +164,13 @@ namespace DraraLix.Service.Proxies
                             LogBroker.AddLogging(LogItem, out ValidationError);
                         }
                     }
-                    // This is reached only when nothing above throws. An exception between Lock
-                    // and here skips it, so the mutex stays owned by this thread.
-                    Unlock();
+                    }
+                    finally
+                    {
+                        // This runs even when something above throws, so the mutex is always
+                        // released by this thread.
+                        Unlock();
+                    }
                 }
             }
             catch (Exception e)
