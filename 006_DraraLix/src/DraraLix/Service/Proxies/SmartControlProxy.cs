@@ -143,6 +143,8 @@ namespace DraraLix.Service.Proxies
                     client = kenwo.AddServer(key, portNumber, password);
                     if (client != null && (bool)client.Connected)
                     {
+                        lock (mutex)
+                        {
                         if (!smartcontrols.ContainsKey(key))
                             smartcontrols.Add(key, client);
 
@@ -152,6 +154,7 @@ namespace DraraLix.Service.Proxies
                         {
                             deviceMutex = new Mutex();
                             mutex.Add(key, deviceMutex);
+                        }
                         }
                         return true;
                     }

@@ -48,8 +48,8 @@ namespace DraraLix.Service.Proxies
         #region [ Private Methods ]
 
         /// <summary>
-        /// One Mutex per device key, shared by all callers; the dictionary itself has no lock, so
-        /// concurrent adds for a new key can race.
+        /// One Mutex per device key, shared by all callers; adds to the dictionary are made while
+        /// holding a lock on it.
         /// </summary>
         static readonly Dictionary<string, Mutex> mutex = new Dictionary<string, Mutex>();
 
@@ -164,7 +164,10 @@ namespace DraraLix.Service.Proxies
                     
                     // Registers a mutex for the key on first use, so later code that checks
                     // mutex.ContainsKey treats the key as known.
-                    if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                    lock (mutex)
+                    {
+                        if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                    }
                     
                     WebClientProxy.AddDevice(key);
 
@@ -210,7 +213,10 @@ namespace DraraLix.Service.Proxies
                         AppLogger.DebugFormat("ReadMemoryValues StartTime key:{0}", key);
                     }
 
-                    if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                    lock (mutex)
+                    {
+                        if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                    }
 
                     WebClientProxy.AddDevice(key);
 
