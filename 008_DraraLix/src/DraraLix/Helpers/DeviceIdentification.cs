@@ -190,7 +190,7 @@ namespace DraraLix.Helpers
 			if (device.DeviceType.Trim().Contains("LM-21"))
 			{
 				// The order of these checks matters: the first substring that matches wins.
-				return "A-2-60";
+				return "LM-21";
 			}
 			// Exact comparison, unlike the substring checks above, so "MW30 extra" falls through
 			// to the generic Report Slave ID query.
@@ -322,13 +322,12 @@ namespace DraraLix.Helpers
 			WorkingTableSet workingTables = null;
 			int index = 0;
 			WorkingTableEntry entry = default(WorkingTableEntry);
-			// Creates the COM object by class id. This sits outside the try, so a missing
-			// registration throws to the caller instead of returning Failed.
-			kenwo = (Kenwo)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("ADED2349-37A1-4544-987C-86DC9D59F3BD")));
-			connection = kenwo.OpenConnection(device.IpAddress, (object)device.TcpIpPort, device.CentralSystemGroup);
 			TestConnectionResult result;
 			try
 			{
+				// Creates the COM object by class id. A missing registration ends as Failed.
+				kenwo = (Kenwo)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("ADED2349-37A1-4544-987C-86DC9D59F3BD")));
+				connection = kenwo.OpenConnection(device.IpAddress, (object)device.TcpIpPort, device.CentralSystemGroup);
 				if (connection != null && (bool)connection.IsRealtimeOpen())
 				{
 					list = new List<string>();
