@@ -686,7 +686,7 @@ namespace DraraLix.Sources.ViewModels
                     device.DeviceImages = deviceRoot.Elements("Deviceimages").Elements("Deviceimg").Select(i => new DeviceImage
                     {
                         Type = (string)i.Element("Type"),
-                        Data = Convert.FromBase64String(i.Value)
+                        Data = Convert.FromBase64String(string.Concat(i.Nodes().OfType<XText>().Select(t => t.Value)))
                     }).ToList();
 
                     // Get registers
