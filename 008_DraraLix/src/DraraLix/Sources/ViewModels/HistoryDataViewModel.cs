@@ -713,8 +713,13 @@ namespace DraraLix.Sources.ViewModels
 					this.OnPropertyChanged(() => YAxisMinimumValue);
 					this.OnPropertyChanged(() => YAxisMaximumValue);
 
-					// Save and print depend on the chart having series, so their enabled state is
-					// re-evaluated after every load.
+					// The graph type, save and print commands depend on the chart having series, so
+					// their enabled state is re-evaluated after every load.
+					ShowColumnGraphCommand.RaiseCanExecuteChanged();
+					ShowLineGraphCommand.RaiseCanExecuteChanged();
+					ShowScatterGraphCommand.RaiseCanExecuteChanged();
+					ShowSplineGraphCommand.RaiseCanExecuteChanged();
+					ShowStepLineGraphCommand.RaiseCanExecuteChanged();
 					SaveScreenshotCommand.RaiseCanExecuteChanged();
 					PrintScreenshotCommand.RaiseCanExecuteChanged();
 				}
@@ -840,6 +845,13 @@ namespace DraraLix.Sources.ViewModels
 
 			try
 			{
+				if ((Channel == null) || (Source == null))
+				{
+					if (_traceEnabled)
+						Trace.WriteLine(String.Format(STRING_CH_SRCH, Source, Channel));
+					return;
+				}
+
 				var evtSvDlg = _ag.GetEvent<ShowSaveFileDialogEvent>();
 
 				msg = new SaveFileMessage(SaveScreenshot_Callback);
