@@ -2160,14 +2160,16 @@ namespace DraraLix.Sources.ViewModels
 		private void GetSmartcontrolItems()
 		{
 			// The COM object is created from a fixed class id. If that class is not registered,
-			// this line throws before the try block below.
-			Kenwo kenwo = (Kenwo) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0F5F928E-48AB-11D5-AF2B-008086DDB932")));
-			IKenwoConnection connection = kenwo.OpenKenwoConnectionFromDeviceAddress(Channel.Source.ConfigUrl, Channel.Source.SlaveId, Channel.Source.UseGateway);
+			// the error is reported by the catch block below.
+			Kenwo kenwo = null;
+			IKenwoConnection connection = null;
 
 			try
 			{
 				try
 				{
+					kenwo = (Kenwo) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("0F5F928E-48AB-11D5-AF2B-008086DDB932")));
+					connection = kenwo.OpenKenwoConnectionFromDeviceAddress(Channel.Source.ConfigUrl, Channel.Source.SlaveId, Channel.Source.UseGateway);
 					if (connection != null && (bool) connection.IsConnected)
 					{
 						_scItems = new List<SmartcontrolListItem>();
@@ -2293,7 +2295,7 @@ namespace DraraLix.Sources.ViewModels
 				}
 				// Changes to these properties only affect the tree. The early return skips the
 				// geocoding and visibility checks below.
-				if (e.PropertyName == StringResources.PARENTIDPROPERTY || e.PropertyName == StringResources.LOCKIDPROPERTY || e.PropertyName == StringResources.DESCRIPTIONPROPERTY)
+				if (e.PropertyName == StringResources.PARENTIDPROPERTY || e.PropertyName == StringResources.LOCKIDPROPERTY || e.PropertyName == StringResources.DESCRIPTIONPROPERTY || e.PropertyName == StringResources.NAMEPROPERTY)
 				{
 					_treeViewIsDirty = true;
 					return;
@@ -2380,7 +2382,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				using (var db = DraraLixDbContextFactory.Create())
 				{
-					IQueryable<Channel> channels = db.Channels.Where(c => c.Tag == Channel.Tag);
+					IQueryable<Channel> channels = db.Channels.Where(c => c.Tag == Channel.Tag && !(c.SourceId == Channel.SourceId && c.Id == Channel.Id));
 					if (channels.Any())
 					{
 						_ag.ShowInfoMessage(Resources.Information, Resources.InterferingTag);
