@@ -13,6 +13,13 @@ namespace Infragistics.Documents.Excel
     {
         private readonly WorksheetCollection _worksheets = new WorksheetCollection();
 
+        public Workbook() { }
+
+        /// <summary>
+        /// This stand-in writes every workbook as .xlsx, whichever format is named.
+        /// </summary>
+        public Workbook(WorkbookFormat format) { }
+
         public WorksheetCollection Worksheets { get { return _worksheets; } }
 
         public void Save(Stream stream)

@@ -56,7 +56,7 @@ namespace DraraLix.Sources.Views.History
                     }
                 }
 
-                Infragistics.Documents.Excel.Workbook workbook = new Infragistics.Documents.Excel.Workbook();
+                Infragistics.Documents.Excel.Workbook workbook = new Infragistics.Documents.Excel.Workbook(Infragistics.Documents.Excel.WorkbookFormat.Excel2007);
                 Infragistics.Documents.Excel.Worksheet worksheet = workbook.Worksheets.Add("MEAS_DATA");
 
                 if (this.xwgMain != null)
