@@ -67,9 +67,8 @@ namespace DraraLix.Sources.Views
 				channelDetails.btnCancel.Click +=  btnOk_Click;
 				
 				_channelDetails.Content = channelDetails;
-				// Starts closed; the requester is expected to open it once it is part of the
-				// visual tree.
-				_channelDetails.IsOpen = false;
+				// Opens as soon as it becomes part of the visual tree.
+				_channelDetails.IsOpen = true;
 
 				// add channelDetails
 				// ReSharper disable once UnusedVariable
