@@ -415,11 +415,11 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                 report.Prepare();
                 PDFExport pdfExport = new PDFExport();
 
-                // The "hh" pattern is 12-hour, so morning and afternoon runs share names, e.g.
-                // 09:15:02 and 21:15:02 both give 091502; a clash overwrites.
+                // The "HH" pattern is 24-hour, so morning and afternoon runs get distinct names,
+                // e.g. 09:15:02 gives 091502 and 21:15:02 gives 211502.
                 _filename = Path.Combine(reportStorage,
                     reportTitle + "_" +
-                    System.DateTime.Now.ToString("yyyyMMdd_hhmmss") + ".pdf");
+                    System.DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".pdf");
 
                 report.Export(pdfExport, _filename);
 
