@@ -154,7 +154,15 @@ namespace DraraLix.Scheduling.Jobs.Views
 			job.JobDataMap.Put(GlobalConstants.UseDateDifference, chkUseDateDifference.IsChecked);
 			// The mail address and the access right are saved only after the job has been
 			// scheduled.
-			var dateTimeOffset = _scheduler.ScheduleJob(job, trigger);
+			try
+			{
+				var dateTimeOffset = _scheduler.ScheduleJob(job, trigger);
+			}
+			catch (Exception ex)
+			{
+				_ag.GetEvent<ErrorEvent>().Publish(ex);
+				return;
+			}
 			Utilities.SaveSchedulerMailAddress(UserManager.Instance.LoginName, txtRecipients.Text.Trim());
 			Utilities.CreateSchedulerAccessRight(UserManager.Instance.LoginName);
 			DialogResult = true;
