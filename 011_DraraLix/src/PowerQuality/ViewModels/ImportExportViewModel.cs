@@ -631,11 +631,14 @@ namespace DraraLix.PowerQuality.ViewModels
                     Debug.WriteLine("##### Import, Complete");
                 }
 
-                // Source.Id is read here even when the import returned early. The reload shows any
-                // rows that were stored before a failure.
+                // When a source is loaded, Source.Id is read here even when the import returned
+                // early. The reload shows any rows that were stored before a failure.
                 IsBusy = false;
 
-                LoadData(Source.Id);
+                if (Source != null)
+                {
+                    LoadData(Source.Id);
+                }
             }
         }
 
@@ -730,7 +733,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 sb = new StringBuilder();
 
-                foreach (object objFile1 in _selectedPqdifFiles)
+                foreach (object objFile1 in _selectedPqdifFiles ?? Enumerable.Empty<object>())
                 {
                     objFile = objFile1;
                     file = objFile as PqdifFile;
