@@ -43,6 +43,11 @@ namespace DraraLix.PowerQuality.Views
             _vm.Graph = dataChart1;
             _vm.Legenda = spLegenda;
             _vm.PropertyChanged += _vm_PropertyChanged;
+            Loaded += (s, e) =>
+            {
+                _vm.PropertyChanged -= _vm_PropertyChanged;
+                _vm.PropertyChanged += _vm_PropertyChanged;
+            };
 
             Utilities.Win10LooksForSomeControls(this, "Grid");
         }
