@@ -121,7 +121,7 @@ namespace DraraLix.Common.BaseClasses
             IsBusy = true;
             // The continuation sets IsBusy from a pool thread, so PropertyChanged for it is raised
             // off the UI thread.
-            var task = System.Threading.Tasks.Task.Factory.StartNew(action).ContinueWith(s => { IsBusy = false; });
+            var task = System.Threading.Tasks.Task.Factory.StartNew(action).ContinueWith(s => { if (s.IsFaulted) ErrorMessage = s.Exception.GetBaseException().Message; IsBusy = false; });
         }
 
         protected void RunInBackground(Action action)
