@@ -13,12 +13,11 @@ namespace DraraLix.Common.Converters
         {
              bool? expected = null;
  
-            // Only true sets expected; false leaves it null, and a non-bool value also gives null
+            // A bool value sets expected to that value, and a non-bool value gives null
             // through the as-cast.
             if (value != null && value.GetType().ToString().Contains("System.Boolean"))
             {
-                if ((bool)value == true)
-                    expected = true;
+                expected = (bool)value;
             }
             else
                 expected=value as bool?;
