@@ -426,8 +426,11 @@ namespace DraraLix.Common.Helpers
 
                     // The published result is the mean of the per-order shares, not a share over
                     // all readings pooled together.
-                    avgNotExceed /= count; // calculate average flag values
-                    avgUnacceptable /= count;
+                    if (count > 0)
+                    {
+                        avgNotExceed /= count; // calculate average flag values
+                        avgUnacceptable /= count;
+                    }
                     // The first band is derived as 100 minus the other two averages, instead of
                     // averaging the first out value. The three published numbers for a phase
                     // therefore always sum to 100.
@@ -580,8 +583,11 @@ namespace DraraLix.Common.Helpers
                     }
 
                     // As with harmonics, the average only covers orders that returned data.
-                    avgNotExceed /= count; // calculate average flag values
-                    avgUnacceptable /= count;
+                    if (count > 0)
+                    {
+                        avgNotExceed /= count; // calculate average flag values
+                        avgUnacceptable /= count;
+                    }
                     Model.SummaryInfo.InterharmonicsWithinLimits[0] = 100 - avgNotExceed - avgUnacceptable;
                     Model.SummaryInfo.InterharmonicsMissingData[0] = avgNotExceed;
                     Model.SummaryInfo.InterharmonicsOutOfLimits[0] = avgUnacceptable;
