@@ -83,6 +83,11 @@ namespace DraraLix.Common.Helpers
                     _numberOfDays/
                     100; 
 
+                AppState.PowerFrequency.RelativeDecrease =
+                    bySeconds.Where(r => r.Key <= _nominalFrequency - 3).Sum(r => r.Value1);
+                AppState.PowerFrequency.RelativeIncrease =
+                    bySeconds.Where(r => r.Key >= _nominalFrequency + 2).Sum(r => r.Value1);
+
                 // Fails when the relative time plus the uncovered share, 1 minus Coverage, exceeds
                 // 0.5. This step and the extended check both clear IsSuccessful but never set it
                 // back to true.
