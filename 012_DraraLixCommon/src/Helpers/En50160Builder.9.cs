@@ -140,17 +140,20 @@ namespace DraraLix.Common.Helpers
                     if (selection.Flicker)
                     {
                         var shares = new ClassShareCalculator();
-                        // The factor turns group counts into percentages of all U1 readings. With
-                        // no U1 readings it becomes infinity rather than throwing. The same factor
-                        // is used for the U2 and U3 groups, so their shares are scaled by the U1
-                        // count.
+                        // The factor turns group counts into percentages of all readings of the
+                        // phase. With no readings it becomes infinity rather than throwing. Each
+                        // phase has its own calculator, so its shares are scaled by its own count.
                         shares.factor = 100d / _flickerU1.Count;
+                        var sharesU2 = new ClassShareCalculator();
+                        sharesU2.factor = 100d / _flickerU2.Count;
+                        var sharesU3 = new ClassShareCalculator();
+                        sharesU3.factor = 100d / _flickerU3.Count;
                         var u1Values = _flickerU1.Select(v => Math.Round(v.Value, 1));
                         var u1Hist = u1Values.GroupBy(d => d).Select(shares.ProjectGroupCount).ToList();
                         var u2Values = _flickerU2.Select(v => Math.Round(v.Value, 1));
-                        var u2Hist = u2Values.GroupBy(d => d).Select(shares.ProjectGroupCountB).ToList();
+                        var u2Hist = u2Values.GroupBy(d => d).Select(sharesU2.ProjectGroupCountB).ToList();
                         var u3Values = _flickerU3.Select(v => Math.Round(v.Value, 1));
-                        var u3Hist = u3Values.GroupBy(d => d).Select(shares.ProjectGroupCountC).ToList();
+                        var u3Hist = u3Values.GroupBy(d => d).Select(sharesU3.ProjectGroupCountC).ToList();
                         List<KeyWithThreeValues> resultHist = CombineLists(u1Hist, u2Hist, u3Hist);
 
                         DataTables.Tables.Add(CreateDataTableDistribution("Instantaneous Flicker Severity Distribution", resultHist,
