@@ -275,11 +275,11 @@ namespace DraraLix.Common.Helpers
 			if (data != null && data.Any()) returnValue = data.Max(v => Convert.ToDouble(v.Value));
 			else return 100D;
 			// Any maximum below 0.5 takes this branch, negatives included. 0.3 becomes 0.312 and
-			// rounds to 0.31, and -50 becomes -52. The two-decimal rounding keeps small ranges
+			// rounds to 0.31, and -50 becomes -48. The two-decimal rounding keeps small ranges
 			// from collapsing to a whole number.
 			if (returnValue < 0.5)
 			{
-				returnValue += returnValue / 25D;   // 4% extra displayed
+				returnValue += Math.Abs(returnValue) / 25D;   // 4% extra displayed
 				return Math.Round(returnValue, 2, MidpointRounding.AwayFromZero);
 			}
 			// A maximum of 50 gets 4% headroom to 52, and the ceiling keeps 52. A maximum of 50.2
@@ -678,12 +678,10 @@ namespace DraraLix.Common.Helpers
 			maxValue = data != null ? GetMaximumValue(data) : 100D;
 			if (isScope)
 			{
-				// The order of these two tests decides which bound wins, so swapping them changes
-				// the resulting range.
-				if (minValue > maxValue * -1) maxValue = minValue * -1;
+				// Each test widens one bound to match the magnitude of the other.
+				if (minValue * -1 > maxValue) maxValue = minValue * -1;
 				// For a scope graph the range is made symmetric around zero. Min -10 and max 30
-				// become -10..10, because the first test caps max at -min. Min -40 and max 30 fail
-				// both tests and stay as they are.
+				// become -30..30, and min -40 and max 30 become -40..40.
 				if (maxValue > minValue * -1) minValue = maxValue * -1;
 			}
 			// A visible axis with no data gets a newline as its title, which reserves the title
@@ -744,6 +742,7 @@ namespace DraraLix.Common.Helpers
 				CheckBox checkBox = new CheckBox { Name = "CheckBoxLegend" + serieData.Color.GetColorName() + index, IsChecked = true, ToolTip = serieData.Color.GetColorName(), Margin = new Thickness(4), Content = serieData.Color + " (" + serieData.Unit + ")" };
 				checkBoxLegend = checkBox;
 				checkBoxLegend.Checked += routedEventHandler;
+				checkBoxLegend.Unchecked += routedEventHandler;
 				Grid.SetColumn(checkBoxLegend, 0);
 				Grid.SetRow(checkBoxLegend, 0);
 				colorPicker = new ColorPicker() { Name = "ColorPickerLegend" + serieData.Color.GetColorName() + index, Width = 70, ToolTip = serieData.Color.GetColorName() };
@@ -849,7 +848,10 @@ namespace DraraLix.Common.Helpers
 				using (memoryStream)
 				{
 					pngEncoder.Save(memoryStream);
-					returnValue = new Bitmap(memoryStream);
+					using (Bitmap streamBitmap = new Bitmap(memoryStream))
+					{
+						returnValue = new Bitmap(streamBitmap);
+					}
 				}
 
 				// Each call also overwrites TempPictureFile with the rendered image.
@@ -917,13 +919,13 @@ namespace DraraLix.Common.Helpers
 			System.Runtime.InteropServices.Marshal.Copy(objPtr, oldAndNewRgbValues, 0, length);
 			for (i = 0; i < oldAndNewRgbValues.Length; i += 4)
 			{
-				if (oldAndNewRgbValues[i] == inColourR)
+				if (oldAndNewRgbValues[i] == inColourB)
 				{
-					if (oldAndNewRgbValues[i + 1] == inColourG && oldAndNewRgbValues[i + 2] == inColourB)
+					if (oldAndNewRgbValues[i + 1] == inColourG && oldAndNewRgbValues[i + 2] == inColourR)
 					{
-						oldAndNewRgbValues[i] = outColourR;
+						oldAndNewRgbValues[i] = outColourB;
 						oldAndNewRgbValues[i + 1] = outColourG;
-						oldAndNewRgbValues[i + 2] = outColourB;
+						oldAndNewRgbValues[i + 2] = outColourR;
 					}
 				}
 			}
