@@ -82,16 +82,14 @@ namespace DraraLix.Actions.Views.Actions
             {
                 #region Create actionLineDetails window
 
-                // Kept so the closing handler knows which line to refresh.
-                _actionLineDetailsMessage = message;
-                _actionLineDetails = new DraraLixDialogWindow()
+                var dialogWindow = new DraraLixDialogWindow()
                 {
                     MinimizeButtonVisibility = Visibility.Hidden,
                     MaximizeButtonVisibility = Visibility.Hidden,
                     StartupPosition = StartupPosition.Manual,
                     CloseRequested = true
                 };
-                _actionLineDetails.SetResourceReference(StyleProperty, "DraraLixDialogWindow");
+                dialogWindow.SetResourceReference(StyleProperty, "DraraLixDialogWindow");
 
                 #endregion
 
@@ -99,7 +97,7 @@ namespace DraraLix.Actions.Views.Actions
                 #region Assign correct actionLine-control to the created window
 
                 // Controller lines have no editor yet and unknown types throw.
-                switch (_actionLineDetailsMessage.ActionType)
+                switch (message.ActionType)
                 {
                     case DataLayer.DataClasses.ActionTypes.Email:
                         actionDetails = _vm.ActionLineDetailsEmail;
@@ -123,6 +121,10 @@ namespace DraraLix.Actions.Views.Actions
                 {
                     return;
                 }
+
+                // Kept so the closing handler knows which line to refresh.
+                _actionLineDetailsMessage = message;
+                _actionLineDetails = dialogWindow;
 
 
                 // Both buttons close through one handler, which tells OK from Cancel by the button
