@@ -26,7 +26,7 @@ namespace DraraLix.Shell.Resources {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("DraraLix.Resources.Resources", typeof(ModuleStrings).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("DraraLix.Shell.Resources.ModuleStrings", typeof(ModuleStrings).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
