@@ -27,6 +27,7 @@ namespace DraraLix.Shell
         private readonly IEventAggregator _ag;
         private readonly IWarningsViewModel _vmWarnings;
         private readonly DispatcherTimer _stateButtonTimer;
+        private bool _closeAllowed;
 
         /// <summary>
         /// Runs the licence check before any field is set or the XAML is loaded. When no licence
@@ -250,6 +251,12 @@ namespace DraraLix.Shell
 
         private async void Window_Closing(object sender, CancelEventArgs e)
         {
+            if (_closeAllowed)
+            {
+                return;
+            }
+
+            e.Cancel = true;
             // The current item is deactivated before the window geometry is written. The settings
             // are saved only after that task completes.
             await ((IShellViewModel) DataContext).DeactivateCurrentItem();
@@ -259,6 +266,9 @@ namespace DraraLix.Shell
             Properties.Settings.Default.ShellLeft = Left;
             Properties.Settings.Default.ShellTop = Top;
             Properties.Settings.Default.Save();
+
+            _closeAllowed = true;
+            Close();
         }
 
         private void ShowConfirmationDialog(ConfirmationMessage message)
