@@ -232,7 +232,7 @@ namespace DraraLix.Shell.ViewModels
                                     }
                                 }
                                 else
-                                    SystemBrush = "!";
+                                    SystemBrush = "";
                             }
 
                             /*Load new communication messages*/
@@ -260,7 +260,7 @@ namespace DraraLix.Shell.ViewModels
                                     }
                                 }
                                 else if ( CommunicationItems.Count <= 0 )
-                                    CommunicationBrush = "!";
+                                    CommunicationBrush = "";
                             }
 
                             /*Load new database messages*/
@@ -288,7 +288,7 @@ namespace DraraLix.Shell.ViewModels
                                     }
                                 }
                                 else
-                                    DatabaseBrush = "!";
+                                    DatabaseBrush = "";
                             }
                         }
                         catch ( Exception ex )
