@@ -325,10 +325,10 @@ namespace DraraLix.Scada.Controls
                                     : _numericDisplay.IntegerDigits + 1;
 
                                 // Appends one "0" per DecimalDigits to the format string. For
-                                // example, DecimalDigits 3 builds "{0:000}" and DecimalDigits 0
+                                // example, DecimalDigits 3 builds "{0:0.000}" and DecimalDigits 0
                                 // builds "{0:}".
                                 format = new StringBuilder();
-                                format.Append("{0:");
+                                format.Append(_numericDisplay.DecimalDigits == 0 ? "{0:" : "{0:0.");
 
                                 for (i = 0; i < _numericDisplay.DecimalDigits; i++)
                                 {
@@ -369,7 +369,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        if (DesignerProperties.GetIsInDesignMode(this))
+                        if (AppState.IsDesigningScreen)
                         {
                             StartWarningBorder();
                         }
@@ -377,7 +377,7 @@ namespace DraraLix.Scada.Controls
                 }
                 catch
                 {
-                    if (DesignerProperties.GetIsInDesignMode(this))
+                    if (AppState.IsDesigningScreen)
                     {
                         StartWarningBorder();
                     }
