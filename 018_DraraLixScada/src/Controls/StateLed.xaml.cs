@@ -451,9 +451,9 @@ namespace DraraLix.Scada.Controls
 							if (Math.Abs(value) < 0.001)
 							{
 								// In this branch a zero value shows the alarm colour only while
-								// the control is selected. Otherwise it shows the default colour.
+								// OnIsOk is set. Otherwise it shows the default colour.
 								// The non-zero branch below does the reverse.
-								if (IsSelected)
+								if (OnIsOk)
 								{
 									// The colour is written only on a state change, and
 									// _isAlarmColor tracks which colour is currently shown.
@@ -474,7 +474,7 @@ namespace DraraLix.Scada.Controls
 							}
 							else
 							{
-								if (IsSelected)
+								if (OnIsOk)
 								{
 									if (_isAlarmColor)
 									{
