@@ -253,13 +253,13 @@ namespace DraraLix.Scada.Controls
         {
             // Any value within 0.001 of zero counts as open; everything else, including negatives,
             // counts as closed. For example 0.0005 gives open and 1 or -1 gives closed.
+            var isPolling = _timer != null && _timer.Enabled;
             if (Math.Abs(value) < 0.001)
             {
                 // Repaints even when state is unchanged if the poll timer is not running, so
-                // property setters used in the editor still refresh the drawing. This reads
-                // _timer.Enabled and throws NullReferenceException when Start has not created
-                // _timer yet.
-                if (!_switchElectrical.IsOpen || !_timer.Enabled)
+                // property setters used in the editor still refresh the drawing. A _timer that
+                // Start has not created yet counts as not running.
+                if (!_switchElectrical.IsOpen || !isPolling)
                 {
                     canvas.RenderTransform = new RotateTransform(_switchElectrical.AngleOpen, 50, 50);
                     _switchElectrical.IsOpen = true;
@@ -267,7 +267,7 @@ namespace DraraLix.Scada.Controls
                     {
                         // _isAlarmColor remembers the last brush, so a brush is only swapped when
                         // the colour class actually changes while polling runs.
-                        if (_isAlarmColor || !_timer.Enabled)
+                        if (_isAlarmColor || !isPolling)
                         {
                             line.Background = new SolidColorBrush(_defaultColor);
                             _isAlarmColor = false;
@@ -275,7 +275,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        if (!_isAlarmColor || !_timer.Enabled)
+                        if (!_isAlarmColor || !isPolling)
                         {
                             line.Background = new SolidColorBrush(_alarmColor);
                             _isAlarmColor = true;
@@ -285,13 +285,13 @@ namespace DraraLix.Scada.Controls
             }
             else
             {
-                if (_switchElectrical.IsOpen || !_timer.Enabled)
+                if (_switchElectrical.IsOpen || !isPolling)
                 {
                     canvas.RenderTransform = new RotateTransform(_switchElectrical.AngleClosed, 50, 50);
                     _switchElectrical.IsOpen = false;
                     if (_switchElectrical.OpenIsOk)
                     {
-                        if (!_isAlarmColor || !_timer.Enabled)
+                        if (!_isAlarmColor || !isPolling)
                         {
                             line.Background = new SolidColorBrush(_alarmColor);
                             _isAlarmColor = true;
@@ -299,7 +299,7 @@ namespace DraraLix.Scada.Controls
                     }
                     else
                     {
-                        if (_isAlarmColor || !_timer.Enabled)
+                        if (_isAlarmColor || !isPolling)
                         {
                             line.Background = new SolidColorBrush(_defaultColor);
                             _isAlarmColor = false;
