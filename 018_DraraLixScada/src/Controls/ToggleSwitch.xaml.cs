@@ -38,6 +38,7 @@ namespace DraraLix.Scada.Controls
         private Action               _offAction;
         private DateTime?            _contactState;
         private Channel              _contactChannel;
+        private bool                 _applyingValue;
         private readonly ScreenToggleSwitch _toggleSwitch;
         public ToggleSwitch(ScreenToggleSwitch toggleSwitch)
         {
@@ -309,7 +310,7 @@ namespace DraraLix.Scada.Controls
                 // IsHitTestVisible stays false until Start runs. So checked-state changes made
                 // while building the control, such as applying ReverseState, never queue a
                 // command.
-                if (!tsMainSwitch.IsHitTestVisible)
+                if (!tsMainSwitch.IsHitTestVisible || _applyingValue || (OnAction != null && OffAction != null))
                     return;
                 // This blocks a second command within _warningTime seconds of the last click.
                 // _contactState stays null until the first click, so the first change always
@@ -347,7 +348,7 @@ namespace DraraLix.Scada.Controls
         {
             try
             {
-                if (!tsMainSwitch.IsHitTestVisible)
+                if (!tsMainSwitch.IsHitTestVisible || _applyingValue || (OnAction != null && OffAction != null))
                     return;
                 if (_contactState != null)
                 {
@@ -438,6 +439,7 @@ namespace DraraLix.Scada.Controls
                                               // becomes 0 (off) and 0 or a negative becomes 1
                                               // (on). Text that does not parse as a number always
                                               // shows off, even with ReverseState.
+                                              _applyingValue = true;
                                               if (double.TryParse(value.Value, out var number))
                                               {
                                                   if (_toggleSwitch.ReverseState)
@@ -446,6 +448,7 @@ namespace DraraLix.Scada.Controls
                                               }
                                               else
                                                   tsMainSwitch.IsChecked = false;
+                                              _applyingValue = false;
                                           });
                     }
                     else if (_toggleSwitch.CollectOnDemand)
