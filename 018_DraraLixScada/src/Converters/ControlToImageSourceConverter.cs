@@ -1,11 +1,12 @@
 using System;
 using System.Globalization;
+using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 namespace DraraLix.Scada.Converters
 {
-	internal sealed class ControlToImageSourceConverter
+	internal sealed class ControlToImageSourceConverter : IValueConverter
 	{
 		static ControlToImageSourceConverter()
 		{
