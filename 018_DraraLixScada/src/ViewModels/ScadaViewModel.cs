@@ -365,9 +365,9 @@ namespace DraraLix.Scada.ViewModels
                         userCulture = _uc.Resolve<CultureInfo>();
 
                         // The resource manager is switched only when a culture is registered and
-                        // its two-letter language is not in SupportedCultures.
+                        // its two-letter language is in SupportedCultures.
                         if (userCulture != null
-                            && !LocaleHelper.SupportedCultures.Contains(userCulture.TwoLetterISOLanguageName))
+                            && LocaleHelper.SupportedCultures.Contains(userCulture.TwoLetterISOLanguageName))
                         {
                             LocaleHelper.UpdateResourceManager(userCulture.TwoLetterISOLanguageName);
                         }
