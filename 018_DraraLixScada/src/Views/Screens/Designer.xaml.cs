@@ -179,8 +179,8 @@ namespace DraraLix.Scada.Views.Screens
 
     private void svMain_SizeChanged(object sender, SizeChangedEventArgs e)
     {
-      vbMain.Height = svMain.ActualHeight + (e.NewSize.Height - e.PreviousSize.Height);
-      vbMain.Width = svMain.ActualWidth + (e.NewSize.Width - e.PreviousSize.Width);
+      vbMain.Height = e.NewSize.Height;
+      vbMain.Width = e.NewSize.Width;
       // The zoom baseline is reset to the current size, so zoom is measured from the latest
       // layout.
       _originalDimensions = new Point(vbMain.ActualHeight, vbMain.ActualWidth);
