@@ -360,10 +360,10 @@ namespace DraraLix.Scada.Views.Screens {
         }
 
         private void svMain_SizeChanged(object sender, SizeChangedEventArgs e) {
-            // The viewbox follows the change in viewer size and keeps 30 pixels clear, so scroll
+            // The viewbox follows the viewer size and keeps 30 pixels clear, so scroll
             // bars do not appear at a zoom of 1. The new size then becomes the base for zooming.
-            vbMain.Width = svMain.ActualWidth + (e.NewSize.Width - e.PreviousSize.Width) - 30;
-            vbMain.Height = svMain.ActualHeight + (e.NewSize.Height - e.PreviousSize.Height) - 30;
+            vbMain.Width = e.NewSize.Width - 30;
+            vbMain.Height = e.NewSize.Height - 30;
             // Each resize resets the base size but not _zoomScale, so the next wheel step scales
             // from the new base using the old factor.
             _originalDimensions = new Point(vbMain.Width, vbMain.Height);
