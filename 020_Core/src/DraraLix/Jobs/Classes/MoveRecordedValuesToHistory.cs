@@ -13,6 +13,7 @@ namespace DraraLix.Jobs.Classes
     {
         private int he;
         private bool hf;
+        private DateTime hg;
 
         public MoveRecordedValuesToHistory()
         {
@@ -136,6 +137,7 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 reader = null;
                 num = 0;
+                this.hg = DateTime.Now;
                 try
                 {
                     bool flag;
@@ -270,10 +272,9 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        DateTime now = DateTime.Now;
-                        // The cutoff is computed again here, so it can drift slightly from the
-                        // delete's cutoff. Rows stamped between the two moments can be deleted
-                        // without being copied.
+                        DateTime now = this.hg;
+                        // The cutoff uses the moment taken once at the start of the run, so it
+                        // matches the delete's cutoff.
                         time = now.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandTimeout = this.JobCommandTimeout;
@@ -462,7 +463,7 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 try
                 {
-                    DateTime now = DateTime.Now;
+                    DateTime now = this.hg;
                     time = now.AddDays(-olderThanDays);
                     command.Connection = connection;
                     command.CommandTimeout = this.JobCommandTimeout;
@@ -541,7 +542,7 @@ namespace DraraLix.Jobs.Classes
                     try
                     {
                         Core.Log.pu(Core.StringLookup.iv(3900));
-                        DateTime now = DateTime.Now;
+                        DateTime now = this.hg;
                         time = now.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandText = Core.StringLookup.iv(4044);
