@@ -5,6 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 
 namespace DraraLix.DataLayer.DataClasses
 {
@@ -12,15 +13,26 @@ namespace DraraLix.DataLayer.DataClasses
     /// Base of the entities: change notification for bound views and per-column validation
     /// (<see cref="IDataErrorInfo"/>). Each entity's indexer checks one column and keeps the
     /// failing columns in <see cref="_errors"/>; columns without a rule give null.
+    /// Serializable because <see cref="SeriesInstance"/> stores its values as a serialized
+    /// collection; the errors and the event's handlers are not stored.
     /// </summary>
+    [Serializable]
     public abstract class BaseDataClass : INotifyPropertyChanged, IDataErrorInfo
     {
         /// <summary>
         /// Current validation errors by column name.
         /// </summary>
+        [NonSerialized]
         protected Dictionary<string, string> _errors = new Dictionary<string, string>();
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _errors = new Dictionary<string, string>();
+        }
 
         /// <summary>
         /// True while no checked column has an error.
