@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Data.Entity.Migrations.Model;
 using System.Data.Entity.Migrations.Sql;
 using System.Linq;
@@ -39,6 +40,10 @@ namespace DraraLix.Tests.DataLayer
             Assert.StartsWith("IX_dbo.RecordedValuesHistory_", name);
             Assert.StartsWith("CREATE INDEX `IX_dbo.RecordedValuesHistory_", sql);
             Assert.EndsWith("ON `RecordedValuesHistory` (`SourceId`)", sql);
+
+            // A rollback drops the index under the name it was created with.
+            string drop = GenerateMySql(new DropIndexOperation { Table = "dbo.RecordedValuesHistory", Name = "IX_" + new string('C', 70) });
+            Assert.Equal("DROP INDEX `" + name + "` ON `RecordedValuesHistory`", drop);
         }
 
         [Fact]
@@ -54,6 +59,18 @@ namespace DraraLix.Tests.DataLayer
 
             key.Name = "FK_Short";
             Assert.Equal("FK_Short", Identifier(GenerateMySql(key), "FK_"));
+        }
+
+        [Fact]
+        public void SeriesInstance_KeepsItsValuesThroughTheStoredBytes()
+        {
+            SeriesInstance imported = new SeriesInstance();
+            imported.SeriesValues = new ObservableCollection<SeriesValue> { new SeriesValue { Id = 1, Value = "230.5" }, new SeriesValue { Id = 2, Value = "229.8" } };
+
+            SeriesInstance loaded = new SeriesInstance { SeriesValuesBytes = imported.SeriesValuesBytes };
+
+            Assert.Equal(new[] { "230.5", "229.8" }, loaded.SeriesValues.Select(v => v.Value));
+            Assert.True(loaded.SeriesValues[0].IsValid);
         }
 
         [Fact]

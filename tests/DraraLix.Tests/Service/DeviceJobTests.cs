@@ -168,7 +168,7 @@ namespace DraraLix.Tests.Service
         {
             using (var server = new HttpPeer())
             {
-                server.Pages["/pqdif/"] = "<a href=\"../\">up</a> <a href=\"Day1/\">Day1</a> <A HREF='Meter.PQD'>x</A> <a href=notes.txt>n</a>";
+                server.Pages["/pqdif/"] = "<a href=\"../\">up</a> <a href=\"Day1/\">Day1</a> <A HREF='Meter.PQD'>x</A> <a href=\"meter.pqd\">meter.pqd</a> <a href=notes.txt>n</a>";
                 server.Pages["/pqdif/day1/"] = "<a href=\"../\">up</a><a href=\"b.pqd\">b</a>";
                 var source = new Source { Id = 9, Tag = "PQ9", Description = "PQ meter", Type = SourceType.PqdifHttp, PqdifHostname = "http://127.0.0.1:" + server.Port, PqdifPath = "/pqdif/", IsActive = true };
                 var mediator = new PqdifHttpMediator(source);
