@@ -10,22 +10,22 @@ namespace Core
     {
         internal static void kb(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
         internal static void kd(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
         internal static void ki(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
         internal static void kj(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
     }
 }

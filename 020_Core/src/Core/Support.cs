@@ -12,7 +12,7 @@ namespace Core
     /// </summary>
     internal static class Log
     {
-        internal static void pu(string text)
+        internal static void WriteLine(string text)
         {
             if (StatusEventArgs.LogToConsoleEnabled)
             {
@@ -23,7 +23,7 @@ namespace Core
 
     internal static class MessageFormatter
     {
-        internal static string pq(string prefix, string text, string suffix)
+        internal static string Concat(string prefix, string text, string suffix)
         {
             return string.Concat(prefix, text, suffix);
         }
@@ -31,7 +31,7 @@ namespace Core
 
     internal static class ExceptionDetails
     {
-        internal static string qw(Exception e)
+        internal static string GetMessage(Exception e)
         {
             return e.Message;
         }
@@ -42,7 +42,7 @@ namespace Core
     /// </summary>
     internal static class ConnectionFactory
     {
-        internal static OleDbConnection qa()
+        internal static OleDbConnection Create()
         {
             return new OleDbConnection(ConfigurationManager.ConnectionStrings["Core"].ConnectionString);
         }
@@ -50,7 +50,7 @@ namespace Core
 
     internal static class ConnectionPrep
     {
-        internal static void rc(OleDbConnection connection)
+        internal static void Open(OleDbConnection connection)
         {
             connection.Open();
         }
@@ -58,7 +58,7 @@ namespace Core
 
     internal static class ConnectionInspector
     {
-        internal static ConnectionState si(OleDbConnection connection)
+        internal static ConnectionState GetState(OleDbConnection connection)
         {
             return connection.State;
         }
@@ -66,7 +66,7 @@ namespace Core
 
     internal static class ConnectionCloser
     {
-        internal static void qk(OleDbConnection connection)
+        internal static void Close(OleDbConnection connection)
         {
             connection.Close();
         }
@@ -74,7 +74,7 @@ namespace Core
 
     internal static class TraceWriter
     {
-        internal static void rk(string format, int count)
+        internal static void WriteLine(string format, int count)
         {
             Trace.WriteLine(string.Format(format, count));
         }
@@ -82,7 +82,7 @@ namespace Core
 
     internal static class DebugTracer
     {
-        internal static void ra(string format, object first, object second)
+        internal static void WriteLine(string format, object first, object second)
         {
             Debug.WriteLine(string.Format(format, first, second));
         }
@@ -90,7 +90,7 @@ namespace Core
 
     internal static class ProgressReporter
     {
-        internal static void sg(string text)
+        internal static void WriteLine(string text)
         {
             Console.WriteLine(text);
         }
@@ -101,7 +101,7 @@ namespace Core
     /// </summary>
     internal static class DebugPauser
     {
-        internal static void ps()
+        internal static void Pause()
         {
             if (Debugger.IsAttached)
             {
@@ -112,7 +112,7 @@ namespace Core
 
     internal static class ProgressDelay
     {
-        internal static void we(int milliseconds)
+        internal static void Sleep(int milliseconds)
         {
             Thread.Sleep(milliseconds);
         }
@@ -120,7 +120,7 @@ namespace Core
 
     internal static class CounterFormatter
     {
-        internal static string py(ref int counter)
+        internal static string Format(ref int counter)
         {
             return counter.ToString();
         }
@@ -129,9 +129,9 @@ namespace Core
     /// <summary>
     /// Puts the day count into a SQL text.
     /// </summary>
-    internal static class SentinelTwentyFour
+    internal static class DayCountFormatter
     {
-        internal static string ye(string format, int days)
+        internal static string Format(string format, int days)
         {
             return string.Format(format, days);
         }

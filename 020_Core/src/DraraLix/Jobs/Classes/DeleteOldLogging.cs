@@ -20,28 +20,28 @@ namespace DraraLix.Jobs.Classes
             Exception exception = null;
             try
             {
-                Core.Log.pu(Core.StringLookup.iv(4305));
+                Core.Log.WriteLine(Core.StringLookup.iv(4305));
                 flag = true;
                 try
                 {
-                    connection = Core.ConnectionFactory.qa();
-                    Core.ConnectionPrep.rc(connection);
+                    connection = Core.ConnectionFactory.Create();
+                    Core.ConnectionPrep.Open(connection);
                     // When the connection is neither connecting nor open, no purge runs and the
                     // method still returns true.
-                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    if ((Core.ConnectionInspector.GetState(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.GetState(connection) == ConnectionState.Open))
                     {
                         if (!this.DeleteLogging(ref connection, olderThanDays))
                         {
-                            Core.Log.pu(Core.StringLookup.iv(4366));
+                            Core.Log.WriteLine(Core.StringLookup.iv(4366));
                             flag = false;
                         }
-                        Core.ConnectionCloser.qk(connection);
+                        Core.ConnectionCloser.Close(connection);
                     }
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4439), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(4439), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
@@ -65,22 +65,22 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 try
                 {
-                    Core.Log.pu(Core.StringLookup.iv(4494));
+                    Core.Log.WriteLine(Core.StringLookup.iv(4494));
                     command.Connection = connection;
                     // The timeout is fixed at 300 seconds here instead of being configurable like
                     // the other jobs.
                     command.CommandTimeout = 300;
                     // The day count is placed into the command text itself rather than passed as a
                     // parameter, so only an int ever reaches the SQL.
-                    command.CommandText = Core.SentinelTwentyFour.ye(Core.StringLookup.iv(4593), olderThanDays);
+                    command.CommandText = Core.DayCountFormatter.Format(Core.StringLookup.iv(4593), olderThanDays);
                     num = command.ExecuteNonQuery();
                     // Traces the affected-row count; zero is normal when there are no old entries.
-                    Core.TraceWriter.rk(Core.StringLookup.iv(4733), num);
+                    Core.TraceWriter.WriteLine(Core.StringLookup.iv(4733), num);
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4832), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(4832), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(2132)));
                     flag = false;
                 }
                 return flag;

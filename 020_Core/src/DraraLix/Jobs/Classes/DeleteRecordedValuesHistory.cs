@@ -89,28 +89,28 @@ namespace DraraLix.Jobs.Classes
             Exception exception = null;
             try
             {
-                Core.Log.pu(Core.StringLookup.iv(1));
+                Core.Log.WriteLine(Core.StringLookup.iv(1));
                 flag = true;
                 try
                 {
-                    connection = Core.ConnectionFactory.qa();
-                    Core.ConnectionPrep.rc(connection);
-                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    connection = Core.ConnectionFactory.Create();
+                    Core.ConnectionPrep.Open(connection);
+                    if ((Core.ConnectionInspector.GetState(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.GetState(connection) == ConnectionState.Open))
                     {
                         if (!this.DeleteFromRecordedValuesHistory(ref connection, olderThanDays))
                         {
-                            Core.Log.pu(Core.StringLookup.iv(84));
+                            Core.Log.WriteLine(Core.StringLookup.iv(84));
                             flag = false;
                         }
                         // Closing here is skipped when the purge throws, because the catch below
                         // takes over.
-                        Core.ConnectionCloser.qk(connection);
+                        Core.ConnectionCloser.Close(connection);
                     }
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(181), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(181), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
@@ -149,7 +149,7 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        Core.Log.pu(Core.StringLookup.iv(263));
+                        Core.Log.WriteLine(Core.StringLookup.iv(263));
                         DateTime now = DateTime.Now;
                         // The cutoff is local time minus the given days; for example, on the 10th
                         // at 14:00 with 30 days it is 14:00 thirty days earlier. A negative value
@@ -208,18 +208,18 @@ namespace DraraLix.Jobs.Classes
                             // Runs even when the listing returned no rows, so the cutoff purge
                             // always happens once the reader exists.
                             num += command.ExecuteNonQuery();
-                            Core.TraceWriter.rk(Core.StringLookup.iv(992), num);
+                            Core.TraceWriter.WriteLine(Core.StringLookup.iv(992), num);
                         }
                         else
                         {
-                            Core.Log.pu(Core.StringLookup.iv(1113));
+                            Core.Log.WriteLine(Core.StringLookup.iv(1113));
                             flag = false;
                         }
                     }
                     catch (Exception exception1)
                     {
                         exception = exception1;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(1289), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(1289), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                         flag = false;
                     }
                 }

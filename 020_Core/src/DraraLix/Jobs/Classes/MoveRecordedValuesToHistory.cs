@@ -90,26 +90,26 @@ namespace DraraLix.Jobs.Classes
             Exception exception = null;
             try
             {
-                Core.Log.pu(Core.StringLookup.iv(1362));
+                Core.Log.WriteLine(Core.StringLookup.iv(1362));
                 flag = true;
                 try
                 {
-                    connection = Core.ConnectionFactory.qa();
-                    Core.ConnectionPrep.rc(connection);
-                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    connection = Core.ConnectionFactory.Create();
+                    Core.ConnectionPrep.Open(connection);
+                    if ((Core.ConnectionInspector.GetState(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.GetState(connection) == ConnectionState.Open))
                     {
                         if (!this.MoveToHistory(ref connection, olderThanDays))
                         {
-                            Core.Log.pu(Core.StringLookup.iv(1445));
+                            Core.Log.WriteLine(Core.StringLookup.iv(1445));
                             flag = false;
                         }
-                        Core.ConnectionCloser.qk(connection);
+                        Core.ConnectionCloser.Close(connection);
                     }
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(1540), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(1540), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
@@ -141,7 +141,7 @@ namespace DraraLix.Jobs.Classes
                 try
                 {
                     bool flag;
-                    Core.Log.pu(Core.StringLookup.iv(1617));
+                    Core.Log.WriteLine(Core.StringLookup.iv(1617));
                     command.Connection = connection;
                     command.CommandText = Core.StringLookup.iv(1738);
                     // This reader stays open while the per-channel steps issue their own commands
@@ -156,7 +156,7 @@ namespace DraraLix.Jobs.Classes
                             {
                                 if (this.DisplayCounter)
                                 {
-                                    Core.DebugTracer.ra(Core.StringLookup.iv(1876), reader[Core.StringLookup.iv(840)], reader[Core.StringLookup.iv(857)]);
+                                    Core.DebugTracer.WriteLine(Core.StringLookup.iv(1876), reader[Core.StringLookup.iv(840)], reader[Core.StringLookup.iv(857)]);
                                 }
                                 // The listing's source and channel values are converted to int. A
                                 // DBNull value makes the conversion throw, which the catch below
@@ -168,7 +168,7 @@ namespace DraraLix.Jobs.Classes
                                 }
                                 if (this.DisplayCounter)
                                 {
-                                    Core.ProgressReporter.sg(Core.StringLookup.iv(1953));
+                                    Core.ProgressReporter.WriteLine(Core.StringLookup.iv(1953));
                                 }
                                 // A delete that finds nothing still returns true; only an
                                 // exception makes it fail.
@@ -179,14 +179,14 @@ namespace DraraLix.Jobs.Classes
                                 }
                                 if (this.DisplayCounter)
                                 {
-                                    Core.DebugPauser.ps();
+                                    Core.DebugPauser.Pause();
                                 }
                             }
                         }
                     }
                     if (this.DisplayCounter)
                     {
-                        Core.Log.pu(Core.StringLookup.iv(1990));
+                        Core.Log.WriteLine(Core.StringLookup.iv(1990));
                     }
                     // Zero for both source and channel means no channel filter. It copies whatever
                     // old rows the per-channel passes did not cover.
@@ -197,7 +197,7 @@ namespace DraraLix.Jobs.Classes
                     }
                     if (this.DisplayCounter)
                     {
-                        Core.DebugPauser.ps();
+                        Core.DebugPauser.Pause();
                     }
                     // The unfiltered delete runs last, after every copy, so no old row is removed
                     // before it reaches history.
@@ -214,7 +214,7 @@ namespace DraraLix.Jobs.Classes
                     exception = exception2;
                     // Logs the error and returns false instead of rethrowing, so the outer catch
                     // sees only faults from setup or from the finally block.
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(2097), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(2097), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(2132)));
                     return false;
                 }
                 finally
@@ -309,7 +309,7 @@ namespace DraraLix.Jobs.Classes
                         reader = command.ExecuteReader();
                         if (this.DisplayCounter)
                         {
-                            Core.ProgressReporter.sg(Core.StringLookup.iv(2936));
+                            Core.ProgressReporter.WriteLine(Core.StringLookup.iv(2936));
                         }
                         if ((reader != null) && reader.HasRows)
                         {
@@ -366,7 +366,7 @@ namespace DraraLix.Jobs.Classes
                                     // transaction.
                                     if (num != 1)
                                     {
-                                        Core.Log.pu(Core.StringLookup.iv(3463));
+                                        Core.Log.WriteLine(Core.StringLookup.iv(3463));
                                         return false;
                                     }
                                     if (this.DisplayCounter)
@@ -376,15 +376,15 @@ namespace DraraLix.Jobs.Classes
                                         moveCounter += 1;
                                         // This deliberate delay on every row makes a
                                         // progress-enabled run much slower on large tables.
-                                        Core.ProgressDelay.we(23);
-                                        Core.ProgressReporter.sg(Core.CounterFormatter.py(ref moveCounter));
+                                        Core.ProgressDelay.Sleep(23);
+                                        Core.ProgressReporter.WriteLine(Core.CounterFormatter.Format(ref moveCounter));
                                     }
                                 }
                             }
                             catch (Exception exception3)
                             {
                                 exception = exception3;
-                                Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3574), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                                Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3574), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(2132)));
                                 // An insert error sets the result to false but does not stop the
                                 // inner loop from ending normally.
                                 flag = false;
@@ -394,7 +394,7 @@ namespace DraraLix.Jobs.Classes
                     catch (Exception exception4)
                     {
                         exception2 = exception4;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3574), Core.ExceptionDetails.qw(exception2), Core.StringLookup.iv(2132)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3574), Core.ExceptionDetails.GetMessage(exception2), Core.StringLookup.iv(2132)));
                         flag = false;
                     }
                 }
@@ -490,7 +490,7 @@ namespace DraraLix.Jobs.Classes
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3821), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3821), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
@@ -541,7 +541,7 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        Core.Log.pu(Core.StringLookup.iv(3900));
+                        Core.Log.WriteLine(Core.StringLookup.iv(3900));
                         DateTime now = this.hg;
                         time = now.AddDays(-olderThanDays);
                         command.Connection = connection;
@@ -587,7 +587,7 @@ namespace DraraLix.Jobs.Classes
                     catch (Exception exception1)
                     {
                         exception = exception1;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4246), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(4246), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                         flag = false;
                     }
                 }
