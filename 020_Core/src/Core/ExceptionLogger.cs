@@ -8,22 +8,22 @@ namespace Core
     /// </summary>
     internal static class ExceptionLogger
     {
-        internal static void kb(Exception e, params object[] state)
+        internal static void LogFailure(Exception e, params object[] state)
         {
             Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void kd(Exception e, params object[] state)
+        internal static void LogStartFailure(Exception e, params object[] state)
         {
             Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void ki(Exception e, params object[] state)
+        internal static void LogStepFailure(Exception e, params object[] state)
         {
             Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void kj(Exception e, params object[] state)
+        internal static void LogSetterFailure(Exception e, params object[] state)
         {
             Log.WriteLine(ExceptionDetails.GetMessage(e));
         }

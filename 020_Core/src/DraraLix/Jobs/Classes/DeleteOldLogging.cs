@@ -48,7 +48,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                Core.ExceptionLogger.LogStartFailure(exception2, this, olderThanDays, flag, connection, exception);
                 throw;
             }
         }
@@ -87,7 +87,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.ki(exception2, this, connection, olderThanDays, flag, command, num, exception);
+                Core.ExceptionLogger.LogStepFailure(exception2, this, connection, olderThanDays, flag, command, num, exception);
                 throw;
             }
         }

@@ -31,7 +31,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -43,7 +43,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -59,7 +59,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -71,7 +71,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -117,7 +117,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                Core.ExceptionLogger.LogStartFailure(exception2, this, olderThanDays, flag, connection, exception);
                 throw;
             }
         }
@@ -252,7 +252,7 @@ namespace DraraLix.Jobs.Classes
                 parameters5[11] = parameter3;
                 parameters5[12] = parameter4;
                 parameters5[13] = exception;
-                Core.ExceptionLogger.kb(exception2, parameters5);
+                Core.ExceptionLogger.LogFailure(exception2, parameters5);
                 throw;
             }
         }

@@ -33,7 +33,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -45,7 +45,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -65,7 +65,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -77,7 +77,7 @@ namespace DraraLix.Jobs.Classes
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -116,7 +116,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                Core.ExceptionLogger.LogStartFailure(exception2, this, olderThanDays, flag, connection, exception);
                 throw;
             }
         }
@@ -230,7 +230,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception3)
             {
-                Core.ExceptionLogger.ki(exception3, this, connection, olderThanDays, command, reader, num, exception);
+                Core.ExceptionLogger.LogStepFailure(exception3, this, connection, olderThanDays, command, reader, num, exception);
                 throw;
             }
         }
@@ -439,7 +439,7 @@ namespace DraraLix.Jobs.Classes
                 parameters13[23] = exception;
                 parameters13[24] = parameter11;
                 parameters13[25] = exception2;
-                Core.ExceptionLogger.kb(exception5, parameters13);
+                Core.ExceptionLogger.LogFailure(exception5, parameters13);
                 throw;
             }
         }
@@ -510,7 +510,7 @@ namespace DraraLix.Jobs.Classes
                 parameters4[9] = parameter2;
                 parameters4[10] = parameter3;
                 parameters4[11] = exception;
-                Core.ExceptionLogger.kb(exception2, parameters4);
+                Core.ExceptionLogger.LogFailure(exception2, parameters4);
                 throw;
             }
         }
@@ -619,7 +619,7 @@ namespace DraraLix.Jobs.Classes
                 parameters4[10] = parameter2;
                 parameters4[11] = parameter3;
                 parameters4[12] = exception;
-                Core.ExceptionLogger.kb(exception3, parameters4);
+                Core.ExceptionLogger.LogFailure(exception3, parameters4);
                 throw;
             }
         }
