@@ -10,8 +10,8 @@ namespace DraraLix.Jobs.Classes
     /// </summary>
     public class DeleteRecordedValuesHistory
     {
-        private int go;
-        private bool gp;
+        private int jobCommandTimeout;
+        private bool displayCounter;
 
         public DeleteRecordedValuesHistory()
         {
@@ -27,7 +27,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.go;
+                    return this.jobCommandTimeout;
                 }
                 catch (Exception exception)
                 {
@@ -39,7 +39,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.go = value;
+                    this.jobCommandTimeout = value;
                 }
                 catch (Exception exception)
                 {
@@ -55,7 +55,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.gp;
+                    return this.displayCounter;
                 }
                 catch (Exception exception)
                 {
@@ -67,7 +67,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.gp = value;
+                    this.displayCounter = value;
                 }
                 catch (Exception exception)
                 {

@@ -11,9 +11,9 @@ namespace DraraLix.Jobs.Classes
     /// </summary>
     public class MoveRecordedValuesToHistory
     {
-        private int he;
-        private bool hf;
-        private DateTime hg;
+        private int jobCommandTimeout;
+        private bool displayCounter;
+        private DateTime runStart;
 
         public MoveRecordedValuesToHistory()
         {
@@ -29,7 +29,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.he;
+                    return this.jobCommandTimeout;
                 }
                 catch (Exception exception)
                 {
@@ -41,7 +41,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.he = value;
+                    this.jobCommandTimeout = value;
                 }
                 catch (Exception exception)
                 {
@@ -61,7 +61,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.hf;
+                    return this.displayCounter;
                 }
                 catch (Exception exception)
                 {
@@ -73,7 +73,7 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.hf = value;
+                    this.displayCounter = value;
                 }
                 catch (Exception exception)
                 {
@@ -137,7 +137,7 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 reader = null;
                 num = 0;
-                this.hg = DateTime.Now;
+                this.runStart = DateTime.Now;
                 try
                 {
                     bool flag;
@@ -272,7 +272,7 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        DateTime now = this.hg;
+                        DateTime now = this.runStart;
                         // The cutoff uses the moment taken once at the start of the run, so it
                         // matches the delete's cutoff.
                         time = now.AddDays(-olderThanDays);
@@ -463,7 +463,7 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 try
                 {
-                    DateTime now = this.hg;
+                    DateTime now = this.runStart;
                     time = now.AddDays(-olderThanDays);
                     command.Connection = connection;
                     command.CommandTimeout = this.JobCommandTimeout;
@@ -542,7 +542,7 @@ namespace DraraLix.Jobs.Classes
                     try
                     {
                         Core.Log.WriteLine(Core.StringLookup.iv(3900));
-                        DateTime now = this.hg;
+                        DateTime now = this.runStart;
                         time = now.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandText = Core.StringLookup.iv(4044);
