@@ -9,7 +9,7 @@ namespace Core
 {
     internal sealed partial class MainForm
     {
-        private void gn()
+        private void InitializeComponent()
         {
             this.components = new Container();
             this.button1 = new Button();

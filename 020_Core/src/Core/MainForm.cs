@@ -34,7 +34,7 @@ namespace Core
         {
             // Builds the window's controls; call it before anything touches the buttons, panels or
             // labels.
-            this.gn();
+            this.InitializeComponent();
         }
     }
 }
