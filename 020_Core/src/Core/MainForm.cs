@@ -12,8 +12,8 @@ namespace Core
         /// </summary>
         private Thread workerThread;
         public StatusEventArgs Status;
-        private i firstItem;
-        private i secondItem;
+        private MainFormItem firstItem;
+        private MainFormItem secondItem;
         private IContainer components;
         private Button button1;
         private Button button2;

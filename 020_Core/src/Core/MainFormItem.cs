@@ -3,7 +3,7 @@ namespace Core
     /// <summary>
     /// The state that MainForm holds twice (first and second item). Nothing reads it.
     /// </summary>
-    internal sealed class i
+    internal sealed class MainFormItem
     {
     }
 }
