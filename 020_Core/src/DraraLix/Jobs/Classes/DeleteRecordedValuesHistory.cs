@@ -150,11 +150,10 @@ namespace DraraLix.Jobs.Classes
                     try
                     {
                         Core.Log.WriteLine(Core.StringLookup.iv(263));
-                        DateTime now = DateTime.Now;
                         // The cutoff is local time minus the given days; for example, on the 10th
                         // at 14:00 with 30 days it is 14:00 thirty days earlier. A negative value
                         // pushes the cutoff into the future.
-                        time = now.AddDays(-olderThanDays);
+                        time = DateTime.Now.AddDays(-olderThanDays);
                         num = 0;
                         command.Connection = connection;
                         // Only the delete command gets the timeout; the listing query keeps the
@@ -168,15 +167,12 @@ namespace DraraLix.Jobs.Classes
                             if (reader.HasRows)
                             {
                                 command.CommandText = Core.StringLookup.iv(589);
-                                OleDbParameterCollection parameters = command.Parameters;
                                 parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                                 parameter.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter);
-                                OleDbParameterCollection parameters2 = command.Parameters;
                                 parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                 parameter2.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter2);
-                                OleDbParameterCollection parameters3 = command.Parameters;
                                 parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                                 parameter3.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter3);
@@ -200,7 +196,6 @@ namespace DraraLix.Jobs.Classes
                             // parameters are cleared first.
                             command.Parameters.Clear();
                             command.CommandText = Core.StringLookup.iv(862);
-                            OleDbParameterCollection parameters4 = command.Parameters;
                             parameter4 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                             parameter4.Direction = ParameterDirection.Input;
                             command.Parameters.Add(parameter4);

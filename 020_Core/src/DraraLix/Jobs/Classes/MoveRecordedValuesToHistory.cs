@@ -140,7 +140,6 @@ namespace DraraLix.Jobs.Classes
                 this.runStart = DateTime.Now;
                 try
                 {
-                    bool flag;
                     Core.Log.WriteLine(Core.StringLookup.iv(1617));
                     command.Connection = connection;
                     command.CommandText = Core.StringLookup.iv(1738);
@@ -163,8 +162,7 @@ namespace DraraLix.Jobs.Classes
                                 // turns into false.
                                 if (!this.CopyToHistoryPerChannel(ref connection, olderThanDays, Convert.ToInt32(reader[Core.StringLookup.iv(840)]), Convert.ToInt32(reader[Core.StringLookup.iv(857)]), ref num))
                                 {
-                                    flag = false;
-                                    return flag;
+                                    return false;
                                 }
                                 if (this.DisplayCounter)
                                 {
@@ -174,8 +172,7 @@ namespace DraraLix.Jobs.Classes
                                 // exception makes it fail.
                                 if (!this.DeleteFromRecordedValuesPerChannel(ref connection, olderThanDays, Convert.ToInt32(reader[Core.StringLookup.iv(840)]), Convert.ToInt32(reader[Core.StringLookup.iv(857)])))
                                 {
-                                    flag = false;
-                                    return flag;
+                                    return false;
                                 }
                                 if (this.DisplayCounter)
                                 {
@@ -192,8 +189,7 @@ namespace DraraLix.Jobs.Classes
                     // old rows the per-channel passes did not cover.
                     if (!this.CopyToHistoryPerChannel(ref connection, olderThanDays, 0, 0, ref num))
                     {
-                        flag = false;
-                        return flag;
+                        return false;
                     }
                     if (this.DisplayCounter)
                     {
@@ -203,11 +199,9 @@ namespace DraraLix.Jobs.Classes
                     // before it reaches history.
                     if (!this.DeleteFromRecordedValues(ref connection, olderThanDays))
                     {
-                        flag = false;
-                        return flag;
+                        return false;
                     }
-                    flag = true;
-                    return flag;
+                    return true;
                 }
                 catch (Exception exception2)
                 {
@@ -272,13 +266,11 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        DateTime now = this.runStart;
                         // The cutoff uses the moment taken once at the start of the run, so it
                         // matches the delete's cutoff.
-                        time = now.AddDays(-olderThanDays);
+                        time = this.runStart.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandTimeout = this.JobCommandTimeout;
-                        OleDbParameterCollection parameters = command.Parameters;
                         parameter11 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                         parameter11.Direction = ParameterDirection.Input;
                         parameter11.Value = time;
@@ -291,12 +283,10 @@ namespace DraraLix.Jobs.Classes
                         if ((sourceId != 0) && (channelId != 0))
                         {
                             builder = builder.Append(Core.StringLookup.iv(2845));
-                            OleDbParameterCollection parameters2 = command.Parameters;
                             parameter = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                             parameter.Direction = ParameterDirection.Input;
                             parameter.Value = sourceId;
                             command.Parameters.Add(parameter);
-                            OleDbParameterCollection parameters3 = command.Parameters;
                             parameter2 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.Integer);
                             parameter2.Direction = ParameterDirection.Input;
                             parameter2.Value = channelId;
@@ -316,37 +306,29 @@ namespace DraraLix.Jobs.Classes
                             try
                             {
                                 command2.CommandText = Core.StringLookup.iv(2971);
-                                OleDbParameterCollection parameters4 = command2.Parameters;
                                 parameter3 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                                 parameter3.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter3);
-                                OleDbParameterCollection parameters5 = command2.Parameters;
                                 parameter4 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                 parameter4.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter4);
-                                OleDbParameterCollection parameters6 = command2.Parameters;
                                 parameter5 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.Integer);
                                 parameter5.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter5);
-                                OleDbParameterCollection parameters7 = command2.Parameters;
                                 // The text columns are sent as VarChar with length 50; longer
                                 // values may be cut short or fail.
                                 parameter6 = new OleDbParameter(Core.StringLookup.iv(3269), OleDbType.VarChar, 50);
                                 parameter6.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter6);
-                                OleDbParameterCollection parameters8 = command2.Parameters;
                                 parameter7 = new OleDbParameter(Core.StringLookup.iv(3284), OleDbType.VarChar, 50);
                                 parameter7.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter7);
-                                OleDbParameterCollection parameters9 = command2.Parameters;
                                 parameter8 = new OleDbParameter(Core.StringLookup.iv(3299), OleDbType.VarChar, 50);
                                 parameter8.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter8);
-                                OleDbParameterCollection parameters10 = command2.Parameters;
                                 parameter9 = new OleDbParameter(Core.StringLookup.iv(3314), OleDbType.VarChar, 50);
                                 parameter9.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter9);
-                                OleDbParameterCollection parameters11 = command2.Parameters;
                                 parameter10 = new OleDbParameter(Core.StringLookup.iv(3329), OleDbType.VarChar, 50);
                                 parameter10.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter10);
@@ -463,29 +445,25 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 try
                 {
-                    DateTime now = this.runStart;
-                    time = now.AddDays(-olderThanDays);
+                    time = this.runStart.AddDays(-olderThanDays);
                     command.Connection = connection;
                     command.CommandTimeout = this.JobCommandTimeout;
                     command.CommandText = Core.StringLookup.iv(3629);
-                    OleDbParameterCollection parameters = command.Parameters;
                     parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                     parameter.Direction = ParameterDirection.Input;
                     parameter.Value = sourceId;
                     command.Parameters.Add(parameter);
-                    OleDbParameterCollection parameters2 = command.Parameters;
                     parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                     parameter2.Direction = ParameterDirection.Input;
                     parameter2.Value = channelId;
                     command.Parameters.Add(parameter2);
-                    OleDbParameterCollection parameters3 = command.Parameters;
                     parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                     parameter3.Direction = ParameterDirection.Input;
                     parameter3.Value = time;
                     command.Parameters.Add(parameter3);
                     // The affected-row count is ignored, so deleting nothing still counts as
                     // success.
-                    int num = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                 }
                 catch (Exception exception1)
                 {
@@ -542,8 +520,7 @@ namespace DraraLix.Jobs.Classes
                     try
                     {
                         Core.Log.WriteLine(Core.StringLookup.iv(3900));
-                        DateTime now = this.runStart;
-                        time = now.AddDays(-olderThanDays);
+                        time = this.runStart.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandText = Core.StringLookup.iv(4044);
                         reader = command.ExecuteReader();
@@ -558,25 +535,19 @@ namespace DraraLix.Jobs.Classes
                                     command3.CommandTimeout = this.JobCommandTimeout;
                                     command3.CommandText = Core.StringLookup.iv(3629);
                                     command2 = command3;
-                                    OleDbParameterCollection parameters = command2.Parameters;
                                     parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                                     parameter.Direction = ParameterDirection.Input;
                                     parameter.Value = reader[Core.StringLookup.iv(840)];
-                                    OleDbParameter parameter4 = parameter;
-                                    command2.Parameters.Add(parameter4);
-                                    OleDbParameterCollection parameters2 = command2.Parameters;
+                                    command2.Parameters.Add(parameter);
                                     parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                     parameter2.Direction = ParameterDirection.Input;
                                     parameter2.Value = reader[Core.StringLookup.iv(3363)];
-                                    OleDbParameter parameter5 = parameter2;
-                                    command2.Parameters.Add(parameter5);
-                                    OleDbParameterCollection parameters3 = command2.Parameters;
+                                    command2.Parameters.Add(parameter2);
                                     parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                                     parameter3.Direction = ParameterDirection.Input;
                                     parameter3.Value = time;
-                                    OleDbParameter parameter6 = parameter3;
-                                    command2.Parameters.Add(parameter6);
-                                    int num = command2.ExecuteNonQuery();
+                                    command2.Parameters.Add(parameter3);
+                                    command2.ExecuteNonQuery();
                                 }
                             }
                             // Closed here so the finally block sees an already closed reader and
