@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Support;
 
 namespace DraraLix.Common.Helpers;
@@ -9,7 +10,7 @@ public static class DraraLixDirectories
 	{
 		try
 		{
-			return Holder012.Combine(Sentinel384.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(1));
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(1));
 		}
 		catch (Exception ex)
 		{
@@ -24,17 +25,17 @@ public static class DraraLixDirectories
 		string path = default(string);
 		try
 		{
-			path = Holder012.Combine(Sentinel384.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(60));
+			path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(60));
 			// The environment name is read twice, once for the test and again for the path, so
 			// both reads must agree.
-			if (Holder268.Matches(Holder191.GetName(Sentinel160.GetValue(Holder396.GetCurrent())), ResourceLoader.GetString(155)))
+			if (string.Equals(EntryAssembly.GetCurrent().GetName().Name, ResourceLoader.GetString(155)))
 			{
-				path = Holder012.Combine(path, Holder191.GetName(Sentinel160.GetValue(Holder396.GetCurrent())));
+				path = Path.Combine(path, EntryAssembly.GetCurrent().GetName().Name);
 			}
 			else
 			{
 				// Environments that do not match share one fallback subfolder.
-				path = Holder012.Combine(path, ResourceLoader.GetString(160));
+				path = Path.Combine(path, ResourceLoader.GetString(160));
 			}
 			return path;
 		}
@@ -50,7 +51,7 @@ public static class DraraLixDirectories
 	{
 		try
 		{
-			return Holder012.Combine(Sentinel384.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(165));
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ResourceLoader.GetString(165));
 		}
 		catch (Exception ex)
 		{
