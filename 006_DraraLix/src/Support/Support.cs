@@ -78,7 +78,7 @@ namespace DraraLix.Service.Mediators
             }
             catch (Exception ex)
             {
-              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, str3, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
             }
           }
         }
@@ -105,7 +105,7 @@ namespace DraraLix.Service.Mediators
       if (MediatorLicenseUtility.IsEclRuntimeMediatorAccepted(source.Connection.ConnectionString, source.Connection.HostName, source.Connection.PortNumber, source.Connection.UserName, source.Connection.Password))
         return;
       if (this._traceEnabled)
-        AppTrace.Trace(string.Format(Constants.RuntimeMediatorFailTrace, (object) source.Name));
+        AppTrace.Trace(string.Format(Constants.RuntimeMediatorFailTrace, source.Name));
       EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, Constants.NotAuthenticatedAppMessage);
     }
   }
@@ -127,8 +127,8 @@ namespace DraraLix.Service.Mediators
           // When the source has no slave id, unit 1 is addressed. A configured id above 255 is cut
           // down to its low byte by the byte cast.
           byte slave = !this._source.SlaveId.HasValue ? (byte) 1 : (byte) this._source.SlaveId.Value;
-          bool[] flagArray = (bool[]) null;
-          ushort[] numArray1 = (ushort[]) null;
+          bool[] flagArray = null;
+          ushort[] numArray1 = null;
           switch (RegisterUtility.GetRegisterType(channel))
           {
             case RegisterTypes.Coil:
@@ -150,7 +150,7 @@ namespace DraraLix.Service.Mediators
           // A read only counts when it returned exactly BitLength items. Anything shorter, longer
           // or null, and any register type not handled in the switch, is logged as a step read
           // error and the channel is skipped.
-          if (flagArray != null && ((IEnumerable<bool>) flagArray).Count<bool>() == channel.BitLength || numArray1 != null && ((IEnumerable<ushort>) numArray1).Count<ushort>() == channel.BitLength)
+          if (flagArray != null && flagArray.Count() == channel.BitLength || numArray1 != null && numArray1.Count() == channel.BitLength)
           {
             if (string.IsNullOrEmpty(channel.UnitStr))
             {
@@ -175,7 +175,7 @@ namespace DraraLix.Service.Mediators
           }
           else
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ChannelStepReadErrorValue, (object) this._source.Name, (object) channel.ShortIdentity));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ChannelStepReadErrorValue, this._source.Name, channel.ShortIdentity));
             continue;
           }
           try
@@ -194,13 +194,13 @@ namespace DraraLix.Service.Mediators
           }
           catch (Exception ex)
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, (object) str3, (object) channel.ShortIdentity, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, str3, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
           }
         }
       }
       catch (Exception ex)
       {
-        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ModbusRTUExceptionValue, (object) ExceptionHandler.ParseInnerExceptions(ex)));
+        EventLogger.Log(this._source.AdvancedInfo, LogLevel.Info, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_ModbusRTUExceptionValue, ExceptionHandler.ParseInnerExceptions(ex)));
         return false;
       }
       return flag;
@@ -219,7 +219,7 @@ namespace DraraLix.Service.Mediators
       // Channels with a positive scale address offset get their scale factor read once here,
       // before any collection. If any of these reads comes back empty, the constructor throws and
       // the mediator is never created.
-      foreach (Channel channel in source.Channels.Where<Channel>((Func<Channel, bool>) (c => MediatorUtility.RegisterTypeForComm(c) && RegisterUtility.GetScaleAddressOffset(c) > 0)))
+      foreach (Channel channel in source.Channels.Where(c => MediatorUtility.RegisterTypeForComm(c) && RegisterUtility.GetScaleAddressOffset(c) > 0))
       {
         byte slave = !this._source.SlaveId.HasValue ? (byte) 1 : (byte) this._source.SlaveId.Value;
         int addressOffset = RegisterUtility.GetScaleAddressOffset(channel);
@@ -229,14 +229,14 @@ namespace DraraLix.Service.Mediators
         int? nullable2 = nullable1.HasValue ? new int?(addressOffset + nullable1.GetValueOrDefault()) : new int?();
         if (nullable2.HasValue)
         {
-          ushort[] numArray = RegisterUtility.GetRegisterType(channel) == RegisterTypes.InputRegister ? ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, (ushort) 1) : ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, (ushort) 1);
-          if (numArray == null || !((IEnumerable<ushort>) numArray).Any<ushort>())
-            throw new Exception(string.Format(Properties.Resources.ModbusReadErrorText, (object) this._source.Name, (object) channel.ShortIdentity));
+          ushort[] numArray = RegisterUtility.GetRegisterType(channel) == RegisterTypes.InputRegister ? ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, 1) : ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, 1);
+          if (numArray == null || !numArray.Any())
+            throw new Exception(string.Format(Properties.Resources.ModbusReadErrorText, this._source.Name, channel.ShortIdentity));
           // Decodes the single scale register as a signed 16-bit exponent using the register's
           // byte order, so the scale ends up as a power of ten. A raw value of 2 gives 100, and
           // 0xFFFE reads as -2, which gives 0.01.
           short num = BitConverter.ToInt16(ByteDataConvertUtility.ConvertUshortToBytes(numArray, ByteDataConvertUtility.GetByteOrder(this._source)), 0);
-          channel.factor = Math.Pow(10.0, (double) num);
+          channel.factor = Math.Pow(10.0, num);
         }
       }
     }

@@ -264,7 +264,7 @@ namespace DraraLix.Service.Helpers
             if (Math.Abs(channel.PreMultiplicationFactor) > 1e-06)
             {
                 if (Math.Abs(channel.PreMultiplicationFactor - 1d) > 1e-06)
-                    value *= ((double)channel.PreMultiplicationFactor);
+                    value *= channel.PreMultiplicationFactor;
             }
 
             // Only a non-null, non-zero offset is added; the HasValue test can never be false once

@@ -238,7 +238,7 @@ namespace DraraLix.Service.Proxies
                                     if (source.PqdifRetrieval != PqdifRetrieval.None)
                                     {
                                         var writerP = new WriterProxy(source, _license, true);
-                                        writerP.SmallestInterval = (int)source.PqdifListProcessFrequencySeconds;
+                                        writerP.SmallestInterval = source.PqdifListProcessFrequencySeconds;
                                         // PQDIF writers are keyed by 900000 plus the source id so
                                         // they do not collide with the recording writer for the
                                         // same source. Example: source 42 gives key 900042.

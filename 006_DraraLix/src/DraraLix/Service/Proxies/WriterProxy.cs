@@ -773,7 +773,7 @@ namespace DraraLix.Service.Proxies
             // Retrieval runs at most once per PqdifRetrieveInterval minutes. The default
             // _lastRetrieval makes the first check due at once, and the loop's 60 s sleep limits
             // how precisely the interval is kept.
-            if (_lastRetrieval.AddMinutes((int) _source.PqdifRetrieveInterval) < date)
+            if (_lastRetrieval.AddMinutes(_source.PqdifRetrieveInterval) < date)
             {
                 _lastRetrieval = date;
 
