@@ -49,36 +49,36 @@ namespace DraraLix.Service.Mediators
       {
         if (this.Stopping())
           break;
-        string s1 = EclUtility.BuildEclString(this._source.Connection.ConnectionString, this._source.CustomRegisters, channel.GsmConnectIndex, channel.RegStepCounter);
+        string eclString = EclUtility.BuildEclString(this._source.Connection.ConnectionString, this._source.CustomRegisters, channel.GsmConnectIndex, channel.RegStepCounter);
         // A null ECL string means this channel has nothing to convert, and it is skipped without
         // logging.
-        if (s1 != null)
+        if (eclString != null)
         {
           // Unit choice: the channel type's unit goes through GetUnitName, the default type's unit
           // is used as is, and with neither the NoUnit marker is used.
-          string str1 = string.IsNullOrEmpty(channel.UnitStr) ? DefaultUnits.NoUnit : RegisterUtility.GetUnitName(channel.UnitStr);
-          string str2;
-          string str3 = EclUtility.ConvertResult(s1, channel, this._convSep1, this._convSep2, str1, out str2);
+          string unit = string.IsNullOrEmpty(channel.UnitStr) ? DefaultUnits.NoUnit : RegisterUtility.GetUnitName(channel.UnitStr);
+          string delta;
+          string value = EclUtility.ConvertResult(eclString, channel, this._convSep1, this._convSep2, unit, out delta);
           // A null quality indicator means the conversion gave nothing to store.
-          if (str3 != null)
+          if (value != null)
           {
             try
             {
               channel.AddRecordedValue(new RecordedValue()
               {
                 EntryDateTime = dateTime,
-                UnitShortname = str1,
+                UnitShortname = unit,
                 SourceId = channel.SourceId,
                 SourceName = this._source.Tag,
                 ChannelId = channel.Id,
                 ChannelName = channel.ShortIdentity,
-                Value = str3,
-                DeltaValue = str2
+                Value = value,
+                DeltaValue = delta
               });
             }
             catch (Exception ex)
             {
-              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, str3, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
+              EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, value, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
             }
           }
         }
@@ -127,47 +127,47 @@ namespace DraraLix.Service.Mediators
           // When the source has no slave id, unit 1 is addressed. A configured id above 255 is cut
           // down to its low byte by the byte cast.
           byte slave = !this._source.SlaveId.HasValue ? (byte) 1 : (byte) this._source.SlaveId.Value;
-          bool[] flagArray = null;
-          ushort[] numArray1 = null;
+          bool[] bits = null;
+          ushort[] registers = null;
           switch (RegisterUtility.GetRegisterType(channel))
           {
             case RegisterTypes.Coil:
-              flagArray = ModbusReadUtility.ReadDiscreteInputs(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
+              bits = ModbusReadUtility.ReadDiscreteInputs(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
               break;
             case RegisterTypes.InputRegister:
-              numArray1 = ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
+              registers = ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
               break;
             case RegisterTypes.HoldingRegister:
-              numArray1 = ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
+              registers = ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength);
               break;
             case RegisterTypes.HoldingRegisterSingleBit:
-              flagArray = ModbusReadUtility.ReadHoldingExtRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength, ByteDataConvertUtility.GetByteOrder(this._source));
+              bits = ModbusReadUtility.ReadHoldingExtRegisters(this._source.Connection.ConnectionString, slave, (ushort) (RegisterUtility.GetAddressOffset(channel) + RegisterUtility.GetRegisterAddress(channel.Register)).Value, (ushort) channel.BitLength, ByteDataConvertUtility.GetByteOrder(this._source));
               break;
           }
-          string str2;
-          string str3;
-          string index;
+          string delta;
+          string value;
+          string unit;
           // A read only counts when it returned exactly BitLength items. Anything shorter, longer
           // or null, and any register type not handled in the switch, is logged as a step read
           // error and the channel is skipped.
-          if (flagArray != null && flagArray.Count() == channel.BitLength || numArray1 != null && numArray1.Count() == channel.BitLength)
+          if (bits != null && bits.Count() == channel.BitLength || registers != null && registers.Count() == channel.BitLength)
           {
             if (string.IsNullOrEmpty(channel.UnitStr))
             {
-              index = DefaultUnits.NoUnit;
+              unit = DefaultUnits.NoUnit;
             }
             else
             {
-              index = RegisterUtility.GetUnitName(channel.UnitStr);
+              unit = RegisterUtility.GetUnitName(channel.UnitStr);
             }
-            string lStationUnit = index;
+            string lStationUnit = unit;
             // Discrete inputs and extended holding registers are converted from their first bit
             // only. Input and holding registers go through the Int16 converter with every word
             // read.
-            str3 = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Coil || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterSingleBit ? EclUtility.ConvertResult(flagArray[0].ToString(), channel, this._convSep1, this._convSep2, lStationUnit, out str2) : ModbusRtuUtility.ConvertInt16Channel(numArray1, channel, this._convSep1, this._convSep2, lStationUnit, out str2);
+            value = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Coil || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterSingleBit ? EclUtility.ConvertResult(bits[0].ToString(), channel, this._convSep1, this._convSep2, lStationUnit, out delta) : ModbusRtuUtility.ConvertInt16Channel(registers, channel, this._convSep1, this._convSep2, lStationUnit, out delta);
             // A null conversion result means there is nothing to store, so the channel is passed
             // over silently.
-            if (str3 == null)
+            if (value == null)
               continue;
             // The return value becomes true once at least one channel converts. A storage failure
             // after that does not clear it.
@@ -183,18 +183,18 @@ namespace DraraLix.Service.Mediators
             channel.AddRecordedValue(new RecordedValue()
             {
               EntryDateTime = dateTime,
-              UnitShortname = index,
+              UnitShortname = unit,
               SourceId = channel.SourceId,
               SourceName = this._source.Tag,
               ChannelId = channel.Id,
               ChannelName = channel.ShortIdentity,
-              Value = str3,
-              DeltaValue = str2
+              Value = value,
+              DeltaValue = delta
             });
           }
           catch (Exception ex)
           {
-            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, str3, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
+            EventLogger.Log(this._source.AdvancedInfo, LogLevel.FatalError, LogCategory.System, this.ClassNameLogText, string.Format(Properties.Resources.Info_SaveModbusTCPExceptionValue, value, channel.ShortIdentity, ExceptionHandler.ParseInnerExceptions(ex)));
           }
         }
       }
@@ -223,20 +223,20 @@ namespace DraraLix.Service.Mediators
       {
         byte slave = !this._source.SlaveId.HasValue ? (byte) 1 : (byte) this._source.SlaveId.Value;
         int addressOffset = RegisterUtility.GetScaleAddressOffset(channel);
-        int? nullable1 = RegisterUtility.GetRegisterAddress(channel.Register);
+        int? registerAddress = RegisterUtility.GetRegisterAddress(channel.Register);
         // When the register has no address, the offset sum stays null and the channel is skipped
         // without a scale read.
-        int? nullable2 = nullable1.HasValue ? new int?(addressOffset + nullable1.GetValueOrDefault()) : new int?();
-        if (nullable2.HasValue)
+        int? scaleAddress = registerAddress.HasValue ? new int?(addressOffset + registerAddress.GetValueOrDefault()) : new int?();
+        if (scaleAddress.HasValue)
         {
-          ushort[] numArray = RegisterUtility.GetRegisterType(channel) == RegisterTypes.InputRegister ? ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, 1) : ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) nullable2.Value, 1);
-          if (numArray == null || !numArray.Any())
+          ushort[] registers = RegisterUtility.GetRegisterType(channel) == RegisterTypes.InputRegister ? ModbusReadUtility.ReadInputRegisters(this._source.Connection.ConnectionString, slave, (ushort) scaleAddress.Value, 1) : ModbusReadUtility.ReadHoldingRegisters(this._source.Connection.ConnectionString, slave, (ushort) scaleAddress.Value, 1);
+          if (registers == null || !registers.Any())
             throw new Exception(string.Format(Properties.Resources.ModbusReadErrorText, this._source.Name, channel.ShortIdentity));
           // Decodes the single scale register as a signed 16-bit exponent using the register's
           // byte order, so the scale ends up as a power of ten. A raw value of 2 gives 100, and
           // 0xFFFE reads as -2, which gives 0.01.
-          short num = BitConverter.ToInt16(ByteDataConvertUtility.ConvertUshortToBytes(numArray, ByteDataConvertUtility.GetByteOrder(this._source)), 0);
-          channel.factor = Math.Pow(10.0, num);
+          short exponent = BitConverter.ToInt16(ByteDataConvertUtility.ConvertUshortToBytes(registers, ByteDataConvertUtility.GetByteOrder(this._source)), 0);
+          channel.factor = Math.Pow(10.0, exponent);
         }
       }
     }
