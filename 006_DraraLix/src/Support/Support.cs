@@ -160,11 +160,10 @@ namespace DraraLix.Service.Mediators
             {
               unit = RegisterUtility.GetUnitName(channel.UnitStr);
             }
-            string lStationUnit = unit;
             // Discrete inputs and extended holding registers are converted from their first bit
             // only. Input and holding registers go through the Int16 converter with every word
             // read.
-            value = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Coil || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterSingleBit ? EclUtility.ConvertResult(bits[0].ToString(), channel, this._convSep1, this._convSep2, lStationUnit, out delta) : ModbusRtuUtility.ConvertInt16Channel(registers, channel, this._convSep1, this._convSep2, lStationUnit, out delta);
+            value = RegisterUtility.GetRegisterType(channel) == RegisterTypes.Coil || RegisterUtility.GetRegisterType(channel) == RegisterTypes.HoldingRegisterSingleBit ? EclUtility.ConvertResult(bits[0].ToString(), channel, this._convSep1, this._convSep2, unit, out delta) : ModbusRtuUtility.ConvertInt16Channel(registers, channel, this._convSep1, this._convSep2, unit, out delta);
             // A null conversion result means there is nothing to store, so the channel is passed
             // over silently.
             if (value == null)

@@ -122,7 +122,7 @@ namespace DraraLix.Service.Actions
                             // All stamps from one pass are saved together in this single call. If
                             // anything throws earlier in the pass, none of the stamps are saved,
                             // so actions that already ran will run again on the next poll.
-                            var c = dbContext.SaveChanges();
+                            dbContext.SaveChanges();
                         }
                     }
                     catch (Exception e)
@@ -243,17 +243,13 @@ namespace DraraLix.Service.Actions
                 {
                     case RegisterTypes.Coil:
                     {
-                        var id1 = line.Modbus_Unique_Id_Device_Address;
                         // The casts are unchecked and wrap silently. A device address of 300
                         // becomes 44, and a register address of 70000 becomes 4464.
-                        byte id2 = (byte) id1.Value;
-                        var address1 = line.Param2_Int;
-                        ushort address2 = (ushort) address1.Value;
-                        var param3Float = line.Param3_Float;
+                        byte id2 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort address2 = (ushort) line.Param2_Int.Value;
                         // The float is truncated before it is compared. For example, 1.9 counts as
                         // on and 2.0 counts as off; only values whose integer part is 1 give true.
-                        int num1 = (int) param3Float == 1 ? 1 : 0;
-                        if (ModbusRtuCommands.DiscreteInputStatus(line.Modbus_Unique_Id.ComPort, id2, address2, num1 != 0))
+                        if (ModbusRtuCommands.DiscreteInputStatus(line.Modbus_Unique_Id.ComPort, id2, address2, (int) line.Param3_Float == 1))
                             return true;
                         break;
                     }
@@ -261,13 +257,9 @@ namespace DraraLix.Service.Actions
                     {
                         if (line.Param4_Int.HasValue)
                         {
-                            var id3 = line.Modbus_Unique_Id_Device_Address;
-                            var address3 = line.Param2_Int;
-                            var bit3 = line.Param4_Int;
-                            var param3Float = line.Param3_Float;
                             // Lifted comparison: a null Param3_Float compares false. Any positive
                             // value, for example 0.01, sets the bit.
-                            if (ModbusRtuCommands.HoldingRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) id3.Value, (ushort) address3.Value, bit3.Value, param3Float > 0, line.Timeout))
+                            if (ModbusRtuCommands.HoldingRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) line.Modbus_Unique_Id_Device_Address.Value, (ushort) line.Param2_Int.Value, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                 return true;
                         }
                         break;
@@ -276,25 +268,18 @@ namespace DraraLix.Service.Actions
                     {
                         if (line.Param4_Int.HasValue)
                         {
-                            var id5 = line.Modbus_Unique_Id_Device_Address;
-                            var address5 = line.Param2_Int;
-                            var bit5 = line.Param4_Int;
-                            var param3Float = line.Param3_Float;
-                            if (ModbusRtuCommands.InputRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) id5.Value, (ushort) address5.Value, bit5.Value, param3Float > 0, line.Timeout))
+                            if (ModbusRtuCommands.InputRegisterBitWrite(line.Modbus_Unique_Id.ComPort, (byte) line.Modbus_Unique_Id_Device_Address.Value, (ushort) line.Param2_Int.Value, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                 return true;
                         }
                         break;
                     }
                     case RegisterTypes.InputRegister:
                     {
-                        var id7 = line.Modbus_Unique_Id_Device_Address;
-                        byte id8 = (byte) id7.Value;
-                        var address7 = line.Param2_Int;
-                        ushort address8 = (ushort) address7.Value;
-                        var param3Float = line.Param3_Float;
+                        byte id8 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort address8 = (ushort) line.Param2_Int.Value;
                         // The float-to-short conversion truncates toward zero, so 12.7 is sent as
                         // 12 and -3.9 as -3.
-                        if (ModbusRtuCommands.InputRegisterStatus(line.Modbus_Unique_Id.ComPort, id8, address8, (short) param3Float.Value, line.Timeout))
+                        if (ModbusRtuCommands.InputRegisterStatus(line.Modbus_Unique_Id.ComPort, id8, address8, (short) line.Param3_Float.Value, line.Timeout))
                             return true;
                         break;
                     }
@@ -305,22 +290,16 @@ namespace DraraLix.Service.Actions
                         // through to a plain write of the unconverted float.
                         if (line.Param4_Int == 16)
                         {
-                            var id9 = line.Modbus_Unique_Id_Device_Address;
-                            byte id10 = (byte) id9.Value;
-                            var address9 = line.Param2_Int;
-                            ushort address10 = (ushort) address9.Value;
-                            var param3Float = line.Param3_Float;
-                            if (ModbusRtuCommands.HoldingRegisterBulkWrite(line.Modbus_Unique_Id.ComPort, id10, address10, (short) param3Float.Value, line.Timeout))
+                            byte id10 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                            ushort address10 = (ushort) line.Param2_Int.Value;
+                            if (ModbusRtuCommands.HoldingRegisterBulkWrite(line.Modbus_Unique_Id.ComPort, id10, address10, (short) line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
 
-                        var id11 = line.Modbus_Unique_Id_Device_Address;
-                        byte id12 = (byte) id11.Value;
-                        var address11 = line.Param2_Int;
-                        ushort address12 = (ushort) address11.Value;
-                        var param3Float1 = line.Param3_Float;
-                        if (ModbusRtuCommands.Write(line.Modbus_Unique_Id.ComPort, id12, address12, param3Float1.Value, line.Timeout))
+                        byte id12 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort address12 = (ushort) line.Param2_Int.Value;
+                        if (ModbusRtuCommands.Write(line.Modbus_Unique_Id.ComPort, id12, address12, line.Param3_Float.Value, line.Timeout))
                             return true;
                         break;
                     }
@@ -359,15 +338,13 @@ namespace DraraLix.Service.Actions
                         return false;
 
                     byte slaveID;
-                    var deviceAddress = line.Modbus_Unique_Id_Device_Address;
                     // With no device address configured, the slave id defaults to 1.
-                    if (deviceAddress == null)
+                    if (line.Modbus_Unique_Id_Device_Address == null)
                         slaveID = 1;
                     else
                     {
-                        var deviceAddress2 = line.Modbus_Unique_Id_Device_Address;
                         // ReSharper disable once PossibleInvalidOperationException
-                        slaveID = (byte) deviceAddress2.Value;
+                        slaveID = (byte) line.Modbus_Unique_Id_Device_Address.Value;
                     }
 
                     switch (line.RegisterType)
@@ -378,14 +355,10 @@ namespace DraraLix.Service.Actions
                             // IpPort was already required to be non-null above, so the port
                             // configured on the line is always the one used.
                             var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                            var slaveID1 = slaveID;
-                            var id1 = line.Param2_Int;
-                            ushort address1 = (ushort) id1.Value;
-                            var param3Float = line.Param3_Float;
+                            ushort address1 = (ushort) line.Param2_Int.Value;
                             // Same truncating rule as the serial path: only values whose integer
                             // part is 1 give true.
-                            int num1 = (int) param3Float == 1 ? 1 : 0;
-                            if (TcpIpModbusCommands.DiscreteInputStatus(line.IpAddress, portNo1, slaveID1, address1, num1 != 0))
+                            if (TcpIpModbusCommands.DiscreteInputStatus(line.IpAddress, portNo1, slaveID, address1, (int) line.Param3_Float == 1))
                                 return true;
                             break;
                         }
@@ -395,12 +368,8 @@ namespace DraraLix.Service.Actions
                             {
                                 var portNo = line.IpPort;
                                 var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                var slaveID1 = slaveID;
-                                var id1 = line.Param2_Int;
-                                ushort address1 = (ushort) id1.Value;
-                                var bit1 = line.Param4_Int;
-                                var param3Float = line.Param3_Float;
-                                if (TcpIpModbusCommands.InputRegisterBitWrite(line.IpAddress, portNo1, slaveID1, address1, bit1.Value, param3Float > 0, line.Timeout))
+                                ushort address1 = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.InputRegisterBitWrite(line.IpAddress, portNo1, slaveID, address1, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                     return true;
                             }
                             break;
@@ -411,12 +380,8 @@ namespace DraraLix.Service.Actions
                             {
                                 var portNo = line.IpPort;
                                 var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                var slaveID1 = slaveID;
-                                var id1 = line.Param2_Int;
-                                ushort address1 = (ushort) id1.Value;
-                                var bit1 = line.Param4_Int;
-                                var param3Float = line.Param3_Float;
-                                if (TcpIpModbusCommands.HoldingRegisterBitWrite(line.IpAddress, portNo1, slaveID1, address1, bit1.Value, param3Float > 0, line.Timeout))
+                                ushort address1 = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.HoldingRegisterBitWrite(line.IpAddress, portNo1, slaveID, address1, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                     return true;
                             }
                             break;
@@ -425,11 +390,8 @@ namespace DraraLix.Service.Actions
                         {
                             var portNo = line.IpPort;
                             var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                            var slaveID1 = slaveID;
-                            var id1 = line.Param2_Int;
-                            ushort address1 = (ushort) id1.Value;
-                            var param3Float = line.Param3_Float;
-                            if (TcpIpModbusCommands.InputRegisterStatus(line.IpAddress, portNo1, slaveID1, address1, (short) param3Float.Value, line.Timeout))
+                            ushort address1 = (ushort) line.Param2_Int.Value;
+                            if (TcpIpModbusCommands.InputRegisterStatus(line.IpAddress, portNo1, slaveID, address1, (short) line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
@@ -441,22 +403,16 @@ namespace DraraLix.Service.Actions
                             {
                                 var portNo = line.IpPort;
                                 var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                var slaveID1 = slaveID;
-                                var id1 = line.Param2_Int;
-                                ushort address1 = (ushort) id1.Value;
-                                var param3Float = line.Param3_Float;
-                                if (TcpIpModbusCommands.HoldingRegisterBulkWrite(line.IpAddress, portNo1, slaveID1, address1, (short) param3Float.Value, line.Timeout))
+                                ushort address1 = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.HoldingRegisterBulkWrite(line.IpAddress, portNo1, slaveID, address1, (short) line.Param3_Float.Value, line.Timeout))
                                     return true;
                                 break;
                             }
 
                             var portNo2 = line.IpPort;
                             var portNo3 = portNo2.HasValue ? portNo2.GetValueOrDefault() : 502;
-                            var slaveID2 = slaveID;
-                            var id2 = line.Param2_Int;
-                            ushort address2 = (ushort) id2.Value;
-                            var param3Float1 = line.Param3_Float;
-                            if (TcpIpModbusCommands.Write(line.IpAddress, portNo3, slaveID2, address2, param3Float1.Value, line.Timeout))
+                            ushort address2 = (ushort) line.Param2_Int.Value;
+                            if (TcpIpModbusCommands.Write(line.IpAddress, portNo3, slaveID, address2, line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
