@@ -197,14 +197,14 @@ namespace DraraLix.Service
                                     // _stopping when its loop has ended.
                                     for (writerTimeout = 0; writerTimeout < 10; writerTimeout++) {
                                         if (!writer.IsAlive) break;
-                                        Thread.Sleep(1000);
+                                        Thread.Sleep(Constants.ONE_SECOND);
                                     }
 										
 									// check to see if the thread thread failed to terminate correctly..
 									if(writer.IsAlive){
                                         writer.KillThread();
                                     };
-                                    Thread.Sleep(1000);
+                                    Thread.Sleep(Constants.ONE_SECOND);
                                     // check to see if the max retries reached...
                                     if (writer.NumberOfRestarts >= MAXRETRYCOUNT) {
                                         // Stop retrying this reader - log event and move to next reader
@@ -375,7 +375,7 @@ namespace DraraLix.Service
             PickResource.ColorResource.ResetActivityColor();
 			
             // give other stuff time to catch up...?
-			Thread.Sleep(1000);
+			Thread.Sleep(Constants.ONE_SECOND);
 			
             Logging.Log("Service.Controller", LogLevel.Warning, LogCategory.System, "Stop", "Service controller for '" + DataStore.GetProductInformation().GetProductFormattedName() + "' has stopped.");
 			

@@ -319,23 +319,23 @@ namespace DraraLix.Service.Proxies
                 // or blocks.
                 if (_thread.IsAlive)
                 {
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.ONE_SECOND);
                 }
                 if (_thread.IsAlive)
                 {
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.ONE_SECOND);
                 }
                 if (_thread.IsAlive)
                 {
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.ONE_SECOND);
                 }
                 if (_thread.IsAlive)
                 {
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.ONE_SECOND);
                 }
                 if (_thread.IsAlive)
                 {
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.ONE_SECOND);
                 }
                 if (_thread.IsAlive)
                 {
