@@ -12,9 +12,9 @@ internal sealed partial class MainForm : Form
     /// </summary>
     public StatusEventArgs Status;
 
-    private ItemAddedHandler firstHandler;
+    private ResultEventHandler firstHandler;
 
-    private ItemAddedHandler secondHandler;
+    private ResultEventHandler secondHandler;
 
     private IContainer components;
 
