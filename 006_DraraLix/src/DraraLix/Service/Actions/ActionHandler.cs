@@ -245,11 +245,11 @@ namespace DraraLix.Service.Actions
                     {
                         // The casts are unchecked and wrap silently. A device address of 300
                         // becomes 44, and a register address of 70000 becomes 4464.
-                        byte id2 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
-                        ushort address2 = (ushort) line.Param2_Int.Value;
+                        byte slave = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort register = (ushort) line.Param2_Int.Value;
                         // The float is truncated before it is compared. For example, 1.9 counts as
                         // on and 2.0 counts as off; only values whose integer part is 1 give true.
-                        if (ModbusRtuCommands.DiscreteInputStatus(line.Modbus_Unique_Id.ComPort, id2, address2, (int) line.Param3_Float == 1))
+                        if (ModbusRtuCommands.DiscreteInputStatus(line.Modbus_Unique_Id.ComPort, slave, register, (int) line.Param3_Float == 1))
                             return true;
                         break;
                     }
@@ -275,11 +275,11 @@ namespace DraraLix.Service.Actions
                     }
                     case RegisterTypes.InputRegister:
                     {
-                        byte id8 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
-                        ushort address8 = (ushort) line.Param2_Int.Value;
+                        byte slave = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort register = (ushort) line.Param2_Int.Value;
                         // The float-to-short conversion truncates toward zero, so 12.7 is sent as
                         // 12 and -3.9 as -3.
-                        if (ModbusRtuCommands.InputRegisterStatus(line.Modbus_Unique_Id.ComPort, id8, address8, (short) line.Param3_Float.Value, line.Timeout))
+                        if (ModbusRtuCommands.InputRegisterStatus(line.Modbus_Unique_Id.ComPort, slave, register, (short) line.Param3_Float.Value, line.Timeout))
                             return true;
                         break;
                     }
@@ -290,16 +290,16 @@ namespace DraraLix.Service.Actions
                         // through to a plain write of the unconverted float.
                         if (line.Param4_Int == 16)
                         {
-                            byte id10 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
-                            ushort address10 = (ushort) line.Param2_Int.Value;
-                            if (ModbusRtuCommands.HoldingRegisterBulkWrite(line.Modbus_Unique_Id.ComPort, id10, address10, (short) line.Param3_Float.Value, line.Timeout))
+                            byte slave = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                            ushort register = (ushort) line.Param2_Int.Value;
+                            if (ModbusRtuCommands.HoldingRegisterBulkWrite(line.Modbus_Unique_Id.ComPort, slave, register, (short) line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
 
-                        byte id12 = (byte) line.Modbus_Unique_Id_Device_Address.Value;
-                        ushort address12 = (ushort) line.Param2_Int.Value;
-                        if (ModbusRtuCommands.Write(line.Modbus_Unique_Id.ComPort, id12, address12, line.Param3_Float.Value, line.Timeout))
+                        byte writeSlave = (byte) line.Modbus_Unique_Id_Device_Address.Value;
+                        ushort writeRegister = (ushort) line.Param2_Int.Value;
+                        if (ModbusRtuCommands.Write(line.Modbus_Unique_Id.ComPort, writeSlave, writeRegister, line.Param3_Float.Value, line.Timeout))
                             return true;
                         break;
                     }
@@ -354,11 +354,11 @@ namespace DraraLix.Service.Actions
                             var portNo = line.IpPort;
                             // IpPort was already required to be non-null above, so the port
                             // configured on the line is always the one used.
-                            var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                            ushort address1 = (ushort) line.Param2_Int.Value;
+                            var port = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                            ushort register = (ushort) line.Param2_Int.Value;
                             // Same truncating rule as the serial path: only values whose integer
                             // part is 1 give true.
-                            if (TcpIpModbusCommands.DiscreteInputStatus(line.IpAddress, portNo1, slaveID, address1, (int) line.Param3_Float == 1))
+                            if (TcpIpModbusCommands.DiscreteInputStatus(line.IpAddress, port, slaveID, register, (int) line.Param3_Float == 1))
                                 return true;
                             break;
                         }
@@ -367,9 +367,9 @@ namespace DraraLix.Service.Actions
                             if (line.Param4_Int.HasValue)
                             {
                                 var portNo = line.IpPort;
-                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                ushort address1 = (ushort) line.Param2_Int.Value;
-                                if (TcpIpModbusCommands.InputRegisterBitWrite(line.IpAddress, portNo1, slaveID, address1, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
+                                var port = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                ushort register = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.InputRegisterBitWrite(line.IpAddress, port, slaveID, register, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                     return true;
                             }
                             break;
@@ -379,9 +379,9 @@ namespace DraraLix.Service.Actions
                             if (line.Param4_Int.HasValue)
                             {
                                 var portNo = line.IpPort;
-                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                ushort address1 = (ushort) line.Param2_Int.Value;
-                                if (TcpIpModbusCommands.HoldingRegisterBitWrite(line.IpAddress, portNo1, slaveID, address1, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
+                                var port = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                ushort register = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.HoldingRegisterBitWrite(line.IpAddress, port, slaveID, register, line.Param4_Int.Value, line.Param3_Float > 0, line.Timeout))
                                     return true;
                             }
                             break;
@@ -389,9 +389,9 @@ namespace DraraLix.Service.Actions
                         case RegisterTypes.InputRegister:
                         {
                             var portNo = line.IpPort;
-                            var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                            ushort address1 = (ushort) line.Param2_Int.Value;
-                            if (TcpIpModbusCommands.InputRegisterStatus(line.IpAddress, portNo1, slaveID, address1, (short) line.Param3_Float.Value, line.Timeout))
+                            var port = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                            ushort register = (ushort) line.Param2_Int.Value;
+                            if (TcpIpModbusCommands.InputRegisterStatus(line.IpAddress, port, slaveID, register, (short) line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
@@ -402,17 +402,17 @@ namespace DraraLix.Service.Actions
                             if (line.Param4_Int == 16)
                             {
                                 var portNo = line.IpPort;
-                                var portNo1 = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
-                                ushort address1 = (ushort) line.Param2_Int.Value;
-                                if (TcpIpModbusCommands.HoldingRegisterBulkWrite(line.IpAddress, portNo1, slaveID, address1, (short) line.Param3_Float.Value, line.Timeout))
+                                var port = portNo.HasValue ? portNo.GetValueOrDefault() : 502;
+                                ushort register = (ushort) line.Param2_Int.Value;
+                                if (TcpIpModbusCommands.HoldingRegisterBulkWrite(line.IpAddress, port, slaveID, register, (short) line.Param3_Float.Value, line.Timeout))
                                     return true;
                                 break;
                             }
 
-                            var portNo2 = line.IpPort;
-                            var portNo3 = portNo2.HasValue ? portNo2.GetValueOrDefault() : 502;
-                            ushort address2 = (ushort) line.Param2_Int.Value;
-                            if (TcpIpModbusCommands.Write(line.IpAddress, portNo3, slaveID, address2, line.Param3_Float.Value, line.Timeout))
+                            var writePortNo = line.IpPort;
+                            var writePort = writePortNo.HasValue ? writePortNo.GetValueOrDefault() : 502;
+                            ushort writeRegister = (ushort) line.Param2_Int.Value;
+                            if (TcpIpModbusCommands.Write(line.IpAddress, writePort, slaveID, writeRegister, line.Param3_Float.Value, line.Timeout))
                                 return true;
                             break;
                         }
