@@ -8,24 +8,24 @@ namespace Core
     /// </summary>
     internal static class ExceptionLogger
     {
-        internal static void kb(Exception e, params object[] state)
+        internal static void LogFailure(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void kd(Exception e, params object[] state)
+        internal static void LogStartFailure(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void ki(Exception e, params object[] state)
+        internal static void LogStepFailure(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
 
-        internal static void kj(Exception e, params object[] state)
+        internal static void LogSetterFailure(Exception e, params object[] state)
         {
-            Log.pu(ExceptionDetails.qw(e));
+            Log.WriteLine(ExceptionDetails.GetMessage(e));
         }
     }
 }

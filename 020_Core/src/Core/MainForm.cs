@@ -12,8 +12,8 @@ namespace Core
         /// </summary>
         private Thread workerThread;
         public StatusEventArgs Status;
-        private i firstItem;
-        private i secondItem;
+        private MainFormItem firstItem;
+        private MainFormItem secondItem;
         private IContainer components;
         private Button button1;
         private Button button2;
@@ -34,7 +34,7 @@ namespace Core
         {
             // Builds the window's controls; call it before anything touches the buttons, panels or
             // labels.
-            this.gn();
+            this.InitializeComponent();
         }
     }
 }

@@ -10,8 +10,8 @@ namespace DraraLix.Jobs.Classes
     /// </summary>
     public class DeleteRecordedValuesHistory
     {
-        private int go;
-        private bool gp;
+        private int jobCommandTimeout;
+        private bool displayCounter;
 
         public DeleteRecordedValuesHistory()
         {
@@ -27,11 +27,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.go;
+                    return this.jobCommandTimeout;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -39,11 +39,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.go = value;
+                    this.jobCommandTimeout = value;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -55,11 +55,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.gp;
+                    return this.displayCounter;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -67,11 +67,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.gp = value;
+                    this.displayCounter = value;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -89,35 +89,35 @@ namespace DraraLix.Jobs.Classes
             Exception exception = null;
             try
             {
-                Core.Log.pu(Core.StringLookup.iv(1));
+                Core.Log.WriteLine(Core.StringLookup.iv(1));
                 flag = true;
                 try
                 {
-                    connection = Core.ConnectionFactory.qa();
-                    Core.ConnectionPrep.rc(connection);
-                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    connection = Core.ConnectionFactory.Create();
+                    Core.ConnectionPrep.Open(connection);
+                    if ((Core.ConnectionInspector.GetState(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.GetState(connection) == ConnectionState.Open))
                     {
                         if (!this.DeleteFromRecordedValuesHistory(ref connection, olderThanDays))
                         {
-                            Core.Log.pu(Core.StringLookup.iv(84));
+                            Core.Log.WriteLine(Core.StringLookup.iv(84));
                             flag = false;
                         }
                         // Closing here is skipped when the purge throws, because the catch below
                         // takes over.
-                        Core.ConnectionCloser.qk(connection);
+                        Core.ConnectionCloser.Close(connection);
                     }
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(181), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(181), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                Core.ExceptionLogger.LogStartFailure(exception2, this, olderThanDays, flag, connection, exception);
                 throw;
             }
         }
@@ -149,12 +149,11 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        Core.Log.pu(Core.StringLookup.iv(263));
-                        DateTime now = DateTime.Now;
+                        Core.Log.WriteLine(Core.StringLookup.iv(263));
                         // The cutoff is local time minus the given days; for example, on the 10th
                         // at 14:00 with 30 days it is 14:00 thirty days earlier. A negative value
                         // pushes the cutoff into the future.
-                        time = now.AddDays(-olderThanDays);
+                        time = DateTime.Now.AddDays(-olderThanDays);
                         num = 0;
                         command.Connection = connection;
                         // Only the delete command gets the timeout; the listing query keeps the
@@ -168,15 +167,12 @@ namespace DraraLix.Jobs.Classes
                             if (reader.HasRows)
                             {
                                 command.CommandText = Core.StringLookup.iv(589);
-                                OleDbParameterCollection parameters = command.Parameters;
                                 parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                                 parameter.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter);
-                                OleDbParameterCollection parameters2 = command.Parameters;
                                 parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                 parameter2.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter2);
-                                OleDbParameterCollection parameters3 = command.Parameters;
                                 parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                                 parameter3.Direction = ParameterDirection.Input;
                                 command.Parameters.Add(parameter3);
@@ -200,7 +196,6 @@ namespace DraraLix.Jobs.Classes
                             // parameters are cleared first.
                             command.Parameters.Clear();
                             command.CommandText = Core.StringLookup.iv(862);
-                            OleDbParameterCollection parameters4 = command.Parameters;
                             parameter4 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                             parameter4.Direction = ParameterDirection.Input;
                             command.Parameters.Add(parameter4);
@@ -208,18 +203,18 @@ namespace DraraLix.Jobs.Classes
                             // Runs even when the listing returned no rows, so the cutoff purge
                             // always happens once the reader exists.
                             num += command.ExecuteNonQuery();
-                            Core.TraceWriter.rk(Core.StringLookup.iv(992), num);
+                            Core.TraceWriter.WriteLine(Core.StringLookup.iv(992), num);
                         }
                         else
                         {
-                            Core.Log.pu(Core.StringLookup.iv(1113));
+                            Core.Log.WriteLine(Core.StringLookup.iv(1113));
                             flag = false;
                         }
                     }
                     catch (Exception exception1)
                     {
                         exception = exception1;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(1289), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(1289), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                         flag = false;
                     }
                 }
@@ -252,7 +247,7 @@ namespace DraraLix.Jobs.Classes
                 parameters5[11] = parameter3;
                 parameters5[12] = parameter4;
                 parameters5[13] = exception;
-                Core.ExceptionLogger.kb(exception2, parameters5);
+                Core.ExceptionLogger.LogFailure(exception2, parameters5);
                 throw;
             }
         }

@@ -11,9 +11,9 @@ namespace DraraLix.Jobs.Classes
     /// </summary>
     public class MoveRecordedValuesToHistory
     {
-        private int he;
-        private bool hf;
-        private DateTime hg;
+        private int jobCommandTimeout;
+        private bool displayCounter;
+        private DateTime runStart;
 
         public MoveRecordedValuesToHistory()
         {
@@ -29,11 +29,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.he;
+                    return this.jobCommandTimeout;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -41,11 +41,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.he = value;
+                    this.jobCommandTimeout = value;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -61,11 +61,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    return this.hf;
+                    return this.displayCounter;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kb(exception, this);
+                    Core.ExceptionLogger.LogFailure(exception, this);
                     throw;
                 }
             }
@@ -73,11 +73,11 @@ namespace DraraLix.Jobs.Classes
             {
                 try
                 {
-                    this.hf = value;
+                    this.displayCounter = value;
                 }
                 catch (Exception exception)
                 {
-                    Core.ExceptionLogger.kj(exception, this, value);
+                    Core.ExceptionLogger.LogSetterFailure(exception, this, value);
                     throw;
                 }
             }
@@ -90,33 +90,33 @@ namespace DraraLix.Jobs.Classes
             Exception exception = null;
             try
             {
-                Core.Log.pu(Core.StringLookup.iv(1362));
+                Core.Log.WriteLine(Core.StringLookup.iv(1362));
                 flag = true;
                 try
                 {
-                    connection = Core.ConnectionFactory.qa();
-                    Core.ConnectionPrep.rc(connection);
-                    if ((Core.ConnectionInspector.si(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.si(connection) == ConnectionState.Open))
+                    connection = Core.ConnectionFactory.Create();
+                    Core.ConnectionPrep.Open(connection);
+                    if ((Core.ConnectionInspector.GetState(connection) == ConnectionState.Connecting) || (Core.ConnectionInspector.GetState(connection) == ConnectionState.Open))
                     {
                         if (!this.MoveToHistory(ref connection, olderThanDays))
                         {
-                            Core.Log.pu(Core.StringLookup.iv(1445));
+                            Core.Log.WriteLine(Core.StringLookup.iv(1445));
                             flag = false;
                         }
-                        Core.ConnectionCloser.qk(connection);
+                        Core.ConnectionCloser.Close(connection);
                     }
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(1540), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(1540), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
             }
             catch (Exception exception2)
             {
-                Core.ExceptionLogger.kd(exception2, this, olderThanDays, flag, connection, exception);
+                Core.ExceptionLogger.LogStartFailure(exception2, this, olderThanDays, flag, connection, exception);
                 throw;
             }
         }
@@ -137,11 +137,10 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 reader = null;
                 num = 0;
-                this.hg = DateTime.Now;
+                this.runStart = DateTime.Now;
                 try
                 {
-                    bool flag;
-                    Core.Log.pu(Core.StringLookup.iv(1617));
+                    Core.Log.WriteLine(Core.StringLookup.iv(1617));
                     command.Connection = connection;
                     command.CommandText = Core.StringLookup.iv(1738);
                     // This reader stays open while the per-channel steps issue their own commands
@@ -156,65 +155,60 @@ namespace DraraLix.Jobs.Classes
                             {
                                 if (this.DisplayCounter)
                                 {
-                                    Core.DebugTracer.ra(Core.StringLookup.iv(1876), reader[Core.StringLookup.iv(840)], reader[Core.StringLookup.iv(857)]);
+                                    Core.DebugTracer.WriteLine(Core.StringLookup.iv(1876), reader[Core.StringLookup.iv(840)], reader[Core.StringLookup.iv(857)]);
                                 }
                                 // The listing's source and channel values are converted to int. A
                                 // DBNull value makes the conversion throw, which the catch below
                                 // turns into false.
                                 if (!this.CopyToHistoryPerChannel(ref connection, olderThanDays, Convert.ToInt32(reader[Core.StringLookup.iv(840)]), Convert.ToInt32(reader[Core.StringLookup.iv(857)]), ref num))
                                 {
-                                    flag = false;
-                                    return flag;
+                                    return false;
                                 }
                                 if (this.DisplayCounter)
                                 {
-                                    Core.ProgressReporter.sg(Core.StringLookup.iv(1953));
+                                    Core.ProgressReporter.WriteLine(Core.StringLookup.iv(1953));
                                 }
                                 // A delete that finds nothing still returns true; only an
                                 // exception makes it fail.
                                 if (!this.DeleteFromRecordedValuesPerChannel(ref connection, olderThanDays, Convert.ToInt32(reader[Core.StringLookup.iv(840)]), Convert.ToInt32(reader[Core.StringLookup.iv(857)])))
                                 {
-                                    flag = false;
-                                    return flag;
+                                    return false;
                                 }
                                 if (this.DisplayCounter)
                                 {
-                                    Core.DebugPauser.ps();
+                                    Core.DebugPauser.Pause();
                                 }
                             }
                         }
                     }
                     if (this.DisplayCounter)
                     {
-                        Core.Log.pu(Core.StringLookup.iv(1990));
+                        Core.Log.WriteLine(Core.StringLookup.iv(1990));
                     }
                     // Zero for both source and channel means no channel filter. It copies whatever
                     // old rows the per-channel passes did not cover.
                     if (!this.CopyToHistoryPerChannel(ref connection, olderThanDays, 0, 0, ref num))
                     {
-                        flag = false;
-                        return flag;
+                        return false;
                     }
                     if (this.DisplayCounter)
                     {
-                        Core.DebugPauser.ps();
+                        Core.DebugPauser.Pause();
                     }
                     // The unfiltered delete runs last, after every copy, so no old row is removed
                     // before it reaches history.
                     if (!this.DeleteFromRecordedValues(ref connection, olderThanDays))
                     {
-                        flag = false;
-                        return flag;
+                        return false;
                     }
-                    flag = true;
-                    return flag;
+                    return true;
                 }
                 catch (Exception exception2)
                 {
                     exception = exception2;
                     // Logs the error and returns false instead of rethrowing, so the outer catch
                     // sees only faults from setup or from the finally block.
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(2097), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(2097), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(2132)));
                     return false;
                 }
                 finally
@@ -230,7 +224,7 @@ namespace DraraLix.Jobs.Classes
             }
             catch (Exception exception3)
             {
-                Core.ExceptionLogger.ki(exception3, this, connection, olderThanDays, command, reader, num, exception);
+                Core.ExceptionLogger.LogStepFailure(exception3, this, connection, olderThanDays, command, reader, num, exception);
                 throw;
             }
         }
@@ -272,13 +266,11 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        DateTime now = this.hg;
                         // The cutoff uses the moment taken once at the start of the run, so it
                         // matches the delete's cutoff.
-                        time = now.AddDays(-olderThanDays);
+                        time = this.runStart.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandTimeout = this.JobCommandTimeout;
-                        OleDbParameterCollection parameters = command.Parameters;
                         parameter11 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                         parameter11.Direction = ParameterDirection.Input;
                         parameter11.Value = time;
@@ -291,12 +283,10 @@ namespace DraraLix.Jobs.Classes
                         if ((sourceId != 0) && (channelId != 0))
                         {
                             builder = builder.Append(Core.StringLookup.iv(2845));
-                            OleDbParameterCollection parameters2 = command.Parameters;
                             parameter = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                             parameter.Direction = ParameterDirection.Input;
                             parameter.Value = sourceId;
                             command.Parameters.Add(parameter);
-                            OleDbParameterCollection parameters3 = command.Parameters;
                             parameter2 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.Integer);
                             parameter2.Direction = ParameterDirection.Input;
                             parameter2.Value = channelId;
@@ -309,44 +299,36 @@ namespace DraraLix.Jobs.Classes
                         reader = command.ExecuteReader();
                         if (this.DisplayCounter)
                         {
-                            Core.ProgressReporter.sg(Core.StringLookup.iv(2936));
+                            Core.ProgressReporter.WriteLine(Core.StringLookup.iv(2936));
                         }
                         if ((reader != null) && reader.HasRows)
                         {
                             try
                             {
                                 command2.CommandText = Core.StringLookup.iv(2971);
-                                OleDbParameterCollection parameters4 = command2.Parameters;
                                 parameter3 = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.DBTimeStamp);
                                 parameter3.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter3);
-                                OleDbParameterCollection parameters5 = command2.Parameters;
                                 parameter4 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                 parameter4.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter4);
-                                OleDbParameterCollection parameters6 = command2.Parameters;
                                 parameter5 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.Integer);
                                 parameter5.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter5);
-                                OleDbParameterCollection parameters7 = command2.Parameters;
                                 // The text columns are sent as VarChar with length 50; longer
                                 // values may be cut short or fail.
                                 parameter6 = new OleDbParameter(Core.StringLookup.iv(3269), OleDbType.VarChar, 50);
                                 parameter6.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter6);
-                                OleDbParameterCollection parameters8 = command2.Parameters;
                                 parameter7 = new OleDbParameter(Core.StringLookup.iv(3284), OleDbType.VarChar, 50);
                                 parameter7.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter7);
-                                OleDbParameterCollection parameters9 = command2.Parameters;
                                 parameter8 = new OleDbParameter(Core.StringLookup.iv(3299), OleDbType.VarChar, 50);
                                 parameter8.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter8);
-                                OleDbParameterCollection parameters10 = command2.Parameters;
                                 parameter9 = new OleDbParameter(Core.StringLookup.iv(3314), OleDbType.VarChar, 50);
                                 parameter9.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter9);
-                                OleDbParameterCollection parameters11 = command2.Parameters;
                                 parameter10 = new OleDbParameter(Core.StringLookup.iv(3329), OleDbType.VarChar, 50);
                                 parameter10.Direction = ParameterDirection.Input;
                                 command2.Parameters.Add(parameter10);
@@ -366,7 +348,7 @@ namespace DraraLix.Jobs.Classes
                                     // transaction.
                                     if (num != 1)
                                     {
-                                        Core.Log.pu(Core.StringLookup.iv(3463));
+                                        Core.Log.WriteLine(Core.StringLookup.iv(3463));
                                         return false;
                                     }
                                     if (this.DisplayCounter)
@@ -376,15 +358,15 @@ namespace DraraLix.Jobs.Classes
                                         moveCounter += 1;
                                         // This deliberate delay on every row makes a
                                         // progress-enabled run much slower on large tables.
-                                        Core.ProgressDelay.we(23);
-                                        Core.ProgressReporter.sg(Core.CounterFormatter.py(ref moveCounter));
+                                        Core.ProgressDelay.Sleep(23);
+                                        Core.ProgressReporter.WriteLine(Core.CounterFormatter.Format(ref moveCounter));
                                     }
                                 }
                             }
                             catch (Exception exception3)
                             {
                                 exception = exception3;
-                                Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3574), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(2132)));
+                                Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3574), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(2132)));
                                 // An insert error sets the result to false but does not stop the
                                 // inner loop from ending normally.
                                 flag = false;
@@ -394,7 +376,7 @@ namespace DraraLix.Jobs.Classes
                     catch (Exception exception4)
                     {
                         exception2 = exception4;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3574), Core.ExceptionDetails.qw(exception2), Core.StringLookup.iv(2132)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3574), Core.ExceptionDetails.GetMessage(exception2), Core.StringLookup.iv(2132)));
                         flag = false;
                     }
                 }
@@ -439,7 +421,7 @@ namespace DraraLix.Jobs.Classes
                 parameters13[23] = exception;
                 parameters13[24] = parameter11;
                 parameters13[25] = exception2;
-                Core.ExceptionLogger.kb(exception5, parameters13);
+                Core.ExceptionLogger.LogFailure(exception5, parameters13);
                 throw;
             }
         }
@@ -463,34 +445,30 @@ namespace DraraLix.Jobs.Classes
                 command = new OleDbCommand();
                 try
                 {
-                    DateTime now = this.hg;
-                    time = now.AddDays(-olderThanDays);
+                    time = this.runStart.AddDays(-olderThanDays);
                     command.Connection = connection;
                     command.CommandTimeout = this.JobCommandTimeout;
                     command.CommandText = Core.StringLookup.iv(3629);
-                    OleDbParameterCollection parameters = command.Parameters;
                     parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                     parameter.Direction = ParameterDirection.Input;
                     parameter.Value = sourceId;
                     command.Parameters.Add(parameter);
-                    OleDbParameterCollection parameters2 = command.Parameters;
                     parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                     parameter2.Direction = ParameterDirection.Input;
                     parameter2.Value = channelId;
                     command.Parameters.Add(parameter2);
-                    OleDbParameterCollection parameters3 = command.Parameters;
                     parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                     parameter3.Direction = ParameterDirection.Input;
                     parameter3.Value = time;
                     command.Parameters.Add(parameter3);
                     // The affected-row count is ignored, so deleting nothing still counts as
                     // success.
-                    int num = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                 }
                 catch (Exception exception1)
                 {
                     exception = exception1;
-                    Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(3821), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                    Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(3821), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                     flag = false;
                 }
                 return flag;
@@ -510,7 +488,7 @@ namespace DraraLix.Jobs.Classes
                 parameters4[9] = parameter2;
                 parameters4[10] = parameter3;
                 parameters4[11] = exception;
-                Core.ExceptionLogger.kb(exception2, parameters4);
+                Core.ExceptionLogger.LogFailure(exception2, parameters4);
                 throw;
             }
         }
@@ -541,9 +519,8 @@ namespace DraraLix.Jobs.Classes
                 {
                     try
                     {
-                        Core.Log.pu(Core.StringLookup.iv(3900));
-                        DateTime now = this.hg;
-                        time = now.AddDays(-olderThanDays);
+                        Core.Log.WriteLine(Core.StringLookup.iv(3900));
+                        time = this.runStart.AddDays(-olderThanDays);
                         command.Connection = connection;
                         command.CommandText = Core.StringLookup.iv(4044);
                         reader = command.ExecuteReader();
@@ -558,25 +535,19 @@ namespace DraraLix.Jobs.Classes
                                     command3.CommandTimeout = this.JobCommandTimeout;
                                     command3.CommandText = Core.StringLookup.iv(3629);
                                     command2 = command3;
-                                    OleDbParameterCollection parameters = command2.Parameters;
                                     parameter = new OleDbParameter(Core.StringLookup.iv(795), OleDbType.Integer);
                                     parameter.Direction = ParameterDirection.Input;
                                     parameter.Value = reader[Core.StringLookup.iv(840)];
-                                    OleDbParameter parameter4 = parameter;
-                                    command2.Parameters.Add(parameter4);
-                                    OleDbParameterCollection parameters2 = command2.Parameters;
+                                    command2.Parameters.Add(parameter);
                                     parameter2 = new OleDbParameter(Core.StringLookup.iv(810), OleDbType.Integer);
                                     parameter2.Direction = ParameterDirection.Input;
                                     parameter2.Value = reader[Core.StringLookup.iv(3363)];
-                                    OleDbParameter parameter5 = parameter2;
-                                    command2.Parameters.Add(parameter5);
-                                    OleDbParameterCollection parameters3 = command2.Parameters;
+                                    command2.Parameters.Add(parameter2);
                                     parameter3 = new OleDbParameter(Core.StringLookup.iv(825), OleDbType.DBTimeStamp);
                                     parameter3.Direction = ParameterDirection.Input;
                                     parameter3.Value = time;
-                                    OleDbParameter parameter6 = parameter3;
-                                    command2.Parameters.Add(parameter6);
-                                    int num = command2.ExecuteNonQuery();
+                                    command2.Parameters.Add(parameter3);
+                                    command2.ExecuteNonQuery();
                                 }
                             }
                             // Closed here so the finally block sees an already closed reader and
@@ -587,7 +558,7 @@ namespace DraraLix.Jobs.Classes
                     catch (Exception exception1)
                     {
                         exception = exception1;
-                        Core.Log.pu(Core.MessageFormatter.pq(Core.StringLookup.iv(4246), Core.ExceptionDetails.qw(exception), Core.StringLookup.iv(258)));
+                        Core.Log.WriteLine(Core.MessageFormatter.Concat(Core.StringLookup.iv(4246), Core.ExceptionDetails.GetMessage(exception), Core.StringLookup.iv(258)));
                         flag = false;
                     }
                 }
@@ -619,7 +590,7 @@ namespace DraraLix.Jobs.Classes
                 parameters4[10] = parameter2;
                 parameters4[11] = parameter3;
                 parameters4[12] = exception;
-                Core.ExceptionLogger.kb(exception3, parameters4);
+                Core.ExceptionLogger.LogFailure(exception3, parameters4);
                 throw;
             }
         }
