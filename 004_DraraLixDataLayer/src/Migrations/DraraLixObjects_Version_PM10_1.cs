@@ -34,7 +34,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7747634), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -46,7 +46,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7804776), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -56,7 +56,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7804976);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -68,7 +68,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -80,7 +80,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

@@ -29,7 +29,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -39,7 +39,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7805077), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -49,7 +49,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7805681);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -61,7 +61,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -73,7 +73,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

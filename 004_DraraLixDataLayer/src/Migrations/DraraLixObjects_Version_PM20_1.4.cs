@@ -11,7 +11,7 @@ namespace DraraLix.DataLayer.Migrations
         /// </summary>
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateShortTextColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
-            // The try/catch wrapper is the same in every helper: log through bpi with the builder,
+            // The try/catch wrapper is the same in every helper: log through Log with the builder,
             // then rethrow.
             try {
                 // The boolean arguments are left unset with default(bool?) rather than false, so
@@ -21,7 +21,7 @@ namespace DraraLix.DataLayer.Migrations
             catch (System.Exception exception) {
                 // The builder c is passed along with the exception, so the log entry carries the
                 // column context as well as the error.
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 // A bare throw keeps the original stack trace, and the migration still fails after
                 // logging instead of going on with a half-built column.
                 throw;
@@ -38,7 +38,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -52,7 +52,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -67,7 +67,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -78,7 +78,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -89,7 +89,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -100,7 +100,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -111,7 +111,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -122,7 +122,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -133,7 +133,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -144,7 +144,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -155,7 +155,7 @@ namespace DraraLix.DataLayer.Migrations
                 return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -176,7 +176,7 @@ namespace DraraLix.DataLayer.Migrations
             catch (System.Exception exception) {
                 // Failures are logged with the builder and rethrown, the same as in the text
                 // helpers, so callers see the original exception.
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }

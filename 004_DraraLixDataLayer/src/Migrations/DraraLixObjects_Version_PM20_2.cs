@@ -24,7 +24,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1040720), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -36,7 +36,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.DropStoredProcedures();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -62,7 +62,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1058106), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -90,7 +90,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1062148), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -113,7 +113,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(3474978), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -125,7 +125,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7691436), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -136,7 +136,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7691578);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -148,7 +148,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -160,7 +160,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

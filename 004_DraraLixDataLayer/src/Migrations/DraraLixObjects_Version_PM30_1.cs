@@ -25,7 +25,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -34,7 +34,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -43,7 +43,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -52,7 +52,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -61,7 +61,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -70,7 +70,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -79,7 +79,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -88,7 +88,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -97,7 +97,7 @@ namespace DraraLix.DataLayer.Migrations
                         return Support.Holder418.gll(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), null, null, false, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -106,7 +106,7 @@ namespace DraraLix.DataLayer.Migrations
                 InsertParameter();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -129,7 +129,7 @@ namespace DraraLix.DataLayer.Migrations
                 DeleteParameter();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -147,7 +147,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7692524), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -157,7 +157,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7692874), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7692979);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -179,7 +179,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -191,7 +191,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

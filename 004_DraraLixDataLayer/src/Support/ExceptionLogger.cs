@@ -30,16 +30,6 @@ namespace Support
         {
             Log(exception, values);
         }
-
-        internal static void bpi(Exception exception, params object[] values)
-        {
-            Log(exception, values);
-        }
-
-        internal static void bpq(Exception exception, params object[] values)
-        {
-            Log(exception, values);
-        }
     }
 
     /// <summary>
