@@ -77,11 +77,6 @@ namespace Support
     /// </summary>
     internal static class Holder443
     {
-        internal static DatabaseType gnj()
-        {
-            return DraraLixDbContext.DatabaseType;
-        }
-
         internal static DatabaseType GetDatabaseType()
         {
             return DraraLixDbContext.DatabaseType;
