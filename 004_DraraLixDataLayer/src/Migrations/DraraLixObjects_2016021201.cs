@@ -12,11 +12,11 @@ namespace DraraLix.DataLayer.Migrations
         public override void Up()
         {
             var databaseVariant = Support.ManifestResourceLoader.GetString2(147808);
-            if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql)
+            if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql)
             {
                 databaseVariant = Support.ManifestResourceLoader.GetString2(147827);
             }
-            else if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle)
+            else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle)
             {
                 databaseVariant = Support.ManifestResourceLoader.GetString2(147838);
             }

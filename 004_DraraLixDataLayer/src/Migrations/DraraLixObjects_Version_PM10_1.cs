@@ -19,10 +19,10 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = "";
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
-                else if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle) {
+                else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147838);
                 }
                 else {

@@ -19,11 +19,11 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = Support.ManifestResourceLoader.GetString2(147808);
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
                 else {
-                    DatabaseType type = Support.Holder443.GetDatabaseType();
+                    DatabaseType type = Support.MigrationDatabase.GetDatabaseType();
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7805077), false, null);
                 this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);

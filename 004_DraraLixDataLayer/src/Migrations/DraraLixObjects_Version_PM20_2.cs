@@ -44,7 +44,7 @@ namespace DraraLix.DataLayer.Migrations
         private void CreateStoredProcedures()
         {
             try {
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1040946), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1041059), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1042637), false, null);
@@ -53,7 +53,7 @@ namespace DraraLix.DataLayer.Migrations
                     this.Sql(Support.ManifestResourceLoader.GetString2(1047678), false, null);
                     return;
                 }
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     return;
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(1050000), false, null);
@@ -70,14 +70,14 @@ namespace DraraLix.DataLayer.Migrations
         private void DropStoredProcedures()
         {
             try {
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1040946), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1042637), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1060962), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061053), false, null);
                     return;
                 }
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061142), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061516), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061818), false, null);
@@ -100,10 +100,10 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = "";
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
-                else if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle) {
+                else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147838);
                 }
                 else {

@@ -137,11 +137,11 @@ namespace DraraLix.DataLayer.Migrations
         private void InsertParameter()
         {
             try {
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(7692182), false, null);
                     return;
                 }
-                if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     return;
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7692524), false, null);

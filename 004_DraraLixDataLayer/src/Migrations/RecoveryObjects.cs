@@ -22,13 +22,13 @@ namespace DraraLix.DataLayer.Migrations
 
                 AddColumn("tblDataViewObjects", "AutoCompute", c => c.Int(nullable: false));
                 // MySQL needs backtick quoting, so it returns early after its own index statement.
-                if (Holder443.GetDatabaseType() == DatabaseType.MySql)
+                if (MigrationDatabase.GetDatabaseType() == DatabaseType.MySql)
                 {
                     Sql("CREATE INDEX `IX_ClassID_Code` ON `tblUnitDefinition` (`ClassID`, `Code`)");
                     return;
                 }
                 // Oracle gets the column but no index.
-                if (Holder443.GetDatabaseType() == DatabaseType.Oracle)
+                if (MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle)
                 {
                     return;
                 }
@@ -40,7 +40,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             DropColumn("tblDataViewObjects", "AutoCompute");
             // This drop runs on every engine except Oracle, where Up created no index.
-            if (Holder443.GetDatabaseType() != DatabaseType.Oracle)
+            if (MigrationDatabase.GetDatabaseType() != DatabaseType.Oracle)
             {
                 Sql("DROP INDEX IX_ClassID_Code ON tblUnitDefinition");
             }

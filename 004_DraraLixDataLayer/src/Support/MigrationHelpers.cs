@@ -75,7 +75,7 @@ namespace Support
     /// <summary>
     /// The database type of the migrations: the one the context found for its connection.
     /// </summary>
-    internal static class Holder443
+    internal static class MigrationDatabase
     {
         internal static DatabaseType GetDatabaseType()
         {
