@@ -5,7 +5,7 @@ namespace DraraLix.DataLayer.Migrations
     public sealed partial class DraraLixObjects_Version_PM20_1 : DbMigration
     {
         /// <summary>
-        /// All twelve text helpers pass the same arguments to esj, and only the 50 differs from the
+        /// All twelve text helpers pass the same arguments to String, and only the 50 differs from the
         /// unset defaults. Editing one helper's length changes only the columns built through that
         /// helper, not its look-alikes.
         /// </summary>
@@ -15,8 +15,8 @@ namespace DraraLix.DataLayer.Migrations
             // then rethrow.
             try {
                 // The boolean arguments are left unset with default(bool?) rather than false, so
-                // esj gets no value for them. The 50 is the only explicit setting here.
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                // String gets no value for them. The 50 is the only explicit setting here.
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 // The builder c is passed along with the exception, so the log entry carries the
@@ -35,7 +35,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateCodeColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -49,7 +49,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateTitleColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -64,7 +64,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateDescriptionColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -75,7 +75,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateNameColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -86,7 +86,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateReferenceColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -97,7 +97,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateStatusColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -108,7 +108,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateTypeColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -119,7 +119,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateCategoryColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -130,7 +130,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateOwnerColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -141,7 +141,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateContactColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -152,7 +152,7 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateLocationColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, c);
@@ -161,7 +161,7 @@ namespace DraraLix.DataLayer.Migrations
         }
 
         /// <summary>
-        /// Unlike the text helpers, this calls exd and passes an explicit false in its first
+        /// Unlike the text helpers, this calls Guid and passes an explicit false in its first
         /// Nullable&lt;bool&gt; slot instead of leaving it unset. A default(Guid?) is passed, so no
         /// Guid value is supplied here.
         /// </summary>
@@ -171,7 +171,7 @@ namespace DraraLix.DataLayer.Migrations
                 // The plain false is a non-nullable bool argument, distinct from the
                 // Nullable<bool> before it. Swapping the two changes which setting each one
                 // controls.
-                return Support.ColumnDefaults.exd(c, new System.Nullable<bool>(false), false, default(System.Nullable<System.Guid>), null, null, null, null);
+                return c.Guid(new System.Nullable<bool>(false), false, default(System.Nullable<System.Guid>), null, null, null, null);
             }
             catch (System.Exception exception) {
                 // Failures are logged with the builder and rethrown, the same as in the text

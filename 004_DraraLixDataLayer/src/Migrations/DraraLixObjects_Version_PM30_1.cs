@@ -22,7 +22,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.RenameColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(385), Support.ManifestResourceLoader.GetString2(7903), null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7924), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -31,7 +31,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7943), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -40,7 +40,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7964), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -49,7 +49,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7983), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -58,7 +58,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10921), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -67,7 +67,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10934), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -76,7 +76,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10947), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -85,7 +85,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10960), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
@@ -94,7 +94,7 @@ namespace DraraLix.DataLayer.Migrations
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144523), Support.ManifestResourceLoader.GetString2(8514), c => {
                     try {
-                        return Support.Holder418.gll(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), null, null, false, null, null, null);
+                        return c.Binary(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), null, null, false, null, null, null);
                     }
                     catch (System.Exception exception) {
                         Support.ExceptionLogger.Log(exception, c);
