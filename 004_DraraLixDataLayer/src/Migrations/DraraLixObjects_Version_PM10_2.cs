@@ -70,7 +70,7 @@ namespace DraraLix.DataLayer.Migrations
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target {
             get {
                 try {
-                    return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
+                    return this.Resources.GetString(Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
                     Support.ExceptionLogger.Log(exception, this);

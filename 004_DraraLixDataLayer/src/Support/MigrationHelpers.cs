@@ -1,6 +1,5 @@
 using System;
 using System.Data.Entity.ModelConfiguration.Configuration;
-using System.Resources;
 using DraraLix.DataLayer.EfClasses;
 
 namespace Support
@@ -18,17 +17,6 @@ namespace Support
         internal static string FormatScript(string script, string databaseVariant)
         {
             return string.Format(script, databaseVariant);
-        }
-    }
-
-    /// <summary>
-    /// Reads a migration's resource (its model snapshot).
-    /// </summary>
-    internal static class ResourceReader
-    {
-        internal static string dxg(ResourceManager resources, string name)
-        {
-            return resources.GetString(name);
         }
     }
 
