@@ -5,15 +5,10 @@ using DraraLix.DataLayer.EfClasses;
 namespace Support
 {
     /// <summary>
-    /// Puts the schema (owner) into a script.
+    /// Puts the schema (owner) or the database variant into a script.
     /// </summary>
     internal static class ResourceNames
     {
-        internal static string esp(string script, string ownerSchema)
-        {
-            return string.Format(script, ownerSchema);
-        }
-
         internal static string FormatScript(string script, string databaseVariant)
         {
             return string.Format(script, databaseVariant);
