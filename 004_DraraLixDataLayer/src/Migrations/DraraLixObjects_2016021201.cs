@@ -28,9 +28,9 @@ namespace DraraLix.DataLayer.Migrations
             this.Sql(Support.ManifestResourceLoader.GetString2(7806562));
             this.Sql(Support.ManifestResourceLoader.GetString2(7806704));
 
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7806846), databaseVariant));
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7807376), databaseVariant));
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7869582), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7806846), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7807376), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7869582), databaseVariant));
         }
         
         public override void Down()

@@ -30,8 +30,8 @@ namespace DraraLix.DataLayer.Migrations
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7693080), false, null);
                 this.Sql(Support.ManifestResourceLoader.GetString2(7693436), false, null);
-                this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7693636), ownerSchema), false, null);
-                this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7747634), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7693636), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7747634), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, this, ownerSchema);

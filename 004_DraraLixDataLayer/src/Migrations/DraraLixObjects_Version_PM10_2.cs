@@ -26,7 +26,7 @@ namespace DraraLix.DataLayer.Migrations
                     DatabaseType type = Support.MigrationDatabase.GetDatabaseType();
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7805077), false, null);
-                this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, this, ownerSchema);

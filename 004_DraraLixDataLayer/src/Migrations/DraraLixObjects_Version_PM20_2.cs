@@ -109,8 +109,8 @@ namespace DraraLix.DataLayer.Migrations
                 else {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147808);
                 }
-                this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(1062474), ownerSchema), false, null);
-                this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(3474978), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(1062474), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(3474978), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
                 Support.ExceptionLogger.Log(exception, this, ownerSchema);

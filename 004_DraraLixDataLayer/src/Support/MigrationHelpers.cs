@@ -7,7 +7,7 @@ namespace Support
     /// <summary>
     /// Puts the schema (owner) or the database variant into a script.
     /// </summary>
-    internal static class ResourceNames
+    internal static class MigrationScripts
     {
         internal static string FormatScript(string script, string databaseVariant)
         {
