@@ -1,5 +1,4 @@
 using System;
-using System.Data.Entity.ModelConfiguration.Configuration;
 using DraraLix.DataLayer.EfClasses;
 
 namespace Support
@@ -23,14 +22,6 @@ namespace Support
         internal static DatabaseType GetDatabaseType()
         {
             return DraraLixDbContext.DatabaseType;
-        }
-    }
-
-    internal static class Holder193
-    {
-        internal static StringPropertyConfiguration ToStringConfig(StringPropertyConfiguration configuration)
-        {
-            return configuration;
         }
     }
 

@@ -1,6 +1,5 @@
 using System.Data.Entity.ModelConfiguration;
 using System.ComponentModel.DataAnnotations.Schema;
-using Support;
 
 namespace DraraLix.DataLayer.DataClasses.Mapping
 {
@@ -18,8 +17,8 @@ namespace DraraLix.DataLayer.DataClasses.Mapping
 
             Property(x => x.SourceId).HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
             Property(x => x.ChannelId).HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
-            Holder193.ToStringConfig(Property(x => x.Unit)).HasMaxLength(50);
-            Holder193.ToStringConfig(Property(x => x.Value)).HasMaxLength(50);
+            Property(x => x.Unit).HasMaxLength(50);
+            Property(x => x.Value).HasMaxLength(50);
             Property(x => x.DeltaValue).HasMaxLength(50);
             Property(x => x.SourceTag).HasMaxLength(50);
             Property(x => x.ChannelTag).HasMaxLength(50);
