@@ -16,7 +16,7 @@ namespace DraraLix.DataLayer.Migrations
             // There are 16 arguments for 16 tuple slots, matched by position alone. Two
             // neighbouring String(maxLength: 100) columns can be swapped without any compile
             // error, so reordering silently changes which table column gets which definition.
-            return Support.Holder412.gkz(
+            return Support.ColumnTupleFFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.Long(nullable: false),
@@ -45,7 +45,7 @@ namespace DraraLix.DataLayer.Migrations
             // only link between a column definition and its slot, so inserting a column shifts
             // every later one. For example, a new column placed after the 1024-length text at slot
             // 8 moves the nullable Int from slot 9 to slot 10.
-            return Support.ColumnSetFactoryKx.ega(
+            return Support.ColumnTupleGFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.String(maxLength: 100),
@@ -91,7 +91,7 @@ namespace DraraLix.DataLayer.Migrations
             // There are 10 arguments, including two nullable DateTime columns next to each other
             // in slots 7 and 8. The Binary column has no length given, so its store type comes
             // from the MySQL provider's default for binary.
-            return Support.InstanceHolder267.hjb(
+            return Support.ColumnTupleHFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.DateTime(),
@@ -111,7 +111,7 @@ namespace DraraLix.DataLayer.Migrations
         {
             // There are 9 arguments. The three required longs after the Guid are distinguished
             // only by position.
-            return Support.StaticHolder59.ibx(
+            return Support.ColumnTupleIFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.Long(nullable: false),
@@ -132,7 +132,7 @@ namespace DraraLix.DataLayer.Migrations
             // There are 18 arguments. Slots 2 to 8 are seven required longs and can't be told
             // apart by type, so their order here is the only thing that fixes which column is
             // which. Double() in slot 9 is nullable, while the Double in slot 10 is required.
-            return Support.InstanceHolder195.hdn(
+            return Support.ColumnTupleEighteenFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.Long(nullable: false),
@@ -162,7 +162,7 @@ namespace DraraLix.DataLayer.Migrations
             // There are 20 arguments, with required and nullable Int and Double columns
             // interleaved. Moving one changes the NOT NULL setting of the column that lands in its
             // place. For example, slot 11 is a required Int between two nullable Doubles.
-            return Support.InstanceHolder032.gqx(
+            return Support.ColumnTupleKFactory.Create(
                 c.Guid(nullable: false),
                 c.Long(nullable: false),
                 c.Long(nullable: false),
