@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Controls;
 using Microsoft.Practices.Prism.PubSubEvents;
@@ -28,11 +27,6 @@ namespace DraraLix.Common.Helpers
 		/// The file the scaled chart bitmap is written to.
 		/// </summary>
 		private static readonly string TempPictureFile = Path.Combine(Path.GetTempPath(), "DraraLixGraph.png");
-
-		private static class DefaultImageFormat
-		{
-			internal static readonly ImageFormat StrongGraphImageFormat = ImageFormat.Png;
-		}
 
 		/// <summary>
 		/// The default series colour box of a legend item.

@@ -855,7 +855,7 @@ namespace DraraLix.Common.Helpers
 				}
 
 				// Each call also overwrites TempPictureFile with the rendered image.
-				returnValue.Save(TempPictureFile, DefaultImageFormat.StrongGraphImageFormat);
+				returnValue.Save(TempPictureFile, System.Drawing.Imaging.ImageFormat.Png);
 				return returnValue;
 			}
 			catch (Exception ex)
