@@ -108,7 +108,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     // A bare throw keeps the original stack trace; writing "throw e" would reset
                     // it to this line.
                     throw;
@@ -124,7 +124,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     // The rethrow means a failed assignment is never silently swallowed after
                     // logging.
                     throw;
@@ -142,7 +142,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -154,7 +154,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -170,7 +170,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -182,7 +182,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -198,7 +198,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -210,7 +210,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -226,7 +226,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -238,7 +238,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -254,7 +254,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -266,7 +266,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -282,7 +282,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -294,7 +294,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -310,7 +310,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -322,7 +322,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -338,7 +338,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -350,7 +350,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -366,7 +366,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -378,7 +378,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -394,7 +394,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -406,7 +406,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -422,7 +422,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -434,7 +434,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -450,7 +450,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -462,7 +462,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -478,7 +478,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -490,7 +490,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -506,7 +506,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -518,7 +518,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -534,7 +534,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -546,7 +546,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -562,7 +562,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -574,7 +574,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -590,7 +590,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -602,7 +602,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -618,7 +618,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -630,7 +630,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -646,7 +646,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -658,7 +658,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -674,7 +674,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -686,7 +686,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -702,7 +702,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -714,7 +714,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -730,7 +730,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -742,7 +742,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -758,7 +758,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -770,7 +770,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -789,7 +789,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -801,7 +801,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }

@@ -38,7 +38,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -51,7 +51,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -67,7 +67,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -79,7 +79,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -95,7 +95,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -107,7 +107,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -123,7 +123,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -135,7 +135,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }

@@ -39,7 +39,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -53,7 +53,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -69,7 +69,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -81,7 +81,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -135,7 +135,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -147,7 +147,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -163,7 +163,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -175,7 +175,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -191,7 +191,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -203,7 +203,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -219,7 +219,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -231,7 +231,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -286,7 +286,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -300,7 +300,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -316,7 +316,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -328,7 +328,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -344,7 +344,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -356,7 +356,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }
@@ -372,7 +372,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.boh(e, this);
+                    ExceptionLogger.Log(e, this);
                     throw;
                 }
             }
@@ -384,7 +384,7 @@ namespace DraraLix.Common.Classes
                 }
                 catch (Exception e)
                 {
-                    ExceptionLogger.bop(e, this, value);
+                    ExceptionLogger.Log(e, this, value);
                     throw;
                 }
             }

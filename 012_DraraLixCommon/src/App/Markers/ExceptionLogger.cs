@@ -25,21 +25,6 @@ namespace App.Markers
         {
             Log(exception, values);
         }
-
-        internal static void boh(Exception exception, params object[] values)
-        {
-            Log(exception, values);
-        }
-
-        internal static void bop(Exception exception, params object[] values)
-        {
-            Log(exception, values);
-        }
-
-        internal static void boo(Exception exception, params object[] values)
-        {
-            Log(exception, values);
-        }
     }
 
     /// <summary>

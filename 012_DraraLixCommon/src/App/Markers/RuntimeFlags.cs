@@ -12,7 +12,7 @@ namespace App.Markers {
 				try {
 					return enabled;
 				} catch (Exception e) {
-					ExceptionLogger.boo(e);
+					ExceptionLogger.Log(e);
 					throw;
 				}
 			}
