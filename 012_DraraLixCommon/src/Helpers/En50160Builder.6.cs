@@ -54,47 +54,47 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
-        /// Builds the query key for the frequency series; the Zenremex device reads fundamental
+        /// Builds the query key for the frequency series; the CBM device reads fundamental
         /// frequency in hertz on L1, the other device a percent delta deviation on the total phase.
         /// </summary>
         private MeasurementInfo GetFreqMeasurementInfo()
         {
             MeasurementInfo info = null;
-            MeasurementInfo infoZenremex = null;
-            MeasurementInfo infoZalvevex = null;
+            MeasurementInfo infoCbm = null;
+            MeasurementInfo infoOther = null;
             try
             {
                 if (_isCbmPqDevice)
                 {
-                    infoZenremex = new MeasurementInfo();
-                    infoZenremex.SourceId = _source.Id;
-                    infoZenremex.ChannelId = 0;
-                    infoZenremex.Phase = Phase.AN;
-                    infoZenremex.QuantityType = QuantityType.ValueLog;
-                    infoZenremex.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoZenremex.QuantityUnit = QuantityUnit.Hertz;
-                    infoZenremex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoZenremex.ValueType = SeriesValueType.Frequency;
-                    info = infoZenremex;
+                    infoCbm = new MeasurementInfo();
+                    infoCbm.SourceId = _source.Id;
+                    infoCbm.ChannelId = 0;
+                    infoCbm.Phase = Phase.AN;
+                    infoCbm.QuantityType = QuantityType.ValueLog;
+                    infoCbm.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoCbm.QuantityUnit = QuantityUnit.Hertz;
+                    infoCbm.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoCbm.ValueType = SeriesValueType.Frequency;
+                    info = infoCbm;
                 }
                 else
                 {
-                    infoZalvevex = new MeasurementInfo();
-                    infoZalvevex.SourceId = _source.Id;
-                    infoZalvevex.ChannelId = 0;
-                    infoZalvevex.Phase = Phase.Total;
-                    infoZalvevex.QuantityType = QuantityType.ValueLog;
-                    infoZalvevex.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoZalvevex.QuantityUnit = QuantityUnit.Percent;
-                    infoZalvevex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoZalvevex.ValueType = SeriesValueType.Average;
-                    info = infoZalvevex;
+                    infoOther = new MeasurementInfo();
+                    infoOther.SourceId = _source.Id;
+                    infoOther.ChannelId = 0;
+                    infoOther.Phase = Phase.Total;
+                    infoOther.QuantityType = QuantityType.ValueLog;
+                    infoOther.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoOther.QuantityUnit = QuantityUnit.Percent;
+                    infoOther.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoOther.ValueType = SeriesValueType.Average;
+                    info = infoOther;
                 }
                 return info;
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Error(ex, this, info, infoZenremex, infoZalvevex);
+                ExceptionLogger.Error(ex, this, info, infoCbm, infoOther);
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace DraraLix.Common.Helpers
         /// Works on paired series: dataX holds values and dataY at the same index holds the weight
         /// for that value; both are divided by _numberOfDays to give percent.
         /// </summary>
-        private void CalculateSummaryValuesFreqZenremex(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
+        private void CalculateSummaryValuesFreqCbm(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
         {
             float count1 = 0;
             var index = 0;
@@ -231,7 +231,7 @@ namespace DraraLix.Common.Helpers
             MeasurementInfo info = null;
             List<TimestampValuePair> data = null, maxData = null;
             List<TimestampWithThreeValues> values = null;
-            MeasurementInfo infoZalvevexFreq = null;
+            MeasurementInfo infoFreq = null;
             var smallStucky = 0;
             var bigStucky = 0;
             IEnumerable<double> stucked = null;
@@ -249,16 +249,16 @@ namespace DraraLix.Common.Helpers
                     {
                         if (selection.PowerFrequency)
                         {
-                            infoZalvevexFreq = new MeasurementInfo();
-                            infoZalvevexFreq.SourceId = _source.Id;
-                            infoZalvevexFreq.ChannelId = 0;
-                            infoZalvevexFreq.Phase = Phase.Total;
-                            infoZalvevexFreq.QuantityType = QuantityType.ValueLog;
-                            infoZalvevexFreq.QuantityMeasured = QuantityMeasured.Voltage;
-                            infoZalvevexFreq.QuantityUnit = QuantityUnit.Percent;
-                            infoZalvevexFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                            infoZalvevexFreq.ValueType = SeriesValueType.Minimum;
-                            info = infoZalvevexFreq;
+                            infoFreq = new MeasurementInfo();
+                            infoFreq.SourceId = _source.Id;
+                            infoFreq.ChannelId = 0;
+                            infoFreq.Phase = Phase.Total;
+                            infoFreq.QuantityType = QuantityType.ValueLog;
+                            infoFreq.QuantityMeasured = QuantityMeasured.Voltage;
+                            infoFreq.QuantityUnit = QuantityUnit.Percent;
+                            infoFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                            infoFreq.ValueType = SeriesValueType.Minimum;
+                            info = infoFreq;
                             data = GetMeasurementData(db, info);
                             // When no total-phase series exists, the same query is repeated with
                             // Phase.NA.
@@ -388,7 +388,7 @@ namespace DraraLix.Common.Helpers
             }
             catch (Exception exception)
             {
-                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoZalvevexFreq, smallStucky, bigStucky, stucked, chartTable, ex);
+                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoFreq, smallStucky, bigStucky, stucked, chartTable, ex);
                 throw;
             }
         }
