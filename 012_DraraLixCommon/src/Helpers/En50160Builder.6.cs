@@ -232,9 +232,9 @@ namespace DraraLix.Common.Helpers
             List<TimestampValuePair> data = null, maxData = null;
             List<TimestampWithThreeValues> values = null;
             MeasurementInfo infoFreq = null;
-            var smallStucky = 0;
-            var bigStucky = 0;
-            IEnumerable<double> stucked = null;
+            var countBelow = 0;
+            var countAbove = 0;
+            IEnumerable<double> binnedValues = null;
             List<KeyWithThreeValues> chartTable = null;
 
             Exception ex = null;
@@ -284,14 +284,14 @@ namespace DraraLix.Common.Helpers
                         }
 
                         // Counts readings more than 0.5 Hz from nominal, one count for each side.
-                        smallStucky = _powerFrequency.Count(v => v.Value < _nominalFrequency - 0.5);
-                        bigStucky = _powerFrequency.Count(v => v.Value > _nominalFrequency + 0.5);
+                        countBelow = _powerFrequency.Count(v => v.Value < _nominalFrequency - 0.5);
+                        countAbove = _powerFrequency.Count(v => v.Value > _nominalFrequency + 0.5);
 
                         // Gives a fraction from 0 upward, not a percent: dividing by expected /
                         // 100 makes a percent and the extra / 100 makes a fraction. Example: 50
                         // readings out of 5000 expected gives 0.01.
-                        Model.PowerFrequency.ViolationsLow1 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Model.PowerFrequency.ViolationsHigh1 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsLow1 = (countBelow / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh1 = (countAbove / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
                         // Capped at 1 so that surplus records cannot make the missing share
                         // negative.
                         Model.PowerFrequency.DataQuality1 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
@@ -319,11 +319,11 @@ namespace DraraLix.Common.Helpers
 
                         // The wider band is asymmetric, running from nominal - 3 Hz up to nominal
                         // + 2 Hz.
-                        smallStucky = _powerFrequency.Count(v => v.Value < (_nominalFrequency - 3.0d));
-                        bigStucky = _powerFrequency.Count(v => v.Value > (_nominalFrequency + 2.0d));
+                        countBelow = _powerFrequency.Count(v => v.Value < (_nominalFrequency - 3.0d));
+                        countAbove = _powerFrequency.Count(v => v.Value > (_nominalFrequency + 2.0d));
 
-                        Model.PowerFrequency.ViolationsLow2 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Model.PowerFrequency.ViolationsHigh2 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsLow2 = (countBelow / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh2 = (countAbove / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
                         Model.PowerFrequency.DataQuality2 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
                                                                    ? 1
                                                                    : ((_powerFrequency.Count() /
@@ -346,9 +346,9 @@ namespace DraraLix.Common.Helpers
                             // empty this is infinity, but the grouping then has no rows.
                             var factor = 100.0d/_powerFrequency.Count();
                             // Truncates toward zero to 0.1 Hz bins, e.g. 49.97 becomes 49.9.
-                            stucked = _powerFrequency.Select(v => ((Int32) (v.Value*10))/10.0d);
+                            binnedValues = _powerFrequency.Select(v => ((Int32) (v.Value*10))/10.0d);
                             chartTable =
-                                stucked.GroupBy(d => d)
+                                binnedValues.GroupBy(d => d)
                                        .Select(
                                            r =>
                                            new KeyWithThreeValues
@@ -388,7 +388,7 @@ namespace DraraLix.Common.Helpers
             }
             catch (Exception exception)
             {
-                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoFreq, smallStucky, bigStucky, stucked, chartTable, ex);
+                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoFreq, countBelow, countAbove, binnedValues, chartTable, ex);
                 throw;
             }
         }
