@@ -134,7 +134,7 @@ namespace DraraLix.Common.Helpers
         /// <summary>
         /// Names and texts of the power-frequency section's tables and results.
         /// </summary>
-        private static class Resm
+        private static class PowerFrequencyTexts
         {
             internal const string FreqStart = "Power frequency";
             internal const string FreqDistr = "Power frequency distribution";

@@ -275,7 +275,7 @@ namespace DraraLix.Common.Helpers
                             // Merges the min, average and max series onto 10-minute steps to make
                             // the three-column export table.
                             values = CombineLists(data, _powerFrequency, maxData, 10, DateInterval.Minute);
-                            DataTables.Tables.Add(CreateDataTableOverTime(Resm.FreqStart, values, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
+                            DataTables.Tables.Add(CreateDataTableOverTime(PowerFrequencyTexts.FreqStart, values, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
 
                             OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
                             Model.PowerFrequency.MeasuredMin1 = data.Count() > 0 ? data.Min(v => v.Value) : 0;
@@ -304,14 +304,14 @@ namespace DraraLix.Common.Helpers
                         if ((Model.PowerFrequency.ViolationsHigh1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5 ||
                             (Model.PowerFrequency.ViolationsLow1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5)
                         {
-                            Model.PowerFrequency.Result1 = Resm.OtherValues;
+                            Model.PowerFrequency.Result1 = PowerFrequencyTexts.OtherValues;
                             // A failure here clears the overall compliance flag; an Ok result
                             // never sets it back.
                             Model.Passed = false;
                         }
                         else
                         {
-                            Model.PowerFrequency.Result1 = Resm.Ok;
+                            Model.PowerFrequency.Result1 = PowerFrequencyTexts.Ok;
                         }
                         Model.PowerFrequency.ResultExport1 = Model.PowerFrequency.Result1;
                         Model.PowerFrequency.ViolationsLowExport1 = Model.PowerFrequency.ViolationsLow1;
@@ -332,12 +332,12 @@ namespace DraraLix.Common.Helpers
                         // This check compares fractions against 47 and 52.
                         if ((Model.PowerFrequency.ViolationsLow2 + (1.0d - Model.PowerFrequency.DataQuality2)) < 47 || (Model.PowerFrequency.ViolationsHigh2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 52)
                         {
-                            Model.PowerFrequency.Result2 = Resm.OtherValues;
+                            Model.PowerFrequency.Result2 = PowerFrequencyTexts.OtherValues;
                             Model.Passed = false;
                         }
                         else
                         {
-                            Model.PowerFrequency.Result2 = Resm.Ok;
+                            Model.PowerFrequency.Result2 = PowerFrequencyTexts.Ok;
                         }
 
                         if(selection.PowerFrequency)
@@ -357,7 +357,7 @@ namespace DraraLix.Common.Helpers
                                                    Value1 = factor*r.Count(),
                                                    Value2 = factor * r.Count()
                                                }).ToList();
-                            DataTables.Tables.Add(CreateDataTableDistribution(Resm.FreqDistr, chartTable, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
+                            DataTables.Tables.Add(CreateDataTableDistribution(PowerFrequencyTexts.FreqDistr, chartTable, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
                         }
                     }
                     finally
@@ -377,11 +377,11 @@ namespace DraraLix.Common.Helpers
                     // collected as text for later reporting.
                     if (eventAggregator != null)
                     {
-                        eventAggregator.PublicError(Resm.CalcModule, ex);
+                        eventAggregator.PublicError(PowerFrequencyTexts.CalcModule, ex);
                     }
                     else
                     {
-                        _errorBuilder.Append($"{Resm.CalcModule}: {ex}");
+                        _errorBuilder.Append($"{PowerFrequencyTexts.CalcModule}: {ex}");
                     }
                 }
                 return false;
