@@ -130,19 +130,19 @@ namespace DraraLix.Common.Helpers
                     // The axis needs one key for each order 0 to 50 when the period qualifies for
                     // the extra orders, and 0 to 25 otherwise, so the keys match the highest order
                     // built above. That gives 51 or 26 entries, each with the value 100.0.
-                    int am = IsLaterThan2015(_endDate) ? 51 : 26;
-                    for (int i = 0; i < am; i++)
+                    int keyCount = IsLaterThan2015(_endDate) ? 51 : 26;
+                    for (int i = 0; i < keyCount; i++)
                     {
                         keyValuePairList.Add(new KeyValuePair<double, double>((double)i, 100.0));
                     }
                     // The diagram takes whatever has gathered in _harmonicsMeanList and
                     // _harmonicsMaxList since they were last reset. It must therefore come after
                     // all of this phase's tables and before the reset below.
-                    List<KeyWithThreeValues> mbDlynPodkl = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
+                    List<KeyWithThreeValues> diagramPoints = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
                     // The template numbers for the three sections are consecutive, 70, 71 and 72,
                     // one per section in A, B, C order. Changing the order of the sections would
                     // save diagrams under the wrong entry.
-                    DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (50 + 5 + 15), mbDlynPodkl, 0, 0, 0, 0));
+                    DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (50 + 5 + 15), diagramPoints, 0, 0, 0, 0));
 
                     // The lists are replaced right after they are saved. Without this, the next
                     // section's diagram would also hold this phase's points.
@@ -235,10 +235,10 @@ namespace DraraLix.Common.Helpers
                             Model.Harmonics.Channel2Data.EvenHarmonics.Harmonic50 = GetHarmonicData(entities,50, QuantityCharacteristic.HRMS, phase, 0.5, 1 - Model.Harmonics.Channel2Data.Reduction);
                         }
 
-                        List<KeyWithThreeValues> mbDlynPodkl2 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
+                        List<KeyWithThreeValues> diagramPoints2 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
                         // This is 71, the second of the three consecutive template numbers, and it
                         // belongs to this section only.
-                        DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (51 + 5 + 15), mbDlynPodkl2, 0, 0, 0, 0));
+                        DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (51 + 5 + 15), diagramPoints2, 0, 0, 0, 0));
 
                         _harmonicsMeanList = new List<KeyValuePair<double, double>>();
                         _harmonicsMaxList = new List<KeyValuePair<double, double>>();
@@ -324,10 +324,10 @@ namespace DraraLix.Common.Helpers
                                 Model.Harmonics.Channel3Data.EvenHarmonics.Harmonic50 = GetHarmonicData(entities,50, QuantityCharacteristic.HRMS, phase, 0.5, 1 - Model.Harmonics.Channel3Data.Reduction);
                             }
 
-                            List<KeyWithThreeValues> mbDlynPodkl3 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
+                            List<KeyWithThreeValues> diagramPoints3 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
                             // This is 72, the third template number, used only when the C section
                             // is built.
-                            DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (52 + 5 + 15), mbDlynPodkl3, 0, 0, 0, 0));
+                            DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (52 + 5 + 15), diagramPoints3, 0, 0, 0, 0));
 
                             _harmonicsMeanList = new List<KeyValuePair<double, double>>();
                             _harmonicsMaxList = new List<KeyValuePair<double, double>>();
