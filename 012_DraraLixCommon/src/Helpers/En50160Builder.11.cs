@@ -142,7 +142,7 @@ namespace DraraLix.Common.Helpers
                     // The template numbers for the three sections are consecutive, 70, 71 and 72,
                     // one per section in A, B, C order. Changing the order of the sections would
                     // save diagrams under the wrong entry.
-                    DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (50 + 5 + 15), diagramPoints, 0, 0, 0, 0));
+                    DataTables.Tables.Add(CreateDataTableDistribution("Harmonics 70", diagramPoints, 0, 0, 0, 0));
 
                     // The lists are replaced right after they are saved. Without this, the next
                     // section's diagram would also hold this phase's points.
@@ -238,7 +238,7 @@ namespace DraraLix.Common.Helpers
                         List<KeyWithThreeValues> diagramPoints2 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
                         // This is 71, the second of the three consecutive template numbers, and it
                         // belongs to this section only.
-                        DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (51 + 5 + 15), diagramPoints2, 0, 0, 0, 0));
+                        DataTables.Tables.Add(CreateDataTableDistribution("Harmonics 71", diagramPoints2, 0, 0, 0, 0));
 
                         _harmonicsMeanList = new List<KeyValuePair<double, double>>();
                         _harmonicsMaxList = new List<KeyValuePair<double, double>>();
@@ -327,7 +327,7 @@ namespace DraraLix.Common.Helpers
                             List<KeyWithThreeValues> diagramPoints3 = MoveListIfNull( _harmonicsMeanList, _harmonicsMaxList, keyValuePairList);
                             // This is 72, the third template number, used only when the C section
                             // is built.
-                            DataTables.Tables.Add(CreateDataTableDistribution("Harmonics " + (52 + 5 + 15), diagramPoints3, 0, 0, 0, 0));
+                            DataTables.Tables.Add(CreateDataTableDistribution("Harmonics 72", diagramPoints3, 0, 0, 0, 0));
 
                             _harmonicsMeanList = new List<KeyValuePair<double, double>>();
                             _harmonicsMaxList = new List<KeyValuePair<double, double>>();
