@@ -206,7 +206,7 @@ namespace PQDIFNet
         /// </summary>
         public double ToOADate()
         {
-            return m_sec / 86400.0 + (double)m_day;
+            return m_sec / 86400.0 + m_day;
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace PQDIFNet
                 CPQDIF_PC_FlatFile* file;
                 num = 0;
                 file = this.m_percont;
-                if ((System.IntPtr)file != (System.IntPtr)0)
+                if (file != null)
                 {
                     num = Module1.yt(file);
                 }
@@ -305,7 +305,7 @@ namespace PQDIFNet
             {
                 CPQDIF_PC_FlatFile* file;
                 file = this.m_percont;
-                if ((System.IntPtr)file != (System.IntPtr)0)
+                if (file != null)
                 {
                     Module1.yu(file, value);
                 }
@@ -324,7 +324,7 @@ namespace PQDIFNet
             {
                 CPQDIF_PC_FlatFile* file;
                 file = this.m_percont;
-                if ((System.IntPtr)file != (System.IntPtr)0)
+                if (file != null)
                 {
                     Module1.yx(file);
                 }
@@ -344,7 +344,7 @@ namespace PQDIFNet
                 CPQDIF_PC_FlatFile* file;
                 num = 0;
                 file = this.m_percont;
-                if ((System.IntPtr)file != (System.IntPtr)0)
+                if (file != null)
                 {
                     num = Module1.yv(file);
                 }
@@ -354,7 +354,7 @@ namespace PQDIFNet
             {
                 CPQDIF_PC_FlatFile* file;
                 file = this.m_percont;
-                if ((System.IntPtr)file != (System.IntPtr)0)
+                if (file != null)
                 {
                     Module1.yw(file, value);
                 }
@@ -373,7 +373,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             file = this.m_percont;
-            if ((System.IntPtr)file != (System.IntPtr)0)
+            if (file != null)
             {
                 flag = Module1.yq(file);
             }
@@ -410,7 +410,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             file = m_percont;
-            if ((System.IntPtr)file != (System.IntPtr)0)
+            if (file != null)
             {
                 flag = Module1.ys(file);
             }
@@ -427,7 +427,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             file = m_percont;
-            if ((System.IntPtr)file != (System.IntPtr)0)
+            if (file != null)
             {
                 flag = Module1.yr(file);
             }
@@ -445,7 +445,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             observation = this.ValidateObservation((int)hRecordObserv);
-            if ((System.IntPtr)observation != (System.IntPtr)0)
+            if (observation != null)
             {
                 flag = Module1.xc(observation, idxChannel, idxSeries, value);
                 // After the call, the caller's value is overwritten with 0.0 whatever the native
@@ -487,7 +487,7 @@ namespace PQDIFNet
             CPQDIF_R_Observation* observation;
             num = -1;
             observation = this.ValidateObservation((int)hRecordObserv);
-            if ((System.IntPtr)observation != (System.IntPtr)0)
+            if (observation != null)
             {
                 num = Module1.xb(observation, idxChannelDefn);
             }
@@ -520,7 +520,7 @@ namespace PQDIFNet
             CPQDIF_R_Settings* settings;
             num = 0;
             settings = this.ValidateSettings((int)hRecordSettings);
-            if ((System.IntPtr)settings != (System.IntPtr)0)
+            if (settings != null)
             {
                 num = Module1.xn(settings);
             }
@@ -547,7 +547,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             collection = (CPQDIF_E_Collection*)((int)hCollection);
-            if ((System.IntPtr)collection != (System.IntPtr)0)
+            if (collection != null)
             {
                 count = Module1.xy(collection);
                 flag = true;
@@ -565,10 +565,10 @@ namespace PQDIFNet
             collection = ((CPQDIF_E_Collection*)((int)hCollection));
             // Only the upper bound is checked here. A negative index is passed on to the native
             // lookup unchanged.
-            if (((System.IntPtr)collection != (System.IntPtr)0) && (index < Module1.xy(collection)))
+            if ((collection != null) && (index < Module1.xy(collection)))
             {
                 element = Module1.xz(collection, index);
-                if ((System.IntPtr)element != (System.IntPtr)(0))
+                if (element != null)
                 {
                     // The element pointer itself is handed out as the handle. Handles passed back
                     // in are narrowed to int, so this round trip relies on the pointer fitting in
@@ -728,7 +728,7 @@ namespace PQDIFNet
             CPQDIF_R_Settings* settings;
             num = 0;
             settings = this.ValidateSettings((int)hRecordSettings);
-            if ((System.IntPtr)settings != (System.IntPtr)0)
+            if (settings != null)
             {
                 num = Module1.xn(settings);
             }
@@ -763,7 +763,7 @@ namespace PQDIFNet
             CPQDIF_R_Observation* observation;
             num = -1;
             observation = this.ValidateObservation((int)hRecordObserv);
-            if ((System.IntPtr)observation != (System.IntPtr)0)
+            if (observation != null)
             {
                 num = Module1.xb(observation, idxChannelDefn);
             }
@@ -799,7 +799,7 @@ namespace PQDIFNet
             bool flag;
             flag = false;
             observation = ValidateObservation((int)hRecordObserv);
-            if ((System.IntPtr)observation != (System.IntPtr)0)
+            if (observation != null)
             {
                 flag = Module1.xc(observation, idxChannel, idxSeries, value);
             }
