@@ -77,13 +77,13 @@ namespace DraraLix.DataLayer.EfClasses
             // take effect.
             string provider = Database.Connection.GetType().FullName;
 
-            if ((object)provider != null && provider.StartsWith("MySql.Data"))
+            if (provider != null && provider.StartsWith("MySql.Data"))
                 DatabaseType = DatabaseType.MySql;
 
-            if ((object)provider != null && provider.StartsWith("Oracle.DataAccess"))
+            if (provider != null && provider.StartsWith("Oracle.DataAccess"))
                 DatabaseType = DatabaseType.Oracle;
 
-            if ((object)provider != null && provider.StartsWith("Effort"))
+            if (provider != null && provider.StartsWith("Effort"))
                 DatabaseType = DatabaseType.Effort;
             
             Database.SetInitializer(new MigrateDatabaseToLatestVersion<DraraLixDbContext, Configuration>());
@@ -293,13 +293,13 @@ namespace DraraLix.DataLayer.EfClasses
                 foreach (IDataErrorInfo entity in withErrors)
                 {
                     // Check for property errors for all properties in the selected entity
-                    if (entity.GetType().GetProperties().Select(property => entity[property.Name]).Any(columnError => (object)columnError != null))
+                    if (entity.GetType().GetProperties().Select(property => entity[property.Name]).Any(columnError => columnError != null))
                         return true;
 
                     // Check for "entity error" on the selected entity
                     string error = entity.Error;
 
-                    if ((object)error != null)
+                    if (error != null)
                         return true;
                 }
 
@@ -493,7 +493,7 @@ namespace DraraLix.DataLayer.EfClasses
                 {
                     error = entity[property.Name];
 
-                    if ((object)error != null)
+                    if (error != null)
                     {
                         if (_traceEnabled)
                             Trace.WriteLine("EfClasses.DraraLixDbContext.SaveChanges adding exception for property " + property.Name + " " + error);
@@ -504,7 +504,7 @@ namespace DraraLix.DataLayer.EfClasses
 
                 error = entity.Error;
 
-                if ((object)error != null)
+                if (error != null)
                     throw new Exception("Exception adding entity with error: " + error);
             }
 
