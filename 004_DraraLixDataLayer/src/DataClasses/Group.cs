@@ -183,7 +183,7 @@ namespace DraraLix.DataLayer.DataClasses
         {
             get
             {
-                var result = (string)null;
+                string result = null;
                 switch (columnName)
                 {
                     case "Id":

@@ -149,7 +149,7 @@ namespace DraraLix.DataLayer.DataClasses
         {
             get
             {
-                var result = (string)null;
+                string result = null;
                 switch (columnName)
                 {
                     // Zero passes this check; only negative ids give an error.

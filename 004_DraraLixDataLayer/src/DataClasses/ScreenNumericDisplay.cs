@@ -17,7 +17,7 @@ namespace DraraLix.DataLayer.DataClasses
                 if (_errors.ContainsKey(columnName))
                     _errors.Remove(columnName);
 
-                var result = (string)null;
+                string result = null;
                 switch (columnName)
                 {
                     case ("Id"):
