@@ -94,33 +94,33 @@ namespace DraraLix.Common.Helpers
                         // and Average throw on an empty sequence. A 0 in the result therefore
                         // means either no data or a real zero reading.
                         Model.VoltageVariations.U1MeasuredMin1 =
-                            U1U2U3Max.Count() > 0 ? U1U2U3Max.Min(v => (double)v.Value) : 0;
+                            U1U2U3Max.Count() > 0 ? U1U2U3Max.Min(v => v.Value) : 0;
 
                         // The averages are taken from the _voltageVariations lists, not from the
                         // series loaded just above.
                         Model.VoltageVariations.U1MeasuredMean1 =
-                            _voltageVariationsU1.Count > 0 ? _voltageVariationsU1.Average(v => (double)v.Value) : 0;
+                            _voltageVariationsU1.Count > 0 ? _voltageVariationsU1.Average(v => v.Value) : 0;
 
                         Model.VoltageVariations.U1MeasuredMax1 =
-                            U1U2U3Min.Count() > 0 ? U1U2U3Min.Max(v => (double)v.Value) : 0;
+                            U1U2U3Min.Count() > 0 ? U1U2U3Min.Max(v => v.Value) : 0;
 
                         Model.VoltageVariations.U2MeasuredMin1 =
-                            U2U3Max.Count() > 0 ? U2U3Max.Min(v => (double)v.Value) : 0;
+                            U2U3Max.Count() > 0 ? U2U3Max.Min(v => v.Value) : 0;
 
                         Model.VoltageVariations.U2MeasuredMean1 =
-                            _voltageVariationsU2.Count > 0 ? _voltageVariationsU2.Average(v => (double)v.Value) : 0;
+                            _voltageVariationsU2.Count > 0 ? _voltageVariationsU2.Average(v => v.Value) : 0;
 
                         Model.VoltageVariations.U2MeasuredMax1 =
-                            U2U3Min.Count() > 0 ? U2U3Min.Max(v => (double)v.Value) : 0;
+                            U2U3Min.Count() > 0 ? U2U3Min.Max(v => v.Value) : 0;
 
                         Model.VoltageVariations.U3MeasuredMin1 =
-                            U3U1Max.Count() > 0 ? U3U1Max.Min(v => (double)v.Value) : 0;
+                            U3U1Max.Count() > 0 ? U3U1Max.Min(v => v.Value) : 0;
 
                         Model.VoltageVariations.U3MeasuredMean1 =
-                            _voltageVariationsU3.Count > 0 ? _voltageVariationsU3.Average(v => (double)v.Value) : 0;
+                            _voltageVariationsU3.Count > 0 ? _voltageVariationsU3.Average(v => v.Value) : 0;
 
                         Model.VoltageVariations.U3MeasuredMax1 =
-                            U3U1Min.Count() > 0 ? U3U1Min.Max(v => (double)v.Value) : 0;
+                            U3U1Min.Count() > 0 ? U3U1Min.Max(v => v.Value) : 0;
                     }
 
 
@@ -130,32 +130,32 @@ namespace DraraLix.Common.Helpers
                     // nominal voltage does not change the band width. The comparisons are strict,
                     // so a value exactly on the limit counts as inside the band.
                     var U1Under = 
-                        _voltageVariationsU1.Count(v=> (double)v.Value < _nominalVoltage - 23.0);
+                        _voltageVariationsU1.Count(v=> v.Value < _nominalVoltage - 23.0);
                     var U1Over = 
-                        _voltageVariationsU1.Count(v => (double)v.Value > _nominalVoltage + 23.0);
+                        _voltageVariationsU1.Count(v => v.Value > _nominalVoltage + 23.0);
                     // Dividing by (expected / 100) and then by 100 is the same as count /
                     // expected, so the result is a fraction, not a percent. For example, 30 values
                     // under the band with 1008 expected gives 30 / 10.08 / 100 = 0.0298. The
                     // denominator is the expected record count, not the loaded count, so missing
                     // records lower this share rather than raising it.
-                    Model.VoltageVariations.U1ViolationsLow1 = U1Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U1ViolationsHigh1 = U1Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsLow1 = U1Under / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsHigh1 = U1Over / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U2Under =
-                        _voltageVariationsU2.Count(v => (double)v.Value < _nominalVoltage - 23.0);
+                        _voltageVariationsU2.Count(v => v.Value < _nominalVoltage - 23.0);
                     var U2Over =
-                        _voltageVariationsU2.Count(v => (double)v.Value > _nominalVoltage + 23.0);
+                        _voltageVariationsU2.Count(v => v.Value > _nominalVoltage + 23.0);
 
                     
-                    Model.VoltageVariations.U2ViolationsLow1 = U2Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U2ViolationsHigh1 = U2Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsLow1 = U2Under / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsHigh1 = U2Over / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U3Under =
-                        _voltageVariationsU3.Count(v => (double)v.Value < _nominalVoltage - 23.0);
+                        _voltageVariationsU3.Count(v => v.Value < _nominalVoltage - 23.0);
                     var U3Over =
-                        _voltageVariationsU3.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    Model.VoltageVariations.U3ViolationsLow1 = U3Under / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U3ViolationsHigh1 = U3Over / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                        _voltageVariationsU3.Count(v => v.Value > _nominalVoltage + 23.0);
+                    Model.VoltageVariations.U3ViolationsLow1 = U3Under / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsHigh1 = U3Over / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     
                     // Availability is capped at 1.0 only when the loaded count exceeds the
@@ -163,9 +163,9 @@ namespace DraraLix.Common.Helpers
                     // gives 0.950. The conformity checks below add (1 − availability) to each
                     // out-of-band share, so missing data counts against the device just like
                     // out-of-band values.
-                    Model.VoltageVariations.U1DataQuality1 = _voltageVariationsU1.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU1.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U2DataQuality1 = _voltageVariationsU2.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU2.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U3DataQuality1 = _voltageVariationsU3.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU3.Count / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1DataQuality1 = _voltageVariationsU1.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU1.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2DataQuality1 = _voltageVariationsU2.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU2.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3DataQuality1 = _voltageVariationsU3.Count > _expectedNumberOfRecordsPer10Minutes ? 1.0 : _voltageVariationsU3.Count / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     // U1
                     if (Model.VoltageVariations.U1ViolationsLow1 + (1.0 - Model.VoltageVariations.U1DataQuality1) > 0.05 || Model.VoltageVariations.U1ViolationsHigh1 + (1.0 - Model.VoltageVariations.U1DataQuality1) > 0.05)
@@ -226,25 +226,25 @@ namespace DraraLix.Common.Helpers
                     // The lower limit here is 34.5 volts below nominal. The upper limit stays at
                     // 23.0 volts, so the over-band counts match the ones computed above.
                     var U1Under15 =
-                        _voltageVariationsU1.Count(v => (double)v.Value < _nominalVoltage - 34.5);
+                        _voltageVariationsU1.Count(v => v.Value < _nominalVoltage - 34.5);
                     var U1Over10 =
-                        _voltageVariationsU1.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    Model.VoltageVariations.U1ViolationsLow2 = U1Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U1ViolationsHigh2 = U1Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                        _voltageVariationsU1.Count(v => v.Value > _nominalVoltage + 23.0);
+                    Model.VoltageVariations.U1ViolationsLow2 = U1Under15 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U1ViolationsHigh2 = U1Over10 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U2Under15 =
-                        _voltageVariationsU2.Count(v => (double)v.Value < _nominalVoltage - 34.5);
+                        _voltageVariationsU2.Count(v => v.Value < _nominalVoltage - 34.5);
                     var U2Over10 =
-                        _voltageVariationsU2.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    Model.VoltageVariations.U2ViolationsLow2 = U2Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U2ViolationsHigh2 = U2Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                        _voltageVariationsU2.Count(v => v.Value > _nominalVoltage + 23.0);
+                    Model.VoltageVariations.U2ViolationsLow2 = U2Under15 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U2ViolationsHigh2 = U2Over10 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     var U3Under15 =
-                        _voltageVariationsU3.Count(v => (double)v.Value < _nominalVoltage - 34.5);
+                        _voltageVariationsU3.Count(v => v.Value < _nominalVoltage - 34.5);
                     var U3Over10 =
-                        _voltageVariationsU3.Count(v => (double)v.Value > _nominalVoltage + 23.0);
-                    Model.VoltageVariations.U3ViolationsLow2 = U3Under15 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
-                    Model.VoltageVariations.U3ViolationsHigh2 = U3Over10 / ((double)_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                        _voltageVariationsU3.Count(v => v.Value > _nominalVoltage + 23.0);
+                    Model.VoltageVariations.U3ViolationsLow2 = U3Under15 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
+                    Model.VoltageVariations.U3ViolationsHigh2 = U3Over10 / (_expectedNumberOfRecordsPer10Minutes / 100.0) / 100.0;
 
                     Model.VoltageVariations.U1DataQuality2 = Model.VoltageVariations.U1DataQuality1;
                     Model.VoltageVariations.U2DataQuality2 = Model.VoltageVariations.U2DataQuality1;
@@ -298,13 +298,13 @@ namespace DraraLix.Common.Helpers
                         // Values are rounded to whole volts so that readings fall into 1 V
                         // buckets. Math.Round uses banker's rounding by default, so 229.5 becomes
                         // 230 and 228.5 becomes 228.
-                        var roundedU1 = _voltageVariationsU1.Select(v => Math.Round((double)v.Value, 0));
+                        var roundedU1 = _voltageVariationsU1.Select(v => Math.Round(v.Value, 0));
                         var distributionU1 = roundedU1.GroupBy(d => d).Select(pairFactory.ProjectGroupCount).ToList();
 
-                        var roundedU2 = _voltageVariationsU2.Select(v => Math.Round((double)v.Value, 0));
+                        var roundedU2 = _voltageVariationsU2.Select(v => Math.Round(v.Value, 0));
                         var distributionU2 = roundedU2.GroupBy(d => d).Select(pairFactory.ProjectGroupCountB).ToList();
 
-                        var roundedU3 = _voltageVariationsU3.Select(v => Math.Round((double)v.Value, 0));
+                        var roundedU3 = _voltageVariationsU3.Select(v => Math.Round(v.Value, 0));
                         var distributionU3 = roundedU3.GroupBy(d => d).Select(pairFactory.ProjectGroupCountC).ToList();
 
                         var distribution = CombineLists(distributionU1, distributionU2, distributionU3);
