@@ -133,7 +133,7 @@ namespace DraraLix.Common.Helpers
                     int keyCount = IsLaterThan2015(_endDate) ? 51 : 26;
                     for (int i = 0; i < keyCount; i++)
                     {
-                        keyValuePairList.Add(new KeyValuePair<double, double>((double)i, 100.0));
+                        keyValuePairList.Add(new KeyValuePair<double, double>(i, 100.0));
                     }
                     // The diagram takes whatever has gathered in _harmonicsMeanList and
                     // _harmonicsMaxList since they were last reset. It must therefore come after
