@@ -146,13 +146,13 @@ namespace DraraLix.Common.Helpers
                     foreach (var record in bySeconds)
                     {
                         //check if there is already same item as this one
-                        var fav = pfCummulated.FirstOrDefault(r => r.Key == record.Key);
+                        var existing = pfCummulated.FirstOrDefault(r => r.Key == record.Key);
                         // Averages pairwise in arrival order, so later duplicates weigh more. For
                         // example, 10, 20 and 30 give 15 and then 22.5, not 20.
-                        if (fav != null)
+                        if (existing != null)
                         {
                             //found this item, update its value
-                            fav.Value1 = (fav.Value1 + record.Value1)/2; //average
+                            existing.Value1 = (existing.Value1 + record.Value1)/2; //average
                         }
                         else
                         {
