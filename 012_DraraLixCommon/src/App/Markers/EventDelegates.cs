@@ -8,7 +8,7 @@ namespace App.Markers
 
 	internal delegate void QueryReceived(object sender, RequestErrorEventArgs e);
 
-	internal delegate void WriteCompleted(object sender, OperationEventArgs2 e);
+	internal delegate void WriteCompleted(object sender, CompletionEventArgs e);
 
 	internal delegate void AlertRaised(object sender, DetailedEventArgs e);
 

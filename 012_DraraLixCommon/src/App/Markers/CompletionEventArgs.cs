@@ -7,7 +7,7 @@ namespace App.Markers
     /// Carries only a success flag and an optional exception; both are fixed at construction and
     /// exposed read-only.
     /// </summary>
-    internal sealed class OperationEventArgs2 : EventArgs
+    internal sealed class CompletionEventArgs : EventArgs
     {
         internal bool success;
         internal Exception error;
@@ -15,7 +15,7 @@ namespace App.Markers
         /// <summary>
         /// Error may be null.
         /// </summary>
-        public OperationEventArgs2(bool success, Exception error)
+        public CompletionEventArgs(bool success, Exception error)
         {
             this.success = success;
             this.error = error;
