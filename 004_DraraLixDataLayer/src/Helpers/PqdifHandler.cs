@@ -79,7 +79,7 @@ namespace DraraLix.DataLayer.Helpers {
             string connectionStringKey = "ConnectionString";
             // The provider key depends on the database type in use. MsSql and any unknown type use
             // the default key.
-            switch (DatabaseHelper2.GetDatabaseType()) {
+            switch (DatabaseHelper.GetDatabaseType()) {
                 case EfClasses.DatabaseType.MySql:
                     connectionStringKey = "ConnectionStringMySql";
                     break;

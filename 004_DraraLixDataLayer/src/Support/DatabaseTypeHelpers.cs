@@ -55,14 +55,6 @@ namespace DraraLix.DataLayer
             return DraraLixDbContext.DatabaseType;
         }
     }
-
-    internal static class DatabaseHelper2
-    {
-        internal static DatabaseType GetDatabaseType()
-        {
-            return DraraLixDbContext.DatabaseType;
-        }
-    }
 }
 
 namespace DraraLix.DataLayer.DataAccess
