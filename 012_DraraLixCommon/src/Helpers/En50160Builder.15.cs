@@ -31,8 +31,8 @@ namespace DraraLix.Common.Helpers {
                 returnTable = ic;
                 returnTable.Columns.Add("Id", typeof(double));
                 returnTable.Columns.Add(Localize.EnergyImbalance_HeaderProbability, typeof(double));
-                System.Data.DataColumn icLevel2 = returnTable.Columns.Add(Localize.EnergyImbalance_HeaderLevel2, typeof(double));
-                System.Data.DataColumn icPercent = returnTable.Columns.Add(Localize.EnergyImbalance_HeaderPercent, typeof(double));
+                returnTable.Columns.Add(Localize.EnergyImbalance_HeaderLevel2, typeof(double));
+                returnTable.Columns.Add(Localize.EnergyImbalance_HeaderPercent, typeof(double));
 
                 if (list != null && list.Count > 0) {
 
@@ -88,12 +88,12 @@ namespace DraraLix.Common.Helpers {
                 returnTable.Locale = System.Globalization.CultureInfo.InvariantCulture;
                 returnTable.Columns.Add("Id", typeof(int));
                 returnTable.Columns.Add(Localize.EventDevice_HeaderChannel, typeof(string));
-                System.Data.DataColumn series = returnTable.Columns.Add(Localize.EventDevice_HeaderSeries, typeof(string));
-                System.Data.DataColumn startDate = returnTable.Columns.Add("StartDate", typeof(DateTime));
-                System.Data.DataColumn duration = returnTable.Columns.Add("Duration", typeof(TimeSpan));
+                returnTable.Columns.Add(Localize.EventDevice_HeaderSeries, typeof(string));
+                returnTable.Columns.Add("StartDate", typeof(DateTime));
+                returnTable.Columns.Add("Duration", typeof(TimeSpan));
                 returnTable.Columns.Add("EndDate", typeof(DateTime));
-                System.Data.DataColumn measured100 = returnTable.Columns.Add("Measured100%", typeof(double));
-                System.Data.DataColumn measured10 = returnTable.Columns.Add("Measured10%", typeof(double));
+                returnTable.Columns.Add("Measured100%", typeof(double));
+                returnTable.Columns.Add("Measured10%", typeof(double));
                 key = new System.Data.DataColumn[1];
                 key[0] = returnTable.Columns["Id"];
                 // Because Id is the primary key, adding a row with a duplicate Id throws
