@@ -898,20 +898,20 @@ namespace DraraLix.DataLayer.Helpers
 
             primaryKeyColumns = new DataColumn[2];
 
-            DataColumn dcTimestamp = graphDataStructure.Columns.Add("Timestamp", typeof(DateTime));
-            DataColumn dcSourceId = graphDataStructure.Columns.Add("SourceId", typeof(int));
-            DataColumn dcSourceTag = graphDataStructure.Columns.Add("SourceTag", typeof(string));
-            DataColumn dcChannelId = graphDataStructure.Columns.Add("ChannelId", typeof(int));
-            DataColumn dcChannelTag = graphDataStructure.Columns.Add("ChannelTag", typeof(string));
+            graphDataStructure.Columns.Add("Timestamp", typeof(DateTime));
+            graphDataStructure.Columns.Add("SourceId", typeof(int));
+            graphDataStructure.Columns.Add("SourceTag", typeof(string));
+            graphDataStructure.Columns.Add("ChannelId", typeof(int));
+            graphDataStructure.Columns.Add("ChannelTag", typeof(string));
 
             if (loadProfileStructure)
             {
-                DataColumn dcHoldType = graphDataStructure.Columns.Add("HoldType", typeof(int));
+                graphDataStructure.Columns.Add("HoldType", typeof(int));
             }
 
-            DataColumn dcUnitOfMeasure = graphDataStructure.Columns.Add("UnitOfMeasure", typeof(string));
-            DataColumn dcIsDemand = graphDataStructure.Columns.Add("IsDemand", typeof(bool));
-            DataColumn dcDeltaValue = graphDataStructure.Columns.Add("DeltaValue", typeof(double));
+            graphDataStructure.Columns.Add("UnitOfMeasure", typeof(string));
+            graphDataStructure.Columns.Add("IsDemand", typeof(bool));
+            graphDataStructure.Columns.Add("DeltaValue", typeof(double));
 
             primaryKeyColumns[0] = graphDataStructure.Columns["ChannelTag"];
             primaryKeyColumns[1] = graphDataStructure.Columns["Timestamp"];
