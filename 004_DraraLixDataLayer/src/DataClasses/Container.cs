@@ -523,7 +523,7 @@ namespace DraraLix.DataLayer.DataClasses
                     RaisePropertyChanged(() => Version);
                     RaisePropertyChanged(() => VersionInfo);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw;
                 }
@@ -631,7 +631,7 @@ namespace DraraLix.DataLayer.DataClasses
                             return null;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw;
                 }

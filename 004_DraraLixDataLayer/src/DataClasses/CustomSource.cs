@@ -189,7 +189,7 @@ namespace DraraLix.DataLayer.DataClasses
                             return null;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     throw;
                 }
