@@ -74,7 +74,7 @@ namespace DraraLix.Common.Helpers
           }
           return true;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
           // Any failure, such as a date before year 1, falls back to the previous month ending one
           // millisecond before this month, and returns false.
@@ -168,7 +168,7 @@ namespace DraraLix.Common.Helpers
           }
           return true;
         }
-        catch (Exception ex)
+        catch (Exception)
         {
           // This fallback ignores startTime and endTime.
           DateTime refDay = DateTimeProvider.Today;
