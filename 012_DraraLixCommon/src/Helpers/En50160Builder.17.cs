@@ -35,7 +35,7 @@ namespace DraraLix.Common.Helpers
         private const string ReportTableName = "En50160";
 
         /// <summary>
-        /// The power-frequency evaluation of CBM devices (section .7) and the bounds of its charts.
+        /// The power-frequency evaluation of CBM devices (BuildPowerFrequencyCbm) and the bounds of its charts.
         /// </summary>
         private readonly CbmState AppState = new CbmState();
 
@@ -114,7 +114,7 @@ namespace DraraLix.Common.Helpers
 
         /// <summary>
         /// The limit, in percent of the nominal voltage, of a harmonic order up to 25, as the
-        /// harmonics section (.11) checks it; orders without a limit get 100.
+        /// harmonics section checks it; orders without a limit get 100.
         /// </summary>
         private static float CalculateHarmonicFromLimit(int order)
         {
