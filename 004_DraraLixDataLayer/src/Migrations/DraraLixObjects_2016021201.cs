@@ -12,11 +12,11 @@ namespace DraraLix.DataLayer.Migrations
         public override void Up()
         {
             var databaseVariant = Support.ManifestResourceLoader.GetString2(147808);
-            if (Support.Holder443.GetDatabaseType() == DatabaseType.MySql)
+            if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql)
             {
                 databaseVariant = Support.ManifestResourceLoader.GetString2(147827);
             }
-            else if (Support.Holder443.GetDatabaseType() == DatabaseType.Oracle)
+            else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle)
             {
                 databaseVariant = Support.ManifestResourceLoader.GetString2(147838);
             }
@@ -28,9 +28,9 @@ namespace DraraLix.DataLayer.Migrations
             this.Sql(Support.ManifestResourceLoader.GetString2(7806562));
             this.Sql(Support.ManifestResourceLoader.GetString2(7806704));
 
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7806846), databaseVariant));
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7807376), databaseVariant));
-            this.Sql(Support.ResourceNames.FormatScript(Support.ManifestResourceLoader.GetString2(7869582), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7806846), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7807376), databaseVariant));
+            this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7869582), databaseVariant));
         }
         
         public override void Down()

@@ -19,10 +19,10 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = "";
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
-                else if (Support.Holder443.gnj() == DatabaseType.Oracle) {
+                else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147838);
                 }
                 else {
@@ -30,11 +30,11 @@ namespace DraraLix.DataLayer.Migrations
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7693080), false, null);
                 this.Sql(Support.ManifestResourceLoader.GetString2(7693436), false, null);
-                this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7693636), ownerSchema), false, null);
-                this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7747634), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7693636), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7747634), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -46,7 +46,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7804776), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -56,7 +56,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7804976);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -68,7 +68,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -77,10 +77,10 @@ namespace DraraLix.DataLayer.Migrations
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target {
             get {
                 try {
-                    return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
+                    return this.Resources.GetString(Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

@@ -19,17 +19,17 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = Support.ManifestResourceLoader.GetString2(147808);
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
                 else {
-                    DatabaseType type = Support.Holder443.gnj();
+                    DatabaseType type = Support.MigrationDatabase.GetDatabaseType();
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7805077), false, null);
-                this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(7805213), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -39,7 +39,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7805077), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -49,7 +49,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7805681);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -61,7 +61,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -70,10 +70,10 @@ namespace DraraLix.DataLayer.Migrations
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target {
             get {
                 try {
-                    return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
+                    return this.Resources.GetString(Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

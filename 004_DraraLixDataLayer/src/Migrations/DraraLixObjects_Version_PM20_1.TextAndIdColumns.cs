@@ -5,23 +5,23 @@ namespace DraraLix.DataLayer.Migrations
     public sealed partial class DraraLixObjects_Version_PM20_1 : DbMigration
     {
         /// <summary>
-        /// All twelve text helpers pass the same arguments to esj, and only the 50 differs from the
+        /// All twelve text helpers pass the same arguments to String, and only the 50 differs from the
         /// unset defaults. Editing one helper's length changes only the columns built through that
         /// helper, not its look-alikes.
         /// </summary>
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateShortTextColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
-            // The try/catch wrapper is the same in every helper: log through bpi with the builder,
+            // The try/catch wrapper is the same in every helper: log through Log with the builder,
             // then rethrow.
             try {
                 // The boolean arguments are left unset with default(bool?) rather than false, so
-                // esj gets no value for them. The 50 is the only explicit setting here.
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                // String gets no value for them. The 50 is the only explicit setting here.
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
                 // The builder c is passed along with the exception, so the log entry carries the
                 // column context as well as the error.
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 // A bare throw keeps the original stack trace, and the migration still fails after
                 // logging instead of going on with a half-built column.
                 throw;
@@ -35,10 +35,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateCodeColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -49,10 +49,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateTitleColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -64,10 +64,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateDescriptionColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -75,10 +75,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateNameColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -86,10 +86,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateReferenceColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -97,10 +97,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateStatusColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -108,10 +108,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateTypeColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -119,10 +119,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateCategoryColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -130,10 +130,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateOwnerColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -141,10 +141,10 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateContactColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
@@ -152,16 +152,16 @@ namespace DraraLix.DataLayer.Migrations
         private static System.Data.Entity.Migrations.Model.ColumnModel CreateLocationColumn(System.Data.Entity.Migrations.Builders.ColumnBuilder c)
         {
             try {
-                return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                return c.String(default(System.Nullable<bool>), new System.Nullable<int>(50), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }
 
         /// <summary>
-        /// Unlike the text helpers, this calls exd and passes an explicit false in its first
+        /// Unlike the text helpers, this calls Guid and passes an explicit false in its first
         /// Nullable&lt;bool&gt; slot instead of leaving it unset. A default(Guid?) is passed, so no
         /// Guid value is supplied here.
         /// </summary>
@@ -171,12 +171,12 @@ namespace DraraLix.DataLayer.Migrations
                 // The plain false is a non-nullable bool argument, distinct from the
                 // Nullable<bool> before it. Swapping the two changes which setting each one
                 // controls.
-                return Support.ColumnDefaults.exd(c, new System.Nullable<bool>(false), false, default(System.Nullable<System.Guid>), null, null, null, null);
+                return c.Guid(new System.Nullable<bool>(false), false, default(System.Nullable<System.Guid>), null, null, null, null);
             }
             catch (System.Exception exception) {
                 // Failures are logged with the builder and rethrown, the same as in the text
                 // helpers, so callers see the original exception.
-                Support.ExceptionLogger.bpi(exception, c);
+                Support.ExceptionLogger.Log(exception, c);
                 throw;
             }
         }

@@ -24,7 +24,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1040720), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -36,7 +36,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.DropStoredProcedures();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -44,7 +44,7 @@ namespace DraraLix.DataLayer.Migrations
         private void CreateStoredProcedures()
         {
             try {
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1040946), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1041059), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1042637), false, null);
@@ -53,7 +53,7 @@ namespace DraraLix.DataLayer.Migrations
                     this.Sql(Support.ManifestResourceLoader.GetString2(1047678), false, null);
                     return;
                 }
-                if (Support.Holder443.gnj() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     return;
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(1050000), false, null);
@@ -62,7 +62,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1058106), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -70,14 +70,14 @@ namespace DraraLix.DataLayer.Migrations
         private void DropStoredProcedures()
         {
             try {
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1040946), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1042637), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1060962), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061053), false, null);
                     return;
                 }
-                if (Support.Holder443.gnj() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061142), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061516), false, null);
                     this.Sql(Support.ManifestResourceLoader.GetString2(1061818), false, null);
@@ -90,7 +90,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(1062148), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -100,20 +100,20 @@ namespace DraraLix.DataLayer.Migrations
             string ownerSchema = default(System.String);
             try {
                 ownerSchema = "";
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147827);
                 }
-                else if (Support.Holder443.gnj() == DatabaseType.Oracle) {
+                else if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147838);
                 }
                 else {
                     ownerSchema = Support.ManifestResourceLoader.GetString2(147808);
                 }
-                this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(1062474), ownerSchema), false, null);
-                this.Sql(Support.ResourceNames.esp(Support.ManifestResourceLoader.GetString2(3474978), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(1062474), ownerSchema), false, null);
+                this.Sql(Support.MigrationScripts.FormatScript(Support.ManifestResourceLoader.GetString2(3474978), ownerSchema), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpq(exception, this, ownerSchema);
+                Support.ExceptionLogger.Log(exception, this, ownerSchema);
                 throw;
             }
         }
@@ -125,7 +125,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7691436), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -136,7 +136,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7691578);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -148,7 +148,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -157,10 +157,10 @@ namespace DraraLix.DataLayer.Migrations
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target {
             get {
                 try {
-                    return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
+                    return this.Resources.GetString(Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

@@ -22,82 +22,82 @@ namespace DraraLix.DataLayer.Migrations
                 this.RenameColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(385), Support.ManifestResourceLoader.GetString2(7903), null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7924), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7943), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7964), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(7983), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10921), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10934), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10947), c => {
                     try {
-                        return Support.ColumnDefinitions.esj(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
+                        return c.String(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), default(System.Nullable<bool>), null, null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144546), Support.ManifestResourceLoader.GetString2(10960), c => {
                     try {
-                        return Support.BooleanColumnBuilder.eia(c, new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
+                        return c.Int(new System.Nullable<bool>(false), false, default(System.Nullable<int>), null, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
                 this.AddColumn(Support.ManifestResourceLoader.GetString2(144523), Support.ManifestResourceLoader.GetString2(8514), c => {
                     try {
-                        return Support.Holder418.gll(c, default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), null, null, false, null, null, null);
+                        return c.Binary(default(System.Nullable<bool>), default(System.Nullable<int>), default(System.Nullable<bool>), null, null, false, null, null, null);
                     }
                     catch (System.Exception exception) {
-                        Support.ExceptionLogger.bpi(exception, c);
+                        Support.ExceptionLogger.Log(exception, c);
                         throw;
                     }
                 }, null);
@@ -106,7 +106,7 @@ namespace DraraLix.DataLayer.Migrations
                 InsertParameter();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -129,7 +129,7 @@ namespace DraraLix.DataLayer.Migrations
                 DeleteParameter();
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -137,17 +137,17 @@ namespace DraraLix.DataLayer.Migrations
         private void InsertParameter()
         {
             try {
-                if (Support.Holder443.gnj() == DatabaseType.MySql) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.MySql) {
                     this.Sql(Support.ManifestResourceLoader.GetString2(7692182), false, null);
                     return;
                 }
-                if (Support.Holder443.gnj() == DatabaseType.Oracle) {
+                if (Support.MigrationDatabase.GetDatabaseType() == DatabaseType.Oracle) {
                     return;
                 }
                 this.Sql(Support.ManifestResourceLoader.GetString2(7692524), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -157,7 +157,7 @@ namespace DraraLix.DataLayer.Migrations
                 this.Sql(Support.ManifestResourceLoader.GetString2(7692874), false, null);
             }
             catch (System.Exception exception) {
-                Support.ExceptionLogger.bpi(exception, this);
+                Support.ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace DraraLix.DataLayer.Migrations
                     return Support.ManifestResourceLoader.GetString2(7692979);
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -179,7 +179,7 @@ namespace DraraLix.DataLayer.Migrations
                     return null;
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -188,10 +188,10 @@ namespace DraraLix.DataLayer.Migrations
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target {
             get {
                 try {
-                    return Support.ResourceReader.dxg(this.Resources, Support.ManifestResourceLoader.GetString2(143141));
+                    return this.Resources.GetString(Support.ManifestResourceLoader.GetString2(143141));
                 }
                 catch (System.Exception exception) {
-                    Support.ExceptionLogger.bpi(exception, this);
+                    Support.ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }

@@ -54,47 +54,47 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
-        /// Builds the query key for the frequency series; the Zenremex device reads fundamental
+        /// Builds the query key for the frequency series; the CBM device reads fundamental
         /// frequency in hertz on L1, the other device a percent delta deviation on the total phase.
         /// </summary>
         private MeasurementInfo GetFreqMeasurementInfo()
         {
             MeasurementInfo info = null;
-            MeasurementInfo infoZenremex = null;
-            MeasurementInfo infoZalvevex = null;
+            MeasurementInfo infoCbm = null;
+            MeasurementInfo infoOther = null;
             try
             {
                 if (_isCbmPqDevice)
                 {
-                    infoZenremex = new MeasurementInfo();
-                    infoZenremex.SourceId = _source.Id;
-                    infoZenremex.ChannelId = 0;
-                    infoZenremex.Phase = Phase.AN;
-                    infoZenremex.QuantityType = QuantityType.ValueLog;
-                    infoZenremex.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoZenremex.QuantityUnit = QuantityUnit.Hertz;
-                    infoZenremex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoZenremex.ValueType = SeriesValueType.Frequency;
-                    info = infoZenremex;
+                    infoCbm = new MeasurementInfo();
+                    infoCbm.SourceId = _source.Id;
+                    infoCbm.ChannelId = 0;
+                    infoCbm.Phase = Phase.AN;
+                    infoCbm.QuantityType = QuantityType.ValueLog;
+                    infoCbm.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoCbm.QuantityUnit = QuantityUnit.Hertz;
+                    infoCbm.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoCbm.ValueType = SeriesValueType.Frequency;
+                    info = infoCbm;
                 }
                 else
                 {
-                    infoZalvevex = new MeasurementInfo();
-                    infoZalvevex.SourceId = _source.Id;
-                    infoZalvevex.ChannelId = 0;
-                    infoZalvevex.Phase = Phase.Total;
-                    infoZalvevex.QuantityType = QuantityType.ValueLog;
-                    infoZalvevex.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoZalvevex.QuantityUnit = QuantityUnit.Percent;
-                    infoZalvevex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoZalvevex.ValueType = SeriesValueType.Average;
-                    info = infoZalvevex;
+                    infoOther = new MeasurementInfo();
+                    infoOther.SourceId = _source.Id;
+                    infoOther.ChannelId = 0;
+                    infoOther.Phase = Phase.Total;
+                    infoOther.QuantityType = QuantityType.ValueLog;
+                    infoOther.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoOther.QuantityUnit = QuantityUnit.Percent;
+                    infoOther.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoOther.ValueType = SeriesValueType.Average;
+                    info = infoOther;
                 }
                 return info;
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Error(ex, this, info, infoZenremex, infoZalvevex);
+                ExceptionLogger.Error(ex, this, info, infoCbm, infoOther);
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace DraraLix.Common.Helpers
         /// Works on paired series: dataX holds values and dataY at the same index holds the weight
         /// for that value; both are divided by _numberOfDays to give percent.
         /// </summary>
-        private void CalculateSummaryValuesFreqZenremex(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
+        private void CalculateSummaryValuesFreqCbm(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
         {
             float count1 = 0;
             var index = 0;
@@ -231,10 +231,10 @@ namespace DraraLix.Common.Helpers
             MeasurementInfo info = null;
             List<TimestampValuePair> data = null, maxData = null;
             List<TimestampWithThreeValues> values = null;
-            MeasurementInfo infoZalvevexFreq = null;
-            var smallStucky = 0;
-            var bigStucky = 0;
-            IEnumerable<double> stucked = null;
+            MeasurementInfo infoFreq = null;
+            var countBelow = 0;
+            var countAbove = 0;
+            IEnumerable<double> binnedValues = null;
             List<KeyWithThreeValues> chartTable = null;
 
             Exception ex = null;
@@ -249,16 +249,16 @@ namespace DraraLix.Common.Helpers
                     {
                         if (selection.PowerFrequency)
                         {
-                            infoZalvevexFreq = new MeasurementInfo();
-                            infoZalvevexFreq.SourceId = _source.Id;
-                            infoZalvevexFreq.ChannelId = 0;
-                            infoZalvevexFreq.Phase = Phase.Total;
-                            infoZalvevexFreq.QuantityType = QuantityType.ValueLog;
-                            infoZalvevexFreq.QuantityMeasured = QuantityMeasured.Voltage;
-                            infoZalvevexFreq.QuantityUnit = QuantityUnit.Percent;
-                            infoZalvevexFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                            infoZalvevexFreq.ValueType = SeriesValueType.Minimum;
-                            info = infoZalvevexFreq;
+                            infoFreq = new MeasurementInfo();
+                            infoFreq.SourceId = _source.Id;
+                            infoFreq.ChannelId = 0;
+                            infoFreq.Phase = Phase.Total;
+                            infoFreq.QuantityType = QuantityType.ValueLog;
+                            infoFreq.QuantityMeasured = QuantityMeasured.Voltage;
+                            infoFreq.QuantityUnit = QuantityUnit.Percent;
+                            infoFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                            infoFreq.ValueType = SeriesValueType.Minimum;
+                            info = infoFreq;
                             data = GetMeasurementData(db, info);
                             // When no total-phase series exists, the same query is repeated with
                             // Phase.NA.
@@ -275,7 +275,7 @@ namespace DraraLix.Common.Helpers
                             // Merges the min, average and max series onto 10-minute steps to make
                             // the three-column export table.
                             values = CombineLists(data, _powerFrequency, maxData, 10, DateInterval.Minute);
-                            DataTables.Tables.Add(CreateDataTableOverTime(Resm.FreqStart, values, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
+                            DataTables.Tables.Add(CreateDataTableOverTime(PowerFrequencyTexts.FreqStart, values, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
 
                             OnTaskProgressChanged(new ProgressChangedEventArgs(50, null));
                             Model.PowerFrequency.MeasuredMin1 = data.Count() > 0 ? data.Min(v => v.Value) : 0;
@@ -284,14 +284,14 @@ namespace DraraLix.Common.Helpers
                         }
 
                         // Counts readings more than 0.5 Hz from nominal, one count for each side.
-                        smallStucky = _powerFrequency.Count(v => v.Value < _nominalFrequency - 0.5);
-                        bigStucky = _powerFrequency.Count(v => v.Value > _nominalFrequency + 0.5);
+                        countBelow = _powerFrequency.Count(v => v.Value < _nominalFrequency - 0.5);
+                        countAbove = _powerFrequency.Count(v => v.Value > _nominalFrequency + 0.5);
 
                         // Gives a fraction from 0 upward, not a percent: dividing by expected /
                         // 100 makes a percent and the extra / 100 makes a fraction. Example: 50
                         // readings out of 5000 expected gives 0.01.
-                        Model.PowerFrequency.ViolationsLow1 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Model.PowerFrequency.ViolationsHigh1 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsLow1 = (countBelow / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh1 = (countAbove / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
                         // Capped at 1 so that surplus records cannot make the missing share
                         // negative.
                         Model.PowerFrequency.DataQuality1 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
@@ -304,14 +304,14 @@ namespace DraraLix.Common.Helpers
                         if ((Model.PowerFrequency.ViolationsHigh1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5 ||
                             (Model.PowerFrequency.ViolationsLow1 + (1.0d - Model.PowerFrequency.DataQuality1)) > 0.5)
                         {
-                            Model.PowerFrequency.Result1 = Resm.OtherValues;
+                            Model.PowerFrequency.Result1 = PowerFrequencyTexts.OtherValues;
                             // A failure here clears the overall compliance flag; an Ok result
                             // never sets it back.
                             Model.Passed = false;
                         }
                         else
                         {
-                            Model.PowerFrequency.Result1 = Resm.Ok;
+                            Model.PowerFrequency.Result1 = PowerFrequencyTexts.Ok;
                         }
                         Model.PowerFrequency.ResultExport1 = Model.PowerFrequency.Result1;
                         Model.PowerFrequency.ViolationsLowExport1 = Model.PowerFrequency.ViolationsLow1;
@@ -319,11 +319,11 @@ namespace DraraLix.Common.Helpers
 
                         // The wider band is asymmetric, running from nominal - 3 Hz up to nominal
                         // + 2 Hz.
-                        smallStucky = _powerFrequency.Count(v => v.Value < (_nominalFrequency - 3.0d));
-                        bigStucky = _powerFrequency.Count(v => v.Value > (_nominalFrequency + 2.0d));
+                        countBelow = _powerFrequency.Count(v => v.Value < (_nominalFrequency - 3.0d));
+                        countAbove = _powerFrequency.Count(v => v.Value > (_nominalFrequency + 2.0d));
 
-                        Model.PowerFrequency.ViolationsLow2 = (smallStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
-                        Model.PowerFrequency.ViolationsHigh2 = (bigStucky / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsLow2 = (countBelow / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
+                        Model.PowerFrequency.ViolationsHigh2 = (countAbove / (_expectedNumberOfRecordsPer10Seconds / 100d)) / 100d;
                         Model.PowerFrequency.DataQuality2 = _powerFrequency.Count() > _expectedNumberOfRecordsPer10Seconds
                                                                    ? 1
                                                                    : ((_powerFrequency.Count() /
@@ -332,12 +332,12 @@ namespace DraraLix.Common.Helpers
                         // This check compares fractions against 47 and 52.
                         if ((Model.PowerFrequency.ViolationsLow2 + (1.0d - Model.PowerFrequency.DataQuality2)) < 47 || (Model.PowerFrequency.ViolationsHigh2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 52)
                         {
-                            Model.PowerFrequency.Result2 = Resm.OtherValues;
+                            Model.PowerFrequency.Result2 = PowerFrequencyTexts.OtherValues;
                             Model.Passed = false;
                         }
                         else
                         {
-                            Model.PowerFrequency.Result2 = Resm.Ok;
+                            Model.PowerFrequency.Result2 = PowerFrequencyTexts.Ok;
                         }
 
                         if(selection.PowerFrequency)
@@ -346,9 +346,9 @@ namespace DraraLix.Common.Helpers
                             // empty this is infinity, but the grouping then has no rows.
                             var factor = 100.0d/_powerFrequency.Count();
                             // Truncates toward zero to 0.1 Hz bins, e.g. 49.97 becomes 49.9.
-                            stucked = _powerFrequency.Select(v => ((Int32) (v.Value*10))/10.0d);
+                            binnedValues = _powerFrequency.Select(v => ((Int32) (v.Value*10))/10.0d);
                             chartTable =
-                                stucked.GroupBy(d => d)
+                                binnedValues.GroupBy(d => d)
                                        .Select(
                                            r =>
                                            new KeyWithThreeValues
@@ -357,7 +357,7 @@ namespace DraraLix.Common.Helpers
                                                    Value1 = factor*r.Count(),
                                                    Value2 = factor * r.Count()
                                                }).ToList();
-                            DataTables.Tables.Add(CreateDataTableDistribution(Resm.FreqDistr, chartTable, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
+                            DataTables.Tables.Add(CreateDataTableDistribution(PowerFrequencyTexts.FreqDistr, chartTable, Model.LimitValues.FrequencyVeryHigh, Model.LimitValues.FrequencyHigh, Model.LimitValues.FrequencyLow, Model.LimitValues.FrequencyVeryLow));
                         }
                     }
                     finally
@@ -377,18 +377,18 @@ namespace DraraLix.Common.Helpers
                     // collected as text for later reporting.
                     if (eventAggregator != null)
                     {
-                        eventAggregator.PublicError(Resm.CalcModule, ex);
+                        eventAggregator.PublicError(PowerFrequencyTexts.CalcModule, ex);
                     }
                     else
                     {
-                        _errorBuilder.Append($"{Resm.CalcModule}: {ex}");
+                        _errorBuilder.Append($"{PowerFrequencyTexts.CalcModule}: {ex}");
                     }
                 }
                 return false;
             }
             catch (Exception exception)
             {
-                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoZalvevexFreq, smallStucky, bigStucky, stucked, chartTable, ex);
+                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoFreq, countBelow, countAbove, binnedValues, chartTable, ex);
                 throw;
             }
         }

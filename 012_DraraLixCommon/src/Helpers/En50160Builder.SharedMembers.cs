@@ -35,8 +35,7 @@ namespace DraraLix.Common.Helpers
         private const string ReportTableName = "En50160";
 
         /// <summary>
-        /// The power-frequency evaluation of CBM devices (En50160Builder.PowerFrequencyCbm.cs) and the
-        /// bounds of its charts.
+        /// The power-frequency evaluation of CBM devices (BuildPowerFrequencyCbm) and the bounds of its charts.
         /// </summary>
         private readonly CbmState AppState = new CbmState();
 
@@ -109,13 +108,13 @@ namespace DraraLix.Common.Helpers
         private void CheckInterval(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, double nominal, double tolerance, float fallback1, float fallback2, float fallback3,
             out float withinLimits, out float missing, out float outOfLimits)
         {
-            CalculateSummaryValuesFreqZenremex(dataX, dataY, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
+            CalculateSummaryValuesFreqCbm(dataX, dataY, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
                 out withinLimits, out missing, out outOfLimits);
         }
 
         /// <summary>
         /// The limit, in percent of the nominal voltage, of a harmonic order up to 25, as the
-        /// harmonics section (En50160Builder.Harmonics.cs) checks it; orders without a limit get 100.
+        /// harmonics section checks it; orders without a limit get 100.
         /// </summary>
         private static float CalculateHarmonicFromLimit(int order)
         {
@@ -135,7 +134,7 @@ namespace DraraLix.Common.Helpers
         /// <summary>
         /// Names and texts of the power-frequency section's tables and results.
         /// </summary>
-        private static class Resm
+        private static class PowerFrequencyTexts
         {
             internal const string FreqStart = "Power frequency";
             internal const string FreqDistr = "Power frequency distribution";
