@@ -54,47 +54,47 @@ namespace DraraLix.Common.Helpers
         }
 
         /// <summary>
-        /// Builds the query key for the frequency series; the CBM device reads fundamental
+        /// Builds the query key for the frequency series; the Zenremex device reads fundamental
         /// frequency in hertz on L1, the other device a percent delta deviation on the total phase.
         /// </summary>
         private MeasurementInfo GetFreqMeasurementInfo()
         {
             MeasurementInfo info = null;
-            MeasurementInfo infoCbm = null;
-            MeasurementInfo infoOther = null;
+            MeasurementInfo infoZenremex = null;
+            MeasurementInfo infoZalvevex = null;
             try
             {
                 if (_isCbmPqDevice)
                 {
-                    infoCbm = new MeasurementInfo();
-                    infoCbm.SourceId = _source.Id;
-                    infoCbm.ChannelId = 0;
-                    infoCbm.Phase = Phase.AN;
-                    infoCbm.QuantityType = QuantityType.ValueLog;
-                    infoCbm.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoCbm.QuantityUnit = QuantityUnit.Hertz;
-                    infoCbm.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoCbm.ValueType = SeriesValueType.Frequency;
-                    info = infoCbm;
+                    infoZenremex = new MeasurementInfo();
+                    infoZenremex.SourceId = _source.Id;
+                    infoZenremex.ChannelId = 0;
+                    infoZenremex.Phase = Phase.AN;
+                    infoZenremex.QuantityType = QuantityType.ValueLog;
+                    infoZenremex.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoZenremex.QuantityUnit = QuantityUnit.Hertz;
+                    infoZenremex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoZenremex.ValueType = SeriesValueType.Frequency;
+                    info = infoZenremex;
                 }
                 else
                 {
-                    infoOther = new MeasurementInfo();
-                    infoOther.SourceId = _source.Id;
-                    infoOther.ChannelId = 0;
-                    infoOther.Phase = Phase.Total;
-                    infoOther.QuantityType = QuantityType.ValueLog;
-                    infoOther.QuantityMeasured = QuantityMeasured.Voltage;
-                    infoOther.QuantityUnit = QuantityUnit.Percent;
-                    infoOther.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                    infoOther.ValueType = SeriesValueType.Average;
-                    info = infoOther;
+                    infoZalvevex = new MeasurementInfo();
+                    infoZalvevex.SourceId = _source.Id;
+                    infoZalvevex.ChannelId = 0;
+                    infoZalvevex.Phase = Phase.Total;
+                    infoZalvevex.QuantityType = QuantityType.ValueLog;
+                    infoZalvevex.QuantityMeasured = QuantityMeasured.Voltage;
+                    infoZalvevex.QuantityUnit = QuantityUnit.Percent;
+                    infoZalvevex.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                    infoZalvevex.ValueType = SeriesValueType.Average;
+                    info = infoZalvevex;
                 }
                 return info;
             }
             catch (Exception ex)
             {
-                ExceptionLogger.Error(ex, this, info, infoCbm, infoOther);
+                ExceptionLogger.Error(ex, this, info, infoZenremex, infoZalvevex);
                 throw;
             }
         }
@@ -167,7 +167,7 @@ namespace DraraLix.Common.Helpers
         /// Works on paired series: dataX holds values and dataY at the same index holds the weight
         /// for that value; both are divided by _numberOfDays to give percent.
         /// </summary>
-        private void CalculateSummaryValuesFreqCbm(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
+        private void CalculateSummaryValuesFreqZenremex(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, float lowLimit, float highLimit, float fallback1, float fallback2, float fallback3, out float correctData, out float missingData, out float limitViolation)
         {
             float count1 = 0;
             var index = 0;
@@ -231,7 +231,7 @@ namespace DraraLix.Common.Helpers
             MeasurementInfo info = null;
             List<TimestampValuePair> data = null, maxData = null;
             List<TimestampWithThreeValues> values = null;
-            MeasurementInfo infoFreq = null;
+            MeasurementInfo infoZalvevexFreq = null;
             var countBelow = 0;
             var countAbove = 0;
             IEnumerable<double> binnedValues = null;
@@ -249,16 +249,16 @@ namespace DraraLix.Common.Helpers
                     {
                         if (selection.PowerFrequency)
                         {
-                            infoFreq = new MeasurementInfo();
-                            infoFreq.SourceId = _source.Id;
-                            infoFreq.ChannelId = 0;
-                            infoFreq.Phase = Phase.Total;
-                            infoFreq.QuantityType = QuantityType.ValueLog;
-                            infoFreq.QuantityMeasured = QuantityMeasured.Voltage;
-                            infoFreq.QuantityUnit = QuantityUnit.Percent;
-                            infoFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
-                            infoFreq.ValueType = SeriesValueType.Minimum;
-                            info = infoFreq;
+                            infoZalvevexFreq = new MeasurementInfo();
+                            infoZalvevexFreq.SourceId = _source.Id;
+                            infoZalvevexFreq.ChannelId = 0;
+                            infoZalvevexFreq.Phase = Phase.Total;
+                            infoZalvevexFreq.QuantityType = QuantityType.ValueLog;
+                            infoZalvevexFreq.QuantityMeasured = QuantityMeasured.Voltage;
+                            infoZalvevexFreq.QuantityUnit = QuantityUnit.Percent;
+                            infoZalvevexFreq.QuantityCharacteristic = QuantityCharacteristic.Frequency;
+                            infoZalvevexFreq.ValueType = SeriesValueType.Minimum;
+                            info = infoZalvevexFreq;
                             data = GetMeasurementData(db, info);
                             // When no total-phase series exists, the same query is repeated with
                             // Phase.NA.
@@ -388,7 +388,7 @@ namespace DraraLix.Common.Helpers
             }
             catch (Exception exception)
             {
-                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoFreq, countBelow, countAbove, binnedValues, chartTable, ex);
+                ExceptionLogger.Error(exception, this, selection, db, info, data, maxData, values, infoZalvevexFreq, countBelow, countAbove, binnedValues, chartTable, ex);
                 throw;
             }
         }

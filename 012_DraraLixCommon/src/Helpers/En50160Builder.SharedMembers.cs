@@ -108,7 +108,7 @@ namespace DraraLix.Common.Helpers
         private void CheckInterval(List<TimestampValuePair> dataX, List<TimestampValuePair> dataY, double nominal, double tolerance, float fallback1, float fallback2, float fallback3,
             out float withinLimits, out float missing, out float outOfLimits)
         {
-            CalculateSummaryValuesFreqCbm(dataX, dataY, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
+            CalculateSummaryValuesFreqZenremex(dataX, dataY, (float)(nominal - tolerance), (float)(nominal + tolerance), fallback1, fallback2, fallback3,
                 out withinLimits, out missing, out outOfLimits);
         }
 
