@@ -32,7 +32,7 @@ namespace DraraLix.Energy.Initialization
 			{
 				return;
 			}
-			this._container.RegisterType<IEnergyManagementViewModel, EnergyManagementViewModel>((LifetimeManager)StaticHolder44.aik(), new InjectionMember[0]);
+			this._container.RegisterType<IEnergyManagementViewModel, EnergyManagementViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
 			this._container.RegisterType<object, EnergyView>(u.xg(1), new InjectionMember[0]);
 			this._container.RegisterType<object, SelectionGroupView>(u.xg(22), new InjectionMember[0]);
 			this._container.RegisterType<object, SelectionGroupSourceView>(u.xg(51), new InjectionMember[0]);
