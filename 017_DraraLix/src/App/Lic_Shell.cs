@@ -105,9 +105,9 @@ namespace App
                 }
                 catch (Exception exception)
                 {
-                    r.abc(exception);
-                    // A bare throw keeps the original stack trace after r.abc has seen the
-                    // exception.
+                    ExceptionLogger.Log(exception);
+                    // A bare throw keeps the original stack trace after ExceptionLogger.Log has seen
+                    // the exception.
                     throw;
                 }
             }

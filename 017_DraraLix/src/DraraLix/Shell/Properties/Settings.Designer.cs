@@ -25,7 +25,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.abc(exception);
+                    ExceptionLogger.Log(exception);
                     throw;
                 }
             }
@@ -42,7 +42,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -54,7 +54,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.abd(exception, this, value);
+                    ExceptionLogger.LogSetterError(exception, this, value);
                     throw;
                 }
             }
@@ -71,7 +71,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -83,7 +83,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.abd(exception, this, value);
+                    ExceptionLogger.LogSetterError(exception, this, value);
                     throw;
                 }
             }
@@ -100,7 +100,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -112,7 +112,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.abd(exception, this, value);
+                    ExceptionLogger.LogSetterError(exception, this, value);
                     throw;
                 }
             }
@@ -129,7 +129,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -141,7 +141,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.abd(exception, this, value);
+                    ExceptionLogger.LogSetterError(exception, this, value);
                     throw;
                 }
             }
@@ -158,7 +158,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -175,7 +175,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -192,7 +192,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -209,7 +209,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -226,7 +226,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -243,7 +243,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
@@ -260,7 +260,7 @@ namespace DraraLix.Shell.Properties
                 }
                 catch (Exception exception)
                 {
-                    r.aav(exception, this);
+                    ExceptionLogger.LogGetterError(exception, this);
                     throw;
                 }
             }
