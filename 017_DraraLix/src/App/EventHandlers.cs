@@ -1,16 +1,12 @@
 namespace App
 {
-    /// <summary>
-    /// Handler names do not follow their argument types, so subscribe by the argument type each one
-    /// carries.
-    /// </summary>
-    internal delegate void ProgressEventHandler(object sender, LicenseCheckEventArgs e);
+    internal delegate void LicenseCheckEventHandler(object sender, LicenseCheckEventArgs e);
 
-    internal delegate void StatusEventHandler(object sender, WebRequestErrorEventArgs e);
+    internal delegate void WebRequestErrorEventHandler(object sender, WebRequestErrorEventArgs e);
 
-    internal delegate void ErrorEventHandler(object sender, OperationResultEventArgs e);
+    internal delegate void OperationResultEventHandler(object sender, OperationResultEventArgs e);
 
-    internal delegate void ResultEventHandler(object sender, FailureEventArgs e);
+    internal delegate void FailureEventHandler(object sender, FailureEventArgs e);
 
-    internal delegate void NotifyEventHandler(object sender, ProcessExceptionEventArgs e);
+    internal delegate void ProcessExceptionEventHandler(object sender, ProcessExceptionEventArgs e);
 }

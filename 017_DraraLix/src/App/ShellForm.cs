@@ -13,8 +13,8 @@ namespace App
         /// Public and mutable, so any holder of the form can swap the license state it reads.
         /// </summary>
         public LicenseCheckEventArgs State;
-        private ErrorEventHandler errorHandler1;
-        private ErrorEventHandler errorHandler2;
+        private OperationResultEventHandler errorHandler1;
+        private OperationResultEventHandler errorHandler2;
         private Button selectNextButton;
         private Button applyButton;
         private Button exitButton;
