@@ -12,8 +12,8 @@ namespace App.Core
 		/// </summary>
 		private Thread workerThread;
 		public OperationEventArgs LastResult;
-		private ObjectEventHandler3 firstHandler;
-		private ObjectEventHandler3 secondHandler;
+		private OperationEventHandler firstHandler;
+		private OperationEventHandler secondHandler;
 		private IContainer components;
 		private Button button1;
 		private Button button2;
