@@ -38,7 +38,7 @@ namespace DraraLix.PowerQuality.Classes
                     return unscaledValue;
                 }
 
-                halfWidth = SingletonHolder188.GetRect(p).Width / 6.0;
+                halfWidth = p.ViewportRect.Width / 6.0;
 
                 if (Math.Abs(unscaledValue - 0.01) < 0.001)
                 {
@@ -62,7 +62,7 @@ namespace DraraLix.PowerQuality.Classes
                 }
                 if (Math.Abs(unscaledValue - 1000.0) < 0.001)
                 {
-                    return SingletonHolder188.GetRect(p).Width;
+                    return p.ViewportRect.Width;
                 }
 
                 return unscaledValue;
@@ -84,7 +84,7 @@ namespace DraraLix.PowerQuality.Classes
                     return scaledValue;
                 }
 
-                halfWidth = SingletonHolder188.GetRect(p).Width / 6.0;
+                halfWidth = p.ViewportRect.Width / 6.0;
 
                 if (Math.Abs(scaledValue - halfWidth) < 0.01)
                 {

@@ -92,7 +92,7 @@ namespace DraraLix.PowerQuality.Helpers
                     bool? dialogResult = this.child.DialogResult;
                     if (dialogResult.HasValue && dialogResult.Value)
                     {
-                        Holder157.Invoke(Holder202.Get(this.message), this.message);
+                        this.message.Callback(this.message);
                     }
                 }
                 catch (Exception exception)
@@ -125,7 +125,7 @@ namespace DraraLix.PowerQuality.Helpers
                     }
                     if (accepted)
                     {
-                        Holder335.Invoke(SingletonHolder428.Get(this.message), this.message);
+                        this.message.Callback(this.message);
                     }
                 }
                 catch (Exception exception)
