@@ -46,7 +46,7 @@ namespace DraraLix.PowerQuality.Classes
             IEnumerable<double> enumerable = null;
             try
             {
-                return this._iticValues.Where<double>(new Func<double, bool>(this.val));
+                return this._iticValues.Where<double>(new Func<double, bool>(this.IsInRange));
             }
             catch (Exception exception)
             {
@@ -68,7 +68,7 @@ namespace DraraLix.PowerQuality.Classes
             }
         }
 
-        private bool val(double value)
+        private bool IsInRange(double value)
         {
             try
             {
