@@ -31,8 +31,8 @@ namespace DraraLix.PowerQuality.Classes
             try
             {
                 base.Initialize(initializationParameters);
-                this._first = 0.0;
-                this._last = 1000.0;
+                this._first = IticXAxisScaler.ABSOLUTE_ITIC_MINIMUM_VALUE;
+                this._last = IticXAxisScaler.ABSOLUTE_ITIC_MAXIMUM_VALUE;
             }
             catch (Exception exception)
             {

@@ -18,8 +18,8 @@ namespace DraraLix.PowerQuality.Classes
             actualMaximumValue = 0.0;
             try
             {
-                actualMinimumValue = 0.0;
-                actualMaximumValue = 1000.0;
+                actualMinimumValue = ABSOLUTE_ITIC_MINIMUM_VALUE;
+                actualMaximumValue = ABSOLUTE_ITIC_MAXIMUM_VALUE;
             }
             catch (Exception exception)
             {
