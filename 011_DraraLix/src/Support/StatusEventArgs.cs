@@ -4,48 +4,48 @@ namespace Support
 
     internal sealed class StatusEventArgs : EventArgs
     {
-        internal bool IsCompleted;
-        internal bool ShouldRetry;
-        internal bool ShouldStop;
-        internal Exception Failure;
+        internal bool isCompleted;
+        internal bool shouldRetry;
+        internal bool shouldStop;
+        internal Exception failure;
         public string Title;
         public string Message;
         public string Details;
-        internal static bool EnableLogging = true;
-        internal static bool EnableNotifications = true;
+        internal static bool enableLogging = true;
+        internal static bool enableNotifications = true;
 
-        public bool IsCompleted2
+        public bool IsCompleted
         {
-            get { return this.IsCompleted; }
+            get { return this.isCompleted; }
         }
 
-        public bool ShouldRetry2
+        public bool ShouldRetry
         {
-            get { return this.ShouldRetry; }
-            set { this.ShouldRetry = value; }
+            get { return this.shouldRetry; }
+            set { this.shouldRetry = value; }
         }
 
-        public bool ShouldStop2
+        public bool ShouldStop
         {
-            get { return this.ShouldStop; }
-            set { this.ShouldStop = value; }
+            get { return this.shouldStop; }
+            set { this.shouldStop = value; }
         }
 
-        public Exception Failure2
+        public Exception Failure
         {
-            get { return this.Failure; }
+            get { return this.failure; }
         }
 
-        public bool EnableLogging2
+        public bool EnableLogging
         {
-            get { return EnableLogging; }
-            set { EnableLogging = value; }
+            get { return enableLogging; }
+            set { enableLogging = value; }
         }
 
-        public bool EnableNotifications2
+        public bool EnableNotifications
         {
-            get { return EnableNotifications; }
-            set { EnableNotifications = value; }
+            get { return enableNotifications; }
+            set { enableNotifications = value; }
         }
     }
 }
