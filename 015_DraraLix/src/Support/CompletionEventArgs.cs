@@ -20,11 +20,9 @@ namespace Support
         ///<summary>
         ///   Constructor
         ///</summary>
-        public CompletionEventArgs (bool value_has_changed, Exception exc)
+        public CompletionEventArgs (bool succeeded, Exception exc)
         {
-            // The parameter name speaks of a changed value, but it is stored as the success flag
-            // read through Succeeded.
-            SucceededFlag = value_has_changed;
+            SucceededFlag = succeeded;
             ErrorValue = exc;
         }
 
