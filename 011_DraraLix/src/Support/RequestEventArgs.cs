@@ -10,9 +10,9 @@ namespace Support
         /// <summary>
         /// Pairs an HTTP request with the exception it raised; both are exposed read-only.
         /// </summary>
-        internal RequestEventArgs(System.Net.HttpWebRequest httpWebRequestStateTimeOut, Exception exception)
+        internal RequestEventArgs(System.Net.HttpWebRequest request, Exception exception)
         {
-            this.request = httpWebRequestStateTimeOut;
+            this.request = request;
             this.error = exception;
         }
 
