@@ -597,7 +597,7 @@ namespace DraraLix.Energy.ViewModels
 
         private void BuildMenu()
         {
-            XamMenuItem selectionGroupsMenu = null, selGroupsRootMenu = null;
+            XamMenuItem selGroupsRootMenu = null;
             Image selGroupsHeaderIcon = null;
 
             selGroupsRootMenu = new XamMenuItem();
@@ -611,14 +611,12 @@ namespace DraraLix.Energy.ViewModels
             selGroupsRootMenu.Command = SelectionGroupClickedCommand;
             selGroupsRootMenu.CommandParameter = null;
 
-            selectionGroupsMenu = selGroupsRootMenu;
-
             if (this.SelectionGroups != null)
             {
-                BuildMenuItems(selectionGroupsMenu, this.SelectionGroups);
+                BuildMenuItems(selGroupsRootMenu, this.SelectionGroups);
             }
 
-            this.MenuItem = selectionGroupsMenu;
+            this.MenuItem = selGroupsRootMenu;
             // Listeners are told to pick up the new MenuItem only after it has been assigned.
             this._ag.GetEvent<EnergyManagementMenuItemsUpdatedEvent>().Publish(null);
         }
@@ -649,8 +647,6 @@ namespace DraraLix.Energy.ViewModels
                     energycMgtMenu.Command = SelectionGroupClickedCommand;
                     energycMgtMenu.CommandParameter = c;
 
-                    XamMenuItem selGroupFolder = energycMgtMenu;
-
                     // add report menu item under selection group menu node
                     try
                     {
@@ -660,7 +656,7 @@ namespace DraraLix.Energy.ViewModels
                         energyMgtSourceSGMenu.Header = energyMgtSourceSGMenuHeader;
                         energyMgtSourceSGMenu.Command = LoadPrintEnergyUsageCommand;
                         energyMgtSourceSGMenu.CommandParameter = c;
-                        selGroupFolder.Items.Add(energyMgtSourceSGMenu);
+                        energycMgtMenu.Items.Add(energyMgtSourceSGMenu);
                     }
                     catch (Exception ex) { printReportMenuException = ex; MessageSender.SendNotification(_ag, "print report menu", printReportMenuException.Message); }
 
@@ -676,12 +672,12 @@ namespace DraraLix.Energy.ViewModels
                             energyMgtSourceMenu.Tag = "Source";
                             energyMgtSourceMenu.Command = SourceClickedCommand;
                             energyMgtSourceMenu.CommandParameter = s;
-                            int energyMgtSourceMenuIndex = selGroupFolder.Items.Add(energyMgtSourceMenu);
+                            int energyMgtSourceMenuIndex = energycMgtMenu.Items.Add(energyMgtSourceMenu);
                         }
                     }
                     catch (Exception ex) { sourceMenuException = ex; MessageSender.SendNotification(_ag, "source menu", sourceMenuException.Message); }
 
-                    int i = menuItem.Items.Add(selGroupFolder);
+                    int i = menuItem.Items.Add(energycMgtMenu);
                 }
                 catch (Exception ex) { selGroupFolderException = ex; MessageSender.SendNotification(_ag, "selection group menu", selGroupFolderException.Message); }
             }
@@ -690,7 +686,6 @@ namespace DraraLix.Energy.ViewModels
         private void BuildTree()
         {
             ObservableCollection<TreeItem> items = null;
-            SelectionGroup c = null;
             BitmapImage iconPath = null;
             TreeItem treeFolder;
             Exception searchException = null;
@@ -704,10 +699,8 @@ namespace DraraLix.Energy.ViewModels
                 {
                     foreach (SelectionGroup selectionGroup in SelectionGroups.OrderBy(sg => sg.Id))
                     {
-                        c = selectionGroup;
-
                         // get icon
-                        iconPath = c.TypeValue == (int)SelectionGroupType.CostCenter
+                        iconPath = selectionGroup.TypeValue == (int)SelectionGroupType.CostCenter
                             ? new BitmapImage(new Uri("pack://application:,,,/DraraLix.Energy;component/Icons/Chart_Rows3_48x.png", UriKind.Absolute))
                             : new BitmapImage(new Uri("pack://application:,,,/DraraLix.Energy;component/Icons/Chart_Rows_48x.png", UriKind.Absolute));
 
@@ -715,13 +708,13 @@ namespace DraraLix.Energy.ViewModels
                         treeFolder = new TreeItem
                         {
                             Image = iconPath,
-                            Text = c.Id,
-                            Tag = c,
+                            Text = selectionGroup.Id,
+                            Tag = selectionGroup,
                             IsExpanded = false,
                             IsSelected = false
                         };
 
-                        this.AddSelectedSourcesToTreeItem(ref treeFolder, c);
+                        this.AddSelectedSourcesToTreeItem(ref treeFolder, selectionGroup);
 
                         items.Add(treeFolder);
                     }
@@ -740,7 +733,6 @@ namespace DraraLix.Energy.ViewModels
         private void AddSelectedSourcesToTreeItem(ref TreeItem treeItem, SelectionGroup selectionGroup)
         {
             TreeItem productTag;
-            TreeItem child = null;
 
             foreach (SelectionGroupSource s in selectionGroup.SelectedSources)
             {
@@ -751,8 +743,7 @@ namespace DraraLix.Energy.ViewModels
                 productTag.Tag = s;
                 productTag.IsExpanded = false;
                 productTag.IsSelected = false;
-                child = productTag;
-                treeItem.Children.Add(child);
+                treeItem.Children.Add(productTag);
             }
         }
 
@@ -943,15 +934,12 @@ namespace DraraLix.Energy.ViewModels
 
         private void AddAllDevices()
         {
-            Source source = null;
             SelectionGroupSource selSource = null;
 
             // Every source is added, including ones already in the group, since the loop does not
             // filter by AvailableSources.
-            foreach (Source s in Sources)
+            foreach (Source source in Sources)
             {
-                source = s;
-
                 selSource = new SelectionGroupSource
                 {
                     SelectionGroupId = this.SelectionGroup.Id,
@@ -969,7 +957,6 @@ namespace DraraLix.Energy.ViewModels
 
         private void AddDevices(IList devices)
         {
-            object item = null;
             Source source = null;
             SelectionGroupSource selSource = null;
 
@@ -979,10 +966,9 @@ namespace DraraLix.Energy.ViewModels
 
                 foreach (object o in devices)
                 {
-                    item = o;
                     // A direct cast is used, so an item of another type throws instead of being
                     // skipped.
-                    if ((source = (Source)item) != null)
+                    if ((source = (Source)o) != null)
                     {
                         selSource = new SelectionGroupSource
                         {
@@ -1152,7 +1138,7 @@ namespace DraraLix.Energy.ViewModels
 
         private void AddSelectionGroup(SelectionGroupType? type)
         {
-            SelectionGroup newSelectionGroup = null, group = null;
+            SelectionGroup newSelectionGroup = null;
             Exception addExc = null;
 
             try
@@ -1163,18 +1149,17 @@ namespace DraraLix.Energy.ViewModels
                 _rg.RequestNavigate("EnergyManagementDetailRegion", "SelectionGroupView");
 
                 // ADD NEW SELECTION GROUP
-                group = new SelectionGroup();
+                newSelectionGroup = new SelectionGroup();
                 // The number is the group count plus one, so after a deletion the new name can
                 // repeat an existing one.
-                group.Id = type == SelectionGroupType.Standard
+                newSelectionGroup.Id = type == SelectionGroupType.Standard
                     ? string.Format("New topology {0}", SelectionGroups.Count + 1)
                     : string.Format("New cost center {0}", SelectionGroups.Count + 1);
-                group.Description = type == SelectionGroupType.Standard
+                newSelectionGroup.Description = type == SelectionGroupType.Standard
                     ? Resources.NewTopologyDescription
                     : Resources.NewCostCenterDescription;
-                group.Type = type.Value;
+                newSelectionGroup.Type = type.Value;
 
-                newSelectionGroup = group;
                 // The group is added to the bound list and to the context, and only then selected,
                 // so the selection can find it. It is saved with Apply or OK.
                 SelectionGroups.Add(newSelectionGroup);
@@ -1722,7 +1707,6 @@ namespace DraraLix.Energy.ViewModels
             IEnumerable<SelectionGroup> selectionGroups;
             GoogleGeoCoder geoCoder;
             List<GoogleAddress> adresses;
-            GoogleAddress address;
             ObservableCollection<Location> loc;
 
             if (SelectionGroup == null) return;
@@ -1767,9 +1751,8 @@ namespace DraraLix.Energy.ViewModels
                 }
 
                 // Only the first geocoding result is used; the loop exits after one pass.
-                foreach (GoogleAddress googleAddress in adresses)
+                foreach (GoogleAddress address in adresses)
                 {
-                    address = googleAddress;
                     this.SelectionGroup.Latitude = address.Coordinates.Latitude;
                     this.SelectionGroup.Longtitude = address.Coordinates.Longitude;
 
