@@ -122,8 +122,8 @@ namespace DraraLix.Energy.ViewModels
                 HandleEnergyManagementReportCommand = new DelegateCommand<string>(HandleEnergyManagementReport);
 
                 _ag.GetEvent<SourcesChangedEvent>().Subscribe(LoadData);
-                SubscriptionToken subscriptionToken = _ag.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
-                SubscriptionToken subscriptionToken1 = _ag.GetEvent<ShowEnergyManagementEvent>().Subscribe(SelectionGroupClicked);
+                _ag.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
+                _ag.GetEvent<ShowEnergyManagementEvent>().Subscribe(SelectionGroupClicked);
             }
         }
 
@@ -672,12 +672,12 @@ namespace DraraLix.Energy.ViewModels
                             energyMgtSourceMenu.Tag = "Source";
                             energyMgtSourceMenu.Command = SourceClickedCommand;
                             energyMgtSourceMenu.CommandParameter = s;
-                            int energyMgtSourceMenuIndex = energycMgtMenu.Items.Add(energyMgtSourceMenu);
+                            energycMgtMenu.Items.Add(energyMgtSourceMenu);
                         }
                     }
                     catch (Exception ex) { sourceMenuException = ex; MessageSender.SendNotification(_ag, "source menu", sourceMenuException.Message); }
 
-                    int i = menuItem.Items.Add(energycMgtMenu);
+                    menuItem.Items.Add(energycMgtMenu);
                 }
                 catch (Exception ex) { selGroupFolderException = ex; MessageSender.SendNotification(_ag, "selection group menu", selGroupFolderException.Message); }
             }
@@ -1163,7 +1163,7 @@ namespace DraraLix.Energy.ViewModels
                 // The group is added to the bound list and to the context, and only then selected,
                 // so the selection can find it. It is saved with Apply or OK.
                 SelectionGroups.Add(newSelectionGroup);
-                SelectionGroup addedSelectionGroup = _dbContext.SelectionGroups.Add(newSelectionGroup);
+                _dbContext.SelectionGroups.Add(newSelectionGroup);
                 SelectionGroup = newSelectionGroup;
 
                 _dataIsDirty = true;
@@ -1194,13 +1194,13 @@ namespace DraraLix.Energy.ViewModels
             if (_source != null) _source.PropertyChanged -= _source_PropertyChanged;
             if (_channel != null) _channel.PropertyChanged -= _channel_PropertyChanged;
 
-            bool removed = SelectionGroups.Remove(SelectionGroup);
-            SelectionGroup removedSelectionGroup = _dbContext.SelectionGroups.Remove(SelectionGroup);
+            SelectionGroups.Remove(SelectionGroup);
+            _dbContext.SelectionGroups.Remove(SelectionGroup);
             SelectionGroup = null;
             _treeViewIsDirty = true;
             // The deletion is saved straight away instead of waiting for Apply. _treeViewIsDirty
             // is set first so the save also rebuilds the menu and tree.
-            bool saved = SaveChanges();
+            SaveChanges();
             OnPropertyChanged(() => SelectionGroups);
         }
 
@@ -1256,7 +1256,7 @@ namespace DraraLix.Energy.ViewModels
 
                 if (treeItemFound.Parent != null) treeItemFound.Parent.IsExpanded = true;
 
-                bool focused = Tree.Focus();
+                Tree.Focus();
             }
         }
 
