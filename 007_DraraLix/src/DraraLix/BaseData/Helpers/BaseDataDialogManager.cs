@@ -20,7 +20,7 @@ namespace DraraLix.BaseData.Helpers
 
 			// The aggregator is resolved but never stored, so this class does not keep a
 			// subscription of its own.
-			var ag = _uc.Resolve<IEventAggregator>();	    
+			_uc.Resolve<IEventAggregator>();	    
 		}
 		#endregion
 	}

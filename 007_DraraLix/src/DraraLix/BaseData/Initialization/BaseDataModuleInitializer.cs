@@ -58,7 +58,7 @@ namespace DraraLix.BaseData.Initialization
 				_container.RegisterType<object, LogItems>(ModuleViews.BASEDATA_LOGITEMS);
 
 				// Resolve ViewModels/Views Interface
-				var ivm = _container.Resolve<IBaseDataViewModel>();				
+				_container.Resolve<IBaseDataViewModel>();				
 
 			}			
 			catch (Exception ex)

@@ -121,7 +121,7 @@ namespace DraraLix.BaseData.ViewModels
             try
             {
                 ////
-                int count = DataLayer.Models.Configuration.Save(_dbContext);
+                DataLayer.Models.Configuration.Save(_dbContext);
                 // Reloading the configurations view after a save shows the stored state.
                 NavigationService.LoadRegionContent(_rg, ModuleRegions.WORKSPACE_REGION, ModuleViews.BASEDATA_CONFIGURATIONS); 
             }

@@ -177,7 +177,7 @@ namespace DraraLix.BaseData.ViewModels
 
         private void Save()
         {
-            bool result = SaveChanges();
+            SaveChanges();
         }
         
         /// <summary>
@@ -213,7 +213,7 @@ namespace DraraLix.BaseData.ViewModels
 
                         OnPropertyChanged(()=>SerialPorts);
                     }
-                    int count = _dbContext.SaveChanges();
+                    _dbContext.SaveChanges();
 
                     if (_serialPort != null)
                     {
@@ -257,10 +257,9 @@ namespace DraraLix.BaseData.ViewModels
             newSerialPort.Parity = Parity.None;
             newSerialPort.DataBits = 8;
             newSerialPort.StopBits = StopBits.Two;
-            var si = newSerialPort;
-            SerialPorts.Add(si);
-            _dbContext.SerialPorts.Add(si);
-            SerialPort = si;
+            SerialPorts.Add(newSerialPort);
+            _dbContext.SerialPorts.Add(newSerialPort);
+            SerialPort = newSerialPort;
             // A new row counts as a change even before any field is edited, so Apply becomes
             // available straight away.
             _serialPortChanged = true;
