@@ -64,7 +64,7 @@ namespace DraraLix.BaseData.ViewModels
                 {
                     try
                     {
-                        var cultureInfo = _uc.Resolve<CultureInfo>() as CultureInfo;
+                        var cultureInfo = _uc.Resolve<CultureInfo>();
                         if (cultureInfo != null)
                         {
                             if (!TransferManager.SourceCategoriesLookupExists(cultureInfo.IetfLanguageTag))

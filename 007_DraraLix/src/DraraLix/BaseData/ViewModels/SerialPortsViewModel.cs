@@ -120,7 +120,7 @@ namespace DraraLix.BaseData.ViewModels
 
                         if (DraraLixDbContext.DatabaseType != DatabaseType.SqlCe)
                         {
-                            var cultureInfo = _uc.Resolve<CultureInfo>() as CultureInfo;
+                            var cultureInfo = _uc.Resolve<CultureInfo>();
                             if (cultureInfo != null)
                             {
                                 if (!TransferManager.SourceCategoriesLookupExists(cultureInfo.IetfLanguageTag))
