@@ -97,7 +97,7 @@ namespace DraraLix.Sources.ViewModels
 
 				_ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(SourceChanged);
 
-				var sub1 = _ag.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
+				_ag.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
 			}
 		}
 
@@ -733,7 +733,7 @@ namespace DraraLix.Sources.ViewModels
 
 			try
 			{
-				int i = _dbContext.SaveChanges();
+				_dbContext.SaveChanges();
 				_rg.RequestNavigate(Constants.REGION_HOST, VIEW_MAIN);
 			}
 			catch (Exception e) { exc = e; _ag.PublishExcetption(ERROR_DATASAVE, exc); }

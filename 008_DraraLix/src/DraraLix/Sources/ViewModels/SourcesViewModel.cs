@@ -140,9 +140,9 @@ namespace DraraLix.Sources.ViewModels
 			AddChannelCommand = new DelegateCommand(AddChannel, CanAddChannel);
 			// The subscription tokens are not kept, so these subscriptions are never removed in
 			// this class.
-			var serialPortsChangedEvent = _ag.GetEvent<SerialPortsChangedEvent>().Subscribe(LoadSerialPorts);
-			var actionsChangedEvent = _ag.GetEvent<ActionsChangedEvent>().Subscribe(LoadActions);
-			var showOverviewEvent = _ag.GetEvent<ShowOverviewEvent>().Subscribe(GroupClicked);
+			_ag.GetEvent<SerialPortsChangedEvent>().Subscribe(LoadSerialPorts);
+			_ag.GetEvent<ActionsChangedEvent>().Subscribe(LoadActions);
+			_ag.GetEvent<ShowOverviewEvent>().Subscribe(GroupClicked);
 		}
 		#endregion
 
@@ -994,7 +994,7 @@ namespace DraraLix.Sources.ViewModels
 
 		public void Save()
 		{
-			bool changes = SaveChanges();
+			SaveChanges();
 		}
 
 		/// <summary>
@@ -1595,7 +1595,6 @@ namespace DraraLix.Sources.ViewModels
 					defaultUnit = Units[0];
 				}
 
-				Unit unit = defaultUnit;
 				Channel channelNew = new Channel();
 				channelNew.Source = Source;
 				// The new number is the highest existing one plus one, or 1 when the source has no
@@ -1604,8 +1603,8 @@ namespace DraraLix.Sources.ViewModels
 				channelNew.Tag = "";
 				channelNew.Description = "";
 				channelNew.UnitName = Resources.ModbusBitNumberAbbreviation;
-				channelNew.UnitId = unit.Id;
-				channelNew.Unit = unit;
+				channelNew.UnitId = defaultUnit.Id;
+				channelNew.Unit = defaultUnit;
 				channelNew.OpcItem = "";
 				channelNew.Timeout = 5000;
 				channelNew.Gain = new Decimal?(0);
@@ -1615,9 +1614,8 @@ namespace DraraLix.Sources.ViewModels
 				// IsNew marks a channel the details dialog is creating. It stays out of
 				// Source.Channels until the dialog confirms.
 				channelNew.IsNew = true;
-				Channel channel = channelNew;
 
-				Channel = channel;
+				Channel = channelNew;
 
 				if (_traceEnabled)
 				{
@@ -2532,7 +2530,7 @@ namespace DraraLix.Sources.ViewModels
 			if (result == DialogResult.Yes)
 			{
 				// Link stays selected after removal; it is not cleared here.
-				bool removed = Source.Links.Remove(Link);
+				Source.Links.Remove(Link);
 				_dataIsDirty = true;
 				ApplyCommand.RaiseCanExecuteChanged();
 			}
@@ -2542,7 +2540,7 @@ namespace DraraLix.Sources.ViewModels
 		{
 			if (result == DialogResult.Yes)
 			{
-				bool removed = Channel.Alarms.Remove(Alarm);
+				Channel.Alarms.Remove(Alarm);
 				Alarm = null;
 				_dataIsDirty = true;
 				ApplyCommand.RaiseCanExecuteChanged();
@@ -2569,11 +2567,11 @@ namespace DraraLix.Sources.ViewModels
 					Type = LogLevel.Warning,
 					Category = LogCategory.System
 				};
-				LogItem added = _dbContext.Logging.Add(logItem);
+				_dbContext.Logging.Add(logItem);
 			}
 			// Saves in both branches: the restored visibility, or the log entry together with the
 			// pending changes.
-			int count = _dbContext.SaveChanges();
+			_dbContext.SaveChanges();
 			_dataIsDirty = false;
 			ApplyCommand.RaiseCanExecuteChanged();
 		}

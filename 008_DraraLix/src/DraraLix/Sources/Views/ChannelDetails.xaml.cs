@@ -110,7 +110,7 @@ namespace DraraLix.Sources.Views
             }
             // After every edit the validity check is repeated and the tooltip is refreshed with
             // the translated formula.
-            var valid = Common.Utils.CheckCalculationValidity(tbCalculation);
+            Common.Utils.CheckCalculationValidity(tbCalculation);
             tbCalculation.ToolTip = Common.Utils.TranslateCalculation(Common.Utils.DisplayValue(tbCalculation));
 
         }
@@ -125,7 +125,7 @@ namespace DraraLix.Sources.Views
             Common.Utils.RestoreCursor();
             Common.Utils.AddString(((ContentControl) lbFunctions.SelectedValue).Content.ToString());
             tbCalculation.Focus();
-            var valid = Common.Utils.CheckCalculationValidity(tbCalculation);
+            Common.Utils.CheckCalculationValidity(tbCalculation);
             tbCalculation.ToolTip = Common.Utils.TranslateCalculation(Common.Utils.DisplayValue(tbCalculation));
         }
 
@@ -152,7 +152,7 @@ namespace DraraLix.Sources.Views
             Common.Utils.RestoreCursor();
             Common.Utils.AddString(btnText);
             tbCalculation.Focus();
-            var valid = Common.Utils.CheckCalculationValidity(tbCalculation);
+            Common.Utils.CheckCalculationValidity(tbCalculation);
             tbCalculation.ToolTip = Common.Utils.TranslateCalculation(Common.Utils.DisplayValue(tbCalculation));
         }
 
@@ -199,7 +199,7 @@ namespace DraraLix.Sources.Views
                 _ag.PublishErrorOccured("Error!", "Error is in calculation! \r\r" + Common.Utils.FetchLastExceptionMessage(exception));
             }
 
-            var valid = Common.Utils.CheckCalculationValidity(tbCalculation);
+            Common.Utils.CheckCalculationValidity(tbCalculation);
             tbCalculation.ToolTip = Common.Utils.TranslateCalculation(Common.Utils.DisplayValue(tbCalculation));
         }
 

@@ -116,7 +116,7 @@ namespace DraraLix.Sources.Views
             // and is not awaited.
             if (this._isCancelled == false)
             {
-                var t = Task.Run(delegate { this._vm.Save(); });
+                Task.Run(delegate { this._vm.Save(); });
             }
             this._isCancelled = false;
         }

@@ -71,8 +71,7 @@ namespace DraraLix.Sources.Views
 				_channelDetails.IsOpen = true;
 
 				// add channelDetails
-				// ReSharper disable once UnusedVariable
-                int x = grdOverviewRoot.Children.Add(_channelDetails);
+                grdOverviewRoot.Children.Add(_channelDetails);
 			}
 			catch (System.Exception e)
 			{

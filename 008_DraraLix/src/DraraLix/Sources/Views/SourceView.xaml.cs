@@ -67,8 +67,8 @@ namespace DraraLix.Sources.Views
             grdGraphRoot.Children.Add(graphView);
 
 
-            // The token is kept only in a local, so this view never unsubscribes from the event.
-            SubscriptionToken unSelectChannelSubscriber = ag.GetEvent<UnSelectChannelsEvent>().Subscribe(UnSelectChannels);
+            // The token is not kept, so this view never unsubscribes from the event.
+            ag.GetEvent<UnSelectChannelsEvent>().Subscribe(UnSelectChannels);
             InitializeBrowser();
         }
 
@@ -192,7 +192,7 @@ namespace DraraLix.Sources.Views
             // other document is handed to the shell to open.
             if (link.ToString().Contains(Constants.HttpString) && !string.IsNullOrWhiteSpace(link.MimeType)) return;
 
-            var prc = Process.Start(link.Document.ToString());
+            Process.Start(link.Document.ToString());
         }
 
         private void BtnBrowse_OnClick(object sender, RoutedEventArgs e)
