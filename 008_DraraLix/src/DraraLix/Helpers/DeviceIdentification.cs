@@ -327,7 +327,7 @@ namespace DraraLix.Helpers
 			{
 				// Creates the COM object by class id. A missing registration ends as Failed.
 				kenwo = (Kenwo)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("ADED2349-37A1-4544-987C-86DC9D59F3BD")));
-				connection = kenwo.OpenConnection(device.IpAddress, (object)device.TcpIpPort, device.CentralSystemGroup);
+				connection = kenwo.OpenConnection(device.IpAddress, device.TcpIpPort, device.CentralSystemGroup);
 				if (connection != null && (bool)connection.IsRealtimeOpen())
 				{
 					list = new List<string>();

@@ -614,7 +614,7 @@ namespace DraraLix.Sources.ViewModels
 			{
 				try
 				{
-					CultureInfo ci = (CultureInfo)_uc.Resolve<CultureInfo>();
+					CultureInfo ci = _uc.Resolve<CultureInfo>();
 
 					if (ci != null)
 					{

@@ -135,7 +135,7 @@ namespace DraraLix.Sources.Views
             if (button == null)
                 return;
 
-            var btnText = ((ContentControl) button).Content.ToString();
+            var btnText = button.Content.ToString();
 
             // "<=" and ">=" are inserted in their escaped form; "<", ">" and "==" are inserted as
             // shown.
