@@ -308,17 +308,17 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
                                                 x.TimeStart >= startDate &&
                                                 x.TimeStart <= endDate)
                                     .ToList();
-                                En50160Builder em50160Builder = new En50160Builder(source,
+                                En50160Builder en50160Builder = new En50160Builder(source,
                                     startDate, endDate, _observations);
-                                bool en50160Report = em50160Builder.Build(_userSelection, out error);
+                                bool en50160Report = en50160Builder.Build(_userSelection, out error);
                                 // If the compliance check fails no data or object is registered,
                                 // and the report proceeds only when the check left error empty.
                                 if (en50160Report)
                                 {
-                                    _reportObject = new List<object> { em50160Builder };
+                                    _reportObject = new List<object> { en50160Builder };
                                     _reportObjectName = "comparisonSummaryData";
 
-                                    resultingData = em50160Builder.DataTables;
+                                    resultingData = en50160Builder.DataTables;
                                 }
                             }
                             break;
