@@ -22,7 +22,6 @@ namespace DraraLix.Scheduling.Jobs.Helpers
             // Declared outside the try so the finally block can dispose the context even when
             // creation or saving fails.
             DraraLixDbContext impl = null;
-            LogItem _item = null;
             LogItem lt_item = null;
 
             try
@@ -39,12 +38,11 @@ namespace DraraLix.Scheduling.Jobs.Helpers
                 lt_item.Category = pCategory;
                 lt_item.Function = psFunction;
                 lt_item.Message = psMessage;
-                _item = lt_item;
 
-                var _log = impl.Logging.Add(_item);
+                impl.Logging.Add(lt_item);
                 // Nothing is written until SaveChanges; an exception here also lands in the catch
                 // below.
-                var ls_ret = impl.SaveChanges();
+                impl.SaveChanges();
             }
             catch (Exception ex)
             {

@@ -44,7 +44,7 @@ namespace DraraLix.Scheduling.Jobs.Helpers
             Schedule scheduleControl = null;
             scheduleControl = new Schedule(message.JobDetail, _scheduler, _ag);
             // ShowDialog blocks until the user closes the dialog; the result is not used.
-            bool? result = scheduleControl.ShowDialog();
+            scheduleControl.ShowDialog();
         }
         #endregion
     }

@@ -83,9 +83,7 @@ namespace DraraLix.Scheduling.Jobs.Initialization
             string ls_serviceName = null;
             NameValueCollection properties = null;
             IPAddress[] ipv = null;
-            IPAddress add = null;
             ISchedulerFactory SchedulerFactory = null;
-            Exception ex = null;
 
             try
             {
@@ -130,12 +128,10 @@ namespace DraraLix.Scheduling.Jobs.Initialization
 
                 foreach (IPAddress ip in ipv)
                 {
-                    add = ip;
-
                     // Only IPv4 is used; if the host resolves only to IPv6 no proxy is built.
-                    if (add.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                    if (ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                     {
-                        ls_ip = add.ToString();
+                        ls_ip = ip.ToString();
                         properties["quartz.scheduler.proxy"] = "true";
                         properties["quartz.scheduler.proxy.address"] = "tcp://" + ls_ip + ":" + ls_port + "/" + ls_serviceName;
                         SchedulerFactory = new StdSchedulerFactory(properties);
@@ -152,9 +148,8 @@ namespace DraraLix.Scheduling.Jobs.Initialization
                     result = new DummyScheduler();
                 }
             }
-            catch (Exception x)
+            catch (Exception ex)
             {
-                ex = x;
                 // The user sees the error once at startup, then the module continues with the
                 // fallback.
                 MessageHelper.ShowExecutionSystemError(ex);

@@ -481,7 +481,7 @@ namespace DraraLix.Scheduling.Jobs.JobTypes
 
                 // Scheduling through the running job's own scheduler with StartNow queues the mail
                 // at once rather than sending it in this thread.
-                DateTimeOffset mailSchedule = _scheduler.ScheduleJob(mailJobDetail, mailTrigger);
+                _scheduler.ScheduleJob(mailJobDetail, mailTrigger);
 
                 if (_traceEnabled)
                 {

@@ -156,7 +156,7 @@ namespace DraraLix.Scheduling.Jobs.Views
 			// scheduled.
 			try
 			{
-				var dateTimeOffset = _scheduler.ScheduleJob(job, trigger);
+				_scheduler.ScheduleJob(job, trigger);
 			}
 			catch (Exception ex)
 			{
