@@ -14,7 +14,6 @@ namespace DraraLix.PowerQuality.Classes
 
         public IticTickmarkValues() : base()
         {
-            IticTickmarkValues values = this;
             System.Windows.Media.DoubleCollection collection = new System.Windows.Media.DoubleCollection();
             collection.Add(0.0);
             collection.Add(0.01);
@@ -23,7 +22,7 @@ namespace DraraLix.PowerQuality.Classes
             collection.Add(10.0);
             collection.Add(100.0);
             collection.Add(1000.0);
-            values._iticValues = collection;
+            this._iticValues = collection;
         }
 
         public override void Initialize(TickmarkValuesInitializationParameters initializationParameters)

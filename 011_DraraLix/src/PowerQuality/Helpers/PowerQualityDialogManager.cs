@@ -19,8 +19,8 @@ namespace DraraLix.PowerQuality.Helpers
         {
             IEventAggregator aggregator = uc.Resolve<IEventAggregator>(new ResolverOverride[0]);
             aggregator.GetEvent<ShowSetLimitEvent>().Subscribe(new Action<ShowSetLimitMessage>(this.ShowSetLimit));
-            // The returned token is only held in a local and never used to unsubscribe.
-            SubscriptionToken token = aggregator.GetEvent<ShowAddCommentEvent>().Subscribe(new Action<ShowAddCommentMessage>(this.ShowAddComment));
+            // The returned token is not kept, so the handler is never unsubscribed.
+            aggregator.GetEvent<ShowAddCommentEvent>().Subscribe(new Action<ShowAddCommentMessage>(this.ShowAddComment));
         }
 
         /// <summary>
@@ -34,16 +34,15 @@ namespace DraraLix.PowerQuality.Helpers
             {
                 AddCommentContext context = new AddCommentContext();
                 context.message = message;
-                AddCommentContext context2 = context;
                 view = new AddCommentView();
                 view.DataContext = context.message;
                 // The Closed handler reads the view back through the context, so the view must be
                 // stored before the handler is attached.
-                context2.child = view;
+                context.child = view;
                 context.child.Closed += new EventHandler(context.OnAddCommentClosed);
                 // ShowDialog blocks until the view closes. Closed has already been wired, so the
                 // result is acted on in OnAddCommentClosed, not here.
-                bool? dialogResult = context.child.ShowDialog();
+                context.child.ShowDialog();
             }
             catch (Exception exception)
             {
@@ -62,12 +61,11 @@ namespace DraraLix.PowerQuality.Helpers
             {
                 SetLimitContext context = new SetLimitContext();
                 context.message = message;
-                SetLimitContext context2 = context;
                 view = new SetLimitView();
                 view.DataContext = context.message;
-                context2.child = view;
+                context.child = view;
                 context.child.Closed += new EventHandler(context.OnSetLimitClosed);
-                bool? dialogResult = context.child.ShowDialog();
+                context.child.ShowDialog();
             }
             catch (Exception exception)
             {

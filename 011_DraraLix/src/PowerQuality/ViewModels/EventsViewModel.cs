@@ -108,7 +108,7 @@ namespace DraraLix.PowerQuality.ViewModels
             get { return _source; }
             private set
             {
-                var res = SetProperty(ref _source, value);
+                SetProperty(ref _source, value);
             }
         }
 
@@ -441,7 +441,7 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             if (_timePeriodSelection != DraraLix.Common.Helpers.TimePeriodSelection.Custom)
             {
-                bool tmp = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime,
+                TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime,
                                                                          out _endDateTime);
                 OnPropertyChanged(() => StartDateTime);
                 OnPropertyChanged(() => EndDateTime);

@@ -725,9 +725,7 @@ namespace DraraLix.PowerQuality.ViewModels
                 rt = new GraphValue();
                 rt.Timestamp = p.Timestamp.ToLocalTime();
 
-                GraphValue gv = rt;
-
-                gv.Value = (string.IsNullOrWhiteSpace(p.Value)) ? null : (double?)Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2));
+                rt.Value = (string.IsNullOrWhiteSpace(p.Value)) ? null : (double?)Convert.ToDouble(p.Value.Replace(_convSep1, _convSep2));
                 return rt;
             }
             catch (Exception ex)

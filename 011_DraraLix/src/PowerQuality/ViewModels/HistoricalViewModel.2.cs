@@ -116,22 +116,21 @@ namespace DraraLix.PowerQuality.ViewModels {
 
                     node.IsHighlighted = false;
                     node.IsExpanded = false;
-                    TreeItem item = node;
                     // A virtual meter gets seven fixed parameter-group children in this order. Any
                     // other source fills its node through AddPmPqInfo, which receives the node
                     // itself instead of returning children.
                     if (vm.Type == SourceType.VirtualDevice) {
-                        item.Children.Add(AddVmVmsChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmHarmonicsChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmMinMaxChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmMinMaxMvChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmLimitViolationsChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmEnvelopeChParams(this, homeImage, vm.Id));
-                        item.Children.Add(AddVmEventCaptureChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmVmsChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmHarmonicsChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmMinMaxChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmMinMaxMvChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmLimitViolationsChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmEnvelopeChParams(this, homeImage, vm.Id));
+                        node.Children.Add(AddVmEventCaptureChParams(this, homeImage, vm.Id));
                     } else {
-                        AddPmPqInfo(this, item, homeImage, vm.Id);
+                        AddPmPqInfo(this, node, homeImage, vm.Id);
                     }
-                    tree.Add(item);
+                    tree.Add(node);
                 }
                 // Assigned only after the loop completes, and this non-null value is what stops
                 // later BuildTree calls.

@@ -184,10 +184,10 @@ namespace DraraLix.PowerQuality.ViewModels
 
                 // SourcesChangedEvent and ChannelsChangedEvent both lead to RebuildTree, so a
                 // change to either sources or channels rebuilds the channel tree. The returned
-                // subscription tokens are kept only as locals, so nothing here unsubscribes.
-                var rebuildTreeToken                = _ag.GetEvent<SourcesChangedEvent>().Subscribe(RebuildTree);
-                var rebuildTreeFromChannelsToken    = _ag.GetEvent<ChannelsChangedEvent>().Subscribe(RebuildTree);
-                var currentSourceChangedToken       = _ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(CurrentSourceChanged);
+                // subscription tokens are not kept, so nothing here unsubscribes.
+                _ag.GetEvent<SourcesChangedEvent>().Subscribe(RebuildTree);
+                _ag.GetEvent<ChannelsChangedEvent>().Subscribe(RebuildTree);
+                _ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(CurrentSourceChanged);
 
                 #endregion
             }

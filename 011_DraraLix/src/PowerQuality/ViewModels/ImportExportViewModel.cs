@@ -675,7 +675,7 @@ namespace DraraLix.PowerQuality.ViewModels
                                             // The entity must belong to the current _dbContext. A
                                             // row loaded by an earlier LoadData call belongs to an
                                             // older context.
-                                            PqdifFile delFile = _dbContext.PqdifFiles.Remove(file);
+                                            _dbContext.PqdifFiles.Remove(file);
                                             _dbContext.SaveChanges();
                                         }
                                     }

@@ -400,7 +400,7 @@ namespace DraraLix.PowerQuality.ViewModels
 		void Save()
 		{
 			// In Power Quality, there are three buttons instead of two. Must have the functionality of 'Apply'.
-			bool saved = SaveChanges();
+			SaveChanges();
 		}
 
 		bool SaveChanges()
@@ -516,7 +516,7 @@ namespace DraraLix.PowerQuality.ViewModels
 					TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDateTime, out _endDateTime);
 				// Keeps the calendar dates in step with the preset, so switching to Custom starts
 				// from the range last shown.
-				bool result1 = TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDate, out _endDate);
+				TimePeriodHelper.TimePeriodSelectionToDateRange(_timePeriodSelection, out _startDate, out _endDate);
 				OnPropertyChanged(() => StartDate);
 				OnPropertyChanged(() => EndDate);
 			}
@@ -620,7 +620,7 @@ namespace DraraLix.PowerQuality.ViewModels
 
 				// Menu items are WPF controls, so BuildMenu is queued on the UI dispatcher instead
 				// of running on the background thread that loads the data.
-				var r = Application.Current.Dispatcher.BeginInvoke(new System.Action(BuildMenu));
+				Application.Current.Dispatcher.BeginInvoke(new System.Action(BuildMenu));
 			}
 			catch (Exception ex)
 			{

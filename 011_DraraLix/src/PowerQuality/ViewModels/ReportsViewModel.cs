@@ -62,8 +62,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 ErrorMessage = null;
                 OkCommand = new DelegateCommand(Ok);
                 HandleReportCommand = new DelegateCommand<string>(HandleReport);
-                SubscriptionToken sourcesToken = _ag.GetEvent<SourcesChangedEvent>().Subscribe(LoadSources);
-                SubscriptionToken currentSourceToken = _ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(CurrentSourceChanged);
+                _ag.GetEvent<SourcesChangedEvent>().Subscribe(LoadSources);
+                _ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(CurrentSourceChanged);
                 UserSelection = new UserSelection();
 
                 // The nine report selections are restored from user settings. The same mapping is

@@ -107,7 +107,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				// A source change only updates Source; the chart is redrawn on the next call to
 				// GenerateGraph.
 				_ag.GetEvent<CurrentSourceChangedEvent>().Subscribe(CurrentSourceChanged);
-				SubscriptionToken updateCurrentObservationSubscriptionToken = _ag.GetEvent<CurrentObservationChangedEvent>().Subscribe(CurrentObservationChanged);
+				_ag.GetEvent<CurrentObservationChangedEvent>().Subscribe(CurrentObservationChanged);
 			}
 		}
 
@@ -860,7 +860,7 @@ namespace DraraLix.PowerQuality.ViewModels
 			{
 				// Tick intervals and time widths are adjusted on the chart itself, and those
 				// changes are not undone after the report data is built.
-				bool cnt = GraphManager.ResetTickInterval(a, true);
+				GraphManager.ResetTickInterval(a, true);
 				GraphManager.ResetTimeDimensionWidthInReport(a);
 			}
 			GraphPrintData graphPrintData = new GraphPrintData();

@@ -37,7 +37,7 @@ namespace DraraLix.PowerQuality.Views
             InitializeComponent();
             Utilities.Win10LooksForSomeControls(this, "Grid");
             Utilities.Win10LooksForSomeControls(xwgMain, "Grid");
-            SubscriptionToken st = ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Subscribe(ShowScopeAndTenMsGraph);
+            ag.GetEvent<ShowScopeAndTenMsGraphEvent>().Subscribe(ShowScopeAndTenMsGraph);
         }
         #endregion
         /// <summary>
@@ -70,7 +70,7 @@ namespace DraraLix.PowerQuality.Views
             _scopeAndTenMsGraphWindow.Top = 3;
             _scopeAndTenMsGraphWindow.BorderThickness = new Thickness(0);
             _scopeAndTenMsGraphWindow.Margin = new Thickness(4);
-            int indx = grdMain.Children.Add(_scopeAndTenMsGraphWindow);
+            grdMain.Children.Add(_scopeAndTenMsGraphWindow);
         }
         /// <summary>
         /// Removes only the window from the latest call; a window from an earlier call stays in
