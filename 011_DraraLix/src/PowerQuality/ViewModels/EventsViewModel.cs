@@ -355,8 +355,8 @@ namespace DraraLix.PowerQuality.ViewModels
                     _availableScopes = null;
                     _availablePhasors = null;
                 }
-                ((DelegateCommand)ShowScopeGraphCommand).RaiseCanExecuteChanged();
-                ((DelegateCommand)ShowTenMsGraphCommand).RaiseCanExecuteChanged();
+                ShowScopeGraphCommand.RaiseCanExecuteChanged();
+                ShowTenMsGraphCommand.RaiseCanExecuteChanged();
             }
             catch (Exception ex)
             {

@@ -448,9 +448,9 @@ namespace DraraLix.PowerQuality.ViewModels
 
                     // The job gets the full-day window 00:00:00 to 23:59:59 and the moment it was
                     // queued, so it can rebuild the relative period.
-                    jobData.Put(Constants.KeyStartingTime, (object)new TimeSpan(0, 0, 0));
-                    jobData.Put(Constants.KeyEndingTime, (object)new TimeSpan(23, 59, 59));
-                    jobData.Put(Constants.KeyCurrentTime, (object)DateTime.Now);
+                    jobData.Put(Constants.KeyStartingTime, new TimeSpan(0, 0, 0));
+                    jobData.Put(Constants.KeyEndingTime, new TimeSpan(23, 59, 59));
+                    jobData.Put(Constants.KeyCurrentTime, DateTime.Now);
                     jobData.Put(Constants.KeyReportParameters, JsonConvert.SerializeObject(parameters));
                     jobData.Put(Constants.KeyReportFilter, "");
                     // Source must be set here. A null Source throws and is logged by the catch
