@@ -23,8 +23,8 @@ namespace DraraLix.PowerQuality.ViewModels
         {
             List<TreeItem> selectedItems = null;
             List<int> sources = null;
-            DateTime test = new DateTime();
-            DateTime test2 = new DateTime();
+            DateTime minDateTime = new DateTime();
+            DateTime maxDateTime = new DateTime();
             int i = 0;
             SeriesData sd = null;
             try
@@ -64,8 +64,8 @@ namespace DraraLix.PowerQuality.ViewModels
                 if (_seriesData.Count > 0)
                 {
                     /* Select the first time and last time from the data */
-                    test = GraphHelper.GetMinimumDateTime(_seriesData.SelectMany(d => d).ToList());
-                    test2 = GraphHelper.GetMaximumDateTime(_seriesData.SelectMany(d => d).ToList());
+                    minDateTime = GraphHelper.GetMinimumDateTime(_seriesData.SelectMany(d => d).ToList());
+                    maxDateTime = GraphHelper.GetMaximumDateTime(_seriesData.SelectMany(d => d).ToList());
 
                     // This loops over the selected sources, but only slots that received data get
                     // axes and series. Because GetGraphData compacts its result, slot i need not
@@ -109,12 +109,12 @@ namespace DraraLix.PowerQuality.ViewModels
 
                                 // Each source chart is built from its own series but with the
                                 // shared time range.
-                                GraphAxes[i] = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
+                                GraphAxes[i] = GraphHelper.GetGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], minDateTime, maxDateTime);
 
                                 // The first source also fills the navigation chart axes
                                 if (i == 0)
                                 {
-                                    PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], test, test2);
+                                    PreviewGraphAxes = GraphHelper.GetPreviewGraphAxes(GraphType == GraphType.Scatter, false, XAxisLabelType.DateTime, SeriesData[i], minDateTime, maxDateTime);
                                 }
 
                                 // Set the series data on the graph

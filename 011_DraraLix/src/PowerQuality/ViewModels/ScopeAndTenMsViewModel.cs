@@ -236,7 +236,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				                  ElementName = "Observation"
 			                  };
 
-			XamMenuItem item1 = new XamMenuItem
+			XamMenuItem saveScreenshotItem = new XamMenuItem
 			                    {
 				                    Header = DynamicResources.SaveScreenshot,
 				                    Icon = new Image
@@ -247,10 +247,10 @@ namespace DraraLix.PowerQuality.ViewModels
 				                    Command = SaveScreenshotCommand,
 				                    Tag = "ToolbarItem"
 			                    };
-			BindingOperations.SetBinding(item1, XamMenuItem.CommandParameterProperty, binding);
-			_toolbarItems.Add(item1);
+			BindingOperations.SetBinding(saveScreenshotItem, XamMenuItem.CommandParameterProperty, binding);
+			_toolbarItems.Add(saveScreenshotItem);
 
-			XamMenuItem item2 = new XamMenuItem
+			XamMenuItem printItem = new XamMenuItem
 			                    {
 				                    Header = DynamicResources.Print,
 				                    Icon = new Image
@@ -261,8 +261,8 @@ namespace DraraLix.PowerQuality.ViewModels
 				                    Command = PrintScreenshotCommand,
 				                    Tag = "ToolbarItem"
 			                    };
-			BindingOperations.SetBinding(item2, XamMenuItem.CommandParameterProperty, binding);
-			_toolbarItems.Add(item2);
+			BindingOperations.SetBinding(printItem, XamMenuItem.CommandParameterProperty, binding);
+			_toolbarItems.Add(printItem);
 		}
 
 		private XamMenuItem BuildLimitsItem()
