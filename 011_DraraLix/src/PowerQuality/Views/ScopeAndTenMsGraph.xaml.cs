@@ -198,13 +198,11 @@ namespace DraraLix.PowerQuality.Views
 
                     StackPanel mainStackPanel = new StackPanel { Orientation = Orientation.Vertical };
 
-                    StackPanel sp = mainStackPanel;
-                    
                     // One checkbox and colour picker row per series in SeriesList, all inside one
                     // bordered panel added to the legend.
                     foreach (SeriesData series in _vm.SeriesData)
                     {
-                        sp.Children.Add(GraphHelper.CreateLegendItem(_vm.GraphSeries, series, string.Empty, checkBox_Click, cp_SelectedColorChanged));
+                        mainStackPanel.Children.Add(GraphHelper.CreateLegendItem(_vm.GraphSeries, series, string.Empty, checkBox_Click, cp_SelectedColorChanged));
                     }
 
                     bd.Child = mainStackPanel;
