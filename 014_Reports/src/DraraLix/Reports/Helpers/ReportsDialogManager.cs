@@ -33,8 +33,8 @@ namespace DraraLix.Reports.Helpers
         {
             _uc = uc;
             _ag = ag;
-            var handle = ag.GetEvent<ShowReportPreviewEvent>().Subscribe(ShowReportPreview);
-            var handle2 = ag.GetEvent<ShowReportDesignEvent>().Subscribe(ShowReportDesign);
+            ag.GetEvent<ShowReportPreviewEvent>().Subscribe(ShowReportPreview);
+            ag.GetEvent<ShowReportDesignEvent>().Subscribe(ShowReportDesign);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace DraraLix.Reports.Helpers
              * Set up position of window                   *
              **********************************************/
             rv.Owner = System.Windows.Application.Current.MainWindow;
-            bool? retAttach = rv.ShowDialog();
+            rv.ShowDialog();
             // Not reached if anything above throws, because there is no try block in this method.
             rep.Dispose();
         }

@@ -107,7 +107,7 @@ namespace DraraLix.Reports.ViewModels
             {
                 try
                 {
-                    var handle = SetProperty(ref _report, value, "Report");
+                    SetProperty(ref _report, value, "Report");
                 }
                 catch (Exception ex)
                 {
