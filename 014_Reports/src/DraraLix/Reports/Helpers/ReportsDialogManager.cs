@@ -103,10 +103,8 @@ namespace DraraLix.Reports.Helpers
                      * connected to DataSet                            *
                      **************************************************/
                     rep.RegisterData(message.ReportDataRealModel, message.ReportTableName);
-                    // This path casts the model to DataSet, so any other model type throws
-                    // InvalidCastException here. Every table is enabled so master-detail relations
-                    // resolve.
-                    foreach (DataTable table in ((DataSet)message.ReportDataRealModel).Tables)
+                    // Every table is enabled so master-detail relations resolve.
+                    foreach (DataTable table in message.ReportDataRealModel.Tables)
                     {
                         /***********************************************************
                          * Enable all tables in dataset - because of master detail *
@@ -217,7 +215,7 @@ namespace DraraLix.Reports.Helpers
                          * connected to DataSet                            *
                          **************************************************/
                         report.RegisterData(message.ReportDataRealModel, message.ReportTableName);
-                        foreach (DataTable table in ((DataSet)message.ReportDataRealModel).Tables)
+                        foreach (DataTable table in message.ReportDataRealModel.Tables)
                         {
                             /***********************************************************
                              * Enable all tables in dataset - because of master detail *
