@@ -30,14 +30,14 @@ namespace DraraLix.Reports.Initialization
                 _container.RegisterInstance(typeof(ReportsDialogManager), new ReportsDialogManager(_container, _aggregator), new ContainerControlledLifetimeManager());
                 // A single shared view model is used, so the designer and the reports list see the
                 // same selected Report.
-                var handle = _container.RegisterType<IMainReportViewModel, MainReportViewModel>(new ContainerControlledLifetimeManager());
+                _container.RegisterType<IMainReportViewModel, MainReportViewModel>(new ContainerControlledLifetimeManager());
                 /***********************************************************
                  * Named type -- important                                 *
                  **********************************************************/
-                handle = _container.RegisterType<object, ReportViewer>("ReportViewer");
+                _container.RegisterType<object, ReportViewer>("ReportViewer");
                 // The views are registered as object under a name so they can be resolved by that
                 // string name.
-                handle = _container.RegisterType<object, ReportDesigner>("ReportDesigner");
+                _container.RegisterType<object, ReportDesigner>("ReportDesigner");
             }
             catch (Exception ex)
             {
