@@ -35,7 +35,7 @@ namespace DraraLix.Runtime
             // and _ag stays unassigned.
             if (!db.TestConnection())
             {
-                MessageBoxResult Result = System.Windows.MessageBox.Show(Cultures.arabic.MIXED_MODE_AUTH_ERR);
+                System.Windows.MessageBox.Show(Cultures.arabic.MIXED_MODE_AUTH_ERR);
                 App.Current.Shutdown();
                 return;
             }
@@ -67,12 +67,12 @@ namespace DraraLix.Runtime
                ag.GetEvent<ConfirmationRequestEvent>();
             confirmationRequestEvent.Subscribe(ShowConfirmationDialog);
 
-            // The returned tokens are kept only in locals, so these subscriptions are never
-            // removed from the aggregator.
-            SubscriptionToken notifyToken = ag.GetEvent<RaiseNotifyEvent>().Subscribe(RaiseNotifyMessage);
-            SubscriptionToken errorToken = ag.GetEvent<RaiseErrorMessage>().Subscribe(RaiseErrorMessage);
-            SubscriptionToken exceptionToken = ag.GetEvent<RaiseErrorException>().Subscribe(RaiseErrorException);
-            SubscriptionToken runtimeErrorToken = ag.GetEvent<RuntimeErrorEvent>().Subscribe(RaiseRuntimeError);
+            // The returned tokens are not kept, so these subscriptions are never removed from the
+            // aggregator.
+            ag.GetEvent<RaiseNotifyEvent>().Subscribe(RaiseNotifyMessage);
+            ag.GetEvent<RaiseErrorMessage>().Subscribe(RaiseErrorMessage);
+            ag.GetEvent<RaiseErrorException>().Subscribe(RaiseErrorException);
+            ag.GetEvent<RuntimeErrorEvent>().Subscribe(RaiseRuntimeError);
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
