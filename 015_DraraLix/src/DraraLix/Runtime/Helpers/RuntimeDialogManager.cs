@@ -21,18 +21,18 @@ namespace DraraLix.Runtime.Helpers
         {
             IEventAggregator aggregator = uc.Resolve<IEventAggregator>();
 
-            SubscriptionToken ShowSetLimitToken = aggregator
+            aggregator
                 .GetEvent<ShowSetLimitEvent>()
                 .Subscribe(ShowSetLimit);
 
-            SubscriptionToken ShowCommentToken = aggregator
+            aggregator
                 .GetEvent<ShowAddCommentEvent>()
                 .Subscribe(ShowAddComment);
 
 
             aggregator.GetEvent<ShowSaveFileDialogEvent>().Subscribe(ShowSaveFileDialog);
 
-            SubscriptionToken ShowInputBoxToken = aggregator
+            aggregator
                 .GetEvent<ShowInputBoxEvent>()
                 .Subscribe(ShowInputBox);
             
@@ -56,7 +56,7 @@ namespace DraraLix.Runtime.Helpers
 
             // ShowDialog is modal, so the handler returns only after the view has closed and
             // Closed has fired.
-            bool? testFehler = view.ShowDialog();
+            view.ShowDialog();
         }
 
         private void ShowAddComment(ShowAddCommentMessage message)
@@ -84,9 +84,8 @@ namespace DraraLix.Runtime.Helpers
             dlg.Title = mesg.Title;
             dlg.FileName = mesg.FileName;
 
-            bool? testFehler;
             // A null result from the dialog counts as cancel via ?? false.
-            if ((bool)(testFehler = dlg.ShowDialog() ?? false))
+            if (dlg.ShowDialog() ?? false)
             {                
                 // The chosen path goes back through the requester's callback.
                 mesg.Callback(dlg.FileName);
@@ -108,7 +107,7 @@ namespace DraraLix.Runtime.Helpers
                }
            };
 
-           bool? testFehler = child.ShowDialog();
+           child.ShowDialog();
         }
         
     }
