@@ -110,7 +110,7 @@ namespace DraraLix.Actions.ViewModels
                     // Sources are reloaded whenever another screen changes sources or channels.
                     // Channels are reloaded only when the current source is affected.
                     EventAggregator.GetEvent<SourcesChangedEvent>().Subscribe(SourcesChanged);
-                    var sourceToken = EventAggregator.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
+                    EventAggregator.GetEvent<ChannelsChangedEvent>().Subscribe(ChannelsChanged);
                 }
             }
         }
@@ -703,7 +703,7 @@ namespace DraraLix.Actions.ViewModels
                             // The time it is planned is set just before the add; ProcessTime stays
                             // null until the service has recovered it, so LoadRecoveries lists it.
                             recovery.Timestamp = DateTime.Now;
-                            Recovery entity = _dbContext.Recoveries.Add(recovery);
+                            _dbContext.Recoveries.Add(recovery);
                         }
                         else exists = true;
                     }
@@ -755,7 +755,7 @@ namespace DraraLix.Actions.ViewModels
                                         // was loaded through this same _dbContext, so Remove works
                                         // on them.
                                         _dbContext.Recoveries.Remove(recovery);
-                                        int i = _dbContext.SaveChanges();
+                                        _dbContext.SaveChanges();
                                     }
                                 }
                                 RefreshData();

@@ -657,7 +657,7 @@ namespace DraraLix.Actions.ViewModels
 
             try
             {
-                object result = manualObj.InvokeMethod(ResourceStrings.WmiMethodChangeStartMode, new object[] {mode});
+                manualObj.InvokeMethod(ResourceStrings.WmiMethodChangeStartMode, new object[] {mode});
             }
             finally
             {
