@@ -203,7 +203,7 @@ namespace DraraLix.Actions.ViewModels
         {
             try
             {
-                var culture = _uc.Resolve<CultureInfo>() as CultureInfo;
+                var culture = _uc.Resolve<CultureInfo>();
                 if (culture != null)
                 {
                     if (!Thread.CurrentThread.CurrentUICulture.Equals(culture))
