@@ -311,15 +311,15 @@ namespace App.Core
         /// <summary>
         ///     Initializes a new instance of the ResultEventArgs class.
         /// </summary>
-        /// <param name="a">
-        ///     The a.
+        /// <param name="succeeded">
+        ///     Whether the call succeeded.
         /// </param>
         /// <param name="e">
         ///     The e.
         /// </param>
-        public ResultEventArgs(bool a, Exception e)
+        public ResultEventArgs(bool succeeded, Exception e)
         {
-            this.succeeded = a;
+            this.succeeded = succeeded;
             this.exception = e;
         }
 

@@ -692,7 +692,7 @@ namespace DraraLix.Actions.ViewModels
             byte[] key = null;
             MemoryStream msEncrypt = null;
             CryptoStream csEncrypt = null;
-            byte[] toEncrypt1 = null;
+            byte[] bytesToEncrypt = null;
 
             dataToEncrypt = string.Concat(timestamp.ToString(@"yyyyMMddHHmmssffff"), @"-", dataToEncrypt);
 
@@ -705,8 +705,8 @@ namespace DraraLix.Actions.ViewModels
             {
                 using (csEncrypt = new CryptoStream(msEncrypt, aesAlg.CreateEncryptor(), CryptoStreamMode.Write))
                 {
-                    toEncrypt1 = Encoding.UTF8.GetBytes(dataToEncrypt);
-                    csEncrypt.Write(toEncrypt1, 0, toEncrypt1.Length);
+                    bytesToEncrypt = Encoding.UTF8.GetBytes(dataToEncrypt);
+                    csEncrypt.Write(bytesToEncrypt, 0, bytesToEncrypt.Length);
 
                     csEncrypt.FlushFinalBlock();
                     csEncrypt.Close();
