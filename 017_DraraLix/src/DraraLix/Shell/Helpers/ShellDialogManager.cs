@@ -26,7 +26,7 @@ namespace DraraLix.Shell.Helpers
             // The returned token is dropped and the default Prism subscription holds only a weak
             // reference, so this instance must be kept alive elsewhere or the handlers can stop
             // firing.
-            SubscriptionToken tok = ev.GetEvent<ShowSaveFileDialogEvent>().Subscribe(ShowSaveFileDialog);
+            ev.GetEvent<ShowSaveFileDialogEvent>().Subscribe(ShowSaveFileDialog);
             ev.GetEvent<ShowInputBoxEvent>().Subscribe(ShowInputBox);
         }
 

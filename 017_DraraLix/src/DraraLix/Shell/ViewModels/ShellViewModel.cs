@@ -70,13 +70,13 @@ namespace DraraLix.Shell.ViewModels
          _dbContext = new DraraLixDbContext();
 
          // Subscribe before anything else so that menu or toolbar updates published while the
-         // shell is still being built are not missed. The tokens are kept only as locals, so they
-         // are never used to unsubscribe.
-         SubscriptionToken overViewToken = _ag.GetEvent<OverviewMenuItemsUpdatedEvent>().Subscribe(UpdateOverviewMenuItem);
-         SubscriptionToken energyToken = _ag.GetEvent<EnergyManagementMenuItemsUpdatedEvent>().Subscribe(UpdateEnergyManagementMenuItem);
-         SubscriptionToken powerQualityToken = _ag.GetEvent<PowerQualityMenuItemsUpdatedEvent>().Subscribe(UpdatePowerQualityMenuItem);
-         SubscriptionToken scadaToken = _ag.GetEvent<ScadaMenuItemsUpdatedEvent>().Subscribe(UpdateScadaMenuItem);
-         SubscriptionToken toolbarToken = _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Subscribe(UpdateToolbarMenuItem);
+         // shell is still being built are not missed. The tokens are not kept, so they are never
+         // used to unsubscribe.
+         _ag.GetEvent<OverviewMenuItemsUpdatedEvent>().Subscribe(UpdateOverviewMenuItem);
+         _ag.GetEvent<EnergyManagementMenuItemsUpdatedEvent>().Subscribe(UpdateEnergyManagementMenuItem);
+         _ag.GetEvent<PowerQualityMenuItemsUpdatedEvent>().Subscribe(UpdatePowerQualityMenuItem);
+         _ag.GetEvent<ScadaMenuItemsUpdatedEvent>().Subscribe(UpdateScadaMenuItem);
+         _ag.GetEvent<ToolbarMenuItemsUpdatedEvent>().Subscribe(UpdateToolbarMenuItem);
 
          LoadData();
          OkCommand = new DelegateCommand(Ok);
@@ -717,7 +717,7 @@ namespace DraraLix.Shell.ViewModels
          // When the data helper reports an error, it is shown and no preview event is published.
          if (!string.IsNullOrEmpty(errorMessage))
          {
-            MessageBoxResult result = MessageBox.Show(errorMessage);
+            MessageBox.Show(errorMessage);
             return;
          }
 

@@ -67,7 +67,7 @@ namespace DraraLix.Shell.Views
 				else
 					message = (String.Concat(DraraLix.Shell.Properties.Resources.Message_TablesCount, num));
 
-				MessageBoxResult result = GlobalUtility.GetResultOfMessageToUser(message);
+				GlobalUtility.GetResultOfMessageToUser(message);
 			}
 			catch (Exception ex)
 			{
