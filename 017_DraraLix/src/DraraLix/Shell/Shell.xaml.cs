@@ -337,31 +337,31 @@ namespace DraraLix.Shell
             // Only in debug mode are stack traces shown. The outer trace comes first, then each
             // inner exception's message and trace, separated by a dashed line. Otherwise only the
             // outer message is displayed.
-            string ds = "";
+            string details = "";
             Exception loopInner = null;
             if (Core.DebugMode())
             {
-                ds = exception.StackTrace;
+                details = exception.StackTrace;
                 loopInner = exception.InnerException;
                 // Walks the whole InnerException chain until it reaches null, however deep the
                 // chain is.
                 while (loopInner != null)
                 {
-                    ds += $"\r\n----------------------------------------------------------------\r\n" +
+                    details += $"\r\n----------------------------------------------------------------\r\n" +
                           loopInner.Message + "\r\n" + loopInner.StackTrace;
                     loopInner = loopInner.InnerException;
                 }
             }
             else
             {
-                ds = "";
+                details = "";
             }
 
             dialogWindow.SetDialogType(DialogType.Error);
             dialogWindow.SetTitle(Texts.ApplicationFatalErrorTitle);
-            // The outer message is always shown. In non-debug mode ds is empty, which leaves two
+            // The outer message is always shown. In non-debug mode details is empty, which leaves two
             // trailing line breaks.
-            dialogWindow.SetPlainText($"{exception.Message}\r\n\r\n{ds}");
+            dialogWindow.SetPlainText($"{exception.Message}\r\n\r\n{details}");
             dialogWindow.SetMaximumHeigt(700d);
             dialogWindow.ShowDialog();
         }
