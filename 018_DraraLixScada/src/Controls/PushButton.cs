@@ -375,7 +375,7 @@ namespace DraraLix.Scada.Controls
                     dataObj = new System.Windows.DataObject();
                     dataObj.SetData(System.Windows.DataFormats.StringFormat, "CONTROL");
                     dataObj.SetData("Control", this);
-                    System.Windows.DragDropEffects result = System.Windows.DragDrop.DoDragDrop(this, dataObj, System.Windows.DragDropEffects.Move | System.Windows.DragDropEffects.Copy);
+                    System.Windows.DragDrop.DoDragDrop(this, dataObj, System.Windows.DragDropEffects.Move | System.Windows.DragDropEffects.Copy);
                 }
             }
             catch (Exception ex)

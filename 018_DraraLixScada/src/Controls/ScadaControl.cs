@@ -54,7 +54,7 @@ namespace DraraLix.Scada.Controls
             set
             {
                 // Raises PropertyChanged only when the selection actually changes.
-                bool success = this.SetProperty(ref _isSelected, value, "IsSelected");
+                this.SetProperty(ref _isSelected, value, "IsSelected");
             }
         }
 
@@ -80,7 +80,7 @@ namespace DraraLix.Scada.Controls
                 {
                     // The returned task is not awaited, so the key handler returns before deletion
                     // finishes.
-                    var task = viewModelBase.DeleteScadaControlCommand.Execute(this);
+                    viewModelBase.DeleteScadaControlCommand.Execute(this);
                 }
 
                 e.Handled = true;

@@ -395,7 +395,7 @@ namespace DraraLix.Scada.Controls
 					dragData.SetData(DataFormats.StringFormat, "StateLed");
 					dragData.SetData("_StateLed", this);
 					// Initiate the drag-and-drop operation.
-					DragDropEffects finalDropEffect = DragDrop.DoDragDrop(this, dragData, DragDropEffects.Copy | DragDropEffects.Move);
+					DragDrop.DoDragDrop(this, dragData, DragDropEffects.Copy | DragDropEffects.Move);
 				}
 			}
 			catch (Exception ex)
@@ -444,7 +444,7 @@ namespace DraraLix.Scada.Controls
 								}
 							}
 							double value;
-							bool success = double.TryParse(result.Value, out value);
+							double.TryParse(result.Value, out value);
 							// Any value whose magnitude is below 0.001 counts as zero; a value
 							// that fails to parse also lands here, because TryParse leaves it at
 							// 0.

@@ -113,7 +113,7 @@ namespace DraraLix.Scada.Controls
                             double angle;
                             // The conversion result is not checked. On failure, angle keeps
                             // whatever value TryToConvertDouble leaves in it.
-                            bool success = result.Value.TryToConvertDouble(out angle);
+                            result.Value.TryToConvertDouble(out angle);
                             SetSwitchStateAndColor(angle);
                         });
                     }

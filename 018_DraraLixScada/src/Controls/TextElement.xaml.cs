@@ -140,7 +140,7 @@ namespace DraraLix.Scada.Controls
                 // The drop handler gets this control back under this key.
                 data.SetData("DraggedObjectToRemove", this);
 
-                var effect = DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
+                DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)

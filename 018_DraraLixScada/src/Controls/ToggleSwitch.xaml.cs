@@ -289,7 +289,7 @@ namespace DraraLix.Scada.Controls
                 // itself.
                 dragData.SetData(DataFormats.StringFormat, "ToggleSwitch:");
                 dragData.SetData("ToggleSwitch", this);
-                DragDropEffects finalEffect = System.Windows.DragDrop.DoDragDrop(this, dragData, System.Windows.DragDropEffects.Copy | System.Windows.DragDropEffects.Move);
+                System.Windows.DragDrop.DoDragDrop(this, dragData, System.Windows.DragDropEffects.Copy | System.Windows.DragDropEffects.Move);
             }
         }
         private void control_SizeChanged(object sender, SizeChangedEventArgs e)

@@ -267,8 +267,7 @@ namespace DraraLix.Scada.Controls
                     data.SetData("ScadaElement", this);
 
                     // Inititate the drag-and-drop operation.
-                    DragDropEffects finalDropEffect =
-                        DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
+                    DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
                 }
         }
 
@@ -324,7 +323,7 @@ namespace DraraLix.Scada.Controls
                                                   // If the stored text does not parse, value stays 0.
                                                   // That 0 is both displayed and checked against the
                                                   // limits.
-                                                  bool fl = double.TryParse(result.Value, out value);
+                                                  double.TryParse(result.Value, out value);
 
                                                   StringBuilder sb = new StringBuilder();
                                                   // The format string gets one '0' appended per

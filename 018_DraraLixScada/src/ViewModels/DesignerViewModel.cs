@@ -644,7 +644,7 @@ namespace DraraLix.Scada.ViewModels
         {
             // New controls from the toolbar always appear at 10,10 and become the selected
             // control.
-            var control = AddScadaControl(name, 10d, 10d);
+            AddScadaControl(name, 10d, 10d);
         }
 
         /// <summary>
@@ -1595,7 +1595,7 @@ namespace DraraLix.Scada.ViewModels
                     ScreenElement entityForDelete = DesignScreen.Controls.FirstOrDefault(s => String.Equals(s.Name, control.Name));
                     if (entityForDelete != null)
                     {
-                        bool resultRemove = DesignScreen.Controls.Remove(entityForDelete);
+                        DesignScreen.Controls.Remove(entityForDelete);
                         // The entity is removed from the screen's collection and from the data
                         // context, so saving deletes it from the database.
                         _dbContext.ScreenElements.Remove(entityForDelete);

@@ -72,7 +72,7 @@ namespace DraraLix.Scada.ViewModels
             this.CancelCommand = new DelegateCommand(this.Cancel);
             this.ShowPopupGraphCommand = new DelegateCommand(ShowPopupGraph);
 
-            SubscriptionToken token = _ag.GetEvent<CurrentScreenChangedEvent>().Subscribe(CurrentScreenChanged);
+            _ag.GetEvent<CurrentScreenChangedEvent>().Subscribe(CurrentScreenChanged);
 
         }
         #endregion
@@ -139,7 +139,7 @@ namespace DraraLix.Scada.ViewModels
         public ScadaControl SelectedScreenControl
         {
             get { return _selectedScreenControl; }
-            set { bool Changed = SetProperty(ref _selectedScreenControl, value, nameof(SelectedScreenControl)); }
+            set { SetProperty(ref _selectedScreenControl, value, nameof(SelectedScreenControl)); }
         }
 
         #endregion
@@ -383,7 +383,7 @@ namespace DraraLix.Scada.ViewModels
             if (result)
             {
                 this.Screens.Add(this.Screen);
-                Screen addedScreen = _dbContext.Screens.Add(this.Screen);
+                _dbContext.Screens.Add(this.Screen);
 
                 OnPropertyChanged(() => this.Screens);
 
@@ -430,7 +430,7 @@ namespace DraraLix.Scada.ViewModels
             {
                 if (_dbContext.Database.Exists())
                 {
-                    int i = _dbContext.SaveChanges();
+                    _dbContext.SaveChanges();
                 }
                 this._dataIsDirty = false;
                 this.SaveCommand.RaiseCanExecuteChanged();
@@ -481,9 +481,9 @@ namespace DraraLix.Scada.ViewModels
                 if (result == System.Windows.Forms.DialogResult.Yes)
                 {
                     // remove current from memory
-                    bool b = this.Screens.Remove(this.Screen);
+                    this.Screens.Remove(this.Screen);
                     // remove current from database
-                    Screen sc = _dbContext.Screens.Remove(this.Screen);
+                    _dbContext.Screens.Remove(this.Screen);
                     this.Save();
                     OnPropertyChanged(() => this.Screens);
 

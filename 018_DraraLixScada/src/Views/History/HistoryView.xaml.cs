@@ -97,7 +97,7 @@ namespace DraraLix.Scada.Views.History
     {
       // Subscribed on each navigation to this view; OnNavigatedFrom unsubscribes, so only the
       // visible view opens the dialog.
-      SubscriptionToken token = _ag.GetEvent<ShowChannelSelectionEvent>().Subscribe(ShowChannelSelection);
+      _ag.GetEvent<ShowChannelSelectionEvent>().Subscribe(ShowChannelSelection);
     }
 
     public bool IsNavigationTarget(NavigationContext navigationContext)
@@ -108,7 +108,7 @@ namespace DraraLix.Scada.Views.History
     public void OnNavigatedFrom(NavigationContext navigationContext)
     {
       _vm.OnNavigatedFrom(navigationContext);
-      var needsDisconnect = _rg.Regions.ContainsRegionWithName("ContentRegion");
+      _rg.Regions.ContainsRegionWithName("ContentRegion");
       _ag.GetEvent<ShowChannelSelectionEvent>().Unsubscribe(ShowChannelSelection);
     }
   }

@@ -199,7 +199,7 @@ namespace DraraLix.Scada.Views.Screens
       {
         _movementOrigin = e.GetPosition(svMain);
         // Capturing the mouse keeps MouseMove events arriving while panning outside the viewbox.
-        var captured = grdScreen.CaptureMouse();
+        grdScreen.CaptureMouse();
       }
     }
 

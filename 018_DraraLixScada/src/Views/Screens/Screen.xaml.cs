@@ -308,7 +308,7 @@ namespace DraraLix.Scada.Views.Screens {
             // This subscription is matched by the Unsubscribe in OnNavigatedFrom. Without that
             // call the event would keep sending messages to a view that has been navigated away
             // from.
-            var showPopupgraphToken = _ag.GetEvent<ShowPopupGraphEvent>().Subscribe(ShowPopupGraph);
+            _ag.GetEvent<ShowPopupGraphEvent>().Subscribe(ShowPopupGraph);
             _vm.OnNavigatedTo(navigationContext);
             BuildScreen();
             SetBackground();
@@ -319,7 +319,7 @@ namespace DraraLix.Scada.Views.Screens {
         /// creates a new instance instead of reusing this one.
         /// </summary>
         public bool IsNavigationTarget(NavigationContext navigationContext) {
-            var isNavigationTarget = _vm.IsNavigationTarget(navigationContext);
+            _vm.IsNavigationTarget(navigationContext);
             return false;
         }
 
