@@ -62,13 +62,12 @@ namespace DraraLix.Scada.Controls
                             Channel channel = source.Channels.FirstOrDefault((Channel c) => c.Id == _levelIndicator.ChannelId1);
                             if (channel != null)
                             {
-                                LevelIndicator levelIndicator = this;
                                 DataSource dataSource = new DataSource();
                                 dataSource.SourceId = source.Id;
                                 dataSource.SourceDescription = source.Description;
                                 dataSource.ChannelId = channel.Id;
                                 dataSource.ChannelDescription = channel.Description;
-                                levelIndicator._dataSource = dataSource;
+                                _dataSource = dataSource;
                             }
                         }
                     }

@@ -315,13 +315,12 @@ namespace DraraLix.Scada.Controls
                             action = db.Actions.FirstOrDefault(a => a.Id.ToString() == _pushButton.Action1);
                             if (action != null)
                             {
-                                PushButton vm = this;
                                 messageAction = new Classes.Action
                                 {
                                     Id = action.Id.ToString(CultureInfo.InvariantCulture),
                                     Description = action.Name
                                 };
-                                vm._action = messageAction;
+                                _action = messageAction;
                             }
                         }
                     }

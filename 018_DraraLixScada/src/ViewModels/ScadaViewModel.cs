@@ -159,13 +159,11 @@ namespace DraraLix.Scada.ViewModels
                 // The name is taken from the property name, so it reads "MenuItem".
                 newMenu.Name = nameof(MenuItem);
 
-                XamMenuItem screensMenuItem = newMenu;
+                newMenu.Items.Add(BuildConfigMenuItem());
 
-                screensMenuItem.Items.Add(BuildConfigMenuItem());
+                newMenu.Items.Add(BuildGraphsMenuItem());
 
-                screensMenuItem.Items.Add(BuildGraphsMenuItem());
-
-                screensMenuItem.Items.Add(BuildScreensMenuItems(Screens));
+                newMenu.Items.Add(BuildScreensMenuItems(Screens));
 
                 MenuItem = newMenu;
 
@@ -192,13 +190,11 @@ namespace DraraLix.Scada.ViewModels
             {
                 configurationsMenuItem = new XamMenuItem();
 
-                XamMenuItem rootItem = configurationsMenuItem;
-
                 var headerTextBlock = new TextBlock();
 
                 headerTextBlock.Text = ScadaConfigMenuName;
 
-                rootItem.Header = headerTextBlock;
+                configurationsMenuItem.Header = headerTextBlock;
 
                 XamMenuItem screenConfigMenuItem = new XamMenuItem();
 
@@ -242,13 +238,11 @@ namespace DraraLix.Scada.ViewModels
             {
                 graphsMenuItem = new XamMenuItem();
 
-                XamMenuItem rootMenu = graphsMenuItem;
-
                 var graphsHeader = new TextBlock();
 
                 graphsHeader.Text = GraphsMenuName;
 
-                rootMenu.Header = graphsHeader;
+                graphsMenuItem.Header = graphsHeader;
 
                 XamMenuItem historyListMenu = new XamMenuItem();
 
