@@ -685,35 +685,35 @@ namespace DraraLix.Scada.Controls
 			this.FontName = new FontFamily(this._graphElement.GetFontName());
 			this.TextSize = this._graphElement.GetTextSize();
 			this.Title = this._graphElement.GetTitle();
-			object obj = ColorConverter.ConvertFromString(this._graphElement.GetForegroundRgbString());
-			if (obj != null)
+			object foregroundColor = ColorConverter.ConvertFromString(this._graphElement.GetForegroundRgbString());
+			if (foregroundColor != null)
 			{
-				this.ForegroundColor = (Color)obj;
+				this.ForegroundColor = (Color)foregroundColor;
 			}
-			object obj2 = ColorConverter.ConvertFromString(this._graphElement.GetBackgroundRgbString());
-			if (obj2 != null)
+			object backgroundColor = ColorConverter.ConvertFromString(this._graphElement.GetBackgroundRgbString());
+			if (backgroundColor != null)
 			{
-				this.BackgroundColor = (Color)obj2;
+				this.BackgroundColor = (Color)backgroundColor;
 			}
-			object obj3 = ColorConverter.ConvertFromString(this._graphElement.GetLimitRgbString());
-			if (obj3 != null)
+			object limitColor = ColorConverter.ConvertFromString(this._graphElement.GetLimitRgbString());
+			if (limitColor != null)
 			{
-				this.LimitColor = (Color)obj3;
+				this.LimitColor = (Color)limitColor;
 			}
-			object obj4 = ColorConverter.ConvertFromString(this._graphElement.GetLine1RgbString());
-			if (obj4 != null)
+			object line1Color = ColorConverter.ConvertFromString(this._graphElement.GetLine1RgbString());
+			if (line1Color != null)
 			{
-				this.Line1Color = (Color)obj4;
+				this.Line1Color = (Color)line1Color;
 			}
-			object obj5 = ColorConverter.ConvertFromString(this._graphElement.GetLine2RgbString());
-			if (obj5 != null)
+			object line2Color = ColorConverter.ConvertFromString(this._graphElement.GetLine2RgbString());
+			if (line2Color != null)
 			{
-				this.Line2Color = (Color)obj5;
+				this.Line2Color = (Color)line2Color;
 			}
-			object obj6 = ColorConverter.ConvertFromString(this._graphElement.GetLine3RgbString());
-			if (obj6 != null)
+			object line3Color = ColorConverter.ConvertFromString(this._graphElement.GetLine3RgbString());
+			if (line3Color != null)
 			{
-				this.Line3Color = (Color)obj6;
+				this.Line3Color = (Color)line3Color;
 			}
 			this.UpperLimit = this._graphElement.GetUpperLimit();
 			this.LowerLimit = this._graphElement.GetLowerLimit();

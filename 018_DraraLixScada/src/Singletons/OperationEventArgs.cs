@@ -159,11 +159,11 @@ namespace DraraLix.Scada.Classes
 
                 return result;
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
                 // Logs the exception together with the local state at the point of failure. The
                 // bare throw then rethrows it with its original stack trace.
-                ExceptionLogger.Log(exception3, this, result, dbContext, dataAction, action);
+                ExceptionLogger.Log(exception, this, result, dbContext, dataAction, action);
                 throw;
             }
         }
@@ -196,9 +196,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.id;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -208,9 +208,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.id = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -224,9 +224,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.description;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -236,9 +236,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.description = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -257,9 +257,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return string.Concat(this.Id, EmbeddedResourceCache.GetString(1), this.Description, EmbeddedResourceCache.GetString(6));
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -271,9 +271,9 @@ namespace DraraLix.Scada.Classes
             {
                 return string.Concat(this.Id, EmbeddedResourceCache.GetString(1), this.Description, EmbeddedResourceCache.GetString(6));
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception2, this);
+                ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -347,7 +347,7 @@ namespace DraraLix.Scada.Classes
         {
             List<Action> collection = default;
             ComboBox comboBox = default;
-            int num = default;
+            int selectedIndex = default;
             Binding binding = default;
             ComboBox comboBox2 = default;
 
@@ -364,15 +364,15 @@ namespace DraraLix.Scada.Classes
                 comboBox = comboBox2;
                 // When the property has no value, index 0 (the first action) is shown. If the
                 // value's Id is not in the list, FindIndex returns -1 and nothing is selected.
-                num = 0;
+                selectedIndex = 0;
                 Action selected = (Action)propertyItem.Value;
                 if (selected != null)
                 {
                     // Items are matched by Id, not by reference. The list holds new Action
                     // objects, so the current value is never one of them.
-                    num = collection.FindIndex(item => string.Equals(item.Id, selected.Id));
+                    selectedIndex = collection.FindIndex(item => string.Equals(item.Id, selected.Id));
                 }
-                comboBox.SelectedIndex = num;
+                comboBox.SelectedIndex = selectedIndex;
 
                 binding = new Binding(EmbeddedResourceCache.GetString(24));
                 binding.Source = propertyItem;
@@ -386,9 +386,9 @@ namespace DraraLix.Scada.Classes
 
                 return comboBox;
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception1, this, propertyItem, collection, comboBox, num, binding, comboBox2);
+                ExceptionLogger.Log(exception, this, propertyItem, collection, comboBox, selectedIndex, binding, comboBox2);
                 throw;
             }
         }
@@ -419,9 +419,9 @@ namespace DraraLix.Scada.Classes
 
                 return list;
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception3, this, list, dbContext);
+                ExceptionLogger.Log(exception, this, list, dbContext);
                 throw;
             }
         }
@@ -489,9 +489,9 @@ namespace DraraLix.Scada.Classes
 
                 return result;
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception3, this, result, dbContext, channel);
+                ExceptionLogger.Log(exception, this, result, dbContext, channel);
                 throw;
             }
         }
@@ -539,9 +539,9 @@ namespace DraraLix.Scada.Classes
 
                 return result;
             }
-            catch (Exception exception3)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception3, this, sourceId, result, dbContext, channel);
+                ExceptionLogger.Log(exception, this, sourceId, result, dbContext, channel);
                 throw;
             }
         }
@@ -576,9 +576,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.sourceId;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -588,9 +588,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.sourceId = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -604,9 +604,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.sourceDescription;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -616,9 +616,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.sourceDescription = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -632,9 +632,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.channelId;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -644,9 +644,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.channelId = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -660,9 +660,9 @@ namespace DraraLix.Scada.Classes
                 {
                     return this.channelDescription;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -672,9 +672,9 @@ namespace DraraLix.Scada.Classes
                 {
                     this.channelDescription = value;
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception1, this, value);
+                    ExceptionLogger.Log(exception, this, value);
                     throw;
                 }
             }
@@ -707,9 +707,9 @@ namespace DraraLix.Scada.Classes
                     }
                     return string.Concat(this.SourceDescription, EmbeddedResourceCache.GetString(64), this.ChannelDescription);
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    ExceptionLogger.Log(exception2, this);
+                    ExceptionLogger.Log(exception, this);
                     throw;
                 }
             }
@@ -732,9 +732,9 @@ namespace DraraLix.Scada.Classes
                 }
                 return string.Concat(this.SourceDescription, EmbeddedResourceCache.GetString(64), this.ChannelDescription);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception2, this);
+                ExceptionLogger.Log(exception, this);
                 throw;
             }
         }
@@ -806,7 +806,7 @@ namespace DraraLix.Scada.Classes
         {
             List<DataSource> collection = default;
             ComboBox comboBox = default;
-            int num = default;
+            int selectedIndex = default;
             Binding binding = default;
             ComboBox comboBox2 = default;
 
@@ -831,8 +831,8 @@ namespace DraraLix.Scada.Classes
                 DataSource selected = (DataSource)propertyItem.Value;
                 // Items are matched on both ids because the list holds new objects. If the stored
                 // pair no longer exists, the result is -1 and nothing is selected.
-                num = collection.FindIndex(d => d.SourceId == selected.SourceId & d.ChannelId == selected.ChannelId);
-                comboBox.SelectedIndex = num;
+                selectedIndex = collection.FindIndex(d => d.SourceId == selected.SourceId & d.ChannelId == selected.ChannelId);
+                comboBox.SelectedIndex = selectedIndex;
 
                 binding = new Binding(EmbeddedResourceCache.GetString(24));
                 binding.Source = propertyItem;
@@ -844,9 +844,9 @@ namespace DraraLix.Scada.Classes
 
                 return comboBox;
             }
-            catch (Exception exception1)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception1, this, propertyItem, collection, comboBox, num, binding, comboBox2);
+                ExceptionLogger.Log(exception, this, propertyItem, collection, comboBox, selectedIndex, binding, comboBox2);
                 throw;
             }
         }
@@ -923,9 +923,9 @@ namespace DraraLix.Scada.Classes
 
                 return list;
             }
-            catch (Exception exception4)
+            catch (Exception exception)
             {
-                ExceptionLogger.Log(exception4, this, list, dbContext, source, channel, item, noneItem);
+                ExceptionLogger.Log(exception, this, list, dbContext, source, channel, item, noneItem);
                 throw;
             }
         }
