@@ -237,7 +237,7 @@ namespace DraraLix.Scada.Controls
 
             if (color != null)
             {
-                lblDateTime.Background = new SolidColorBrush((System.Windows.Media.Color)color);
+                lblDateTime.Background = new SolidColorBrush(color);
             }
             // Setting Angle goes through the property, so the ±360 normalisation and the rotation
             // are both applied on load.

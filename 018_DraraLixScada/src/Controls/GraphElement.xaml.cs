@@ -772,7 +772,7 @@ namespace DraraLix.Scada.Controls
 							// A gap counts only when two neighbouring samples are more than three
 							// update periods apart. Example: UpdateSpeed 5 gives a gap at any step
 							// over 15 s. A step of exactly 15 s stays joined.
-							if (timeSpan.TotalSeconds > (double)(channel.Interval * 3))
+							if (timeSpan.TotalSeconds > channel.Interval * 3)
 							{
 								// Inserts one blank point, one update period after the earlier
 								// sample. Its Value and Raw are empty, so it maps to a null value
@@ -780,7 +780,7 @@ namespace DraraLix.Scada.Controls
 								// straight across the gap.
 								valuesWithGaps.Add(new RecordedValue
 								{
-									Timestamp = previous.Timestamp.AddSeconds((double)channel.Interval),
+									Timestamp = previous.Timestamp.AddSeconds(channel.Interval),
 									SourceId = previous.SourceId,
 									ChannelId = previous.ChannelId,
 									ChannelName = previous.ChannelName,

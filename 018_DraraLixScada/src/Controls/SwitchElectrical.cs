@@ -177,9 +177,9 @@ namespace DraraLix.Scada.Controls
                         var readingInterval = channel.Interval;
                         // Warning window in seconds is the poll rate parameter times the channel
                         // reading interval in ms, divided by 1000. For example 3 × 2000 ms gives
-                        // 6000 / 1000 = 6 seconds. The cast truncates before the division, so the
-                        // result is whole seconds rounded down.
-                        _warningTime = (int)(ScadaExtensions.ForceNumeric(parameter.Value) * readingInterval) / 1000;
+                        // 6000 / 1000 = 6 seconds. The division is on whole numbers, so the result
+                        // is whole seconds rounded down.
+                        _warningTime = ScadaExtensions.ForceNumeric(parameter.Value) * readingInterval / 1000;
                     }
                     else
                     {

@@ -185,7 +185,7 @@ namespace DraraLix.Scada.Controls
 
             if (color != null)
             {
-                textLabel.Background = new SolidColorBrush((System.Windows.Media.Color)color);
+                textLabel.Background = new SolidColorBrush(color);
             }
 
            // Setting Angle goes through the property, so normalisation and rotation are both
