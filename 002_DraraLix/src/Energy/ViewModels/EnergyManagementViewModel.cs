@@ -768,9 +768,9 @@ namespace DraraLix.Energy.ViewModels
                 _dbContext = new DraraLixDbContext();
 
                 SelectionGroups = null;
-                // Only groups whose TypeValue is 0 or 1 are loaded; groups of any other type are
-                // never shown.
-                SelectionGroups = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups.Where(sg => sg.TypeValue == 0 || sg.TypeValue == 1));
+                // Only topologies and cost centers are loaded; groups of any other type are never
+                // shown.
+                SelectionGroups = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups.Where(sg => sg.TypeValue == (int)SelectionGroupType.Standard || sg.TypeValue == (int)SelectionGroupType.CostCenter));
                 Sources = null;
                 Sources = new ObservableCollection<Source>(_dbContext.Sources);
 
