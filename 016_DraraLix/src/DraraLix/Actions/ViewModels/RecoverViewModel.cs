@@ -397,12 +397,12 @@ namespace DraraLix.Actions.ViewModels
                                 Thread.CurrentThread.CurrentCulture = culture.Parent;
                         }
                         // Sources are read through a short-lived context without tracking. Only
-                        // sources with TypeValue 4 or 7 are offered.
+                        // Smartcontrol and SmartLogger sources are offered.
                         using (var context = new DraraLixDbContext())
                         {
                             Sources = new ObservableCollection<Source>(context.Sources
-                                                                               .Where(x => x.TypeValue == 4 ||
-                                                                                           x.TypeValue == 7)
+                                                                               .Where(x => x.TypeValue == (int)SourceType.Smartcontrol ||
+                                                                                           x.TypeValue == (int)SourceType.SmartLogger)
                                                                                .AsNoTracking());
                         }
                     });
