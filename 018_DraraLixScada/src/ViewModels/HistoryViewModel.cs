@@ -762,16 +762,16 @@ namespace DraraLix.Scada.ViewModels
 
                     if (ShowList)
                     {
-                        // List history shows groups of TypeValue 2, graph history shows TypeValue
-                        // 3; TypeValue 99 groups appear in both.
+                        // List history shows ScadaList groups, graph history shows ScadaGraph
+                        // groups; groups of type None appear in both.
                         StoredSelections = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups
-                            .Where(s => s.TypeValue == 2 || s.TypeValue == 99)
+                            .Where(s => s.TypeValue == (int)SelectionGroupType.ScadaList || s.TypeValue == (int)SelectionGroupType.None)
                             .Include(s => s.SelectedChannels));
                     }
                     else
                     {
                         StoredSelections = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups
-                            .Where(s => s.TypeValue == 3 || s.TypeValue == 99)
+                            .Where(s => s.TypeValue == (int)SelectionGroupType.ScadaGraph || s.TypeValue == (int)SelectionGroupType.None)
                             .Include(s => s.SelectedChannels));
                     }
 
