@@ -32,18 +32,18 @@ namespace DraraLix.Energy.Initialization
 			{
 				return;
 			}
-			this._container.RegisterType<IEnergyManagementViewModel, EnergyManagementViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-			this._container.RegisterType<object, EnergyView>(u.xg(1), new InjectionMember[0]);
-			this._container.RegisterType<object, SelectionGroupView>(u.xg(22), new InjectionMember[0]);
-			this._container.RegisterType<object, SelectionGroupSourceView>(u.xg(51), new InjectionMember[0]);
-			this._container.RegisterType<object, EnergyManagementReportView>(u.xg(80), new InjectionMember[0]);
+			this._container.RegisterType<IEnergyManagementViewModel, EnergyManagementViewModel>(new ContainerControlledLifetimeManager());
+			this._container.RegisterType<object, EnergyView>(u.xg(1));
+			this._container.RegisterType<object, SelectionGroupView>(u.xg(22));
+			this._container.RegisterType<object, SelectionGroupSourceView>(u.xg(51));
+			this._container.RegisterType<object, EnergyManagementReportView>(u.xg(80));
 			// The names above are hidden strings (empty here); the view model navigates to these names.
-			this._container.RegisterType<object, EnergyView>("EnergyManagementView", new InjectionMember[0]);
-			this._container.RegisterType<object, SelectionGroupView>("SelectionGroupView", new InjectionMember[0]);
-			this._container.RegisterType<object, SelectionGroupSourceView>("SelectionGroupSourceView", new InjectionMember[0]);
-			this._container.RegisterType<object, EnergyManagementReportView>("EnergyManagementReportsView", new InjectionMember[0]);
+			this._container.RegisterType<object, EnergyView>("EnergyManagementView");
+			this._container.RegisterType<object, SelectionGroupView>("SelectionGroupView");
+			this._container.RegisterType<object, SelectionGroupSourceView>("SelectionGroupSourceView");
+			this._container.RegisterType<object, EnergyManagementReportView>("EnergyManagementReportsView");
 			// Resolving once here builds the view model at startup instead of on first navigation.
-			this._container.Resolve<IEnergyManagementViewModel>(new ResolverOverride[0]);
+			this._container.Resolve<IEnergyManagementViewModel>();
 		}
 	}
 }
