@@ -17,7 +17,7 @@ namespace DraraLix.PowerQuality.Helpers
         /// </summary>
         public PowerQualityDialogManager(IUnityContainer uc)
         {
-            IEventAggregator aggregator = uc.Resolve<IEventAggregator>(new ResolverOverride[0]);
+            IEventAggregator aggregator = uc.Resolve<IEventAggregator>();
             aggregator.GetEvent<ShowSetLimitEvent>().Subscribe(new Action<ShowSetLimitMessage>(this.ShowSetLimit));
             // The returned token is not kept, so the handler is never unsubscribed.
             aggregator.GetEvent<ShowAddCommentEvent>().Subscribe(new Action<ShowAddCommentMessage>(this.ShowAddComment));

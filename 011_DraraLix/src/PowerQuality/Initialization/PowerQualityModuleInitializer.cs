@@ -39,22 +39,22 @@ namespace DraraLix.PowerQuality.Initialization
                     this._container.RegisterInstance(typeof(PowerQualityDialogManager), new PowerQualityDialogManager(this._container), new ContainerControlledLifetimeManager());
                     // View models are registered as container-controlled singletons, so every view
                     // sharing an interface gets the same instance.
-                    this._container.RegisterType<IPowerQualityViewModel, PowerQualityViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-                    this._container.RegisterType<IHistoricalViewModel, HistoricalViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-                    this._container.RegisterType<IImportExportViewModel, ImportExportViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-                    this._container.RegisterType<IEventsViewModel, EventsViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-                    this._container.RegisterType<IScopeAndTenMsViewModel, ScopeAndTenMsViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-                    this._container.RegisterType<IReportsViewModel, ReportsViewModel>(new ContainerControlledLifetimeManager(), new InjectionMember[0]);
+                    this._container.RegisterType<IPowerQualityViewModel, PowerQualityViewModel>(new ContainerControlledLifetimeManager());
+                    this._container.RegisterType<IHistoricalViewModel, HistoricalViewModel>(new ContainerControlledLifetimeManager());
+                    this._container.RegisterType<IImportExportViewModel, ImportExportViewModel>(new ContainerControlledLifetimeManager());
+                    this._container.RegisterType<IEventsViewModel, EventsViewModel>(new ContainerControlledLifetimeManager());
+                    this._container.RegisterType<IScopeAndTenMsViewModel, ScopeAndTenMsViewModel>(new ContainerControlledLifetimeManager());
+                    this._container.RegisterType<IReportsViewModel, ReportsViewModel>(new ContainerControlledLifetimeManager());
                     // Views are keyed by the ViewType name string. A lookup must use the same
                     // ToString value to find them.
-                    this._container.RegisterType<object, HistoricalView>(ViewType.Historical.ToString(), new InjectionMember[0]);
-                    this._container.RegisterType<object, PowerQualityReportView>(ViewType.Reports.ToString(), new InjectionMember[0]);
-                    this._container.RegisterType<object, ImportExportView>(ViewType.ImportExport.ToString(), new InjectionMember[0]);
-                    this._container.RegisterType<object, EventsView>(ViewType.Events.ToString(), new InjectionMember[0]);
+                    this._container.RegisterType<object, HistoricalView>(ViewType.Historical.ToString());
+                    this._container.RegisterType<object, PowerQualityReportView>(ViewType.Reports.ToString());
+                    this._container.RegisterType<object, ImportExportView>(ViewType.ImportExport.ToString());
+                    this._container.RegisterType<object, EventsView>(ViewType.Events.ToString());
                     // Resolving these two here creates them at module start rather than on first
                     // view use. The results are not used further in this method.
-                    IPowerQualityViewModel viewModel = this._container.Resolve<IPowerQualityViewModel>(new ResolverOverride[0]);
-                    this._container.Resolve<IScopeAndTenMsViewModel>(new ResolverOverride[0]);
+                    IPowerQualityViewModel viewModel = this._container.Resolve<IPowerQualityViewModel>();
+                    this._container.Resolve<IScopeAndTenMsViewModel>();
                 }
             }
             catch (Exception exception)
