@@ -25,19 +25,19 @@ namespace DraraLix.Actions.Initialization
 				// Base, service and recover view models are singletons for this container, so
 				// every screen shares one instance; the actions view model is built anew on each
 				// resolve.
-				UnityContainerExtensions.RegisterType<IBaseViewModel, BaseViewModel>(this._container, new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<IActionsViewModel, ActionsViewModel>(this._container, new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<IServiceViewModel, ServiceViewModel>(this._container, new ContainerControlledLifetimeManager(), new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<IRecoverViewModel, RecoverViewModel>(this._container, new ContainerControlledLifetimeManager(), new InjectionMember[0]);
+				UnityContainerExtensions.RegisterType<IBaseViewModel, BaseViewModel>(this._container, new ContainerControlledLifetimeManager());
+				UnityContainerExtensions.RegisterType<IActionsViewModel, ActionsViewModel>(this._container);
+				UnityContainerExtensions.RegisterType<IServiceViewModel, ServiceViewModel>(this._container, new ContainerControlledLifetimeManager());
+				UnityContainerExtensions.RegisterType<IRecoverViewModel, RecoverViewModel>(this._container, new ContainerControlledLifetimeManager());
 				// The four screens are registered as object under fixed names, so other code finds
 				// them by those exact strings; renaming one breaks that lookup.
-				UnityContainerExtensions.RegisterType<object, ServicesAdmin>(this._container, "ServicesSection", new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<object, Views.Actions.Actions>(this._container, "ActionSection", new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<object, ActionLines>(this._container, "ActionLinesSection", new InjectionMember[0]);
-				UnityContainerExtensions.RegisterType<object, CheckAndRepair>(this._container, "CheckAndRepairSection", new InjectionMember[0]);
+				UnityContainerExtensions.RegisterType<object, ServicesAdmin>(this._container, "ServicesSection");
+				UnityContainerExtensions.RegisterType<object, Views.Actions.Actions>(this._container, "ActionSection");
+				UnityContainerExtensions.RegisterType<object, ActionLines>(this._container, "ActionLinesSection");
+				UnityContainerExtensions.RegisterType<object, CheckAndRepair>(this._container, "CheckAndRepairSection");
 				// Resolving here builds the shared base view model during startup, so a
 				// construction error surfaces now and lands in the catch below.
-				IBaseViewModel baseViewModel = UnityContainerExtensions.Resolve<IBaseViewModel>(this._container, new ResolverOverride[0]);
+				IBaseViewModel baseViewModel = UnityContainerExtensions.Resolve<IBaseViewModel>(this._container);
 			}
 			catch (Exception ex)
 			{
