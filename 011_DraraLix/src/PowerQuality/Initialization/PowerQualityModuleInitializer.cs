@@ -53,7 +53,7 @@ namespace DraraLix.PowerQuality.Initialization
                     this._container.RegisterType<object, EventsView>(ViewType.Events.ToString());
                     // Resolving these two here creates them at module start rather than on first
                     // view use. The results are not used further in this method.
-                    IPowerQualityViewModel viewModel = this._container.Resolve<IPowerQualityViewModel>();
+                    this._container.Resolve<IPowerQualityViewModel>();
                     this._container.Resolve<IScopeAndTenMsViewModel>();
                 }
             }
