@@ -37,7 +37,7 @@ namespace DraraLix.Actions.Initialization
 				UnityContainerExtensions.RegisterType<object, CheckAndRepair>(this._container, "CheckAndRepairSection");
 				// Resolving here builds the shared base view model during startup, so a
 				// construction error surfaces now and lands in the catch below.
-				IBaseViewModel baseViewModel = UnityContainerExtensions.Resolve<IBaseViewModel>(this._container);
+				UnityContainerExtensions.Resolve<IBaseViewModel>(this._container);
 			}
 			catch (Exception ex)
 			{
