@@ -54,8 +54,8 @@ namespace DraraLix.Sources.Initialization
 
                 // Resolving here creates the singleton view models during module start-up instead
                 // of on first use; the returned values are not used.
-                var viewModel = this._container.Resolve<ISourcesViewModel>();
-                var h = this._container.Resolve<IHistoryDataViewModel>();
+                this._container.Resolve<ISourcesViewModel>();
+                this._container.Resolve<IHistoryDataViewModel>();
             }
             catch (Exception ex)
             {
