@@ -1479,16 +1479,16 @@ namespace DraraLix.Energy.ViewModels
                     ddm.Put("AdjustTime", this.AdjustTime);
                     ddm.Put("SelectionGroupId", this.SelectionGroup.Id);
                     
-                    TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("StartDate", offsetstart1.Days);
-                    TimeSpan offsetend1 = this.EndDate - DateTime.Now;
+                    TimeSpan offsetstart = this.StartDate - DateTime.Now;
+                    ddm.Put("StartDate", offsetstart.Days);
+                    TimeSpan offsetend = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("EndDate", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend.Days);
                     }
                     else
                     {
-                        ddm.Put("EndDate", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
@@ -1550,16 +1550,16 @@ namespace DraraLix.Energy.ViewModels
 
                     // The same day-offset rule as the consumption report is applied here. This
                     // report type stores no SelectionGroupId.
-                    TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("StartDate", offsetstart1.Days);
-                    TimeSpan offsetend1 = this.EndDate - DateTime.Now;
+                    TimeSpan offsetstart = this.StartDate - DateTime.Now;
+                    ddm.Put("StartDate", offsetstart.Days);
+                    TimeSpan offsetend = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("EndDate", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend.Days);
                     }
                     else
                     {
-                        ddm.Put("EndDate", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
@@ -1612,16 +1612,16 @@ namespace DraraLix.Energy.ViewModels
                     ddm.Put("TimePeriodSelection", this.TimePeriodSelection);
                     ddm.Put("AdjustTime", this.AdjustTime);
 
-                    TimeSpan offsetstart1 = this.StartDate - DateTime.Now;
-                    ddm.Put("StartDate", offsetstart1.Days);
-                    TimeSpan offsetend1 = this.EndDate - DateTime.Now;
+                    TimeSpan offsetstart = this.StartDate - DateTime.Now;
+                    ddm.Put("StartDate", offsetstart.Days);
+                    TimeSpan offsetend = this.EndDate - DateTime.Now;
                     if (this.EndDate > DateTime.Now)
                     {
-                        ddm.Put("EndDate", offsetend1.Days);
+                        ddm.Put("EndDate", offsetend.Days);
                     }
                     else
                     {
-                        ddm.Put("EndDate", offsetend1.Days - 1);
+                        ddm.Put("EndDate", offsetend.Days - 1);
                     }
 
                     ddm.Put("StartTime", this.StartTime);
