@@ -110,27 +110,27 @@ namespace DraraLix.Scheduling.Jobs.Views
 					if (brdDailySettings != null) brdDailySettings.Visibility = Visibility.Visible;
 					// Hidden, not Collapsed, keeps the space of the end fields. The dialog sizes
 					// to its content, so this stops it from changing size when Expire is toggled.
-					var visibility = chkDailyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
-					lblEndDate.Visibility = visibility;
-					xmcEndDate.Visibility = visibility;
-					lblEndTime.Visibility = visibility;
-					tpEndTime.Visibility = visibility;
+					var dailyEndVisibility = chkDailyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
+					lblEndDate.Visibility = dailyEndVisibility;
+					xmcEndDate.Visibility = dailyEndVisibility;
+					lblEndTime.Visibility = dailyEndVisibility;
+					tpEndTime.Visibility = dailyEndVisibility;
 					break;
 				case "W_eekly":
 					if (brdWeeklySettings != null) brdWeeklySettings.Visibility = Visibility.Visible;
-					var visibility1 = chkWeeklyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
-					lblEndDate.Visibility = visibility1;
-					xmcEndDate.Visibility = visibility1;
-					lblEndTime.Visibility = visibility1;
-					tpEndTime.Visibility = visibility1;
+					var weeklyEndVisibility = chkWeeklyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
+					lblEndDate.Visibility = weeklyEndVisibility;
+					xmcEndDate.Visibility = weeklyEndVisibility;
+					lblEndTime.Visibility = weeklyEndVisibility;
+					tpEndTime.Visibility = weeklyEndVisibility;
 					break;
 				case "Mont_hly":
 					if (brdMonthlySettings != null) brdMonthlySettings.Visibility = Visibility.Visible;
-					var visibility2 = chkMonthlyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
-					lblEndDate.Visibility = visibility2;
-					xmcEndDate.Visibility = visibility2;
-					lblEndTime.Visibility = visibility2;
-					tpEndTime.Visibility = visibility2;
+					var monthlyEndVisibility = chkMonthlyExpire.IsChecked == true ? Visibility.Visible : Visibility.Hidden;
+					lblEndDate.Visibility = monthlyEndVisibility;
+					xmcEndDate.Visibility = monthlyEndVisibility;
+					lblEndTime.Visibility = monthlyEndVisibility;
+					tpEndTime.Visibility = monthlyEndVisibility;
 					break;
 				case "_Yearly":
 					if (brdYearlySettings != null) brdYearlySettings.Visibility = Visibility.Visible;
