@@ -75,7 +75,7 @@ namespace DraraLix.Sources.Views.History
                             // no header row.
                             if (row.Index == 0)
                             {
-                                var cell2 = worksheet.Rows[0].Cells[i];
+                                var headerCell = worksheet.Rows[0].Cells[i];
 
                                 // FillPatternStyle.None means the two theme colours given here do
                                 // not show.
@@ -83,15 +83,15 @@ namespace DraraLix.Sources.Views.History
                                     new Infragistics.Documents.Excel.WorkbookColorInfo(Infragistics.Documents.Excel.WorkbookThemeColorType.Light1),
                                     new Infragistics.Documents.Excel.WorkbookColorInfo(Infragistics.Documents.Excel.WorkbookThemeColorType.Light2),
                                     Infragistics.Documents.Excel.FillPatternStyle.None);
-                                cell2.CellFormat.Fill = fill;
+                                headerCell.CellFormat.Fill = fill;
 
                                 // Only Column instances have HeaderText; other column types leave
                                 // their header cell empty.
-                                var cell3 = this.xwgMain.Columns[i] as Column;
+                                var gridColumn = this.xwgMain.Columns[i] as Column;
 
-                                if (cell3 != null)
+                                if (gridColumn != null)
                                 {
-                                    cell2.Value = cell3.HeaderText;
+                                    headerCell.Value = gridColumn.HeaderText;
                                 }
                             }
                         }
