@@ -1897,14 +1897,14 @@ namespace DraraLix.Scada.ViewModels
             {
                 // A comment becomes an extra point in the first series named "co…". Its text is
                 // stored in Comment and its position is the chosen tick and Y value.
-                Series test1 = Graph.Series.FirstOrDefault(s => s.Name.StartsWith("co"));
+                Series commentSeries = Graph.Series.FirstOrDefault(s => s.Name.StartsWith("co"));
 
-                if (test1 == null)
+                if (commentSeries == null)
                 {
                     return;
                 }
 
-                ObservableCollection<GraphValue> values = test1.ItemsSource as ObservableCollection<GraphValue>;
+                ObservableCollection<GraphValue> values = commentSeries.ItemsSource as ObservableCollection<GraphValue>;
 
                 if (values == null)
                 {
