@@ -142,7 +142,7 @@ namespace DraraLix.Shell.Helpers
                                                                      {
                                                                          // DataContext must be a SplashViewModel, or the cast
                                                                          // throws inside the dispatcher call.
-                                                                         object retVal = SplashScreen.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                                                                         SplashScreen.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
                                                                          {
                                                                              try
                                                                              {
@@ -158,7 +158,7 @@ namespace DraraLix.Shell.Helpers
                                                                          // The empty ApplicationIdle call holds the worker
                                                                          // until the dispatcher has drained the more urgent
                                                                          // work, the text render among it.
-                                                                         object retVal2 = SplashScreen.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() =>
+                                                                         SplashScreen.Dispatcher.Invoke(DispatcherPriority.ApplicationIdle, new Action(() =>
                                                                          {
                                                                              try
                                                                              {
