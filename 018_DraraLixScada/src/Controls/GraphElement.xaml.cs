@@ -626,12 +626,10 @@ namespace DraraLix.Scada.Controls
 			{
 				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
-					Channel channel = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
-					this._channel1 = channel;
+					this._channel1 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
 					if (this._graphElement.SourceId2 > 0)
 					{
-						Channel channel2 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId2 && c.Id == this._graphElement.ChannelId2);
-						this._channel2 = channel2;
+						this._channel2 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId2 && c.Id == this._graphElement.ChannelId2);
 					}
 					if (this._graphElement.SourceId3 > 0)
 					{
