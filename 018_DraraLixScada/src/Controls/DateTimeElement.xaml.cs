@@ -149,7 +149,7 @@ namespace DraraLix.Scada.Controls
                 // The editor's drop handler gets this control back under this key.
                 data.SetData("DraggedObjectToRemove", this);
 
-                var effect = DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
+                DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -237,7 +237,7 @@ namespace DraraLix.Scada.Controls
 
             if (color != null)
             {
-                lblDateTime.Background = new SolidColorBrush((System.Windows.Media.Color)color);
+                lblDateTime.Background = new SolidColorBrush(color);
             }
             // Setting Angle goes through the property, so the ±360 normalisation and the rotation
             // are both applied on load.

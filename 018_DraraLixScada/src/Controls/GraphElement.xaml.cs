@@ -626,12 +626,10 @@ namespace DraraLix.Scada.Controls
 			{
 				using (DraraLixDbContext context = new DraraLixDbContext())
 				{
-					Channel channel = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
-					this._channel1 = channel;
+					this._channel1 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId1 && c.Id == this._graphElement.ChannelId1);
 					if (this._graphElement.SourceId2 > 0)
 					{
-						Channel channel2 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId2 && c.Id == this._graphElement.ChannelId2);
-						this._channel2 = channel2;
+						this._channel2 = context.Channels.FirstOrDefault(c => c.SourceId == this._graphElement.SourceId2 && c.Id == this._graphElement.ChannelId2);
 					}
 					if (this._graphElement.SourceId3 > 0)
 					{
@@ -685,35 +683,35 @@ namespace DraraLix.Scada.Controls
 			this.FontName = new FontFamily(this._graphElement.GetFontName());
 			this.TextSize = this._graphElement.GetTextSize();
 			this.Title = this._graphElement.GetTitle();
-			object obj = ColorConverter.ConvertFromString(this._graphElement.GetForegroundRgbString());
-			if (obj != null)
+			object foregroundColor = ColorConverter.ConvertFromString(this._graphElement.GetForegroundRgbString());
+			if (foregroundColor != null)
 			{
-				this.ForegroundColor = (Color)obj;
+				this.ForegroundColor = (Color)foregroundColor;
 			}
-			object obj2 = ColorConverter.ConvertFromString(this._graphElement.GetBackgroundRgbString());
-			if (obj2 != null)
+			object backgroundColor = ColorConverter.ConvertFromString(this._graphElement.GetBackgroundRgbString());
+			if (backgroundColor != null)
 			{
-				this.BackgroundColor = (Color)obj2;
+				this.BackgroundColor = (Color)backgroundColor;
 			}
-			object obj3 = ColorConverter.ConvertFromString(this._graphElement.GetLimitRgbString());
-			if (obj3 != null)
+			object limitColor = ColorConverter.ConvertFromString(this._graphElement.GetLimitRgbString());
+			if (limitColor != null)
 			{
-				this.LimitColor = (Color)obj3;
+				this.LimitColor = (Color)limitColor;
 			}
-			object obj4 = ColorConverter.ConvertFromString(this._graphElement.GetLine1RgbString());
-			if (obj4 != null)
+			object line1Color = ColorConverter.ConvertFromString(this._graphElement.GetLine1RgbString());
+			if (line1Color != null)
 			{
-				this.Line1Color = (Color)obj4;
+				this.Line1Color = (Color)line1Color;
 			}
-			object obj5 = ColorConverter.ConvertFromString(this._graphElement.GetLine2RgbString());
-			if (obj5 != null)
+			object line2Color = ColorConverter.ConvertFromString(this._graphElement.GetLine2RgbString());
+			if (line2Color != null)
 			{
-				this.Line2Color = (Color)obj5;
+				this.Line2Color = (Color)line2Color;
 			}
-			object obj6 = ColorConverter.ConvertFromString(this._graphElement.GetLine3RgbString());
-			if (obj6 != null)
+			object line3Color = ColorConverter.ConvertFromString(this._graphElement.GetLine3RgbString());
+			if (line3Color != null)
 			{
-				this.Line3Color = (Color)obj6;
+				this.Line3Color = (Color)line3Color;
 			}
 			this.UpperLimit = this._graphElement.GetUpperLimit();
 			this.LowerLimit = this._graphElement.GetLowerLimit();
@@ -772,7 +770,7 @@ namespace DraraLix.Scada.Controls
 							// A gap counts only when two neighbouring samples are more than three
 							// update periods apart. Example: UpdateSpeed 5 gives a gap at any step
 							// over 15 s. A step of exactly 15 s stays joined.
-							if (timeSpan.TotalSeconds > (double)(channel.Interval * 3))
+							if (timeSpan.TotalSeconds > channel.Interval * 3)
 							{
 								// Inserts one blank point, one update period after the earlier
 								// sample. Its Value and Raw are empty, so it maps to a null value
@@ -780,7 +778,7 @@ namespace DraraLix.Scada.Controls
 								// straight across the gap.
 								valuesWithGaps.Add(new RecordedValue
 								{
-									Timestamp = previous.Timestamp.AddSeconds((double)channel.Interval),
+									Timestamp = previous.Timestamp.AddSeconds(channel.Interval),
 									SourceId = previous.SourceId,
 									ChannelId = previous.ChannelId,
 									ChannelName = previous.ChannelName,

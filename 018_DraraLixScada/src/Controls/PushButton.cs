@@ -315,13 +315,12 @@ namespace DraraLix.Scada.Controls
                             action = db.Actions.FirstOrDefault(a => a.Id.ToString() == _pushButton.Action1);
                             if (action != null)
                             {
-                                PushButton vm = this;
                                 messageAction = new Classes.Action
                                 {
                                     Id = action.Id.ToString(CultureInfo.InvariantCulture),
                                     Description = action.Name
                                 };
-                                vm._action = messageAction;
+                                _action = messageAction;
                             }
                         }
                     }
@@ -375,7 +374,7 @@ namespace DraraLix.Scada.Controls
                     dataObj = new System.Windows.DataObject();
                     dataObj.SetData(System.Windows.DataFormats.StringFormat, "CONTROL");
                     dataObj.SetData("Control", this);
-                    System.Windows.DragDropEffects result = System.Windows.DragDrop.DoDragDrop(this, dataObj, System.Windows.DragDropEffects.Move | System.Windows.DragDropEffects.Copy);
+                    System.Windows.DragDrop.DoDragDrop(this, dataObj, System.Windows.DragDropEffects.Move | System.Windows.DragDropEffects.Copy);
                 }
             }
             catch (Exception ex)

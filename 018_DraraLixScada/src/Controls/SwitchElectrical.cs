@@ -113,7 +113,7 @@ namespace DraraLix.Scada.Controls
                             double angle;
                             // The conversion result is not checked. On failure, angle keeps
                             // whatever value TryToConvertDouble leaves in it.
-                            bool success = result.Value.TryToConvertDouble(out angle);
+                            result.Value.TryToConvertDouble(out angle);
                             SetSwitchStateAndColor(angle);
                         });
                     }
@@ -177,9 +177,9 @@ namespace DraraLix.Scada.Controls
                         var readingInterval = channel.Interval;
                         // Warning window in seconds is the poll rate parameter times the channel
                         // reading interval in ms, divided by 1000. For example 3 × 2000 ms gives
-                        // 6000 / 1000 = 6 seconds. The cast truncates before the division, so the
-                        // result is whole seconds rounded down.
-                        _warningTime = (int)(ScadaExtensions.ForceNumeric(parameter.Value) * readingInterval) / 1000;
+                        // 6000 / 1000 = 6 seconds. The division is on whole numbers, so the result
+                        // is whole seconds rounded down.
+                        _warningTime = ScadaExtensions.ForceNumeric(parameter.Value) * readingInterval / 1000;
                     }
                     else
                     {

@@ -140,7 +140,7 @@ namespace DraraLix.Scada.Controls
                 // The drop handler gets this control back under this key.
                 data.SetData("DraggedObjectToRemove", this);
 
-                var effect = DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
+                DragDrop.DoDragDrop(this, data, DragDropEffects.Copy | DragDropEffects.Move);
             }
         }
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -185,7 +185,7 @@ namespace DraraLix.Scada.Controls
 
             if (color != null)
             {
-                textLabel.Background = new SolidColorBrush((System.Windows.Media.Color)color);
+                textLabel.Background = new SolidColorBrush(color);
             }
 
            // Setting Angle goes through the property, so normalisation and rotation are both

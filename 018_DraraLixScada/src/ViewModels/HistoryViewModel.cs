@@ -762,16 +762,16 @@ namespace DraraLix.Scada.ViewModels
 
                     if (ShowList)
                     {
-                        // List history shows groups of TypeValue 2, graph history shows TypeValue
-                        // 3; TypeValue 99 groups appear in both.
+                        // List history shows ScadaList groups, graph history shows ScadaGraph
+                        // groups; groups of type None appear in both.
                         StoredSelections = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups
-                            .Where(s => s.TypeValue == 2 || s.TypeValue == 99)
+                            .Where(s => s.TypeValue == (int)SelectionGroupType.ScadaList || s.TypeValue == (int)SelectionGroupType.None)
                             .Include(s => s.SelectedChannels));
                     }
                     else
                     {
                         StoredSelections = new ObservableCollection<SelectionGroup>(_dbContext.SelectionGroups
-                            .Where(s => s.TypeValue == 3 || s.TypeValue == 99)
+                            .Where(s => s.TypeValue == (int)SelectionGroupType.ScadaGraph || s.TypeValue == (int)SelectionGroupType.None)
                             .Include(s => s.SelectedChannels));
                     }
 
@@ -1897,14 +1897,14 @@ namespace DraraLix.Scada.ViewModels
             {
                 // A comment becomes an extra point in the first series named "co…". Its text is
                 // stored in Comment and its position is the chosen tick and Y value.
-                Series test1 = Graph.Series.FirstOrDefault(s => s.Name.StartsWith("co"));
+                Series commentSeries = Graph.Series.FirstOrDefault(s => s.Name.StartsWith("co"));
 
-                if (test1 == null)
+                if (commentSeries == null)
                 {
                     return;
                 }
 
-                ObservableCollection<GraphValue> values = test1.ItemsSource as ObservableCollection<GraphValue>;
+                ObservableCollection<GraphValue> values = commentSeries.ItemsSource as ObservableCollection<GraphValue>;
 
                 if (values == null)
                 {

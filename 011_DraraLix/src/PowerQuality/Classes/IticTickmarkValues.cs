@@ -14,7 +14,6 @@ namespace DraraLix.PowerQuality.Classes
 
         public IticTickmarkValues() : base()
         {
-            IticTickmarkValues values = this;
             System.Windows.Media.DoubleCollection collection = new System.Windows.Media.DoubleCollection();
             collection.Add(0.0);
             collection.Add(0.01);
@@ -23,7 +22,7 @@ namespace DraraLix.PowerQuality.Classes
             collection.Add(10.0);
             collection.Add(100.0);
             collection.Add(1000.0);
-            values._iticValues = collection;
+            this._iticValues = collection;
         }
 
         public override void Initialize(TickmarkValuesInitializationParameters initializationParameters)
@@ -31,8 +30,8 @@ namespace DraraLix.PowerQuality.Classes
             try
             {
                 base.Initialize(initializationParameters);
-                this._first = 0.0;
-                this._last = 1000.0;
+                this._first = IticXAxisScaler.ABSOLUTE_ITIC_MINIMUM_VALUE;
+                this._last = IticXAxisScaler.ABSOLUTE_ITIC_MAXIMUM_VALUE;
             }
             catch (Exception exception)
             {
@@ -46,7 +45,7 @@ namespace DraraLix.PowerQuality.Classes
             IEnumerable<double> enumerable = null;
             try
             {
-                return this._iticValues.Where<double>(new Func<double, bool>(this.val));
+                return this._iticValues.Where<double>(new Func<double, bool>(this.IsInRange));
             }
             catch (Exception exception)
             {
@@ -68,7 +67,7 @@ namespace DraraLix.PowerQuality.Classes
             }
         }
 
-        private bool val(double value)
+        private bool IsInRange(double value)
         {
             try
             {

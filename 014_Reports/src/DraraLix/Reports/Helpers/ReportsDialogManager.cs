@@ -33,8 +33,8 @@ namespace DraraLix.Reports.Helpers
         {
             _uc = uc;
             _ag = ag;
-            var handle = ag.GetEvent<ShowReportPreviewEvent>().Subscribe(ShowReportPreview);
-            var handle2 = ag.GetEvent<ShowReportDesignEvent>().Subscribe(ShowReportDesign);
+            ag.GetEvent<ShowReportPreviewEvent>().Subscribe(ShowReportPreview);
+            ag.GetEvent<ShowReportDesignEvent>().Subscribe(ShowReportDesign);
         }
 
         /// <summary>
@@ -103,10 +103,8 @@ namespace DraraLix.Reports.Helpers
                      * connected to DataSet                            *
                      **************************************************/
                     rep.RegisterData(message.ReportDataRealModel, message.ReportTableName);
-                    // This path casts the model to DataSet, so any other model type throws
-                    // InvalidCastException here. Every table is enabled so master-detail relations
-                    // resolve.
-                    foreach (DataTable table in ((DataSet)message.ReportDataRealModel).Tables)
+                    // Every table is enabled so master-detail relations resolve.
+                    foreach (DataTable table in message.ReportDataRealModel.Tables)
                     {
                         /***********************************************************
                          * Enable all tables in dataset - because of master detail *
@@ -148,7 +146,7 @@ namespace DraraLix.Reports.Helpers
              * Set up position of window                   *
              **********************************************/
             rv.Owner = System.Windows.Application.Current.MainWindow;
-            bool? retAttach = rv.ShowDialog();
+            rv.ShowDialog();
             // Not reached if anything above throws, because there is no try block in this method.
             rep.Dispose();
         }
@@ -217,7 +215,7 @@ namespace DraraLix.Reports.Helpers
                          * connected to DataSet                            *
                          **************************************************/
                         report.RegisterData(message.ReportDataRealModel, message.ReportTableName);
-                        foreach (DataTable table in ((DataSet)message.ReportDataRealModel).Tables)
+                        foreach (DataTable table in message.ReportDataRealModel.Tables)
                         {
                             /***********************************************************
                              * Enable all tables in dataset - because of master detail *
