@@ -28,65 +28,65 @@ public struct CPQDIF_R_DataSource
 
 public static unsafe class Module1
 {
-    public static int yt(CPQDIF_PC_FlatFile* file)
+    public static int FlatFileGetCompressionAlgorithm(CPQDIF_PC_FlatFile* file)
     {
         return 0;
     }
 
-    public static void yu(CPQDIF_PC_FlatFile* file, int value)
+    public static void FlatFileSetCompressionAlgorithm(CPQDIF_PC_FlatFile* file, int value)
     {
     }
 
-    public static int yv(CPQDIF_PC_FlatFile* file)
+    public static int FlatFileGetCompressionStyle(CPQDIF_PC_FlatFile* file)
     {
         return 0;
     }
 
-    public static void yw(CPQDIF_PC_FlatFile* file, int value)
+    public static void FlatFileSetCompressionStyle(CPQDIF_PC_FlatFile* file, int value)
     {
     }
 
-    public static bool yx(CPQDIF_PC_FlatFile* file)
-    {
-        return false;
-    }
-
-    public static bool yq(CPQDIF_PC_FlatFile* file)
+    public static bool FlatFileCanWriteIncremental(CPQDIF_PC_FlatFile* file)
     {
         return false;
     }
 
-    public static bool yr(CPQDIF_PC_FlatFile* file)
+    public static bool FlatFileRead(CPQDIF_PC_FlatFile* file)
     {
         return false;
     }
 
-    public static bool ys(CPQDIF_PC_FlatFile* file)
+    public static bool FlatFileWriteIncremental(CPQDIF_PC_FlatFile* file)
     {
         return false;
     }
 
-    public static int xb(CPQDIF_R_Observation* observation, int idxChannelDefn)
+    public static bool FlatFileWriteNew(CPQDIF_PC_FlatFile* file)
+    {
+        return false;
+    }
+
+    public static int ObservationAddChannel(CPQDIF_R_Observation* observation, int idxChannelDefn)
     {
         return -1;
     }
 
-    public static bool xc(CPQDIF_R_Observation* observation, int idxChannel, int idxSeries, double value)
+    public static bool ObservationSetSeriesBaseQuantity(CPQDIF_R_Observation* observation, int idxChannel, int idxSeries, double value)
     {
         return false;
     }
 
-    public static int xn(CPQDIF_R_Settings* settings)
+    public static int SettingsGetChannelCount(CPQDIF_R_Settings* settings)
     {
         return 0;
     }
 
-    public static int xy(CPQDIF_E_Collection* collection)
+    public static int CollectionGetCount(CPQDIF_E_Collection* collection)
     {
         return 0;
     }
 
-    public static CPQDIF_Element* xz(CPQDIF_E_Collection* collection, int index)
+    public static CPQDIF_Element* CollectionGetEntry(CPQDIF_E_Collection* collection, int index)
     {
         return null;
     }
@@ -94,7 +94,7 @@ public static unsafe class Module1
     /// <summary>
     /// Assigns a part of one native string to another.
     /// </summary>
-    public static void qq(void* target, void* source, uint offset, uint count)
+    public static void StringAssign(void* target, void* source, uint offset, uint count)
     {
     }
 

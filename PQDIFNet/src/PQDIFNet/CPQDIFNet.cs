@@ -297,7 +297,7 @@ namespace PQDIFNet
                 file = this.m_percont;
                 if (file != null)
                 {
-                    num = Module1.yt(file);
+                    num = Module1.FlatFileGetCompressionAlgorithm(file);
                 }
                 return num;
             }
@@ -307,7 +307,7 @@ namespace PQDIFNet
                 file = this.m_percont;
                 if (file != null)
                 {
-                    Module1.yu(file, value);
+                    Module1.FlatFileSetCompressionAlgorithm(file, value);
                 }
                 return;
             }
@@ -326,7 +326,7 @@ namespace PQDIFNet
                 file = this.m_percont;
                 if (file != null)
                 {
-                    Module1.yx(file);
+                    Module1.FlatFileCanWriteIncremental(file);
                 }
                 return false;
             }
@@ -346,7 +346,7 @@ namespace PQDIFNet
                 file = this.m_percont;
                 if (file != null)
                 {
-                    num = Module1.yv(file);
+                    num = Module1.FlatFileGetCompressionStyle(file);
                 }
                 return num;
             }
@@ -356,7 +356,7 @@ namespace PQDIFNet
                 file = this.m_percont;
                 if (file != null)
                 {
-                    Module1.yw(file, value);
+                    Module1.FlatFileSetCompressionStyle(file, value);
                 }
                 return;
             }
@@ -375,7 +375,7 @@ namespace PQDIFNet
             file = this.m_percont;
             if (file != null)
             {
-                flag = Module1.yq(file);
+                flag = Module1.FlatFileRead(file);
             }
             return flag;
         }
@@ -412,7 +412,7 @@ namespace PQDIFNet
             file = m_percont;
             if (file != null)
             {
-                flag = Module1.ys(file);
+                flag = Module1.FlatFileWriteNew(file);
             }
             return flag;
         }
@@ -429,7 +429,7 @@ namespace PQDIFNet
             file = m_percont;
             if (file != null)
             {
-                flag = Module1.yr(file);
+                flag = Module1.FlatFileWriteIncremental(file);
             }
             return flag;
         }
@@ -447,7 +447,7 @@ namespace PQDIFNet
             observation = this.ValidateObservation((int)hRecordObserv);
             if (observation != null)
             {
-                flag = Module1.xc(observation, idxChannel, idxSeries, value);
+                flag = Module1.ObservationSetSeriesBaseQuantity(observation, idxChannel, idxSeries, value);
                 // After the call, the caller's value is overwritten with 0.0 whatever the native
                 // call returned. ObservationSetSeriesBaseQty2 takes the value by copy and leaves
                 // it alone.
@@ -489,7 +489,7 @@ namespace PQDIFNet
             observation = this.ValidateObservation((int)hRecordObserv);
             if (observation != null)
             {
-                num = Module1.xb(observation, idxChannelDefn);
+                num = Module1.ObservationAddChannel(observation, idxChannelDefn);
             }
             return num;
         }
@@ -522,7 +522,7 @@ namespace PQDIFNet
             settings = this.ValidateSettings((int)hRecordSettings);
             if (settings != null)
             {
-                num = Module1.xn(settings);
+                num = Module1.SettingsGetChannelCount(settings);
             }
             return num;
         }
@@ -549,7 +549,7 @@ namespace PQDIFNet
             collection = (CPQDIF_E_Collection*)((int)hCollection);
             if (collection != null)
             {
-                count = Module1.xy(collection);
+                count = Module1.CollectionGetCount(collection);
                 flag = true;
             }
             return flag;
@@ -565,9 +565,9 @@ namespace PQDIFNet
             collection = ((CPQDIF_E_Collection*)((int)hCollection));
             // Only the upper bound is checked here. A negative index is passed on to the native
             // lookup unchanged.
-            if ((collection != null) && (index < Module1.xy(collection)))
+            if ((collection != null) && (index < Module1.CollectionGetCount(collection)))
             {
-                element = Module1.xz(collection, index);
+                element = Module1.CollectionGetEntry(collection, index);
                 if (element != null)
                 {
                     // The element pointer itself is handed out as the handle. Handles passed back
@@ -730,7 +730,7 @@ namespace PQDIFNet
             settings = this.ValidateSettings((int)hRecordSettings);
             if (settings != null)
             {
-                num = Module1.xn(settings);
+                num = Module1.SettingsGetChannelCount(settings);
             }
             return num;
         }
@@ -765,7 +765,7 @@ namespace PQDIFNet
             observation = this.ValidateObservation((int)hRecordObserv);
             if (observation != null)
             {
-                num = Module1.xb(observation, idxChannelDefn);
+                num = Module1.ObservationAddChannel(observation, idxChannelDefn);
             }
             return num;
         }
@@ -801,7 +801,7 @@ namespace PQDIFNet
             observation = ValidateObservation((int)hRecordObserv);
             if (observation != null)
             {
-                flag = Module1.xc(observation, idxChannel, idxSeries, value);
+                flag = Module1.ObservationSetSeriesBaseQuantity(observation, idxChannel, idxSeries, value);
             }
             return flag;
         }

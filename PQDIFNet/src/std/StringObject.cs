@@ -27,7 +27,7 @@ namespace std
             *(int*)((byte*)a + 20) = 7;
             *(int*)((byte*)a + 16) = 0;
             *(short*)a = 0;
-            Module1.qq(a, s, 0u, uint.MaxValue);
+            Module1.StringAssign(a, s, 0u, uint.MaxValue);
         }
 
         [SpecialName]
