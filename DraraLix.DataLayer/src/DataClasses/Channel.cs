@@ -1251,10 +1251,10 @@ namespace DraraLix.DataLayer.DataClasses
                             if (UnitId == Guid.Empty) validationResult = Resources.ModuleStrings.channelValidateUnit1;
                             break;
                         case "NumberOfWords":
-                            // Unlike the "Id" case, this case reads Source without a null check,
-                            // so it needs Source to be set. The non-short-circuit | still
+                            // Without a Source none of these checks apply; the "Source" case
+                            // reports the missing source. The non-short-circuit | still
                             // evaluates both comparisons.
-                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
+                            if (Source?.Type == SourceType.ModbusRtu | Source?.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.HoldingRegister)
                                 {
@@ -1268,7 +1268,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     }
                                 }
                             }
-                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
+                            if (Source?.Type == SourceType.ModbusRtu | Source?.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.HoldingRegisterSingleBit)
                                 {
@@ -1280,7 +1280,7 @@ namespace DraraLix.DataLayer.DataClasses
                                     }
                                 }
                             }
-                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp)
+                            if (Source?.Type == SourceType.ModbusRtu | Source?.Type == SourceType.ModbusTcp)
                             {
                                 if (RegisterType == RegisterTypes.InputRegister)
                                 {
@@ -1294,7 +1294,7 @@ namespace DraraLix.DataLayer.DataClasses
                             // & binds tighter than |, so this reads ModbusRtu | (ModbusTcp &&
                             // OpcValue && NumberOfWords != 1). For a ModbusRtu source the OPC
                             // message is therefore set whatever the register type is.
-                            if (Source.Type == SourceType.ModbusRtu | Source.Type == SourceType.ModbusTcp && RegisterType == RegisterTypes.OpcValue && NumberOfWords != 1)
+                            if (Source?.Type == SourceType.ModbusRtu | Source?.Type == SourceType.ModbusTcp && RegisterType == RegisterTypes.OpcValue && NumberOfWords != 1)
                             {
                                 validationResult = Resources.ModuleStrings.channelValidateRegisterOpc;
                             }
@@ -1304,9 +1304,8 @@ namespace DraraLix.DataLayer.DataClasses
                             // OPC source. An inactive channel may leave it empty.
                             if (IsActive)
                             {
-                                // Source is read without a null check here as well, so an active
-                                // channel needs a Source for this check to run.
-                                if (Source.Type == SourceType.Opc)
+                                // Without a Source this check does not apply.
+                                if (Source?.Type == SourceType.Opc)
                                 {
                                     if (string.IsNullOrEmpty(OpcItemPath))
                                     {

@@ -307,11 +307,7 @@ namespace DraraLix.DataLayer.Helpers
         PhaseAngle = 7,
         PhaseAngleMinimum = 8,
         PhaseAngleMaximum = 9,
-        /// <summary>
-        /// PhaseAngleAverage shares 9 with PhaseAngleMaximum, so a stored 9 converts back as either
-        /// name and the two cannot be told apart; ToString and switch labels see one value.
-        /// </summary>
-        PhaseAngleAverage = 9,
+        PhaseAngleAverage = 36,
         Area = 10,
         Latitude = 11,
         Duration = 12,

@@ -49,7 +49,7 @@ namespace DraraLix.DataLayer.Helpers {
             typeList.Add(new Guid("{F310A795-5DC9-40af-9FB1-0A445DC11BC4}"), SeriesValueType.PhaseAngle);
             typeList.Add(new Guid("{D183A401-BE66-431d-ACA9-0F4A5F2935F6}"), SeriesValueType.PhaseAngleMinimum);
             typeList.Add(new Guid("{5177C417-A68F-4894-8742-2F836E669BC5}"), SeriesValueType.PhaseAngleMaximum);
-            typeList.Add(new Guid("{47009A15-62CB-4c01-BF64-0AC9EFC86BB8}"), SeriesValueType.PhaseAngleMaximum);
+            typeList.Add(new Guid("{47009A15-62CB-4c01-BF64-0AC9EFC86BB8}"), SeriesValueType.PhaseAngleAverage);
             typeList.Add(new Guid("{CDA0E94D-6E1E-4e39-9A2D-261CCC018CB4}"), SeriesValueType.Area);
             typeList.Add(new Guid("{60E881E3-F400-4b63-B939-AF563E733250}"), SeriesValueType.Latitude);
             typeList.Add(new Guid("{76CC90C1-E9DF-44ec-A091-2BE650A7B150}"), SeriesValueType.Duration);

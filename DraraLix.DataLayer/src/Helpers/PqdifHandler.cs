@@ -76,28 +76,28 @@ namespace DraraLix.DataLayer.Helpers {
                 Debug.WriteLine("Tracing disabled.");
             }
 
-            string connectionStringKey = "ConnectionString";
-            // The provider key depends on the database type in use. MsSql and any unknown type use
-            // the default key.
+            string provider = "SQLOLEDB";
+            // The OLE DB provider depends on the database type in use. MsSql and any unknown type use
+            // the SQL Server provider.
             switch (DatabaseHelper.GetDatabaseType()) {
                 case EfClasses.DatabaseType.MySql:
-                    connectionStringKey = "ConnectionStringMySql";
+                    provider = "MySQLProv";
                     break;
                 case EfClasses.DatabaseType.Oracle:
-                    connectionStringKey = "ConnectionStringOracle";
+                    provider = "OraOLEDB.Oracle";
                     break;
                 case EfClasses.DatabaseType.MsSql:
-                    connectionStringKey = "ConnectionString";
+                    provider = "SQLOLEDB";
                     break;
                 default:
-                    connectionStringKey = "ConnectionString";
+                    provider = "SQLOLEDB";
                     break;
             }
 
             // The OLE DB connection string is derived from the Entity Framework context's
             // connection string, with the provider replaced.
             System.Data.OleDb.OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder(new EfClasses.DraraLixDbContext().Database.Connection.ConnectionString);
-            builder.Provider = connectionStringKey;
+            builder.Provider = provider;
             _connectionString = ReplaceString(builder.ConnectionString, "MySql, ", "MySql.Data.MySqlClient, ", StringComparison.CurrentCultureIgnoreCase);
             if (_traceEnabled) {
                 Debug.WriteLine("PqdifHandler: Connection string prepared.");

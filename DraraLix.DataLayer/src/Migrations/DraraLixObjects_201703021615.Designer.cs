@@ -21,15 +21,15 @@ namespace DraraLix.DataLayer.Migrations
         {
             if (Setup.DatabaseType == DatabaseType.MySql)
             {
-                Sql("ALTER TABLE CostCenterSelections ADD IsEditable TINYINT(1) NOT NULL DEFAULT 0", false, null);
+                Sql("ALTER TABLE CostCenterSelections DROP COLUMN IsEditable", false, null);
             }
             else if (Setup.DatabaseType == DatabaseType.Oracle)
             {
-                return;
+                Sql("ALTER TABLE CostCenterSelections DROP COLUMN IsEditable", false, null);
             }
             else
             {
-                Sql("ALTER TABLE dbo.CostCenterSelections ADD IsEditable BIT NOT NULL DEFAULT 0", false, null);
+                DropColumn("dbo.CostCenterSelections", "IsEditable");
             }
         }
         

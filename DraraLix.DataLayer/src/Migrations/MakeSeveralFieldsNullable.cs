@@ -5,20 +5,21 @@ namespace DraraLix.DataLayer.Migrations
     public partial class MakeSeveralFieldsNullable : DbMigration
     {
         /// <summary>
-        /// Makes nine Customers columns optional. EF's c.Int() without a nullable argument creates
-        /// a nullable column, so existing rows are kept and new rows may leave these fields empty.
+        /// Makes nine Customers columns optional, keeping their types: Code is a number, the others
+        /// hold text. Without a nullable argument EF creates a nullable column, so existing rows are
+        /// kept and new rows may leave these fields empty.
         /// </summary>
         public override void Up()
         {
             AlterColumn("dbo.Customers", "Code", c => c.Int());
-            AlterColumn("dbo.Customers", "Name", c => c.Int());
-            AlterColumn("dbo.Customers", "Address1", c => c.Int());
-            AlterColumn("dbo.Customers", "Address2", c => c.Int());
-            AlterColumn("dbo.Customers", "ZIP", c => c.Int());
-            AlterColumn("dbo.Customers", "City", c => c.Int());
-            AlterColumn("dbo.Customers", "Country", c => c.Int());
-            AlterColumn("dbo.Customers", "Phone", c => c.Int());
-            AlterColumn("dbo.Customers", "BankAccount1", c => c.Int());
+            AlterColumn("dbo.Customers", "Name", c => c.String());
+            AlterColumn("dbo.Customers", "Address1", c => c.String());
+            AlterColumn("dbo.Customers", "Address2", c => c.String());
+            AlterColumn("dbo.Customers", "ZIP", c => c.String());
+            AlterColumn("dbo.Customers", "City", c => c.String());
+            AlterColumn("dbo.Customers", "Country", c => c.String());
+            AlterColumn("dbo.Customers", "Phone", c => c.String());
+            AlterColumn("dbo.Customers", "BankAccount1", c => c.String());
         }
         
         /// <summary>
@@ -27,14 +28,14 @@ namespace DraraLix.DataLayer.Migrations
         /// </summary>
         public override void Down()
         {
-            AlterColumn("dbo.Customers", "BankAccount1", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "Phone", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "Country", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "City", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "ZIP", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "Address2", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "Address1", c => c.Int(nullable: false));
-            AlterColumn("dbo.Customers", "Name", c => c.Int(nullable: false));
+            AlterColumn("dbo.Customers", "BankAccount1", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "Phone", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "Country", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "City", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "ZIP", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "Address2", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "Address1", c => c.String(nullable: false));
+            AlterColumn("dbo.Customers", "Name", c => c.String(nullable: false));
             AlterColumn("dbo.Customers", "Code", c => c.Int(nullable: false));
         }
     }

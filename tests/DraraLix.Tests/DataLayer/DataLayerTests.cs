@@ -92,7 +92,17 @@ namespace DraraLix.Tests.DataLayer
         }
 
         [Fact]
-        public void GuidEquipmentType_LooksUpBothWays()
+        public void Channel_WithoutASource_ReportsTheMissingSourceInsteadOfFailingItsOtherRules()
+        {
+            Channel channel = new Channel { NumberOfWords = 2, IsActive = true };
+
+            Assert.Equal(ModuleStrings.channelValidateSource1, channel["Source"]);
+            Assert.Null(channel["NumberOfWords"]);
+            Assert.Null(channel["IsActive"]);
+        }
+
+        [Fact]
+        public void GuidTables_LookUpBothWays()
         {
             Guid dranetz = new Guid("{AA66B897-2DC6-4845-9EF7-7305C4DD8616}");
             GuidEquipmentType table = new GuidEquipmentType();
@@ -102,6 +112,14 @@ namespace DraraLix.Tests.DataLayer
             Assert.Equal(EquipmentType.None, table.Convert(Guid.NewGuid()));
             Assert.Equal(dranetz, new GuidEquipmentType(EquipmentType.Dranetz_656).Guid);
             Assert.Equal(EquipmentType.Dranetz_656, new GuidEquipmentType(dranetz).Type);
+
+            // The three phase-angle identifiers stand for three value types, each found both ways.
+            Guid maximum = new Guid("{5177C417-A68F-4894-8742-2F836E669BC5}");
+            Guid average = new Guid("{47009A15-62CB-4c01-BF64-0AC9EFC86BB8}");
+            Assert.Equal(SeriesValueType.PhaseAngleAverage, new GuidSeriesValueType(average).Type);
+            Assert.Equal(average, new GuidSeriesValueType(SeriesValueType.PhaseAngleAverage).Guid);
+            Assert.Equal(maximum, new GuidSeriesValueType(SeriesValueType.PhaseAngleMaximum).Guid);
+            Assert.NotEqual(SeriesValueType.PhaseAngleMaximum, SeriesValueType.PhaseAngleAverage);
         }
 
         [Fact]
