@@ -1766,7 +1766,7 @@ namespace DraraLix.Energy.ViewModels
                 }
             }
 
-            if (string.Equals(e.PropertyName, "Latitude"))
+            if (string.Equals(e.PropertyName, "Id"))
             {
                 _treeViewIsDirty = true;
             }
