@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Data.Entity;
 using System.Linq;
 using System.Collections.ObjectModel;
@@ -393,7 +394,8 @@ namespace DraraLix.PowerQuality.ViewModels
 								where mds.TYPE = 0 and mds.STATE_TYPE <> 0 and ms.FILE_ID = @eventId and ms.SOURCE_ID = @sourceId and
 								c.RUN_SEQUENCE = @run and ds.DATASET_SEQUENCE = @dataset
 								order by fm.SortOrder",
-                            _event.FileId, _event.ContainerId, _event.DataSourceId, _event.ObservationSerial).ToList();
+                            new SqlParameter("@eventId", _event.FileId), new SqlParameter("@sourceId", _event.DataSourceId),
+                            new SqlParameter("@run", _event.ContainerId), new SqlParameter("@dataset", _event.ObservationSerial)).ToList();
                 }
 
                 return
@@ -409,7 +411,8 @@ namespace DraraLix.PowerQuality.ViewModels
 								where mds.TYPE = 1 and mds.STATE_TYPE <> 0 and ms.FILE_ID = @eventId and ms.SOURCE_ID = @sourceId and
 								c.RUN_SEQUENCE = @run and ds.DATASET_SEQUENCE = @dataset
 								order by fm.SortOrder",
-                                    _event.FileId, _event.ContainerId, _event.DataSourceId, _event.ObservationSerial).ToList();
+                                    new SqlParameter("@eventId", _event.FileId), new SqlParameter("@sourceId", _event.DataSourceId),
+                                    new SqlParameter("@run", _event.ContainerId), new SqlParameter("@dataset", _event.ObservationSerial)).ToList();
             }
             finally
             {
@@ -495,9 +498,14 @@ namespace DraraLix.PowerQuality.ViewModels
                         o.DisturbanceCategory == DisturbanceCategory.None ||
                         o.DisturbanceCategory == DisturbanceCategory.Transient ||
                         o.DisturbanceCategory == DisturbanceCategory.ShortDurationInstantSwell).ToList();
-                // This early return skips the change notifications at the end, even though the
-                // table and list were already replaced with empty ones.
-                if (events.Count == 0) return;
+                // The table and list were already replaced with empty ones, so the view is told
+                // before this early return as well.
+                if (events.Count == 0)
+                {
+                    OnPropertyChanged(() => EventMatrix);
+                    OnPropertyChanged(() => IticList);
+                    return;
+                }
 
                 // Only the first event's monitor setting supplies the nominal voltage, and it is
                 // applied to every event in the list. A missing, zero or negative value falls back

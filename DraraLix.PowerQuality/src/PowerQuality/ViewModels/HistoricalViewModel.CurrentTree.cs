@@ -79,7 +79,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18664), sourceId, 0, Phase.AN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
 				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18677), sourceId, 0, Phase.BN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
 				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(17369), sourceId, 0, Phase.CN, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
-				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18690), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Value);
+				AddCurrentMeasurementItem(rmsMinimumGroup, ResourceStrings2.Get(18690), sourceId, 0, Phase.NG, QuantityUnit.Amps, QuantityCharacteristic.RMS, SeriesValueType.Minimum);
 				rootAnalysisGroup.Children.Add(rmsMinimumGroup);
 
 				rmsMaximumGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18703), rootAnalysisGroup);

@@ -614,7 +614,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				                                          ((SolidColorBrush) vo.Brush).Color,
 				                                          vo.Value,
 				                                          limitType,
-				                                          SetLimit_Callback);
+				                                          SetLimit_Callback) { Id = limitIndex };
 			}
 			else
 			{
@@ -624,7 +624,7 @@ namespace DraraLix.PowerQuality.ViewModels
 				                                          (limitIndex == 1) ? Colors.Goldenrod : Colors.Green,
 				                                          0,
 				                                          limitType,
-				                                          SetLimit_Callback);
+				                                          SetLimit_Callback) { Id = limitIndex };
 			}
 			_ag.GetEvent<ShowSetLimitEvent>().Publish(setLimitMessage);
 		}
@@ -636,9 +636,9 @@ namespace DraraLix.PowerQuality.ViewModels
 				bool isNew = true;
 				try
 				{
-					// The overlay is looked up by LimitType, which SetLimit produces from the
-					// index chosen in the menu.
-					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.SerieIndex.ToString()) as ValueOverlay;
+					// The overlay is looked up by the limit index (Id), which SetLimit produces from
+					// the entry chosen in the menu.
+					ValueOverlay vo = GraphSeries.FirstOrDefault(s => s.Name == "GraphOverlay_" + mesg.Id.ToString()) as ValueOverlay;
 					// A value within 0.0001 of zero counts as "no limit", so the matching overlay
 					// is removed rather than drawn at zero.
 					if (Math.Abs(mesg.LimitValue) < 0.0001)
@@ -654,7 +654,7 @@ namespace DraraLix.PowerQuality.ViewModels
 					}
 					// The name set here is the key that both SetLimit and this callback use to
 					// find the overlay again.
-					vo.Name = "GraphOverlay_" + mesg.SerieIndex.ToString();
+					vo.Name = "GraphOverlay_" + mesg.Id.ToString();
 					vo.Axis = mesg.SelectedYAxis;
 					vo.Value = mesg.LimitValue;
 					vo.Brush = new SolidColorBrush(mesg.Color);
