@@ -90,10 +90,9 @@ namespace DraraLix.Common.Helpers
                                 }).ToList();
                                 if (marValues.Count() > 0)
                                 {
-                                    // Set only on the first sample and never moved afterwards.
-                                    // Every later row therefore holds seconds since this channel's
-                                    // first sample, not since the one before. For samples at 0, 10
-                                    // and 25 s this gives 0, 10 and 25.
+                                    // Moved on with every sample, so each row holds seconds since
+                                    // the sample before it. For samples at 0, 10 and 25 s this
+                                    // gives 0, 10 and 15.
                                     DateTime? lastTimestamp = null;
                                     // Sorting by time keeps durations non-negative, whatever order
                                     // the series come back in.
@@ -114,6 +113,7 @@ namespace DraraLix.Common.Helpers
                                         {
                                             rowVoltageTrend[DtoClasses.TrendDurationFromPreviousFieldName] =
                                                 (val.Timestamp - lastTimestamp.Value).TotalSeconds;
+                                            lastTimestamp = val.Timestamp;
                                         }
                                         rowVoltageTrend[DtoClasses.TrendValueFieldName] = val.Value;
                                         trendTable.Rows.Add(rowVoltageTrend);
@@ -171,6 +171,7 @@ namespace DraraLix.Common.Helpers
                                         {
                                             rowViVLTrend[DtoClasses.TrendDurationFromPreviousFieldName] =
                                                 (val.Timestamp - lastTimestamp.Value).TotalSeconds;
+                                            lastTimestamp = val.Timestamp;
                                         }
                                         rowViVLTrend[DtoClasses.TrendValueFieldName] = val.Value;
                                         trendTable.Rows.Add(rowViVLTrend);

@@ -329,8 +329,9 @@ namespace DraraLix.Common.Helpers
                                                                    : ((_powerFrequency.Count() /
                                                                        (_expectedNumberOfRecordsPer10Seconds / 100d)) /
                                                                       100d);
-                        // This check compares fractions against 47 and 52.
-                        if ((Model.PowerFrequency.ViolationsLow2 + (1.0d - Model.PowerFrequency.DataQuality2)) < 47 || (Model.PowerFrequency.ViolationsHigh2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 52)
+                        // The wider band must hold all the time, so any share outside it, or any
+                        // missing data, fails the status.
+                        if ((Model.PowerFrequency.ViolationsLow2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 0 || (Model.PowerFrequency.ViolationsHigh2 + (1.0d - Model.PowerFrequency.DataQuality2)) > 0)
                         {
                             Model.PowerFrequency.Result2 = PowerFrequencyTexts.OtherValues;
                             Model.Passed = false;

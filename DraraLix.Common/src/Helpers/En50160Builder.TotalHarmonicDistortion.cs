@@ -115,7 +115,7 @@ namespace DraraLix.Common.Helpers
 
                     // per EN50160
 
-                    if (Model.Thd.ThdU1Max + (1 - Model.Thd.DayLimitExceedL1) > 0.05)
+                    if (Model.Thd.DayLimitExceedL1 + (1 - Model.Thd.Day95PerThdU1) > 0.05)
                     {
                         // A rejection clears IsAccepted, and nothing in this method sets it back
                         // to true. One failing phase therefore rejects the whole evaluation, and
@@ -128,7 +128,7 @@ namespace DraraLix.Common.Helpers
                         Model.Thd.DayEvalL1 = Verdict.Satisfied;
                     }
 
-                    if (Model.Thd.ThdU2Max + (1 - Model.Thd.DayLimitExceedL2) > 0.05)
+                    if (Model.Thd.DayLimitExceedL2 + (1 - Model.Thd.Day95PerThdU2) > 0.05)
                     {
                         Model.Thd.DayEvalL2 = Verdict.NotSatisfied;
                         Model.Passed = false;
@@ -139,7 +139,7 @@ namespace DraraLix.Common.Helpers
                     }
 
 
-                    if (Model.Thd.ThdU3Max + (1 - Model.Thd.DayLimitExceedL3) > 0.05)
+                    if (Model.Thd.DayLimitExceedL3 + (1 - Model.Thd.Day95PerThdU3) > 0.05)
                     {
                         Model.Thd.DayEvalL3 = Verdict.NotSatisfied;
                         Model.Passed = false;
