@@ -853,9 +853,6 @@ namespace DraraLix.Scada.ViewModels
             target.LineColor = source.LineColor;
             target.MouseCoordinatesVisible = source.MouseCoordinatesVisible;
             target.NumberOfDigits = source.NumberOfDigits;
-            // Unlike the other Copy methods this one also copies Name, so the copy takes the
-            // source's name instead of its new "Control_" name.
-            target.Name = source.Name;
             target.PointSize = source.PointSize;
             target.Precision = source.Precision;
             target.RefreshRate = source.RefreshRate;

@@ -1292,7 +1292,7 @@ namespace DraraLix.Scada.ViewModels
                     // Generated keys are "SG<n>" for list groups and "FG<n>" for graph groups. The
                     // next number is one above the highest existing one, so with SG1 and SG4
                     // stored, the next key is SG5.
-                    List<SelectionGroup> temp = StoredSelections.Where(s => s.Id.StartsWith(prefix)).ToList();
+                    List<SelectionGroup> temp = StoredSelections.Where(s => s.Id.StartsWith(string.Format(prefix, string.Empty))).ToList();
 
                     if (temp.Count() > 0)
                     {

@@ -306,6 +306,7 @@ namespace DraraLix.Scheduling.Jobs.Views
 				if (rbDaily.IsChecked == true) return BuildDailyTrigger(job);
 				if (rbWeekly.IsChecked == true) return BuildWeeklyTrigger(job);
 				if (rbMonthly.IsChecked == true) return BuildMonthlyTrigger(job);
+				if (rbYearly.IsChecked == true) return BuildYearlyTrigger(job);
 			}
 			catch (Exception ex)
 			{
@@ -505,6 +506,20 @@ namespace DraraLix.Scheduling.Jobs.Views
 			if (chkMonthlyExpire.IsChecked == true)
 				return BuildCronTrigger(job, CalendarManager.Instance.ConvertToDateTimeOffset(_start),
 					CalendarManager.Instance.ConvertToDateTimeOffset(_end));
+			return BuildCronTrigger(job, CalendarManager.Instance.ConvertToDateTimeOffset(_start), null);
+		}
+
+		private ITrigger BuildYearlyTrigger(IJobDetail job)
+		{
+			// Yearly runs fire every year on the start's day and month at the start time. The
+			// yearly settings have no Expire box, so the trigger has no end.
+			txtSeconds.Text = _start.Second.ToString(CalendarManager.Instance.CurrentCulture);
+			txtMinutes.Text = _start.Minute.ToString(CalendarManager.Instance.CurrentCulture);
+			txtHours.Text = _start.Hour.ToString(CalendarManager.Instance.CurrentCulture);
+			txtDayOfMonth.Text = _start.Day.ToString(CalendarManager.Instance.CurrentCulture);
+			txtMonth.Text = _start.Month.ToString(CalendarManager.Instance.CurrentCulture);
+			txtDayOfWeek.Text = "?";
+			txtYear.Text = "*";
 			return BuildCronTrigger(job, CalendarManager.Instance.ConvertToDateTimeOffset(_start), null);
 		}
 
