@@ -5,6 +5,7 @@ using global::DraraLix.DataLayer.DataClasses;
 using global::DraraLix.Service.Helpers;
 using Modbus.Device;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading;
 
 namespace DraraLix.Service.Proxies
@@ -17,13 +18,15 @@ namespace DraraLix.Service.Proxies
 	internal sealed class ModbusRtuProxy
 	{
 		// Wrapper class to access the SerialPort and ModbusSerialMaster members.
-		private static readonly Dictionary<string, SerialPort> ports = new Dictionary<string, SerialPort>();
+		// The dictionaries are concurrent, because requests read them on their own threads while
+		// AddSerialPort and CloseSerialPort add and remove entries.
+		private static readonly ConcurrentDictionary<string, SerialPort> ports = new ConcurrentDictionary<string, SerialPort>();
 		/// <summary>
 		/// A Mutex is owned by the thread that acquired it, so Lock and Unlock for one key must run
 		/// on the same thread.
 		/// </summary>
-		private static readonly Dictionary<string, Mutex> mutex = new Dictionary<string, Mutex>();
-		private static readonly Dictionary<string, ModbusSerialMaster> masters = new Dictionary<string, ModbusSerialMaster>();
+		private static readonly ConcurrentDictionary<string, Mutex> mutex = new ConcurrentDictionary<string, Mutex>();
+		private static readonly ConcurrentDictionary<string, ModbusSerialMaster> masters = new ConcurrentDictionary<string, ModbusSerialMaster>();
 
 		private static void Lock(string key)
 		{
@@ -93,16 +96,16 @@ namespace DraraLix.Service.Proxies
 					// The port is registered before the master and mutex. If a later step throws,
 					// the key remains in ports, and a retry with matching settings returns true
 					// even though no master or mutex exists for it.
-					ports.Add(key, port);
+					ports.TryAdd(key, port);
 					master = ModbusSerialMaster.CreateRtu(port);
 					master.Transport.ReadTimeout = Constants.ONE_SECOND;
 					master.Transport.WriteTimeout = Constants.ONE_SECOND;
 					// With two retries, one request can wait up to three read timeouts of one
 					// second each before it fails.
 					master.Transport.Retries = 2;
-					masters.Add(key, master);
+					masters.TryAdd(key, master);
 					m = new Mutex(false);
-					mutex.Add(key, m);
+					mutex.TryAdd(key, m);
 					return true;
 				}
 				}
@@ -116,6 +119,7 @@ namespace DraraLix.Service.Proxies
 		internal static bool[] ReadCoils(string key, byte addr, ushort start, ushort numInputs)
 		{
 			bool[] results = null;
+			bool locked = false;
 			try
 			{
 				// A key with no mutex means the port was never added or was closed. This case
@@ -123,6 +127,7 @@ namespace DraraLix.Service.Proxies
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -141,8 +146,8 @@ namespace DraraLix.Service.Proxies
 			finally
 			{
 				// This finally also runs when the ContainsKey check above was false, and it only
-				// unlocks when the key has a mutex.
-				if (mutex.ContainsKey(key))
+				// unlocks when this call took the key's mutex.
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -151,11 +156,13 @@ namespace DraraLix.Service.Proxies
 		internal static ushort[] ReadInputRegisters(string key, byte addr, ushort start, ushort numInputs)
 		{
 			ushort[] results = null;
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -173,7 +180,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -190,11 +197,13 @@ namespace DraraLix.Service.Proxies
 			ushort[] readHoldingRegisters;
 			System.Collections.BitArray bits;
 			bool[] result;
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 					numInputs = bitNumber < 17 ? (ushort)GlobalConstants.ModbusRegistryRegisterLength : (ushort)(GlobalConstants.ModbusRegistryRegisterLength * 2);
 
 					if (masters.ContainsKey(key))
@@ -226,7 +235,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -235,11 +244,13 @@ namespace DraraLix.Service.Proxies
 		internal static ushort[] ReadHoldingRegisters(string key, byte addr, ushort start, ushort numInputs)
 		{
 			ushort[] results = null;
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -257,7 +268,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -272,21 +283,21 @@ namespace DraraLix.Service.Proxies
 			bool locked = false;
 			try
 			{
-				// This read takes and releases the lock itself. Locking happens only after it
-				// returns, so the read and the write are two separate lock periods.
-				ushort[] data = ReadHoldingRegisters(key, addr, register, GlobalConstants.ModbusRegistryRegisterLength);
-
-				if (data == null || data.Length == 0)
-				{
-					return false;
-				}
-
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
-					// locked records whether this call actually took the mutex. An early return
-					// after a failed read must not release a mutex this call never acquired.
+					// locked records whether this call actually took the mutex, so the finally
+					// never releases a mutex this call did not acquire.
 					locked = true;
+					// The read runs while this call holds the key's mutex. ReadHoldingRegisters
+					// takes the same mutex again (its owner may) and releases only that hold, so
+					// the read and the write are one lock period and no other write comes between.
+					ushort[] data = ReadHoldingRegisters(key, addr, register, GlobalConstants.ModbusRegistryRegisterLength);
+
+					if (data == null || data.Length == 0)
+					{
+						return false;
+					}
 
 					if (masters.ContainsKey(key))
 					{
@@ -327,17 +338,16 @@ namespace DraraLix.Service.Proxies
 			bool locked = false;
 			try
 			{
-				ushort[] data = ReadHoldingRegisters(key, addr, register, GlobalConstants.ModbusRegistryRegisterLength);
-
-				if (data == null || data.Length == 0)
-				{
-					return false;
-				}
-
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
 					locked = true;
+					ushort[] data = ReadHoldingRegisters(key, addr, register, GlobalConstants.ModbusRegistryRegisterLength);
+
+					if (data == null || data.Length == 0)
+					{
+						return false;
+					}
 
 					if (masters.ContainsKey(key))
 					{
@@ -373,11 +383,13 @@ namespace DraraLix.Service.Proxies
 		/// </summary>
 		internal static bool WriteSingleHoldingRegister(string key, byte addr, ushort register, short value, ByteOrder byteOrder)
 		{
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -396,7 +408,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -408,11 +420,13 @@ namespace DraraLix.Service.Proxies
 		/// </summary>
 		internal static bool WriteMultipleHoldingRegisters(string key, byte addr, ushort register, float value, ByteOrder byteOrder)
 		{
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -431,7 +445,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -443,11 +457,13 @@ namespace DraraLix.Service.Proxies
 		/// </summary>
 		internal static bool WriteMultipleHoldingRegisters(string key, byte addr, ushort register, short value, ByteOrder byteOrder)
 		{
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -466,7 +482,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -477,11 +493,13 @@ namespace DraraLix.Service.Proxies
 		/// </summary>
 		internal static bool WriteSingleCoil(string key, byte addr, ushort register, bool value)
 		{
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 
 					if (masters.ContainsKey(key))
 					{
@@ -499,7 +517,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}
@@ -512,30 +530,32 @@ namespace DraraLix.Service.Proxies
 		internal static bool CloseSerialPort(string key)
 		{
 			Mutex m = null;
+			bool locked = false;
 			try
 			{
 				if (mutex.ContainsKey(key))
 				{
 					Lock(key);
+					locked = true;
 					lock (ports)
 					{
 					if (masters.ContainsKey(key))
 					{
 						masters[key].Dispose();
-						masters.Remove(key);
+						masters.TryRemove(key, out _);
 					}
 					if (ports.ContainsKey(key))
 					{
 						ports[key].Close();
 						ports[key].Dispose();
-						ports.Remove(key);
+						ports.TryRemove(key, out _);
 					}
 					if (mutex.ContainsKey(key))
 					{
 						m = mutex[key];
 						// The mutex is removed from the dictionary before it is released, so the
 						// finally below finds no key and does not try to release it a second time.
-						mutex.Remove(key);
+						mutex.TryRemove(key, out _);
 
 						m.ReleaseMutex();
 						m.Dispose();
@@ -551,7 +571,7 @@ namespace DraraLix.Service.Proxies
 			}
 			finally
 			{
-				if (mutex.ContainsKey(key))
+				if (locked && mutex.ContainsKey(key))
 				{
 					Unlock(key);
 				}

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Threading;
 using Modbus.Device;
@@ -19,9 +20,11 @@ namespace DraraLix.Service.Proxies
     /// </summary>
     internal sealed class ModbusTcpProxy
     {
-        private static readonly Dictionary<string, TcpClient> clients = new Dictionary<string, TcpClient>();
-        private static readonly Dictionary<string, Mutex> mutex = new Dictionary<string, Mutex>();
-        private static readonly Dictionary<string, ModbusIpMaster> masters = new Dictionary<string, ModbusIpMaster>();
+        // The dictionaries are concurrent, because reads and writes look them up on their own
+        // threads while AddClient and CloseClient add and remove entries.
+        private static readonly ConcurrentDictionary<string, TcpClient> clients = new ConcurrentDictionary<string, TcpClient>();
+        private static readonly ConcurrentDictionary<string, Mutex> mutex = new ConcurrentDictionary<string, Mutex>();
+        private static readonly ConcurrentDictionary<string, ModbusIpMaster> masters = new ConcurrentDictionary<string, ModbusIpMaster>();
         /// <summary>
         /// Serialises AddClient, so two callers for the same device cannot both connect and then
         /// both try to add the same key.
@@ -94,16 +97,16 @@ namespace DraraLix.Service.Proxies
 
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Client created");
-                clients.Add(key + "|" + portNumber, client);
+                clients.TryAdd(key + "|" + portNumber, client);
                 master = ModbusIpMaster.CreateIp(client);
-                masters.Add(key + "|" + portNumber, master);
+                masters.TryAdd(key + "|" + portNumber, master);
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Master created");
                 // The mutex is added last, and every operation tests the mutex key first. Until
                 // this line runs, reads and writes for the device return null or false instead of
                 // using the half-built entry.
                 mut = new Mutex();
-                mutex.Add(key + "|" + portNumber, mut);
+                mutex.TryAdd(key + "|" + portNumber, mut);
                 new Repository().AddLog("ModbusTcpProxy", LogLevel.Debug, LogCategory.Communication,
                     string.Format("Client for device {0}", key), "Mutex created");
                 return true;
@@ -134,9 +137,9 @@ namespace DraraLix.Service.Proxies
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
-                    if (clients.ContainsKey(key + "|" + portNumber))
+                    if (clients.TryGetValue(key + "|" + portNumber, out TcpClient client))
                     {
-                        if (clients[key + "|" + portNumber].Connected)
+                        if (client.Connected)
                             return masters.ContainsKey(key + "|" + portNumber);
                     }
                 }
@@ -159,11 +162,13 @@ namespace DraraLix.Service.Proxies
         {
             bool[] response = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
 
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
@@ -190,9 +195,9 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                // Unlock only when the mutex entry still exists. When no entry exists the lock was
-                // never taken, and the method has already returned null.
-                if(mutex.ContainsKey(key + "|" + portNumber))
+                // Unlock only when this call took the lock and the mutex entry still exists. An
+                // entry added by another thread after the check above was never locked here.
+                if(locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
         }
@@ -202,11 +207,13 @@ namespace DraraLix.Service.Proxies
         {
             ushort[] response = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
                         response = masters[key + "|" + portNumber].ReadInputRegisters(addr, start, numInputs);
@@ -232,7 +239,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
         }
@@ -250,11 +257,13 @@ namespace DraraLix.Service.Proxies
             BitArray bits = null;
             bool[] outputBits = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
                     // Example: bitNumber 5 reads 1 register, while bitNumber 20 reads 2 registers,
                     // giving 32 bits to index into.
                     numRegisters = (bitNumber < 17) ? (ushort) 1 : (ushort) 2;
@@ -294,7 +303,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
         }
@@ -304,11 +313,13 @@ namespace DraraLix.Service.Proxies
         {
             ushort[] response = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
                         response = masters[key + "|" + portNumber].ReadHoldingRegisters(addr, start, numInputs);
@@ -334,16 +345,16 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
         }
 
         /// <summary>
         /// Sets one bit of a holding register with a read-modify-write. It reads the current word,
-        /// changes the 1-based bit, and writes the word back with function code 6. The read goes
-        /// through ReadHoldingRegisters, which takes and releases the mutex itself before this
-        /// method locks again for the write.
+        /// changes the 1-based bit, and writes the word back with function code 6. The mutex is
+        /// taken before the read and held through the write; ReadHoldingRegisters takes it again
+        /// (its owner may) and releases only that hold, so no other write comes between them.
         /// </summary>
         internal static bool WriteSingleHoldingRegisterBit(string key, int portNumber, byte addr,
             ushort register, int bit, bool bitValue, ByteOrder byteOrder)
@@ -352,21 +363,19 @@ namespace DraraLix.Service.Proxies
             BitArray bits = null;
             byte[] outBytes = null;
             Exception ex = null;
-            // Unlock runs only when this method took the mutex. An early return after a failed
-            // read would otherwise release a mutex this thread does not hold, and ReleaseMutex
-            // throws in that case.
+            // Unlock runs only when this method took the mutex. Otherwise it would release a
+            // mutex this thread does not hold, and ReleaseMutex throws in that case.
             bool locked = false;
             try
             {
-                val = ReadHoldingRegisters(key, portNumber, addr, register, 1);
-                // A null or empty read means the device was not reachable or not registered, so
-                // nothing is written.
-                if (val == null || val.Length == 0) return false;
-
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
                     locked = true;
+                    val = ReadHoldingRegisters(key, portNumber, addr, register, 1);
+                    // A null or empty read means the device was not reachable, so nothing is
+                    // written.
+                    if (val == null || val.Length == 0) return false;
 
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
@@ -423,13 +432,12 @@ namespace DraraLix.Service.Proxies
             bool locked = false;
             try
             {
-                val = ReadHoldingRegisters(key, portNumber, addr, register, 1);
-                if (val == null || val.Length == 0) return false;
-
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
                     locked = true;
+                    val = ReadHoldingRegisters(key, portNumber, addr, register, 1);
+                    if (val == null || val.Length == 0) return false;
 
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
@@ -477,11 +485,13 @@ namespace DraraLix.Service.Proxies
         {
             ushort[] payload = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
 
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
@@ -508,7 +518,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
             return false;
@@ -523,11 +533,13 @@ namespace DraraLix.Service.Proxies
         {
             ushort[] payload = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
 
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
@@ -554,7 +566,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
             return false;
@@ -569,11 +581,13 @@ namespace DraraLix.Service.Proxies
         {
             ushort[] payload = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
                         payload = value.RevertBytes(byteOrder);
@@ -599,7 +613,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
             return false;
@@ -608,12 +622,14 @@ namespace DraraLix.Service.Proxies
         internal static bool WriteSingleCoil(string key, int portNumber, byte addr, ushort register, bool value)
         {
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
 
                     Lock(key + "|" + portNumber);
+                    locked = true;
                     if (masters.ContainsKey(key + "|" + portNumber))
                     {
                         masters[key + "|" + portNumber].WriteSingleCoil(addr, register, value);
@@ -638,7 +654,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
             return false;
@@ -654,18 +670,20 @@ namespace DraraLix.Service.Proxies
             Exception ex1 = null, ex2 = null, ex3 = null;
             Mutex mut = null;
             Exception ex = null;
+            bool locked = false;
             try
             {
                 if (mutex.ContainsKey(key + "|" + portNumber))
                 {
                     Lock(key + "|" + portNumber);
+                    locked = true;
 
                     try
                     {
                         if (masters.ContainsKey(key + "|" + portNumber))
                         {
                             masters[key + "|" + portNumber].Dispose();
-                            masters.Remove(key + "|" + portNumber);
+                            masters.TryRemove(key + "|" + portNumber, out _);
                         }
                     }
                     catch (Exception exc)
@@ -680,7 +698,7 @@ namespace DraraLix.Service.Proxies
                         if (clients.ContainsKey(key + "|" + portNumber))
                         {
                             clients[key + "|" + portNumber].Close();
-                            clients.Remove(key + "|" + portNumber);
+                            clients.TryRemove(key + "|" + portNumber, out _);
                         }
                     }
                     catch (Exception exc)
@@ -699,7 +717,7 @@ namespace DraraLix.Service.Proxies
                         if (mutex.ContainsKey(key + "|" + portNumber))
                         {
                             mut = mutex[key + "|" + portNumber];
-                            mutex.Remove(key + "|" + portNumber);
+                            mutex.TryRemove(key + "|" + portNumber, out _);
                             // ReleaseMutex must run before Dispose and on the thread that called
                             // Lock. A mutex is owned by the thread that acquired it.
                             mut.ReleaseMutex();
@@ -726,7 +744,7 @@ namespace DraraLix.Service.Proxies
             }
             finally
             {
-                if (mutex.ContainsKey(key + "|" + portNumber))
+                if (locked && mutex.ContainsKey(key + "|" + portNumber))
                     Unlock(key + "|" + portNumber);
             }
         }

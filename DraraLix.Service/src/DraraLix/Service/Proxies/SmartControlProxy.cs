@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
@@ -28,14 +29,15 @@ namespace DraraLix.Service.Proxies
         private static readonly Kenwo kenwo = new Kenwo();
         /// <summary>
         /// Holds only connections that reported Connected when added; entries are removed again
-        /// when found disconnected or closed.
+        /// when found disconnected or closed. Both dictionaries are concurrent, because callers
+        /// read them on their own threads while AddClient and CloseClient add and remove entries.
         /// </summary>
-        private static readonly Dictionary<string, IKenwoConnection> smartcontrols = new Dictionary<string, IKenwoConnection>();
+        private static readonly ConcurrentDictionary<string, IKenwoConnection> smartcontrols = new ConcurrentDictionary<string, IKenwoConnection>();
         /// <summary>
         /// One Mutex per controller key; a key with no entry is treated by the read methods as not
         /// added, so they return false instead of throwing.
         /// </summary>
-        private static readonly Dictionary<string, Mutex> mutex = new Dictionary<string, Mutex>();
+        private static readonly ConcurrentDictionary<string, Mutex> mutex = new ConcurrentDictionary<string, Mutex>();
         private static bool _traceEnabled;
 
         #endregion
@@ -146,14 +148,14 @@ namespace DraraLix.Service.Proxies
                         lock (mutex)
                         {
                         if (!smartcontrols.ContainsKey(key))
-                            smartcontrols.Add(key, client);
+                            smartcontrols.TryAdd(key, client);
 
                         // The mutex is created after the connection is stored, so until then the
                         // key is unknown to Lock and to the read methods.
                         if (!mutex.ContainsKey(key))
                         {
                             deviceMutex = new Mutex();
-                            mutex.Add(key, deviceMutex);
+                            mutex.TryAdd(key, deviceMutex);
                         }
                         }
                         return true;
@@ -181,6 +183,7 @@ namespace DraraLix.Service.Proxies
         private static bool CheckClientIsConnected(string key)
         {
             Exception ex = null;
+            bool locked = false;
 
             try
             {
@@ -189,6 +192,7 @@ namespace DraraLix.Service.Proxies
                     if (mutex.ContainsKey(key))
                     {
                         Lock(key);
+                        locked = true;
                         if (smartcontrols.ContainsKey(key))
                         {
                             if (smartcontrols[key] != null && (bool)smartcontrols[key].Connected)
@@ -198,7 +202,7 @@ namespace DraraLix.Service.Proxies
                             // Setting the entry to null before Remove has no further effect,
                             // because Remove takes the entry out anyway.
                             smartcontrols[key] = null;
-                            smartcontrols.Remove(key);
+                            smartcontrols.TryRemove(key, out _);
                             
                         }
                     }
@@ -212,9 +216,9 @@ namespace DraraLix.Service.Proxies
                 }
                 finally
                 {
-                    // Unlock runs even when Lock was never reached; ReleaseMutex then throws,
-                    // which is rethrown from the outer catch.
-                    if (mutex.ContainsKey(key)) Unlock(key);
+                    // Unlock runs only when this call took the lock, so it never releases a
+                    // mutex that this thread does not hold.
+                    if (locked && mutex.ContainsKey(key)) Unlock(key);
                 }
             }
             catch (Exception exception)
@@ -225,8 +229,7 @@ namespace DraraLix.Service.Proxies
         }
 
         /// <summary>
-        /// Takes no lock, so the result can change right after it is returned; a key stored with a
-        /// null connection throws here.
+        /// Takes no lock, so the result can change right after it is returned.
         /// </summary>
         internal static bool IsConnected(string key)
         {
@@ -237,9 +240,9 @@ namespace DraraLix.Service.Proxies
                     AppLogger.DebugFormat("IsConnected StartTime key:{0}", key);
                 }
 
-                // ContainsKey is checked first, so an unknown key returns false without touching
-                // the COM object.
-                return (smartcontrols.ContainsKey(key) && (bool)smartcontrols[key].Connected);
+                // The entry is looked up once, so an unknown key, or one that another thread is
+                // removing, returns false without touching the COM object.
+                return (smartcontrols.TryGetValue(key, out IKenwoConnection client) && client != null && (bool)client.Connected);
             }
             catch (Exception exception)
             {
@@ -257,6 +260,7 @@ namespace DraraLix.Service.Proxies
             Exception ex = null;
             table = null;
             networkVariableList = null;
+            bool locked = false;
             try
             {
                 try
@@ -269,6 +273,7 @@ namespace DraraLix.Service.Proxies
                     if (mutex.ContainsKey(key))
                     {
                         Lock(key);
+                        locked = true;
 
                         if (smartcontrols.ContainsKey(key))
                         {
@@ -292,7 +297,7 @@ namespace DraraLix.Service.Proxies
                 }
                 finally
                 {
-                    if (mutex.ContainsKey(key)) Unlock(key);
+                    if (locked && mutex.ContainsKey(key)) Unlock(key);
                 }
             }
             catch (Exception exception)
@@ -309,6 +314,7 @@ namespace DraraLix.Service.Proxies
         {
             Exception ex = null;
             table = null;
+            bool locked = false;
             try
             {
                 try
@@ -321,6 +327,7 @@ namespace DraraLix.Service.Proxies
                     if (mutex.ContainsKey(key))
                     {
                         Lock(key);
+                        locked = true;
 
                         if (smartcontrols.ContainsKey(key))
                         {
@@ -341,7 +348,7 @@ namespace DraraLix.Service.Proxies
                 }
                 finally
                 {
-                    if (mutex.ContainsKey(key)) Unlock(key);
+                    if (locked && mutex.ContainsKey(key)) Unlock(key);
                 }
             }
             catch (Exception exception)
@@ -359,6 +366,7 @@ namespace DraraLix.Service.Proxies
         {
             Exception ex = null;
             dataSet = null;
+            bool locked = false;
             try
             {
                 try
@@ -371,6 +379,7 @@ namespace DraraLix.Service.Proxies
                     if (mutex.ContainsKey(key))
                     {
                         Lock(key);
+                        locked = true;
                         if (smartcontrols.ContainsKey(key))
                         {
                             dataSet = smartcontrols[key].ReadFlashRange(start, end, 0);
@@ -388,7 +397,7 @@ namespace DraraLix.Service.Proxies
                 }
                 finally
                 {
-                    if (mutex.ContainsKey(key)) Unlock(key);
+                    if (locked && mutex.ContainsKey(key)) Unlock(key);
                 }
             }
             catch (Exception exception)
@@ -405,6 +414,7 @@ namespace DraraLix.Service.Proxies
         internal static bool CloseClient(string key)
         {
             Exception ex = null;
+            bool locked = false;
             try
             {
                 try
@@ -417,19 +427,21 @@ namespace DraraLix.Service.Proxies
                     if (mutex.ContainsKey(key))
                     {
                         Lock(key);
+                        locked = true;
                         if (smartcontrols.ContainsKey(key))
                         {
                             smartcontrols[key].Close();
                             smartcontrols[key] = null;
-                            smartcontrols.Remove(key);
+                            smartcontrols.TryRemove(key, out _);
                         }
                         if (mutex.ContainsKey(key))
                         {
-                            // The mutex is released, closed and removed while still held, so the
-                            // finally block below finds no key and skips Unlock.
-                            mutex[key].ReleaseMutex();
-                            mutex[key].Close();
-                            mutex.Remove(key);
+                            // The mutex is removed while still held and then released and closed,
+                            // so the finally block below, and a caller that was waiting for it,
+                            // find no key and skip Unlock.
+                            mutex.TryRemove(key, out Mutex removed);
+                            removed.ReleaseMutex();
+                            removed.Close();
                         }
                     }
                     return true;
@@ -442,7 +454,7 @@ namespace DraraLix.Service.Proxies
                 }
                 finally
                 {
-                    if (mutex.ContainsKey(key)) Unlock(key);
+                    if (locked && mutex.ContainsKey(key)) Unlock(key);
                 }
             }
             catch (Exception exception)
