@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using DraraLix.DataLayer.Helpers;
@@ -49,9 +50,9 @@ namespace DraraLix.Service.Proxies
 
         /// <summary>
         /// One Mutex per device key, shared by all callers; adds to the dictionary are made while
-        /// holding a lock on it.
+        /// holding a lock on it, and it is concurrent because the finally blocks read it without one.
         /// </summary>
-        static readonly Dictionary<string, Mutex> mutex = new Dictionary<string, Mutex>();
+        static readonly ConcurrentDictionary<string, Mutex> mutex = new ConcurrentDictionary<string, Mutex>();
 
         /// <summary>
         /// Blocks until this thread owns the key's mutex; an unknown key is an error, logged and
@@ -166,7 +167,7 @@ namespace DraraLix.Service.Proxies
                     // mutex.ContainsKey treats the key as known.
                     lock (mutex)
                     {
-                        if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                        if(!mutex.ContainsKey(key)) mutex.TryAdd(key, new Mutex());
                     }
                     
                     WebClientProxy.AddDevice(key);
@@ -215,7 +216,7 @@ namespace DraraLix.Service.Proxies
 
                     lock (mutex)
                     {
-                        if(!mutex.ContainsKey(key)) mutex.Add(key, new Mutex());
+                        if(!mutex.ContainsKey(key)) mutex.TryAdd(key, new Mutex());
                     }
 
                     WebClientProxy.AddDevice(key);
