@@ -282,7 +282,7 @@ namespace DraraLix.Common.Helpers
                     .Select(
                         cl => new TimestampValuePair
                         {
-                            Timestamp = _startDate.AddMinutes(cl.Key*10),
+                            Timestamp = _startDate.AddMinutes(cl.Key*interval*10),
                             Value = cl.Average(c => c.Value)
                         }).ToList();
         }

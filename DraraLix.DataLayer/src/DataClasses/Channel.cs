@@ -1181,9 +1181,9 @@ namespace DraraLix.DataLayer.DataClasses
             {
                 // The source name is added as a prefix only when the tag does not already start
                 // with it. Tag "Pump1" on source "PLC" gives "PLC - Pump1", while "PLC-Pump1"
-                // stays as it is. This throws if Tag or Source is null.
-                return Tag.StartsWith(Source.Tag) ?
-                    Tag :
+                // stays as it is. A new channel without a tag or a source shows what it has.
+                return Tag == null || Source?.Tag == null || Tag.StartsWith(Source.Tag) ?
+                    Tag ?? string.Empty :
                     $"{Source.Tag} - {Tag}";
             }
             catch (Exception ex)

@@ -14,7 +14,18 @@ namespace DraraLix.DataLayer.Migrations
         
         public override void Up()
         {
-            Sql("ALTER TABLE CostCenterSelections ADD IsEditable BIT NOT NULL DEFAULT 0", false, null);
+            if (Setup.DatabaseType == DatabaseType.MySql)
+            {
+                Sql("ALTER TABLE CostCenterSelections ADD IsEditable TINYINT(1) NOT NULL DEFAULT 0", false, null);
+            }
+            else if (Setup.DatabaseType == DatabaseType.Oracle)
+            {
+                Sql("ALTER TABLE CostCenterSelections ADD IsEditable NUMBER(1) DEFAULT 0 NOT NULL", false, null);
+            }
+            else
+            {
+                Sql("ALTER TABLE CostCenterSelections ADD IsEditable BIT NOT NULL DEFAULT 0", false, null);
+            }
         }
         
         public override void Down()

@@ -326,11 +326,10 @@ namespace DraraLix.Scada.Controls
                                                   double.TryParse(result.Value, out value);
 
                                                   StringBuilder sb = new StringBuilder();
-                                                  // The format string gets one '0' appended per
-                                                  // configured decimal, between "{0:F" and "}".
+                                                  // The configured decimals are the precision of
+                                                  // the F format, e.g. "{0:F2}" for two.
                                                   sb.Append("{0:F");
-                                                  for (int i = 0; i < _valueDisplay.NumberOfDecimals; i++)
-                                                      sb.Append("0");
+                                                  sb.Append(_valueDisplay.NumberOfDecimals);
                                                   sb.Append("}");
 
                                                   // Commas are replaced with points, so the output

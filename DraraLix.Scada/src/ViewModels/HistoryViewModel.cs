@@ -217,6 +217,9 @@ namespace DraraLix.Scada.ViewModels
                             // always empty or null here and the stored channels are always copied.
                             if (_selectedChannels == null || _selectedChannels.Count == 0)
                                 SelectedChannels.AddRange(SelectionGroup.SelectedChannels);
+
+                            LoadHistoryCommand.RaiseCanExecuteChanged();
+                            ClearSelectionCommand.RaiseCanExecuteChanged();
                         }
                     }
                 }
@@ -1133,6 +1136,9 @@ namespace DraraLix.Scada.ViewModels
 
                     _selectionIsDirty = true;
                 }
+
+                LoadHistoryCommand.RaiseCanExecuteChanged();
+                ClearSelectionCommand.RaiseCanExecuteChanged();
             }
         }
 
@@ -1199,7 +1205,11 @@ namespace DraraLix.Scada.ViewModels
                 {
                     if (result == System.Windows.Forms.DialogResult.Yes)
                     {
+                        // Switching the group loads its stored channels; the user's channels are
+                        // put back so that they are what overwrites the group.
+                        var channels = SelectedChannels;
                         SelectionGroup = check;
+                        SelectedChannels = channels;
 
                         UpdateExistingSelectionGroup();
                     }
@@ -1790,13 +1800,13 @@ namespace DraraLix.Scada.ViewModels
 
             if (overlay != null)
             {
-                sendmsg = new ShowSetLimitMessage(string.Format(Resource.LimitLabel, limitIndex), axes, (NumericYAxis)overlay.Axis, ((SolidColorBrush)overlay.Brush).Color, overlay.Value, 0, SetLimit_Callback);
+                sendmsg = new ShowSetLimitMessage(string.Format(Resource.LimitLabel, limitIndex), axes, (NumericYAxis)overlay.Axis, ((SolidColorBrush)overlay.Brush).Color, overlay.Value, limitIndex, SetLimit_Callback);
             }
             else
             {
                 // With no existing line, the default colour is red for the high limit and yellow
                 // for the others.
-                sendmsg = new ShowSetLimitMessage(string.Format(Resource.LimitLabel, limitIndex), axes, null, limitIndex == 1 ? Colors.Red : Colors.Yellow, 0d, 0, SetLimit_Callback);
+                sendmsg = new ShowSetLimitMessage(string.Format(Resource.LimitLabel, limitIndex), axes, null, limitIndex == 1 ? Colors.Red : Colors.Yellow, 0d, limitIndex, SetLimit_Callback);
             }
 
             ShowSetLimitEvent showSetLimitEvent = _ag.GetEvent<ShowSetLimitEvent>();

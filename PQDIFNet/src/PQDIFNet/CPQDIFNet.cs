@@ -448,10 +448,6 @@ namespace PQDIFNet
             if (observation != null)
             {
                 flag = Module1.ObservationSetSeriesBaseQuantity(observation, idxChannel, idxSeries, value);
-                // After the call, the caller's value is overwritten with 0.0 whatever the native
-                // call returned. ObservationSetSeriesBaseQty2 takes the value by copy and leaves
-                // it alone.
-                value = 0.0;
             }
             return flag;
         }

@@ -99,6 +99,10 @@ namespace DraraLix.Tests.DataLayer
             Assert.Equal(ModuleStrings.channelValidateSource1, channel["Source"]);
             Assert.Null(channel["NumberOfWords"]);
             Assert.Null(channel["IsActive"]);
+            // A list shows a new channel by its tag, or by nothing before it has one.
+            Assert.Equal(string.Empty, channel.ToString());
+            channel.Tag = "Pump1";
+            Assert.Equal("Pump1", channel.ToString());
         }
 
         [Fact]

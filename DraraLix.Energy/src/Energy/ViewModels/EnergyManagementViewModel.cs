@@ -1336,9 +1336,14 @@ namespace DraraLix.Energy.ViewModels
                 }
             }
 
+            if (taglist.Length == 0)
+            {
+                MessageSender.SendNotification(_ag, Resources.EnergyManagement, Resources.NoChannelsSelected);
+                return;
+            }
+
             // Overwrites the comma of the trailing ", " with a space, so "A, B, " becomes "A, B
-            // ". This needs at least one tag in the list; the Count check above only proves the
-            // group has channels, not that any of them matched.
+            // ".
             taglist[taglist.Length - 2] = ' ';
 
             // The dispatch compares the chosen text with the localized report captions, so these

@@ -188,8 +188,8 @@ namespace DraraLix.PowerQuality.ViewModels
 
 				//Interharmonics
 				interharmonicsGroup = CreateCurrentTreeItem(ResourceStrings2.Get(18130), rootAnalysisGroup);
-				// Fifty interharmonic groups, numbered 0 to 49 in their labels.
-				for (int interharmonic = 0; interharmonic < 50; interharmonic++)
+				// Interharmonic orders 1 to 49, order n at index n - 1, as in the voltage tree.
+				for (int interharmonic = 1; interharmonic < 50; interharmonic++)
 				{
 					TreeItem harmonicGroup = CreateCurrentTreeItem(string.Format(ResourceStrings2.Get(18159), interharmonic), interharmonicsGroup);
 					AddCurrentMeasurementItem(harmonicGroup, string.Format(ResourceStrings2.Get(19222), interharmonic), sourceId, interharmonic - 1, Phase.AN, QuantityUnit.Percent, QuantityCharacteristic.InterharmonicRMS, SeriesValueType.Average);

@@ -608,8 +608,10 @@ namespace DraraLix.Actions.ViewModels
             if (result == DialogResult.Yes)
             {
                 // The removal also takes the action out of the Local-bound Actions list; the
-                // database row is deleted on the next save.
-                _dbContext.Actions.Remove(Action);
+                // database row is deleted on the next save. A new action that was never saved is
+                // in neither, so it is only dropped from the selection.
+                if (!Action.HasChanges())
+                    _dbContext.Actions.Remove(Action);
 
                 _dataIsDirty = true;
                 _actionsIsDirty = true;

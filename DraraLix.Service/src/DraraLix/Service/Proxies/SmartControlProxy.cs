@@ -487,8 +487,7 @@ namespace DraraLix.Service.Proxies
                     {
                         networkVariableList = new Dictionary<int, string>();
 
-                        // The loop stops at Count - 1, so the last entry in vars is never read.
-                        for (count = 0; count < vars.Count - 1; count++)
+                        for (count = 0; count < vars.Count; count++)
                         {
                             // Id derived from the raw value: a value of 10201 gives (10201 -
                             // 10001) / 100 = 2; integer division maps 10201 to 10300 onto the same
