@@ -1342,8 +1342,7 @@ namespace DraraLix.Energy.ViewModels
                 return;
             }
 
-            // Overwrites the comma of the trailing ", " with a space, so "A, B, " becomes "A, B
-            // ".
+            // Overwrites the comma of the trailing ", " with a space: "A, B, " becomes "A, B ".
             taglist[taglist.Length - 2] = ' ';
 
             // The dispatch compares the chosen text with the localized report captions, so these
