@@ -89,18 +89,19 @@ namespace DraraLix.DataLayer.Migrations
         
         public override void Down()
         {
-            // Indexes and foreign keys are dropped before their columns and tables, and the
+            // Foreign keys are dropped before the indexes that back them (MySQL refuses to drop
+            // an index a key still needs), both before their columns and tables, and the
             // dependent tables go before RateModel, which they reference.
-            DropIndex("dbo.CostCentre_Channel", new[] { "Channel_SourceId", "Channel_Id" });
-            DropIndex("dbo.CostCentre_Channel", new[] { "SourceId" });
-            DropIndex("dbo.CostCentre_Channel", new[] { "CostCentreId" });
-            DropIndex("dbo.CostCentre_User_Mapper", new[] { "SourceId" });
-            DropIndex("dbo.CostCentre_User_Mapper", new[] { "CostCentreId" });
             DropForeignKey("dbo.CostCentre_Channel", new[] { "Channel_SourceId", "Channel_Id" }, "dbo.Channel");
             DropForeignKey("dbo.CostCentre_Channel", "SourceId", "dbo.Source");
             DropForeignKey("dbo.CostCentre_Channel", "CostCentreId", "dbo.RateModel");
             DropForeignKey("dbo.CostCentre_User_Mapper", "SourceId", "dbo.Source");
             DropForeignKey("dbo.CostCentre_User_Mapper", "CostCentreId", "dbo.RateModel");
+            DropIndex("dbo.CostCentre_Channel", new[] { "Channel_SourceId", "Channel_Id" });
+            DropIndex("dbo.CostCentre_Channel", new[] { "SourceId" });
+            DropIndex("dbo.CostCentre_Channel", new[] { "CostCentreId" });
+            DropIndex("dbo.CostCentre_User_Mapper", new[] { "SourceId" });
+            DropIndex("dbo.CostCentre_User_Mapper", new[] { "CostCentreId" });
             AlterColumn("dbo.Notice", "LastDateUpdate", c => c.DateTime(nullable: false));
             // Reverting drops the 250 and 25 length limits. Down never undoes the data scripts, so
             // the corrected data stays in place.

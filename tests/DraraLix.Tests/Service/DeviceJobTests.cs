@@ -59,6 +59,14 @@ namespace DraraLix.Tests.Service
         }
 
         [Fact]
+        public void ReportSlaveIdMessageReadsBackTheFrameItWrites()
+        {
+            var read = new DraraLix.Service.Helpers.ReportSlaveIdMessage(0, 0, 0);
+            read.Initialize(new DraraLix.Service.Helpers.ReportSlaveIdMessage(5, 0x0102, 3).MessageFrame);
+            Assert.Equal(new byte[] { 5, 0x11, 1, 2, 0, 3 }, read.MessageFrame);
+        }
+
+        [Fact]
         public void ModbusTcpSourceThatGoesDownFailsTheRead()
         {
             Channel power = RegisterChannel(1, RegisterTypes.HoldingRegister, 10, 1, ModbusDataTypes.Int16);

@@ -43,6 +43,13 @@ namespace DraraLix.Tests.Sources
         }
 
         [Fact]
+        public void ModbusTcpTestTakesAFixedTypeOnceTheDeviceConnects()
+        {
+            using (var slave = new ModbusSlave())
+                Assert.Equal(TestConnectionResult.Ok, DeviceIdentification.TestModbusTcpConnection(ModbusTcpSource(slave.Port, "GDF-1000"), new EventAggregator()));
+        }
+
+        [Fact]
         public void ModbusTcpTestFailsWhenNoDeviceAnswers()
         {
             int port;

@@ -74,7 +74,9 @@ namespace DraraLix.Helpers
 				}
 				finally
 				{
-					if (tcpClient.Connected)
+					// Close drops the client's socket when no read opened its stream (the types
+					// with a fixed name), so Connected is only asked while the socket is there.
+					if (tcpClient.Client != null && tcpClient.Connected)
 					{
 						tcpClient.Close();
 					}
@@ -167,9 +169,7 @@ namespace DraraLix.Helpers
 			}
 			if (device.DeviceType.Trim().Contains("GDF-1000"))
 			{
-				// GDF-1000 answers with a different name. The caller's substring test only passes
-				// if the configured type also contains "NEVA-FM".
-				return "NEVA-FM";
+				return "GDF-1000";
 			}
 			if (device.DeviceType.Trim().Contains("VM-30"))
 			{

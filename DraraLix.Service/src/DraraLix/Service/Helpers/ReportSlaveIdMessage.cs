@@ -104,8 +104,8 @@ namespace DraraLix.Service.Helpers
         }
 
         /// <summary>
-        /// Expects exactly 6 bytes in the order function code, slave address, start, count. That is
-        /// not the order MessageFrame writes, so a frame from MessageFrame does not round-trip.
+        /// Expects exactly 6 bytes in the order MessageFrame writes: slave address, function code,
+        /// start, count.
         /// </summary>
         public void Initialize(byte[] frame)
         {
@@ -113,8 +113,8 @@ namespace DraraLix.Service.Helpers
                 throw new ArgumentNullException("frame");
             if (frame.Length != 6)
                 throw new ArgumentException("Message frame must contain 6 bytes.", "frame");
-            FunctionCode = frame[0];
-            SlaveAddress = frame[1];
+            SlaveAddress = frame[0];
+            FunctionCode = frame[1];
             StartAddress = (ushort) System.Net.IPAddress.NetworkToHostOrder(BitConverter.ToInt16(frame, 2));
             NumberOfPoints = (ushort) System.Net.IPAddress.NetworkToHostOrder(BitConverter.ToInt16(frame, 4));
         }
